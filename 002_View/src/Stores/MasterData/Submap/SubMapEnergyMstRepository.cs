@@ -1,0 +1,9 @@
+using Stores; 
+using Commons;
+
+namespace Stores.MasterData.Submap
+{
+    public partial class SubMapEnergyMstRepository
+    {
+    }
+}
