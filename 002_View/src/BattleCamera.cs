@@ -1,5 +1,4 @@
 using UnityEngine;
-using DG.Tweening;
 
 /// <summary>
 /// Follows _player. It orbits the player by touch when there is no enemy or the camera is off,

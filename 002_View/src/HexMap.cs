@@ -8,7 +8,6 @@ using Gamelogic.Grids2;
 using Model.SubMap;
 using System.Linq;
 using UBootstrap;
-using Share.LibCore.Enums;
 
 public class HexMap : GridBehaviour<GridPoint2, TileCell>
 {

@@ -6,9 +6,7 @@ using System.Collections.Generic;
 using UBootstrap;
 using USingleton;
 using System;
-using DG.Tweening;
 using Service;
-using Data;
 using Model;
 
 public class PlanetMap : DynamicMap

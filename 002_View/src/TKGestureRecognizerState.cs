@@ -1,7 +1,6 @@
 using UnityEngine;
 
 #if TK_USE_GAMECENTER
-using UnityEngine.SocialPlatforms.GameCenter;
 #endif
 
 

@@ -2,7 +2,6 @@ using UnityEngine;
 using Model;
 using Model.Game;
 using Model.Item;
-using Model.Marching;
 
 /// <summary>
 /// Empty test component with no behaviour.

@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using Model;
 using Model.Game;
-using Model.DynamicConfig;
 
 /// <summary>
 /// Exercises serializing and deserializing config and quest objects; the results are only held in

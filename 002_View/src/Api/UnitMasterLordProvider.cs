@@ -1,11 +1,4 @@
-using Modules.ApiService.Providers;
-using Modules.HttpClients.ApiClient;
-using Modules.ApiService.UserContexts;
 using Newtonsoft.Json;
-using Modules.ApiService;
-using Modules.Commons.Helper;
-using Cysharp.Threading.Tasks;
-using Stores.BusinessNotifications;
 
 namespace Api
 {

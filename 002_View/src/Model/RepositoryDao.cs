@@ -6,7 +6,6 @@ using System;
 using System.Linq;
 using System.Linq.Expressions;
 using System.Reflection;
-using BaseData;
 using WebSocketSharp;
 using DataContext;
 
@@ -15,7 +14,6 @@ using Newtonsoft.Json.Linq;
 using Newtonsoft.Json.Converters;
 using ZeroFormatter;
 
-using MultiThread;
 
 namespace Model
 {

@@ -1,11 +1,9 @@
 using UnityEngine;
 
-using Data.Resource;
 
 using Model;
 using Model.Item;
 using Model.Farm;
-using Model.Mail;
 using Model.Selreza;
 using Model.Game;
 

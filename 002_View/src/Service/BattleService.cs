@@ -8,8 +8,6 @@ using Model.Item;
 using Model.Character;
 using Model.Game;
 using Model.Atlas;
-using Model.Message;
-using Controller;
 using Service;
 using Stores;
 

@@ -9,7 +9,6 @@ using Model.Atlas;
 using Model.Item;
 using Model.SubMap;
 using Model.Character;
-using Model.World;
 
 namespace Service
 {

@@ -1,12 +1,10 @@
 using System.Collections.Generic;
-using Facebook.MiniJSON;
 using UnityEngine;
 using Model;
 using Model.Game;
 using Model.Farm;
 using Model.Item;
 using Model.Battle;
-using Model.Status;
 
 namespace Service {
 	/// <summary>

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using Model;
 using Model.Multiplayer;
-using App;
 using UnityEngine;
 
 namespace Service

@@ -4,7 +4,6 @@ using Newtonsoft.Json.Linq;
 using Newtonsoft.Json;
 using System;
 using ViewModel;
-using Constant;
 using Model.Multiplayer;
 using Model.Game;
 

@@ -4,9 +4,7 @@ using UnityEngine.UI;
 using System.Collections.Generic;
 using Model.Game;
 using Model.Item;
-using Holoville.HOTween;
 using System.Linq;
-using DownloadCacheForU3D;
 using ZeroFormatter;
 using Service;
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Helper;
 using UnityEngine.UI;
 
 namespace View

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Linq.Expressions;
 using System.Reflection;
 using ViewModel;
-using UI;
 using UnityEngine;
 using System.ComponentModel;
 using System.Collections;

@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using Sytarex;
 using Model;
 using UnityEngine;
 using ViewModel;

@@ -2,7 +2,6 @@ using ViewModel;
 using Model;
 
 using UnityEngine;
-using Sytarex;
 
 namespace View
 {

@@ -2,14 +2,9 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq.Expressions;
-using UBlink;
 using UBootstrap;
 using USingleton;
-using USingleton.AutoRegister;
-using Zenject;
-using cView = CnControls;
 using Vector3 = UnityEngine.Vector3;
-using EventDelegate = UBootstrap.EventDelegate;
 
 namespace View
 {

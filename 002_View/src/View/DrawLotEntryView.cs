@@ -1,5 +1,3 @@
-using Logic;
-using ModelView;
 using UnityEngine;
 using ViewModel;
 

@@ -1,5 +1,3 @@
-using Logic;
-using ModelView;
 using System.Collections.Generic;
 using UnityEngine;
 using ViewModel;

@@ -1,8 +1,6 @@
 namespace View
 {
 	using System.Collections.Generic;
-	using Helper = UIHelper;
-	using useful;
 
 	using ViewModel;
 	using UnityEngine;

@@ -1,7 +1,4 @@
 #pragma warning disable 0649
-using ModestTree;
-using Util;
-using UniRx;
 using UnityEngine;
 using ViewModel;
 

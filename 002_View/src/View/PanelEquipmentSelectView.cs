@@ -2,8 +2,6 @@ namespace View
 {
 	using System.Collections.Generic;
 	using System.Linq;
-	using Helper = UIHelper;
-	using useful;
 
 	using ViewModel;
 	

@@ -1,9 +1,6 @@
 using UnityEngine;
-using Extensions;
 using Model;
 using ViewModel;
-using StaDb;
-using UI;
 
 namespace View
 {

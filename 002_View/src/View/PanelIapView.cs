@@ -2,9 +2,6 @@ namespace View {
 using System;
 using System.Collections.Generic;
 using System.Linq.Expressions;
-using Core;
-using Data;
-using Logic;
 using UnityEngine;
 using ViewModel;
 

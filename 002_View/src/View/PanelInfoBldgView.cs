@@ -1,8 +1,5 @@
 namespace View {
 using System.Linq.Expressions;
-using Core;
-using Data;
-using Logic;
 using UnityEngine;
 using ViewModel;
 

@@ -1,9 +1,6 @@
 namespace View {
 using System.Collections.Generic;
 using System.Linq.Expressions;
-using Core;
-using Data;
-using Logic;
 using UnityEngine;
 using ViewModel;
 

@@ -1,9 +1,5 @@
 #pragma warning disable 0649
-using ModestTree;
-using Util;
 using System.Collections.Generic;
-using UI.Util;
-using UniRx;
 using UnityEngine;
 using ViewModel;
 

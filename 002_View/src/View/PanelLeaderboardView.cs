@@ -2,11 +2,8 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using System.Collections;
-using Extensions;
 using Model;
 using ViewModel;
-using StaDb;
-using UI;
 
 namespace View
 {

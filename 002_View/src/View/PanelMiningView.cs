@@ -1,10 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Extensions;
 using Model;
 using ViewModel;
-using StaDb;
-using UI;
 
 namespace View
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using ViewModel;
-using Framework;
 
 namespace View
 {

@@ -1,5 +1,4 @@
 namespace View {
-    using LanreVel.ViewModels;
     using System;
     using System.Collections;
     using System.Collections.Generic;

@@ -1,7 +1,5 @@
 namespace View
 {
-	using Helper = UIHelper;
-	using useful;
 
 	using ViewModel;
 	

@@ -1,5 +1,4 @@
 namespace View {
-    using LanreVel.ViewModels;
     using UnityEngine;
     using ViewModel;
 

@@ -1,5 +1,4 @@
 namespace View {
-    using LanreVel.ViewModels;
     using System.Collections.Generic;
     using UnityEngine;
     using ViewModel;

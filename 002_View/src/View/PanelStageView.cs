@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq.Expressions;
-using ModestTree;
 using UnityEngine;
 using ViewModel;
 

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq.Expressions;
 using UnityEngine;
 using ViewModel;
-using Utils.ObservableCollections.Linq;
 
 
 namespace View

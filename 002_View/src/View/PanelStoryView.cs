@@ -1,5 +1,4 @@
 using UnityEngine;
-using Framework;
 using ViewModel;
 
 namespace View

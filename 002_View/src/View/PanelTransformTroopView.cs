@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using Utils.ObservableCollections.Linq;
 using UnityEngine;
 using ViewModel;
 

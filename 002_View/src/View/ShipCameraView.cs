@@ -4,7 +4,6 @@ namespace View
     using UnityEngine.UI;
     using UnityEngine.SceneManagement;
     using ViewModel;
-    using C2Core;
 
     [ViewAttribute("05_Prefabs/Camera/Ship Camera")]
     public class ShipCameraView : BaseView

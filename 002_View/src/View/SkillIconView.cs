@@ -1,10 +1,8 @@
 namespace View
 {
-	using Helper = UIHelper;
 
 	using ViewModel;
 
-	using useful;
 	using UnityEngine;
 
 

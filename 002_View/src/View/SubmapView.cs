@@ -1,12 +1,10 @@
 using UnityEngine;
-using UnityEngine.EventSystems;
 using Gamelogic.Grids2;
 using Gamelogic.Grids2.GridGraphRendering;
 using System.Collections;
 using System.Collections.Generic;
 using Service;
 using Model;
-using Helper;
 using PathologicalGames;
 
 namespace View

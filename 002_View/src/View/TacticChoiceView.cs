@@ -1,4 +1,3 @@
-using ModestTree;
 using Model;
 using System.Linq.Expressions;
 using UnityEngine;

@@ -3,7 +3,6 @@ namespace ViewModel
     using Model;
     using Model.Game;
     using Model.Multiplayer;
-    using prime31;
     using System;
     using Service;
     using View;

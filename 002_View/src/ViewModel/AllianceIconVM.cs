@@ -2,8 +2,6 @@ namespace ViewModel
 {
     using Model;
     using Model.Multiplayer;
-    using prime31;
-    using SimpleUIDataBinding;
     using Service;
     using View;
 

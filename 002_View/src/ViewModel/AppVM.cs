@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Linq.Expressions;
-using UI;
 using UnityEngine;
 using View;
 

@@ -3,7 +3,6 @@ using System.Collections;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using DG.Tweening;
 using Model;
 using Model.Game;
 using Model.Item;

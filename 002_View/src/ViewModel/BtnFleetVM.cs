@@ -1,4 +1,3 @@
-using Session;
 using Model.Game;
 using Model.Atlas;
 using Model;

@@ -1,11 +1,9 @@
 using Model;
 using Model.Item;
 using Model.Game;
-using Model.Player;
 using Model.Battle;
 
 using Service;
-using Service.Implementations;
 using View;
 
 namespace ViewModel

@@ -1,12 +1,7 @@
 using UnityEngine;
 using View;
 using Model;
-using ViewModel.Impls;
 using Model.Character;
-using Model.Battle.Domain;
-using Model.BattleShip;
-using Model.Data.Unit;
-using Model.Battle.Domain.Interface;
 
 namespace ViewModel
 {

@@ -2,7 +2,6 @@ using System.Linq.Expressions;
 using System.Collections.Generic;
 using Model.SubMap;
 using UnityEngine;
-using Jc.Grids;
 using System.Collections;
 using Gamelogic.Grids2;
 using Service;

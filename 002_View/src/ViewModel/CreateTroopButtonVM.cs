@@ -4,7 +4,6 @@ using Model;
 using System.Linq;
 using System.Linq.Expressions;
 using System.Collections.Generic;
-using EventDelegate = MVVM.EventDelegate;
 using Model.Item;
 using Model.Game;
 using Model.Character;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using UnityEngine.Purchasing;
 using Model;
 using Model.Game;
 using Service;

@@ -1,11 +1,8 @@
-using Common.Utils;
 using Model;
 using Service;
 using UnityEngine;
 using View;
 using Model.Item;
-using ModelView;
-using Common;
 
 namespace ViewModel
 {

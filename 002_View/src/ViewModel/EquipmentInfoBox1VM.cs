@@ -4,8 +4,6 @@ using UnityEngine;
 using View;
 using Model;
 using Model.Item;
-using ModelView;
-using ViewModel.Manager;
 
 namespace ViewModel
 {

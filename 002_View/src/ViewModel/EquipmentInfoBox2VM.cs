@@ -1,14 +1,10 @@
 using System;
 
-using Common.Utils;
 using Model;
 using Service;
 using UnityEngine;
 using View;
 using Model.Item;
-using ModelView;
-using Common;
-using SimpleJson;
 
 namespace ViewModel
 {

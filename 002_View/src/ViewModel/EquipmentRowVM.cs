@@ -2,7 +2,6 @@ using UnityEngine;
 using View;
 using Model;
 using Model.Item;
-using ModelView;
 
 namespace ViewModel
 {

@@ -1,12 +1,10 @@
 using System;
 
-using Common.Utils;
 using Model;
 using Model.Item;
 using Service;
 using UnityEngine;
 using View;
-using ModelView;
 
 namespace ViewModel
 {

@@ -1,19 +1,14 @@
-using EnhancedUI.EnhancedScroller;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using General;
 using Model;
 using Model.Farm;
 using Model.Game;
 using Model.Item;
 using Service;
-using Service.Request.Farm;
-using Service.Request.Game;
 using UnityEngine;
 using View;
 using Model.SubMap;
-using Service.Request.SubMap;
 
 namespace ViewModel
 {

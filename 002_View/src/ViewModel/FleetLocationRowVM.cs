@@ -1,11 +1,9 @@
 using System.Linq;
-using General;
 using Model;
 using Model.Atlas;
 using Model.Battle;
 using Model.Game;
 using Service;
-using Service.Request.Game;
 using UnityEngine;
 using View;
 

@@ -1,12 +1,9 @@
-using Model.Core;
 using UnityEngine;
-using UniRx;
 using System;
 using Service;
 using View;
 using Model.Multiplayer;
 using Model;
-using Model.Multiplayer.Chat;
 
 namespace ViewModel
 {

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
-using Model.Core;
 using UnityEngine;
-using UniRx;
 using System;
 using Service;
 using View;

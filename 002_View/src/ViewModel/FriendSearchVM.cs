@@ -1,6 +1,4 @@
-using Model.Core;
 using UnityEngine;
-using UniRx;
 using System;
 using Service;
 using View;

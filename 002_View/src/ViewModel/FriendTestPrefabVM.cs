@@ -1,22 +1,13 @@
 using System;
 using System.Linq;
 using Model;
-using Model.Core;
 using Model.Game;
 using Model.Multiplayer;
-using Model.Scripts;
-using Proyecto26;
 using Service;
-using Service.Logger;
-using UI.Core.Scripts;
-using UniRx;
 using UnityEngine;
-using Service.Multiplayer;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
-using Constants;
 using View;
-using View.Scripts;
 
 namespace ViewModel
 {

@@ -3,10 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using View;
 
-using UniRx;
-using UniRx.Async;
 using Service;
-using Model.Player;
 using Model.Multiplayer;
 
 

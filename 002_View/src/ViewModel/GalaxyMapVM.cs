@@ -1,10 +1,8 @@
-using Session;
 using Model.Atlas;
 using System.Collections.Generic;
 using Model.Game;
 using Model;
 using System.Linq;
-using Model.Gm;
 
 namespace ViewModel
 {

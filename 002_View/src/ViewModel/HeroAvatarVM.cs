@@ -1,6 +1,4 @@
 using View;
-using UniRx.Async;
-using UniRx;
 using Model.Character;
 
 namespace ViewModel

@@ -1,10 +1,6 @@
-using General;
 using Model;
 using Model.Game;
 using Service;
-using Service.Request.Battle;
-using Service.Request.Game;
-using Service.Request.War;
 using View;
 
 namespace ViewModel

@@ -1,4 +1,3 @@
-using Session;
 
 
 namespace ViewModel

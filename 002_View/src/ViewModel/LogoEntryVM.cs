@@ -1,7 +1,5 @@
 namespace ViewModel
 {
-    using Config;
-    using prime31;
     using System;
     using View;
 

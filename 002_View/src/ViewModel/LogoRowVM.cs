@@ -1,6 +1,5 @@
 namespace ViewModel
 {
-    using prime31;
     using View;
 
     /// <summary>

@@ -1,7 +1,5 @@
 using View;
-using UniRx.Async;
 using System;
-using UniRx;
 
 using Model;
 

@@ -1,7 +1,6 @@
 using System.Linq.Expressions;
 using Model.Multiplayer;
 using Service;
-using SRF;
 using UnityEngine;
 
 namespace ViewModel

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Linq.Expressions;
 using Model.Multiplayer;
 using Service;
-using SRF;
 using UnityEngine;
 
 namespace ViewModel

@@ -4,7 +4,6 @@ namespace ViewModel
     using ViewModel;
     using Model;
     using Model.Multiplayer;
-    using PhpOptions;
     using Service;
 
     /// <summary>

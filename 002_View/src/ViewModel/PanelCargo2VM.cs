@@ -2,7 +2,6 @@ using System.Linq.Expressions;
 using System.Collections.Generic;
 using Model;
 using Model.Item;
-using Model.Effect;
 using Model.Game;
 using UnityEngine;
 using Service;

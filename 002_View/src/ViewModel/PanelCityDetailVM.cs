@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Linq.Expressions;
-using EventDelegate = GameFramework.EventDelegate;
 using Model;
 using Model.Battle;
 using Model.Game;

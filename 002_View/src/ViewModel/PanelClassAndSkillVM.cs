@@ -2,13 +2,11 @@ using System.Collections.Generic;
 
 using System;
 
-using Common.Utils;
 using Model;
 using Service;
 using UnityEngine;
 using View;
 using Model.Item;
-using ModelView;
 
 namespace ViewModel
 {

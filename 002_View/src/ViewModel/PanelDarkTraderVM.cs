@@ -1,13 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq.Expressions;
-using GameFramework;
 using Model;
 using Model.Game;
 using Model.Item;
 using Service;
 using UnityEngine;
-using EventDelegate = GameFramework.EventDelegate;
 using System.Linq;
 
 namespace ViewModel

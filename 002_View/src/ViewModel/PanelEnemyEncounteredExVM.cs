@@ -1,4 +1,3 @@
-using StrangeIoC.scripts.api;
 using UnityEngine;
 using Service;
 using Model;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 
-using StrangeIoC.scripts.api;
 using UnityEngine;
 using Humanizer;
 

@@ -1,13 +1,11 @@
 using System.Collections.Generic;
 
 
-using Common.Utils;
 using Model;
 using Service;
 using UnityEngine;
 using View;
 using Model.Item;
-using ModelView;
 
 namespace ViewModel
 {

@@ -1,10 +1,8 @@
-using Common.Utils;
 using Model;
 using Model.Item;
 using Service;
 using UnityEngine;
 using View;
-using ModelView;
 
 namespace ViewModel
 {

@@ -1,8 +1,6 @@
 using View;
 using System.Collections.Generic;
-using UniRx.Async;
 using System;
-using UniRx;
 
 namespace ViewModel
 {

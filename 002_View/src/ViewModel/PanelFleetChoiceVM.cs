@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Loading;
 using UnityEngine;
-using SimpleJSON;
 using Model;
 using Model.Battle;
 using Model.Game;
@@ -10,7 +8,6 @@ using Model.Item;
 using View;
 using UnityEngine.UI;
 using System.Linq;
-using Model.Log.Context;
 
 namespace ViewModel
 {

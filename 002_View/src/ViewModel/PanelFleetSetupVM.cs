@@ -1,6 +1,3 @@
-using NorneVia.ViewModel;
-using CodeStage.AntiCheat.ObscuredTypes;
-using Main;
 using System;
 using System.Linq.Expressions;
 using UnityEngine;

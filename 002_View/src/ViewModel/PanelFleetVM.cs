@@ -1,8 +1,6 @@
-using NorneVia.ViewModel;
 using Model;
 using System.Collections.Generic;
 using System.Linq.Expressions;
-using CodeStage.AntiCheat.ObscuredTypes;
 
 namespace ViewModel
 {

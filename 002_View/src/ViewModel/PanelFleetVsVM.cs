@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using EventHelper;
 using Model;
 using Model.Battle;
 using Model.Game;

@@ -3,14 +3,10 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Service;
-using ViewModelBinding;
 using Model.Atlas;
 using Model.Battle;
 using Model.Game;
 using Model.Item;
-using Model.Up;
-using Static;
-using Model.Cost;
 
 
 namespace ViewModel

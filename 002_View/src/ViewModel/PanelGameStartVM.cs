@@ -1,4 +1,3 @@
-using Protocol;
 using Model;
 using Model.Game;
 using Model.Selreza;

@@ -2,12 +2,10 @@ using System;
 using System.Collections.Generic;
 using Service;
 using View;
-using NLog;
 using Model;
 using Model.Item;
 using Model.Game;
 using System.Linq;
-using Model.ConfigInterface;
 using System.Linq.Expressions;
 using Humanizer;
 

@@ -1,8 +1,6 @@
 using System;
 using Model;
 using Model.Game;
-using Model.Net;
-using Model.Stage;
 using View;
 using Service;
 using UnityEngine;

@@ -1,12 +1,6 @@
 using Model;
-using Model.Composition;
-using Model.Drop;
 using Model.Item;
-using Model.Stat;
 using Model.Game;
-using Model.Map;
-using Model.Val;
-using MyDict;
 using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;

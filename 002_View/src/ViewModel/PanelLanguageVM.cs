@@ -1,6 +1,4 @@
 using Model;
-using Model.MultiQuest;
-using Model.Quest;
 using System.Linq.Expressions;
 using System.Security.Cryptography;
 using UnityEngine;

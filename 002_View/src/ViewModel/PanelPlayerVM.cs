@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using cc.dravoto.sharp.util;
 using Model;
 using Model.Atlas;
 using Model.Character;

@@ -1,6 +1,5 @@
 using Model;
 using System;
-using ViewModel.Utils;
 using Model.Game;
 using UnityEngine;
 

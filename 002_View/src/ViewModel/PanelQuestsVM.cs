@@ -7,8 +7,6 @@ using Model.Game;
 using Model.Item;
 using Service;
 using Humanizer;
-using RSG;
-using SRFileLogger;
 
 namespace ViewModel
 {

@@ -3,7 +3,6 @@ using Model.Game;
 using Model.Item;
 using Service;
 using View;
-using SRFileLogger;
 
 namespace ViewModel
 {

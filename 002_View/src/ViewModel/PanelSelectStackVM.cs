@@ -3,7 +3,6 @@ using View;
 using ViewModel;
 using Service;
 using Model;
-using Zenject;
 
 namespace ViewModel
 {

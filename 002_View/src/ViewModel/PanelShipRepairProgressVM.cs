@@ -1,5 +1,3 @@
-using Event = Model.Game.Event;
-using EventType = Model.Game.EventType;
 
 
 namespace ViewModel

@@ -8,8 +8,6 @@ using Prime31;
 using UnityEngine;
 using View;
 using System.Linq.Expressions;
-using Event = Model.Game.Event;
-using EventType = Model.Game.EventType;
 using Object = UnityEngine.Object;
 
 namespace ViewModel

@@ -1,9 +1,7 @@
-using Ascension.Utils;
 using Model;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using ViewModel.Utils;
 using View;
 using Model.Game;
 

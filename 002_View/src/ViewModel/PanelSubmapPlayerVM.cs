@@ -1,7 +1,5 @@
 using Gamelogic.Grids2;
-using Loxodon.Framework.ViewModels;
 using Model;
-using Model.Gacha;
 using Model.Item;
 using Model.Multiplayer;
 using Model.Game;
@@ -9,22 +7,9 @@ using Model.Battle;
 using Model.SubMap;
 using Service;
 using UnityEngine;
-using Logic;
-using Model.BattleScene;
-using Model.ForgeScene;
-using Model.ShopScene;
-using Model.Tutorial;
-using Model.FarmScene;
-using Model.ScienceScene;
-using Model.ProfileScene;
-using Model.OutdatedVersion;
 using View;
 using ViewModel;
-using Model.Ambush;
 using UnityEngine.SceneManagement;
-using GameLoops;
-using Model.Partner;
-using ClientPatch;
 
 namespace ViewModel
 {

@@ -9,10 +9,8 @@ namespace ViewModel {
 	using UnityEngine;
 	using Model.Atlas;
 	using Model;
-	using Model.Char;
 	using Model.Character;
 	using Model.Battle;
-	using Highlighter = Model.Highlighter;
 
 	/// <summary>
 	/// Lists one tree type's research nodes as TechNodeVMs. It can centre the view on the node

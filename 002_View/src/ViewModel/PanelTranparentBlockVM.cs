@@ -1,7 +1,5 @@
-using Ascension.Utils;
 using Model;
 using Model.Game;
-using ViewModel.Utils;
 
 namespace ViewModel
 {

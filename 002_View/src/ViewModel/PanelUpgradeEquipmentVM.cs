@@ -2,7 +2,6 @@ using Model;
 using Model.Game;
 using Model.Item;
 using UnityEngine;
-using Services;
 
 namespace ViewModel
 {

@@ -12,11 +12,8 @@ namespace ViewModel {
 	using System.Collections.Generic;
 	using System.Linq;
 
-	using strange.extensions.mediation.impl;
 
-	using Model.DBModel;
 
-	using Model.Standard;
 
 	using View;
 

@@ -1,10 +1,8 @@
-using strange.extensions.mediation.impl;
 
 using UnityEngine;
 
 using Model;
 using Model.Game;
-using Model.DBModel;
 using Service;
 using View;
 using Humanizer;

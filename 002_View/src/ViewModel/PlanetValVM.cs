@@ -3,17 +3,10 @@ using ViewModel;
 using View;
 using Model;
 using UnityEngine;
-using Loxodon.Framework.ViewModels;
 using Model.Game;
 using Model.Multiplayer;
-using Logic;
-using Model.Result;
 using Model.Battle;
 using Model.Item;
-using Model.Artifact;
-using Model.Partner;
-using Model.Science;
-using ClientPatch;
 
 namespace ViewModel
 {

@@ -1,12 +1,8 @@
 using UnityEngine;
-using Ascension.Utils;
 using Model;
 using System;
-using ViewModel.Utils;
 using View;
-using Services;
 using Model.Game;
-using UILibrary;
 
 namespace ViewModel
 {

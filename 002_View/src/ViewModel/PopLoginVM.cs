@@ -1,4 +1,3 @@
-using Protocol;
 using ZeroFormatter;
 using Model;
 using Model.Character;

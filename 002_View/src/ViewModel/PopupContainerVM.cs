@@ -1,7 +1,5 @@
-using Ascension.Utils;
 using Model;
 using System.Linq;
-using ViewModel.Utils;
 
 namespace ViewModel
 {

@@ -1,11 +1,7 @@
-using Ascension;
-using Ascension.Utils;
 using Model;
-using Services;
 using System;
 using System.Collections.Generic;
 using View;
-using ViewModel.Utils;
 
 namespace ViewModel
 {

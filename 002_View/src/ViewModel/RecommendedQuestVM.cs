@@ -2,12 +2,9 @@ using System.Collections.Generic;
 using UnityEngine;
 using ViewModel;
 using Service;
-using Game;
 using Model;
 using Model.Game;
-using Model.Universe;
 using Model.SubMap;
-using Support;
 using Model.Item;
 
 namespace ViewModel

@@ -1,5 +1,3 @@
-using Logic;
-using Loxodon.Framework.ViewModels;
 using Model;
 using Model.Game;
 using Model.Item;
@@ -7,10 +5,7 @@ using Service;
 using View;
 using System.Collections.Generic;
 using System.Linq;
-using Model.Result;
 using UnityEngine;
-using Model.ProfileScene;
-using ClientPatch;
 
 namespace ViewModel
 {

@@ -1,6 +1,4 @@
-using Protocol;
 using Model;
-using Model.Stage;
 using UnityEngine;
 using ViewModel;
 using View;

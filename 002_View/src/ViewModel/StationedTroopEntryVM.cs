@@ -1,6 +1,4 @@
-using Loxodon.Framework.ViewModels;
 using Model;
-using Model.Result;
 using Model.Battle;
 using Model.Multiplayer;
 using Service;

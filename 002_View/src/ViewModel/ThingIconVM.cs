@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using ViewModel;
 using Service;
-using Game;
 using Model.Item;
 using Model.Game;
 

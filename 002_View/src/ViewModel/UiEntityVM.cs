@@ -1,4 +1,3 @@
-using Loxodon.Framework.ViewModels;
 using View;
 
 namespace ViewModel

@@ -1,8 +1,6 @@
 using UnityEngine;
 using ViewModel;
-using Support;
 using View;
-using Game;
 
 namespace ViewModel
 {

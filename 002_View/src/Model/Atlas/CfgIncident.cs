@@ -1,5 +1,4 @@
 using System;
-using Gemini.Serialization;
 using ZeroFormatter;
 
 namespace Model.Atlas

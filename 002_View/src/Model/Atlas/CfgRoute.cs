@@ -1,7 +1,6 @@
 using System;
 using ZeroFormatter;
 using UnityEngine;
-using UnityEngine.Purchasing;
 using UnityEngine.UI;
 using Facebook.Unity;
 using Newtonsoft.Json;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using ZeroFormatter;
 using UnityEngine;
-using UnityEngine.Purchasing;
 using UnityEngine.UI;
 using Facebook.Unity;
 using Newtonsoft.Json;

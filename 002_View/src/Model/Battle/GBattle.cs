@@ -1,10 +1,8 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
-using Model.Buff;
 using Model.Character;
 using Model.Item;
-using Model.Skill;
 using UnityEngine;
 
 namespace Model.Battle

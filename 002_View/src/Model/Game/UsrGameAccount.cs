@@ -11,7 +11,6 @@ namespace Model.Game
     using Model.Log;
     using Model.Multiplayer;
     using UnityEngine;
-    using UnityEngine.Serialization;
     using ZeroFormatter;
 
     /// <summary>

@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Selreza.Graphics;
-using Soldier;
 using UnityEngine;
 using ZeroFormatter;
 

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using Service;
-using CodeStage.AntiCheat.ObscuredTypes;
 using ZeroFormatter;
 
 namespace Model.Multiplayer{

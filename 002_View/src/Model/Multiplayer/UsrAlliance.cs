@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Service;
-using CodeStage.AntiCheat.ObscuredTypes;
 using Model.Item;
 using ZeroFormatter;
 namespace Model.Multiplayer{

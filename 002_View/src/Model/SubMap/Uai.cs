@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Common.Model;
 using Gamelogic.Grids2;
 using ZeroFormatter;
 

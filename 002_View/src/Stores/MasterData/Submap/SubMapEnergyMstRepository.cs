@@ -1,5 +1,4 @@
 using Stores; 
-using Commons;
 
 namespace Stores.MasterData.Submap
 {

@@ -4,17 +4,8 @@ using System.Dynamic;
 using ZeroFormatter.Formatters;
 using ZeroFormatter.Internal;
 using Model;
-using Model.Config;
-using Config;
 using Model.Battle;
-using Model.Achievement;
-using Model.Command;
 using UnityEngine;
-using Model.Config.Battle;
-using Model.Config.Quest;
-using Model.Config.Stages;
-using Model.Primitive.Condition;
-using Model.Shop;
 
 namespace ZeroFormatter.DynamicObjectSegments.Model.Battle
 {
