@@ -46,7 +46,7 @@ public abstract class ChangeNotifier : INotifyPropertyChanged
         }
     }
 
-    protected bool SetProperty<T>(ref T storage, T value, String propertyName)
+    protected bool SetProperty<T>(ref T storage, T value, [System.Runtime.CompilerServices.CallerMemberName] String propertyName = null)
     {
         // object.Equals decides whether anything changed, so assigning an equal value raises
         // nothing. Arrays and lists compare by reference, so changing their contents in place

@@ -1,5 +1,4 @@
 using UnityEngine;
-using FuzzyUtils;
 
 public class FuzzyTest : MonoBehaviour
 {

@@ -84,7 +84,7 @@ namespace Model {
             return true;
         }
         /// <summary>Сеттер свойства, с уведомлением его имени.</summary>
-        protected bool SetDelayedProperty<T>(ref T field, T value, String propertyName) {
+        protected bool SetDelayedProperty<T>(ref T field, T value, [System.Runtime.CompilerServices.CallerMemberName] String propertyName = null) {
             // Returns false without queuing anything when the value is unchanged, so equal writes
             // cause no notice.
             if (EqualityComparer<T>.Default.Equals(field, value)) return false;

@@ -33,5 +33,7 @@ namespace Model {
 		SpaceDefense,
 		ExamineLand,
 		EquipModifer,
+		Package,
+		NavCommand,
 	}
 }

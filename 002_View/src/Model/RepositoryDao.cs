@@ -861,7 +861,7 @@ namespace Model
         /// enum and string keys are handled; others are ignored. Enum names are matched without
         /// regard to case.
         /// </summary>
-        public static void DeleteDictionary<Type1, Type2>(Dictionary<Type1, Type2> propertyDict, JObject purgeDictJObj, bool dummy)
+        public static void DeleteDictionary<Type1, Type2>(Dictionary<Type1, Type2> propertyDict, JObject purgeDictJObj = null, bool dummy = false)
         {
             foreach (var orison in purgeDictJObj)
             {

@@ -33,5 +33,13 @@ namespace Model {
 		/// </summary>
 		Nil = 1 << 13,
 
+		/// <summary>
+		/// Negate marks a status that is spent at once (0 rounds, 0 duration); Continuous marks a
+		/// buff that lasts without a status entry; Beneficial holds every effect that helps.
+		/// </summary>
+		Negate = 1 << 14,
+		Continuous = 1 << 15,
+		Beneficial = Shield | AtkBuff | DefBuff | ShortRange | LongRange | Hidden,
+
 	}
 }

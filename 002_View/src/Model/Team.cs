@@ -13,5 +13,8 @@ namespace Model {
 		TeamA,
 		TeamB,
 		Neutral,
+		A = TeamA,
+		B = TeamB,
+		Player = TeamA,
 	}
 }

@@ -599,7 +599,7 @@ namespace Service {
             string key = gCharacter.character.name;
 
             if(!characterAiCurve.ContainsKey(key)){
-                result = CfgAi
+                result = RepositoryDao<CfgAi>
                     .GetAll()
                     .Where(e => e.Value.characterClass == cClass && FuzzySingle.MakeFuzzy(e.Value.hpRemain, 0.11f) == FuzzySingle.MakeFuzzy(hpPercent, 0.11f))
                     .FirstOrDefault()
@@ -615,7 +615,7 @@ namespace Service {
             // The configuration is looked up again only when hp has moved into a different fuzzy
             // band than the cached entry. A null cached entry would throw here.
             if (FuzzySingle.MakeFuzzy(result.hpRemain, 0.11f) != FuzzySingle.MakeFuzzy(hpPercent, 0.11f)){
-                result = CfgAi
+                result = RepositoryDao<CfgAi>
                     .GetAll()
                     .Where(e => e.Value.characterClass == cClass && FuzzySingle.MakeFuzzy(e.Value.hpRemain, 0.11f) == FuzzySingle.MakeFuzzy(hpPercent, 0.11f))
                     .FirstOrDefault()

@@ -58,7 +58,7 @@ namespace Service
 
             // Returns null when no record matches, because FirstOrDefault on a dictionary yields a
             // default pair whose Value is null.
-            return UsrAchievement.GetAll().Where(e => e.Value.usrGameAccountId == ugid).FirstOrDefault().Value;
+            return RepositoryDao<UsrAchievement>.GetAll().Where(e => e.Value.usrGameAccountId == ugid).FirstOrDefault().Value;
         }
 
         public static CfgAchievement GetCurrentAchievementByGroup(int _groupId)
@@ -91,7 +91,7 @@ namespace Service
 
             // Achievements are walked in ascending group order so each group's entries are visited
             // together; the order within a group is left as CfgAchievement.GetAll yields it.
-            Dictionary<string, CfgAchievement> cfgAchievements = CfgAchievement.GetAll().OrderBy(e => e.Value.grp).ToDictionary(pair => pair.Key, pair => pair.Value);
+            Dictionary<string, CfgAchievement> cfgAchievements = RepositoryDao<CfgAchievement>.GetAll().OrderBy(e => e.Value.grp).ToDictionary(pair => pair.Key, pair => pair.Value);
 
             foreach (var achievement in cfgAchievements)
             {
@@ -112,7 +112,7 @@ namespace Service
                     if (!currentAchievements.ContainsKey(_groupId) || (currentAchievements[_groupId].grpIndex < _achievementIndex && currentAchievementClaimed[_groupId] > 0))
                     {
                         currentAchievements[_groupId] = achievement.Value;
-                        currentRewarBundle[_groupId] = CfgRewardBundle.Get(achievement.Value.rewardBundleId);
+                        currentRewarBundle[_groupId] = RepositoryDao<CfgRewardBundle>.Get(achievement.Value.rewardBundleId);
                     }
 
                     // Tracks the highest-index entry of each group that the user has a record for,
@@ -127,8 +127,8 @@ namespace Service
                     // shown yet.
                     if (usrAchievement.achievementGrpDict.ContainsKey(achievement.Value.dataId))
                     {
-                        UsrMail um = UsrMail.Get(usrAchievement.achievementGrpDict[achievement.Value.dataId]);
-                        if (um != null && um.mailStatus == Model.Protocol.MailStatus.Unread)
+                        UsrMail um = RepositoryDao<UsrMail>.Get(usrAchievement.achievementGrpDict[achievement.Value.dataId]);
+                        if (um != null && um.mailStatus == Model.MailStatus.Unread)
                         {
                             currentAchievementClaimed[_groupId] = 0;
                         }

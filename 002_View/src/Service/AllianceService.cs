@@ -426,7 +426,7 @@ namespace Service
             // Only unread join requests addressed to the player's own alliance are kept, newest
             // first. MyAlliance() is evaluated once per mail, and it must not be null here.
             return RepositoryDao<UsrMail>.GetAll().Values
-                .Where(e => e.mailType == MailType.RequestToJoinAlliance && e.mailStatus == MailStatus.UnRead && e.stringParam == MyAlliance().id)
+                .Where(e => e.mailType == MailType.RequestToJoinAlliance && e.mailStatus == MailStatus.Unread && e.stringParam == MyAlliance().id)
                 .OrderByDescending(e => e.createdAt).ToArray();
         }
 

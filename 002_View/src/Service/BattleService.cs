@@ -322,12 +322,12 @@ namespace Service
 
         private static bool CheckStatusReq(GBattleAction action, GCharacter target)
         {
-            if (action.requiredStatus == StatusType.None)
+            if (action.requiredStatus == StatusEffect.None)
             {
                 return true;
             }
             // Passes when the target has any one of the required status flags, not all of them.
-            return (action.requiredStatus & target.status) > StatusType.None;
+            return (action.requiredStatus & target.status) > StatusEffect.None;
         }
 
         /// <summary>
@@ -506,15 +506,15 @@ namespace Service
             var dict = new Dictionary<string, int>();
             
             // Status is a flag set; each flag that is set adds its own icon once.
-            if ((gStatus.status & StatusType.Stun) > StatusType.None)
+            if ((gStatus.status & StatusEffect.Stunned) > StatusEffect.None)
             {
                 dict.Add("v1_battle_icon_eff_stun", 1);
             }
-            if((gStatus.status & StatusType.Poison) > StatusType.None)
+            if((gStatus.status & StatusEffect.Poison) > StatusEffect.None)
             {
                 dict.Add("v1_battle_icon_eff_poison", 1);
             }
-            if ((gStatus.status & StatusType.Confuse) > StatusType.None)
+            if ((gStatus.status & StatusEffect.Confuse) > StatusEffect.None)
             {
                 dict.Add("v1_battle_icon_eff_confuse", 1);
             }

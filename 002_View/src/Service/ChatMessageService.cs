@@ -47,8 +47,8 @@ namespace Service
             // A message counts as the player's own only when the sender's player id matches the
             // current account's.
             param.chatMessageType = (gameAccount.playerId == chat.senderPlayerId) ?
-                ViewModel.ChatMessageVM.ChatMessageType.MyMessage :
-                ViewModel.ChatMessageVM.ChatMessageType.OtherMessage;
+                ViewModel.ChatMessageVM.ChatMessageType.Send :
+                ViewModel.ChatMessageVM.ChatMessageType.Receive;
             param.iconParam = new PlayerIconVM.Parameters
             {
                 icon = chat.senderIcon,
@@ -104,7 +104,7 @@ namespace Service
         public static void SendChatToWorld(string message)
         {
             UsrChat usrChat = CreateUsrChat(message);
-            usrChat.channel = (int)ChatChannelType.World;
+            usrChat.channel = (int)ChatVM.ChatMessageState.World;
 
             // World chat is addressed to the sender's own server, so it reaches only that server's
             // channel.
@@ -118,7 +118,7 @@ namespace Service
         public static void SendChatToAlliance(string message)
         {
             UsrChat usrChat = CreateUsrChat(message);
-            usrChat.channel = (int)ChatChannelType.Guild;
+            usrChat.channel = (int)ChatVM.ChatMessageState.Alliance;
 
             UsrGameAccount acc = GameAccountService.GetUsrGameAccount();
             // An account with no alliance still sends, with the target ending in whatever

@@ -66,7 +66,7 @@ namespace Service
             // Ordinary mail counts as unread by its own status. System and alliance mail are
             // shared, so their read state comes from the account's readMailIds instead. Results
             // are newest first.
-            return RepositoryDao<UsrMail>.GetAll().Values.Where(e => (e.mailStatus == MailStatus.Unread && e.mailType != MailType.System && e.mailType != MailType.AllianceMessage) || ((e.mailType == MailType.System || e.mailType == MailType.AllianceMessage) && !acc.readMailIds.Contains(e.id))).OrderByDescending(e => e.createdAt).ToArray();
+            return RepositoryDao<UsrMail>.GetAll().Values.Where(e => (e.mailStatus == MailStatus.Unread && e.mailType != MailType.SystemGameMail && e.mailType != MailType.AllianceMessage) || ((e.mailType == MailType.SystemGameMail || e.mailType == MailType.AllianceMessage) && !acc.readMailIds.Contains(e.id))).OrderByDescending(e => e.createdAt).ToArray();
         }
 
         public static UsrMail[] SavedMails()
@@ -74,7 +74,7 @@ namespace Service
             UsrGameAccount acc = GameAccountService.GetUsrGameAccount();
             // The mirror of UnreadMails: either a Read status, or a shared mail found in
             // readMailIds. Because && binds tighter than ||, any mail with Read status matches.
-            return RepositoryDao<UsrMail>.GetAll().Values.Where(e => e.mailStatus == MailStatus.Read || (e.mailType == MailType.System || e.mailType == MailType.AllianceMessage) && acc.readMailIds.Contains(e.id)).OrderByDescending(e => e.createdAt).ToArray();
+            return RepositoryDao<UsrMail>.GetAll().Values.Where(e => e.mailStatus == MailStatus.Read || (e.mailType == MailType.SystemGameMail || e.mailType == MailType.AllianceMessage) && acc.readMailIds.Contains(e.id)).OrderByDescending(e => e.createdAt).ToArray();
         }
 
         /// <summary>

@@ -96,10 +96,10 @@ namespace Service {
             System.Action<bool> innerCallback = (succeeded) => {
                 // status becomes "OK" on success, otherwise the connector's last error text,
                 // before the caller's callback runs.
-                status = succeeded ? "OK" : Service.Connector.Instance.error;
+                status = succeeded ? "OK" : Connector.Instance.error;
                 if (callback != null) callback(succeeded);
             };
-            Service.Connector.Instance.RequestNeedToken("account/register_push", parameters, innerCallback, false, true);
+            Connector.Instance.RequestNeedToken("account/register_push", parameters, innerCallback, false, true);
         }
 
 
@@ -113,10 +113,10 @@ namespace Service {
             parameters.Add("notificationType", notificationType);
             parameters.Add("enable", enable ? "1" : "0");
             System.Action<bool> innerCallback = (succeeded) => {
-                status = succeeded ? "OK" : Service.Connector.Instance.error;
+                status = succeeded ? "OK" : Connector.Instance.error;
                 if (callback != null) callback(succeeded);
             };
-            Service.Connector.Instance.RequestNeedToken("account/notification", parameters, innerCallback, false, true);
+            Connector.Instance.RequestNeedToken("account/notification", parameters, innerCallback, false, true);
         }
 
         /// <summary>

@@ -48,21 +48,21 @@ namespace Service
         public static BuffTreeType GetTreeType(ThingType thingType){
             // Picks the first thing config whose type matches, so if several configs share a type
             // only the first is used.
-            var cfgThing = CfgThing.GetAll().FirstOrDefault(e => e.Value.thingType == thingType);
+            var cfgThing = RepositoryDao<CfgThing>.GetAll().FirstOrDefault(e => e.Value.thingType == thingType);
             // If no thing or no tree node matches, FirstOrDefault gives a default pair and reading
             // its Value may throw rather than return a default tree type.
-            return CfgTreeNode.GetAll().FirstOrDefault(e => e.Value.cfgThingId == cfgThing.Value.repoId).Value.treeType;
+            return RepositoryDao<CfgTreeNode>.GetAll().FirstOrDefault(e => e.Value.cfgThingId == cfgThing.Value.repoId).Value.treeType;
         }
         //通过科技树类型获取简化科技树组件（兵营，油库，飞机库，bs港口）
         public static CfgTreeNode[] GetTreeNodes(BuffTreeType treeType){
             // Sorted by index so callers get nodes in tree order whatever order the table
             // enumerates in.
-            var nodes = CfgTreeNode.GetAll().Where(e => e.Value.treeType == treeType).Select(kvp => kvp.Value).OrderBy(v => v.index).ToArray();
+            var nodes = RepositoryDao<CfgTreeNode>.GetAll().Where(e => e.Value.treeType == treeType).Select(kvp => kvp.Value).OrderBy(v => v.index).ToArray();
             return nodes;
         }
         //通过建筑repoid获取科技树节点信息
         public static CfgTreeNode GetTreeNode(string dataId){
-            return CfgTreeNode.Get(dataId);
+            return RepositoryDao<CfgTreeNode>.Get(dataId);
         }
         public static Dictionary<string, UsrThing> GetUsrThings(){
             var acc = GameAccountService.GetUsrGameAccount();

@@ -23,7 +23,7 @@ namespace View
 
         private event Action OnDispose;
 
-        protected List<Tuple<BaseVM, PropertyChangedEventHandler>> propertyChangedEventHandlers = new List<Tuple<BaseVM, PropertyChangedEventHandler>>();
+        protected List<ViewModel.Tuple<BaseVM, PropertyChangedEventHandler>> propertyChangedEventHandlers = new List<ViewModel.Tuple<BaseVM, PropertyChangedEventHandler>>();
 
         protected virtual void Start()
         {
@@ -162,9 +162,9 @@ namespace View
         /// <summary>
         /// The lambda must be a plain property access such as vm =&gt; vm.closed; method calls and
         /// fields are rejected up front. The callback runs when PropertyChanged reports that
-        /// property's name.
+        /// property's name; with updateRegardless it also runs once now, before any change.
         /// </summary>
-        public void Bind<TViewModel, TProperty>(TViewModel viewModel, Expression<Func<TViewModel, TProperty>> propertyLambda, EventDelegate.Callback callback) where TViewModel : BaseVM
+        public void Bind<TViewModel, TProperty>(TViewModel viewModel, Expression<Func<TViewModel, TProperty>> propertyLambda, EventDelegate.Callback callback, bool updateRegardless = false) where TViewModel : BaseVM
         {
             if (propertyLambda == null)
             {
@@ -191,7 +191,9 @@ namespace View
                     });
 
             viewModel.PropertyChanged += handler;
-            propertyChangedEventHandlers.Add(new Tuple<BaseVM, PropertyChangedEventHandler>(viewModel, handler));
+            propertyChangedEventHandlers.Add(new ViewModel.Tuple<BaseVM, PropertyChangedEventHandler>(viewModel, handler));
+            if (updateRegardless && callback != null)
+                callback();
         }
 
         /// <summary>
@@ -207,7 +209,7 @@ namespace View
                     });
 
             viewModel.PropertyChanged += handler;
-            propertyChangedEventHandlers.Add(new Tuple<BaseVM, PropertyChangedEventHandler>(viewModel, handler));
+            propertyChangedEventHandlers.Add(new ViewModel.Tuple<BaseVM, PropertyChangedEventHandler>(viewModel, handler));
         }
 
         /// <summary>
@@ -253,7 +255,7 @@ namespace View
                     });
 
             viewModel.PropertyChanged += handler;
-            propertyChangedEventHandlers.Add(new Tuple<BaseVM, PropertyChangedEventHandler>(viewModel, handler));
+            propertyChangedEventHandlers.Add(new ViewModel.Tuple<BaseVM, PropertyChangedEventHandler>(viewModel, handler));
 
             var setValue = (TProperty)propInfo.GetValue(viewModel, null);
             targetField.SetValue(this, setValue);
@@ -359,12 +361,12 @@ namespace View
             OnDispose += onDispose;
         }
 
-        public void Bind<TViewModel, TProperty>(UILabel label, TViewModel viewModel, Expression<Func<TViewModel, TProperty>> propertyLambda, bool localize = true) where TViewModel : BaseVM
+        public void Bind<TViewModel, TProperty>(UILabel label, TViewModel viewModel, Expression<Func<TViewModel, TProperty>> propertyLambda, bool localize = true, bool updateRegardless = false, bool usekeyPopTextWhenChange = false) where TViewModel : BaseVM
         {
             if (label == null)
                 return;
 
-            var handler = label.Bind(viewModel, propertyLambda, localize);
+            var handler = label.Bind(viewModel, propertyLambda, localize, updateRegardless, usekeyPopTextWhenChange);
             Action onDispose = () => { viewModel.PropertyChanged -= handler; };
 
             OnDispose += onDispose;
@@ -381,12 +383,21 @@ namespace View
             OnDispose += onDispose;
         }
 
-        public void Bind<TViewModel, TProperty>(UISprite sprite, TViewModel viewModel, Expression<Func<TViewModel, TProperty>> propertyLambda) where TViewModel : BaseVM
+        public void Bind<TViewModel, TProperty>(UISprite sprite, TViewModel viewModel, Expression<Func<TViewModel, TProperty>> propertyLambda, bool updateRegardless = false) where TViewModel : BaseVM
+        {
+            Bind(sprite, viewModel, propertyLambda, null, null, updateRegardless);
+        }
+
+        /// <summary>
+        /// convert turns the value into the sprite name (null: the value's text, through
+        /// Language); onChange runs after each update of the sprite.
+        /// </summary>
+        public void Bind<TViewModel, TProperty>(UISprite sprite, TViewModel viewModel, Expression<Func<TViewModel, TProperty>> propertyLambda, Func<TProperty, string> convert, EventDelegate.Callback onChange, bool updateRegardless = false) where TViewModel : BaseVM
         {
             if (sprite == null)
                 return;
 
-            var handler = sprite.Bind(viewModel, propertyLambda);
+            var handler = sprite.Bind(viewModel, propertyLambda, updateRegardless, convert, onChange);
             Action onDispose = () => { viewModel.PropertyChanged -= handler; };
 
             OnDispose += onDispose;
@@ -446,9 +457,9 @@ namespace View
             OnDispose += onDispose;
         }
 
-        public void Bind<TViewModel>(UISliderCombo input, TViewModel viewModel, Expression<Func<TViewModel, int>> propertyLambda) where TViewModel : BaseVM
+        public void Bind<TViewModel>(UISliderCombo input, TViewModel viewModel, Expression<Func<TViewModel, int>> propertyLambda, Func<int, int> convert = null, EventDelegate.Callback onChange = null) where TViewModel : BaseVM
         {
-            var bindAction = input.Bind(viewModel, propertyLambda);
+            var bindAction = input.Bind(viewModel, propertyLambda, convert, onChange);
             Action onDispose = () =>
             {
                 input.Unbind(bindAction);
@@ -564,7 +575,7 @@ namespace View
             callback();
         }
 
-        public void CallWithFade(EventDelegate.Callback callback, bool fadeOut, bool fadeIn, float fadeOutTime = 0.15f, float fadeInTime = 0.4f)
+        public void CallWithFade(EventDelegate.Callback callback, bool fadeOut = true, bool fadeIn = true, float fadeOutTime = 0.15f, float fadeInTime = 0.4f)
         {
             StartCoroutine(CallbackWithFade(callback, fadeOut, fadeIn, fadeOutTime, fadeInTime));
         }

@@ -133,7 +133,7 @@ namespace View {
             // Stun comes from its own flag; confusion and slow are bit tests on the status flags,
             // so both can show at once.
             this.stunEffect.SetActive(this.viewModel.stunned);
-            this.confuseEffect.SetActive((((int) (this.viewModel.status & Model.StatusEffect.Confusion)) > 0));
+            this.confuseEffect.SetActive((((int) (this.viewModel.status & Model.StatusEffect.Confuse)) > 0));
             this.slowEffect.SetActive((((int) (this.viewModel.status & Model.StatusEffect.Slow)) > 0));
         }
         private void UpdateShowUI() {

@@ -76,7 +76,7 @@ namespace View
             // The sprite collection is looked up once and cached for later icon changes.
             if(spriteCollection == null){
                 SpriteCollectionManager.CreateInstance();
-                spriteCollection = USingleton.GameSingleton<SpriteCollectionManager>.Instance.GetCollection("05_Prefabs/UI/SubMap/SubMapCollection_common");
+                spriteCollection = SpriteCollectionManager.Instance.GetCollection("05_Prefabs/UI/SubMap/SubMapCollection_common");
             }
             srCapital.sprite = spriteCollection.GetSprite(viewModel.icon);
 

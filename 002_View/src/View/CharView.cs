@@ -5,6 +5,7 @@ namespace View
     using System.Runtime.CompilerServices;
     using UnityEngine;
     using ViewModel;
+    using Model;
     using UnitySteer.Behaviors;
 
     [ViewAttribute("05_Prefabs/Battle/Char")]

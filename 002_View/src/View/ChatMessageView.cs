@@ -3,6 +3,7 @@ namespace View
     using System.Linq.Expressions;
     using UnityEngine;
 	using ViewModel;
+	using ChatMessageType = ViewModel.ChatMessageVM.ChatMessageType;
 
     [ViewAttribute("05_Prefabs/UI/Chat/chat message")]
 	public class ChatMessageView : UIView

@@ -40,8 +40,8 @@ namespace View
             // collections.
             if(spriteCollection == null){
                 SpriteCollectionManager.CreateInstance();
-                spriteCollection = USingleton.GameSingleton<SpriteCollectionManager>.Instance.GetCollection("05_Prefabs/UI/SubMap/SubMapCollection_common");
-                spriteCollectionCapital = USingleton.GameSingleton<SpriteCollectionManager>.Instance.GetCollection(string.Format("05_Prefabs/UI/SubMap/SubMapCollection_{0}", viewModel.capitalName));
+                spriteCollection = SpriteCollectionManager.Instance.GetCollection("05_Prefabs/UI/SubMap/SubMapCollection_common");
+                spriteCollectionCapital = SpriteCollectionManager.Instance.GetCollection(string.Format("05_Prefabs/UI/SubMap/SubMapCollection_{0}", viewModel.capitalName));
             }
             srBg.sprite = spriteCollection.GetSprite(viewModel.bg);
 

@@ -129,9 +129,10 @@ public static class NGUIExtensions
 		}
 	}
 	/// <summary>
-	/// Writes the slider's val to the int property on every slider change.
+	/// Writes the slider's val to the int property on every slider change, through convert when
+	/// given, and then calls onChange when given.
 	/// </summary>
-	public static EventDelegate.Callback Bind<TViewModel> (this UISliderCombo input, TViewModel viewModel, Expression<Func<TViewModel, int>> propertyLambda) where TViewModel:BaseVM
+	public static EventDelegate.Callback Bind<TViewModel> (this UISliderCombo input, TViewModel viewModel, Expression<Func<TViewModel, int>> propertyLambda, Func<int, int> convert = null, EventDelegate.Callback onChange = null) where TViewModel:BaseVM
 	{
 		if (propertyLambda == null)
 		{
@@ -153,7 +154,8 @@ public static class NGUIExtensions
 		if (propInfo != null)
 		{
 			var callback = new EventDelegate.Callback(() => {
-				propInfo.SetValue(viewModel, input.val, new object[]{});
+				propInfo.SetValue(viewModel, convert != null ? convert (input.val) : input.val, new object[]{});
+				if (onChange != null) onChange ();
 			});
 			input.Bind (callback);
 			return callback;
@@ -300,8 +302,10 @@ public static class NGUIExtensions
 	/// <summary>
 	/// With localize set, a value that is a key in Language shows its translation, and any other
 	/// value shows as its own text. For example, the value 5 shows "5" unless "5" is a key.
+	/// With updateRegardless a null value is written too (as empty text) instead of being skipped.
+	/// With usekeyPopTextWhenChange the label pops (scales up and back) when a change alters its text.
 	/// </summary>
-	public static PropertyChangedEventHandler Bind<TViewModel,TProperty> (this UILabel label, TViewModel viewModel, Expression<Func<TViewModel, TProperty>> propertyLambda, bool localize = true) where TViewModel:BaseVM
+	public static PropertyChangedEventHandler Bind<TViewModel,TProperty> (this UILabel label, TViewModel viewModel, Expression<Func<TViewModel, TProperty>> propertyLambda, bool localize = true, bool updateRegardless = false, bool usekeyPopTextWhenChange = false) where TViewModel:BaseVM
 	{
 		if (propertyLambda == null)
 		{
@@ -321,6 +325,9 @@ public static class NGUIExtensions
 		}
 
 		var value = propInfo.GetValue (viewModel, null);
+		if (value == null && updateRegardless)
+			value = string.Empty;
+		var labelScale = label.transform.localScale;
 		if (value != null) 
 		{
 			if (localize) 
@@ -339,9 +346,12 @@ public static class NGUIExtensions
 			if (args.PropertyName == propInfo.Name) 
 			{
 				var newValue = propInfo.GetValue(viewModel, null);
+				if (newValue == null && updateRegardless)
+					newValue = string.Empty;
 				if (newValue != null) 
 				{
 					var str = newValue.ToString();
+					var oldText = label.text;
 					if (capturedLocalize) 
 					{
 						label.text = Language.Has (str) ? Language.Get (str) : str;
@@ -349,6 +359,11 @@ public static class NGUIExtensions
 					else 
 					{
 						label.text = str;
+					}
+					if (usekeyPopTextWhenChange && label.text != oldText)
+					{
+						label.transform.localScale = labelScale * 1.2f;
+						TweenScale.Begin (label.gameObject, 0.2f, labelScale);
 					}
 				}
 
@@ -359,7 +374,12 @@ public static class NGUIExtensions
 		return handler;
 	}
 
-	public static PropertyChangedEventHandler Bind<TViewModel,TProperty> (this UISprite sprite, TViewModel viewModel, Expression<Func<TViewModel, TProperty>> propertyLambda) where TViewModel:BaseVM
+	/// <summary>
+	/// convert, when given, turns the value into the sprite name in place of the Language lookup;
+	/// onChange, when given, runs after each change. updateRegardless writes a null value too, as
+	/// an empty sprite name.
+	/// </summary>
+	public static PropertyChangedEventHandler Bind<TViewModel,TProperty> (this UISprite sprite, TViewModel viewModel, Expression<Func<TViewModel, TProperty>> propertyLambda, bool updateRegardless = false, Func<TProperty, string> convert = null, EventDelegate.Callback onChange = null) where TViewModel:BaseVM
 	{
 		if (propertyLambda == null)
 		{
@@ -379,7 +399,11 @@ public static class NGUIExtensions
 		}
 
 		var value = propInfo.GetValue (viewModel, null);
-		if (value != null) 
+		if (value == null && updateRegardless)
+			sprite.spriteName = string.Empty;
+		else if (convert != null)
+			sprite.spriteName = convert ((TProperty)value);
+		else if (value != null) 
 		{
 			// Sprite names also go through Language, so a key can map to a different sprite per
 			// language.
@@ -390,11 +414,17 @@ public static class NGUIExtensions
 			if (args.PropertyName == propInfo.Name) 
 			{
 				var newValue = propInfo.GetValue(viewModel, null);
-				if (newValue != null) 
+				if (newValue == null && updateRegardless)
+					sprite.spriteName = string.Empty;
+				else if (convert != null)
+					sprite.spriteName = convert ((TProperty)newValue);
+				else if (newValue != null) 
 				{
 					var str = newValue.ToString();
 					sprite.spriteName = Language.Has (str) ? Language.Get (str) : str;
 				}
+				if (onChange != null)
+					onChange ();
 
 			}
 		};

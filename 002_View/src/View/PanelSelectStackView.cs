@@ -15,6 +15,13 @@ namespace View {
         [SerializeField] private UIButton btnClose;
         [SerializeField] private UISprite sptIcon;
 
+        public UILabel itemName;
+        public UILabel message;
+        public UITextureExt icon;
+        public UILabel val;
+        public UISlider sliderControl;
+        public UITweener tweenerVal;
+
         // ================================================================================
         public new PanelSelectStackVM viewModel {
             get { return (PanelSelectStackVM)base.viewModel; }
@@ -48,6 +55,24 @@ namespace View {
             // The minimum is step, so the player can never pick zero. For example, step 5 and max
             // 20 allows 5 up to 20.
             slider.Setup(viewModel.step, viewModel.max, viewModel.val, viewModel.step);
+        }
+
+        // ================================================================================
+        protected void Setup()
+        {
+            message.text = Language.Get(viewModel.message);
+            itemName.text = Language.Get(viewModel.itemName);
+            icon.url = viewModel.icon;
+            sliderControl.numberOfSteps = (viewModel.max - 1) / viewModel.step+1;
+            sliderControl.value = 0;
+            val.text = "X" + 1;
+        }
+        public void OnSliderChange(float e)
+        {
+            // Maps slider position 0..1 onto 1..max, so the left end gives 1 and the right end
+            // gives max; with max 10, position 1 gives 10.
+            viewModel.val = Mathf.RoundToInt(e * (viewModel.max - 1)) + 1;
+            val.text = $"X {viewModel.val}";
         }
     }
 }

@@ -65,5 +65,50 @@ namespace View {
 
             sdkboxReview.Show(true);
         }
+
+        // ================================================================================
+        // Tap handlers a prefab can call by name.
+        public void TapGameLanguage()
+        {
+            viewModel.S1Language();
+        }
+        public void TapSfx()
+        {
+            viewModel.S2Sound();
+        }
+        public void TapDisplay()
+        {
+            viewModel.S3Display();
+        }
+        public void TapPushNotification()
+        {
+            viewModel.S4PushNotification();
+        }
+        public void TapHelpAndSupport()
+        {
+            viewModel.S5Help();
+        }
+        public void TapEula()
+        {
+            viewModel.Eula();
+        }
+        public void TapPrivacyPolicy()
+        {
+            viewModel.PrivacyPolicy();
+        }
+        public void TapTermsOfUse()
+        {
+            viewModel.TermsOfUse();
+        }
+        public void TapGameAccountSetting()
+        {
+            viewModel.S0Account();
+        }
+        public void TapResetGame()
+        {
+        }
+        public void TapLink3()
+        {
+        }
     }
 }

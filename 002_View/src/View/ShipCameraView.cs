@@ -4,6 +4,7 @@ namespace View
     using UnityEngine.UI;
     using UnityEngine.SceneManagement;
     using ViewModel;
+    using Model;
 
     [ViewAttribute("05_Prefabs/Camera/Ship Camera")]
     public class ShipCameraView : BaseView

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Gamelogic.Grids2;
-using Gamelogic.Grids2.GridGraphRendering;
 using System.Collections;
 using System.Collections.Generic;
 using Service;

@@ -58,12 +58,12 @@ namespace ViewModel
 			((AppView)singleObj.view).GarbageCollect();
 		}
 
-		public static void LoadLevel(string levelName, bool fadeOut, bool fadeIn)
+		public static void LoadLevel(string levelName, bool fadeOut = true, bool fadeIn = true, bool keepVM = false, bool garbageCollect = false)
 		{
 			// get
 			AppVM singleObj = VMManager.ResolveSingle<AppVM>(e => (e.closed == false));
 			if (singleObj == null) singleObj = CreateViewModel<AppVM>();
-			((AppView)singleObj.view).LoadLevel(levelName, fadeOut, fadeIn);
+			((AppView)singleObj.view).LoadLevel(levelName, fadeOut, fadeIn, keepVM, garbageCollect);
 		}
 
 		public static void CallCoroutine(Action action, float delay = 0.0f)

@@ -767,7 +767,7 @@ namespace ViewModel
 		{
 			// This returns true only for an unfinished ConstructUpgradeThing quest that targets
 			// the config of this building's type. With no building, the type None is compared.
-			if (usrQuest.questType == QuestType.ConstructUpgradeThing && usrQuest.progress < 1f)
+			if (usrQuest.questType == QuestType.Building && usrQuest.progress < 1f)
 			{
 				ThingType t = ThingType.None;
 				if (usrBuilding != null)

@@ -473,7 +473,7 @@ namespace ViewModel
                         (building.thingType == ThingType.DsLandYard && shipType == CharacterClass.LandRanger) ||
                         (building.thingType == ThingType.BsYard && shipType == CharacterClass.Battleship))
                     {
-                        if(building.prodStatus != ProdStatus.IDLE)
+                        if(building.prodStatus != BuildingStatus.Idle)
                         {
                             return false;
                         }
@@ -1776,7 +1776,7 @@ namespace ViewModel
             {
                 // If the yard is already producing, the panel is closed and the step counts as
                 // done, so the queue moves on instead of stalling.
-                if(vm.usrBuilding.prodStatus != ProdStatus.IDLE)
+                if(vm.usrBuilding.prodStatus != BuildingStatus.Idle)
                 {
                     this.CloseVM<PanelCreateTroopVM>();
                     return true;

@@ -144,13 +144,13 @@ namespace ViewModel
         /// Creates a view model of type T and a view model passed as a Bundle data (if provided).
         /// </summary>
         /// <typeparam name="T">Type of the view model to handle.</typeparam>
-        /// <param name="bundleParameter">View model handled as a parameter.</param>
+        /// <param name="parameterBundle">View model handled as a parameter.</param>
         /// <returns>Handled view model of type T.</returns>
-        protected static T CreateViewModel<T>(VMBundle bundleParameter = null) where T : BaseVM
+        protected static T CreateViewModel<T>(VMBundle parameterBundle = null) where T : BaseVM
         {
             // T needs a public constructor taking a VMBundle. Otherwise GetConstructor returns
             // null and this line throws.
-            T vm = (T)typeof(T).GetConstructor(new Type[] { typeof(VMBundle) }).Invoke(new object[] { bundleParameter });
+            T vm = (T)typeof(T).GetConstructor(new Type[] { typeof(VMBundle) }).Invoke(new object[] { parameterBundle });
             object[] attrs = typeof(T).GetCustomAttributes(typeof(ViewModelAttribute), false);
 
             // Returns null when T has no ViewModelAttribute, its view type has no ViewAttribute,
@@ -293,7 +293,7 @@ namespace ViewModel
             }
         }
 
-        public void CallWithFade(Action action, bool fadeOut, bool fadeIn, float fadeOutTime = 0.15f, float fadeInTime = 0.4f)
+        public void CallWithFade(Action action, bool fadeOut = true, bool fadeIn = true, float fadeOutTime = 0.15f, float fadeInTime = 0.4f)
         {
             // As with the fade-out, a null action skips the whole transition. The times are passed
             // to the view unchanged.

@@ -4,7 +4,7 @@ using View;
 namespace ViewModel
 {
 	[ViewModel(typeof(BattleBalanceTestView))]
-	public class BattleBalanceTestVM : global::BaseVM
+	public class BattleBalanceTestVM : BaseVM
 	{
 		public BattleBalanceTestVM(VMBundle parameterBundle = null) : base(null)
 		{

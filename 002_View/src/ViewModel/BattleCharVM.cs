@@ -553,7 +553,7 @@ namespace ViewModel
 
             // Skill range times the range multiplier times 13 gives scene units. For example,
             // range 10 with multiplier 1.5 gives 195.
-            battleRange = character.basicSkill.gAction.cfgBattleAction.range * character.rangeMult * 13 * 1;
+            battleRange = (float)(character.basicSkill.gAction.cfgBattleAction.range * character.rangeMult * 13 * 1);
 
             characterHandler += this.Bind(character, c => c.state, UpdateState);
             characterHandler += this.Bind(character, c => c.target, UpdateTarget);
@@ -629,8 +629,8 @@ namespace ViewModel
 
         void UpdateStatus()
         {
-            // Stasis maps to stunned and Confuse to confused. Other flags reach only status.
-            stunned = (int)(character.status & StatusEffect.Stasis) > 0;
+            // Stunned maps to stunned and Confuse to confused. Other flags reach only status.
+            stunned = (int)(character.status & StatusEffect.Stunned) > 0;
             confused = (int)(character.status & StatusEffect.Confuse) > 0;
             _status = character.status;
             OnPropertyChanged(() => status);
@@ -737,7 +737,7 @@ namespace ViewModel
             sName = action.sName;
             isUltimateProjectile = (character.state == CharState.AnimateUltimate);
             eName = action.eName;
-            pSpeed = action.pSpeed;
+            pSpeed = (float)action.pSpeed;
             pWait = action.pWait;
             pFromSelf = action.pFromSelf;
             pToSelf = action.pToSelf;

@@ -131,7 +131,7 @@ namespace ViewModel
                 icon = string.Empty;
                 switch (modifierType)
                 {
-                    case ModifierType.Body:
+                    case ModifierType.Atk:
                     default:
                         name = string.Empty;
                         desc = "Choose a part";

@@ -133,7 +133,7 @@ namespace ViewModel
             this.character = character;
             // Derived from the class flags on each bind, so swapping to a ship of another class
             // updates it too.
-            this.isBattleShip = character.classType.HasFlag(ClassType.BattleShip);
+            this.isBattleShip = character.classType.HasFlag(CharacterClass.Battleship);
         }
 
         public void ChangeAvatar(GCharacter _character)

@@ -73,7 +73,7 @@ namespace ViewModel
 
         public enum ChatMessageType
         {
-            Send, Receive
+            Send, Receive, YouAreSender = Send
         }
 
         private string _name = string.Empty;

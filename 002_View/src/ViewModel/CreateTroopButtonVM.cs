@@ -273,7 +273,7 @@ namespace ViewModel
 					lockedBs = false;
 
 					// Grade 1 is always open; grades 2 to 4 need an account thing of the matching
-					// type whose status is NoError, otherwise the unlock hint text is shown.
+					// type whose status is Idle (built, not busy), otherwise the unlock hint text is shown.
 					if (cfgShip.grade == 1) {
 						lockedTroop = false;
 					} else if (cfgShip.grade == 2) {
@@ -281,21 +281,21 @@ namespace ViewModel
 						// matches, so thing is null then, and only the first matching entry is
 						// checked.
 						var thing = acc.thingDict.FirstOrDefault(e => e.Value.thingType == ThingType.Cv2).Value;
-						if (thing != null && thing.status == Status.NoError) {
+						if (thing != null && thing.status == BuildingStatus.Idle) {
 							lockedTroop = false;
 						} else { 
 							lockedText = Service.GameAccountService.GetUnlockFeatureText(ThingType.Cv2); 
 						}
 					} else if (cfgShip.grade == 3) {
 						var thing = acc.thingDict.FirstOrDefault(e => e.Value.thingType == ThingType.Cv3).Value;
-						if (thing != null && thing.status == Status.NoError) {
+						if (thing != null && thing.status == BuildingStatus.Idle) {
 							lockedTroop = false;
 						} else { 
 							lockedText = Service.GameAccountService.GetUnlockFeatureText(ThingType.Cv3);
 						}
 					} else if (cfgShip.grade == 4) {
 						var thing = acc.thingDict.FirstOrDefault(e => e.Value.thingType == ThingType.Cv4).Value;
-						if (thing != null && thing.status == Status.NoError) {
+						if (thing != null && thing.status == BuildingStatus.Idle) {
 							lockedTroop = false;
 						} else { 
 							lockedText = Service.GameAccountService.GetUnlockFeatureText(ThingType.Cv4);
@@ -311,21 +311,21 @@ namespace ViewModel
 						lockedTroop = false;
 					} else if (cfgShip.grade == 2) {
 						var thing = acc.thingDict.FirstOrDefault(e => e.Value.thingType == ThingType.Ds2).Value;
-						if (thing != null && thing.status == Status.NoError) {
+						if (thing != null && thing.status == BuildingStatus.Idle) {
 							lockedTroop = false;
 						} else { 
 							lockedText = Service.GameAccountService.GetUnlockFeatureText(ThingType.Ds2);
 						}
 					} else if (cfgShip.grade == 3) {
 						var thing = acc.thingDict.FirstOrDefault(e => e.Value.thingType == ThingType.Ds3).Value;
-						if (thing != null && thing.status == Status.NoError) {
+						if (thing != null && thing.status == BuildingStatus.Idle) {
 							lockedTroop = false;
 						} else { 
 							lockedText = Service.GameAccountService.GetUnlockFeatureText(ThingType.Ds3);
 						}
 					} else if (cfgShip.grade == 4) {
 						var thing = acc.thingDict.FirstOrDefault(e => e.Value.thingType == ThingType.Ds4).Value;
-						if (thing != null && thing.status == Status.NoError) {
+						if (thing != null && thing.status == BuildingStatus.Idle) {
 							lockedTroop = false;
 						} else { 
 							lockedText = Service.GameAccountService.GetUnlockFeatureText(ThingType.Ds4);
@@ -342,7 +342,7 @@ namespace ViewModel
 					}
 					else if (cfgShip.grade == 2) {
 						var thing = acc.thingDict.FirstOrDefault(e => e.Value.thingType == ThingType.Fg2).Value;
-						if (thing != null && thing.status == Status.NoError) {
+						if (thing != null && thing.status == BuildingStatus.Idle) {
 							lockedTroop = false;
 						} else { 
 							lockedText = Service.GameAccountService.GetUnlockFeatureText(ThingType.Fg2);
@@ -350,7 +350,7 @@ namespace ViewModel
 					}
 					else if (cfgShip.grade == 3) {
 						var thing = acc.thingDict.FirstOrDefault(e => e.Value.thingType == ThingType.Fg3).Value;
-						if (thing != null && thing.status == Status.NoError) {
+						if (thing != null && thing.status == BuildingStatus.Idle) {
 							lockedTroop = false;
 						} else { 
 							lockedText = Service.GameAccountService.GetUnlockFeatureText(ThingType.Fg3);
@@ -358,7 +358,7 @@ namespace ViewModel
 					}
 					else if (cfgShip.grade == 4) {
 						var thing = acc.thingDict.FirstOrDefault(e => e.Value.thingType == ThingType.Fg4).Value;
-						if (thing != null && thing.status == Status.NoError) {
+						if (thing != null && thing.status == BuildingStatus.Idle) {
 							lockedTroop = false;
 						} else { 
 							lockedText = Service.GameAccountService.GetUnlockFeatureText(ThingType.Fg4);
@@ -374,21 +374,21 @@ namespace ViewModel
 						lockedTroop = false;
 					} else if (cfgShip.grade == 2) {
 						var thing = acc.thingDict.FirstOrDefault(e => e.Value.thingType == ThingType.CvLand2).Value;
-						if (thing != null && thing.status == Status.NoError) {
+						if (thing != null && thing.status == BuildingStatus.Idle) {
 							lockedTroop = false;
 						} else { 
 							lockedText = Service.GameAccountService.GetUnlockFeatureText(ThingType.CvLand2);
 						}
 					} else if (cfgShip.grade == 3) {
 						var thing = acc.thingDict.FirstOrDefault(e => e.Value.thingType == ThingType.CvLand3).Value;
-						if (thing != null && thing.status == Status.NoError) {
+						if (thing != null && thing.status == BuildingStatus.Idle) {
 							lockedTroop = false;
 						} else { 
 							lockedText = Service.GameAccountService.GetUnlockFeatureText(ThingType.CvLand3);
 						}
 					} else if (cfgShip.grade == 4) {
 						var thing = acc.thingDict.FirstOrDefault(e => e.Value.thingType == ThingType.CvLand4).Value;
-						if (thing != null && thing.status == Status.NoError) {
+						if (thing != null && thing.status == BuildingStatus.Idle) {
 							lockedTroop = false;
 						} else { 
 							lockedText = Service.GameAccountService.GetUnlockFeatureText(ThingType.CvLand4);
@@ -404,21 +404,21 @@ namespace ViewModel
 						lockedTroop = false;
 					} else if (cfgShip.grade == 2) {
 						var thing = acc.thingDict.FirstOrDefault(e => e.Value.thingType == ThingType.DsLand2).Value;
-						if (thing != null && thing.status == Status.NoError) {
+						if (thing != null && thing.status == BuildingStatus.Idle) {
 							lockedTroop = false;
 						} else { 
 							lockedText = Service.GameAccountService.GetUnlockFeatureText(ThingType.DsLand2);
 						}
 					} else if (cfgShip.grade == 3) {
 						var thing = acc.thingDict.FirstOrDefault(e => e.Value.thingType == ThingType.DsLand3).Value;
-						if (thing != null && thing.status == Status.NoError) {
+						if (thing != null && thing.status == BuildingStatus.Idle) {
 							lockedTroop = false;
 						} else { 
 							lockedText = Service.GameAccountService.GetUnlockFeatureText(ThingType.DsLand3);
 						}
 					} else if (cfgShip.grade == 4) {
 						var thing = acc.thingDict.FirstOrDefault(e => e.Value.thingType == ThingType.DsLand4).Value;
-						if (thing != null && thing.status == Status.NoError) {
+						if (thing != null && thing.status == BuildingStatus.Idle) {
 							lockedTroop = false;
 						} else { 
 							lockedText = Service.GameAccountService.GetUnlockFeatureText(ThingType.DsLand4);
@@ -435,7 +435,7 @@ namespace ViewModel
 					}
 					else if (cfgShip.grade == 2) {
 						var thing = acc.thingDict.FirstOrDefault(e => e.Value.thingType == ThingType.FgLand2).Value;
-						if (thing != null && thing.status == Status.NoError) {
+						if (thing != null && thing.status == BuildingStatus.Idle) {
 							lockedTroop = false;
 						} else { 
 							lockedText = Service.GameAccountService.GetUnlockFeatureText(ThingType.FgLand2);
@@ -443,7 +443,7 @@ namespace ViewModel
 					}
 					else if (cfgShip.grade == 3) {
 						var thing = acc.thingDict.FirstOrDefault(e => e.Value.thingType == ThingType.FgLand3).Value;
-						if (thing != null && thing.status == Status.NoError) {
+						if (thing != null && thing.status == BuildingStatus.Idle) {
 							lockedTroop = false;
 						} else { 
 							lockedText = Service.GameAccountService.GetUnlockFeatureText(ThingType.FgLand3);
@@ -451,7 +451,7 @@ namespace ViewModel
 					}
 					else if (cfgShip.grade == 4) {
 						var thing = acc.thingDict.FirstOrDefault(e => e.Value.thingType == ThingType.FgLand4).Value;
-						if (thing != null && thing.status == Status.NoError) {
+						if (thing != null && thing.status == BuildingStatus.Idle) {
 							lockedTroop = false;
 						} else { 
 							lockedText = Service.GameAccountService.GetUnlockFeatureText(ThingType.FgLand4);

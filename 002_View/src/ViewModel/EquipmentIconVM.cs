@@ -34,7 +34,7 @@ namespace ViewModel
             public bool levelLocked = false;
             public ButtonType btnType = ButtonType.None;
             public Model.ItemType itemType = ItemType.None;
-            public ItemStatus itemStatus = ItemStatus.None;
+            public ItemStatus itemStatus = ItemStatus.Normal;
 
             public bool needCounter = false;
 

@@ -1,6 +1,7 @@
 using Model.Atlas;
 using System.Collections.Generic;
 using Model.Game;
+using Model.Battle;
 using Model;
 using System.Linq;
 

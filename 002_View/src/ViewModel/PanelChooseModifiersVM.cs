@@ -96,7 +96,7 @@ namespace ViewModel
             IEnumerable<KeyValuePair<string, CfgModifier>> cfgConsumableDict = null;
             // Attack shows every modifier that is not Support; any other type shows only its own
             // modifiers.
-            if (modifierType == ModifierType.Attack)
+            if (modifierType == ModifierType.Atk)
             {
                 cfgConsumableDict = 
                     RepositoryDao<CfgModifier>

@@ -7,7 +7,7 @@ using View;
 
 namespace ViewModel
 {
-    [ViewModelAttribute(typeof (PanelCreateTechView), null, null, null, null)]
+    [ViewModelAttribute(typeof (PanelCreateTechView))]
     public class PanelCreateTechVM : PanelCreateVM
     {
         public PanelCreateTechVM(VMBundle parameterBundle = null)

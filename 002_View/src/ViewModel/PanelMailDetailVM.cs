@@ -327,7 +327,7 @@ namespace ViewModel
 
             // Manual mails keep read state in the account's readMailIds list; other mails carry it
             // in their own status.
-            if (usrMail.mailType == MailType.Manual)
+            if (usrMail.mailType == MailType.SystemGameMail || usrMail.mailType == MailType.AllianceMessage)
                 unread = !acc.readMailIds.Contains(usrMail.id);
             else
                 unread = usrMail.mailStatus == MailStatus.Unread;

@@ -111,7 +111,7 @@ namespace ViewModel
                 );
             };
 
-            return Create(GuideStep.Smuggling, "Smuggling", "Smuggling","Smuggling", false, false, highlight, finishProgressFunc, null, accelerateFunc, minuteTofinishCallback, acc, 
+            return Create("Smuggling", "Smuggling","Smuggling", false, false, highlight, finishProgressFunc, null, accelerateFunc, minuteTofinishCallback, acc, 
                     g => g.smuggleProgress, g => g.timeToFinishSmuggle
                 );
         }

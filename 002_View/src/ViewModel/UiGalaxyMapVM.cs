@@ -263,7 +263,7 @@ namespace ViewModel
         {
             if (acc.selectedAdvQuest != null)
             {
-                if (acc.selectedAdvQuest.questType == QuestType.Primary ||
+                if (acc.selectedAdvQuest.questType == QuestType.Building ||
                 acc.selectedAdvQuest.questType == QuestType.Tech ||
                 acc.selectedAdvQuest.questType == QuestType.ShipBuilding ||
                 acc.selectedAdvQuest.questType == QuestType.CrewLevel ||

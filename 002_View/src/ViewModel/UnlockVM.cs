@@ -1,6 +1,8 @@
 using UnityEngine;
 using ViewModel;
 using View;
+using Model.Game;
+using Service;
 
 namespace ViewModel
 {

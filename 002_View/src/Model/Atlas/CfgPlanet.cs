@@ -196,8 +196,8 @@ namespace Model.Atlas
         {
             var include = new Dictionary<string, CfgPlanet>();
             RepositoryDao<CfgPlanet>.MergeDictionary(default(Dictionary<int, string>),default(Dictionary<int, string>));
-            RepositoryDao<CfgPlanet>.MergeNonCbDictionary(default(Dictionary<int, string>),default(Dictionary<int, string>));
-            RepositoryDao<CfgPlanet>.DeleteDictionary(new Dictionary<int, string>(),default(Dictionary<int, string>));
+            RepositoryDao<CfgPlanet>.MergeNonCbDictionary(default(Dictionary<int, string>), null);
+            RepositoryDao<CfgPlanet>.DeleteDictionary(new Dictionary<int, string>(), null);
         }
     }
 }

@@ -188,8 +188,8 @@ namespace Model.Atlas
         {
             var include = new Dictionary<string, UsrPlanet>();
             RepositoryDao<UsrPlanet>.MergeDictionary(default(Dictionary<VarType, double>),default(Dictionary<VarType, double>));
-            RepositoryDao<UsrPlanet>.MergeNonCbDictionary(default(Dictionary<VarType, double>),default(Dictionary<VarType, double>));
-            RepositoryDao<UsrPlanet>.DeleteDictionary(new Dictionary<VarType, double>(),default(Dictionary<VarType, double>));
+            RepositoryDao<UsrPlanet>.MergeNonCbDictionary(default(Dictionary<VarType, double>), null);
+            RepositoryDao<UsrPlanet>.DeleteDictionary(new Dictionary<VarType, double>(), null);
         }
     }
 }

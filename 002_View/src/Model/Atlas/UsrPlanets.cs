@@ -52,8 +52,8 @@ namespace Model.Atlas
         {
             var include = new Dictionary<string, UsrPlanets>();
             RepositoryDao<UsrPlanets>.MergeDictionary(default(Dictionary<string, UsrPlanet>),default(Dictionary<string, UsrPlanet>));
-            RepositoryDao<UsrPlanets>.MergeNonCbDictionary(default(Dictionary<string, UsrPlanet>),default(Dictionary<string, UsrPlanet>));
-            RepositoryDao<UsrPlanets>.DeleteDictionary(new Dictionary<string, UsrPlanet>(),default(Dictionary<string, UsrPlanet>));
+            RepositoryDao<UsrPlanets>.MergeNonCbDictionary(default(Dictionary<string, UsrPlanet>), null);
+            RepositoryDao<UsrPlanets>.DeleteDictionary(new Dictionary<string, UsrPlanet>(), null);
         }
     }
 }

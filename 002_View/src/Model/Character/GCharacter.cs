@@ -1932,7 +1932,7 @@ namespace Model.Character
                 }
                 if (!existingStatus)
                 {
-                    var newStatus = new GStatus(status: StatusEffect.Shield, round: round, duration: duration, potency: 1);
+                    var newStatus = new GStatus(status: StatusEffect.Shield, round: round, duration: duration, skillPower: 1);
                     statusList.Add(newStatus);
                 }
             }

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using MyRepository.ZeroFormatterCus;
+using CfgHintLineDao = Model.RepositoryDao<Model.Game.CfgHintLine>;
 using ZeroFormatter;
 
 namespace Model.Game

@@ -1,5 +1,6 @@
 using System;
-using MyRepository.ZeroFormatterCus;
+using CfgIapPackageDao = Model.RepositoryDao<Model.Game.CfgIapPackage>;
+using CfgRewardBundleDao = Model.RepositoryDao<Model.Game.CfgRewardBundle>;
 using Newtonsoft.Json;
 using ZeroFormatter;
 

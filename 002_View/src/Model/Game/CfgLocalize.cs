@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using MyRepository.ZeroFormatterCus;
+using CfgLocalizeDao = Model.RepositoryDao<Model.Game.CfgLocalize>;
 using Newtonsoft.Json;
 using ZeroFormatter;
 

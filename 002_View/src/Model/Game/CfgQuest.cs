@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using MyRepository.ZeroFormatterCus;
+using CfgQuestDao = Model.RepositoryDao<Model.Game.CfgQuest>;
 using Newtonsoft.Json;
 using ZeroFormatter;
 

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using MyRepository.ZeroFormatterCus;
+using CfgQuestSetDao = Model.RepositoryDao<Model.Game.CfgQuestSet>;
 using Newtonsoft.Json;
 using ZeroFormatter;
 

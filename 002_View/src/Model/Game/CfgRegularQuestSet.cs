@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using MyRepository.ZeroFormatterCus;
+using CfgRegularQuestSetDao = Model.RepositoryDao<Model.Game.CfgRegularQuestSet>;
 using Newtonsoft.Json;
 using ZeroFormatter;
 

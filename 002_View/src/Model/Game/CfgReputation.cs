@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using MyRepository.ZeroFormatterCus;
+using CfgReputationDao = Model.RepositoryDao<Model.Game.CfgReputation>;
 using Newtonsoft.Json;
 using ZeroFormatter;
 

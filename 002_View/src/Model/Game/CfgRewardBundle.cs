@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using MyRepository.ZeroFormatterCus;
+using CfgRewardBundleDao = Model.RepositoryDao<Model.Game.CfgRewardBundle>;
 using Newtonsoft.Json;
 using ZeroFormatter;
 

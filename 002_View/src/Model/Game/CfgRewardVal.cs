@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using MyRepository.ZeroFormatterCus;
+using CfgRewardValDao = Model.RepositoryDao<Model.Game.CfgRewardVal>;
 using Newtonsoft.Json;
 
 namespace Model.Game

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using MyRepository.ZeroFormatterCus;
+using CfgServerDao = Model.RepositoryDao<Model.Game.CfgServer>;
 using Newtonsoft.Json;
 using ZeroFormatter;
 

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using MyRepository.ZeroFormatterCus;
+using CfgStoryDao = Model.RepositoryDao<Model.Game.CfgStory>;
 using Newtonsoft.Json;
 using ZeroFormatter;
 

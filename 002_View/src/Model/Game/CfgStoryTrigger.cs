@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using MyRepository.ZeroFormatterCus;
+using CfgStoryTriggerDao = Model.RepositoryDao<Model.Game.CfgStoryTrigger>;
 using Newtonsoft.Json;
 
 namespace Model.Game

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using MyRepository.ZeroFormatterCus;
+using CfgVipDao = Model.RepositoryDao<Model.Game.CfgVip>;
 using Newtonsoft.Json;
 using ZeroFormatter;
 

@@ -1,5 +1,4 @@
 using System;
-using MyRepository.ZeroFormatterCus;
 using Newtonsoft.Json;
 using ZeroFormatter;
 

@@ -2749,7 +2749,7 @@ namespace Model.Game
                 // Needs a built building of this type whose production is idle.
                 if (entry.Value.thingType == thingType && entry.Value.level >= 1)
                 {
-                    if (entry.Value.prodStatus == ProdStatus.Idle)
+                    if (entry.Value.prodStatus == BuildingStatus.Idle)
                         return true;
                 }
             }

@@ -159,9 +159,9 @@ namespace Model.Game
         {
             var tempdict = new Dictionary<string, UsrMail>();
             
-            RepositoryDao<UsrMail>.MergeNonCbDictionary(default(Dictionary<string, int>), default(Dictionary<string, int>));
+            RepositoryDao<UsrMail>.MergeNonCbDictionary(default(Dictionary<string, int>), null);
             RepositoryDao<UsrMail>.MergeDictionary(default(Dictionary<string, int>), default(Dictionary<string, int>));
-            RepositoryDao<UsrMail>.DeleteDictionary(new Dictionary<string, int>(), default(Dictionary<string, int>), false);
+            RepositoryDao<UsrMail>.DeleteDictionary(new Dictionary<string, int>(), null, false);
         }
     }
 }

@@ -66,9 +66,9 @@ namespace Model.Game
         {
             var _tempdict = new Dictionary<string, UsrRewardVal>();
             
-            RepositoryDao<UsrRewardVal>.MergeNonCbDictionary(default(Dictionary<VarType, double>), default(Dictionary<VarType, double>));
+            RepositoryDao<UsrRewardVal>.MergeNonCbDictionary(default(Dictionary<VarType, double>), null);
             RepositoryDao<UsrRewardVal>.MergeDictionary(default(Dictionary<VarType, double>), default(Dictionary<VarType, double>));
-            RepositoryDao<UsrRewardVal>.DeleteDictionary(new Dictionary<VarType, double>(), default(Dictionary<VarType, double>), false);
+            RepositoryDao<UsrRewardVal>.DeleteDictionary(new Dictionary<VarType, double>(), null, false);
         }
     }
 }

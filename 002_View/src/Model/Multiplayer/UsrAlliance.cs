@@ -232,9 +232,9 @@ namespace Model.Multiplayer{
 		}
 		private void _unusedMethod(){
 			Dictionary<string, UsrAlliance> usrWalletMap = new Dictionary<string, UsrAlliance>();
-			RepositoryDao<UsrAlliance>.MergeNonCbDictionary(default(Dictionary<string,UsrVal>), default(Dictionary<string,UsrVal>));
+			RepositoryDao<UsrAlliance>.MergeNonCbDictionary(default(Dictionary<string,UsrVal>), null);
 			RepositoryDao<UsrAlliance>.MergeDictionary(default(Dictionary<string,UsrVal>), default(Dictionary<string,UsrVal>));
-			RepositoryDao<UsrAlliance>.DeleteDictionary(new Dictionary<string, UsrVal>(), default(Dictionary<string,UsrVal>), false);
+			RepositoryDao<UsrAlliance>.DeleteDictionary(new Dictionary<string, UsrVal>(), null, false);
 		}
 	}//end of UsrAlliance
 

@@ -43,7 +43,7 @@ namespace Model.SubMap
 		/// <summary>
 		/// Registers this cell in the local repository only when no entry with its id exists yet.
 		/// </summary>
-		override public void UpdateRepository(){Model.SubMap.RepositoryDao<Model.SubMap.UsrCell>.AddIfNotExist(this);}
+		override public void UpdateRepository(){Model.RepositoryDao<Model.SubMap.UsrCell>.AddIfNotExist(this);}
 	}
 	
     public partial class UsrCell

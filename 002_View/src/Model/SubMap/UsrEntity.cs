@@ -59,7 +59,7 @@ namespace Model.SubMap
 		/// <summary>
 		/// Adds this entity to the local repository unless its id is already stored.
 		/// </summary>
-		override public void UpdateRepository(){Model.SubMap.RepositoryDao<Model.SubMap.UsrEntity>.AddIfNotExist(this);}
+		override public void UpdateRepository(){Model.RepositoryDao<Model.SubMap.UsrEntity>.AddIfNotExist(this);}
 	}
 	
     public partial class UsrEntity

@@ -25,7 +25,7 @@ namespace Model.SubMap
 		/// <summary>
 		/// Adds this event to the local repository unless its id is already stored.
 		/// </summary>
-		override public void UpdateRepository(){Model.SubMap.RepositoryDao<Model.SubMap.UsrEvent>.AddIfNotExist(this);}
+		override public void UpdateRepository(){Model.RepositoryDao<Model.SubMap.UsrEvent>.AddIfNotExist(this);}
 	}
 }
 namespace Model.SubMap
@@ -52,6 +52,6 @@ namespace Model.SubMap
 		/// <summary>
 		/// Stored under its own type, separate from plain UsrEvent records.
 		/// </summary>
-		override public void UpdateRepository(){Model.SubMap.RepositoryDao<Model.SubMap.UsrCreateMineEvent>.AddIfNotExist(this);}
+		override public void UpdateRepository(){Model.RepositoryDao<Model.SubMap.UsrCreateMineEvent>.AddIfNotExist(this);}
 	}
 }

@@ -58,7 +58,7 @@ namespace Model.SubMap
 		[Index(34)]virtual public string status{ get{return _status;} set{SetDelayedProperty(ref _status, value, "status");}}
 		[Index(35)]virtual public DateTime statusEndAt{ get{return _statusEndAt;} set{SetDelayedProperty(ref _statusEndAt, value, "statusEndAt");}}
 
-		override public void UpdateRepository(){Model.SubMap.RepositoryDao<Model.SubMap.UsrFleetPos>.AddIfNotExist(this);}
+		override public void UpdateRepository(){Model.RepositoryDao<Model.SubMap.UsrFleetPos>.AddIfNotExist(this);}
 	}
 	
     public partial class UsrFleetPos

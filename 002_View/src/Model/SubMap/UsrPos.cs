@@ -33,7 +33,7 @@ namespace Model.SubMap
 		[Index(14)]virtual public string cellId{ get{return _cellId;} set{SetDelayedProperty(ref _cellId, value, "cellId");}}
 		[Index(15)]virtual public Vector3MF forward{ get{return _forward;} set{SetDelayedProperty(ref _forward, value, "forward");}}
 
-		override public void UpdateRepository(){Model.SubMap.RepositoryDao<Model.SubMap.UsrPos>.AddIfNotExist(this);}
+		override public void UpdateRepository(){Model.RepositoryDao<Model.SubMap.UsrPos>.AddIfNotExist(this);}
 	}
 	
     public partial class UsrPos

@@ -30,7 +30,7 @@ namespace Model.SubMap
 		/// <summary>
 		/// Adds this submap to the local repository unless its id is already stored.
 		/// </summary>
-		override public void UpdateRepository(){Model.SubMap.RepositoryDao<Model.SubMap.UsrSubMap>.AddIfNotExist(this);}
+		override public void UpdateRepository(){Model.RepositoryDao<Model.SubMap.UsrSubMap>.AddIfNotExist(this);}
 	}
 	
     public partial class UsrSubMap

@@ -15,7 +15,7 @@ namespace ZeroFormatter.DynamicObjectSegments
         /// use.
         /// </summary>
         readonly global::System.ArraySegment<byte> __originalBytes;
-        readonly ZeroFormatter.Segments.DirtyTracker __tracker;
+        readonly ZeroFormatter.DirtyTracker __tracker;
         /// <summary>
         /// This holds the last index found in the input, which may differ from 106 when the stored
         /// data has a different slot count.
@@ -138,7 +138,7 @@ namespace ZeroFormatter.DynamicObjectSegments
         /// The order is fixed: the tracker and last index must be set before any cache segment is
         /// built, because every segment is constructed from them.
         /// </summary>
-        public DerivedDictObjectSegment(ZeroFormatter.Segments.DirtyTracker dirtyTracker, global::System.ArraySegment<byte> originalBytes)
+        public DerivedDictObjectSegment(ZeroFormatter.DirtyTracker dirtyTracker, global::System.ArraySegment<byte> originalBytes)
         {
             {
                 // The ArraySegment's backing array is taken so the header can be read at absolute

@@ -14,7 +14,7 @@ namespace ZeroFormatter.DynamicObjectSegments.Model
         /// </summary>
         static readonly int[] __elementSizes = new int[]{0,0,12,1,0,4};
         readonly global::System.ArraySegment<byte> __originalBytes;
-        readonly global::DirtyTracker __tracker;
+        readonly global::ZeroFormatter.DirtyTracker __tracker;
         readonly int __binaryLastIndex;
         readonly byte[] __extraFixedBytes;
         ZeroFormatter.Segments.CacheSegment<TTypeResolver, string> _id;
@@ -26,7 +26,7 @@ namespace ZeroFormatter.DynamicObjectSegments.Model
         /// offset per index. The slice must stay valid for the life of this object, because reads
         /// go straight to it.
         /// </summary>
-        public CfgDocObjectSegment(global::DirtyTracker dirtyTracker, global::System.ArraySegment<byte> originalBytes)
+        public CfgDocObjectSegment(global::ZeroFormatter.DirtyTracker dirtyTracker, global::System.ArraySegment<byte> originalBytes)
         {
             var array = originalBytes.Array;
             this.__originalBytes = originalBytes;

@@ -41,7 +41,7 @@ namespace ZeroFormatter.DynamicObjectSegments.Model
             return global::ZeroFormatter.Segments.ObjectSegmentHelper.WriteSize(ref bytes, tryWriteOffset, offset, 5);
         }
     
-        public override global::Model.ConfigDataVersion Deserialize(ref byte[] bytes, int offset, global::DirtyTracker tracker, out int byteSize)
+        public override global::Model.ConfigDataVersion Deserialize(ref byte[] bytes, int offset, global::ZeroFormatter.DirtyTracker tracker, out int byteSize)
         {
             // The first int is the record's total size, and the returned segment covers exactly
             // that many bytes.

@@ -12,7 +12,7 @@ namespace ZeroFormatter.DynamicObjectSegments.Model
         /// </summary>
         static readonly int[] __elementSizes = new int[]{0,0,12,1,4,0};
         readonly global::System.ArraySegment<byte> __originalBytes;
-        readonly global::DirtyTracker __tracker;
+        readonly global::ZeroFormatter.DirtyTracker __tracker;
         readonly int __binaryLastIndex;
         readonly byte[] __extraFixedBytes;
         ZeroFormatter.Segments.CacheSegment<TTypeResolver, string> _id;
@@ -23,7 +23,7 @@ namespace ZeroFormatter.DynamicObjectSegments.Model
         /// The slice layout is size, then last index at +4, then per-index offsets. The original
         /// array is referenced, not copied.
         /// </summary>
-        public ConfigDataVersionObjectSegment(global::DirtyTracker dirtyTracker, global::System.ArraySegment<byte> originalBytes)
+        public ConfigDataVersionObjectSegment(global::ZeroFormatter.DirtyTracker dirtyTracker, global::System.ArraySegment<byte> originalBytes)
         {
             var array = originalBytes.Array;
             this.__originalBytes = originalBytes;

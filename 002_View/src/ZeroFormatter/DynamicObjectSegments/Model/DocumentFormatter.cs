@@ -32,7 +32,7 @@ namespace ZeroFormatter.DynamicObjectSegments.Model
             return global::ZeroFormatter.Segments.ObjectSegmentHelper.WriteSize(ref bytes, tryWriteOffset, offset, 0);
         }
     
-        public override global::Model.Document Deserialize(ref byte[] bytes, int offset, global::DirtyTracker tracker, out int byteSize)
+        public override global::Model.Document Deserialize(ref byte[] bytes, int offset, global::ZeroFormatter.DirtyTracker tracker, out int byteSize)
         {
             // A size of -1 means null. Otherwise the segment spans byteSize bytes of the input.
             byteSize = global::ZeroFormatter.Internal.BinaryUtil.ReadInt32(ref bytes, offset);

@@ -19,7 +19,7 @@ namespace ZeroFormatter.DynamicObjectSegments.Model
         {
             var segment = value as IZeroFormatterSegment;
             if (segment != null) return segment.Serialize(ref bytes, offset);
-            if (value == null)
+            if ((object)value == null)
             {
                 // A size of -1 marks null and takes only the 4 bytes of that int.
                 ZeroFormatter.Internal.BinaryUtil.WriteInt32(ref bytes, offset, -1);

@@ -38,7 +38,7 @@ namespace ZeroFormatter.DynamicObjectSegments.Model
             return global::ZeroFormatter.Segments.ObjectSegmentHelper.WriteSize(ref bytes, tryWriteOffset, offset, 4);
         }
     
-        public override global::Model.UsrBaseDoc Deserialize(ref byte[] bytes, int offset, global::DirtyTracker tracker, out int byteSize)
+        public override global::Model.UsrBaseDoc Deserialize(ref byte[] bytes, int offset, global::ZeroFormatter.DirtyTracker tracker, out int byteSize)
         {
             // The leading int is the total record size. -1 means null.
             byteSize = global::ZeroFormatter.Internal.BinaryUtil.ReadInt32(ref bytes, offset);

@@ -12,7 +12,7 @@ namespace ZeroFormatter.DynamicObjectSegments.Model
         /// </summary>
         static readonly int[] __elementSizes = new int[]{0,0,12,1,12};
         readonly global::System.ArraySegment<byte> __originalBytes;
-        readonly global::DirtyTracker __tracker;
+        readonly global::ZeroFormatter.DirtyTracker __tracker;
         readonly int __binaryLastIndex;
         readonly byte[] __extraFixedBytes;
         ZeroFormatter.Segments.CacheSegment<TTypeResolver, string> _id;
@@ -21,7 +21,7 @@ namespace ZeroFormatter.DynamicObjectSegments.Model
         /// <summary>
         /// Reads the last index from offset +4 of the slice. The slice must outlive this object.
         /// </summary>
-        public UsrBaseDocObjectSegment(global::DirtyTracker dirtyTracker, global::System.ArraySegment<byte> originalBytes)
+        public UsrBaseDocObjectSegment(global::ZeroFormatter.DirtyTracker dirtyTracker, global::System.ArraySegment<byte> originalBytes)
         {
             var array = originalBytes.Array;
             this.__originalBytes = originalBytes;

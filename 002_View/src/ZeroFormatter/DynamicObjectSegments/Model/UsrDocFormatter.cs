@@ -39,7 +39,7 @@ namespace ZeroFormatter.DynamicObjectSegments.Model
             return global::ZeroFormatter.Segments.ObjectSegmentHelper.WriteSize(ref bytes, tryWriteOffset, offset, 4);
         }
     
-        public override global::Model.UsrDoc Deserialize(ref byte[] bytes, int offset, global::DirtyTracker tracker, out int byteSize)
+        public override global::Model.UsrDoc Deserialize(ref byte[] bytes, int offset, global::ZeroFormatter.DirtyTracker tracker, out int byteSize)
         {
             // Reads the total size first. -1 marks a null record.
             byteSize = global::ZeroFormatter.Internal.BinaryUtil.ReadInt32(ref bytes, offset);

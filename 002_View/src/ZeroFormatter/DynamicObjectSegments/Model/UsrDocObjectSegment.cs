@@ -12,7 +12,7 @@ namespace ZeroFormatter.DynamicObjectSegments.Model
         /// </summary>
         static readonly int[] __elementSizes = new int[]{0,0,12,1,12};
         readonly global::System.ArraySegment<byte> __originalBytes;
-        readonly global::DirtyTracker __tracker;
+        readonly global::ZeroFormatter.DirtyTracker __tracker;
         readonly int __binaryLastIndex;
         readonly byte[] __extraFixedBytes;
         ZeroFormatter.Segments.CacheSegment<TTypeResolver, string> _id;
@@ -21,7 +21,7 @@ namespace ZeroFormatter.DynamicObjectSegments.Model
         /// <summary>
         /// The slice holds size, then last index at +4, then offsets. It is referenced, not copied.
         /// </summary>
-        public UsrDocObjectSegment(global::DirtyTracker dirtyTracker, global::System.ArraySegment<byte> originalBytes)
+        public UsrDocObjectSegment(global::ZeroFormatter.DirtyTracker dirtyTracker, global::System.ArraySegment<byte> originalBytes)
         {
             var array = originalBytes.Array;
             this.__originalBytes = originalBytes;

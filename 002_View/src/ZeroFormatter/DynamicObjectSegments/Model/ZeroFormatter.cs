@@ -70,7 +70,7 @@ namespace ZeroFormatter.DynamicObjectSegments.Model
         /// Any Int32 casts to the enum, so a number with no named member comes back as an unnamed
         /// value rather than failing.
         /// </summary>
-        public override global::Model.Formation Deserialize(ref byte[] bytes, int offset, ZeroFormatter.Internal.DirtyTracker tracker, out int byteSize)
+        public override global::Model.Formation Deserialize(ref byte[] bytes, int offset, ZeroFormatter.DirtyTracker tracker, out int byteSize)
         {
             // Always four bytes, matching GetLength.
             byteSize = 4;
@@ -118,7 +118,7 @@ namespace ZeroFormatter.DynamicObjectSegments.Model
         /// Reads only the flag when it is false. byteSize is still 5, so the caller skips the whole
         /// reserved slot.
         /// </summary>
-        public override global::Model.Formation? Deserialize(ref byte[] bytes, int offset, ZeroFormatter.Internal.DirtyTracker tracker, out int byteSize)
+        public override global::Model.Formation? Deserialize(ref byte[] bytes, int offset, ZeroFormatter.DirtyTracker tracker, out int byteSize)
         {
             // Set before the flag is read so both return paths report the same fixed slot size.
             byteSize = 5;
@@ -172,7 +172,7 @@ namespace ZeroFormatter.DynamicObjectSegments.Model
         /// <summary>
         /// Casts the stored Int32 back without checking that it names a member.
         /// </summary>
-        public override global::Model.GameActionType Deserialize(ref byte[] bytes, int offset, ZeroFormatter.Internal.DirtyTracker tracker, out int byteSize)
+        public override global::Model.GameActionType Deserialize(ref byte[] bytes, int offset, ZeroFormatter.DirtyTracker tracker, out int byteSize)
         {
             byteSize = 4;
             return (global::Model.GameActionType)ZeroFormatter.Internal.BinaryUtil.ReadInt32(ref bytes, offset);
@@ -210,7 +210,7 @@ namespace ZeroFormatter.DynamicObjectSegments.Model
         /// <summary>
         /// Reports five bytes consumed for both null and non-null.
         /// </summary>
-        public override global::Model.GameActionType? Deserialize(ref byte[] bytes, int offset, ZeroFormatter.Internal.DirtyTracker tracker, out int byteSize)
+        public override global::Model.GameActionType? Deserialize(ref byte[] bytes, int offset, ZeroFormatter.DirtyTracker tracker, out int byteSize)
         {
             byteSize = 5;
             var hasValue = ZeroFormatter.Internal.BinaryUtil.ReadBoolean(ref bytes, offset);
@@ -261,7 +261,7 @@ namespace ZeroFormatter.DynamicObjectSegments.Model
         /// <summary>
         /// Reads four bytes at offset. An unnamed number comes back as is.
         /// </summary>
-        public override global::Model.GameState Deserialize(ref byte[] bytes, int offset, ZeroFormatter.Internal.DirtyTracker tracker, out int byteSize)
+        public override global::Model.GameState Deserialize(ref byte[] bytes, int offset, ZeroFormatter.DirtyTracker tracker, out int byteSize)
         {
             byteSize = 4;
             return (global::Model.GameState)ZeroFormatter.Internal.BinaryUtil.ReadInt32(ref bytes, offset);
@@ -297,7 +297,7 @@ namespace ZeroFormatter.DynamicObjectSegments.Model
         /// <summary>
         /// A false flag yields null, but byteSize stays 5.
         /// </summary>
-        public override global::Model.GameState? Deserialize(ref byte[] bytes, int offset, ZeroFormatter.Internal.DirtyTracker tracker, out int byteSize)
+        public override global::Model.GameState? Deserialize(ref byte[] bytes, int offset, ZeroFormatter.DirtyTracker tracker, out int byteSize)
         {
             byteSize = 5;
             var hasValue = ZeroFormatter.Internal.BinaryUtil.ReadBoolean(ref bytes, offset);
@@ -348,7 +348,7 @@ namespace ZeroFormatter.DynamicObjectSegments.Model
         /// <summary>
         /// Casts the Int32 back without a range check.
         /// </summary>
-        public override global::Model.Gender Deserialize(ref byte[] bytes, int offset, ZeroFormatter.Internal.DirtyTracker tracker, out int byteSize)
+        public override global::Model.Gender Deserialize(ref byte[] bytes, int offset, ZeroFormatter.DirtyTracker tracker, out int byteSize)
         {
             byteSize = 4;
             return (global::Model.Gender)ZeroFormatter.Internal.BinaryUtil.ReadInt32(ref bytes, offset);
@@ -384,7 +384,7 @@ namespace ZeroFormatter.DynamicObjectSegments.Model
         /// <summary>
         /// Skips the value bytes when the flag is false, yet still reports 5.
         /// </summary>
-        public override global::Model.Gender? Deserialize(ref byte[] bytes, int offset, ZeroFormatter.Internal.DirtyTracker tracker, out int byteSize)
+        public override global::Model.Gender? Deserialize(ref byte[] bytes, int offset, ZeroFormatter.DirtyTracker tracker, out int byteSize)
         {
             byteSize = 5;
             var hasValue = ZeroFormatter.Internal.BinaryUtil.ReadBoolean(ref bytes, offset);
@@ -435,7 +435,7 @@ namespace ZeroFormatter.DynamicObjectSegments.Model
         /// <summary>
         /// Any Int32 casts back, including numbers with no named member.
         /// </summary>
-        public override global::Model.IsBuffNegative Deserialize(ref byte[] bytes, int offset, ZeroFormatter.Internal.DirtyTracker tracker, out int byteSize)
+        public override global::Model.IsBuffNegative Deserialize(ref byte[] bytes, int offset, ZeroFormatter.DirtyTracker tracker, out int byteSize)
         {
             byteSize = 4;
             return (global::Model.IsBuffNegative)ZeroFormatter.Internal.BinaryUtil.ReadInt32(ref bytes, offset);
@@ -471,7 +471,7 @@ namespace ZeroFormatter.DynamicObjectSegments.Model
         /// <summary>
         /// byteSize is 5 even when null is returned.
         /// </summary>
-        public override global::Model.IsBuffNegative? Deserialize(ref byte[] bytes, int offset, ZeroFormatter.Internal.DirtyTracker tracker, out int byteSize)
+        public override global::Model.IsBuffNegative? Deserialize(ref byte[] bytes, int offset, ZeroFormatter.DirtyTracker tracker, out int byteSize)
         {
             byteSize = 5;
             var hasValue = ZeroFormatter.Internal.BinaryUtil.ReadBoolean(ref bytes, offset);
@@ -522,7 +522,7 @@ namespace ZeroFormatter.DynamicObjectSegments.Model
         /// <summary>
         /// Casts the stored Int32 back without a check.
         /// </summary>
-        public override global::Model.IsBuilding Deserialize(ref byte[] bytes, int offset, ZeroFormatter.Internal.DirtyTracker tracker, out int byteSize)
+        public override global::Model.IsBuilding Deserialize(ref byte[] bytes, int offset, ZeroFormatter.DirtyTracker tracker, out int byteSize)
         {
             byteSize = 4;
             return (global::Model.IsBuilding)ZeroFormatter.Internal.BinaryUtil.ReadInt32(ref bytes, offset);
@@ -558,7 +558,7 @@ namespace ZeroFormatter.DynamicObjectSegments.Model
         /// <summary>
         /// Reports five bytes consumed on both paths.
         /// </summary>
-        public override global::Model.IsBuilding? Deserialize(ref byte[] bytes, int offset, ZeroFormatter.Internal.DirtyTracker tracker, out int byteSize)
+        public override global::Model.IsBuilding? Deserialize(ref byte[] bytes, int offset, ZeroFormatter.DirtyTracker tracker, out int byteSize)
         {
             byteSize = 5;
             var hasValue = ZeroFormatter.Internal.BinaryUtil.ReadBoolean(ref bytes, offset);
@@ -609,7 +609,7 @@ namespace ZeroFormatter.DynamicObjectSegments.Model
         /// <summary>
         /// Unnamed numbers come back as they are.
         /// </summary>
-        public override global::Model.IsForHq Deserialize(ref byte[] bytes, int offset, ZeroFormatter.Internal.DirtyTracker tracker, out int byteSize)
+        public override global::Model.IsForHq Deserialize(ref byte[] bytes, int offset, ZeroFormatter.DirtyTracker tracker, out int byteSize)
         {
             byteSize = 4;
             return (global::Model.IsForHq)ZeroFormatter.Internal.BinaryUtil.ReadInt32(ref bytes, offset);
@@ -645,7 +645,7 @@ namespace ZeroFormatter.DynamicObjectSegments.Model
         /// <summary>
         /// A false flag returns null after a five-byte skip.
         /// </summary>
-        public override global::Model.IsForHq? Deserialize(ref byte[] bytes, int offset, ZeroFormatter.Internal.DirtyTracker tracker, out int byteSize)
+        public override global::Model.IsForHq? Deserialize(ref byte[] bytes, int offset, ZeroFormatter.DirtyTracker tracker, out int byteSize)
         {
             byteSize = 5;
             var hasValue = ZeroFormatter.Internal.BinaryUtil.ReadBoolean(ref bytes, offset);
@@ -696,7 +696,7 @@ namespace ZeroFormatter.DynamicObjectSegments.Model
         /// <summary>
         /// Casts the Int32 back without a range check.
         /// </summary>
-        public override global::Model.IsForLandBattle Deserialize(ref byte[] bytes, int offset, ZeroFormatter.Internal.DirtyTracker tracker, out int byteSize)
+        public override global::Model.IsForLandBattle Deserialize(ref byte[] bytes, int offset, ZeroFormatter.DirtyTracker tracker, out int byteSize)
         {
             byteSize = 4;
             return (global::Model.IsForLandBattle)ZeroFormatter.Internal.BinaryUtil.ReadInt32(ref bytes, offset);
@@ -732,7 +732,7 @@ namespace ZeroFormatter.DynamicObjectSegments.Model
         /// <summary>
         /// byteSize stays 5 for null.
         /// </summary>
-        public override global::Model.IsForLandBattle? Deserialize(ref byte[] bytes, int offset, ZeroFormatter.Internal.DirtyTracker tracker, out int byteSize)
+        public override global::Model.IsForLandBattle? Deserialize(ref byte[] bytes, int offset, ZeroFormatter.DirtyTracker tracker, out int byteSize)
         {
             byteSize = 5;
             var hasValue = ZeroFormatter.Internal.BinaryUtil.ReadBoolean(ref bytes, offset);
@@ -783,7 +783,7 @@ namespace ZeroFormatter.DynamicObjectSegments.Model
         /// <summary>
         /// Reads back any Int32 as an IsResearch.
         /// </summary>
-        public override global::Model.IsResearch Deserialize(ref byte[] bytes, int offset, ZeroFormatter.Internal.DirtyTracker tracker, out int byteSize)
+        public override global::Model.IsResearch Deserialize(ref byte[] bytes, int offset, ZeroFormatter.DirtyTracker tracker, out int byteSize)
         {
             byteSize = 4;
             return (global::Model.IsResearch)ZeroFormatter.Internal.BinaryUtil.ReadInt32(ref bytes, offset);
@@ -819,7 +819,7 @@ namespace ZeroFormatter.DynamicObjectSegments.Model
         /// <summary>
         /// Reports five bytes consumed on both paths.
         /// </summary>
-        public override global::Model.IsResearch? Deserialize(ref byte[] bytes, int offset, ZeroFormatter.Internal.DirtyTracker tracker, out int byteSize)
+        public override global::Model.IsResearch? Deserialize(ref byte[] bytes, int offset, ZeroFormatter.DirtyTracker tracker, out int byteSize)
         {
             byteSize = 5;
             var hasValue = ZeroFormatter.Internal.BinaryUtil.ReadBoolean(ref bytes, offset);
@@ -870,7 +870,7 @@ namespace ZeroFormatter.DynamicObjectSegments.Model
         /// <summary>
         /// Casts the Int32 back without checking it.
         /// </summary>
-        public override global::Model.ItemStatus Deserialize(ref byte[] bytes, int offset, ZeroFormatter.Internal.DirtyTracker tracker, out int byteSize)
+        public override global::Model.ItemStatus Deserialize(ref byte[] bytes, int offset, ZeroFormatter.DirtyTracker tracker, out int byteSize)
         {
             byteSize = 4;
             return (global::Model.ItemStatus)ZeroFormatter.Internal.BinaryUtil.ReadInt32(ref bytes, offset);
@@ -906,7 +906,7 @@ namespace ZeroFormatter.DynamicObjectSegments.Model
         /// <summary>
         /// A false flag gives null, with byteSize still 5.
         /// </summary>
-        public override global::Model.ItemStatus? Deserialize(ref byte[] bytes, int offset, ZeroFormatter.Internal.DirtyTracker tracker, out int byteSize)
+        public override global::Model.ItemStatus? Deserialize(ref byte[] bytes, int offset, ZeroFormatter.DirtyTracker tracker, out int byteSize)
         {
             byteSize = 5;
             var hasValue = ZeroFormatter.Internal.BinaryUtil.ReadBoolean(ref bytes, offset);
@@ -957,7 +957,7 @@ namespace ZeroFormatter.DynamicObjectSegments.Model
         /// <summary>
         /// Unnamed numbers come back as they are.
         /// </summary>
-        public override global::Model.ItemType Deserialize(ref byte[] bytes, int offset, ZeroFormatter.Internal.DirtyTracker tracker, out int byteSize)
+        public override global::Model.ItemType Deserialize(ref byte[] bytes, int offset, ZeroFormatter.DirtyTracker tracker, out int byteSize)
         {
             byteSize = 4;
             return (global::Model.ItemType)ZeroFormatter.Internal.BinaryUtil.ReadInt32(ref bytes, offset);
@@ -993,7 +993,7 @@ namespace ZeroFormatter.DynamicObjectSegments.Model
         /// <summary>
         /// Reports five bytes consumed whether or not a value is present.
         /// </summary>
-        public override global::Model.ItemType? Deserialize(ref byte[] bytes, int offset, ZeroFormatter.Internal.DirtyTracker tracker, out int byteSize)
+        public override global::Model.ItemType? Deserialize(ref byte[] bytes, int offset, ZeroFormatter.DirtyTracker tracker, out int byteSize)
         {
             byteSize = 5;
             var hasValue = ZeroFormatter.Internal.BinaryUtil.ReadBoolean(ref bytes, offset);
@@ -1024,7 +1024,7 @@ namespace ZeroFormatter.DynamicObjectSegments.Model
         /// <summary>
         /// Casts the stored Int32 back with no range check. byteSize is always 4.
         /// </summary>
-        public override global::Model.MailStatus Deserialize(ref byte[] bytes, int offset, ZeroFormatter.Internal.DirtyTracker tracker, out int byteSize)
+        public override global::Model.MailStatus Deserialize(ref byte[] bytes, int offset, ZeroFormatter.DirtyTracker tracker, out int byteSize)
         {
             byteSize = 4;
             return (global::Model.MailStatus)ZeroFormatter.Internal.BinaryUtil.ReadInt32(ref bytes, offset);

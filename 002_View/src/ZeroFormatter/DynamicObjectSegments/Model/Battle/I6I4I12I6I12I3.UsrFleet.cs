@@ -85,7 +85,7 @@ namespace ZeroFormatter.DynamicObjectSegments.Model.Battle
         /// </summary>
         static readonly int[] __elementSizes = new int[] { 0, 0, 12, 1, 12, 0, 4, 0, 4, 0, 0 };
         readonly ArraySegment<byte> __originalBytes;
-        readonly global::ZeroFormatter.Segments.DirtyTracker __tracker;
+        readonly global::ZeroFormatter.DirtyTracker __tracker;
         readonly int __binaryLastIndex;
         readonly byte[] __extraFixedBytes;
         CacheSegment<TTypeResolver, string> _id;

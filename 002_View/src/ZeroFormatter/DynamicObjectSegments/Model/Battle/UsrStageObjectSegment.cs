@@ -21,7 +21,7 @@ namespace ZeroFormatter.DynamicObjectSegments.Model.Battle
         /// its second is the last member index recorded in the bytes.
         /// </summary>
         readonly ArraySegment<byte> __originalBytes;
-        readonly global::ZeroFormatter.Segments.DirtyTracker __tracker;
+        readonly global::ZeroFormatter.DirtyTracker __tracker;
         /// <summary>
         /// Can be lower than 37 when the record was written with fewer members. Fixed-length
         /// accessors for indexes above it then use __extraFixedBytes instead of the original
@@ -71,7 +71,7 @@ namespace ZeroFormatter.DynamicObjectSegments.Model.Battle
         /// Only slices and wraps the buffer here. No member value is decoded until its property is
         /// read.
         /// </summary>
-        public UsrStageObjectSegment(global::ZeroFormatter.Segments.DirtyTracker dirtyTracker, ArraySegment<byte> originalBytes)
+        public UsrStageObjectSegment(global::ZeroFormatter.DirtyTracker dirtyTracker, ArraySegment<byte> originalBytes)
         {
             var sourceBytes = originalBytes.Array;
             __originalBytes = originalBytes;

@@ -87,7 +87,7 @@ namespace ZeroFormatter.DynamicObjectSegments.Model.Character
         where TTypeResolver : global::ZeroFormatter.Formatters.ITypeResolver, new()
     {
         readonly global::System.ArraySegment<byte> __originalBytes;
-        readonly global::ZeroFormatter.Internal.DirtyTracker __tracker;
+        readonly global::ZeroFormatter.DirtyTracker __tracker;
         readonly int __binaryLastIndex;
         readonly byte[] __extraFixedBytes;
         /// <summary>
@@ -96,7 +96,7 @@ namespace ZeroFormatter.DynamicObjectSegments.Model.Character
         /// </summary>
         static readonly int[] __elementSizes = new int[] { 4, 4, 8, 4, 8 };
 
-        public CharElemStatObjectSegment(global::ZeroFormatter.Internal.DirtyTracker dirtyTracker, global::System.ArraySegment<byte> originalBytes)
+        public CharElemStatObjectSegment(global::ZeroFormatter.DirtyTracker dirtyTracker, global::System.ArraySegment<byte> originalBytes)
         {
             var __bytes = originalBytes.Array;
             __originalBytes = originalBytes;

@@ -103,7 +103,7 @@ namespace ZeroFormatter.DynamicObjectSegments.Model.Character
         where TTypeResolver : global::ZeroFormatter.Formatters.ITypeResolver, new()
     {
         readonly global::System.ArraySegment<byte> __originalBytes;
-        readonly global::ZeroFormatter.Internal.DirtyTracker __tracker;
+        readonly global::ZeroFormatter.DirtyTracker __tracker;
         readonly int __binaryLastIndex;
         readonly byte[] __extraFixedBytes;
         /// <summary>
@@ -113,7 +113,7 @@ namespace ZeroFormatter.DynamicObjectSegments.Model.Character
         /// </summary>
         static readonly int[] __elementSizes = new int[] { 4, 4, 4, 4, 4, 8, 8, 8, 8, 8, 8, 8 };
 
-        public CharStatObjectSegment(global::ZeroFormatter.Internal.DirtyTracker dirtyTracker, global::System.ArraySegment<byte> originalBytes)
+        public CharStatObjectSegment(global::ZeroFormatter.DirtyTracker dirtyTracker, global::System.ArraySegment<byte> originalBytes)
         {
             var __bytes = originalBytes.Array;
             __originalBytes = originalBytes;

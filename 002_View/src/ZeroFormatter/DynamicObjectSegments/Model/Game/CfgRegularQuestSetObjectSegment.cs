@@ -363,7 +363,7 @@ namespace ZeroFormatter.DynamicObjectSegments.Model.Game
             return ObjectSegmentHelper.WriteSize(ref bytes, baseOffset, offset, 19);
         }
 
-        public override global::Model.Game.CfgRewardBundle Deserialize(ref byte[] bytes, int offset, ZeroFormatter.Segments.DirtyTracker tracker, out int byteSize)
+        public override global::Model.Game.CfgRewardBundle Deserialize(ref byte[] bytes, int offset, ZeroFormatter.DirtyTracker tracker, out int byteSize)
         {
             // The first int is the byte size of the whole object, header included, or -1 for null.
             byteSize = ZeroFormatter.Internal.BinaryUtil.ReadInt32(ref bytes, offset);

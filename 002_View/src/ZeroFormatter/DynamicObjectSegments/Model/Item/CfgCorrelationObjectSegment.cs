@@ -3,7 +3,6 @@
 using System;
 using System.Collections.Generic;
 using ZeroFormatter;
-using ZeroFormatter.Shims;
 using ZeroFormatter.Segments;
 using ZeroFormatter.Formatters;
 using ZeroFormatter.Internal;
@@ -24,7 +23,7 @@ namespace ZeroFormatter.DynamicObjectSegments.Model.Item
         /// </summary>
         static readonly int[] __elementSizes = new int[]{0, 0, 12, 1, 0, 4, 0, 0 };
         readonly global::System.ArraySegment<byte> __originalBytes;
-        readonly global::ZeroFormatter.Segments.DirtyTracker __tracker;
+        readonly global::ZeroFormatter.DirtyTracker __tracker;
         /// <summary>
         /// Highest field index present in the stored bytes. It can be lower than 7 when the data
         /// was written with fewer fields.
@@ -45,7 +44,7 @@ namespace ZeroFormatter.DynamicObjectSegments.Model.Item
         /// The record header holds the total byte size at offset 0 and the last field index at
         /// offset 4, followed by one 4-byte offset per field.
         /// </summary>
-        public CfgCorrelationObjectSegment(global::ZeroFormatter.Segments.DirtyTracker dirtyTracker, System.ArraySegment<byte> originalBytes)
+        public CfgCorrelationObjectSegment(global::ZeroFormatter.DirtyTracker dirtyTracker, System.ArraySegment<byte> originalBytes)
         {
             var __bytes = originalBytes.Array;
             __originalBytes = originalBytes;

@@ -10,7 +10,6 @@ namespace ZeroFormatter.DynamicObjectSegments.Model.Item
     using ZeroFormatter.Formatters;
     using ZeroFormatter.Internal;
     using ZeroFormatter.Segments;
-    using ZeroFormatter.Shims;
 
     /// <summary>
     /// Formatter for CfgEquipment. It writes either a live segment or a plain object, and reads
@@ -83,7 +82,7 @@ namespace ZeroFormatter.DynamicObjectSegments.Model.Item
 
 
         // Deserialize
-        public override global::Model.Item.CfgEquipment Deserialize(ref byte[] bytes, int offset, global::ZeroFormatter.Segments.DirtyTracker tracker, out int byteSize)
+        public override global::Model.Item.CfgEquipment Deserialize(ref byte[] bytes, int offset, global::ZeroFormatter.DirtyTracker tracker, out int byteSize)
         {
             // The first int is the record's total byte size, or -1 for null.
             byteSize = global::ZeroFormatter.Internal.BinaryUtil.ReadInt32(ref bytes, offset);

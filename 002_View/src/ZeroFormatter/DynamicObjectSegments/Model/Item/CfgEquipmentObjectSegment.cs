@@ -2,7 +2,6 @@
 
 using System;
 using ZeroFormatter;
-using ZeroFormatter.Shims;
 using ZeroFormatter.Segments;
 using ZeroFormatter.Formatters;
 using ZeroFormatter.Internal;
@@ -22,7 +21,7 @@ namespace ZeroFormatter.DynamicObjectSegments.Model.Item
         /// </summary>
         static readonly int[] __elementSizes = new int[]{0,0,12,1,0,4,4,0,0,0,0,0,0,4,4,4,0,4,0,4};
         readonly global::System.ArraySegment<byte> __originalBytes;
-        readonly global::ZeroFormatter.Segments.DirtyTracker __tracker;
+        readonly global::ZeroFormatter.DirtyTracker __tracker;
         /// <summary>
         /// Can be below 19 for records written with fewer fields. The missing fixed fields then
         /// live in __extraFixedBytes.
@@ -49,7 +48,7 @@ namespace ZeroFormatter.DynamicObjectSegments.Model.Item
         /// The header holds the size at offset 0 and the last index at offset 4, followed by a
         /// 4-byte offset for each field.
         /// </summary>
-        public CfgEquipmentObjectSegment(global::ZeroFormatter.Segments.DirtyTracker dirtyTracker, System.ArraySegment<byte> originalBytes)
+        public CfgEquipmentObjectSegment(global::ZeroFormatter.DirtyTracker dirtyTracker, System.ArraySegment<byte> originalBytes)
         {
             var __bytes = originalBytes.Array;
             __originalBytes = originalBytes;

@@ -22,7 +22,7 @@ namespace ZeroFormatter.DynamicObjectSegments.Model.Item
         static readonly int[] __elementSizes = new int[]{ 0, 0, 12, 1, 0, 4, 4, 0, 0, 0, 0, 0, 0 };
         
         readonly global::System.ArraySegment<byte> __originalBytes;
-        readonly global::ZeroFormatter.Segments.DirtyTracker __tracker;
+        readonly global::ZeroFormatter.DirtyTracker __tracker;
         readonly int __binaryLastIndex;
         readonly byte[] __extraFixedBytes;
         
@@ -36,7 +36,7 @@ namespace ZeroFormatter.DynamicObjectSegments.Model.Item
         global::ZeroFormatter.Segments.CacheSegment<TTypeResolver, global::System.Int32[]> _levelMax;
         global::ZeroFormatter.Segments.CacheSegment<TTypeResolver, global::System.String[]> _thingLevelIds;
         
-        public CfgThingObjectSegment(global::ZeroFormatter.Segments.DirtyTracker dirtyTracker, global::System.ArraySegment<byte> originalBytes)
+        public CfgThingObjectSegment(global::ZeroFormatter.DirtyTracker dirtyTracker, global::System.ArraySegment<byte> originalBytes)
         {
             var _bytes = originalBytes.Array;
             this.__originalBytes = originalBytes;
@@ -310,7 +310,7 @@ namespace ZeroFormatter.DynamicObjectSegments.Model.Item
             }
         }
         
-        public override global::Model.Item.CfgThingLevel Deserialize(ref byte[] bytes, int offset, global::ZeroFormatter.Segments.DirtyTracker tracker, out int byteSize)
+        public override global::Model.Item.CfgThingLevel Deserialize(ref byte[] bytes, int offset, global::ZeroFormatter.DirtyTracker tracker, out int byteSize)
         {
             byteSize = global::ZeroFormatter.Internal.BinaryUtil.ReadInt32(ref bytes, offset);
             if (byteSize == -1)
@@ -331,7 +331,7 @@ namespace ZeroFormatter.DynamicObjectSegments.Model.Item
         static readonly int[] __elementSizes = new int[]{ 0, 0, 12, 1, 0, 4, 4, 4, 0, 4, 4, 4, 4, 4, 0, 4, 0, 0, 4, 0 };
         
         readonly global::System.ArraySegment<byte> __originalBytes;
-        readonly global::ZeroFormatter.Segments.DirtyTracker __tracker;
+        readonly global::ZeroFormatter.DirtyTracker __tracker;
         readonly int __binaryLastIndex;
         readonly byte[] __extraFixedBytes;
         
@@ -344,7 +344,7 @@ namespace ZeroFormatter.DynamicObjectSegments.Model.Item
         global::ZeroFormatter.Segments.CacheSegment<TTypeResolver, global::System.String> _icon;
         global::ZeroFormatter.Segments.CacheSegment<TTypeResolver, global::System.Collections.Generic.Dictionary<global::Model.VarType, System.Double>> _vals;
         
-        public CfgThingLevelObjectSegment(global::ZeroFormatter.Segments.DirtyTracker dirtyTracker, global::System.ArraySegment<byte> originalBytes)
+        public CfgThingLevelObjectSegment(global::ZeroFormatter.DirtyTracker dirtyTracker, global::System.ArraySegment<byte> originalBytes)
         {
             var _bytes = originalBytes.Array;
             this.__originalBytes = originalBytes;

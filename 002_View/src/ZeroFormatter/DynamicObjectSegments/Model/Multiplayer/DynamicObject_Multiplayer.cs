@@ -22,7 +22,7 @@ namespace ZeroFormatter.DynamicObjectSegments.Model.Multiplayer {
         /// lazily, and an unchanged object is copied from it byte for byte.
         /// </summary>
         readonly global::System.ArraySegment<byte> __originalBytes;
-        readonly global::ZeroFormatter.Internal.DirtyTracker __tracker;
+        readonly global::ZeroFormatter.DirtyTracker __tracker;
         /// <summary>
         /// The highest index present in the stored bytes. It can be lower than 6 when the data
         /// holds fewer members than this type declares.
@@ -47,7 +47,7 @@ namespace ZeroFormatter.DynamicObjectSegments.Model.Multiplayer {
         /// Wraps one stored CfgChatPreset without decoding it. Each member is decoded only when its
         /// property is first read.
         /// </summary>
-        public CfgChatPresetObjectSegment(global::ZeroFormatter.Internal.DirtyTracker dirtyTracker, global::System.ArraySegment<byte> originalBytes)
+        public CfgChatPresetObjectSegment(global::ZeroFormatter.DirtyTracker dirtyTracker, global::System.ArraySegment<byte> originalBytes)
         {
             var data = originalBytes.Array;
             this.__originalBytes = originalBytes;
@@ -284,7 +284,7 @@ namespace ZeroFormatter.DynamicObjectSegments.Model.Multiplayer {
             return global::ZeroFormatter.Segments.ObjectSegmentHelper.WriteSize(ref bytes, startOffset, offset, 21);
         }
 
-        public override global::Model.Multiplayer.Conversation Deserialize(ref byte[] bytes, int offset, global::ZeroFormatter.Internal.DirtyTracker tracker, out int byteSize)
+        public override global::Model.Multiplayer.Conversation Deserialize(ref byte[] bytes, int offset, global::ZeroFormatter.DirtyTracker tracker, out int byteSize)
         {
             // The first int is the object's total byte length, or -1 for null.
             var numBytes = global::ZeroFormatter.Internal.BinaryUtil.ReadInt32(ref bytes, offset);
@@ -319,7 +319,7 @@ namespace ZeroFormatter.DynamicObjectSegments.Model.Multiplayer {
         /// </summary>
         static readonly int[] __elementSizes = new int[] { 0, 0, 12, 1, 12, 0, 0, 1, 0, 0, 0, 4, 12, 0, 1, 0, 0, 0, 4, 12, 0, 0 };
         readonly global::System.ArraySegment<byte> __originalBytes;
-        readonly global::ZeroFormatter.Internal.DirtyTracker __tracker;
+        readonly global::ZeroFormatter.DirtyTracker __tracker;
         readonly int __binaryLastIndex;
         readonly byte[] __extraFixedBytes;
 
@@ -337,7 +337,7 @@ namespace ZeroFormatter.DynamicObjectSegments.Model.Multiplayer {
         global::ZeroFormatter.Segments.CacheSegment<TTypeResolver, string[]> _umessages;
         global::ZeroFormatter.Segments.CacheSegment<TTypeResolver, string[]> _rmessages;
 
-        public ConversationObjectSegment(global::ZeroFormatter.Internal.DirtyTracker dirtyTracker, global::System.ArraySegment<byte> originalBytes)
+        public ConversationObjectSegment(global::ZeroFormatter.DirtyTracker dirtyTracker, global::System.ArraySegment<byte> originalBytes)
         {
             var data = originalBytes.Array;
             this.__originalBytes = originalBytes;

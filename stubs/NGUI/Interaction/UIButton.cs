@@ -1,0 +1,225 @@
+// Stand-in for NGUI's buttons: UIWidgetContainer, UIButtonColor, UIButton (runs onClick on a click), UIButtonScale.
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>Base of NGUI's interactive scripts.</summary>
+public abstract class UIWidgetContainer : MonoBehaviour { }
+
+/// <summary>Tracks the button state (normal, hover, pressed, disabled) and its colors.</summary>
+public class UIButtonColor : UIWidgetContainer
+{
+    public enum State { Normal, Hover, Pressed, Disabled }
+
+    public GameObject tweenTarget;
+    public Color hover = new Color(225f / 255f, 200f / 255f, 150f / 255f, 1f);
+    public Color pressed = new Color(183f / 255f, 163f / 255f, 123f / 255f, 1f);
+    public Color disabledColor = Color.grey;
+    public float duration = 0.2f;
+
+    protected State mState = State.Normal;
+    protected Color mDefaultColor = Color.white;
+    protected bool mInitDone;
+
+    public State state
+    {
+        get { return mState; }
+        set { SetState(value, false); }
+    }
+
+    public Color defaultColor
+    {
+        get
+        {
+            if (!mInitDone) OnInit();
+            return mDefaultColor;
+        }
+        set
+        {
+            if (!mInitDone) OnInit();
+            mDefaultColor = value;
+        }
+    }
+
+    public virtual bool isEnabled
+    {
+        get { return enabled; }
+        set { enabled = value; }
+    }
+
+    protected UIWidget targetWidget
+    {
+        get
+        {
+            GameObject go = tweenTarget != null ? tweenTarget : gameObject;
+            return go.GetComponent<UIWidget>();
+        }
+    }
+
+    protected virtual void OnInit()
+    {
+        mInitDone = true;
+        UIWidget w = targetWidget;
+        if (w != null) mDefaultColor = w.color;
+    }
+
+    protected virtual void Awake()
+    {
+        if (!mInitDone) OnInit();
+    }
+
+    protected virtual void OnEnable()
+    {
+        if (!mInitDone) OnInit();
+        if (isEnabled && mState == State.Disabled) SetState(State.Normal, true);
+    }
+
+    protected virtual void OnDisable()
+    {
+        if (mInitDone && mState != State.Normal) SetState(State.Normal, true);
+    }
+
+    protected virtual void OnPress(bool isPressed)
+    {
+        if (!isEnabled) return;
+        SetState(isPressed ? State.Pressed : State.Normal, false);
+    }
+
+    protected virtual void OnHover(bool isOver)
+    {
+        if (!isEnabled) return;
+        SetState(isOver ? State.Hover : State.Normal, false);
+    }
+
+    public virtual void SetState(State state, bool instant)
+    {
+        if (!mInitDone) OnInit();
+        if (mState == state) return;
+        mState = state;
+        UIWidget w = targetWidget;
+        if (w == null) return;
+        switch (state)
+        {
+            case State.Hover: w.color = hover; break;
+            case State.Pressed: w.color = pressed; break;
+            case State.Disabled: w.color = disabledColor; break;
+            default: w.color = mDefaultColor; break;
+        }
+    }
+}
+
+/// <summary>A button: runs onClick when clicked while enabled; swaps sprites by state.</summary>
+public class UIButton : UIButtonColor
+{
+    public static UIButton current;
+
+    public bool dragHighlight = false;
+    public string hoverSprite;
+    public string pressedSprite;
+    public string disabledSprite;
+    public bool pixelSnap = false;
+
+    public List<EventDelegate> onClick = new List<EventDelegate>();
+
+    [SerializeField] protected string mNormalSprite;
+    [System.NonSerialized] protected UISprite mSprite;
+
+    /// <summary>
+    /// A button is enabled while the component is enabled and its collider (when it has one) is
+    /// enabled. Setting it switches the collider, or the component when there is no collider.
+    /// </summary>
+    public override bool isEnabled
+    {
+        get
+        {
+            if (!enabled) return false;
+            Collider col = GetComponent<Collider>();
+            if (col != null) return col.enabled;
+            return true;
+        }
+        set
+        {
+            if (isEnabled == value) return;
+            Collider col = GetComponent<Collider>();
+            if (col != null) col.enabled = value;
+            else enabled = value;
+            SetState(value ? State.Normal : State.Disabled, false);
+        }
+    }
+
+    /// <summary>The sprite shown in the normal state; setting it also shows it now when the button is normal.</summary>
+    public string normalSprite
+    {
+        get
+        {
+            if (!mInitDone) OnInit();
+            return mNormalSprite;
+        }
+        set
+        {
+            if (!mInitDone) OnInit();
+            mNormalSprite = value;
+            if (mState == State.Normal) SetSprite(value);
+        }
+    }
+
+    protected override void OnInit()
+    {
+        base.OnInit();
+        GameObject go = tweenTarget != null ? tweenTarget : gameObject;
+        mSprite = go.GetComponent<UISprite>();
+        if (mSprite != null && string.IsNullOrEmpty(mNormalSprite)) mNormalSprite = mSprite.spriteName;
+    }
+
+    protected override void OnEnable()
+    {
+        if (!mInitDone) OnInit();
+        if (isEnabled) SetState(mState == State.Disabled ? State.Normal : mState, true);
+        else SetState(State.Disabled, true);
+    }
+
+    protected virtual void OnClick()
+    {
+        if (current == null && isEnabled)
+        {
+            current = this;
+            try
+            {
+                EventDelegate.Execute(onClick);
+            }
+            finally
+            {
+                current = null;
+            }
+        }
+    }
+
+    public override void SetState(State state, bool immediate)
+    {
+        base.SetState(state, immediate);
+        switch (state)
+        {
+            case State.Normal: SetSprite(mNormalSprite); break;
+            case State.Hover: SetSprite(string.IsNullOrEmpty(hoverSprite) ? mNormalSprite : hoverSprite); break;
+            case State.Pressed: SetSprite(pressedSprite); break;
+            case State.Disabled: SetSprite(disabledSprite); break;
+        }
+    }
+
+    protected void SetSprite(string sp)
+    {
+        if (mSprite != null && !string.IsNullOrEmpty(sp) && mSprite.spriteName != sp)
+        {
+            mSprite.spriteName = sp;
+            if (pixelSnap) mSprite.MakePixelPerfect();
+        }
+    }
+}
+
+/// <summary>Scales a target while hovered or pressed (only the settings are kept; nothing animates on screen).</summary>
+public class UIButtonScale : MonoBehaviour
+{
+    public Transform tweenTarget;
+    public Vector3 hover = new Vector3(1.1f, 1.1f, 1.1f);
+    public Vector3 pressed = new Vector3(1.05f, 1.05f, 1.05f);
+    public float duration = 0.2f;
+}

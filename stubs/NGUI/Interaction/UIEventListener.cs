@@ -1,0 +1,89 @@
+// Stand-in for NGUI's UIEventListener: forwards the UI messages of its GameObject to delegates.
+using UnityEngine;
+
+public class UIEventListener : MonoBehaviour
+{
+    public delegate void VoidDelegate(GameObject go);
+    public delegate void BoolDelegate(GameObject go, bool state);
+    public delegate void FloatDelegate(GameObject go, float delta);
+    public delegate void VectorDelegate(GameObject go, Vector2 delta);
+    public delegate void ObjectDelegate(GameObject go, GameObject obj);
+
+    public object parameter;
+
+    public VoidDelegate onSubmit;
+    public VoidDelegate onClick;
+    public VoidDelegate onDoubleClick;
+    public BoolDelegate onHover;
+    public BoolDelegate onPress;
+    public BoolDelegate onSelect;
+    public FloatDelegate onScroll;
+    public VoidDelegate onDragStart;
+    public VectorDelegate onDrag;
+    public VoidDelegate onDragOver;
+    public VoidDelegate onDragOut;
+    public VoidDelegate onDragEnd;
+    public ObjectDelegate onDrop;
+
+    bool isColliderEnabled
+    {
+        get
+        {
+            Collider c = GetComponent<Collider>();
+            return c == null || c.enabled;
+        }
+    }
+
+    void OnSubmit() { if (isColliderEnabled && onSubmit != null) onSubmit(gameObject); }
+    void OnClick() { if (isColliderEnabled && onClick != null) onClick(gameObject); }
+    void OnDoubleClick() { if (isColliderEnabled && onDoubleClick != null) onDoubleClick(gameObject); }
+    void OnHover(bool isOver) { if (isColliderEnabled && onHover != null) onHover(gameObject, isOver); }
+    void OnPress(bool isPressed) { if (isColliderEnabled && onPress != null) onPress(gameObject, isPressed); }
+    void OnSelect(bool selected) { if (isColliderEnabled && onSelect != null) onSelect(gameObject, selected); }
+    void OnScroll(float delta) { if (isColliderEnabled && onScroll != null) onScroll(gameObject, delta); }
+    void OnDragStart() { if (onDragStart != null) onDragStart(gameObject); }
+    void OnDrag(Vector2 delta) { if (onDrag != null) onDrag(gameObject, delta); }
+    void OnDragOver() { if (isColliderEnabled && onDragOver != null) onDragOver(gameObject); }
+    void OnDragOut() { if (isColliderEnabled && onDragOut != null) onDragOut(gameObject); }
+    void OnDragEnd() { if (onDragEnd != null) onDragEnd(gameObject); }
+    void OnDrop(GameObject go) { if (isColliderEnabled && onDrop != null) onDrop(gameObject, go); }
+
+    /// <summary>The listener on go, added when there is none.</summary>
+    public static UIEventListener Get(GameObject go)
+    {
+        UIEventListener listener = go.GetComponent<UIEventListener>();
+        if (listener == null) listener = go.AddComponent<UIEventListener>();
+        return listener;
+    }
+}
+
+/// <summary>Stand-in for NGUI's UIPlaySound: plays its clip on a UI event (there is no sound to play here).</summary>
+public class UIPlaySound : MonoBehaviour
+{
+    public enum Trigger { OnClick, OnMouseOver, OnMouseOut, OnPress, OnRelease, Custom, OnEnable, OnDisable }
+
+    public AudioClip audioClip;
+    public Trigger trigger = Trigger.OnClick;
+    public float volume = 1f;
+    public float pitch = 1f;
+
+    bool canPlay
+    {
+        get
+        {
+            if (!enabled) return false;
+            UIButton btn = GetComponent<UIButton>();
+            return btn == null || btn.isEnabled;
+        }
+    }
+
+    void OnClick() { if (canPlay && trigger == Trigger.OnClick) Play(); }
+
+    void OnPress(bool isPressed)
+    {
+        if (!canPlay) return;
+        if ((isPressed && trigger == Trigger.OnPress) || (!isPressed && trigger == Trigger.OnRelease)) Play();
+    }
+
+    public void Play() { NGUITools.PlaySound(audioClip, volume, pitch); }
+}

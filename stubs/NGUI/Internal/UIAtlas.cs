@@ -1,0 +1,220 @@
+// Stand-in for NGUI's UIAtlas, UISpriteData and BetterList: an atlas is a named list of sprite rectangles.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class UISpriteData
+{
+    public string name = "Sprite";
+    public int x = 0;
+    public int y = 0;
+    public int width = 0;
+    public int height = 0;
+    public int borderLeft = 0;
+    public int borderRight = 0;
+    public int borderTop = 0;
+    public int borderBottom = 0;
+    public int paddingLeft = 0;
+    public int paddingRight = 0;
+    public int paddingTop = 0;
+    public int paddingBottom = 0;
+
+    public bool hasBorder { get { return (borderLeft | borderRight | borderTop | borderBottom) != 0; } }
+    public bool hasPadding { get { return (paddingLeft | paddingRight | paddingTop | paddingBottom) != 0; } }
+
+    public void SetRect(int x, int y, int width, int height)
+    {
+        this.x = x;
+        this.y = y;
+        this.width = width;
+        this.height = height;
+    }
+}
+
+public class UIAtlas : MonoBehaviour
+{
+    [SerializeField] Material material;
+    [SerializeField] List<UISpriteData> mSprites = new List<UISpriteData>();
+    [SerializeField] float mPixelSize = 1f;
+    [SerializeField] UIAtlas mReplacement;
+
+    public Material spriteMaterial
+    {
+        get { return mReplacement != null ? mReplacement.spriteMaterial : material; }
+        set { material = value; }
+    }
+
+    public Texture texture
+    {
+        get
+        {
+            Material m = spriteMaterial;
+            return m != null ? m.mainTexture : null;
+        }
+    }
+
+    public List<UISpriteData> spriteList
+    {
+        get { return mReplacement != null ? mReplacement.spriteList : mSprites; }
+        set
+        {
+            if (mReplacement != null) mReplacement.spriteList = value;
+            else mSprites = value ?? new List<UISpriteData>();
+        }
+    }
+
+    public float pixelSize
+    {
+        get { return mReplacement != null ? mReplacement.pixelSize : mPixelSize; }
+        set { mPixelSize = Mathf.Clamp(value, 0.25f, 4f); }
+    }
+
+    public UIAtlas replacement
+    {
+        get { return mReplacement; }
+        set { mReplacement = value != this ? value : null; }
+    }
+
+    /// <summary>The sprite with that name, or null.</summary>
+    public UISpriteData GetSprite(string name)
+    {
+        if (mReplacement != null) return mReplacement.GetSprite(name);
+        if (string.IsNullOrEmpty(name)) return null;
+        foreach (var s in mSprites)
+            if (s != null && s.name == name) return s;
+        return null;
+    }
+
+    /// <summary>Names of all sprites, sorted.</summary>
+    public BetterList<string> GetListOfSprites()
+    {
+        if (mReplacement != null) return mReplacement.GetListOfSprites();
+        var names = new List<string>();
+        foreach (var s in mSprites)
+            if (s != null && !string.IsNullOrEmpty(s.name)) names.Add(s.name);
+        names.Sort(string.CompareOrdinal);
+        var list = new BetterList<string>();
+        foreach (var n in names) list.Add(n);
+        return list;
+    }
+
+    /// <summary>Names of the sprites containing match (all sprites when match is empty).</summary>
+    public BetterList<string> GetListOfSprites(string match)
+    {
+        if (string.IsNullOrEmpty(match)) return GetListOfSprites();
+        var list = new BetterList<string>();
+        foreach (var name in GetListOfSprites())
+            if (name.IndexOf(match, StringComparison.OrdinalIgnoreCase) >= 0) list.Add(name);
+        return list;
+    }
+
+    public void SortAlphabetically() { mSprites.Sort((a, b) => string.CompareOrdinal(a.name, b.name)); }
+}
+
+/// <summary>NGUI's list type: a growable buffer with a public size.</summary>
+public class BetterList<T> : IEnumerable<T>
+{
+    public T[] buffer;
+    public int size = 0;
+
+    public T this[int i]
+    {
+        get { return buffer[i]; }
+        set { buffer[i] = value; }
+    }
+
+    public IEnumerator<T> GetEnumerator()
+    {
+        for (int i = 0; i < size; ++i) yield return buffer[i];
+    }
+
+    IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
+
+    void AllocateMore()
+    {
+        T[] newList = buffer != null ? new T[Math.Max(buffer.Length << 1, 32)] : new T[32];
+        if (buffer != null && size > 0) Array.Copy(buffer, newList, size);
+        buffer = newList;
+    }
+
+    public void Clear() { size = 0; }
+
+    public void Release()
+    {
+        size = 0;
+        buffer = null;
+    }
+
+    public void Add(T item)
+    {
+        if (buffer == null || size == buffer.Length) AllocateMore();
+        buffer[size++] = item;
+    }
+
+    public void Insert(int index, T item)
+    {
+        if (buffer == null || size == buffer.Length) AllocateMore();
+        if (index > -1 && index < size)
+        {
+            for (int i = size; i > index; --i) buffer[i] = buffer[i - 1];
+            buffer[index] = item;
+            ++size;
+        }
+        else Add(item);
+    }
+
+    public bool Contains(T item)
+    {
+        if (buffer == null) return false;
+        var cmp = EqualityComparer<T>.Default;
+        for (int i = 0; i < size; ++i)
+            if (cmp.Equals(buffer[i], item)) return true;
+        return false;
+    }
+
+    public int IndexOf(T item)
+    {
+        if (buffer == null) return -1;
+        var cmp = EqualityComparer<T>.Default;
+        for (int i = 0; i < size; ++i)
+            if (cmp.Equals(buffer[i], item)) return i;
+        return -1;
+    }
+
+    public bool Remove(T item)
+    {
+        int index = IndexOf(item);
+        if (index < 0) return false;
+        RemoveAt(index);
+        return true;
+    }
+
+    public void RemoveAt(int index)
+    {
+        if (buffer == null || index < 0 || index >= size) return;
+        --size;
+        for (int i = index; i < size; ++i) buffer[i] = buffer[i + 1];
+        buffer[size] = default(T);
+    }
+
+    public T Pop()
+    {
+        if (buffer == null || size == 0) return default(T);
+        T val = buffer[--size];
+        buffer[size] = default(T);
+        return val;
+    }
+
+    public T[] ToArray()
+    {
+        var arr = new T[size];
+        if (size > 0) Array.Copy(buffer, arr, size);
+        return arr;
+    }
+
+    public void Sort(Comparison<T> comparer)
+    {
+        if (size > 0) Array.Sort(buffer, 0, size, Comparer<T>.Create(comparer));
+    }
+}

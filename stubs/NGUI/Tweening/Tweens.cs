@@ -1,0 +1,322 @@
+// Stand-in for NGUI's tweens (TweenAlpha, TweenPosition, TweenScale, TweenRotation, TweenColor, TweenWidth,
+// TweenHeight, TweenLetters): each moves one value from "from" to "to" as its UITweener factor advances.
+using UnityEngine;
+
+/// <summary>Tweens the alpha of the UIRect (widget or panel) on the object, or of the first one below it.</summary>
+public class TweenAlpha : UITweener
+{
+    [Range(0f, 1f)] public float from = 1f;
+    [Range(0f, 1f)] public float to = 1f;
+
+    [System.NonSerialized] bool mCached = false;
+    [System.NonSerialized] UIRect mRect;
+
+    void Cache()
+    {
+        mCached = true;
+        mRect = GetComponent<UIRect>();
+        if (mRect == null) mRect = GetComponentInChildren<UIRect>();
+    }
+
+    public float value
+    {
+        get
+        {
+            if (!mCached) Cache();
+            return mRect != null ? mRect.alpha : 1f;
+        }
+        set
+        {
+            if (!mCached) Cache();
+            if (mRect != null) mRect.alpha = value;
+        }
+    }
+
+    protected override void OnUpdate(float factor, bool isFinished) { value = Mathf.Lerp(from, to, factor); }
+
+    public static TweenAlpha Begin(GameObject go, float duration, float alpha, float delay = 0f)
+    {
+        TweenAlpha comp = Begin<TweenAlpha>(go, duration, delay);
+        comp.from = comp.value;
+        comp.to = alpha;
+        if (duration <= 0f)
+        {
+            comp.Sample(1f, true);
+            comp.enabled = false;
+        }
+        return comp;
+    }
+
+    public override void SetStartToCurrentValue() { from = value; }
+    public override void SetEndToCurrentValue() { to = value; }
+}
+
+/// <summary>Tweens the local (or world) position.</summary>
+public class TweenPosition : UITweener
+{
+    public Vector3 from;
+    public Vector3 to;
+    public bool worldSpace = false;
+
+    public Vector3 value
+    {
+        get { return worldSpace ? transform.position : transform.localPosition; }
+        set
+        {
+            if (worldSpace) transform.position = value;
+            else transform.localPosition = value;
+        }
+    }
+
+    protected override void OnUpdate(float factor, bool isFinished) { value = from * (1f - factor) + to * factor; }
+
+    public static TweenPosition Begin(GameObject go, float duration, Vector3 pos)
+    {
+        TweenPosition comp = Begin<TweenPosition>(go, duration);
+        comp.from = comp.value;
+        comp.to = pos;
+        if (duration <= 0f)
+        {
+            comp.Sample(1f, true);
+            comp.enabled = false;
+        }
+        return comp;
+    }
+
+    public static TweenPosition Begin(GameObject go, float duration, Vector3 pos, bool worldSpace)
+    {
+        TweenPosition comp = Begin<TweenPosition>(go, duration);
+        comp.worldSpace = worldSpace;
+        comp.from = comp.value;
+        comp.to = pos;
+        if (duration <= 0f)
+        {
+            comp.Sample(1f, true);
+            comp.enabled = false;
+        }
+        return comp;
+    }
+
+    public override void SetStartToCurrentValue() { from = value; }
+    public override void SetEndToCurrentValue() { to = value; }
+}
+
+/// <summary>Tweens the local scale.</summary>
+public class TweenScale : UITweener
+{
+    public Vector3 from = Vector3.one;
+    public Vector3 to = Vector3.one;
+    public bool updateTable = false;
+
+    public Vector3 value
+    {
+        get { return transform.localScale; }
+        set { transform.localScale = value; }
+    }
+
+    protected override void OnUpdate(float factor, bool isFinished)
+    {
+        value = from * (1f - factor) + to * factor;
+        if (updateTable)
+        {
+            UITable table = NGUITools.FindInParents<UITable>(gameObject);
+            if (table != null) table.repositionNow = true;
+        }
+    }
+
+    public static TweenScale Begin(GameObject go, float duration, Vector3 scale)
+    {
+        TweenScale comp = Begin<TweenScale>(go, duration);
+        comp.from = comp.value;
+        comp.to = scale;
+        if (duration <= 0f)
+        {
+            comp.Sample(1f, true);
+            comp.enabled = false;
+        }
+        return comp;
+    }
+
+    public override void SetStartToCurrentValue() { from = value; }
+    public override void SetEndToCurrentValue() { to = value; }
+}
+
+/// <summary>Tweens the local rotation between two sets of Euler angles.</summary>
+public class TweenRotation : UITweener
+{
+    public Vector3 from;
+    public Vector3 to;
+    public bool quaternionLerp = false;
+
+    public Quaternion value
+    {
+        get { return transform.localRotation; }
+        set { transform.localRotation = value; }
+    }
+
+    protected override void OnUpdate(float factor, bool isFinished)
+    {
+        value = quaternionLerp
+            ? Quaternion.Slerp(Quaternion.Euler(from), Quaternion.Euler(to), factor)
+            : Quaternion.Euler(new Vector3(
+                Mathf.Lerp(from.x, to.x, factor),
+                Mathf.Lerp(from.y, to.y, factor),
+                Mathf.Lerp(from.z, to.z, factor)));
+    }
+
+    public static TweenRotation Begin(GameObject go, float duration, Quaternion rot)
+    {
+        TweenRotation comp = Begin<TweenRotation>(go, duration);
+        comp.from = comp.value.eulerAngles;
+        comp.to = rot.eulerAngles;
+        if (duration <= 0f)
+        {
+            comp.Sample(1f, true);
+            comp.enabled = false;
+        }
+        return comp;
+    }
+
+    public override void SetStartToCurrentValue() { from = value.eulerAngles; }
+    public override void SetEndToCurrentValue() { to = value.eulerAngles; }
+}
+
+/// <summary>Tweens the color of the widget on the object.</summary>
+public class TweenColor : UITweener
+{
+    public Color from = Color.white;
+    public Color to = Color.white;
+
+    public Color value
+    {
+        get
+        {
+            UIWidget w = GetComponent<UIWidget>();
+            return w != null ? w.color : Color.black;
+        }
+        set
+        {
+            UIWidget w = GetComponent<UIWidget>();
+            if (w != null) w.color = value;
+        }
+    }
+
+    protected override void OnUpdate(float factor, bool isFinished) { value = Color.Lerp(from, to, factor); }
+
+    public static TweenColor Begin(GameObject go, float duration, Color color)
+    {
+        TweenColor comp = Begin<TweenColor>(go, duration);
+        comp.from = comp.value;
+        comp.to = color;
+        if (duration <= 0f)
+        {
+            comp.Sample(1f, true);
+            comp.enabled = false;
+        }
+        return comp;
+    }
+
+    public override void SetStartToCurrentValue() { from = value; }
+    public override void SetEndToCurrentValue() { to = value; }
+}
+
+/// <summary>Tweens a widget's width.</summary>
+public class TweenWidth : UITweener
+{
+    public int from = 100;
+    public int to = 100;
+
+    public int value
+    {
+        get
+        {
+            UIWidget w = GetComponent<UIWidget>();
+            return w != null ? w.width : 0;
+        }
+        set
+        {
+            UIWidget w = GetComponent<UIWidget>();
+            if (w != null) w.width = value;
+        }
+    }
+
+    protected override void OnUpdate(float factor, bool isFinished) { value = Mathf.RoundToInt(from * (1f - factor) + to * factor); }
+
+    public static TweenWidth Begin(UIWidget widget, float duration, int width)
+    {
+        TweenWidth comp = Begin<TweenWidth>(widget.gameObject, duration);
+        comp.from = widget.width;
+        comp.to = width;
+        if (duration <= 0f)
+        {
+            comp.Sample(1f, true);
+            comp.enabled = false;
+        }
+        return comp;
+    }
+
+    public override void SetStartToCurrentValue() { from = value; }
+    public override void SetEndToCurrentValue() { to = value; }
+}
+
+/// <summary>Tweens a widget's height.</summary>
+public class TweenHeight : UITweener
+{
+    public int from = 100;
+    public int to = 100;
+
+    public int value
+    {
+        get
+        {
+            UIWidget w = GetComponent<UIWidget>();
+            return w != null ? w.height : 0;
+        }
+        set
+        {
+            UIWidget w = GetComponent<UIWidget>();
+            if (w != null) w.height = value;
+        }
+    }
+
+    protected override void OnUpdate(float factor, bool isFinished) { value = Mathf.RoundToInt(from * (1f - factor) + to * factor); }
+
+    public static TweenHeight Begin(UIWidget widget, float duration, int height)
+    {
+        TweenHeight comp = Begin<TweenHeight>(widget.gameObject, duration);
+        comp.from = widget.height;
+        comp.to = height;
+        if (duration <= 0f)
+        {
+            comp.Sample(1f, true);
+            comp.enabled = false;
+        }
+        return comp;
+    }
+
+    public override void SetStartToCurrentValue() { from = value; }
+    public override void SetEndToCurrentValue() { to = value; }
+}
+
+/// <summary>Animates a label's letters one by one (only the timing runs here; letters are not drawn).</summary>
+public class TweenLetters : UITweener
+{
+    public enum AnimationLetterOrder { Forward, Reverse, Random }
+
+    [System.Serializable]
+    public class AnimationProperties
+    {
+        public AnimationLetterOrder animationOrder = AnimationLetterOrder.Random;
+        [Range(0f, 1f)] public float overlap = 0.5f;
+        public bool randomDurations = false;
+        public Vector3 pos = Vector3.zero;
+        public Vector3 rot = Vector3.zero;
+        public Vector3 scale = Vector3.one;
+        public float alpha = 1f;
+    }
+
+    public AnimationProperties hoverOver = new AnimationProperties();
+    public AnimationProperties hoverOut = new AnimationProperties();
+
+    protected override void OnUpdate(float factor, bool isFinished) { }
+}

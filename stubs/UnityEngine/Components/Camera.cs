@@ -1,0 +1,139 @@
+// Stand-in for UnityEngine.Camera: kept settings and a plain orthographic mapping between world, viewport
+// and screen space (the same both ways, also for a perspective camera); nothing is rendered.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public sealed class Camera : Behaviour
+    {
+        public bool orthographic { get; set; }
+        public float orthographicSize { get; set; } = 5f;
+        public float fieldOfView { get; set; } = 60f;
+        public float nearClipPlane { get; set; } = 0.3f;
+        public float farClipPlane { get; set; } = 1000f;
+        public float depth { get; set; }
+        public int cullingMask { get; set; } = -1;
+        public int eventMask { get; set; } = -1;
+        public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
+        public Color backgroundColor { get; set; } = new Color(0.19215687f, 0.3019608f, 0.4745098f, 0f);
+        public Rect rect { get; set; } = new Rect(0f, 0f, 1f, 1f);
+        public bool useOcclusionCulling { get; set; } = true;
+
+        public Rect pixelRect
+        {
+            get
+            {
+                Rect r = rect;
+                return new Rect(r.x * Screen.width, r.y * Screen.height, r.width * Screen.width, r.height * Screen.height);
+            }
+            set
+            {
+                float w = Screen.width, h = Screen.height;
+                rect = new Rect(w > 0 ? value.x / w : 0f, h > 0 ? value.y / h : 0f, w > 0 ? value.width / w : 0f, h > 0 ? value.height / h : 0f);
+            }
+        }
+        public int pixelWidth { get { return (int)pixelRect.width; } }
+        public int pixelHeight { get { return (int)pixelRect.height; } }
+
+        private float m_Aspect = -1f;
+        public float aspect
+        {
+            get
+            {
+                if (m_Aspect > 0f) return m_Aspect;
+                Rect p = pixelRect;
+                return p.height > 0f ? p.width / p.height : 1f;
+            }
+            set { m_Aspect = value; }
+        }
+        public void ResetAspect() { m_Aspect = -1f; }
+
+        // The enabled camera tagged "MainCamera" on an active object (the first one found).
+        public static Camera main
+        {
+            get
+            {
+                GameObject[] tagged = GameObject.FindGameObjectsWithTag("MainCamera");
+                if (tagged == null) return null;
+                foreach (GameObject go in tagged)
+                {
+                    if (go == null) continue;
+                    Camera cam = go.GetComponent<Camera>();
+                    if (cam != null && cam.enabled) return cam;
+                }
+                return null;
+            }
+        }
+
+        // Every enabled camera on an active object.
+        public static Camera[] allCameras
+        {
+            get
+            {
+                List<Camera> result = new List<Camera>();
+                foreach (Camera c in FindObjectsOfType<Camera>())
+                    if (c.enabled && c.gameObject.activeInHierarchy) result.Add(c);
+                return result.ToArray();
+            }
+        }
+        public static int allCamerasCount { get { return allCameras.Length; } }
+
+        // Half the height of the view in world units. The mapping is orthographic for every camera
+        // (no perspective divide), so world, viewport and screen points convert the same both ways.
+        private float HalfHeight { get { return orthographicSize; } }
+
+        // View space: the camera's position and rotation (not its scale), x right, y up, z forward.
+        private Vector3 ToView(Vector3 world)
+        {
+            Transform t = transform;
+            return Quaternion.Inverse(t.rotation) * (world - t.position);
+        }
+
+        private Vector3 FromView(Vector3 view)
+        {
+            Transform t = transform;
+            return t.position + t.rotation * view;
+        }
+
+        public Vector3 WorldToViewportPoint(Vector3 position)
+        {
+            Vector3 v = ToView(position);
+            float halfH = HalfHeight, halfW = halfH * aspect;
+            return new Vector3(halfW != 0f ? v.x / (2f * halfW) + 0.5f : 0.5f, halfH != 0f ? v.y / (2f * halfH) + 0.5f : 0.5f, v.z);
+        }
+
+        public Vector3 ViewportToWorldPoint(Vector3 position)
+        {
+            float halfH = HalfHeight, halfW = halfH * aspect;
+            return FromView(new Vector3((position.x - 0.5f) * 2f * halfW, (position.y - 0.5f) * 2f * halfH, position.z));
+        }
+
+        public Vector3 ViewportToScreenPoint(Vector3 position)
+        {
+            Rect p = pixelRect;
+            return new Vector3(p.x + position.x * p.width, p.y + position.y * p.height, position.z);
+        }
+
+        public Vector3 ScreenToViewportPoint(Vector3 position)
+        {
+            Rect p = pixelRect;
+            return new Vector3(p.width != 0f ? (position.x - p.x) / p.width : 0f, p.height != 0f ? (position.y - p.y) / p.height : 0f, position.z);
+        }
+
+        public Vector3 WorldToScreenPoint(Vector3 position) { return ViewportToScreenPoint(WorldToViewportPoint(position)); }
+        public Vector3 ScreenToWorldPoint(Vector3 position) { return ViewportToWorldPoint(ScreenToViewportPoint(position)); }
+
+        // A ray from the near plane through the point, along the camera's forward.
+        public Ray ViewportPointToRay(Vector3 position)
+        {
+            Vector3 origin = ViewportToWorldPoint(new Vector3(position.x, position.y, nearClipPlane));
+            return new Ray(origin, transform.rotation * Vector3.forward);
+        }
+
+        public Ray ScreenPointToRay(Vector3 position) { return ViewportPointToRay(ScreenToViewportPoint(position)); }
+
+        // Rendering is the engine's part; nothing is drawn here.
+        public void Render() { }
+    }
+}

@@ -1,0 +1,51 @@
+// Stand-in for UnityEngine.Application: data folders set by the host, Quit and scene loading.
+using System;
+using System.IO;
+
+namespace UnityEngine
+{
+    public static class Application
+    {
+        internal static string s_PersistentDataPath;
+        internal static string s_DataPath;
+
+        public static string persistentDataPath
+        {
+            get
+            {
+                if (s_PersistentDataPath == null)
+                    s_PersistentDataPath = Path.Combine(Path.GetTempPath(), "UnityEngineStub", "persistent");
+                Directory.CreateDirectory(s_PersistentDataPath);
+                return s_PersistentDataPath;
+            }
+        }
+
+        // Unity's Assets folder: by default the folder holding the Resources root.
+        public static string dataPath
+        {
+            get
+            {
+                if (s_DataPath != null) return s_DataPath;
+                var root = Resources.Root;
+                return root == null ? Directory.GetCurrentDirectory() : Path.GetDirectoryName(root.TrimEnd('/', '\\'));
+            }
+        }
+
+        public static bool isPlaying { get { return true; } }
+
+        public static void Quit()
+        {
+            Debug.Log("Application.Quit()");
+            Internal.Host.QuitRequested = true;
+        }
+
+        public static void OpenURL(string url)
+        {
+            Debug.Log("Application.OpenURL(" + url + ")");
+        }
+
+        public static void LoadLevel(string name) { Engine.LoadScene(name); }
+
+        public static string loadedLevelName { get { return Engine.ActiveSceneName; } }
+    }
+}

@@ -1,0 +1,67 @@
+// Hooks for the host program (the Player) that does the engine's part: frames, scenes, prefabs, folders, input.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine.Internal
+{
+    public static class Host
+    {
+        // Runs one frame of dt seconds: Start, FixedUpdate, Update, Invoke, coroutines, LateUpdate, end-of-frame destroys,
+        // then a scene load asked for during the frame.
+        public static void RunFrame(float dt) { Engine.RunFrame(dt); }
+
+        // The builder SceneManager.LoadScene / Application.LoadLevel calls for that scene name.
+        public static void RegisterScene(string sceneName, Action builder) { Engine.SceneBuilders[sceneName] = builder; }
+
+        // Loads a scene: destroys the root objects not kept by DontDestroyOnLoad, then runs its builder
+        // (at the end of the frame when called during one).
+        public static void LoadScene(string sceneName) { Engine.LoadScene(sceneName); }
+
+        // Asked by Resources.Load(path, type) when no text file matches; runs in asset mode (objects it makes
+        // stay out of the scene and get no messages until instantiated). Null for "not found".
+        public static Func<string, Type, Object> PrefabFactory
+        {
+            get { return Resources.PrefabFactory; }
+            set { Resources.PrefabFactory = value; }
+        }
+
+        // Builds a prefab template outside the scene (no Awake/OnEnable; Instantiate makes live copies).
+        public static T BuildAsset<T>(Func<T> build) { return Engine.WithAssetMode(build); }
+
+        // The Resources folder (default: 002_View/Resources found upward from the current directory).
+        public static string ResourcesRoot
+        {
+            get { return Resources.Root; }
+            set { Resources.Root = value; }
+        }
+
+        public static string PersistentDataPath
+        {
+            get { return Application.persistentDataPath; }
+            set { Application.s_PersistentDataPath = value; }
+        }
+
+        public static string DataPath
+        {
+            get { return Application.dataPath; }
+            set { Application.s_DataPath = value; }
+        }
+
+        public static void SetScreenSize(int width, int height)
+        {
+            Screen.s_Width = width;
+            Screen.s_Height = height;
+        }
+
+        // Touches seen by Input during the next frame only.
+        public static void SetTouches(params Touch[] touches) { Input.s_Touches = touches ?? new Touch[0]; }
+
+        public static void SetMousePosition(Vector3 position) { Input.s_MousePosition = position; }
+
+        // Set by Application.Quit.
+        public static bool QuitRequested { get; set; }
+
+        // Scene root objects (not templates), in creation order.
+        public static List<GameObject> GetRootGameObjects() { return Engine.RootObjects(); }
+    }
+}

@@ -1,0 +1,40 @@
+// Stand-in for UnityEngine.Input: nothing is touched unless the host says so.
+namespace UnityEngine
+{
+    public enum TouchPhase
+    {
+        Began = 0,
+        Moved = 1,
+        Stationary = 2,
+        Ended = 3,
+        Canceled = 4
+    }
+
+    public struct Touch
+    {
+        public int fingerId { get; set; }
+        public Vector2 position { get; set; }
+        public Vector2 deltaPosition { get; set; }
+        public TouchPhase phase { get; set; }
+        public int tapCount { get; set; }
+    }
+
+    public static class Input
+    {
+        internal static Touch[] s_Touches = new Touch[0];
+        internal static Vector3 s_MousePosition;
+
+        public static int touchCount { get { return s_Touches.Length; } }
+
+        public static Touch GetTouch(int index)
+        {
+            if (index < 0 || index >= s_Touches.Length) throw new UnityException("Index out of bounds.");
+            return s_Touches[index];
+        }
+
+        public static Vector3 mousePosition { get { return s_MousePosition; } }
+
+        // Touches last one frame.
+        internal static void EndFrame() { s_Touches = new Touch[0]; }
+    }
+}

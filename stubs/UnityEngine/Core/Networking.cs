@@ -1,0 +1,328 @@
+// Stand-in for UnityEngine.WWW, WWWForm and UnityEngine.Networking.UnityWebRequest: real HTTP through System.Net.Http.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net.Http;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+using UnityEngine.Networking;
+
+namespace UnityEngine
+{
+    public class WWWForm
+    {
+        readonly List<KeyValuePair<string, string>> m_Fields = new List<KeyValuePair<string, string>>();
+
+        public void AddField(string fieldName, string value) { m_Fields.Add(new KeyValuePair<string, string>(fieldName, value ?? "")); }
+
+        public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString(System.Globalization.CultureInfo.InvariantCulture)); }
+
+        public Dictionary<string, string> headers
+        {
+            get { return new Dictionary<string, string> { { "Content-Type", "application/x-www-form-urlencoded" } }; }
+        }
+
+        public byte[] data { get { return Encoding.UTF8.GetBytes(Encode(m_Fields)); } }
+
+        internal static string Encode(IEnumerable<KeyValuePair<string, string>> fields)
+        {
+            var sb = new StringBuilder();
+            foreach (var kv in fields)
+            {
+                if (sb.Length > 0) sb.Append('&');
+                sb.Append(Uri.EscapeDataString(kv.Key)).Append('=').Append(Uri.EscapeDataString(kv.Value ?? ""));
+            }
+            return sb.ToString();
+        }
+    }
+
+    // Old-style request: starts on construction; yield it in a coroutine to wait.
+    public class WWW : CustomYieldInstruction, IDisposable
+    {
+        readonly Http.Exchange m_Exchange;
+        readonly string m_Url;
+
+        public WWW(string url) : this(url, null, null) { }
+
+        public WWW(string url, WWWForm form) : this(url, form.data, form.headers) { }
+
+        public WWW(string url, byte[] postData) : this(url, postData, null) { }
+
+        public WWW(string url, byte[] postData, Dictionary<string, string> headers)
+        {
+            m_Url = url;
+            var h = headers ?? new Dictionary<string, string>();
+            if (postData != null && !h.Keys.Any(k => string.Equals(k, "Content-Type", StringComparison.OrdinalIgnoreCase)))
+                h["Content-Type"] = "application/x-www-form-urlencoded";
+            m_Exchange = Http.Start(postData == null ? "GET" : "POST", url, h, postData, 0);
+        }
+
+        public string url { get { return m_Url; } }
+        public bool isDone { get { return m_Exchange.done; } }
+        public override bool keepWaiting { get { return !m_Exchange.done; } }
+        public byte[] bytes { get { return m_Exchange.done ? m_Exchange.body ?? new byte[0] : new byte[0]; } }
+        public string text { get { return m_Exchange.done ? Http.Decode(m_Exchange.body) : ""; } }
+
+        public string error
+        {
+            get
+            {
+                if (!m_Exchange.done) return null;
+                if (m_Exchange.networkError != null) return m_Exchange.networkError;
+                if (m_Exchange.status >= 400) return m_Exchange.status + " " + m_Exchange.reason;
+                return null;
+            }
+        }
+
+        // Header names in upper case, with the status line under "STATUS", as Unity gives them.
+        public Dictionary<string, string> responseHeaders
+        {
+            get
+            {
+                var d = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+                if (!m_Exchange.done) return d;
+                if (m_Exchange.status > 0) d["STATUS"] = "HTTP/1.1 " + m_Exchange.status + " " + m_Exchange.reason;
+                foreach (var kv in m_Exchange.headers) d[kv.Key.ToUpperInvariant()] = kv.Value;
+                return d;
+            }
+        }
+
+        public void Dispose() { }
+    }
+
+    // The shared HTTP client.
+    internal static class Http
+    {
+        internal sealed class Exchange
+        {
+            public volatile bool done;
+            public long status;
+            public string reason = "";
+            public byte[] body;
+            public string networkError;
+            public Dictionary<string, string> headers = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+            public CancellationTokenSource cancel = new CancellationTokenSource();
+            public volatile bool aborted;
+            public Action<Exchange> onDone;
+        }
+
+        static readonly HttpClient s_Client = new HttpClient(new HttpClientHandler { UseCookies = false, AllowAutoRedirect = true })
+        {
+            Timeout = System.Threading.Timeout.InfiniteTimeSpan
+        };
+
+        internal static string Decode(byte[] body)
+        {
+            if (body == null || body.Length == 0) return "";
+            if (body.Length >= 3 && body[0] == 0xEF && body[1] == 0xBB && body[2] == 0xBF) return Encoding.UTF8.GetString(body, 3, body.Length - 3);
+            return Encoding.UTF8.GetString(body);
+        }
+
+        internal static Exchange Start(string method, string url, Dictionary<string, string> headers, byte[] payload, int timeoutSeconds, Action<Exchange> onDone = null)
+        {
+            var ex = new Exchange { onDone = onDone };
+            if (timeoutSeconds > 0) ex.cancel.CancelAfter(TimeSpan.FromSeconds(timeoutSeconds));
+            Task.Run(() => Run(ex, method, url, headers, payload));
+            return ex;
+        }
+
+        static async Task Run(Exchange ex, string method, string url, Dictionary<string, string> headers, byte[] payload)
+        {
+            try
+            {
+                using (var req = new HttpRequestMessage(new HttpMethod(method), url))
+                {
+                    if (payload != null) req.Content = new ByteArrayContent(payload);
+                    foreach (var kv in headers)
+                    {
+                        if (string.Equals(kv.Key, "Content-Type", StringComparison.OrdinalIgnoreCase))
+                        {
+                            if (req.Content == null) req.Content = new ByteArrayContent(new byte[0]);
+                            req.Content.Headers.Remove("Content-Type");
+                            req.Content.Headers.TryAddWithoutValidation("Content-Type", kv.Value);
+                        }
+                        else if (!req.Headers.TryAddWithoutValidation(kv.Key, kv.Value) && req.Content != null)
+                            req.Content.Headers.TryAddWithoutValidation(kv.Key, kv.Value);
+                    }
+                    using (var resp = await s_Client.SendAsync(req, ex.cancel.Token).ConfigureAwait(false))
+                    {
+                        ex.body = await resp.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
+                        ex.status = (long)resp.StatusCode;
+                        ex.reason = resp.ReasonPhrase ?? "";
+                        foreach (var h in resp.Headers.Concat(resp.Content.Headers))
+                            ex.headers[h.Key] = string.Join(", ", h.Value);
+                    }
+                }
+            }
+            catch (OperationCanceledException)
+            {
+                ex.networkError = ex.aborted ? "Request aborted" : "Request timeout";
+            }
+            catch (Exception e)
+            {
+                var inner = e;
+                while (inner.InnerException != null) inner = inner.InnerException;
+                ex.networkError = "Cannot connect to destination host (" + inner.Message + ")";
+            }
+            if (ex.onDone != null) ex.onDone(ex);
+            ex.done = true;
+        }
+    }
+}
+
+namespace UnityEngine.Networking
+{
+    public class DownloadHandler : IDisposable
+    {
+        internal byte[] m_Data;
+        internal bool m_Done;
+
+        public byte[] data { get { return m_Data; } }
+        public string text { get { return m_Data == null ? null : Http.Decode(m_Data); } }
+        public bool isDone { get { return m_Done; } }
+        public void Dispose() { }
+    }
+
+    public sealed class DownloadHandlerBuffer : DownloadHandler
+    {
+    }
+
+    public class UploadHandler : IDisposable
+    {
+        internal byte[] m_Data;
+        public byte[] data { get { return m_Data; } }
+        public string contentType { get; set; }
+        public void Dispose() { }
+    }
+
+    public sealed class UploadHandlerRaw : UploadHandler
+    {
+        public UploadHandlerRaw(byte[] data) { m_Data = data; }
+    }
+
+    public class UnityWebRequestAsyncOperation : AsyncOperation
+    {
+        public UnityWebRequest webRequest { get; internal set; }
+    }
+
+    public class UnityWebRequest : IDisposable
+    {
+        public const string kHttpVerbGET = "GET";
+        public const string kHttpVerbPOST = "POST";
+
+        readonly Dictionary<string, string> m_RequestHeaders = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+        Http.Exchange m_Exchange;
+        UnityWebRequestAsyncOperation m_Operation;
+
+        public UnityWebRequest() { }
+
+        public UnityWebRequest(string url) { this.url = url; }
+
+        public UnityWebRequest(string url, string method) { this.url = url; this.method = method; }
+
+        public UnityWebRequest(string url, string method, DownloadHandler downloadHandler, UploadHandler uploadHandler)
+        {
+            this.url = url;
+            this.method = method;
+            this.downloadHandler = downloadHandler;
+            this.uploadHandler = uploadHandler;
+        }
+
+        public static UnityWebRequest Get(string uri)
+        {
+            return new UnityWebRequest(uri, kHttpVerbGET, new DownloadHandlerBuffer(), null);
+        }
+
+        public static UnityWebRequest Post(string uri, WWWForm formData)
+        {
+            var r = new UnityWebRequest(uri, kHttpVerbPOST, new DownloadHandlerBuffer(),
+                new UploadHandlerRaw(formData == null ? new byte[0] : formData.data) { contentType = "application/x-www-form-urlencoded" });
+            return r;
+        }
+
+        public static UnityWebRequest Post(string uri, Dictionary<string, string> formFields)
+        {
+            var body = Encoding.UTF8.GetBytes(WWWForm.Encode(formFields ?? new Dictionary<string, string>()));
+            return new UnityWebRequest(uri, kHttpVerbPOST, new DownloadHandlerBuffer(),
+                new UploadHandlerRaw(body) { contentType = "application/x-www-form-urlencoded" });
+        }
+
+        public string url { get; set; }
+        public string method { get; set; } = kHttpVerbGET;
+        public int timeout { get; set; }
+        public DownloadHandler downloadHandler { get; set; }
+        public UploadHandler uploadHandler { get; set; }
+
+        public void SetRequestHeader(string name, string value) { m_RequestHeaders[name] = value; }
+
+        public string GetRequestHeader(string name)
+        {
+            string v;
+            return m_RequestHeaders.TryGetValue(name, out v) ? v : null;
+        }
+
+        public UnityWebRequestAsyncOperation SendWebRequest()
+        {
+            if (m_Operation != null) throw new InvalidOperationException("UnityWebRequest has already been sent; its state cannot be changed");
+            m_Operation = new UnityWebRequestAsyncOperation { webRequest = this };
+            var headers = new Dictionary<string, string>(m_RequestHeaders, StringComparer.OrdinalIgnoreCase);
+            byte[] payload = uploadHandler != null ? uploadHandler.data ?? new byte[0] : null;
+            if (uploadHandler != null && uploadHandler.contentType != null && !headers.ContainsKey("Content-Type"))
+                headers["Content-Type"] = uploadHandler.contentType;
+            var op = m_Operation;
+            var dh = downloadHandler;
+            m_Exchange = Http.Start(method ?? kHttpVerbGET, url, headers, payload, timeout, ex =>
+            {
+                if (dh != null)
+                {
+                    dh.m_Data = ex.body;
+                    dh.m_Done = true;
+                }
+                op.m_IsDone = true;
+            });
+            return op;
+        }
+
+        public bool isDone { get { return m_Operation != null && m_Operation.isDone; } }
+
+        public bool isNetworkError { get { return isDone && m_Exchange.networkError != null; } }
+
+        public bool isHttpError { get { return isDone && m_Exchange.networkError == null && m_Exchange.status >= 400; } }
+
+        public long responseCode { get { return isDone ? m_Exchange.status : 0; } }
+
+        public string error
+        {
+            get
+            {
+                if (!isDone) return null;
+                if (m_Exchange.networkError != null) return m_Exchange.networkError;
+                if (m_Exchange.status >= 400) return "HTTP/1.1 " + m_Exchange.status + " " + m_Exchange.reason;
+                return null;
+            }
+        }
+
+        public string GetResponseHeader(string name)
+        {
+            string v;
+            return isDone && m_Exchange.headers.TryGetValue(name, out v) ? v : null;
+        }
+
+        public Dictionary<string, string> GetResponseHeaders()
+        {
+            return isDone ? new Dictionary<string, string>(m_Exchange.headers, StringComparer.OrdinalIgnoreCase) : null;
+        }
+
+        public void Abort()
+        {
+            if (m_Exchange != null && !m_Exchange.done)
+            {
+                m_Exchange.aborted = true;
+                m_Exchange.cancel.Cancel();
+            }
+        }
+
+        public void Dispose() { }
+    }
+}
