@@ -1,6 +1,6 @@
 // Stands in for the Unity player's prefabs: Resources.Load of a "[View(path)]" prefab gets a placeholder holding that view.
-using System.Collections;
 using System.Reflection;
+using System.Reflection.Emit;
 using UnityEngine;
 using Object = UnityEngine.Object;
 
@@ -11,7 +11,9 @@ namespace PlayerHost
     /// puts such views under the UIRoot), whose serialized fields (public or [SerializeField]) are filled as Unity's
     /// deserialization leaves them: a Component or GameObject field gets a blank child named after the field (with that
     /// component; a script of the game gets its own fields filled the same way, down to MaxDepth), strings are empty,
-    /// arrays and lists empty. Any other prefab is left to the engine stand-in (a blank object).
+    /// arrays and lists empty. A script that takes a component from its own object (GetComponent&lt;T&gt;() or
+    /// GetComponentInChildren&lt;T&gt;() on itself) gets T beside it, as its prefab would hold it.
+    /// Any other prefab is left to the engine stand-in (a blank object).
     /// </summary>
     static class Prefabs
     {
@@ -69,12 +71,122 @@ namespace PlayerHost
         {
             var go = new GameObject(name);
             go.layer = NGUILayer;
-            var c = Add(go, viewType);
-            Fill(c, go, depth);
+            AddScript(go, viewType, depth);
             return go;
         }
 
+        // A game script with its own-object components, then its fields filled.
+        static Component AddScript(GameObject go, Type t, int depth)
+        {
+            var c = Add(go, t);
+            foreach (var need in OwnComponents(t))
+                if (go.GetComponent(need) == null)
+                {
+                    var n = Add(go, need);
+                    if (IsGameScript(need) && depth < MaxDepth) Fill(n, go, depth + 1);
+                }
+            Fill(c, go, depth);
+            return c;
+        }
+
         static bool IsGameScript(Type t) { return s_Game != null && t.Assembly == s_Game; }
+
+        // ---- the components a script takes from its own object, read from its code ----
+
+        static readonly Dictionary<Type, List<Type>> s_Own = new Dictionary<Type, List<Type>>();
+        static OpCode[] s_One, s_Two;
+
+        static List<Type> OwnComponents(Type type)
+        {
+            List<Type> found;
+            if (s_Own.TryGetValue(type, out found)) return found;
+            found = new List<Type>();
+            s_Own[type] = found;
+            for (var t = type; t != null && IsGameScript(t); t = t.BaseType)
+            {
+                Scan(t, t, found);
+                // iterator and async bodies reach the script through their <>4__this field
+                foreach (var nested in t.GetNestedTypes(BindingFlags.NonPublic))
+                    if (nested.Name.StartsWith("<")) Scan(nested, t, found);
+            }
+            return found;
+        }
+
+        static void Scan(Type t, Type script, List<Type> found)
+        {
+            if (s_One == null)
+            {
+                s_One = new OpCode[256];
+                s_Two = new OpCode[256];
+                foreach (var f in typeof(OpCodes).GetFields(BindingFlags.Public | BindingFlags.Static))
+                {
+                    var op = (OpCode)f.GetValue(null);
+                    if (op.Size == 1) s_One[(byte)op.Value] = op;
+                    else s_Two[(byte)op.Value] = op;
+                }
+            }
+            var methods = t.GetMethods(Declared).Cast<MethodBase>().Concat(t.GetConstructors(Declared));
+            foreach (var m in methods)
+            {
+                byte[] il;
+                try { il = m.GetMethodBody()?.GetILAsByteArray(); }
+                catch (Exception) { continue; }
+                if (il == null) continue;
+                bool selfOnStack = false;
+                for (int pos = 0; pos < il.Length;)
+                {
+                    var op = il[pos] == 0xFE && pos + 1 < il.Length ? s_Two[il[++pos]] : s_One[il[pos]];
+                    pos++;
+                    int operand = pos;
+                    pos += OperandSize(op, il, pos);
+                    bool self = false;
+                    if (op == OpCodes.Ldarg_0) self = t == script;
+                    else if (op == OpCodes.Ldfld && t != script) self = Resolve(() => t.Module.ResolveField(BitConverter.ToInt32(il, operand), Args(t), Args(m)))?.Name == "<>4__this";
+                    else if ((op == OpCodes.Call || op == OpCodes.Callvirt) && selfOnStack)
+                    {
+                        var callee = Resolve(() => t.Module.ResolveMethod(BitConverter.ToInt32(il, operand), Args(t), Args(m))) as MethodInfo;
+                        if (callee != null && callee.IsGenericMethod && callee.DeclaringType == typeof(Component)
+                            && (callee.Name == "GetComponent" || callee.Name == "GetComponentInChildren"))
+                        {
+                            var need = callee.GetGenericArguments()[0];
+                            if (!need.IsGenericParameter && !need.IsAbstract && typeof(Component).IsAssignableFrom(need) && need != typeof(Transform) && !found.Contains(need))
+                                found.Add(need);
+                        }
+                    }
+                    selfOnStack = self;
+                }
+            }
+        }
+
+        static Type[] Args(MemberInfo m)
+        {
+            var t = m as Type;
+            if (t != null) return t.IsGenericType ? t.GetGenericArguments() : null;
+            var mb = m as MethodBase;
+            return mb != null && mb.IsGenericMethod ? mb.GetGenericArguments() : null;
+        }
+
+        static T Resolve<T>(Func<T> f) where T : class
+        {
+            try { return f(); }
+            catch (Exception) { return null; }
+        }
+
+        static int OperandSize(OpCode op, byte[] il, int pos)
+        {
+            switch (op.OperandType)
+            {
+                case OperandType.InlineNone: return 0;
+                case OperandType.ShortInlineBrTarget:
+                case OperandType.ShortInlineI:
+                case OperandType.ShortInlineVar: return 1;
+                case OperandType.InlineVar: return 2;
+                case OperandType.InlineI8:
+                case OperandType.InlineR: return 8;
+                case OperandType.InlineSwitch: return 4 + 4 * BitConverter.ToInt32(il, pos);
+                default: return 4;
+            }
+        }
 
         static void Fill(Component c, GameObject owner, int depth)
         {
@@ -82,7 +194,7 @@ namespace PlayerHost
             {
                 foreach (var f in t.GetFields(Declared))
                 {
-                    if (f.IsInitOnly || f.IsLiteral || f.IsNotSerialized) continue;
+                    if (f.IsInitOnly || f.IsLiteral || f.IsDefined(typeof(NonSerializedAttribute), false)) continue;
                     if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), false)) continue;
                     var value = f.GetValue(c);
                     var ft = f.FieldType;
@@ -116,9 +228,8 @@ namespace PlayerHost
             if (IsGameScript(ft))
             {
                 if (depth >= MaxDepth) return;
-                var go = Build(ft, f.Name, depth + 1);
-                go.transform.SetParent(owner.transform, false);
-                f.SetValue(c, go.GetComponent(ft));
+                var go = Child(owner, f.Name);
+                f.SetValue(c, AddScript(go, ft, depth + 1));
                 return;
             }
             var child = Child(owner, f.Name);
@@ -148,7 +259,7 @@ namespace PlayerHost
             if (ft == typeof(string)) return "";
             if (ft.IsArray) return ft.GetArrayRank() == 1 ? Array.CreateInstance(ft.GetElementType(), 0) : null;
             if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) return Activator.CreateInstance(ft);
-            if (ft.IsClass && !ft.IsAbstract && ft.IsSerializable && IsGameScript(ft) && !typeof(Delegate).IsAssignableFrom(ft)
+            if (ft.IsClass && !ft.IsAbstract && ft.IsDefined(typeof(SerializableAttribute), false) && IsGameScript(ft) && !typeof(Delegate).IsAssignableFrom(ft)
                 && ft.GetConstructor(Type.EmptyTypes) != null)
                 return Activator.CreateInstance(ft);
             return null;

@@ -42,7 +42,7 @@ namespace PlayerHost
             string resources = Option(args, "--resources", null) ?? FindResources();
 
             s_Out = new CountingWriter(Console.Out);
-            Console.SetOut(s_Out);
+            Console.SetOut(TextWriter.Synchronized(s_Out));
 
             Directory.CreateDirectory(data);
             Host.PersistentDataPath = Path.GetFullPath(data);

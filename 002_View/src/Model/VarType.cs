@@ -8,6 +8,7 @@ namespace Model {
         // Stat Performance
 
         // Base stats
+        None = -1, // no attribute; Might stays 0
         Might, // Total Power
         ConstructSpdMult, // Player speed multipler
 

@@ -592,7 +592,7 @@ namespace Service
             Connector.Instance.RequestNeedToken("battle/findPvp", parameters, request_callback);
         }
 
-        public static void UnlockPvp(Action<bool> callback)
+        public static void UnlockPvp(Action<bool> callback = null)
         {
             Action<bool> request_callback = (b) => {
                 BattleService.status = b ? Language.Get("OK") : Connector.Instance.error;

@@ -129,7 +129,7 @@ namespace Service
             Connector.Instance.SendSocketMessage("chat_msg", dataString);
         }
 
-        static UsrChat CreateUsrChat(string message)
+        internal static UsrChat CreateUsrChat(string message)
         {
             UsrGameAccount acc = GameAccountService.GetUsrGameAccount();
             return new UsrChat

@@ -241,7 +241,7 @@ namespace Service
 		}
 
 		// calculate power from local player prefs
-		public static int GetPowerFromLocal(FleetType fleetType, bool left, string prefix)
+		public static int GetPowerFromLocal(FleetType fleetType, bool left, string prefix = "")
 		{
 			var pc = 0;
 

@@ -240,6 +240,14 @@ namespace Service
 			Connector.Instance.RequestNeedToken($"friend/user_info/{usrGameAccountId}", null, __callback);
 		}
 
+		/// <summary>
+		/// The UsrInfo that a GetUserInfo request stored, or null before its reply.
+		/// </summary>
+		public static UsrInfo GetUserInfo(string usrGameAccountId)
+		{
+			return RepositoryDao<UsrInfo>.Get(usrGameAccountId);
+		}
+
 		public static void GetFriendUserInfo(Action<bool> callback)
 		{
 			Action<bool> __callback = delegate (bool b) {

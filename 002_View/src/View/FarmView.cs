@@ -490,7 +490,7 @@ namespace View
         {
             switch (viewModel.zoom)
             {
-                case FarmVM.ZoomMode.Mode2D:
+                case FarmVM.ZoomMode.ZoomIn:
                     pan.SetDesiredPosition(zoomInPosition);
                     desiredCameraRotation = Quaternion.Euler(cameraRotation2D);
                     shipFront.SetActive(false);
@@ -509,7 +509,7 @@ namespace View
                     objMeteor.SetActive(false);
                     objCloud.SetActive(false);
                     break;
-                case FarmVM.ZoomMode.Mode3D:
+                case FarmVM.ZoomMode.Zoom3D:
                     pan.SetDesiredPosition(zoom3DPosition);
                     desiredCameraRotation = Quaternion.Euler(cameraRotation3D);
                     shipFront.SetActive(true);
@@ -544,11 +544,11 @@ namespace View
         {
             switch (viewModel.zoom)
             {
-                case FarmVM.ZoomMode.Mode2D:
+                case FarmVM.ZoomMode.ZoomIn:
                     pan.SetActive(viewModel.springEnabled);
                     SetRotationEnable(false);
                     break;
-                case FarmVM.ZoomMode.Mode3D:
+                case FarmVM.ZoomMode.Zoom3D:
                     pan.SetActive(false);
                     SetRotationEnable(viewModel.rotateEnabled);
                     break;

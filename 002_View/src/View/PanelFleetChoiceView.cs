@@ -58,7 +58,7 @@ namespace View {
 			Bind(btnLeft, viewModel.Left, "07_sfx/sfx generic click");
 			Bind(btnRight, viewModel.Right, "07_sfx/sfx generic click");
 
-			if (viewModel.tab != PanelFleetChoiceVM.ViewTab.Tactics) {
+			if (viewModel.tab != PanelFleetChoiceVM.FleetChoiceTab.Troops) {
 				// Simulates a click so the BCs tab is loaded through the same path as a player
 				// tap, unless the panel opened on the tactics tab.
 				btnBCs.SendMessage("OnClick");

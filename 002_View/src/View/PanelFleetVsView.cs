@@ -83,13 +83,13 @@ namespace View
         {
             // Details, back and battle are shown only in Story and Testing modes and hidden in
             // every other mode.
-            objDetails.SetActive(viewModel.mode == PanelFleetVsVM.Mode.Story ||
+            objDetails.SetActive(viewModel.mode == PanelFleetVsVM.Mode.Normal ||
                                  viewModel.mode == PanelFleetVsVM.Mode.Testing);
 
-            btnBack.gameObject.SetActive(viewModel.mode == PanelFleetVsVM.Mode.Story ||
+            btnBack.gameObject.SetActive(viewModel.mode == PanelFleetVsVM.Mode.Normal ||
                                          viewModel.mode == PanelFleetVsVM.Mode.Testing);
 
-            btnBattle.gameObject.SetActive(viewModel.mode == PanelFleetVsVM.Mode.Story ||
+            btnBattle.gameObject.SetActive(viewModel.mode == PanelFleetVsVM.Mode.Normal ||
                                            viewModel.mode == PanelFleetVsVM.Mode.Testing);
         }
 

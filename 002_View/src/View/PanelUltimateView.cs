@@ -44,7 +44,7 @@ namespace View
 
             // Only the side that triggered the ultimate shows and binds its hero picture; the
             // other side is hidden.
-            if (viewModel.team == PanelUltimateVM.TeamSide.Left)
+            if (viewModel.team == Model.Team.TeamA)
             {
                 Bind(sptCharLeft, viewModel, vm => vm.heroPic);
                 sptCharLeft.gameObject.SetActive(true);

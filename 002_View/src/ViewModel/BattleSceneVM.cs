@@ -191,7 +191,7 @@ namespace ViewModel
             // The "battle planet" preference overrides the account's current planet. The account's
             // current planet is used only when the key is absent.
             string @string = PlayerPrefs.GetString("battle planet", usrGameAccount.currentPlanetId);
-            CfgPlanet cfgPlanet = CfgPlanet.Get(@string);
+            CfgPlanet cfgPlanet = RepositoryDao<CfgPlanet>.Get(@string);
             // The scene name comes from the planet's system number, padded to two digits. For
             // example, system 3 gives "scene03" and system 12 gives "scene12".
             this.scene = string.Format("scene{0:D2}", cfgPlanet.system);
@@ -628,7 +628,7 @@ namespace ViewModel
                         this.AddToPool(b.eName, b.frequency * 10);
                         if (b.sName != null)
                         {
-                            string[] sName = b.sName;
+                            string[] sName = b.sName.ToArray();
                             for (int i = 0; i < sName.Length; i++)
                             {
                                 string prefabName = sName[i];
@@ -643,7 +643,7 @@ namespace ViewModel
                         this.AddToPool(b.eName, b.frequency * 10);
                         if (b.sName != null)
                         {
-                            string[] sName = b.sName;
+                            string[] sName = b.sName.ToArray();
                             for (int j = 0; j < sName.Length; j++)
                             {
                                 string prefabName2 = sName[j];
@@ -664,7 +664,7 @@ namespace ViewModel
                                 this.AddToPool(b.eName, b.frequency * 5);
                                 if (b.sName != null)
                                 {
-                                    string[] sName = b.sName;
+                                    string[] sName = b.sName.ToArray();
                                     for (int j = 0; j < sName.Length; j++)
                                     {
                                         string prefabName3 = sName[j];
@@ -692,7 +692,7 @@ namespace ViewModel
                                         this.AddToPool(b.eName, b.frequency * 5);
                                         if (b.sName != null)
                                         {
-                                            string[] sName = b.sName;
+                                            string[] sName = b.sName.ToArray();
                                             for (int j = 0; j < sName.Length; j++)
                                             {
                                                 string prefabName4 = sName[j];
@@ -707,7 +707,7 @@ namespace ViewModel
                                         this.AddToPool(b.eName, b.frequency);
                                         if (b.sName != null)
                                         {
-                                            string[] sName = b.sName;
+                                            string[] sName = b.sName.ToArray();
                                             for (int j = 0; j < sName.Length; j++)
                                             {
                                                 string prefabName5 = sName[j];

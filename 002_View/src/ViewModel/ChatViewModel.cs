@@ -453,6 +453,19 @@ namespace ViewModel
 			}
 		}
 
+		/// <summary>
+		/// Sends a private command such as "UpdateFriendRequest" to the player _targetId over the
+		/// chat socket (the fields CreateChatMessage names); the receiver reads it from the chat's
+		/// command.
+		/// </summary>
+		public static void SendCommandByIrc (string _message, string _targetId, string _privateCommand)
+		{
+			var usrChat = Service.ChatMessageService.CreateUsrChat (_message);
+			usrChat.command = _privateCommand;
+			usrChat.targetId = _targetId;
+			Connector.Instance.SendSocketMessage ("chat_msg", Newtonsoft.Json.JsonConvert.SerializeObject (usrChat));
+		}
+
 		public static ChatVM CreateInstance()
 		{
 			ChatVM vm = VMManager.ResolveSingle<ChatVM>(e => !e.closed);

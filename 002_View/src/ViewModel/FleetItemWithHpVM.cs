@@ -193,7 +193,7 @@ namespace ViewModel
         /// <summary>
         /// For a config ship from ShipInfo; HP comes from CfgShip, and the count is the stack.
         /// </summary>
-        public static FleetItemWithHpVM New(ShipInfo kShipInfo, bool kShowLost)
+        public static FleetItemWithHpVM New(ShipInfo kShipInfo, bool kShowLost = false)
         {
             VMBundle vmbundle = new VMBundle();
             FleetItemWithHpVM.Parameters data = new FleetItemWithHpVM.Parameters

@@ -66,7 +66,7 @@ namespace ViewModel
             UpdateAutoIcon(auto);
 
             // skill buttons
-            var allyChars = gCharacters.Where(e => (e.classType & Class.Ship) != 0);
+            var allyChars = gCharacters.Where(e => (e.classType & CharacterClass.Ship) != 0);
             // fleetNo is 1-based and follows the order of this filter. For example, the second
             // ship found gets fleetNo 2.
             btnSkillVmList = new BtnSkillVM[allyChars.Count()];

@@ -116,6 +116,14 @@ namespace ViewModel
 			});
 			BaseVM.CreateViewModel<SelectAllianceLogoVM>(vmbundle);
 		}
+		/// <summary>
+		/// Takes the crest picked in PanelSelectAllianceSymbolVM (index 0-9), named as
+		/// AllianceEntryVM names crests.
+		/// </summary>
+		public void SetSymbol(int i)
+		{
+			this.logo = string.Format("flag_logo{0}", i);
+		}
 		public void ChooseLanguage()
 		{
 			BaseVM.CreateViewModel<SelectDefaultLanguageVM>(null);

@@ -241,7 +241,7 @@ namespace ViewModel
 			{
 				switch (pair.Key)
 				{
-				case VarType.IncreaseConstructionTime:
+				case VarType.ProductionCdr:
 					break;
 				default:
 					continue;

@@ -834,7 +834,7 @@ namespace ViewModel
         /// <summary>
         /// usrMailId is not set here, so panels created this way leave Delete without effect.
         /// </summary>
-        public static PanelEnemyEncounteredVM Create(string kCfgStageId, string kUsrStageId, UsrSchedule kUsrSchedule, bool kSelectingStage, Alignment kAlignment, string kCfgEntityId, bool showSearchAgain)
+        public static PanelEnemyEncounteredVM Create(string kCfgStageId, string kUsrStageId, UsrSchedule kUsrSchedule = null, bool kSelectingStage = true, Alignment kAlignment = Alignment.Left, string kCfgEntityId = "", bool showSearchAgain = true)
         {
             VMBundle parameterBundle = new VMBundle();
             var parameters = new Parameters

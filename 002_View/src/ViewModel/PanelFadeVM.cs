@@ -53,7 +53,7 @@ namespace ViewModel {
 		/// <summary>
 		/// Fades out
 		/// </summary>
-		public static void CreateFadeOut(float fadeOutTime) {
+		public static void CreateFadeOut(float fadeOutTime = 0.15f) {
 			// CreateFade takes the fade-out time first, so this passes a fixed 0.15 as the fade-in
 			// time. CreateFadeIn does the reverse with the fade-out time.
 			CreateFade(Mode.FadeOut, fadeOutTime, 0.15f);

@@ -742,7 +742,7 @@ namespace ViewModel
             // Unsubscribes once binding succeeded, so later repository changes do not rebind.
             if (BindIfUsrUpdateNull())
             {
-                Model.Game.UsrUpdate.RepositoryChanged -= BindUsrUpdate;
+                RepositoryDao<Model.Game.UsrUpdate>.RepositoryChanged -= BindUsrUpdate;
             }
         }
 
@@ -755,7 +755,7 @@ namespace ViewModel
         {
             if (usrUpdate == null)
             {
-                usrUpdate = Model.Game.UsrUpdate.GetAll().Values.FirstOrDefault(e => e.usrGameAccountId == Service.GameAccountService.GetUsrGameAccountId());
+                usrUpdate = RepositoryDao<Model.Game.UsrUpdate>.GetAll().Values.FirstOrDefault(e => e.usrGameAccountId == Service.GameAccountService.GetUsrGameAccountId());
 
                 if (usrUpdate != null)
                 {
@@ -776,7 +776,7 @@ namespace ViewModel
             ClearBindings();
             // UsrUpdate may not be loaded yet. BindUsrUpdate retries on each repository change and
             // unsubscribes once it has bound.
-            Model.Game.UsrUpdate.RepositoryChanged += BindUsrUpdate;
+            RepositoryDao<Model.Game.UsrUpdate>.RepositoryChanged += BindUsrUpdate;
 
             acc = Service.GameAccountService.GetUsrGameAccount();
             acc.UpdateUsrSchedule();
@@ -906,7 +906,7 @@ namespace ViewModel
 
             if (usrSchedule != null)
             {
-                var schedule = Model.Atlas.CfgSchedule.Get(usrSchedule.cfgScheduleId);
+                var schedule = RepositoryDao<Model.Atlas.CfgSchedule>.Get(usrSchedule.cfgScheduleId);
             }
 
             // Runs after CreateMapOrFarm, which always clears hideBattleBtn, so an open submap
@@ -1059,12 +1059,12 @@ namespace ViewModel
         {
             if (acc.activeUsrSchedule != null)
             {
-                var cfgSchedule = Model.Atlas.CfgSchedule.Get(acc.activeUsrSchedule.cfgScheduleId);
+                var cfgSchedule = RepositoryDao<Model.Atlas.CfgSchedule>.Get(acc.activeUsrSchedule.cfgScheduleId);
                 // The event icon is the first material's icon. With no materials or an unknown
                 // item, the previous icon and flag stay.
                 if (cfgSchedule.materials.Length > 0)
                 {
-                    var cfgThing = Model.Item.CfgThing.Get(cfgSchedule.materials.First());
+                    var cfgThing = RepositoryDao<Model.Item.CfgThing>.Get(cfgSchedule.materials.First());
                     if (cfgThing != null)
                     {
                         eventShard = cfgThing.icon;
@@ -1147,7 +1147,7 @@ namespace ViewModel
             {
                 // Keeps the first schedule whose ranking has started. If none has, or events are
                 // unavailable, the earlier usrSchedule stays, and Event() uses it.
-                var schedules = Model.Atlas.UsrSchedule.GetAll().Where(e => (e.Value.rankStatus == EventStatus.RankStarted));
+                var schedules = RepositoryDao<Model.Atlas.UsrSchedule>.GetAll().Where(e => (e.Value.rankStatus == EventStatus.RankStarted));
                 if (schedules.Count() > 0)
                 {
                     usrSchedule = schedules.First().Value;
@@ -1389,7 +1389,7 @@ namespace ViewModel
         public override void Dispose()
         {
             Service.GameAccountService.onLoginDone -= OnLoginDone;
-            Model.Game.UsrUpdate.RepositoryChanged -= BindUsrUpdate;
+            RepositoryDao<Model.Game.UsrUpdate>.RepositoryChanged -= BindUsrUpdate;
             PanelLanguageVM.onLocalize -= UpdateTimeLimitedOffer;
             PanelLanguageVM.onLocalize -= UpdateEvent;
             PanelLanguageVM.onLocalize -= UpdateVip;
@@ -2012,7 +2012,7 @@ namespace ViewModel
             }
             foreach (var id in acc.movingFleetPosIds)
             {
-                var flp = Model.SubMap.UsrFleetPos.Get(id);
+                var flp = RepositoryDao<Model.SubMap.UsrFleetPos>.Get(id);
                 // Fleet position bars are keyed by the raw id from movingFleetPosIds, with no
                 // prefix added here. The stale check above relies on those ids starting with
                 // "UsrFleetPos".

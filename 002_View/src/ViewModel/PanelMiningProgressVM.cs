@@ -74,28 +74,28 @@ namespace ViewModel
                 return PanelAccelerateVM.Create(Language.Get(fleetName),
                     finishProgressFunc,
                     minuteTofinishCallback,
-                    displayAccelerateNow: false,
-                    displayAccelerateFinish: true,
-                    highlightFinish: highlight,
-                    thingType: ThingType.MapSpeedUp,
-                    usrBase: usrStage,
-                    progressSelect: u => u.progress,
-                    timeSelect: u => u.timeToFinish,
-                    minutes: usrStage.minutesToFinish);
+                    usrFreeAcceleration: false,
+                    useFinishProgress: true,
+                    highlightPayGem: highlight,
+                    speedType: ThingType.MapSpeedUp,
+                    progressNotifier: usrStage,
+                    progressPropertyLambda: u => u.progress,
+                    timePropertyLambda: u => u.timeToFinish,
+                    minuteToFinish: usrStage.minutesToFinish);
             };
 
             return PanelProgressVM.Create(fleetType, FleetService.GetFleetName(fleetType),
-                br: br,
-                displayClaimNow: false,
-                displayAccelerateFinish: false,
-                highlight: highlight,
-                finishProgressFunc: finishProgressFunc,
-                claimCallback: null,
-                accelerateCallback: accelerateCallback,
-                minuteTofinishCallback: minuteTofinishCallback,
-                usrBase: usrStage,
-                progressSelect: u => u.progress,
-                timeSelect: u => u.timeToFinish
+                verb: br,
+                useFreeAcceleration: false,
+                useHelp: false,
+                highlightSpeedUp: highlight,
+                updateProgressFunc: finishProgressFunc,
+                requestHelpFunc: null,
+                speedUpCallback: accelerateCallback,
+                minuteToFinishCallback: minuteTofinishCallback,
+                progressNotifier: usrStage,
+                progressPropertyLambda: u => u.progress,
+                timePropertyLambda: u => u.timeToFinish
             );
         }
     }

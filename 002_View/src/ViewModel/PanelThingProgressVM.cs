@@ -144,7 +144,7 @@ namespace ViewModel
                 showHelpButton = false;
             else if (acc.allianceId != string.Empty)
             {
-                var alliance = Model.Multiplayer.UsrAlliance.Get(acc.allianceId);
+                var alliance = RepositoryDao<Model.Multiplayer.UsrAlliance>.Get(acc.allianceId);
                 if (alliance != null)
                     showHelpButton = true;
             }

@@ -111,26 +111,26 @@ namespace ViewModel
 				                                             minuteTofinishCallback,
 				                                             false,
 				                                             false,
-				                                             free: free,
-				                                             thingType : thingType,
-				                                             parentProp: usrFleetPos,
-				                                             progressProp: g => g.progress,
-				                                             timeLeftProp: g => g.timeLeft,
-				                                             timeLeftInMin: usrFleetPos.timeLeftInMin);
+				                                             highlightPayGem: free,
+				                                             speedType : thingType,
+				                                             progressNotifier: usrFleetPos,
+				                                             progressPropertyLambda: g => g.progress,
+				                                             timePropertyLambda: g => g.timeLeft,
+				                                             minuteToFinish: usrFleetPos.timeLeftInMin);
 			};
 			return PanelProgressVM.Create<UsrFleetPos>(usrFleetPos.id,
-			                                           title: Service.FleetService.GetFleetName(usrFleetPos.fleetType),
-			                                           progressTitle: "Moving",
-			                                           showAccId: false,
-			                                           needCloseBtn: false,
-			                                           free: free,
-			                                           updateProgressCallbackFunc: finishProgressFunc,
-			                                           cancelProgressCallbackFunc: null,
-			                                           accelerateCallback: accelerateCallback,
+			                                           name: Service.FleetService.GetFleetName(usrFleetPos.fleetType),
+			                                           verb: "Moving",
+			                                           useFreeAcceleration: false,
+			                                           useHelp: false,
+			                                           highlightSpeedUp: free,
+			                                           updateProgressFunc: finishProgressFunc,
+			                                           requestHelpFunc: null,
+			                                           speedUpCallback: accelerateCallback,
 			                                           minuteToFinishCallback: minuteTofinishCallback,
-			                                           parentProp: usrFleetPos,
-			                                           progressProp: g => g.progress,
-			                                           timeLeftProp: g => g.timeLeft);
+			                                           progressNotifier: usrFleetPos,
+			                                           progressPropertyLambda: g => g.progress,
+			                                           timePropertyLambda: g => g.timeLeft);
 		}
 	}
 }

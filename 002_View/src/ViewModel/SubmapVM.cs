@@ -351,7 +351,7 @@ namespace ViewModel
             tapEnabled = false;
         }
 
-        void ScrollTo(GridPoint2 point)
+        public void ScrollTo(GridPoint2 point)
         {
             if (point.X == -1 && point.Y == -1)
             {

@@ -245,10 +245,10 @@ namespace ViewModel
         /// <summary>
         /// Builds the model directly. Create goes through CreateViewModel instead.
         /// </summary>
-        public static ThingIconVM New(CfgThing kCfgThing, UsrThing kUsrThing, string kStackOverride = "", string kIcon = "", EventDelegate.Callback kCommand = null, int kReqCount = 0)
+        public static ThingIconVM New(CfgThing kCfgThing = null, UsrThing kUsrThing = null, string number = "", string icon = "", EventDelegate.Callback kCommand = null, int kReqCount = 0)
         {
             VMBundle bundle = new VMBundle();
-            Parameters parameters = new Parameters { cfgThing = kCfgThing, usrThing = kUsrThing,stackOverride = kStackOverride,icon = kIcon, command = kCommand, reqCount = kReqCount};
+            Parameters parameters = new Parameters { cfgThing = kCfgThing, usrThing = kUsrThing,stackOverride = number,icon = icon, command = kCommand, reqCount = kReqCount};
             bundle.Write(parameters);
             return new ThingIconVM(bundle);
         }

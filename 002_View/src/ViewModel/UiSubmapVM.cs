@@ -542,7 +542,7 @@ namespace ViewModel
 
         private void UpdatePlanetStatus()
         {
-            if (usrPlanet.status == PlanetStatus.无特殊)
+            if (usrPlanet.status == PlanetStatus.Normal)
             {
                 planetStatusIcon = string.Empty;
                 planetStatusName = string.Empty;

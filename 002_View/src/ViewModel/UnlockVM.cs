@@ -89,7 +89,7 @@ namespace ViewModel
         /// </summary>
         void CheckFeatureUnlocked()
         {
-            active = (acc.tutorialSkipped == 1 || acc.featureUnlocked.ContainsKey(featureId) || (hintTag != UITutorialHint.Hint.NONE && acc.hintDict.ContainsKey(hintTag)));
+            active = (acc.tutorialSkipped == 1 || acc.featureUnlocked.ContainsKey(featureId) || (hintTag != UITutorialHint.Hint.None && acc.hintDict.ContainsKey(hintTag)));
 
             if (locked && active)
             {

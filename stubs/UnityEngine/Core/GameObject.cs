@@ -102,6 +102,13 @@ namespace UnityEngine
             return null;
         }
 
+        public Component GetComponent(string type)
+        {
+            foreach (var c in m_Components)
+                if (c.GetType().Name == type && !c.m_Destroyed) return c;
+            return null;
+        }
+
         public T[] GetComponents<T>()
         {
             var list = new List<T>();

@@ -10,6 +10,8 @@ namespace Model.Game {
     /// </summary>
     [ZeroFormattable]
     public class UsrAttackEvent : UsrDoc {
+        /// <summary>Version part of the ids, as in "UsrAttackEvent_v1_12".</summary>
+        public const int version = 1;
         string _attackerId;
         /// <summary>
         /// Index values are the serialized layout; renumbering or reusing one breaks reading data

@@ -130,7 +130,7 @@ namespace Model.Item
         /// Builds a readable text: the weight comes first, then one entry per stat, each joined by
         /// a line break or " | ".
         /// </summary>
-        public string Desc(bool separateWithLineBreak)
+        public string Desc(bool separateWithLineBreak = true)
         {
             string desc = $"{FarmService.GetAttributeName(VarType.ModifierWeight)} {FarmService.FormatAttributeColored(VarType.ModifierWeight, this.weight)}";
             // The stats appear in the order the dictionary enumerates them; this call fails when

@@ -66,7 +66,7 @@ namespace Model.Item
         /// Returns null for an index outside thingLevelIds instead of throwing; a null
         /// thingLevelIds array still throws.
         /// </summary>
-        public virtual CfgThingLevel Level(int index)
+        public virtual CfgThingLevel Level(int index = 0)
         {
             if (index >= 0 && index < thingLevelIds.Length)
                 return RepositoryDao<CfgThingLevel>.Get(thingLevelIds[index]);

@@ -399,7 +399,7 @@ namespace Model.Item {
         /// Builds a stat copy with account bonuses from vals and, if includeBuff is set, passive
         /// skill buffs unlocked by star.
         /// </summary>
-        public virtual Model.Character.Character Calculate(Dictionary<VarType, double> vals, bool includeBuff) {
+        public virtual Model.Character.Character Calculate(Dictionary<VarType, double> vals, bool includeBuff = true) {
             // The stored character is cloned, so applying bonuses never changes the saved stats.
             var ch = character.Clone();
             var multAtk = 0.0;

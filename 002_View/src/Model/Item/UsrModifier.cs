@@ -50,7 +50,7 @@ namespace Model.Item
         /// With line breaks the text starts with the weight and puts each value on its own line;
         /// without them only the values are listed, joined by " | ", and the weight is left out.
         /// </summary>
-        public string Desc(bool separateWithLineBreak)
+        public string Desc(bool separateWithLineBreak = true)
         {
             string desc = separateWithLineBreak
                 ? string.Format("{0} {1}", Service.FarmService.GetAttributeName(VarType.ModifierWeight), Service.FarmService.FormatAttributeColored(VarType.ModifierWeight, weight))
