@@ -58,8 +58,10 @@ public static class Server
     {
         string path = (ctx.Request.Path.Value ?? "/").Trim('/');
         var p = await ReadParams(ctx.Request);
-        Console.WriteLine("{0} /{1} {2}", ctx.Request.Method, path,
+        string line = string.Format("{0} /{1} {2}", ctx.Request.Method, path,
             string.Join("&", p.Select(kv => kv.Key + "=" + kv.Value)));
+        Console.WriteLine(line);
+        st.Requests.Enqueue((st.BySession(ctx.Request.Cookies["session"])?.Name, line));
 
         JsonObject reply;
         try

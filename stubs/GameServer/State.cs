@@ -149,6 +149,8 @@ public sealed class State
     public ConcurrentDictionary<string, Account> Accounts { get; } = new ConcurrentDictionary<string, Account>();
     public ConcurrentDictionary<string, Server.Connection> Sockets { get; } = new ConcurrentDictionary<string, Server.Connection>();
     public List<JsonObject> Chats { get; } = new List<JsonObject>();
+    /// <summary>Each request as printed (method, path and parameters), with the name of the account whose session sent it.</summary>
+    public ConcurrentQueue<(string account, string line)> Requests { get; } = new ConcurrentQueue<(string, string)>();
 
     public State(GameData data)
     {

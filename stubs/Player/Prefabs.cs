@@ -13,7 +13,8 @@ namespace PlayerHost
     /// component; a script of the game gets its own fields filled the same way, down to MaxDepth), strings are empty,
     /// arrays and lists empty. A script that takes a component from its own object (GetComponent&lt;T&gt;() or
     /// GetComponentInChildren&lt;T&gt;() on itself) gets T beside it, as its prefab would hold it.
-    /// Any other prefab is left to the engine stand-in (a blank object).
+    /// A prefab named after a script (05_Prefabs/Global/NameGenerator) holds that script, its text asset fields read from
+    /// the files beside it; any other prefab under 05_Prefabs is a blank object, and another missing asset is null.
     /// </summary>
     static class Prefabs
     {
@@ -59,12 +60,21 @@ namespace PlayerHost
         /// <summary>The engine's PrefabFactory: a placeholder for a view's prefab, null (engine default) otherwise.</summary>
         public static Object Make(string path, Type type)
         {
-            Type view;
-            if (!s_ViewsByPath.TryGetValue(path, out view)) return null;
             if (type != typeof(Object) && type != typeof(GameObject) && !typeof(Component).IsAssignableFrom(type)) return null;
             int slash = path.LastIndexOf('/');
-            return Build(view, slash >= 0 ? path.Substring(slash + 1) : path, 0);
+            string name = slash >= 0 ? path.Substring(slash + 1) : path;
+            Type view;
+            // a view's prefab, or a prefab named after the script it holds (05_Prefabs/Global/NameGenerator)
+            if (!s_ViewsByPath.TryGetValue(path, out view)) view = s_Game.GetType(name);
+            if (view == null || !typeof(MonoBehaviour).IsAssignableFrom(view))
+                // any other prefab of the game's prefab folder is a blank object; another missing asset is null
+                return path.StartsWith("05_Prefabs/") ? new GameObject(name) : null;
+            s_PrefabPath = path;
+            return Build(view, name, 0);
         }
+
+        // The prefab being built: its text asset fields are the files beside it, Resources/<prefab path>/<field>.
+        static string s_PrefabPath;
 
         /// <summary>An object named name holding a viewType component with its fields filled (runs in asset mode when loading).</summary>
         public static GameObject Build(Type viewType, string name, int depth)
@@ -217,6 +227,11 @@ namespace PlayerHost
             if (ft == typeof(GameObject))
             {
                 f.SetValue(c, Child(owner, f.Name));
+                return;
+            }
+            if (ft == typeof(TextAsset))
+            {
+                f.SetValue(c, Resources.Load<TextAsset>(s_PrefabPath + "/" + f.Name));
                 return;
             }
             if (ft == typeof(Transform))

@@ -129,7 +129,7 @@ namespace UnityEngine
                 var made = Engine.WithAssetMode(() => PrefabFactory(path, type));
                 if ((object)made != null) return made;
             }
-            if (type == typeof(Object) || type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
+            if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
             {
                 return Engine.WithAssetMode(() =>
                 {

@@ -1,0 +1,69 @@
+using System.Diagnostics;
+using System.Text;
+using Microsoft.AspNetCore.Builder;
+
+/// <summary>
+/// Plays the game from its start as a person would: the server stand-in runs in-process (one for the whole run), and
+/// stubs/Player runs as its own process with the player's actions on its standard input. A session registers a new
+/// account, continues to Home, then does the given actions; it gives back what the Player printed and the requests
+/// that account's session sent.
+/// </summary>
+public static class PlayerSession
+{
+    static readonly Lazy<WebApplication> s_Server = new Lazy<WebApplication>(() => GameServer.Server.StartAsync().GetAwaiter().GetResult());
+
+    public static GameServer.State Server { get { return GameServer.Server.StateOf(s_Server.Value); } }
+
+    public sealed class Result
+    {
+        public string Output;
+        public List<string> Requests;
+
+        /// <summary>The last `screen` the Player printed.</summary>
+        public string LastScreen
+        {
+            get
+            {
+                int start = Output.LastIndexOf("== screen:", StringComparison.Ordinal);
+                return start < 0 ? "" : Output.Substring(start);
+            }
+        }
+    }
+
+    /// <summary>Registers an account named name (one word), continues to Home, then plays actions.</summary>
+    public static Result Play(string name, params string[] actions)
+    {
+        var app = s_Server.Value;
+        var psi = new ProcessStartInfo("dotnet")
+        {
+            RedirectStandardInput = true,
+            RedirectStandardOutput = true,
+            RedirectStandardError = true,
+            UseShellExecute = false,
+        };
+        psi.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "Player.dll"));
+        psi.ArgumentList.Add("--data");
+        psi.ArgumentList.Add(Directory.CreateTempSubdirectory("player").FullName);
+        psi.ArgumentList.Add("--server");
+        psi.ArgumentList.Add(GameServer.Server.RootUrl(app));
+        var output = new StringBuilder();
+        using (var p = Process.Start(psi))
+        {
+            p.OutputDataReceived += (s, e) => { if (e.Data != null) lock (output) output.AppendLine(e.Data); };
+            p.ErrorDataReceived += (s, e) => { if (e.Data != null) lock (output) output.AppendLine(e.Data); };
+            p.BeginOutputReadLine();
+            p.BeginErrorReadLine();
+            var start = new[] { "click btnS1English", "click btnOk", "click btnNewUser", "type Input_Registration " + name, "click btnDone", "click btnContinue" };
+            foreach (var a in start.Concat(actions)) p.StandardInput.WriteLine(a);
+            p.StandardInput.WriteLine("quit");
+            p.StandardInput.Close();
+            if (!p.WaitForExit(240000)) p.Kill(true);
+            p.WaitForExit();
+        }
+        return new Result
+        {
+            Output = output.ToString(),
+            Requests = Server.Requests.Where(r => r.account == name).Select(r => r.line).ToList(),
+        };
+    }
+}
