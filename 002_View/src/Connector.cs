@@ -669,7 +669,8 @@ public class Connector : MonoBehaviour
 		webSocket.OnOpen += OnSocketOpen;
         webSocket.SetCookie(new Cookie("session", CookieControl.Instance.GetCookieSessionId()));    
 
-        webSocket.ConnectAsync();
+        // ConnectAsync starts through a delegate's BeginInvoke, which .NET does not have: Connect runs on the thread pool.
+        System.Threading.Tasks.Task.Run(new Action(webSocket.Connect));
 	}
 
 	private void OnSocketOpen(object sender, EventArgs e)

@@ -108,9 +108,9 @@ public static class Server
         switch (path)
         {
             case "":
-                return MasterInfo(ctx.Request);
+                return MasterInfo(ctx.Request, st);
             case "ver":
-                return Extras(new JsonObject { ["ver"] = SoftwareVersion });
+                return Extras(new JsonObject { ["ver"] = st.Version });
             case "account":
                 return Register(st, p);
             case "session":
@@ -141,21 +141,54 @@ public static class Server
             // The billing stand-in: no purchase is ever paid.
             return Error("Purchase not paid.");
         }
+        if (seg[0] == "atlas" || seg[0] == "submap")
+        {
+            var map = MapRoutes.Route(st, st.BySession(ctx.Request.Cookies["session"]), path, p);
+            if (map != null)
+            {
+                return map;
+            }
+        }
+        var social = SocialRoutes.Route(st, st.BySession(ctx.Request.Cookies["session"]), path, p);
+        if (social != null)
+        {
+            return social;
+        }
+        var progress = ProgressRoutes.Route(st, st.BySession(ctx.Request.Cookies["session"]), path, p);
+        if (progress != null)
+        {
+            return progress;
+        }
+        var farm = FarmRoutes.Route(st, st.BySession(ctx.Request.Cookies["session"]), path, p);
+        if (farm != null)
+        {
+            return farm;
+        }
+        var shop = ShopRoutes.Route(st, st.BySession(ctx.Request.Cookies["session"]), path, p);
+        if (shop != null)
+        {
+            return shop;
+        }
+        var sync = SyncRoutes.Route(st, st.BySession(ctx.Request.Cookies["session"]), path, p);
+        if (sync != null)
+        {
+            return sync;
+        }
         return new JsonObject();
     }
 
     /// <summary>extras by index: 0 ver, 1 main url, 2 socket url, 3 time, 6 status, 7 notice url.</summary>
-    static JsonObject MasterInfo(HttpRequest req)
+    static JsonObject MasterInfo(HttpRequest req, State st)
     {
         string host = req.Host.Value;
         return Extras(
-            new JsonObject { ["ver"] = SoftwareVersion },
+            new JsonObject { ["ver"] = st.Version },
             new JsonObject { ["main url"] = "http://" + host + "/" },
             new JsonObject { ["socket url"] = "ws://" + host + "/" },
             new JsonObject { ["time"] = DateTime.UtcNow.ToString("yyyy-MM-ddTHH:mm:ssZ") },
             new JsonObject(),
             new JsonObject(),
-            new JsonObject { ["status"] = "1" },
+            new JsonObject { ["status"] = st.Status },
             new JsonObject { ["notice url"] = "" });
     }
 
@@ -220,6 +253,9 @@ public static class Server
         Console.WriteLine("WS /socket open {0} account={1}", conn.Id, acc?.Name ?? "-");
         try
         {
+            // A pause first: websocket-sharp on .NET stops taking messages for good when one arrives while its
+            // OnOpen runs (it hands that one on through BeginInvoke, which .NET lacks).
+            await Task.Delay(500);
             await conn.Send("connection ID", conn.Id);
             var buffer = new byte[8192];
             var text = new StringBuilder();
@@ -275,6 +311,8 @@ public static class Server
             }
             // Nanoseconds since the epoch, the unit the client reads.
             chat["timestamp"] = (DateTime.UtcNow - DateTime.UnixEpoch).Ticks * 100;
+            // The stored message's id, which the client keys its chat lists by.
+            chat["id"] = Guid.NewGuid().ToString("N");
             string json = chat.ToJsonString();
             lock (st.Chats)
             {

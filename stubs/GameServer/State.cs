@@ -151,6 +151,15 @@ public sealed class State
     public List<JsonObject> Chats { get; } = new List<JsonObject>();
     /// <summary>Each request as printed (method, path and parameters), with the name of the account whose session sent it.</summary>
     public ConcurrentQueue<(string account, string line)> Requests { get; } = new ConcurrentQueue<(string, string)>();
+    /// <summary>The version the master info and `ver` answer (a newer one than the client's makes it outdated).</summary>
+    public string Version { get; set; } = Server.SoftwareVersion;
+    /// <summary>The status the master info answers: "1" open, "0" under maintenance.</summary>
+    public string Status { get; set; } = "1";
+    /// <summary>
+    /// Changes to a new account's documents by the account's name, made when it registers: what only the game server
+    /// brings about (a fire on the base, resources spent elsewhere), set by a test for its own account.
+    /// </summary>
+    public ConcurrentDictionary<string, Action<Account>> OnRegister { get; } = new ConcurrentDictionary<string, Action<Account>>();
 
     public State(GameData data)
     {
@@ -189,6 +198,10 @@ public sealed class State
             GameAccountId = tokens["gaId"],
             Docs = Data.NewAccountDocs(tokens),
         };
+        if (OnRegister.TryGetValue(name, out var change))
+        {
+            change(acc);
+        }
         Accounts[acc.Uid] = acc;
         return acc;
     }

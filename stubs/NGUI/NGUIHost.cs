@@ -12,6 +12,9 @@ public static class NGUIHost
     /// <summary>A tap on go (see UICamera.Click): OnPress(true), OnPress(false), OnClick. False when go is missing or inactive.</summary>
     public static bool Click(GameObject go) { return UICamera.Click(go); }
 
+    /// <summary>A tap at the place of at that reaches go (see UICamera.Click(go, at)).</summary>
+    public static bool Click(GameObject go, GameObject at) { return UICamera.Click(go, at); }
+
     /// <summary>
     /// Types text into the UIInput on go (or the first one below it): focuses it, sets the value
     /// (onChange runs when it differs), submits (onSubmit runs) and removes the focus. On an object
@@ -49,15 +52,24 @@ public static class NGUIHost
     /// The active object named by spec: its full path from the root ("UIRoot/LoginView/btnLogin"),
     /// else the end of a path ("LoginView/btnLogin" or just "btnLogin"). Among several matches the
     /// first (in hierarchy order) that reacts to a click wins, else the first. Null when none.
+    /// "#n" after it ("planet(Clone)/btnExpand#2") picks the n-th match that reacts to a click (itself or through
+    /// ClickTarget), for objects of one prefab whose paths are the same.
     /// </summary>
     public static GameObject Find(string spec)
     {
         if (string.IsNullOrEmpty(spec)) return null;
         spec = spec.Trim().Trim('/');
+        int nth = 0, hash = spec.LastIndexOf('#');
+        if (hash > 0 && int.TryParse(spec.Substring(hash + 1), out nth)) spec = spec.Substring(0, hash);
         GameObject first = null, firstClickable = null;
         foreach (GameObject go in ActiveObjects())
         {
             string path = PathOf(go);
+            if (nth > 0)
+            {
+                if ((path == spec || path.EndsWith("/" + spec, StringComparison.Ordinal)) && ReactsToClick(ClickTarget(go)) && --nth == 0) return go;
+                continue;
+            }
             if (path == spec) return go;
             if (path.EndsWith("/" + spec, StringComparison.Ordinal))
             {
@@ -155,6 +167,18 @@ public static class NGUIHost
         else if (toggle == null && input == null && popup == null && HasOnClick(go)) parts.Add("clickable");
 
         return string.Join("; ", parts.ToArray());
+    }
+
+    /// <summary>
+    /// The object a tap on go reaches: go itself, or, for an object that shows no widget and takes no click (a map
+    /// cell's or a ship's sprite), the nearest parent that takes one (the map's collider behind it); go when none does.
+    /// </summary>
+    public static GameObject ClickTarget(GameObject go)
+    {
+        if (go.GetComponent<UIWidget>() != null || ReactsToClick(go)) return go;
+        for (Transform t = go.transform.parent; t != null; t = t.parent)
+            if (ReactsToClick(t.gameObject)) return t.gameObject;
+        return go;
     }
 
     /// <summary>Whether a click on go reaches a script (a button, toggle, input, popup or any OnClick method).</summary>

@@ -12,22 +12,26 @@ namespace PlayerHost
     /// <summary>
     /// Writes staging.txt (the server the code's Constant.Url() reads) into persistentDataPath, loads scene "Login",
     /// runs frames at a fixed step paced to real time, and takes the player's actions from standard input, one a line:
-    ///   click &lt;object&gt;        a tap: NGUI's OnPress/OnClick on the object, and TouchKit's tap there
+    ///   click &lt;object&gt;        a tap: NGUI's OnPress/OnClick on the object, and TouchKit's tap there; an object
+    ///                        that shows no widget and takes no click (a building or ship on the surface map) passes
+    ///                        the tap, at its place, to the nearest parent that takes one (NGUIHost.ClickTarget: the
+    ///                        map's tap trigger), and "#n" counts such objects too
     ///   type &lt;object&gt; &lt;text&gt;  sets the object's UIInput to text and submits it
     ///   wait &lt;seconds&gt;       runs the game for that long
     ///   screen               prints each active widget's path and what it shows
     ///   quit
     /// An object is a path ("UIRoot/Panel(Clone)/btnOk") or its end ("btnOk"); the first match in hierarchy order that
-    /// reacts to a click wins, else the first (NGUIHost.Find). Quote it when it holds spaces: click "panel x/btnOk".
-    /// Before the first action and after each click or type, the game runs until it settles: nothing on the screen or in
-    /// the log has changed for a second (at most 30 s), so network replies are in when the next line runs.
+    /// reacts to a click wins, else the first (NGUIHost.Find); "btnOpen#2" picks the second. Quote it when it holds
+    /// spaces: click "panel x/btnOk".
+    /// Before the first action and after each click or type, the game runs until it settles: no request has waited for
+    /// an answer and nothing was logged for half a second (at most 30 s), so network replies are in when the next line runs.
     /// Options (or environment): --data DIR (PLAYER_DATA; default ~/.local/share/stubs-player), --server URL
     /// (PLAYER_SERVER; default http://127.0.0.1:5080), --resources DIR (default 002_View/Resources of this repository).
     /// </summary>
     static class Program
     {
         const float Step = 1f / 30f;
-        const double QuietSeconds = 1.0, SettleMaxSeconds = 30.0;
+        const double QuietSeconds = 0.5, SettleMaxSeconds = 30.0;
 
         static readonly Stopwatch s_Clock = Stopwatch.StartNew();
         static double s_NextFrame;
@@ -96,7 +100,7 @@ namespace PlayerHost
                 {
                     var go = Find(rest);
                     if (go == null) return true;
-                    NGUIHost.Click(go);
+                    NGUIHost.Click(NGUIHost.ClickTarget(go), go);
                     TouchKit.fireTap(go);
                     Settle();
                     return true;
@@ -179,22 +183,18 @@ namespace PlayerHost
             Host.RunFrame(Step);
         }
 
-        // Runs frames until neither the screen nor the log changed for QuietSeconds (at most SettleMaxSeconds).
+        // Runs frames until no request has been waiting for an answer, and the log has not moved, for QuietSeconds (at
+        // most SettleMaxSeconds), so replies are in and handled. Timers may go on changing the screen.
         static void Settle()
         {
-            double start = s_Clock.Elapsed.TotalSeconds, lastChange = start, lastLook = start;
-            string screen = NGUIHost.DescribeScreenText();
+            double start = s_Clock.Elapsed.TotalSeconds, lastChange = start;
             long written = s_Out.Count;
             while (!Host.QuitRequested)
             {
                 Frame();
                 double now = s_Clock.Elapsed.TotalSeconds;
-                if (now - lastLook < 0.2) continue;
-                lastLook = now;
-                string s = NGUIHost.DescribeScreenText();
-                if (s != screen || s_Out.Count != written)
+                if (Host.PendingRequests > 0 || s_Out.Count != written)
                 {
-                    screen = s;
                     written = s_Out.Count;
                     lastChange = now;
                 }

@@ -14,15 +14,17 @@ namespace PlayerHost
     /// </summary>
     static class Scenes
     {
-        // scene, root view (a class of the game), extra tagged roots
+        // scene, root views (classes of the game, comma-separated), extra tagged roots
         static readonly (string scene, string view, string[] tags)[] Table =
         {
             ("Login", "View.LoginView", new string[0]),
             // No view of its own in the code (SelectServerVM loads it after writing staging.txt): the start goes on there.
             ("Preload", "View.LoginView", new string[0]),
             ("Home", "View.HomeView", new string[0]),
-            ("SubMap", "View.SubmapView", new[] { "submap_root" }),
-            ("Battle", "View.BattleSceneView", new string[0]),
+            // The surface and its HUD: nothing in the code creates UiSubmapVM, the scene holds its view.
+            ("SubMap", "View.SubmapView,View.UiSubmapView", new string[0]),
+            // The formation screen: PanelFleetVsVM, made without a bundle, builds the battle (BattleSceneVM) itself.
+            ("Battle", "View.PanelFleetVsView", new string[0]),
             ("BattleBalance", "View.BattleBalanceTestView", new string[0]),
             ("StageTest", "View.StageTestView", new string[0]),
             ("Friend", "View.FriendView", new string[0]),
@@ -71,6 +73,8 @@ namespace PlayerHost
             var camRoot = Root("CameraRoot", "CameraRoot");
             Root("Main Camera", "MainCamera", camRoot.transform).AddComponent<Camera>();
             Root("3DCamera", "3DCamera", camRoot.transform).AddComponent<Camera>();
+            // the battle's camera follows the fight (the views take FollowTarget from the camera root)
+            if (scene == "Battle") camRoot.AddComponent<FollowTarget>();
             foreach (var tag in tags) Root(tag, tag);
 
             if (GameObject.Find("App") == null)
@@ -87,14 +91,65 @@ namespace PlayerHost
                 if (connector != null) go.AddComponent(connector);
             }
 
-            var view = Script(viewName);
+            foreach (var name in viewName.Split(','))
+            {
+                var view = Script(name);
+                if (view == null) continue;
+                var path = Prefabs.ViewPath(view);
+                var prefab = path != null
+                    ? Resources.Load(path, typeof(GameObject)) as GameObject
+                    : Host.BuildAsset(() => Prefabs.Build(view, view.Name, 0));
+                var instance = (GameObject)Object.Instantiate(prefab, uiRoot.transform);
+                instance.name = prefab.name;
+            }
+            if (scene == "SubMap") WireSubMap(uiRoot);
+        }
+
+        /// <summary>
+        /// What the surface scene holds beyond its views. The map is the "submap_root" the fleets' views move with
+        /// (SubmapPlayerView puts itself under it). The map's tap trigger sits on the map (MapEventTrigger.Start
+        /// takes the DynamicMap beside it) and SubmapView's eventTrigger names it; its listeners: a tap goes to
+        /// SubmapView.OnTap, a new grid centre (a pan) to PlanetMap.OnGridCenterChanged. The map's pool holds the
+        /// prefabs PlanetMap spawns: "Cell" (its sprite and a "highlight" child), "submap building" (its sprite and a
+        /// name label in a panel) and "submap port" (its sprite).
+        /// </summary>
+        static void WireSubMap(GameObject uiRoot)
+        {
+            var view = uiRoot.GetComponentInChildren<View.SubmapView>(true);
             if (view == null) return;
-            var path = Prefabs.ViewPath(view);
-            var prefab = path != null
-                ? Resources.Load(path, typeof(GameObject)) as GameObject
-                : Host.BuildAsset(() => Prefabs.Build(view, view.Name, 0));
-            var instance = (GameObject)Object.Instantiate(prefab, uiRoot.transform);
-            instance.name = prefab.name;
+            const BindingFlags Field = BindingFlags.Instance | BindingFlags.NonPublic;
+            var map = (PlanetMap)typeof(View.SubmapView).GetField("planetMap", Field).GetValue(view);
+            var blank = (Component)typeof(View.SubmapView).GetField("eventTrigger", Field).GetValue(view);
+            map.gameObject.tag = "submap_root";
+            var trigger = map.gameObject.AddComponent<MapEventTrigger>();
+            typeof(View.SubmapView).GetField("eventTrigger", Field).SetValue(view, trigger);
+            if (blank != null) Object.DestroyImmediate(blank.gameObject);
+            trigger.OnTap.AddListener(view.OnTap);
+            trigger.OnGridCenterChanged.AddListener(map.OnGridCenterChanged);
+
+            var pool = PathologicalGames.PoolManager.Pools[(string)typeof(PlanetMap).GetField("entityPool", Field).GetValue(map)];
+            var prefabs = Host.BuildAsset(() =>
+            {
+                var cell = new GameObject("Cell");
+                cell.AddComponent<SpriteRenderer>();
+                Child(cell, "highlight").AddComponent<SpriteRenderer>();
+                var building = new GameObject("submap building");
+                building.AddComponent<SpriteRenderer>();
+                var panel = Child(building, "panel");
+                panel.AddComponent<UIPanel>();
+                Child(panel, "lblName").AddComponent<UILabel>();
+                var port = new GameObject("submap port");
+                port.AddComponent<SpriteRenderer>();
+                return new[] { cell, building, port };
+            });
+            foreach (var prefab in prefabs) pool.CreatePrefabPool(new PathologicalGames.PrefabPool(prefab.transform));
+        }
+
+        static GameObject Child(GameObject parent, string name)
+        {
+            var go = new GameObject(name);
+            go.transform.SetParent(parent.transform, false);
+            return go;
         }
     }
 }

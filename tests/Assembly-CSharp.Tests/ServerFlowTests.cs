@@ -42,10 +42,7 @@ public class ServerFlowTests
         var app = await GameServer.Server.StartAsync();
         try
         {
-            string dir = Path.Combine(Path.GetTempPath(), "ServerFlowTests", Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            Host.PersistentDataPath = dir;
-            File.WriteAllText(Path.Combine(dir, "staging.txt"), GameServer.Server.RootUrl(app));
+            InProcess.UseServer(GameServer.Server.RootUrl(app));
 
             Connector connector = Connector.Instance;
             Assert.True(Call(cb => connector.ContactMasterServer(cb)));
@@ -55,6 +52,7 @@ public class ServerFlowTests
 
             Assert.True(Call(cb => connector.GetObjects<CfgServer>("by_ver", "1", cb)));
             Assert.True(Call(cb => connector.GetObjects<CfgThing>("by_ver", "1", cb)));
+            RepositoryDao<CfgShip>.ClearRepository();   // so its ships come new, and go to their ancestors' repositories too
             Assert.True(Call(cb => connector.GetObjects<CfgShip>("by_ver", "1", cb)));
             Assert.Equal("Andromeda", RepositoryDao<CfgServer>.Get("1").name);
             Assert.Equal(ThingType.HeadQuarter, RepositoryDao<CfgThing>.Get("hq").thingType);

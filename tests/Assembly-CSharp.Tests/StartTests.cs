@@ -1,3 +1,11 @@
+using System.Reflection;
+using Model;
+using Model.Game;
+using Model.Selreza;
+using Service;
+using UnityEngine;
+using UnityEngine.Internal;
+using ViewModel;
 using Xunit;
 
 // Job 2, the start screen: a new account is registered and the player continues to Home, whose top bar shows the account's resources.
@@ -11,5 +19,277 @@ public class StartTests
         Assert.Contains("panel main top(Clone)/anMoney: label \"5000\"", r.LastScreen);
         Assert.Contains(PlayerSession.Server.Requests, q => q.line.StartsWith("POST /account ") && q.line.Contains("Vega"));
         Assert.NotEmpty(r.Requests);
+    }
+}
+
+// Jobs 2, 4 and 45 from the start, as a player plays them.
+public class StartTestsPlayed
+{
+    // Job 2: a name left empty is refused on the registration panel, and nothing is registered.
+    [Fact]
+    public void AnEmptyNameIsRefusedOnTheRegistrationPanel()
+    {
+        var r = PlayerSession.Play("", "screen");
+        Assert.Contains("== screen: scene \"Login\"", r.LastScreen);
+        Assert.Contains("panel message(Clone)/lblMessage: label \"Please enter a name.\"", r.LastScreen);
+        Assert.Contains("Panel Game Start Registration(Clone)/Input_Registration: input \"\"", r.LastScreen);
+        Assert.DoesNotContain(PlayerSession.Server.Requests, q => q.line.StartsWith("POST /account name=&"));
+    }
+
+    // Job 4: Settings, Account; the Facebook and Google sign-in stand-ins answer not signed in, so nothing is linked.
+    [Fact]
+    public void LinkingFacebookOrGoogleIsRefusedWhenNotSignedIn()
+    {
+        var r = PlayerSession.Play("Cygnus", "click btnSetting", "click btnS0Account", "click btnFacebook", "click btnGoogle", "screen");
+        Assert.Contains("panel account(Clone)/lblFacebookBtn: label \"Connect\"", r.LastScreen);
+        Assert.Contains("panel account(Clone)/lblGoogleBtn: label \"Connect\"", r.LastScreen);
+        Assert.Contains("lblMessage: label \"Failed to logon to Facebook.\"", r.LastScreen);
+        Assert.Contains("lblMessage: label \"Failed to logon to Google Play Games.\"", r.LastScreen);
+        Assert.DoesNotContain(r.Requests, q => q.StartsWith("POST /account/attach"));
+    }
+
+    // Job 45: on Home the background sync keeps the timers of the top bar (the free draw is due, so its button shows the
+    // draw-lot list's label), and asks for the draw-lot list once.
+    [Fact]
+    public void HomeTimersRunAndTheDrawLotListIsAskedOnce()
+    {
+        var r = PlayerSession.Play("Orion", "wait 2", "screen");
+        Assert.Contains("panel main top(Clone)/lblTimeLeftToDrawLot: label \"Draw\"", r.LastScreen);
+        Assert.Contains("panel main top(Clone)/lblShieldTimeLeft: label \"Off\"", r.LastScreen);
+        Assert.Matches("lblDarkTrader: label \"[^\"]*\\d\\d:\\d\\d:\\d\\d\"", r.LastScreen);
+        Assert.Single(r.Requests, q => q.StartsWith("GET /item/drawlotlist"));
+    }
+}
+
+/// <summary>
+/// Jobs 1, 3, 4 and 45 through the game's own code in-process: Connector, GameAccountService and the view models,
+/// against the server stand-in started here, whose version and status a test switches; views are the Player's
+/// placeholder prefabs.
+/// </summary>
+[Collection("Unity engine")]
+public class StartTestsInProcess
+{
+    static void RunUntil(Func<bool> done)
+    {
+        DateTime end = DateTime.UtcNow.AddSeconds(20);
+        while (!done() && DateTime.UtcNow < end)
+        {
+            Host.RunFrame(0.02f);
+            Thread.Sleep(2);
+        }
+        Assert.True(done(), "not in time");
+    }
+
+    static bool Call(Action<Action<bool>> request)
+    {
+        bool? result = null;
+        request(b => result = b);
+        RunUntil(() => result.HasValue);
+        return result.Value;
+    }
+
+    // The Player's placeholder prefabs, so the view models get their views as in the Player.
+    static void UsePlayerPrefabs([System.Runtime.CompilerServices.CallerFilePath] string here = "")
+    {
+        Host.ResourcesRoot = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(here), "..", "..", "002_View", "Resources"));
+        var prefabs = Assembly.Load("Player").GetType("PlayerHost.Prefabs");
+        prefabs.GetMethod("Init").Invoke(null, new object[] { typeof(Constant).Assembly });
+        Host.PrefabFactory = (Func<string, Type, UnityEngine.Object>)Delegate.CreateDelegate(
+            typeof(Func<string, Type, UnityEngine.Object>), prefabs.GetMethod("Make"));
+    }
+
+    static T Open<T>() where T : BaseVM
+    {
+        return VMManager.ResolveSingle<T>(e => !e.closed);
+    }
+
+    // Job 1: the boot stops under maintenance and for an outdated build; the maintenance screen polls until the server is up.
+    [Fact]
+    public async Task BootRefusesAnOutdatedVersionAndWaitsOutMaintenance()
+    {
+        var app = await GameServer.Server.StartAsync();
+        try
+        {
+            InProcess.UseServer(GameServer.Server.RootUrl(app));
+            var st = GameServer.Server.StateOf(app);
+
+            st.Status = "0";
+            Assert.False(Call(GameAccountService.LoginFlow));
+            Assert.Equal(0, Connector.Instance.serverStatus);
+            Assert.Equal(Language.Get("Maintenance"), GameAccountService.instance.status);
+
+            var maintenance = new PanelSystemMaintenanceVM();
+            maintenance.ConnectServer();
+            RunUntil(() => GameAccountService.instance.status.EndsWith("OK."));
+            Assert.False(maintenance.serverIsUp);
+            st.Status = "1";
+            maintenance.ConnectServer();
+            RunUntil(() => maintenance.serverIsUp);
+            Assert.Equal("Game Server is up now. Please tap OK to continue.", maintenance.message);
+            maintenance.Close();
+
+            st.Version = "2.1.8";
+            Assert.False(Call(GameAccountService.LoginFlow));
+            Assert.Equal(Language.Get("version outdated"), GameAccountService.instance.status);
+            st.Version = "2.1.6";
+            Assert.True(Call(GameAccountService.VersionCheck));
+            Assert.Contains(st.Requests, q => q.line.StartsWith("POST /ver softwareVersion=2.1.7"));
+        }
+        finally
+        {
+            await app.StopAsync();
+        }
+    }
+
+    // Job 3: the open servers (not NotReady, not Closed) decide: one skips the picker and is chosen, more show the picker
+    // with every configured server.
+    [Fact]
+    public void OneOpenServerSkipsThePickerSeveralShowIt()
+    {
+        UsePlayerPrefabs();
+        try
+        {
+            RepositoryDao<CfgServer>.ClearRepository();
+            RepositoryDao<CfgServer>.AddToRepository("a", new CfgServer { dataId = "a", name = "Andromeda", status = ServerStatus.Full });
+            RepositoryDao<CfgServer>.AddToRepository("b", new CfgServer { dataId = "b", name = "Boötes", status = ServerStatus.Closed });
+            RepositoryDao<CfgServer>.AddToRepository("c", new CfgServer { dataId = "c", name = "Carina", status = ServerStatus.NotReady });
+            PlayerPrefs.SetString("serverId", "");
+
+            BaseVM.Instance<PanelGameStartVM>().NewUser();
+            Assert.Equal("a", PlayerPrefs.GetString("serverId"));
+            Assert.NotNull(Open<PanelGameStartRegistrationVM>());
+            Assert.Null(Open<PanelSelectServerVM>());
+            Open<PanelGameStartRegistrationVM>().X();
+
+            RepositoryDao<CfgServer>.AddToRepository("d", new CfgServer { dataId = "d", name = "Draco", status = ServerStatus.New });
+            BaseVM.Instance<PanelGameStartVM>().NewUser();
+            Assert.Null(Open<PanelGameStartRegistrationVM>());
+            var picker = Open<PanelSelectServerVM>();
+            Assert.NotNull(picker);
+            Assert.Equal(4, picker.serverEntries.Count);
+            picker.Cancel();
+            Assert.True(Open<PanelGameStartVM>().showPage1);
+        }
+        finally
+        {
+            RepositoryDao<CfgServer>.ClearRepository();
+            Host.PrefabFactory = null;
+        }
+    }
+
+    // Job 4: the Game Center sign-in stand-in answers not signed in; the account panel says so and links nothing.
+    [Fact]
+    public void LinkingGameCenterIsRefusedWhenNotSignedIn()
+    {
+        UsePlayerPrefabs();
+        try
+        {
+            PlayerPrefs.SetString(Constant.Url() + "uid", "u-gc");
+            RepositoryDao<UsrAccount>.AddToRepository("u-gc", new UsrAccount { id = "u-gc", usrGameAccountId = "ga-gc", facebookId = "", googleId = "", gameCentreId = "" });
+            RepositoryDao<UsrGameAccount>.AddToRepository("ga-gc", new UsrGameAccount { id = "ga-gc", playerId = "100777" });
+
+            var panel = PanelAccountVM.Create();
+            Assert.Equal("Connect", panel.gamecenterBtn);
+            panel.GameCenter();
+            Assert.Equal("Failed to logon to Game Center.", Open<MessageVM>().message);
+            Assert.False(panel.gcLinked);
+            Open<MessageVM>().Close();
+            panel.Close();
+        }
+        finally
+        {
+            RepositoryDao<UsrAccount>.RemoveFromRepository("u-gc");
+            RepositoryDao<UsrGameAccount>.RemoveFromRepository("ga-gc");
+            PlayerPrefs.SetString(Constant.Url() + "uid", "");
+            Host.PrefabFactory = null;
+        }
+    }
+
+    // Job 45: MetaGameVM, after login: an account update pushed on the websocket is fetched, energy below its cap is
+    // refreshed, a building whose time is up is finished, a login older than an hour logs in again, and the draw-lot
+    // list is asked once.
+    [Fact]
+    public async Task MetaGameVMSyncsTheAccountInTheBackground()
+    {
+        var app = await GameServer.Server.StartAsync();
+        MetaGameVM meta = null;
+        try
+        {
+            InProcess.UseServer(GameServer.Server.RootUrl(app));
+            UsePlayerPrefabs();
+            // The persistent App object of scene "Login", whose view runs the game's coroutines.
+            if (GameObject.Find("App") == null)
+            {
+                new GameObject("App").AddComponent<View.AppView>();
+            }
+            var st = GameServer.Server.StateOf(app);
+            Connector connector = Connector.Instance;
+            Assert.True(Call(connector.ContactMasterServer));
+            Assert.True(Call(DataService.instance.Load));
+            Assert.NotNull(RepositoryDao<CfgGame>.Get("1"));
+            PlayerPrefs.SetString("serverId", "1");
+            Assert.True(Call(cb => GameAccountService.Register("Lyra", "", cb)));
+            Assert.True(Call(GameAccountService.Login));
+            var server = st.Accounts.Values.Single(a => a.Name == "Lyra");
+            var doc = server.Docs[GameServer.State.GameAccountType][0];
+            UsrGameAccount acc = GameAccountService.GetUsrGameAccount();
+            Func<string, int> sent = start => st.Requests.Count(q => q.account == "Lyra" && q.line.StartsWith(start));
+
+            meta = new MetaGameVM();
+            Func<Func<bool>, Func<bool>> updating = done => () => { meta.Update(); return done(); };
+
+            RunUntil(connector.IsConnected);
+            // The replies to MetaGameVM's first requests come in before the push (replies to requests in flight
+            // together may reach the wrong callback: Connector.onNetworkCallFinish).
+            DateTime quiet = DateTime.UtcNow.AddSeconds(1);
+            RunUntil(updating(() => DateTime.UtcNow > quiet));
+            doc["money"] = 7777;
+            foreach (var c in st.Sockets.Values)
+            {
+                c.Send("accountupdate", server.GameAccountId).GetAwaiter().GetResult();
+            }
+            RunUntil(updating(() => acc.money == 7777));
+            Assert.Equal(1, sent("GET /usrdoc/Model.Game.UsrGameAccount/" + server.GameAccountId));
+
+            // Energy at its cap is not asked for; below it, the server's refresh comes back (one point each 360 s).
+            for (int i = 0; i < 5; i++) meta.Update();
+            Assert.Equal(0, sent("POST /account/energy"));
+            DateTime spentAt = DateTime.UtcNow.AddSeconds(-3 * 360 - 30);
+            doc["energy"] = 150;
+            doc["energyUpdatedAt"] = spentAt.ToString("yyyy-MM-ddTHH:mm:ssZ");
+            acc.energy = 150;
+            acc.energyUpdatedAt = spentAt;
+            RunUntil(updating(() => acc.energy == 153));
+            Assert.Equal(1, sent("POST /account/energy x=1"));
+
+            // A building whose time is up (on the server too) is finished, and comes back one level up.
+            var serverBuilding = doc["buildingDict"]["p2"];
+            serverBuilding["status"] = "Upgrading";
+            serverBuilding["statusStartAt"] = DateTime.UtcNow.AddHours(-1).ToString("yyyy-MM-ddTHH:mm:ssZ");
+            doc["buildingInProgress"].AsArray().Add("p2");
+            var building = acc.buildingDict["p2"];
+            building.status = BuildingStatus.Upgrading;
+            building.statusStartAt = DateTime.UtcNow.AddHours(-1);
+            acc.buildingInProgress.Add("p2");
+            RunUntil(updating(() => building.status == BuildingStatus.Ready));
+            Assert.Equal(2, building.level);
+            Assert.Equal(1, sent("POST /farm/finish_progress thingType=TradingFloor&positionId=p2&cfgThingId=trading_floor"));
+
+            Assert.Equal(1, sent("GET /item/drawlotlist"));
+
+            Assert.Equal(0, sent("POST /session/relogin"));
+            typeof(Connector).GetField("loginReceivedAt", BindingFlags.NonPublic | BindingFlags.Instance)
+                .SetValue(connector, DateTime.Now.AddHours(-1).AddMinutes(-1));
+            Assert.True(connector.IsLoginTimeout());
+            RunUntil(updating(() => !connector.IsLoginTimeout()));
+            Assert.Equal(1, sent("POST /session/relogin"));
+        }
+        finally
+        {
+            if (meta != null) meta.Close();
+            Connector.Instance.CloseSocket();
+            await app.StopAsync();
+            Host.PrefabFactory = null;
+        }
     }
 }

@@ -226,6 +226,9 @@ namespace Service
                 if (b)
                 {
                     loginDone = true;
+                    // The socket service subscribes when first used: it listens before the socket
+                    // connects, so the server's first "connection ID" is not dropped.
+                    SocketService socketService = SocketService.instance;
                     Connector.Instance.ConnectWebSocket();
                     if (onLoginDone != null)
                     {
@@ -508,13 +511,14 @@ namespace Service
 
         /// <summary>
         /// The first unlocked offense fleet that has no fleet position out on a sub map; None when
-        /// all are busy.
+        /// all are busy. The sub map's fleets are Offense2..6 (unlocked by GroundFleetCount);
+        /// Offense1 is the home formation, which is never sent out.
         /// </summary>
         public static FleetType GetAvailableOffenseFleetType()
         {
             UsrGameAccount acc = GetUsrGameAccount();
             var fleetPositions = RepositoryDao<UsrFleetPos>.GetAll().Values.Where(e => e.usrGameAccountId == acc.id).ToList();
-            FleetType[] offense = { FleetType.Offense1, FleetType.Offense2, FleetType.Offense3, FleetType.Offense4, FleetType.Offense5, FleetType.Offense6 };
+            FleetType[] offense = { FleetType.Offense2, FleetType.Offense3, FleetType.Offense4, FleetType.Offense5, FleetType.Offense6 };
             foreach (FleetType fleetType in offense)
             {
                 if (FleetService.IsFleetLocked(fleetType))

@@ -349,6 +349,7 @@ namespace ViewModel
 				UpdateTimeLimitedOfferIfNeeded();
 				UpdateMovingFleets();
 				GenerateSpecialOfferIfNeeded();
+				GetUsrScheduleIfNeeded();
 				acc.UpdateTimeLeftForFire();
 				CheckFireFightProgress();
 			}

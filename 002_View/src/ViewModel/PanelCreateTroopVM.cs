@@ -526,7 +526,7 @@ namespace ViewModel
         /// </summary>
         public bool ReadyToBuild()
         {
-            if (usrBuilding.prodStatus != BuildingStatus.Inactive)
+            if (usrBuilding.prodStatus != BuildingStatus.Idle)
             {
                 return false;
             }
@@ -550,7 +550,7 @@ namespace ViewModel
         /// </summary>
         private bool IsBuildChekingOK()
         {
-            if (usrBuilding.prodStatus != BuildingStatus.Inactive)
+            if (usrBuilding.prodStatus != BuildingStatus.Idle)
             {
                 MessageVM.CreateMessage("Info", "You have ship building in progress.", "OK");
                 return false;

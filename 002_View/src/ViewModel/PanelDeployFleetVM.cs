@@ -57,7 +57,7 @@ namespace ViewModel
 
         static readonly FleetType[] offenseFleetTypes = new FleetType[]
         {
-            FleetType.Offense1, FleetType.Offense2, FleetType.Offense3,
+            FleetType.Offense2, FleetType.Offense3,
             FleetType.Offense4, FleetType.Offense5, FleetType.Offense6,
         };
 

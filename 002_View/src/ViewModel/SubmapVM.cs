@@ -571,6 +571,9 @@ namespace ViewModel
             }
             CancelLanding();
             UpdateMyPos();
+            // The landed mothership is now in operation: it gets its SubmapPlayerVM here, since
+            // a changed position does not raise RepositoryChanged.
+            UpdateFleets();
             var ui = VMManager.ResolveSingle<UiSubmapVM>(e => !e.closed);
             if (ui != null)
             {

@@ -145,12 +145,18 @@ public class UICamera : MonoBehaviour
     /// components). UICamera.currentTouch, currentTouchID, lastHit and lastTouchPosition are set
     /// while the messages run. Returns false (and sends nothing) when go is missing or inactive.
     /// </summary>
-    public static bool Click(GameObject go)
+    public static bool Click(GameObject go) { return Click(go, go); }
+
+    /// <summary>
+    /// A tap at the place of the object at that reaches go's collider (a map cell's sprite in front of the map's
+    /// collider): as Click(go), the touch and lastHit being where at is.
+    /// </summary>
+    public static bool Click(GameObject go, GameObject at)
     {
         if (go == null || !NGUITools.GetActive(go)) return false;
 
         UICamera uiCam;
-        Vector2 pos = ScreenPointOf(go, out uiCam);
+        Vector2 pos = ScreenPointOf(at, out uiCam);
         var touch = new MouseOrTouch();
         touch.pos = pos;
         touch.lastPos = pos;
@@ -164,9 +170,9 @@ public class UICamera : MonoBehaviour
         currentTouch = touch;
         currentTouchID = -1;
         lastTouchPosition = pos;
-        lastWorldPosition = go.transform.position;
+        lastWorldPosition = at.transform.position;
         var hit = new RaycastHit();
-        hit.point = go.transform.position;
+        hit.point = at.transform.position;
         lastHit = hit;
 
         try

@@ -23,7 +23,8 @@ namespace Billing
     }
 
     /// <summary>
-    /// The store. There is no one to pay here: a purchase answers at once that it was cancelled.
+    /// The store. There is no one to pay here: a purchase answers at once that the store could not
+    /// take the payment (Failed).
     /// Only code can make the next purchase paid (PayNextPurchase); it then answers with a receipt
     /// whose token and order id are new, and the flag is cleared.
     /// </summary>
@@ -43,10 +44,10 @@ namespace Billing
         {
             if (!PayNextPurchase)
             {
-                Debug.Log("Store: purchase of " + productId + " not paid (cancelled)");
+                Debug.Log("Store: purchase of " + productId + " not paid");
                 if (onNotPaid != null)
                 {
-                    onNotPaid(PurchaseFailure.Cancelled);
+                    onNotPaid(PurchaseFailure.Failed);
                 }
                 return;
             }

@@ -10,6 +10,9 @@ namespace UnityEngine.Internal
         // then a scene load asked for during the frame.
         public static void RunFrame(float dt) { Engine.RunFrame(dt); }
 
+        // HTTP requests sent and not answered yet.
+        public static int PendingRequests { get { return Http.Pending; } }
+
         // The builder SceneManager.LoadScene / Application.LoadLevel calls for that scene name.
         public static void RegisterScene(string sceneName, Action builder) { Engine.SceneBuilders[sceneName] = builder; }
 

@@ -123,6 +123,7 @@ namespace UnityEngine
         {
             var ex = new Exchange { onDone = onDone };
             if (timeoutSeconds > 0) ex.cancel.CancelAfter(TimeSpan.FromSeconds(timeoutSeconds));
+            Interlocked.Increment(ref s_Pending);
             Task.Run(() => Run(ex, method, url, headers, payload));
             return ex;
         }
@@ -167,7 +168,13 @@ namespace UnityEngine
             }
             if (ex.onDone != null) ex.onDone(ex);
             ex.done = true;
+            Interlocked.Decrement(ref s_Pending);
         }
+
+        static int s_Pending;
+
+        /// <summary>Requests sent and not answered yet (the Player waits for them).</summary>
+        internal static int Pending { get { return Volatile.Read(ref s_Pending); } }
     }
 }
 

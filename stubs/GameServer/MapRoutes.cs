@@ -1,0 +1,424 @@
+// Stand-in for the game server's galaxy map (atlas/get, travel, update, abort) and planet surface (submap/get, land, deploy, recall) requests.
+using System.Text.Json.Nodes;
+
+namespace GameServer;
+
+/// <summary>
+/// The mothership's travel between planets and its landing on a planet's surface, on the account's documents.
+/// Each answer is "u" instructions with the changed fields of the documents (an "error" when refused); null for a
+/// path it does not serve.
+/// </summary>
+public static class MapRoutes
+{
+    const string GameAccountType = State.GameAccountType;
+    const string SubMapType = "Model.SubMap.UsrSubMap";
+    const string EntityType = "Model.SubMap.UsrEntity";
+    const string FleetPosType = "Model.SubMap.UsrFleetPos";
+    const string TimeFormat = "yyyy-MM-ddTHH:mm:ssZ";
+
+    public static JsonObject Route(State st, Account acc, string path, Dictionary<string, string> p)
+    {
+        if (acc == null)
+        {
+            return null;
+        }
+        switch (path)
+        {
+            case "atlas/get/planets": return Planets(st, acc, null);
+            case "atlas/get": return Planets(st, acc, p.GetValueOrDefault("planetId", ""));
+            case "atlas/travel": return Travel(st, acc, p.GetValueOrDefault("targetPlanetId", ""));
+            case "atlas/update": return Update(st, acc);
+            case "atlas/abort": return Abort(acc);
+            case "submap/get": return GetSubMap(st, acc, p.GetValueOrDefault("planetId", ""));
+            case "submap/land": return Land(acc, p);
+            case "submap/deploy": return Deploy(st, acc, p);
+            case "submap/recall": return Recall(acc, p.GetValueOrDefault("fleetType", ""));
+        }
+        return null;
+    }
+
+    static JsonObject Game(Account acc) => acc.Docs[GameAccountType][0];
+
+    static JsonObject Cfg(State st) => st.Data.FirstConfig("Model.Game.CfgGame");
+
+    static string Now() => DateTime.UtcNow.ToString(TimeFormat);
+
+    static DateTime Time(JsonNode n) => DateTime.Parse((string)n, null, System.Globalization.DateTimeStyles.AdjustToUniversal);
+
+    /// <summary>Sets each field on the stored document and answers with them, keyed by the document's id.</summary>
+    static JsonObject Change(params (string type, JsonObject doc, JsonObject fields)[] changes)
+    {
+        var list = new JsonArray();
+        foreach (var (type, doc, fields) in changes)
+        {
+            var set = new JsonObject { ["id"] = (string)doc["id"] };
+            foreach (var kv in fields)
+            {
+                doc[kv.Key] = kv.Value?.DeepClone();
+                set[kv.Key] = kv.Value?.DeepClone();
+            }
+            list.Add(new JsonObject { ["action"] = "u", [type] = set });
+        }
+        return new JsonObject { ["instructions"] = list };
+    }
+
+    static JsonObject Error(string error) => new JsonObject { ["instructions"] = new JsonArray(), ["error"] = error };
+
+    /// <summary>Shortest distance between two planets over the paths (both ways); null when none joins them.</summary>
+    static double? Distance(State st, string from, string to)
+    {
+        var dist = new Dictionary<string, double> { [from] = 0 };
+        var done = new HashSet<string>();
+        var paths = st.Data.ConfigDocs("Model.Atlas.CfgPath").Select(e => e.doc).ToList();
+        while (true)
+        {
+            var open = dist.Where(kv => !done.Contains(kv.Key)).OrderBy(kv => kv.Value).ToList();
+            if (open.Count == 0) return null;
+            var (node, d) = (open[0].Key, open[0].Value);
+            if (node == to) return d;
+            done.Add(node);
+            foreach (var path in paths)
+            {
+                string a = (string)path["from"], b = (string)path["to"];
+                string next = a == node ? b : b == node ? a : null;
+                if (next != null && (!dist.ContainsKey(next) || dist[next] > d + (double)path["dist"]))
+                    dist[next] = d + (double)path["dist"];
+            }
+        }
+    }
+
+    /// <summary>The planets' state on the account's server (one UsrPlanet a CfgPlanet): no weather, no alliance holds one.</summary>
+    static JsonObject Planets(State st, Account acc, string planetId)
+    {
+        string serverId = (string)Game(acc)["serverId"];
+        var list = new JsonArray();
+        foreach (var (_, cfg) in st.Data.ConfigDocs("Model.Atlas.CfgPlanet"))
+        {
+            string id = (string)cfg["dataId"];
+            if (planetId != null && id != planetId)
+                continue;
+            list.Add(new JsonObject
+            {
+                ["action"] = "u",
+                ["Model.Atlas.UsrPlanet"] = new JsonObject
+                {
+                    ["id"] = serverId + "_" + id, ["serverId"] = serverId, ["planetId"] = id, ["status"] = "Normal",
+                    ["statusStartAt"] = Now(), ["statusEndAt"] = DateTime.UtcNow.AddDays(1).ToString(TimeFormat), ["nextStatus"] = "Normal",
+                    ["vals"] = new JsonObject(), ["currentPeriod"] = 0, ["usrScheduleId"] = "", ["ranks"] = new JsonArray(),
+                    ["allianceId"] = "", ["allianceName"] = "", ["allianceTag"] = "", ["logoCrest"] = "", ["logoBase"] = "",
+                    ["battleStarted"] = false,
+                },
+            });
+        }
+        return new JsonObject { ["instructions"] = list };
+    }
+
+    /// <summary>Leaves for another planet: AP = ceil(distance x energyPerTravelUnit), taken at once.</summary>
+    static JsonObject Travel(State st, Account acc, string target)
+    {
+        var ga = Game(acc);
+        string current = (string)ga["currentPlanetId"];
+        if ((string)ga["targetPlanetId"] != "")
+            return Error("The mothership is already on its way.");
+        if (target == current)
+            return Error("The mothership is already there.");
+        var dist = Distance(st, current, target);
+        if (dist == null)
+            return Error("No route leads to that planet.");
+        int ap = (int)Math.Ceiling(dist.Value * (double)Cfg(st)["energyPerTravelUnit"]);
+        int energy = (int)ga["energy"];
+        if (energy < ap)
+            return Error("Not enough AP.");
+        return Change((GameAccountType, ga, new JsonObject
+        {
+            ["energy"] = energy - ap, ["startPlanetId"] = current, ["targetPlanetId"] = target,
+            ["startTarvelTime"] = Now(), ["abortingTravel"] = false,
+        }));
+    }
+
+    /// <summary>
+    /// Arrives once the trip's time is over: distance x timeToTravelPerUnit seconds for a smuggling run, half that
+    /// for travel; an aborted trip flies back in the time it had flown out, to the planet it left.
+    /// </summary>
+    static JsonObject Update(State st, Account acc)
+    {
+        var ga = Game(acc);
+        if ((string)ga["targetPlanetId"] == "")
+            return new JsonObject();
+        DateTime start = Time(ga["startTarvelTime"]);
+        DateTime arrival;
+        string destination;
+        if ((bool?)ga["abortingTravel"] == true)
+        {
+            DateTime abortAt = Time(ga["startAbortTime"]);
+            arrival = abortAt + (abortAt - start);
+            destination = (string)ga["startPlanetId"];
+        }
+        else
+        {
+            double perUnit = (double)Cfg(st)["timeToTravelPerUnit"] / ((string)ga["cfgSmugglingId"] == "" ? 2 : 1);
+            arrival = start.AddSeconds((Distance(st, (string)ga["startPlanetId"], (string)ga["targetPlanetId"]) ?? 0) * perUnit);
+            destination = (string)ga["targetPlanetId"];
+        }
+        if (DateTime.UtcNow < arrival)
+            return new JsonObject();
+        return Change((GameAccountType, ga, new JsonObject
+        {
+            ["currentPlanetId"] = destination, ["planetToView"] = destination, ["targetPlanetId"] = "",
+            ["cfgSmugglingId"] = "", ["abortingTravel"] = false,
+        }));
+    }
+
+    static JsonObject Abort(Account acc)
+    {
+        var ga = Game(acc);
+        if ((string)ga["targetPlanetId"] == "" || (bool?)ga["abortingTravel"] == true)
+            return Error("Nothing to abort.");
+        return Change((GameAccountType, ga, new JsonObject { ["abortingTravel"] = true, ["startAbortTime"] = Now() }));
+    }
+
+    static List<JsonObject> Docs(Account acc, string type)
+    {
+        if (!acc.Docs.TryGetValue(type, out var list))
+            acc.Docs[type] = list = new List<JsonObject>();
+        return list;
+    }
+
+    static JsonObject Point(int x, int y) => new JsonObject { ["x"] = x, ["y"] = y };
+
+    /// <summary>A cell's world position, as the client's SubMapService.GridPointToPhyPos lays the cells out.</summary>
+    static JsonObject Phy(int x, int y) => new JsonObject { ["x"] = x * 102 + y * 51, ["y"] = y * 94, ["z"] = 0 };
+
+    /// <summary>
+    /// The planet's surface for this account: made on the first request from the planet's CfgSubMap, one city
+    /// entity per city cell (area type 500-599, SubMapService's codes; capitals 600-699) in the order of
+    /// cityEntityIds (a capital holds its centre and the six cells around it), and the account's mothership, not
+    /// landed; then its sub-map, entities and fleet positions, and the other accounts' fleets out on that planet.
+    /// </summary>
+    static JsonObject GetSubMap(State st, Account acc, string planetId)
+    {
+        var cfg = st.Data.ConfigDocs("Model.SubMap.CfgSubMap").Select(e => e.doc).FirstOrDefault(d => (string)d["dataId"] == planetId);
+        if (cfg == null)
+            return new JsonObject();
+        var ga = Game(acc);
+        string serverId = (string)ga["serverId"], gaId = (string)ga["id"];
+        var subMaps = Docs(acc, SubMapType);
+        var subMap = subMaps.FirstOrDefault(d => (string)d["planetId"] == planetId);
+        if (subMap == null)
+        {
+            var areas = new JsonObject();
+            var cities = ((JsonArray)cfg["cityEntityIds"]).Select(n => (string)n).ToList();
+            var capitals = new JsonArray();
+            var rows = (JsonArray)cfg["areaTypes"];
+            int city = 0;
+            for (int i = 0; i < rows.Count; i++)
+            {
+                var row = (JsonArray)rows[i];
+                for (int j = 0; j < row.Count; j++)
+                {
+                    int a = (int)row[j];
+                    if (a / 100 != 5 && a / 100 != 6 || city >= cities.Count)
+                        continue;
+                    var cfgEntity = st.Data.ConfigDocs("Model.SubMap.CfgEntity").Select(e => e.doc).FirstOrDefault(d => (string)d["dataId"] == cities[city]);
+                    int x = i - (j + 1) / 2, y = j;
+                    string key = x + "." + y, entityId = gaId + "_" + planetId + "_" + cities[city++];
+                    string name = (string)cfgEntity?["name"] ?? "", icon = (string)cfgEntity?["icon"] ?? "";
+                    areas[key] = new JsonObject { ["a"] = a, ["t"] = name, ["u"] = "", ["i"] = icon, ["c"] = "" };
+                    if (a / 100 == 6) capitals.Add(entityId);
+                    Docs(acc, EntityType).Add(new JsonObject
+                    {
+                        ["id"] = entityId, ["serverId"] = serverId, ["planetId"] = planetId,
+                        ["entityType"] = a / 100 == 6 ? "Capital" : "City", ["name"] = name, ["desc"] = "",
+                        ["position"] = Point(x, y),
+                        ["cells"] = Cells(entityId, x, y, a / 100 == 6),
+                        ["exp"] = (long?)cfgEntity?["exp"] ?? 0, ["level"] = (int?)cfgEntity?["level"] ?? 1, ["might"] = 0,
+                        ["cfgEntityId"] = cities[city - 1], ["countMult"] = (double?)cfgEntity?["countMult"] ?? 1,
+                        ["battleStartedAt"] = Now(), ["battleEndedAt"] = Now(), ["battleStarted"] = false,
+                        ["alliance"] = "", ["allianceTag"] = "", ["allianceId"] = "", ["gracefulUntil"] = Now(),
+                        ["mineTimes"] = (int?)cfgEntity?["mineTimes"] ?? 0,
+                    });
+                }
+            }
+            subMap = new JsonObject
+            {
+                ["id"] = gaId + "_" + planetId, ["serverId"] = serverId, ["planetId"] = planetId, ["areas"] = areas,
+                ["npcEntities"] = new JsonObject(), ["movingFleets"] = new JsonArray(), ["capitalIds"] = capitals,
+            };
+            subMaps.Add(subMap);
+        }
+        var fleets = Docs(acc, FleetPosType);
+        if (!fleets.Any(d => (string)d["posType"] == "Mothership"))
+        {
+            fleets.Add(new JsonObject
+            {
+                ["id"] = gaId + "_mothership", ["serverId"] = serverId, ["planetId"] = "", ["from"] = Point(-1, -1), ["to"] = Point(-1, -1),
+                ["fromPhy"] = Phy(0, 0), ["toPhy"] = Phy(0, 0), ["posType"] = "Mothership", ["startedAt"] = Now(), ["finishedAt"] = Now(),
+                ["cellId"] = "", ["forward"] = new JsonObject { ["x"] = 1, ["y"] = 0, ["z"] = 0 },
+                ["usrGameAccountId"] = gaId, ["playerId"] = (string)ga["playerId"], ["name"] = (string)ga["name"], ["allianceId"] = "",
+                ["alliance"] = "", ["level"] = (int)ga["level"], ["usrStageIds"] = new JsonArray(), ["fleetType"] = "Mothership",
+                ["targetUsrFleetPos"] = "", ["followerUsrFleetPos"] = new JsonArray(), ["targetEntityId"] = "", ["speedMult"] = 1,
+                ["allianceTag"] = "", ["icon"] = (string)ga["icon"], ["might"] = 0, ["power"] = 0, ["shieldEndAt"] = Now(),
+                ["massSpeedMult"] = 1, ["status"] = "", ["statusEndAt"] = Now(),
+            });
+        }
+        var list = new JsonArray { new JsonObject { ["action"] = "u", [SubMapType] = subMap.DeepClone() } };
+        foreach (var e in Docs(acc, EntityType).Where(d => (string)d["planetId"] == planetId))
+            list.Add(new JsonObject { ["action"] = "u", [EntityType] = e.DeepClone() });
+        foreach (var f in fleets)
+            list.Add(new JsonObject { ["action"] = "u", [FleetPosType] = f.DeepClone() });
+        // the other commanders' fleets out on this planet's surface
+        foreach (var other in st.Accounts.Values.Where(a => a != acc))
+            foreach (var f in Docs(other, FleetPosType).Where(d => (string)d["planetId"] == planetId && (int)d["from"]["x"] != -1))
+                list.Add(new JsonObject { ["action"] = "u", [FleetPosType] = f.DeepClone() });
+        return new JsonObject { ["instructions"] = list };
+    }
+
+    /// <summary>An entity's cells by key: a city's own cell; a capital's centre and the six cells around it.</summary>
+    static JsonObject Cells(string entityId, int x, int y, bool capital)
+    {
+        var cells = new JsonObject();
+        var offsets = capital ? new[] { (0, 0), (0, 1), (-1, 1), (-1, 0), (0, -1), (1, -1), (1, 0) } : new[] { (0, 0) };
+        foreach (var (dx, dy) in offsets)
+        {
+            string key = (x + dx) + "." + (y + dy);
+            cells[key] = new JsonObject
+            {
+                ["id"] = entityId + "_" + key, ["position"] = Point(x + dx, y + dy), ["thingType"] = capital ? "Capital" : "City",
+                ["usrEntityId"] = entityId, ["cfgStageId"] = "", ["might"] = 0, ["allianceId"] = "",
+                ["usrGameAccountId"] = "", ["usrFleetPosIds"] = new JsonArray(), ["stageCount"] = 0, ["stageMax"] = 0,
+                ["alliance"] = "", ["allianceTag"] = "",
+            };
+        }
+        return cells;
+    }
+
+    /// <summary>Lands the mothership on the destination cell at once; it must take off before landing again.</summary>
+    static JsonObject Land(Account acc, Dictionary<string, string> p)
+    {
+        var mothership = Docs(acc, FleetPosType).FirstOrDefault(d => (string)d["posType"] == "Mothership");
+        if (mothership == null)
+            return Error("The mothership is not on this planet's surface.");
+        if ((int)mothership["from"]["x"] != -1 || (int)mothership["from"]["y"] != -1)
+            return Error("The mothership has already landed.");
+        if (!int.TryParse(p.GetValueOrDefault("x", ""), out int x) || !int.TryParse(p.GetValueOrDefault("y", ""), out int y))
+            return Error("No destination.");
+        return Change((FleetPosType, mothership, new JsonObject
+        {
+            ["planetId"] = p.GetValueOrDefault("planetId", ""), ["from"] = Point(x, y), ["to"] = Point(-1, -1),
+            ["fromPhy"] = Phy(x, y), ["toPhy"] = Phy(x, y), ["startedAt"] = Now(), ["finishedAt"] = Now(),
+        }), (GameAccountType, Game(acc), new JsonObject { ["landed"] = true }));
+    }
+    static double Num(JsonNode n) => n == null ? 0 : double.Parse(n.ToJsonString(), System.Globalization.CultureInfo.InvariantCulture);
+
+    static (double x, double y) PhyOf(JsonNode phy) => (Num(phy["x"]), Num(phy["y"]));
+
+    /// <summary>The cell holding a world position: the reverse of Phy, rounded to the nearest hex.</summary>
+    static (int x, int y) Cell((double x, double y) phy)
+    {
+        double gy = phy.y / 94, gx = (phy.x - gy * 51) / 102, gz = -gx - gy;
+        double rx = Math.Round(gx), ry = Math.Round(gy), rz = Math.Round(gz);
+        double dx = Math.Abs(rx - gx), dy = Math.Abs(ry - gy), dz = Math.Abs(rz - gz);
+        if (dx > dy && dx > dz) rx = -ry - rz;
+        else if (dy > dz) ry = -rx - rz;
+        return ((int)rx, (int)ry);
+    }
+
+    /// <summary>
+    /// Sends a fleet (its stage set up before with stage/update) from the landed mothership to its target, an entity
+    /// (a city to trade with, a capital) or another fleet where it stands: an OffenseFleet position on its way, taking
+    /// distance / (fleetSpd x 10) minutes (10: the speed of grade-1 troops and star-1 battleships, what a new account
+    /// has); its stage (account's stageDict) is started. Its arrival (a battle, the mining at a city) is the game
+    /// server's and is not played here.
+    /// </summary>
+    static JsonObject Deploy(State st, Account acc, Dictionary<string, string> p)
+    {
+        var fleets = Docs(acc, FleetPosType);
+        var mothership = fleets.FirstOrDefault(d => (string)d["posType"] == "Mothership");
+        if (mothership == null || (int)mothership["from"]["x"] == -1)
+            return Error("You have not landed on this planet yet.");
+        string fleetType = p.GetValueOrDefault("fleetType", "");
+        if (fleets.Any(d => (string)d["fleetType"] == fleetType && (int)d["from"]["x"] != -1))
+            return Error("This fleet is in operation now.");
+        string planetId = (string)mothership["planetId"], entityId = p.GetValueOrDefault("targetEntityId", ""),
+            targetFleetId = p.GetValueOrDefault("targetUsrFleetPosId", "");
+        JsonNode to;
+        if (entityId != "")
+            to = Docs(acc, EntityType).FirstOrDefault(d => (string)d["id"] == entityId)?["position"];
+        else
+            to = st.Accounts.Values.SelectMany(a => Docs(a, FleetPosType)).FirstOrDefault(d => (string)d["id"] == targetFleetId)?["from"];
+        if (to == null || (int)to["x"] == -1)
+            return Error("The target is gone.");
+        int fx = (int)mothership["from"]["x"], fy = (int)mothership["from"]["y"], tx = (int)to["x"], ty = (int)to["y"];
+        var (ax, ay) = PhyOf(Phy(fx, fy));
+        var (bx, by) = PhyOf(Phy(tx, ty));
+        double minutes = Math.Sqrt((ax - bx) * (ax - bx) + (ay - by) * (ay - by)) / ((double?)Cfg(st)["fleetSpd"] ?? 1) / 10;
+        var ga = Game(acc);
+        var fleet = fleets.FirstOrDefault(d => (string)d["fleetType"] == fleetType);
+        if (fleet == null)
+        {
+            fleet = new JsonObject { ["id"] = (string)ga["id"] + "_" + fleetType };
+            fleets.Add(fleet);
+        }
+        // the fleet's stage is started (kept in the account's stageDict; made here when none was stored)
+        var stages = ga["stageDict"] as JsonObject;
+        if (stages == null)
+            ga["stageDict"] = stages = new JsonObject();
+        if (stages[fleetType] is not JsonObject stage)
+        {
+            stages[fleetType] = stage = new JsonObject
+            {
+                ["id"] = (string)ga["id"] + "_" + fleetType, ["stageType"] = fleetType, ["usrGameAccountId"] = (string)ga["id"],
+                ["playerName"] = (string)ga["name"], ["planet"] = planetId, ["cfgShipList"] = new JsonArray(), ["usrShipList"] = new JsonArray(),
+                ["usrShipPos"] = new JsonArray(), ["troopCount"] = new JsonArray(), ["stack"] = new JsonArray(), ["desiredStack"] = new JsonArray(),
+                ["cargo"] = 0, ["cargoLeft"] = 0, ["refillFleet"] = true,
+            };
+        }
+        stage["started"] = true;
+        stage["startTime"] = Now();
+        stage["usrEntityId"] = entityId;
+        var answer = Change((FleetPosType, fleet, new JsonObject
+        {
+            ["serverId"] = (string)ga["serverId"], ["planetId"] = planetId, ["from"] = Point(fx, fy), ["to"] = Point(tx, ty),
+            ["fromPhy"] = Phy(fx, fy), ["toPhy"] = Phy(tx, ty), ["posType"] = "OffenseFleet", ["startedAt"] = Now(),
+            ["finishedAt"] = DateTime.UtcNow.AddMinutes(minutes).ToString(TimeFormat), ["cellId"] = "",
+            ["forward"] = new JsonObject { ["x"] = 1, ["y"] = 0, ["z"] = 0 }, ["usrGameAccountId"] = (string)ga["id"],
+            ["playerId"] = (string)ga["playerId"], ["name"] = (string)ga["name"], ["allianceId"] = "", ["alliance"] = "",
+            ["level"] = (int)ga["level"], ["usrStageIds"] = new JsonArray((string)ga["id"] + "_" + fleetType), ["fleetType"] = fleetType,
+            ["targetUsrFleetPos"] = targetFleetId, ["followerUsrFleetPos"] = new JsonArray(), ["targetEntityId"] = entityId,
+            ["speedMult"] = 1, ["allianceTag"] = "", ["icon"] = (string)ga["icon"], ["might"] = 0, ["power"] = 0,
+            ["shieldEndAt"] = Now(), ["massSpeedMult"] = 1, ["status"] = "", ["statusEndAt"] = Now(),
+        }));
+        ((JsonArray)answer["instructions"]).Add(new JsonObject
+        {
+            ["action"] = "u",
+            [GameAccountType] = new JsonObject { ["id"] = (string)ga["id"], ["stageDict"] = new JsonObject { [fleetType] = stage.DeepClone() } },
+        });
+        return answer;
+    }
+
+    /// <summary>
+    /// Turns a fleet that is out back to the mothership, from where it is now (on its way, the point between its ends
+    /// the time flown gives), in the time it has flown out.
+    /// </summary>
+    static JsonObject Recall(Account acc, string fleetType)
+    {
+        var fleets = Docs(acc, FleetPosType);
+        var fleet = fleets.FirstOrDefault(d => (string)d["fleetType"] == fleetType && (int)d["from"]["x"] != -1);
+        var mothership = fleets.FirstOrDefault(d => (string)d["posType"] == "Mothership");
+        if (fleet == null || fleetType == "Mothership" || mothership == null)
+            return Error("This fleet is not out.");
+        DateTime start = Time(fleet["startedAt"]), end = Time(fleet["finishedAt"]), now = DateTime.UtcNow;
+        double t = end <= start || now >= end ? 1 : (now - start).TotalSeconds / (end - start).TotalSeconds;
+        var (ax, ay) = PhyOf(fleet["fromPhy"]);
+        var (bx, by) = PhyOf((int)fleet["to"]["x"] == -1 ? fleet["fromPhy"] : fleet["toPhy"]);
+        var here = (ax + (bx - ax) * t, ay + (by - ay) * t);
+        var (cx, cy) = Cell(here);
+        int mx = (int)mothership["from"]["x"], my = (int)mothership["from"]["y"];
+        return Change((FleetPosType, fleet, new JsonObject
+        {
+            ["from"] = Point(cx, cy), ["fromPhy"] = new JsonObject { ["x"] = here.Item1, ["y"] = here.Item2, ["z"] = 0 },
+            ["to"] = Point(mx, my), ["toPhy"] = Phy(mx, my), ["startedAt"] = Now(),
+            ["finishedAt"] = now.Add((now < end ? now : end) - start).ToString(TimeFormat), ["targetUsrFleetPos"] = "", ["targetEntityId"] = "",
+        }));
+    }
+}

@@ -1,0 +1,154 @@
+// Stand-in for the game server's dark trader and draw lot requests (item/special_offer/buy, item/drawlot).
+using System.Text.Json.Nodes;
+
+namespace GameServer;
+
+/// <summary>
+/// Buying a dark trader offer and drawing a lot, on the account's documents. Each answer is "u" instructions: the
+/// changed fields of the game account and the reward bundle the client shows (an "error" when refused); null for a
+/// path it does not serve.
+/// </summary>
+public static class ShopRoutes
+{
+    const string GameAccountType = State.GameAccountType;
+    const string RewardBundleType = "Model.Game.UsrRewardBundle";
+    const string TimeFormat = "yyyy-MM-ddTHH:mm:ssZ";
+    static readonly Random s_Random = new Random();
+
+    public static JsonObject Route(State st, Account acc, string path, Dictionary<string, string> p)
+    {
+        if (acc == null)
+        {
+            return null;
+        }
+        switch (path)
+        {
+            case "item/special_offer/buy": return BuyOffer(st, acc, p.GetValueOrDefault("cfgOfferSeriesId", ""));
+            case "item/drawlot": return DrawLot(st, acc, p);
+        }
+        return null;
+    }
+
+    /// <summary>Pays the offer's gems (or its price in money), marks it bought and gives its stack of the thing.</summary>
+    static JsonObject BuyOffer(State st, Account acc, string seriesId)
+    {
+        var game = acc.Docs[GameAccountType][0];
+        if (game["specialOffers"]?[seriesId] is not JsonObject offer)
+        {
+            return Error("No such offer.");
+        }
+        if ((bool?)offer["bought"] == true)
+        {
+            return Error("Already bought.");
+        }
+        int gems = (int?)offer["gemCount"] ?? 0, price = (int?)offer["price"] ?? 0, stack = (int?)offer["stack"] ?? 1;
+        var fields = new JsonObject();
+        if (gems > 0)
+        {
+            if ((long)game["gemCount"] < gems) return Error("Not enough gems.");
+            fields["gemCount"] = (long)game["gemCount"] - gems;
+        }
+        else
+        {
+            if ((long)game["money"] < price) return Error("Not enough money.");
+            fields["money"] = (long)game["money"] - price;
+        }
+        string thing = (string)offer["cfgThingId"];
+        offer["bought"] = true;
+        fields["specialOffers"] = game["specialOffers"].DeepClone();
+        fields["consumableDict"] = AddConsumable(game, thing, stack);
+        return Answer(acc, game, fields, Bundle(acc, "Special Offer", Enumerable.Repeat(thing, stack)));
+    }
+
+    /// <summary>
+    /// Draws times from the lot's first batch, each pick by its chance, a pick giving its stack. A free draw (byGem 0)
+    /// starts the lot's free timer; a paid one costs the lot's gems each time.
+    /// </summary>
+    static JsonObject DrawLot(State st, Account acc, Dictionary<string, string> p)
+    {
+        var lot = st.Data.ConfigDocs("Model.Game.CfgDrawLot").Select(e => e.doc).FirstOrDefault(d => (string)d["dataId"] == p.GetValueOrDefault("cfgDrawLotId", ""));
+        if (lot == null)
+        {
+            return Error("No such draw lot.");
+        }
+        var game = acc.Docs[GameAccountType][0];
+        int times = int.TryParse(p.GetValueOrDefault("times", "1"), out int t) && t > 0 ? t : 1;
+        var fields = new JsonObject();
+        if (p.GetValueOrDefault("byGem", "1") == "0")
+        {
+            if (DateTime.Parse((string)game["freeDrawLotAt"], null, System.Globalization.DateTimeStyles.AdjustToUniversal) > DateTime.UtcNow)
+            {
+                return Error("The free draw is not ready yet.");
+            }
+            fields["freeDrawLotAt"] = DateTime.UtcNow.AddSeconds((double)lot["durationToFree"]).ToString(TimeFormat);
+        }
+        else
+        {
+            long cost = (long)lot["gemCount"] * times;
+            if ((long)game["gemCount"] < cost) return Error("Not enough gems.");
+            fields["gemCount"] = (long)game["gemCount"] - cost;
+        }
+        var options = (JsonObject)lot["batchOptionDict0"];
+        var chances = (JsonObject)lot["batchChanceDict0"];
+        var got = new List<string>();
+        for (int i = 0; i < times * Math.Max(1, (int)lot["count"]); i++)
+        {
+            double roll = s_Random.NextDouble() * chances.Sum(kv => (double)kv.Value), sum = 0;
+            string pick = chances.Last().Key;
+            foreach (var kv in chances)
+            {
+                sum += (double)kv.Value;
+                if (roll < sum) { pick = kv.Key; break; }
+            }
+            got.AddRange(Enumerable.Repeat(pick, (int?)options[pick] ?? 1));
+        }
+        JsonObject dict = null;
+        foreach (var g in got.GroupBy(x => x))
+        {
+            dict = AddConsumable(game, g.Key, g.Count());
+        }
+        if (dict != null) fields["consumableDict"] = dict;
+        return Answer(acc, game, fields, Bundle(acc, "Draw Lot", got));
+    }
+
+    static JsonObject AddConsumable(JsonObject game, string thing, int count)
+    {
+        var dict = game["consumableDict"] as JsonObject ?? new JsonObject();
+        dict[thing] = ((int?)dict[thing] ?? 0) + count;
+        game["consumableDict"] = dict;
+        return (JsonObject)dict.DeepClone();
+    }
+
+    static JsonObject Bundle(Account acc, string name, IEnumerable<string> consumables)
+    {
+        return new JsonObject
+        {
+            ["id"] = "UsrRewardBundle_" + Guid.NewGuid().ToString("N"), ["usrGameAccountId"] = acc.GameAccountId,
+            ["cfgStageId"] = "", ["usrStageId"] = "", ["name"] = name, ["planetId"] = "",
+            ["equipmentList"] = new JsonArray(), ["itemList"] = new JsonArray(), ["modifierList"] = new JsonArray(),
+            ["consumableList"] = new JsonArray(consumables.Select(c => (JsonNode)JsonValue.Create(c)).ToArray()),
+            ["money"] = 0, ["resource1"] = 0, ["resource2"] = 0, ["resource3"] = 0, ["gemCount"] = 0,
+            ["fame"] = 0, ["vipPoint"] = 0, ["exp"] = 0, ["score"] = 0,
+            ["createdAt"] = DateTime.UtcNow.ToString(TimeFormat), ["updatedAt"] = DateTime.UtcNow.ToString(TimeFormat),
+        };
+    }
+
+    /// <summary>Sets the fields on the stored game account and answers with them and the reward bundle.</summary>
+    static JsonObject Answer(Account acc, JsonObject game, JsonObject fields, JsonObject bundle)
+    {
+        var set = new JsonObject { ["id"] = (string)game["id"] };
+        foreach (var kv in fields)
+        {
+            game[kv.Key] = kv.Value?.DeepClone();
+            set[kv.Key] = kv.Value?.DeepClone();
+        }
+        return new JsonObject
+        {
+            ["instructions"] = new JsonArray(
+                new JsonObject { ["action"] = "u", [GameAccountType] = set },
+                new JsonObject { ["action"] = "u", [RewardBundleType] = bundle }),
+        };
+    }
+
+    static JsonObject Error(string error) => new JsonObject { ["instructions"] = new JsonArray(), ["error"] = error };
+}

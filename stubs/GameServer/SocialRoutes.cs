@@ -1,0 +1,255 @@
+// Stand-in for the game server's profile (account/name, account/icon), alliance, rank, player info and event schedule requests.
+using System.Text.Json.Nodes;
+
+namespace GameServer;
+
+/// <summary>
+/// Renaming and the icon, alliances (create, join, members, settings, ranks), the player and planet rankings, other
+/// players' info, and the server's event schedules made from CfgSchedule. An alliance is kept with its leader's
+/// documents (Model.Multiplayer.UsrAlliance). Each answer is "u" instructions (an "error" when refused); null for a
+/// path it does not serve.
+/// </summary>
+public static class SocialRoutes
+{
+    const string GameAccountType = State.GameAccountType;
+    const string AllianceType = "Model.Multiplayer.UsrAlliance";
+    const string AllianceRankType = "Model.Multiplayer.AllianceRank";
+    const string InfoType = "Model.Multiplayer.UsrInfo";
+    const string RankType = "Model.Multiplayer.UsrRank";
+    const string ScheduleType = "Model.Atlas.UsrSchedule";
+    const string TimeFormat = "yyyy-MM-ddTHH:mm:ssZ";
+
+    /// <summary>The schedules' cycles are counted from the stand-in's start.</summary>
+    static readonly DateTime s_Started = DateTime.UtcNow;
+
+    public static JsonObject Route(State st, Account acc, string path, Dictionary<string, string> p)
+    {
+        string[] seg = path.Split('/');
+        if (seg.Length == 4 && seg[0] == "dynamic" && seg[1] == ScheduleType && seg[2] == "by_server_id")
+            return Schedules(st, seg[3]);
+        if (acc == null)
+            return null;
+        switch (path)
+        {
+            case "account/name":
+                string name = p.GetValueOrDefault("name", "").Trim();
+                if (name == "") return Error("Name must not be empty.");
+                return Change((GameAccountType, Game(acc), new JsonObject { ["name"] = name }));
+            case "account/icon":
+                return Change((GameAccountType, Game(acc), new JsonObject { ["icon"] = p.GetValueOrDefault("icon", "") }));
+            case "alliance": return Create(st, acc, p);
+            case "alliance/join": return Join(st, acc, p.GetValueOrDefault("allianceId", ""));
+            case "alliance/alliance_rank_by_might": return AllianceRanks(st, acc.ServerId);
+            case "alliance/publicmessage": return Set(st, acc, "publicMessage", p.GetValueOrDefault("publicmessage", ""));
+            case "alliance/internalmessage": return Set(st, acc, "internalMessage", p.GetValueOrDefault("internalmessage", ""));
+            case "alliance/name": return Set(st, acc, "name", p.GetValueOrDefault("name", ""));
+            case "alliance/tag": return Set(st, acc, "tag", p.GetValueOrDefault("tag", ""));
+            case "rank/ServerMight": return PlayerRanks(st, acc.ServerId, "ServerMight", "", 0);
+        }
+        if (seg.Length == 3 && seg[0] == "alliance" && seg[1] == "members")
+        {
+            var (_, alliance) = FindAlliance(st, seg[2]);
+            if (alliance == null) return Error("No such alliance.");
+            var ids = Strings(alliance["memberList"]);
+            return Docs(st.Accounts.Values.Where(a => ids.Contains(a.GameAccountId)).Select(a => (InfoType, Info(a))));
+        }
+        if (seg.Length == 3 && seg[0] == "friend" && seg[1] == "user_info")
+        {
+            var ids = seg[2].Split(',');
+            return Docs(st.Accounts.Values.Where(a => ids.Contains(a.GameAccountId)).Select(a => (InfoType, Info(a))));
+        }
+        if (seg.Length == 3 && seg[0] == "rank" && seg[1] == "get")
+            return PlayerRanks(st, acc.ServerId, "PlanetAll", seg[2], 0);
+        return null;
+    }
+
+    static JsonObject Game(Account acc) => acc.Docs[GameAccountType][0];
+
+    static string Now() => DateTime.UtcNow.ToString(TimeFormat);
+
+    static JsonObject Error(string error) => new JsonObject { ["instructions"] = new JsonArray(), ["error"] = error };
+
+    static List<string> Strings(JsonNode n) => n is JsonArray a ? a.Select(e => (string)e).ToList() : new List<string>();
+
+    static int Might(Account a) => (int?)(Game(a)["vals"]?["Might"]) ?? 0;
+
+    /// <summary>Sets each field on the stored document and answers with them, keyed by the document's id.</summary>
+    static JsonObject Change(params (string type, JsonObject doc, JsonObject fields)[] changes)
+    {
+        var list = new JsonArray();
+        foreach (var (type, doc, fields) in changes)
+        {
+            var set = new JsonObject { ["id"] = (string)doc["id"] };
+            foreach (var kv in fields)
+            {
+                doc[kv.Key] = kv.Value?.DeepClone();
+                set[kv.Key] = kv.Value?.DeepClone();
+            }
+            list.Add(new JsonObject { ["action"] = "u", [type] = set });
+        }
+        return new JsonObject { ["instructions"] = list };
+    }
+
+    static JsonObject Docs(IEnumerable<(string type, JsonObject doc)> docs)
+    {
+        var list = new JsonArray();
+        foreach (var (type, doc) in docs)
+            list.Add(new JsonObject { ["action"] = "u", [type] = doc.DeepClone() });
+        return new JsonObject { ["instructions"] = list };
+    }
+
+    /// <summary>A player's public summary (UsrInfo), keyed by the game account's id.</summary>
+    static JsonObject Info(Account a)
+    {
+        var ga = Game(a);
+        return new JsonObject
+        {
+            ["id"] = a.GameAccountId, ["usrGameAccountId"] = a.GameAccountId, ["playerId"] = (string)ga["playerId"],
+            ["name"] = (string)ga["name"], ["icon"] = (string)ga["icon"], ["allianceId"] = (string)ga["allianceId"],
+            ["alliance"] = (string)ga["alliance"], ["allianceTag"] = (string)ga["allianceTag"], ["might"] = Might(a),
+            ["level"] = (int)ga["level"], ["activeAt"] = (string)ga["activeAt"], ["vals"] = ga["vals"]?.DeepClone() ?? new JsonObject(),
+        };
+    }
+
+    static (Account leader, JsonObject alliance) FindAlliance(State st, string id)
+    {
+        foreach (var a in st.Accounts.Values)
+            if (a.Docs.TryGetValue(AllianceType, out var list))
+                foreach (var doc in list)
+                    if ((string)doc["id"] == id) return (a, doc);
+        return (null, null);
+    }
+
+    static IEnumerable<JsonObject> Alliances(State st, string serverId)
+    {
+        return st.Accounts.Values.Where(a => a.Docs.ContainsKey(AllianceType)).SelectMany(a => a.Docs[AllianceType])
+            .Where(d => (string)d["serverId"] == serverId);
+    }
+
+    /// <summary>An alliance's might is its members' might added up.</summary>
+    static long AllianceMight(State st, JsonObject alliance)
+    {
+        var ids = Strings(alliance["memberList"]);
+        return st.Accounts.Values.Where(a => ids.Contains(a.GameAccountId)).Sum(a => (long)Might(a));
+    }
+
+    /// <summary>Creates an alliance led by the player, who must be in none; name 3 to 15 characters.</summary>
+    static JsonObject Create(State st, Account acc, Dictionary<string, string> p)
+    {
+        var ga = Game(acc);
+        string name = p.GetValueOrDefault("name", "").Trim();
+        if ((string)ga["allianceId"] != "") return Error("You are already in an alliance.");
+        if (name.Length < 3 || name.Length > 15) return Error("An alliance's name must be 3 to 15 characters only");
+        string id = Guid.NewGuid().ToString("N");
+        var alliance = new JsonObject
+        {
+            ["id"] = id, ["createdAt"] = Now(), ["updatedAt"] = Now(), ["name"] = name, ["tag"] = p.GetValueOrDefault("tag", ""),
+            ["logoCrest"] = p.GetValueOrDefault("logoCrest", "01"), ["logoBase"] = p.GetValueOrDefault("logoBase", "01"),
+            ["leader"] = acc.GameAccountId, ["officerList"] = new JsonArray(), ["memberList"] = new JsonArray(acc.GameAccountId),
+            ["buffList"] = new JsonArray(), ["might"] = Might(acc), ["publicMessage"] = "", ["internalMessage"] = "",
+            ["gemCount"] = 0, ["money"] = 0, ["resource1"] = 0, ["resource2"] = 0, ["resource3"] = 0, ["alliancePoints"] = 0,
+            ["open"] = true, ["language"] = p.GetValueOrDefault("language", "EN"), ["autoApprove"] = true,
+            ["serverId"] = acc.ServerId, ["joinRequests"] = new JsonArray(), ["planetVals"] = new JsonObject(), ["exp"] = 0,
+            ["level"] = 1, ["usrEntityIds"] = new JsonArray(), ["buildingHelps"] = new JsonObject(),
+            ["researchHelps"] = new JsonObject(), ["reputations"] = new JsonObject(),
+        };
+        acc.Docs[AllianceType] = new List<JsonObject> { alliance };
+        var answer = Change((GameAccountType, ga, new JsonObject { ["allianceId"] = id, ["alliance"] = name, ["allianceTag"] = (string)alliance["tag"] }));
+        var list = (JsonArray)answer["instructions"];
+        list.Insert(0, new JsonObject { ["action"] = "u", [AllianceType] = alliance.DeepClone() });
+        list.Add(new JsonObject { ["action"] = "u", [InfoType] = Info(acc) });
+        return answer;
+    }
+
+    /// <summary>Joins an alliance that approves on its own, while it has room (CfgGame allianceCount).</summary>
+    static JsonObject Join(State st, Account acc, string allianceId)
+    {
+        var ga = Game(acc);
+        var (_, alliance) = FindAlliance(st, allianceId);
+        if (alliance == null) return Error("No such alliance.");
+        if ((string)ga["allianceId"] != "") return Error("You are already in an alliance.");
+        var members = Strings(alliance["memberList"]);
+        if (members.Count >= (int)st.Data.FirstConfig("Model.Game.CfgGame")["allianceCount"]) return Error("The alliance is full.");
+        if ((bool?)alliance["autoApprove"] != true)
+        {
+            ((JsonArray)alliance["joinRequests"]).Add(acc.GameAccountId);
+            return new JsonObject();
+        }
+        members.Add(acc.GameAccountId);
+        var answer = Change(
+            (AllianceType, alliance, new JsonObject { ["memberList"] = new JsonArray(members.Select(m => (JsonNode)m).ToArray()) }),
+            (GameAccountType, ga, new JsonObject { ["allianceId"] = allianceId, ["alliance"] = (string)alliance["name"], ["allianceTag"] = (string)alliance["tag"] }));
+        ((JsonArray)answer["instructions"]).Insert(0, new JsonObject { ["action"] = "u", [AllianceType] = alliance.DeepClone() });
+        return answer;
+    }
+
+    /// <summary>Changes one field of the player's alliance; its leader or an officer only.</summary>
+    static JsonObject Set(State st, Account acc, string field, string value)
+    {
+        var (_, alliance) = FindAlliance(st, (string)Game(acc)["allianceId"] ?? "");
+        if (alliance == null) return Error("You are not in an alliance.");
+        if ((string)alliance["leader"] != acc.GameAccountId && !Strings(alliance["officerList"]).Contains(acc.GameAccountId))
+            return Error("Only the leader and officers can do that.");
+        return Change((AllianceType, alliance, new JsonObject { [field] = value }));
+    }
+
+    /// <summary>The server's alliances (AllianceRank), strongest first.</summary>
+    static JsonObject AllianceRanks(State st, string serverId)
+    {
+        var ranked = Alliances(st, serverId).Select(d => (doc: d, might: AllianceMight(st, d))).OrderByDescending(e => e.might).ToList();
+        return Docs(ranked.Select((e, i) => (AllianceRankType, new JsonObject
+        {
+            ["id"] = (string)e.doc["id"], ["allianceId"] = (string)e.doc["id"], ["logoCrest"] = (string)e.doc["logoCrest"],
+            ["logoBase"] = (string)e.doc["logoBase"], ["name"] = (string)e.doc["name"], ["tag"] = (string)e.doc["tag"],
+            ["member"] = Strings(e.doc["memberList"]).Count, ["serverId"] = serverId, ["might"] = e.might, ["rank"] = i + 1,
+            ["language"] = (string)e.doc["language"], ["autoApprove"] = (bool?)e.doc["autoApprove"] ?? false,
+        })));
+    }
+
+    /// <summary>The server's players of one ranking (UsrRank), by might, the strongest first.</summary>
+    static JsonObject PlayerRanks(State st, string serverId, string rankType, string planetId, int period)
+    {
+        var ranked = st.Accounts.Values.Where(a => a.ServerId == serverId).OrderByDescending(Might).ToList();
+        return Docs(ranked.Select((a, i) =>
+        {
+            var doc = Info(a);
+            doc["id"] = a.GameAccountId + "_" + rankType + "_" + planetId + "_" + period;
+            doc["rankType"] = rankType;
+            doc["planetId"] = planetId;
+            doc["period"] = period;
+            doc["score"] = Might(a);
+            doc["rank"] = i + 1;
+            return (RankType, doc);
+        }));
+    }
+
+    /// <summary>
+    /// One UsrSchedule a enabled CfgSchedule: its cycles (cycle minutes each) start at the stand-in's start plus
+    /// initialDelay; within a cycle it is noticed from noticeAt, ranked from rankStartAt until rankEndAt, then ended.
+    /// </summary>
+    static JsonObject Schedules(State st, string serverId)
+    {
+        var now = DateTime.UtcNow;
+        var list = new List<(string, JsonObject)>();
+        foreach (var (_, cfg) in st.Data.ConfigDocs("Model.Atlas.CfgSchedule"))
+        {
+            if ((bool?)cfg["enabled"] == false) continue;
+            double cycle = (double)cfg["cycle"];
+            var first = s_Started.AddMinutes((double)cfg["initialDelay"]);
+            double passed = Math.Max(0, (now - first).TotalMinutes);
+            var start = first.AddMinutes(Math.Floor(passed / cycle) * cycle);
+            double at = (now - start).TotalMinutes;
+            string status = at < (double)cfg["rankStartAt"] ? "Noticed" : at < (double)cfg["rankEndAt"] ? "RankStarted" : "RankEnded";
+            string T(string minutes) => start.AddMinutes((double)cfg[minutes]).ToString(TimeFormat);
+            list.Add((ScheduleType, new JsonObject
+            {
+                ["id"] = serverId + "_" + (string)cfg["dataId"], ["createdAt"] = T("noticeAt"), ["updatedAt"] = now.ToString(TimeFormat),
+                ["serverId"] = serverId, ["planetIds"] = cfg["planetIds"]?.DeepClone(), ["cycleStartAt"] = start.ToString(TimeFormat),
+                ["cycleEndAt"] = start.AddMinutes(cycle).ToString(TimeFormat), ["noticeAt"] = T("noticeAt"), ["rankStatus"] = status,
+                ["rankStartAt"] = T("rankStartAt"), ["rankEndAt"] = T("rankEndAt"), ["buffExpiredAt"] = T("buffExpiredAt"),
+                ["cfgScheduleId"] = (string)cfg["dataId"],
+            }));
+        }
+        return Docs(list);
+    }
+}

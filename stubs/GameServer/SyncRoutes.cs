@@ -1,0 +1,54 @@
+// Stand-in for the game server's answer to the client's background energy refresh (account/energy).
+using System.Collections.Concurrent;
+using System.Globalization;
+using System.Text.Json.Nodes;
+
+namespace GameServer;
+
+/// <summary>
+/// Energy comes back one point each CfgGame.energyCdr seconds, up to the cap (200, plus 4 a level above level 1, plus
+/// energyMaxInc). The answer sets energy and energyUpdatedAt (now) on the account; the part of a point under way is
+/// kept here, so a client asking each minute loses none. Null for a path it does not serve.
+/// </summary>
+public static class SyncRoutes
+{
+    const string TimeFormat = "yyyy-MM-ddTHH:mm:ssZ";
+
+    // Per game account, the time the next point is counted from.
+    static readonly ConcurrentDictionary<string, DateTime> s_RegenFrom = new ConcurrentDictionary<string, DateTime>();
+
+    public static JsonObject Route(State st, Account acc, string path, Dictionary<string, string> p)
+    {
+        if (acc == null || path != "account/energy")
+        {
+            return null;
+        }
+        var game = acc.Docs[State.GameAccountType][0];
+        var now = DateTime.UtcNow;
+        double cdr = Math.Max(1, Num(st.Data.FirstConfig("Model.Game.CfgGame")?["energyCdr"], 360));
+        int level = (int)Num(game["level"], 1), energy = (int)Num(game["energy"], 0);
+        int cap = 200 + (level > 1 ? level * 4 : 0) + (int)Num(game["energyMaxInc"], 0);
+        var from = s_RegenFrom.GetOrAdd(acc.GameAccountId,
+            _ => DateTime.Parse((string)game["energyUpdatedAt"], null, DateTimeStyles.AdjustToUniversal));
+        if (energy >= cap)
+        {
+            from = now;
+        }
+        else
+        {
+            int gained = (int)((now - from).TotalSeconds / cdr);
+            energy = Math.Min(cap, energy + gained);
+            from = energy >= cap ? now : from.AddSeconds(gained * cdr);
+        }
+        s_RegenFrom[acc.GameAccountId] = from;
+        game["energy"] = energy;
+        game["energyUpdatedAt"] = now.ToString(TimeFormat);
+        var set = new JsonObject { ["id"] = (string)game["id"], ["energy"] = energy, ["energyUpdatedAt"] = now.ToString(TimeFormat) };
+        return new JsonObject { ["instructions"] = new JsonArray(new JsonObject { ["action"] = "u", [State.GameAccountType] = set }) };
+    }
+
+    static double Num(JsonNode n, double otherwise)
+    {
+        return n == null ? otherwise : double.Parse(n.ToJsonString(), CultureInfo.InvariantCulture);
+    }
+}

@@ -1,0 +1,252 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Model;
+using Model.Battle;
+using Model.Character;
+using Model.Game;
+using Model.Item;
+using Model.Selreza;
+using UnityEngine;
+using Xunit;
+
+// Jobs 21-24, fleets and battle: the defense formation, the mining fleets, choosing a stage, and the battle it starts.
+// The new account holds an Offense1 formation (cv1 x10, ds1 x3) and a Defense1 one (ds1 x3), and stage s1 on Terra
+// Nova is two pirate carriers (npc_cv1 x4 each).
+public class FleetBattleTests
+{
+    // Job 21: HQ > Defense shows the defense formation's power and troops; Ok deploys it with stage/update.
+    [Fact]
+    public void DefenseFormationIsDeployedFromTheHeadquarters()
+    {
+        var r = PlayerSession.Play("Aquila", "click btnZoom", "click btnOpen#1", "click \"icon button(Clone)#4\"", "screen", "click btnOk", "screen");
+        Assert.Contains("panel fleet setup(Clone)/lblFleet: label \"Defense Fleet I\"", r.Output);
+        Assert.Contains("panel fleet setup(Clone)/lblPower: label \"36\"", r.Output);          // ds1 power 12 x 3
+        Assert.Contains("panel fleet setup(Clone)/lblTroopCount: label \"47/50\"", r.Output);
+        Assert.Contains(r.Requests, q => q.StartsWith("POST /stage/update refillFleet=1&fleetType=Defense1&desc=Defense Fleet I&minutes=1440000&count=1&x0=0&y0=0&z0=2&cfgShipId0=ds1&usrShipId0=ds1&stack0=3"));
+        Assert.Contains("lblMessage: label \"Your mothership is now under protection of the Space Defense Fleet.\"", r.LastScreen);
+    }
+
+    // Job 22: HQ > Mining lists the two mining fleets, empty (power 0) and idle.
+    [Fact]
+    public void MiningOpensTheMiningFleets()
+    {
+        var r = PlayerSession.Play("Lupus", "click btnZoom", "click btnOpen#1", "click \"icon button(Clone)#5\"", "screen");
+        string s = r.LastScreen;
+        Assert.Contains("panel fleet(Clone)/lblTitle: label \"Mining Fleets\"", s);
+        Assert.Contains("panel fleet(Clone)/btnFleetViews0/lblFleetName: label \"Mining Fleet I\"", s);
+        Assert.Contains("panel fleet(Clone)/btnFleetViews1/lblFleetName: label \"Mining Fleet II\"", s);
+        Assert.Contains("panel fleet(Clone)/btnFleetViews0/lblPower: label \"0\"", s);
+        Assert.Contains("panel fleet(Clone)/btnFleetViews0/btnCancel: button (disabled)", s);
+    }
+
+    // Jobs 23 and 24: Battle lists the planet's stages; a stage shows the enemy; Fight selects it (battle/stage) and
+    // loads scene "Battle", the formation against the enemy; Battle sends the formation (stage/update) and starts it.
+    [Fact]
+    public void StageIsChosenAndItsBattleStarts()
+    {
+        var r = PlayerSession.Play("Draco", "click btnBattle", "screen", "click stageEntryViewList0/btnSelect", "screen",
+            "click btnFightPve", "screen", "click btnBattle");
+        string o = r.Output;
+        Assert.Contains("stageEntryViewList0/lblName: label \"Pirate Outpost\\nPower : 40\\nAP -5\"", o);
+        Assert.Contains("stageEntryViewList1/lblName: label \"Pirate Base\\nPower : 80\\nAP -5\"", o);
+        Assert.Contains("panel enemy encountered(Clone)/lblPower: label \"Power 40\"", o);
+        Assert.Contains("panel enemy encountered(Clone)/lblTroopCount: label \"Troop x 8\"", o);
+        Assert.Contains(r.Requests, q => q.StartsWith("POST /battle/stage stageId=s1"));
+        Assert.Contains("== screen: scene \"Battle\" ==", o);
+        Assert.Contains("panel fleet vs/lblPlayerPower: label \"136\"", o);                      // 10 x 10 + 3 x 12
+        Assert.Contains("panel fleet vs/lblEnemyPower: label \"40\"", o);
+        Assert.Contains("panel fleet vs/lblTroopCount: label \"13/50\"", o);
+        Assert.Contains(r.Requests, q => q.StartsWith("POST /stage/update refillFleet=0&fleetType=Offense1&desc=&minutes=0&count=2&x0=1&y0=0&z0=1&cfgShipId0=cv1&usrShipId0=cv1&stack0=10"));
+    }
+
+    // Job 24: after the intro the battle runs (each unit's HP bar, the clock from the game's 01:00, AP +0.5/s); Speed
+    // doubles it; with no unit destroyed the time runs out, a defeat, submitted with battle/submit, and the game
+    // returns Home.
+    [Fact]
+    public void BattleRunsToItsTimeoutAndSubmitsTheResult()
+    {
+        var r = PlayerSession.Play("Hydra", "click btnBattle", "click stageEntryViewList0/btnSelect", "click btnFightPve",
+            "click btnBattle", "wait 12", "click btnSpeed", "screen", "wait 30", "screen");
+        string o = r.Output;
+        Assert.Contains("panel battle control(Clone)/lblTimeLeft: label \"00:5", o);
+        Assert.Contains("panel battle control(Clone)/btnSpeed: button sprite \"v8_battle_btn_speedup1\"", o);
+        Assert.Contains("battle char ui(Clone)/sprite_hp: sprite \"v8_battle_bar_hp_e1\"", o);
+        Assert.Contains(r.Requests, q => q.StartsWith("POST /battle/submit planetId=p1&scheduleId=&win=False&itemCount=5&shipCount=2&cfgShipId0=cv1&shipLost0=0&cfgShipId1=ds1&shipLost1=0&oppShipCount=2"));
+        Assert.Contains("== screen: scene \"Home\" ==", r.LastScreen);
+    }
+
+    // ---- the rules, in-process ----
+    [Collection("Unity engine")]
+    public class Rules
+    {
+        static Character Ship(int hp, int df, int atk, int dex)
+        {
+            return new Character
+            {
+                name = "ship", level = 1,
+                stat = new CharStat { totalPower = 10, hp = hp, df = df, atk = atk, spd = 10, dex = dex },
+                gameSkillList = new List<string> { "", "fb_shot" },
+                elemStatDict = new Dictionary<ElemType, CharElemStat>(),
+            };
+        }
+
+        static CfgDmgAction Shot(string id, double dmgPercMax = 0, double critDmgC = 0)
+        {
+            return new CfgDmgAction
+            {
+                id = id, dataId = id, actionType = GameActionType.Damage, position = ActionPos.UsrSelOpp, range = 200,
+                nextGameActionId = "", nextGameActionIdOnFail = "", levelCurveId = "", successChance = 1,
+                sName = new List<string>(), sSelf = new List<bool>(), sPos = new List<string>(),
+                dmgC = 1, dmgPercMax = dmgPercMax, critDmgC = critDmgC, elemAtkType = ElemType.None,
+            };
+        }
+
+        static int s_Battles;
+
+        // The config a battle of two tank ships reads, and the ships (team A's and team B's, new ids each battle).
+        static void Config(string idA, Character a, string idB, Character b)
+        {
+            if (RepositoryDao<CfgGame>.GetAll().Count == 0)
+                RepositoryDao<CfgGame>.AddToRepository("1", new CfgGame { id = "1", dataId = "1", battleTime = 60 });
+            var shot = Shot("fb_shot");
+            RepositoryDao<CfgDmgAction>.AddToRepository(shot.repoId, shot);
+            RepositoryDao<CfgBattleAction>.AddToRepository(shot.repoId, shot);
+            RepositoryDao<CfgSkill>.AddToRepository("fb_shot", new CfgSkill { id = "fb_shot", dataId = "fb_shot", battleActionId = "fb_shot", skillPower = 1, cooldown = 1, buffId = "", skillType = SkillType.Damage });
+            if (!RepositoryDao<CfgTactic>.GetAll().Values.Any(t => t.tactic == Tactic.TankNormal))
+                RepositoryDao<CfgTactic>.AddToRepository("fb_tank", new CfgTactic { id = "fb_tank", dataId = "fb_tank", tactic = Tactic.TankNormal, buffIds = new List<string>() });
+            RepositoryDao<CfgShip>.AddToRepository("fb_ship", new CfgShip { id = "fb_ship", dataId = "fb_ship", troopCount = 1, atkEffects = new[] { "fx_a", "fx_b" }, atkHits = new[] { "hit_a", "hit_b" } });
+            foreach (var (id, ch) in new[] { (idA, a), (idB, b) })
+                RepositoryDao<UsrShip>.AddToRepository(id, new UsrShip { id = id, dataId = id, cfgThingId = "fb_ship", classType = CharacterClass.Tank, star = 1, level = 1, stack = 1, count = 1, character = ch, equipIdDict = new Dictionary<EquipmentSlot, string>() });
+        }
+
+        static GBattle Battle(Character a, Character b)
+        {
+            string idA = "fb_a" + ++s_Battles, idB = "fb_b" + s_Battles;
+            Config(idA, a, idB, b);
+            var teamA = new List<UsrFleet> { new UsrFleet { usrHeroId = idA, team = Team.A, pos = new Vector3MF(0, 0, 0), count = 1, cfgStageId = "", usrStageId = "" } };
+            var teamB = new List<UsrFleet> { new UsrFleet { usrHeroId = idB, team = Team.B, pos = new Vector3MF(0, 0, 300), count = 1, cfgStageId = "", usrStageId = "" } };
+            var battle = new GBattle(teamA, teamB, Team.A);
+            battle.StartIntro();
+            battle.StartBattle();
+            return battle;
+        }
+
+        // Damage: (dmgC + rand) x power x atk (+ flat atk buffs) x crit, less a quarter of the defense, plus the
+        // percent-of-HP terms, rounded up; a shield takes damage first; a heal stops at max HP.
+        [Fact]
+        public void DamageShieldAndHealFollowTheFormulas()
+        {
+            var battle = Battle(Ship(100, 40, 20, 10), Ship(200, 40, 20, 20));
+            GCharacter a = battle.teamAList[0], b = battle.teamBList[0];
+            Assert.Equal(200, b.maxHp);
+            var shot = new GDmgAction(Shot("fb_plain"), 1);
+            Assert.Equal(10, Service.BattleService.CalculateDamage(a, b, shot, 1, false));        // 20 - 40/4
+            Assert.Equal(30, Service.BattleService.CalculateDamage(a, b, shot, 2, false));        // 40 - 10
+            Assert.Equal(0, Service.BattleService.CalculateDamage(b, a, new GDmgAction(Shot("fb_weak"), 1), 0.25, false));  // 5 - 10, floored
+            Assert.Equal(30, Service.BattleService.CalculateDamage(a, b, new GDmgAction(Shot("fb_perc", 0.1), 1), 1, false)); // + 10% of 200
+            Assert.Equal(30, Service.BattleService.CalculateDamage(a, b, new GDmgAction(Shot("fb_crit", 0, 1), 1), 1, true)); // 20 x 2 - 10
+
+            var atkBuff = new CfgBuff { id = "fb_atk", dataId = "fb_atk", levelCurveId = "", cfgBattleActionId = "", stat = new CharStat { atk = 5 }, elemStat = new CharElemStat(), status = StatusEffect.AtkBuff, maxStack = 3 };
+            RepositoryDao<CfgBuff>.AddToRepository(atkBuff.repoId, atkBuff);
+            a.buffList.Add(new GBuff(atkBuff, 1, 1, 2));
+            // a flat buff counts atk x power x stack, and a buff's power is already base x stack: 5 x 2 x 2
+            Assert.Equal(30, Service.BattleService.CalculateDamage(a, b, shot, 1, false));        // (20 + 20) - 10
+
+            // dex 20 against 10 steals spirit for sure, 10 against 20 never
+            Assert.Equal(1.0, Service.BattleService.CalculateSpiritStealProbability(b, a));
+            Assert.Equal(0.0, Service.BattleService.CalculateSpiritStealProbability(a, b));
+
+            b.ApplyShield(30, 1, 10);
+            Assert.Equal(30, b.shieldHp);
+            b.ApplyDamage(a, b.currentHp, 50, b.shieldHp, false);
+            Assert.Equal(0, b.shieldHp);
+            Assert.Equal(180, b.currentHp);
+            b.ApplyHeal(b.currentHp, 15);
+            Assert.Equal(195, b.currentHp);
+            b.ApplyHeal(b.currentHp, 15);
+            Assert.Equal(200, b.currentHp);
+            Assert.Equal(GameState.Active, battle.gameState);
+        }
+
+        // Action points grow by 0.5 a second up to 10, an ultimate's AP is taken from the team's pool, and running out
+        // of time is a defeat.
+        [Fact]
+        public void ActionPointsGrowToTenAndTheTimeoutIsADefeat()
+        {
+            var battle = Battle(Ship(100, 10, 20, 10), Ship(100, 10, 20, 10));
+            battle.Update(4f);
+            Assert.Equal(2f, battle.teamAAp);
+            Assert.Equal(0.2f, battle.CurrentAPPercent(Team.A));
+            battle.Update(30f);
+            Assert.Equal(10f, battle.teamAAp);
+            Assert.Equal(10f, battle.teamBAp);
+            battle.DeductAP(Team.A, 4);
+            Assert.Equal(6f, battle.teamAAp);
+            Assert.Equal(10f, battle.teamBAp);
+
+            battle.TogglePause(true);
+            battle.Update(100f);                                    // paused: the clock stands
+            Assert.Equal(GameState.Paused, battle.gameState);
+            Assert.Equal(34f, battle.timeElapsed);
+            battle.TogglePause(false);
+            battle.Update(battle.battleTime - battle.timeElapsed);
+            Assert.Equal(GameState.Defeat, battle.gameState);
+        }
+
+        // The battle is won when the last enemy is destroyed, and lost when the player's own last ship is.
+        [Fact]
+        public void DestroyingTheLastShipDecidesTheBattle()
+        {
+            var won = Battle(Ship(100, 10, 20, 10), Ship(100, 10, 20, 10));
+            GCharacter a = won.teamAList[0], b = won.teamBList[0];
+            b.ApplyDamage(a, b.currentHp, 99, 0, false);
+            Assert.Equal(GameState.Active, won.gameState);
+            Assert.Equal(1, b.currentHp);
+            b.ApplyDamage(a, b.currentHp, 5, 0, false);
+            Assert.Equal(CharState.Dead, b.state);
+            Assert.Equal(GameState.Victory, won.gameState);
+            Assert.Same(a, won.GetEndingCharacter());
+
+            var lost = Battle(Ship(100, 10, 20, 10), Ship(100, 10, 20, 10));
+            a = lost.teamAList[0];
+            b = lost.teamBList[0];
+            a.ApplyDamage(b, a.currentHp, 100, 0, false);
+            Assert.Equal(GameState.Defeat, lost.gameState);
+        }
+
+        // Fleet power counts each slot's ship power by its share of the troop count (integer division); the
+        // mothership's speed is 5 / max(1, mass^0.1).
+        [Fact]
+        public void FleetPowerAndMothershipSpeed()
+        {
+            var acc = new UsrGameAccount
+            {
+                id = "fb_acc", vals = new Dictionary<VarType, double>(),
+                shipDict = new Dictionary<string, UsrShip>(), stageDict = new Dictionary<string, UsrStage>(),
+            };
+            RepositoryDao<CfgShip>.AddToRepository("fb_troop3", new CfgShip { id = "fb_troop3", dataId = "fb_troop3", troopCount = 4 });
+            var heavy = new UsrShip { id = "fb_heavy", dataId = "fb_heavy", cfgThingId = "fb_troop3", classType = CharacterClass.Tank, stack = 2, mass = 512, character = new Character { stat = new CharStat { totalPower = 100 } } };
+            var light = new UsrShip { id = "fb_light", dataId = "fb_light", cfgThingId = "fb_troop3", classType = CharacterClass.Speeder, stack = 0, mass = 9999, character = new Character { stat = new CharStat { totalPower = 10 } } };
+            RepositoryDao<UsrShip>.AddToRepository(heavy.repoId, heavy);
+            RepositoryDao<UsrShip>.AddToRepository(light.repoId, light);
+            acc.shipDict["fb_heavy"] = heavy;
+            acc.shipDict["fb_light"] = light;
+            acc.stageDict["Defense1"] = new UsrStage { id = "fb_def", stageType = FleetType.Defense1, started = true, usrShipList = new[] { "fb_heavy", "fb_light" }, cfgShipList = new string[0], stack = new[] { 3, 3 } };
+
+            InProcess.UseServer("http://127.0.0.1:1");
+            var ua = new UsrAccount { id = "u_fb_acc", usrGameAccountId = acc.id };
+            RepositoryDao<UsrAccount>.AddToRepository(ua.repoId, ua);
+            RepositoryDao<UsrGameAccount>.AddToRepository(acc.repoId, acc);
+            PlayerPrefs.SetString(Constant.Url() + "uid", ua.id);
+
+            Assert.Equal(75 + 7, Service.FleetService.GetPowerFromAcc(FleetType.Defense1));     // 100x3/4 + 10x3/4
+            Assert.Equal(0, Service.FleetService.GetPowerFromAcc(FleetType.Mining1));
+
+            Assert.Equal(1024, acc.TotalMass());                    // 512 x 2; the empty stack adds nothing
+            Assert.Equal(2.5f, acc.MothershipSpeedMult(), 3);       // 1024^0.1 = 2
+            heavy.stack = 0;
+            Assert.Equal(5f, acc.MothershipSpeedMult());            // no mass: the top speed
+        }
+    }
+}

@@ -1,0 +1,257 @@
+using Model;
+using Model.Atlas;
+using Model.Game;
+using Model.Selreza;
+using Service;
+using UnityEngine;
+using Xunit;
+
+// Jobs 25-27, the galaxy map and the planet surface: travel to another planet from the galaxy map (25), land the
+// mothership on the current planet's surface and act on it (26: the capital's and the city's panels, a trade that
+// sends a fleet, its recall); smuggling runs (27) have no opener in the code, so only their rules
+// are tested.
+public class MapTests
+{
+    // Job 25: Home's map button opens the galaxy; tapping the second planet (Kepler Station) opens its bar, whose first
+    // button is Travel (AP x 23: ceil(45 x 0.5)). The trip takes 45 x 1.0 / 2 s; atlas/update then lands it there.
+    [Fact]
+    public void TravelsToAnotherPlanetFromTheGalaxyMap()
+    {
+        var r = PlayerSession.Play("Voyager", "click btnMap", "click btnExpand#2", "click \"icon button(Clone)\"", "wait 25", "screen");
+        Assert.Contains(r.Requests, q => q.StartsWith("POST /atlas/travel targetPlanetId=p2"));
+        Assert.Contains(r.Requests, q => q.StartsWith("POST /atlas/update "));
+        Assert.Contains("panel main top(Clone)/anAp: label \"177\"", r.LastScreen);
+        Assert.Contains("ui galaxy map(Clone)/lblPlanetName: label \"Kepler Station\"", r.LastScreen);
+    }
+
+    // Job 26: the galaxy's Ground button opens the current planet's surface (scene SubMap); the quest aid picks the
+    // public port, then the ground cell east of it, and the confirmation lands the mothership, which shows its button.
+    [Fact]
+    public void LandsTheMothershipOnThePlanetSurface()
+    {
+        var r = PlayerSession.Play("Lyra", "click btnMap", "click btnLand", "click btnQuestAid", "click btnQuestAid",
+            "click \"Button(Clone)\"", "screen");
+        Assert.Contains(r.Requests, q => q.StartsWith("POST /submap/get planetId=p1"));
+        Assert.Contains(r.Requests, q => q.StartsWith("POST /submap/land planetId=p1&portX=3&portY=7&x=4&y=7"));
+        Assert.Contains("== screen: scene \"SubMap\"", r.LastScreen);
+        Assert.Contains("ui submap/btnMothership: button", r.LastScreen);
+    }
+
+    // Job 26: a tap on the surface reaches the map's trigger at the tapped building: the capital (Nova Prime) opens its
+    // panel, the city (Frontier City) its panel, whose Trade opens the deploy panel for the first surface fleet
+    // (Offense2); one battleship is sent (stage/update, then submap/deploy at the city), and the fleet list's Recall
+    // calls it back (submap/recall).
+    [Fact]
+    public void TradesWithACityAndRecallsTheFleet()
+    {
+        var r = PlayerSession.Play("Lander", "click btnMap", "click btnLand", "click btnQuestAid", "click btnQuestAid",
+            "click \"Button(Clone)\"", "click \"submap building001\"", "screen", "click bgNBtnClose",
+            "click \"submap building002\"", "screen", "click btnTrade", "click \"btnShipDeployViewList0/slider/btnAdd\"", "screen",
+            "click btnDeploy", "click btnManageFleet", "click btnRecall", "screen");
+        Assert.Contains("panel capital detail(Clone)/lblTitle: label \"Nova Prime Lv1\"", r.Output);
+        Assert.Contains("panel capital detail(Clone)/lblCoordinate: label \"Terra Nova\t X:4\tY:8\"", r.Output);
+        Assert.Contains("panel city detail(Clone)/lblTitle: label \"Frontier City Lv1\"", r.Output);
+        Assert.Contains("panel deploy fleet(Clone)/lblTitle: label \"Offense Fleet II\"", r.Output);
+        Assert.Contains("panel deploy fleet(Clone)/lblBuild: label \"Frontier City Lv1\"", r.Output);
+        Assert.Contains(r.Requests, q => q.StartsWith("POST /stage/update refillFleet=1&fleetType=Offense2&") && q.Contains("&cfgShipId0=bs1&usrShipId0=bs1&stack0=1&"));
+        Assert.Contains(r.Requests, q => q.StartsWith("POST /submap/deploy fleetType=Offense2&targetUsrFleetPosId=&targetEntityId=") && q.Contains("_p1_city1&"));
+        Assert.Contains(r.Requests, q => q.StartsWith("POST /submap/recall fleetType=Offense2&"));
+        Assert.Contains("fleetEntryViewList1/lblName: label \"Offense Fleet II\"", r.LastScreen);
+        Assert.Contains("fleetEntryViewList1/btnRecall: button", r.LastScreen);
+        Assert.DoesNotContain("Exception", r.Output);
+    }
+
+    // ---- the rules, in-process ----
+    [Collection("Unity engine")]
+    public class Rules
+    {
+        // Three planets: a and c are level 1, b needs level 10; a-b and b-c are 10 units long, a-c 50.
+        static MapService Map()
+        {
+            AddPlanet("m16a", 1, 0);
+            AddPlanet("m16b", 10, 10);
+            AddPlanet("m16c", 1, 20);
+            AddPath("m16ab", "m16a", "m16b", 10);
+            AddPath("m16bc", "m16b", "m16c", 10);
+            AddPath("m16ac", "m16a", "m16c", 50);
+            // TravelAP and the times read the first CfgGame there is.
+            var game = RepositoryDao<CfgGame>.GetAll().Values.FirstOrDefault();
+            if (game == null)
+            {
+                game = new CfgGame { id = "1", dataId = "1" };
+                RepositoryDao<CfgGame>.AddToRepository(game.repoId, game);
+            }
+            game.energyPerTravelUnit = 0.5;
+            game.timeToTravelPerUnit = 30f;
+            var map = new MapService();
+            map.LoadData();
+            return map;
+        }
+
+        static void AddPlanet(string id, int levelReq, float x)
+        {
+            var p = new CfgPlanet { id = id, dataId = id, name = id, systemName = "Sol", levelReq = levelReq, pos = new Vector3MF(x, 0, 0) };
+            RepositoryDao<CfgPlanet>.AddToRepository(p.repoId, p);
+        }
+
+        static void AddPath(string id, string from, string to, float dist)
+        {
+            var p = new CfgPath { id = id, dataId = id, from = from, to = to, dist = dist };
+            RepositoryDao<CfgPath>.AddToRepository(p.repoId, p);
+        }
+
+        // Makes an account of this level the logged-in one, as the login leaves it.
+        static UsrGameAccount LogIn(string id, int level, double travelSpdMult = 0)
+        {
+            var acc = new UsrGameAccount
+            {
+                id = id, level = level, currentPlanetId = "m16a", startPlanetId = "m16a", targetPlanetId = string.Empty,
+                cfgSmugglingId = string.Empty, vals = new Dictionary<VarType, double> { { VarType.TravelSpdMult, travelSpdMult } },
+            };
+            InProcess.UseServer("http://127.0.0.1:1");
+            var ua = new UsrAccount { id = "u_" + id, usrGameAccountId = id };
+            RepositoryDao<UsrAccount>.AddToRepository(ua.repoId, ua);
+            RepositoryDao<UsrGameAccount>.AddToRepository(acc.repoId, acc);
+            PlayerPrefs.SetString(Constant.Url() + "uid", ua.id);
+            return acc;
+        }
+
+        // The route search skips planets above the player's level; travel costs ceil(distance x energyPerTravelUnit x
+        // (1 - TravelSpdMult)) AP and takes distance x timeToTravelPerUnit / 2 seconds.
+        [Fact]
+        public void RouteSearchIsLimitedByLevelAndTravelCostsApByDistance()
+        {
+            var map = Map();
+            LogIn("m16low", 5, 0.25);
+            var low = map.FindRoute("m16a", "m16c");
+            Assert.Equal(new[] { "m16a", "m16c" }, low.planetIds);
+            Assert.Equal(50f, low.totalDist);
+            Assert.Equal(19, map.TravelAP(low));   // 50 x 0.5 x 0.75 = 18.75
+
+            LogIn("m16high", 20, 0.25);
+            var high = map.FindRoute("m16a", "m16c");
+            Assert.Equal(new[] { "m16a", "m16b", "m16c" }, high.planetIds);
+            Assert.Equal(new[] { 0f, 10f, 10f }, high.dist);
+            Assert.Equal(8, map.TravelAP(high));   // 20 x 0.5 x 0.75 = 7.5
+            Assert.Equal(5.0, map.EstimatedTravelTimeInMin(high), 3);
+
+            // the cap of FindRouteMaxPlayerLevel lets a level-5 player's route run through b as well
+            LogIn("m16low2", 5);
+            Assert.Equal(new[] { "m16a", "m16b", "m16c" }, map.FindRouteMaxPlayerLevel("m16a", "m16c").planetIds);
+            // the level keeps the search from passing through b, not from ending there (the planet's lock hides Travel)
+            Assert.Equal(new[] { "m16a", "m16b" }, map.FindRoute("m16a", "m16b").planetIds);
+        }
+
+        // On the way the ship moves along the route's legs at timeToTravelPerUnit / 2 s a unit; at the end it asks the
+        // server to update. An abort flies back in the time flown out.
+        [Fact]
+        public void TheShipMovesAlongItsRouteAndAnAbortFliesBack()
+        {
+            var map = Map();
+            var acc = LogIn("m16pos", 20);
+            TimeService.serverTime = DateTime.Now;
+            acc.targetPlanetId = "m16c";
+
+            acc.startTarvelTime = DateTime.Now.AddSeconds(-75);   // 5 units at 15 s a unit
+            bool update = false;
+            var pos = map.GetCurrentPosition(ref update);
+            Assert.Equal(5f, pos.x, 1);
+            Assert.InRange(acc.travelProgress, 0.249f, 0.251f);
+            Assert.InRange(acc.minutesToFinishTravel, 3.74, 3.76);
+            Assert.False(update);
+
+            acc.startTarvelTime = DateTime.Now.AddSeconds(-330);   // past the 20 units
+            update = false;
+            pos = map.GetCurrentPosition(ref update);
+            Assert.Equal(20f, pos.x, 1);
+            Assert.Equal(1f, acc.travelProgress);
+            Assert.True(update);
+
+            // 45 s out (3 units), aborted 30 s ago (2 units back): 1 unit from the start
+            acc.startTarvelTime = DateTime.Now.AddSeconds(-75);
+            acc.startAbortTime = DateTime.Now.AddSeconds(-30);
+            acc.abortingTravel = true;
+            update = false;
+            pos = map.GetCurrentPosition(ref update);
+            Assert.Equal(1f, pos.x, 1);
+            Assert.False(update);
+            acc.startTarvelTime = DateTime.Now.AddSeconds(-60);   // 20 s out, 40 s back: home
+            acc.startAbortTime = DateTime.Now.AddSeconds(-40);
+            update = false;
+            pos = map.GetCurrentPosition(ref update);
+            Assert.Equal(0f, pos.x, 1);
+            Assert.True(update);
+        }
+
+        // Job 26: surface cells are axial points stored at areaTypes[X + ceil(Y/2)][Y], keyed "X.Y"; playable cells lie
+        // 6 inside the edges; a cell's centre is X x 102 + Y x 51 across and Y x 94 up, and a point near it rounds back to
+        // it. Area codes: hundreds give the kind (0 ground, 1 sea, 5 city, 6 capital, which is a city too), a port is the
+        // terrain under it plus 900.
+        [Fact]
+        public void SurfaceCellsMapToTheAreaGridAndAreaCodesGiveTheirKind()
+        {
+            var p = new Gamelogic.Grids2.GridPoint2(3, 6);
+            Assert.Equal("3.6", SubMapService.PointToStr(p));
+            Assert.Equal("3.-2", SubMapService.PointToStr(new Gamelogic.Grids2.GridPoint2(3, -2)));
+            var xy = SubMapService.GridPointXy(3, 7);
+            Assert.Equal((7, 7), (xy.x, xy.y));
+            Assert.Equal(new Gamelogic.Grids2.GridPoint2(3, 7), SubMapService.XyToGridPoint(7, 7));
+            Assert.Equal(new Gamelogic.Grids2.GridPoint2(-4, 9), SubMapService.XyToGridPoint(1, 9));
+
+            // a 15-cell map: with the border only indices 6-8 are playable; without it 0-14
+            Assert.True(SubMapService.IsGridPointValid(p, 15, true));                                       // [6][6]
+            Assert.False(SubMapService.IsGridPointValid(new Gamelogic.Grids2.GridPoint2(2, 6), 15, true));  // [5][6]
+            Assert.True(SubMapService.IsGridPointValid(new Gamelogic.Grids2.GridPoint2(2, 6), 15, false));
+            Assert.False(SubMapService.IsGridPointValid(new Gamelogic.Grids2.GridPoint2(-1, -1), 15, false));
+            Assert.False(SubMapService.IsGridPointValid(new Gamelogic.Grids2.GridPoint2(8, 14), 15, false)); // [15][14]
+
+            var phy = SubMapService.GridPointToPhyPos(new Gamelogic.Grids2.GridPoint2(1, 2));
+            Assert.Equal((204f, 188f), (phy.x, phy.y));
+            Assert.Equal(p, SubMapService.PhyPosToGridPoint(SubMapService.GridPointToPhyPos(p) + new Vector3(40, -30, 0)));
+
+            Assert.True(SubMapService.IsGround1(0) && SubMapService.IsSea(150) && SubMapService.IsMountain(203) && SubMapService.IsForrest(301) && SubMapService.IsGround2(499));
+            Assert.True(SubMapService.IsCity(500) && SubMapService.IsCity(600) && !SubMapService.IsCity(400));
+            Assert.True(SubMapService.IsCapital(600) && !SubMapService.IsCapital(500));
+            Assert.True(SubMapService.IsPublicPort(900) && SubMapService.IsPublicPort(1150) && !SubMapService.IsPublicPort(600));
+        }
+
+        // Job 26: the surface's offense fleets are Offense2..6, each unlocked by one more ground fleet (Offense1 is the
+        // home formation); the first unlocked one with no position out on the surface is sent, none when all are out.
+        [Fact]
+        public void TheFirstFreeUnlockedSurfaceFleetIsSent()
+        {
+            var acc = LogIn("m16fleets", 10);
+            Assert.Equal(FleetType.None, GameAccountService.GetAvailableOffenseFleetType());
+            acc.vals[VarType.GroundFleetCount] = 2;
+            Assert.Equal(FleetType.Offense2, GameAccountService.GetAvailableOffenseFleetType());
+            var pos = new Model.SubMap.UsrFleetPos { id = "m16fleets_Offense2", usrGameAccountId = acc.id, fleetType = FleetType.Offense2 };
+            RepositoryDao<Model.SubMap.UsrFleetPos>.AddToRepository(pos.repoId, pos);
+            Assert.Equal(FleetType.Offense3, GameAccountService.GetAvailableOffenseFleetType());
+            var pos3 = new Model.SubMap.UsrFleetPos { id = "m16fleets_Offense3", usrGameAccountId = acc.id, fleetType = FleetType.Offense3 };
+            RepositoryDao<Model.SubMap.UsrFleetPos>.AddToRepository(pos3.repoId, pos3);
+            Assert.Equal(FleetType.None, GameAccountService.GetAvailableOffenseFleetType());
+        }
+
+        // Job 27: a smuggling run costs ceil(distance x energyPerTravelUnit) AP, without the travel bonus, and takes the
+        // full timeToTravelPerUnit a unit, twice the travel time.
+        [Fact]
+        public void SmugglingCostsApWithoutTheTravelBonusAndTakesTwiceTheTravelTime()
+        {
+            var map = Map();
+            var acc = LogIn("m16smuggle", 20, 0.25);
+            var route = map.FindRoute("m16a", "m16c");
+            Assert.Equal(10, map.SmuggleAP(route));
+            Assert.Equal(8, map.TravelAP(route));
+            Assert.Equal(10.0, map.EstimatedSmuggleTimeInMin(route), 3);
+            Assert.Equal(2 * map.EstimatedTravelTimeInMin(route), map.EstimatedSmuggleTimeInMin(route), 3);
+
+            TimeService.serverTime = DateTime.Now;
+            acc.targetPlanetId = "m16c";
+            acc.cfgSmugglingId = "m16run";
+            acc.startTarvelTime = DateTime.Now.AddSeconds(-75);   // 2.5 units at 30 s a unit
+            bool update = false;
+            Assert.Equal(2.5f, map.GetCurrentPosition(ref update).x, 1);
+            Assert.InRange(acc.travelProgress, 0.124f, 0.126f);
+        }
+    }
+}

@@ -1,0 +1,199 @@
+using Model;
+using Model.Atlas;
+using Model.Multiplayer;
+using Xunit;
+
+// Jobs 33-38: the profile (rename, icon), alliances (join or create, manage), leaderboards and events. Each Play test
+// is a class of its own so that they run side by side.
+
+// Job 33: the profile's rename. With the input empty the Use button is disabled (names need 3 to 15 characters);
+// a typed name is sent, paid with gems (no name changer held), and the profile shows it.
+public class ProfileRenameTests
+{
+    [Fact]
+    public void RenameRefusesAnEmptyNameAndSendsTheTypedOne()
+    {
+        var r = PlayerSession.Play("Capella", "click btnProfile", "click btnEditName", "screen", "type input Rigel", "click btnUse", "screen");
+        Assert.Contains("panel change name(Clone)/lblItemName: label \"Name Changer\"", r.Output);
+        Assert.Contains("panel change name(Clone)/lblGem: label \"100\"", r.Output);
+        Assert.Contains("panel change name(Clone)/btnUse: button (disabled)", r.Output.Substring(0, r.Output.IndexOf("> type input", StringComparison.Ordinal)));
+        Assert.Contains(r.Requests, q => q.StartsWith("POST /account/name name=Rigel&cfgConsumableId=name_changer&buyNuse=1"));
+        Assert.Contains("panel player(Clone)/lblName: label \"Rigel\"", r.LastScreen);
+    }
+}
+
+// Job 33: the icon. Icons above the player's VIP tier are listed locked (their tier shown) and a tap on one is
+// ignored, so Change sends the icon still selected.
+public class ProfileIconTests
+{
+    [Fact]
+    public void IconAboveTheVipTierIsLocked()
+    {
+        var r = PlayerSession.Play("Mirach", "click btnProfile", "click \"panel player(Clone)/btnProfile\"",
+            "click btnPlayerIconViewList1/btnPlayerIcon", "click btnChange", "screen");
+        string s = r.LastScreen;
+        Assert.Contains("btnPlayerIconViewList0/btnPlayerIcon: button sprite \"icon1\"", s);
+        Assert.DoesNotContain("btnPlayerIconViewList0/lblVip", s);                         // icon1 is VIP 0: open
+        Assert.Contains("btnPlayerIconViewList1/lblVip: label \"VIP 1\"", s);              // icon2 is VIP 1: locked
+        Assert.Contains(r.Requests, q => q.StartsWith("POST /account/icon icon=icon1"));
+        Assert.DoesNotContain(r.Requests, q => q.StartsWith("POST /account/icon icon=icon2"));
+    }
+}
+
+// Job 34: without an alliance, Alliance opens join-or-create; Create sends the typed name, the tag, the logo and the
+// language.
+public class AllianceJoinOrCreateTests
+{
+    [Fact]
+    public void CreatesAnAlliance()
+    {
+        var r = PlayerSession.Play("Alnitak", "click btnAlliance", "screen", "click btnCreate", "type inputName Orionis",
+            "click \"panel create alliance(Clone)/btnCreate\"");
+        Assert.Contains("panel join or create alliance(Clone)/btnJoin: button", r.Output);
+        Assert.Contains("panel join or create alliance(Clone)/btnCreate: button", r.Output);
+        Assert.Contains(r.Requests, q => q.StartsWith("POST /alliance name=Orionis&tag=&logoBase=01&logoCrest=01&language=EN"));
+    }
+}
+
+// Job 35: a member's Alliance opens the alliance panel (name, leader, might, members of the cap); Members asks for
+// the member list.
+public class AllianceManageTests
+{
+    [Fact]
+    public void AllianceLeaderSeesTheAllianceAndAsksForItsMembers()
+    {
+        var r = PlayerSession.Play("Mintaka", "click btnAlliance", "click btnCreate", "type inputName Vanguard",
+            "click \"panel create alliance(Clone)/btnCreate\"", "click btnAlliance", "screen", "click btnMembers");
+        Assert.Contains("panel alliance(Clone)/lblName: label \"Vanguard\"", r.Output);
+        Assert.Contains("panel alliance(Clone)/lblAllianceLeader: label \"Alliance Leader: Mintaka\"", r.Output);
+        Assert.Contains("panel alliance(Clone)/lblMembers: label \"1/30 members\"", r.Output);
+        Assert.Contains("panel alliance(Clone)/btnManageAlliance: button", r.Output);
+        Assert.Contains(r.Requests, q => q.StartsWith("GET /alliance/members/"));
+    }
+}
+
+// Job 37: the leaderboard button asks for the alliances by might and opens the board; Player Might asks for the
+// players by might.
+public class LeaderboardTests
+{
+    [Fact]
+    public void AllianceAndPlayerMightBoards()
+    {
+        var r = PlayerSession.Play("Saiph", "click btnAllianceLeaderboard", "screen", "click btnPlayerMight");
+        Assert.Contains("panel alliance leaderboard(Clone)/btnAllianceMight: button", r.Output);
+        Assert.Contains("panel alliance leaderboard(Clone)/btnPlayerMight: button", r.Output);
+        Assert.Contains(r.Requests, q => q.StartsWith("GET /alliance/alliance_rank_by_might"));
+        Assert.Contains(r.Requests, q => q.StartsWith("GET /rank/ServerMight"));
+    }
+}
+
+// Job 38: the server's running event (Pirate Week on Terra Nova) opens from Event; Rank there shows the planet's
+// leaderboard with the player's own row.
+public class EventTests
+{
+    [Fact]
+    public void EventDetailAndItsPlanetRanking()
+    {
+        var r = PlayerSession.Play("Hadar", "click btnEvent", "screen", "click btnRank", "screen");
+        Assert.Contains(r.Requests, q => q.StartsWith("GET /dynamic/Model.Atlas.UsrSchedule/by_server_id/1"));
+        Assert.Contains("panel event detail(Clone)/lblTitle: label \"Pirate Week\"", r.Output);
+        Assert.Contains("panel event detail(Clone)/lblSubTitle: label \"Defeat the pirates\"", r.Output);
+        Assert.Contains("panel event detail(Clone)/lblPeriod: label \"Event Duration : ", r.Output);
+        Assert.Contains(r.Requests, q => q.StartsWith("GET /rank/get/p1"));
+        string s = r.LastScreen;
+        Assert.Contains("panel leaderboard(Clone)/lblTitle: label \"Terra Nova Leaderboard\"", s);
+        Assert.Contains("panel leaderboard(Clone)/myPlayerRankEntryView/lblName: label \"Hadar\"", s);
+    }
+}
+
+// Rules the jobs rest on, through the game's services and models with their documents in RepositoryDao.
+[Collection("Unity engine")]
+public class ProfileAllianceRanksEventsRuleTests
+{
+    static ProfileAllianceRanksEventsRuleTests()
+    {
+        UnityEngine.Internal.Host.PersistentDataPath = Directory.CreateTempSubdirectory("socialrules").FullName;
+    }
+
+    static void Rank(string id, string name, string tag, long might, DefaultLang lang)
+    {
+        var a = new AllianceRank { id = id, allianceId = id, name = name, tag = tag, might = might, language = lang };
+        RepositoryDao<AllianceRank>.AddToRepository(a.repoId, a);
+    }
+
+    // Jobs 34 and 37: the alliance search matches a case-insensitive prefix of the name or the tag, with or without
+    // a language, strongest first.
+    [Fact]
+    public void AllianceSearchMatchesNameOrTagPrefixStrongestFirst()
+    {
+        Rank("r17_a", "Zqxalpha", "ZQA", 100, DefaultLang.EN);
+        Rank("r17_b", "Bravo", "zqxb", 300, DefaultLang.DE);
+        Rank("r17_c", "ZQXcharlie", "CHA", 200, DefaultLang.EN);
+        Rank("r17_d", "Delta", "DEL", 400, DefaultLang.EN);
+
+        Assert.Equal(new[] { "r17_b", "r17_c", "r17_a" }, Service.AllianceService.GetAllianceRankLike("zQx").Select(e => e.id));
+        Assert.Equal(new[] { "r17_c", "r17_a" }, Service.AllianceService.GetAllianceRankLike("zqx", "EN").Select(e => e.id));
+        Assert.Empty(Service.AllianceService.GetAllianceRankLike("qx"));                    // a prefix, not a part
+        var byMight = Service.RankService.GetAllianceRankByMight().Where(e => e.id.StartsWith("r17_")).Select(e => e.id);
+        Assert.Equal(new[] { "r17_d", "r17_b", "r17_c", "r17_a" }, byMight);
+    }
+
+    // Job 35: the leader and the officers are told apart from the members; an alliance not held locally gives None.
+    [Fact]
+    public void MemberTypesAndTheirIcons()
+    {
+        var alli = new UsrAlliance { id = "m17_alli", leader = "m17_lead", officerList = new List<string> { "m17_off" }, memberList = new List<string> { "m17_lead", "m17_off", "m17_mem" } };
+        RepositoryDao<UsrAlliance>.AddToRepository(alli.repoId, alli);
+        Assert.Equal(MemberType.Leader, Service.AllianceService.GetMemberType("m17_lead", "m17_alli"));
+        Assert.Equal(MemberType.Officer, Service.AllianceService.GetMemberType("m17_off", "m17_alli"));
+        Assert.Equal(MemberType.Member, Service.AllianceService.GetMemberType("m17_mem", "m17_alli"));
+        Assert.Equal(MemberType.None, Service.AllianceService.GetMemberType("m17_lead", "m17_nowhere"));
+        Assert.Equal("battle_icon_bs1", Service.AllianceService.GetMemberTypeIcon(MemberType.Leader));
+        Assert.Equal(string.Empty, Service.AllianceService.GetMemberTypeIcon(MemberType.None));
+    }
+
+    // Job 37: a planet's board holds the all-planet ranks of that planet and period, ranks 0 to 49, in rank order;
+    // the player's own row is found the same way.
+    [Fact]
+    public void PlanetLeaderboardKeepsTopFiftyOfThePeriod()
+    {
+        void Add(string id, string acc, string planet, int period, int rank, RankType type)
+        {
+            var u = new UsrRank { id = id, usrGameAccountId = acc, planetId = planet, period = period, rank = rank, rankType = type };
+            RepositoryDao<UsrRank>.AddToRepository(u.repoId, u);
+        }
+        Add("k17_1", "k17_a", "k17_p", 0, 3, RankType.PlanetAll);
+        Add("k17_2", "k17_b", "k17_p", 0, 1, RankType.PlanetAll);
+        Add("k17_3", "k17_c", "k17_p", 0, 50, RankType.PlanetAll);     // past the top 50
+        Add("k17_4", "k17_d", "k17_p", 1, 2, RankType.PlanetAll);      // another period
+        Add("k17_5", "k17_e", "k17_p", 0, 2, RankType.PlanetBattle);   // another ranking
+        Add("k17_6", "k17_f", "k17_q", 0, 1, RankType.PlanetAll);      // another planet
+        Assert.Equal(new[] { "k17_2", "k17_1" }, Service.MapService.GetUsrRankForLeaderBoard("k17_p", 0).Select(e => e.id));
+        Assert.Equal("k17_4", Service.MapService.GetUsrRank("k17_d", "k17_p", 1).id);
+        Assert.Null(Service.MapService.GetUsrRank("k17_e", "k17_p", 0));
+    }
+
+    // Job 38: the running schedule is the one whose ranking started; its time left counts to the ranking's end, a
+    // noticed one's to its start, an ended one shows "-".
+    [Fact]
+    public void ScheduleStatusAndTimeLeft()
+    {
+        var now = DateTime.Now;
+        DateTime Server(double hours) => now - (Service.TimeService.ToLocalTime(now) - now) + TimeSpan.FromHours(hours);
+        var noticed = new UsrSchedule { id = "e17_n", rankStatus = EventStatus.Noticed, rankStartAt = Server(2), rankEndAt = Server(50) };
+        var started = new UsrSchedule { id = "e17_s", rankStatus = EventStatus.RankStarted, rankStartAt = Server(-1), rankEndAt = Server(3) };
+        var ended = new UsrSchedule { id = "e17_e", rankStatus = EventStatus.RankEnded, rankStartAt = Server(-9), rankEndAt = Server(-1) };
+        RepositoryDao<UsrSchedule>.ClearRepository();   // only these: the background sync (MetaGameVM) leaves the server's
+        foreach (var u in new[] { noticed, started, ended })
+            RepositoryDao<UsrSchedule>.AddToRepository(u.repoId, u);
+
+        Assert.Same(started, Service.EventService.GetActiveSchedule());
+        Assert.Equal(new[] { "e17_n", "e17_s" }, Service.EventService.GetActiveOrWaitingSchedules().Select(e => e.id).Where(i => i.StartsWith("e17_")).OrderBy(i => i));
+        noticed.UpdateTimeLeft();
+        started.UpdateTimeLeft();
+        ended.UpdateTimeLeft();
+        Assert.Matches("^0(1:59:[0-9]{2}|2:00:00)$", noticed.timeLeft);
+        Assert.Matches("^0(2:59:[0-9]{2}|3:00:00)$", started.timeLeft);
+        Assert.Equal("-", ended.timeLeft);
+    }
+}

@@ -1,0 +1,187 @@
+using System.IO;
+using Model;
+using Model.Game;
+using Model.Multiplayer;
+using Model.Selreza;
+using Service;
+using UnityEngine;
+using ViewModel;
+using Xunit;
+
+// Jobs 28-32: quests, the tutorial and hints, the auto-play assistant, mail and chat, played from Home; then the rules
+// they rest on, through the game's own services and models.
+public class QuestsStoryMailChatTests
+{
+    // Job 28: Home's quest button opens the quest panel, which asks for the adventure quests; the daily tab asks for the
+    // daily set. The account's first adventure quest (a Power Plant, which a new base has) is finished, so Home's
+    // quest badge counts one reward to claim.
+    [Fact]
+    public void QuestButtonOpensTheQuestsAndTheDailyTabAsksForItsSet()
+    {
+        var r = PlayerSession.Play("Quester", "click btnQuest", "click btnDailyQuest", "screen");
+        Assert.Contains("panel quests(Clone)/btnAdvQuest: button", r.LastScreen);
+        Assert.Contains("panel main top(Clone)/questReward/lblCount: label \"1\"", r.LastScreen);
+        Assert.Contains("POST /quest/get/adventure count=1&questSetId1=1&softwareVersion=2.1.7", r.Requests);
+        Assert.Contains("POST /quest/get/daily questSetId=rq_daily&softwareVersion=2.1.7", r.Requests);
+    }
+
+    // Job 29: skipping the tutorial takes two confirmations ("No" to keep following it, then "Yes"); once the server
+    // has it, the skip button gives way to the hint button, which opens the help panel.
+    [Fact]
+    public void SkippingTheTutorialTakesTwoConfirmationsAndBringsBackTheHints()
+    {
+        var r = PlayerSession.Play("Skipper", "click btnSkipTutorial", "click buttonParent/Button(Clone)#2",
+            "click buttonParent/Button(Clone)#1", "click btnHint", "screen");
+        Assert.Contains("POST /account/skip_tutorial skip=1&softwareVersion=2.1.7", r.Requests);
+        Assert.DoesNotContain("btnSkipTutorial", r.LastScreen);
+        Assert.Contains("panel hint(Clone)/btnClose: button", r.LastScreen);
+    }
+
+    // Job 31: Home's mail button opens the battle reports and mail; the mail tab asks for the unread mail.
+    [Fact]
+    public void MailButtonOpensTheReportsAndTheMailTabAsksForUnreadMail()
+    {
+        var r = PlayerSession.Play("Postman", "click btnMail", "click \"panel attack events(Clone)/btnMail\"", "screen");
+        Assert.Contains("panel attack events(Clone)/btnSavedMail: button", r.LastScreen);
+        Assert.Contains("POST /accountupdate/events lastAttackEvent=&lastDefendEvent=&softwareVersion=2.1.7", r.Requests);
+        Assert.Contains("GET /mail/getunread softwareVersion=2.1.7", r.Requests);
+    }
+
+    // Job 32: a line typed into Home's chat goes to the server's world channel through the websocket and comes back
+    // to the chat as its last message.
+    [Fact]
+    public void ChatLineGoesToTheWorldChannelAndComesBack()
+    {
+        var r = PlayerSession.Play("Chatter", "type input Hi_all_from_Chatter", "click btnSend", "screen");
+        lock (PlayerSession.Server.Chats)
+        {
+            Assert.Contains(PlayerSession.Server.Chats, c => (string)c["senderName"] == "Chatter"
+                && (string)c["targetId"] == "server_1" && (string)c["message"] == "Hi_all_from_Chatter");
+        }
+        Assert.Contains("panel chat main(Clone)/lblLastMessage: label \"Hi_all_from_Chatter\"", r.LastScreen);
+    }
+
+    // ---- the rules, in-process ----
+    [Collection("Unity engine")]
+    public class Rules
+    {
+        // Makes acc the logged-in account, as the login leaves it: the uid under the server's URL, the documents in their
+        // repositories.
+        static void LogIn(UsrGameAccount acc)
+        {
+            InProcess.UseServer("http://127.0.0.1:1");
+            var ua = new UsrAccount { id = "u_" + acc.id, usrGameAccountId = acc.id };
+            RepositoryDao<UsrAccount>.AddToRepository(ua.repoId, ua);
+            RepositoryDao<UsrGameAccount>.AddToRepository(acc.repoId, acc);
+            PlayerPrefs.SetString(Constant.Url() + "uid", ua.id);
+        }
+
+        static UsrGameAccount Account(string id)
+        {
+            return new UsrGameAccount
+            {
+                id = id,
+                playerId = "p_" + id,
+                adventureQuests = new Dictionary<string, UsrQuest>(),
+                hintDict = new Dictionary<UITutorialHint.Hint, int>(),
+                readMailIds = new List<string>(),
+                buildingInProgress = new List<string>(),
+                buildingDict = new Dictionary<string, Model.Farm.UsrBuilding>(),
+            };
+        }
+
+        // A quest's progress is the server's achieved count over its requirement while nothing of it is being built; the
+        // quest row offers Claim only at full progress.
+        [Fact]
+        public void QuestProgressIsTheAchievedCountOverTheRequirement()
+        {
+            var acc = Account("qp");
+            var building = new UsrQuest { id = "q1", questType = QuestType.Building, cfgThingId = "hq", level = 2, achieved = 1, req = 2 };
+            building.UpdateProgress(acc);
+            Assert.Equal(0.5f, building.progress);
+
+            var battle = new UsrQuest { id = "q2", questType = QuestType.Battle, achieved = 3, req = 3 };
+            battle.UpdateProgress(acc);
+            Assert.Equal(1f, battle.progress);
+
+            // A timed quest that has not started keeps its progress.
+            var timed = new UsrQuest { id = "q3", questType = QuestType.Time, req = 600, started = false };
+            timed.UpdateProgress(acc);
+            Assert.Equal(0f, timed.progress);
+        }
+
+        // The tutorial can be skipped while it has not been and an adventure quest is held; a hint shows until it ends,
+        // once its prerequisite has ended, and never after the tutorial is skipped.
+        [Fact]
+        public void TutorialSkipAndHintsFollowTheAccount()
+        {
+            var acc = Account("tut");
+            LogIn(acc);
+            Assert.False(GameAccountService.CanSkipTutorial());
+            acc.adventureQuests["q1"] = new UsrQuest { id = "q1" };
+            Assert.True(GameAccountService.CanSkipTutorial());
+
+            Assert.False(GameAccountService.HintEnabled(UITutorialHint.Hint.Claim, UITutorialHint.Hint.RecommendedQuest));
+            acc.hintDict[UITutorialHint.Hint.RecommendedQuest] = 1;
+            Assert.True(GameAccountService.HintEnabled(UITutorialHint.Hint.Claim, UITutorialHint.Hint.RecommendedQuest));
+            acc.hintDict[UITutorialHint.Hint.Claim] = 1;
+            Assert.False(GameAccountService.HintEnabled(UITutorialHint.Hint.Claim, UITutorialHint.Hint.None));
+
+            acc.tutorialSkipped = 1;
+            Assert.False(GameAccountService.CanSkipTutorial());
+            Assert.False(GameAccountService.HintEnabled(UITutorialHint.Hint.SpeedUp, UITutorialHint.Hint.None));
+        }
+
+        // Job 30: the assistant's switch is shared by every instance; each toggle flips it.
+        [Fact]
+        public void AutoPlayToggleFlipsTheSharedSwitch()
+        {
+            LogIn(Account("auto"));
+            bool before = AutoPlayVM.autoPlay;
+            new AutoPlayVM().ToogleAutoPlay();
+            Assert.Equal(!before, AutoPlayVM.autoPlay);
+            new AutoPlayVM().ToogleAutoPlay();
+            Assert.Equal(before, AutoPlayVM.autoPlay);
+        }
+
+        // A player's mail is unread or saved by its own status, a deleted one in neither; a system mail is unread until its
+        // id is in the account's read list. Newest first.
+        [Fact]
+        public void MailIsSortedIntoUnreadAndSaved()
+        {
+            var acc = Account("mail");
+            LogIn(acc);
+            foreach (var m in RepositoryDao<UsrMail>.GetAll().Keys) RepositoryDao<UsrMail>.RemoveFromRepository(m);
+            var t = new DateTime(2024, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+            void Add(string id, MailType type, MailStatus status, int minutes)
+            {
+                RepositoryDao<UsrMail>.AddToRepository(id, new UsrMail { id = id, mailType = type, mailStatus = status, createdAt = t.AddMinutes(minutes) });
+            }
+            Add("m_old", MailType.PlayerMessage, MailStatus.Unread, 1);
+            Add("m_new", MailType.PlayerMessage, MailStatus.Unread, 5);
+            Add("m_kept", MailType.PlayerMessage, MailStatus.Read, 2);
+            Add("m_gone", MailType.PlayerMessage, MailStatus.Deleted, 3);
+            Add("m_sys", MailType.SystemGameMail, MailStatus.Unread, 4);
+
+            Assert.Equal(new[] { "m_new", "m_sys", "m_old" }, MailService.UnreadMails().Select(m => m.id));
+            Assert.Equal(new[] { "m_kept" }, MailService.SavedMails().Select(m => m.id));
+            acc.readMailIds.Add("m_sys");
+            Assert.Equal(new[] { "m_new", "m_old" }, MailService.UnreadMails().Select(m => m.id));
+            Assert.Equal(new[] { "m_sys", "m_kept" }, MailService.SavedMails().Select(m => m.id));
+        }
+
+        // A chat line is the player's own when its sender is the player; its time is the server's nanosecond stamp.
+        [Fact]
+        public void ChatLineIsOwnOrReceivedAndTimedInNanoseconds()
+        {
+            var acc = Account("chat");
+            LogIn(acc);
+            var own = ChatMessageService.ReadChatMessage(new UsrChat { id = "c1", senderPlayerId = acc.playerId, timestamp = 1500000000L, command = "None" });
+            Assert.Equal(ChatMessageVM.ChatMessageType.Send, own.chatMessageType);
+            Assert.Equal(new DateTime(1970, 1, 1, 0, 0, 1, 500, DateTimeKind.Utc), own.time);
+            Assert.Equal("c1", own.guid);
+            var other = ChatMessageService.ReadChatMessage(new UsrChat { id = "c2", senderPlayerId = "someone", timestamp = 0, command = "None" });
+            Assert.Equal(ChatMessageVM.ChatMessageType.Receive, other.chatMessageType);
+        }
+    }
+}

@@ -1,0 +1,179 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Model;
+using Model.Game;
+using Model.Item;
+using Model.Selreza;
+using Service;
+using UnityEngine;
+using ViewModel;
+using Xunit;
+
+// Jobs 39-44 from Home: the shop and its unpaid store, the dark trader, draw lots, reward popups, settings and notifications.
+public class ShopSettingsTests
+{
+    // Job 39: a package's Buy logs the step, reaches the store stand-in, which does not take the payment; the refusal shows.
+    [Fact]
+    public void ShopPurchaseIsRefusedByTheUnpaidStore()
+    {
+        var r = PlayerSession.Play("Mira", "click btnShop", "click btnBuy", "screen");
+        Assert.Contains("panel iap(Clone)/grid/0.00/lblTitle: label \"Starter Pack\"", r.LastScreen);
+        Assert.Contains("Store: purchase of starter_pack not paid", r.Output);
+        Assert.Contains("panel message(Clone)/lblMessage: label \"PurchaseFail\"", r.LastScreen);
+        Assert.Contains("POST /iap/log_status cfgIapPackageId=iap_starter&status=BeforePurchase&softwareVersion=2.1.7", r.Requests);
+        Assert.Contains("POST /iap/log_status cfgIapPackageId=iap_starter&status=PurchaseFail&softwareVersion=2.1.7", r.Requests);
+        Assert.DoesNotContain(r.Requests, q => q.Contains("/iap/verify"));
+    }
+
+    // Job 40: the dark trader lists the account's offers; buying the gem offer is confirmed, and its reward shows.
+    [Fact]
+    public void DarkTraderOfferIsBoughtAfterConfirmation()
+    {
+        var r = PlayerSession.Play("Orin", "click btnDarkTrader", "click btnBuy", "click Button(Clone)", "screen");
+        Assert.Contains("POST /item/special_offer/buy cfgOfferSeriesId=1&softwareVersion=2.1.7", r.Requests);
+        Assert.Contains("panel dark trader(Clone)/darkTraderItems0/lblRubyAmount: label \"20\"", r.LastScreen);
+        Assert.Contains("panel dark trader(Clone)/darkTraderItems0/btnBuy: button (disabled)", r.LastScreen);
+        Assert.Contains("panel dark trader(Clone)/darkTraderItems1/btnBuy: button\n", r.LastScreen.Replace("\r", ""));
+        Assert.Contains("panel rewards(Clone)/lblYouHaveGot: label \"You've Got Special Offer.\"", r.LastScreen);
+        Assert.Contains("lblGemAmount: label \"180\"", r.LastScreen);
+    }
+
+    // Jobs 41, 42 and 44: the free draw is sent without gems, its rewards pop up merged into counts, and the free chest
+    // notification is scheduled on the device stand-in; collecting closes the popup. The draw is sent 2 s after the tap.
+    [Fact]
+    public void FreeDrawShowsItsRewardsAndSchedulesTheFreeChestNotification()
+    {
+        var r = PlayerSession.Play("Tova", "click btnDrawLot", "click btnDraw", "wait 3", "screen", "click btnNext", "screen");
+        Assert.Contains("POST /item/drawlot cfgDrawLotId=dl_basic&times=1&byGem=0&softwareVersion=2.1.7", r.Requests);
+        Assert.Contains("UTNotifications: #16 \"Free Draw lot Available!\"", r.Output);
+        int collect = r.Output.LastIndexOf("> click btnNext", StringComparison.Ordinal);
+        Assert.Contains("panel rewards(Clone)/lblYouHaveGot: label \"You've Got Draw Lot.\"", r.Output.Substring(0, collect));
+        Assert.Contains("drawlotEntries0/btnDraw: button (disabled)", r.Output.Substring(0, collect));
+        Assert.DoesNotContain("panel rewards(Clone)", r.LastScreen);
+    }
+
+    // Job 43: choosing German in the settings switches the HUD strings and tells the server.
+    [Fact]
+    public void LanguageSettingSwitchesTheStrings()
+    {
+        var r = PlayerSession.Play("Ulla", "click btnSetting", "click btnS1Language", "click btnS7German", "screen");
+        Assert.Contains("POST /account/language language=DE&softwareVersion=2.1.7", r.Requests);
+        Assert.Contains("lblShieldTimeLeft: label \"Aus\"", r.LastScreen);
+    }
+}
+
+// The rules the jobs rest on, through the game's own view models and services.
+[Collection("Unity engine")]
+public class ShopSettingsRuleTests
+{
+    static UsrGameAccount SignIn()
+    {
+        RepositoryDao<UsrAccount>.ClearRepository();
+        RepositoryDao<UsrGameAccount>.ClearRepository();
+        RepositoryDao<CfgThing>.ClearRepository();
+        var acc = new UsrGameAccount { id = "ga1", name = "Rule", gemCount = 100, consumableDict = new Dictionary<string, int>(), specialOffers = new Dictionary<string, ItemOffer>() };
+        RepositoryDao<UsrAccount>.AddToRepository("u1", new UsrAccount { id = "u1", usrGameAccountId = "ga1" });
+        RepositoryDao<UsrGameAccount>.AddToRepository("ga1", acc);
+        PlayerPrefs.SetString(Constant.Url() + "uid", "u1");
+        foreach (var t in new[] { "speedup_5m", "energy_pack" })
+        {
+            RepositoryDao<CfgThing>.AddToRepository(t, new CfgThing { dataId = t, name = t + " name", icon = t + " icon" });
+        }
+        return acc;
+    }
+
+    // Job 42: ids repeated in a bundle are merged into counts in first-seen order; currencies follow in a fixed order,
+    // only when positive.
+    [Fact]
+    public void RewardPopupMergesDuplicatesAndOrdersCurrencies()
+    {
+        SignIn();
+        var bundle = new UsrRewardBundle
+        {
+            id = "b1", usrGameAccountId = "ga1", usrStageId = "", name = "Bundle",
+            itemList = new List<string>(), equipmentList = new List<string>(), modifierList = new List<string>(),
+            consumableList = new List<string> { "energy_pack", "speedup_5m", "energy_pack", "energy_pack" },
+            money = 12345, resource3 = 7, gemCount = 0,
+        };
+        var vm = new PanelRewardsVM(Bundle(new PanelRewardsVM.Parameters { usrRewardBundle = bundle, intro = "" }));
+        Assert.Equal(new[] { "energy_pack name x 3", "speedup_5m name x 1", "Money x 12,345", "Dark Matter x 7" },
+            vm.iapItemEntries.Select(e => e.name + " " + e.amount.Replace("\u00a0", ",")).ToArray());
+        Assert.Equal("You've Got [00ff00]Bundle[-].", vm.youHaveGot);
+    }
+
+    // Job 44: a type is on until the player turns it off; turning it off cancels what is scheduled and later schedules
+    // of that type are skipped; turning it on again is kept.
+    [Fact]
+    public void NotificationSwitchCancelsAndBlocksSchedules()
+    {
+        var type = NotificationService.NotifyType.ApFull;
+        PlayerPrefs.DeleteKey("Push ApFull");
+        var scheduled = UTNotifications.Manager.Instance.Scheduled;
+        Assert.True(NotificationService.IsNotificationEnabled(type));
+
+        NotificationService.ScheduleNotification(600, "AP", "full", type);
+        Assert.Equal("AP", scheduled[(int)type].title);
+
+        NotificationService.EnableNotification(NotificationService.NotifyType.Research, false);
+        Assert.True(scheduled.ContainsKey((int)type));
+        NotificationService.EnableNotification(type, false);
+        Assert.False(scheduled.ContainsKey((int)type));
+        Assert.Equal(0, PlayerPrefs.GetInt("Push ApFull", -1));
+
+        NotificationService.ScheduleNotification(600, "AP", "full", type);
+        Assert.False(scheduled.ContainsKey((int)type));
+        PlayerPrefs.DeleteKey("Push ApFull");
+        PlayerPrefs.DeleteKey("Push Research");
+    }
+
+    // Job 39: a package card merges repeated items, each copy counting dailyDeliver when the package delivers daily.
+    // Job 40: a dark trader offer with gems is priced in gems, otherwise in its price.
+    [Fact]
+    public void PackageCardsAndOffersPriceTheirContents()
+    {
+        var acc = SignIn();
+        var offer = new ItemOffer { cfgOfferSeriesId = "1", cfgThingId = "speedup_5m", stack = 5, gemCount = 0, price = 2000 };
+        acc.specialOffers["1"] = offer;
+        var item = new DarkTraderItemVM();
+        item.UpdateContent(new DarkTraderItemVM.Parameters { cfgThing = RepositoryDao<CfgThing>.Get("speedup_5m"), itemOffer = offer });
+        Assert.True(item.isCurrency);
+        Assert.False(item.isGem);
+        Assert.Equal("speedup_5m name x 5", item.rewardItemIcon.detail);
+        offer.gemCount = 20;
+        item.UpdateContent(new DarkTraderItemVM.Parameters { cfgThing = RepositoryDao<CfgThing>.Get("speedup_5m"), itemOffer = offer });
+        Assert.True(item.isGem);
+        Assert.Equal("20", item.rubyAmount);
+    }
+
+    // Job 41: the free draw is available once freeDrawLotAt has passed.
+    // Job 43: the sound switches flip and are kept in PlayerPrefs, on (1) when never set.
+    [Fact]
+    public void FreeDrawTimeAndSoundSwitches()
+    {
+        var acc = SignIn();
+        acc.freeDrawLotAt = DateTime.UtcNow.AddMinutes(-1);
+        Assert.True(acc.IsFreeDrawLotAvailable());
+        acc.freeDrawLotAt = DateTime.UtcNow.AddHours(1);
+        Assert.False(acc.IsFreeDrawLotAvailable());
+
+        PlayerPrefs.DeleteKey("bgm");
+        PlayerPrefs.DeleteKey("sfx");
+        var audio = new PanelAudioVM();
+        Assert.True(audio.bgmEnabled);
+        Assert.True(audio.sfxEnabled);
+        audio.Bgm();
+        Assert.Equal(0, PlayerPrefs.GetInt("bgm", -1));
+        Assert.True(new PanelAudioVM().sfxEnabled);
+        Assert.False(new PanelAudioVM().bgmEnabled);
+        audio.Bgm();
+        Assert.Equal(1, PlayerPrefs.GetInt("bgm", -1));
+    }
+
+    static VMBundle Bundle<T>(T p) where T : class, new()
+    {
+        var b = new VMBundle();
+        b.Write(p);
+        return b;
+    }
+}
