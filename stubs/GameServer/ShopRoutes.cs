@@ -1,4 +1,4 @@
-// Stand-in for the game server's dark trader and draw lot requests (item/special_offer/buy, item/drawlot).
+// Stand-in for the game server's dark trader, draw lot and forge requests (item/special_offer/buy, item/drawlot, item/forge).
 using System.Text.Json.Nodes;
 
 namespace GameServer;
@@ -25,6 +25,7 @@ public static class ShopRoutes
         {
             case "item/special_offer/buy": return BuyOffer(st, acc, p.GetValueOrDefault("cfgOfferSeriesId", ""));
             case "item/drawlot": return DrawLot(st, acc, p);
+            case "item/forge": return Forge(st, acc, p);
         }
         return null;
     }
@@ -109,6 +110,45 @@ public static class ShopRoutes
         }
         if (dict != null) fields["consumableDict"] = dict;
         return Answer(acc, game, fields, Bundle(acc, "Draw Lot", got));
+    }
+
+    /// <summary>
+    /// Runs the recipe stack times: takes its ingredients and money/resources for each run and gives one of its thing
+    /// per run (a recipe whose only ingredient is an element and whose thing is ruby is how elements are sold).
+    /// </summary>
+    static JsonObject Forge(State st, Account acc, Dictionary<string, string> p)
+    {
+        var recipe = st.Data.ConfigDocs("Model.Item.CfgRecipe").Select(e => e.doc).FirstOrDefault(d => (string)d["dataId"] == p.GetValueOrDefault("cfgRecipeId", ""));
+        if (recipe == null)
+        {
+            return Error("No such recipe.");
+        }
+        int stack = int.TryParse(p.GetValueOrDefault("stack", "1"), out int n) ? n : 0;
+        if (stack <= 0)
+        {
+            return Error("Nothing to forge.");
+        }
+        var game = acc.Docs[GameAccountType][0];
+        var fields = new JsonObject();
+        foreach (var key in new[] { "money", "resource1", "resource2", "resource3" })
+        {
+            long cost = ((long?)recipe[key] ?? 0) * stack;
+            if (cost == 0) continue;
+            if ((long)game[key] < cost) return Error("Not enough " + key + ".");
+            fields[key] = (long)game[key] - cost;
+        }
+        var dict = game["consumableDict"] as JsonObject ?? new JsonObject();
+        foreach (var item in (JsonArray)recipe["itemList"])
+        {
+            if (((int?)dict[(string)item["cfgThingId"]] ?? 0) < (int)item["count"] * stack) return Error("Not enough items.");
+        }
+        foreach (var item in (JsonArray)recipe["itemList"])
+        {
+            AddConsumable(game, (string)item["cfgThingId"], -(int)item["count"] * stack);
+        }
+        string thing = (string)recipe["cfgThingId"];
+        fields["consumableDict"] = AddConsumable(game, thing, stack);
+        return Answer(acc, game, fields, Bundle(acc, "Forge", Enumerable.Repeat(thing, stack)));
     }
 
     static JsonObject AddConsumable(JsonObject game, string thing, int count)

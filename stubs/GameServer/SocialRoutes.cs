@@ -1,4 +1,4 @@
-// Stand-in for the game server's profile (account/name, account/icon), alliance, rank, player info and event schedule requests.
+// Stand-in for the game server's profile (account/name, account/icon), alliance (with help requests), rank, player info and event schedule requests.
 using System.Text.Json.Nodes;
 
 namespace GameServer;
@@ -44,6 +44,8 @@ public static class SocialRoutes
             case "alliance/internalmessage": return Set(st, acc, "internalMessage", p.GetValueOrDefault("internalmessage", ""));
             case "alliance/name": return Set(st, acc, "name", p.GetValueOrDefault("name", ""));
             case "alliance/tag": return Set(st, acc, "tag", p.GetValueOrDefault("tag", ""));
+            case "alliance/request_help": return RequestHelp(st, acc, p.GetValueOrDefault("positionId", ""), p.GetValueOrDefault("cfgThingId", ""));
+            case "alliance/members_need_help": return MembersNeedHelp(st, acc);
             case "rank/ServerMight": return PlayerRanks(st, acc.ServerId, "ServerMight", "", 0);
         }
         if (seg.Length == 3 && seg[0] == "alliance" && seg[1] == "members")
@@ -181,6 +183,47 @@ public static class SocialRoutes
             (GameAccountType, ga, new JsonObject { ["allianceId"] = allianceId, ["alliance"] = (string)alliance["name"], ["allianceTag"] = (string)alliance["tag"] }));
         ((JsonArray)answer["instructions"]).Insert(0, new JsonObject { ["action"] = "u", [AllianceType] = alliance.DeepClone() });
         return answer;
+    }
+
+    /// <summary>
+    /// Puts the player's upgrade under way (a building at positionId, or a tech when positionId is empty) on the
+    /// alliance's help list, keyed by its hash "account.position.thing.level" (the level it goes to), and the hash on
+    /// the player's helpHashes; once per upgrade.
+    /// </summary>
+    static JsonObject RequestHelp(State st, Account acc, string positionId, string cfgThingId)
+    {
+        var ga = Game(acc);
+        var (_, alliance) = FindAlliance(st, (string)ga["allianceId"] ?? "");
+        if (alliance == null) return Error("You are not in an alliance.");
+        var thing = positionId != "" ? ga["buildingDict"]?[positionId] : ga["thingDict"]?[cfgThingId];
+        if (thing == null) return Error("Nothing under way to help with.");
+        int level = (int)thing["level"] + 1;
+        string hash = $"{acc.GameAccountId}.{positionId}.{cfgThingId}.{level}";
+        var hashes = ga["helpHashes"] as JsonArray ?? new JsonArray();
+        if (Strings(hashes).Contains(hash)) return Error("You have already asked for help.");
+        string field = positionId != "" ? "buildingHelps" : "researchHelps";
+        var helps = (JsonObject)(alliance[field]?.DeepClone() ?? new JsonObject());
+        helps[hash] = new JsonObject
+        {
+            ["usrGameAccountId"] = acc.GameAccountId, ["positionId"] = positionId, ["cfgThingId"] = cfgThingId, ["level"] = level,
+            ["createdAt"] = Now(), ["helpMax"] = 5, ["helpReceived"] = 0, ["helpedAccIds"] = new JsonArray(),
+        };
+        var newHashes = (JsonArray)hashes.DeepClone();
+        newHashes.Add(hash);
+        return Change((AllianceType, alliance, new JsonObject { [field] = helps }),
+            (GameAccountType, ga, new JsonObject { ["helpHashes"] = newHashes }));
+    }
+
+    /// <summary>The player's alliance with its help lists, and the public summaries of those who asked.</summary>
+    static JsonObject MembersNeedHelp(State st, Account acc)
+    {
+        var (_, alliance) = FindAlliance(st, (string)Game(acc)["allianceId"] ?? "");
+        if (alliance == null) return Error("You are not in an alliance.");
+        var askers = new[] { "buildingHelps", "researchHelps" }.SelectMany(f => (alliance[f] as JsonObject ?? new JsonObject())
+            .Select(kv => (string)kv.Value["usrGameAccountId"])).Distinct().ToList();
+        var docs = new List<(string, JsonObject)> { (AllianceType, alliance) };
+        docs.AddRange(st.Accounts.Values.Where(a => askers.Contains(a.GameAccountId)).Select(a => (InfoType, Info(a))));
+        return Docs(docs);
     }
 
     /// <summary>Changes one field of the player's alliance; its leader or an officer only.</summary>

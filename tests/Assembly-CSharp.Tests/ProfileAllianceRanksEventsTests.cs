@@ -72,6 +72,30 @@ public class AllianceManageTests
     }
 }
 
+// Job 36: a member's upgrade under way offers Help; asking puts it on the alliance's help list, so the top bar's
+// alliance help button shows (the count stays 0: the player's own request is not one to answer); the button asks for
+// the members who need help and lists the request, with Help and Help All off for one's own.
+public class AllianceHelpTests
+{
+    [Fact]
+    public void MemberAsksTheAllianceForHelpWithAnUpgrade()
+    {
+        var r = PlayerSession.Play("Helper", "click btnAlliance", "click btnCreate", "type inputName Samaritans",
+            "click \"panel create alliance(Clone)/btnCreate\"", "click btnZoom", "click btnOpen#1", "click \"icon button(Clone)#2\"",
+            "click btnBuild", "screen", "click btnHelp", "screen", "click btnAllianceHelp", "screen");
+        Assert.Contains("progressRoot/panel progress(Clone)/btnHelp: button", r.Output);
+        Assert.Contains(r.Requests, q => q.StartsWith("POST /alliance/request_help positionId=p1&cfgThingId=hq&"));
+        Assert.Contains(r.Requests, q => q.StartsWith("GET /alliance/members_need_help"));
+        string s = r.LastScreen;
+        Assert.Contains("panel main top(Clone)/memberHelp/lblCount: label \"0\"", s);
+        Assert.Contains("memberHelpRowViewList0/lblName: label \"Helper\"", s);
+        Assert.Contains("memberHelpRowViewList0/lblDesc: label \"Build: Lv 2 Headquarters\"", s);
+        Assert.Contains("memberHelpRowViewList0/lblHelpCount: label \"0/5\"", s);
+        Assert.Contains("memberHelpRowViewList0/btnHelp: button (disabled)", s);
+        Assert.Contains("panel member helps(Clone)/btnHelpAll: button (disabled)", s);
+    }
+}
+
 // Job 37: the leaderboard button asks for the alliances by might and opens the board; Player Might asks for the
 // players by might.
 public class LeaderboardTests

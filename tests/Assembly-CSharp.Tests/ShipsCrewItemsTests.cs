@@ -113,6 +113,24 @@ public class ShipsCrewItemsTests
         Assert.Contains(r.Requests, q => q.StartsWith("POST /item/forge cfgRecipeId=recipe_41001&stack=1&"));
     }
 
+    // Job 18: the dark trader's sell rows are the elements the player holds (25 Xenon, sold 10 a run by the recipe
+    // whose only ingredient it is); Sell picks whole stacks (at most 20), and 20 make 20/10 = 2 runs of the recipe
+    // that turns them into ruby.
+    [Fact]
+    public void DarkTraderSellsElementsForRuby()
+    {
+        var r = PlayerSession.Play("Trader", "click btnDarkTrader", "screen", "click btnSell", "click btnAdd", "screen", "click btnChoose", "screen");
+        Assert.Contains("sellElementItems0/lblTitle: label \"Xenon\"", r.Output);
+        Assert.Contains("sellElementItems0/lblYouHave: label \"you have: 25\"", r.Output);
+        Assert.Contains("sellElementItems0/lblRubyAmount: label \"Sell 10 Xenon\"", r.Output);
+        Assert.Contains("panel select stack(Clone)/slider/lblMax: label \"20\"", r.Output);
+        Assert.Contains("panel select stack(Clone)/slider/input: input \"20\"", r.Output);
+        Assert.Contains(r.Requests, q => q.StartsWith("POST /item/forge cfgRecipeId=recipe_ruby_51001&stack=2&"));
+        Assert.Contains("sellElementItems0/lblYouHave: label \"you have: 5\"", r.LastScreen);
+        Assert.Contains("panel dark trader(Clone)/lblCredits: label \"Galactic Credit: 2\"", r.LastScreen);
+        Assert.Contains("panel message(Clone)/lblMessage: label \"You have received 2 ruby.\"", r.LastScreen);
+    }
+
     // Job 19: Inventory opens on the speed-ups the player holds; Shield, with no shield on, lists the shields and Use
     // consumes one.
     [Fact]

@@ -1,4 +1,4 @@
-// Stands in for the app store's billing (in-app purchases): no purchase is ever paid, unless code has set Store.PayNextPurchase.
+// Stands in for the app store's billing (in-app purchases): no purchase is ever paid, unless a test's own code has set Store.PayNextPurchase.
 using System;
 using UnityEngine;
 
@@ -25,7 +25,7 @@ namespace Billing
     /// <summary>
     /// The store. There is no one to pay here: a purchase answers at once that the store could not
     /// take the payment (Failed).
-    /// Only code can make the next purchase paid (PayNextPurchase); it then answers with a receipt
+    /// Only a test's own code can make the next purchase paid (PayNextPurchase); it then answers with a receipt
     /// whose token and order id are new, and the flag is cleared.
     /// </summary>
     public static class Store
