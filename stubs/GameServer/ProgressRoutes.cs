@@ -288,7 +288,7 @@ public static class ProgressRoutes
             return Docs(box.Where(m => (string)m["mailStatus"] == status).ToList(), MailType);
     }
 
-    /// <summary>Reading keeps (saves) a mail as read; delete marks it deleted.</summary>
+    /// <summary>Reading keeps (saves) a mail as read; delete marks it deleted. Either way it leaves the account's unread ids.</summary>
     static JsonObject Read(Account acc, string usrMailId, bool delete)
     {
         var box = MailsOf(acc);
@@ -298,6 +298,15 @@ public static class ProgressRoutes
         if (mail == null)
             return Error("No such mail.");
         mail["mailStatus"] = delete ? "Deleted" : "Read";
-        return Docs(new[] { new JsonObject { ["id"] = usrMailId, ["mailStatus"] = mail["mailStatus"]?.DeepClone() } }, MailType);
+        var game = Game(acc);
+        var unread = new JsonArray();
+        lock (game)
+            foreach (var id in game["unreadMailIds"] as JsonArray ?? new JsonArray())
+                if ((string)id != usrMailId)
+                    unread.Add((string)id);
+        // The mail's status goes first, so the lists the client redraws on the unread ids' change already see it.
+        var reply = Change(game, new JsonObject { ["unreadMailIds"] = unread });
+        ((JsonArray)reply["instructions"]).Insert(0, new JsonObject { ["action"] = "u", [MailType] = new JsonObject { ["id"] = usrMailId, ["mailStatus"] = mail["mailStatus"]?.DeepClone() } });
+        return reply;
     }
 }

@@ -61,10 +61,10 @@ public class FleetBattleTests
     }
 
     // Job 24: after the intro the battle runs (each unit's HP bar, the clock from the game's 01:00, AP +0.5/s); Speed
-    // doubles it; with no unit destroyed the time runs out, a defeat, submitted with battle/submit, and the game
-    // returns Home.
+    // doubles it; the units fight until the enemy is destroyed, a victory with the ships each side lost, submitted
+    // with battle/submit, and the result panel shows it.
     [Fact]
-    public void BattleRunsToItsTimeoutAndSubmitsTheResult()
+    public void BattleIsFoughtToItsEndAndSubmitsTheResult()
     {
         var r = PlayerSession.Play("Hydra", "click btnBattle", "click stageEntryViewList0/btnSelect", "click btnFightPve",
             "click btnBattle", "wait 12", "click btnSpeed", "screen", "wait 30", "screen");
@@ -72,8 +72,8 @@ public class FleetBattleTests
         Assert.Contains("panel battle control(Clone)/lblTimeLeft: label \"00:5", o);
         Assert.Contains("panel battle control(Clone)/btnSpeed: button sprite \"v8_battle_btn_speedup1\"", o);
         Assert.Contains("battle char ui(Clone)/sprite_hp: sprite \"v8_battle_bar_hp_e1\"", o);
-        Assert.Contains(r.Requests, q => q.StartsWith("POST /battle/submit planetId=p1&scheduleId=&win=False&itemCount=5&shipCount=2&cfgShipId0=cv1&shipLost0=0&cfgShipId1=ds1&shipLost1=0&oppShipCount=2"));
-        Assert.Contains("== screen: scene \"Home\" ==", r.LastScreen);
+        Assert.Contains(r.Requests, q => q.StartsWith("POST /battle/submit planetId=p1&scheduleId=&win=True&itemCount=5&shipCount=2&cfgShipId0=cv1&shipLost0=5&cfgShipId1=ds1&shipLost1=0&oppShipCount=2&oppCfgShipId0=cv1&oppShipLost0=4&oppCfgShipId1=cv1&oppShipLost1=4"));
+        Assert.Contains("panel battle result(Clone)/labelVictory: label \"Victory\"", r.LastScreen);
     }
 
     // ---- the rules, in-process ----

@@ -97,17 +97,21 @@ public class AllianceHelpTests
 }
 
 // Job 37: the leaderboard button asks for the alliances by might and opens the board; Player Might asks for the
-// players by might.
+// players by might and lists them in rank rows, the player's own rank at the foot.
 public class LeaderboardTests
 {
     [Fact]
     public void AllianceAndPlayerMightBoards()
     {
-        var r = PlayerSession.Play("Saiph", "click btnAllianceLeaderboard", "screen", "click btnPlayerMight");
+        var r = PlayerSession.Play("Saiph", "click btnAllianceLeaderboard", "screen", "click btnPlayerMight", "wait 1", "screen");
         Assert.Contains("panel alliance leaderboard(Clone)/btnAllianceMight: button", r.Output);
         Assert.Contains("panel alliance leaderboard(Clone)/btnPlayerMight: button", r.Output);
         Assert.Contains(r.Requests, q => q.StartsWith("GET /alliance/alliance_rank_by_might"));
         Assert.Contains(r.Requests, q => q.StartsWith("GET /rank/ServerMight"));
+        string s = r.LastScreen;
+        Assert.Contains("panel alliance leaderboard(Clone)/Scroll View/gridPlayers/playerRankViewList0/lblScoreName: label \"Might\"", s);
+        Assert.Contains("panel alliance leaderboard(Clone)/myRank/lblName: label \"Saiph\"", s);
+        Assert.Contains("panel alliance leaderboard(Clone)/myRank/lblScore: label \"140\"", s);
     }
 }
 

@@ -12,16 +12,21 @@ using Xunit;
 // they rest on, through the game's own services and models.
 public class QuestsStoryMailChatTests
 {
-    // Job 28: Home's quest button opens the quest panel, which asks for the adventure quests; the daily tab asks for the
-    // daily set. The account's first adventure quest (a Power Plant, which a new base has) is finished, so Home's
-    // quest badge counts one reward to claim.
+    // Job 28: Home's quest button opens the quest panel, which asks for the adventure quests. The account's first
+    // adventure quest (a Power Plant, which a new base has) is finished, so its row offers Claim; claiming it brings its
+    // reward (rb_quest: 1000 money, 100 power, 10 gems) to the top bar and empties Home's quest badge. The daily tab
+    // asks for the daily set.
     [Fact]
-    public void QuestButtonOpensTheQuestsAndTheDailyTabAsksForItsSet()
+    public void QuestButtonOpensTheQuestsAndAFinishedQuestIsClaimed()
     {
-        var r = PlayerSession.Play("Quester", "click btnQuest", "click btnDailyQuest", "screen");
+        var r = PlayerSession.Play("Quester", "click btnQuest", "click questEntryViewList1/btnClaim", "click btnDailyQuest", "screen");
         Assert.Contains("panel quests(Clone)/btnAdvQuest: button", r.LastScreen);
-        Assert.Contains("panel main top(Clone)/questReward/lblCount: label \"1\"", r.LastScreen);
         Assert.Contains("POST /quest/get/adventure count=1&questSetId1=1&softwareVersion=2.1.7", r.Requests);
+        Assert.Contains(r.Requests, q => q.StartsWith("POST /quest/claim/adventure usrQuestId="));
+        Assert.Contains("panel main top(Clone)/anMoney: label \"6000\"", r.LastScreen);
+        Assert.Contains("panel main top(Clone)/anResource1: label \"2100\"", r.LastScreen);
+        Assert.Contains("panel main top(Clone)/lblGemAmount: label \"210\"", r.LastScreen);
+        Assert.Contains("panel main top(Clone)/questReward/lblCount: label \"0\"", r.LastScreen);
         Assert.Contains("POST /quest/get/daily questSetId=rq_daily&softwareVersion=2.1.7", r.Requests);
     }
 
@@ -37,14 +42,21 @@ public class QuestsStoryMailChatTests
         Assert.Contains("panel hint(Clone)/btnClose: button", r.LastScreen);
     }
 
-    // Job 31: Home's mail button opens the battle reports and mail; the mail tab asks for the unread mail.
+    // Job 31: Home's mail button opens the battle reports and mail; the mail tab asks for the unread mail, which holds a
+    // new account's welcome mail. Its row opens the mail; deleting it sends mail/read with delete=1, closes the mail
+    // and takes its row off the unread list.
     [Fact]
-    public void MailButtonOpensTheReportsAndTheMailTabAsksForUnreadMail()
+    public void MailButtonOpensTheUnreadMailWhichIsReadAndDeleted()
     {
-        var r = PlayerSession.Play("Postman", "click btnMail", "click \"panel attack events(Clone)/btnMail\"", "screen");
-        Assert.Contains("panel attack events(Clone)/btnSavedMail: button", r.LastScreen);
+        var r = PlayerSession.Play("Postman", "click btnMail", "click \"panel attack events(Clone)/btnMail\"",
+            "click mailViews0/btnDetail", "screen", "click btnDelete", "wait 1", "screen");
         Assert.Contains("POST /accountupdate/events lastAttackEvent=&lastDefendEvent=&softwareVersion=2.1.7", r.Requests);
         Assert.Contains("GET /mail/getunread softwareVersion=2.1.7", r.Requests);
+        Assert.Contains("panel mail detail(Clone)/lblContent: label \"Welcome to the sector, commander.\"", r.Output);
+        Assert.Contains(r.Requests, q => q.StartsWith("POST /mail/read usrMailId=") && q.Contains("_welcome&delete=1"));
+        Assert.Contains("panel attack events(Clone)/btnSavedMail: button", r.LastScreen);
+        Assert.DoesNotContain("panel mail detail(Clone)", r.LastScreen);
+        Assert.DoesNotContain("mailGrid/mailViews0/lblTitle", r.LastScreen);
     }
 
     // Job 32: a line typed into Home's chat goes to the server's world channel through the websocket and comes back

@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using UnityEngine;
 using ViewModel;
+using Model;
+using Model.Battle;
 
 namespace View
 {
@@ -28,6 +30,18 @@ namespace View
 
         private bool spawnPointSet;
 
+        /// <summary>
+        /// Seconds between the hits of one action, and the ship's speed in scene units per second
+        /// for each point of the character's speed stat.
+        /// </summary>
+        private const float hitInterval = 0.3f;
+        private const float speedScale = 10f;
+
+        // The action being played: hits still to land and the time to the next one.
+        private bool playing;
+        private int hitsLeft;
+        private float hitTimer;
+
         public new BattleCharVM viewModel
         {
             get { return (BattleCharVM)base.viewModel; }
@@ -38,7 +52,26 @@ namespace View
         {
             base.BindVM(_vm);
             Bind(viewModel, vm => vm.charVms, UpdateCharViews);
+            Bind(viewModel, vm => vm.state, UpdateState);
             UpdateCharViews();
+        }
+
+        /// <summary>
+        /// An action (or the next action of a chain, announced by the same state) starts playing:
+        /// frequency hits, then FinishAnimation.
+        /// </summary>
+        private void UpdateState()
+        {
+            if (viewModel.state == CharState.Action || viewModel.state == CharState.AnimateUltimate)
+            {
+                playing = true;
+                hitsLeft = viewModel.frequency;
+                hitTimer = hitInterval;
+            }
+            else
+            {
+                playing = false;
+            }
         }
 
         private void UpdateCharViews()
@@ -57,10 +90,16 @@ namespace View
                     charViews.Add((CharView)charVm.view);
                 }
             }
+            // Distances are measured to the first ship's collider.
+            if (charViews.Count > 0 && charViews[0].currentCollider != null)
+            {
+                viewModel.SetCollider(charViews[0].currentCollider);
+            }
         }
 
         /// <summary>
-        /// Places the unit at the starting point, offset by the character's battle position.
+        /// Moves the unit under the starting point (out of the intro cutscene's ship roots, which
+        /// stay inactive after the intro), offset by the character's battle position.
         /// Only the first call has an effect.
         /// </summary>
         public void SetSpawnPointOnce(Transform startingPoint, Vector3 physicalPos)
@@ -71,6 +110,7 @@ namespace View
             }
 
             spawnPointSet = true;
+            transform.parent = startingPoint;
             transform.position = startingPoint.position + physicalPos;
             transform.rotation = startingPoint.rotation;
             for (int i = 0; i < charViews.Count; i++)
@@ -85,7 +125,56 @@ namespace View
             if (viewModel != null && !viewModel.closed)
             {
                 viewModel.Update(Time.deltaTime);
+                PlayAction(Time.deltaTime);
+                Move(Time.deltaTime);
             }
+        }
+
+        private void PlayAction(float deltaTime)
+        {
+            if (!playing)
+            {
+                return;
+            }
+
+            hitTimer -= deltaTime;
+            if (hitTimer > 0f)
+            {
+                return;
+            }
+
+            hitTimer = hitInterval;
+            if (hitsLeft > 0)
+            {
+                hitsLeft--;
+                viewModel.UpdateAttackLanded();
+            }
+            else
+            {
+                playing = false;
+                viewModel.FinishAnimation();
+            }
+        }
+
+        /// <summary>
+        /// With the engine on and a live target, the unit turns to its target and flies toward it.
+        /// </summary>
+        private void Move(float deltaTime)
+        {
+            if (!viewModel.engineOn || viewModel.target == null || viewModel.state == CharState.Dead
+                || viewModel.gameState != GameState.Active)
+            {
+                return;
+            }
+
+            Vector3 to = viewModel.target.physicalPos - viewModel.character.physicalPos;
+            if (to.magnitude < 0.1f)
+            {
+                return;
+            }
+
+            transform.rotation = Quaternion.LookRotation(to);
+            transform.position += to.normalized * viewModel.character.Speed() * speedScale * deltaTime;
         }
     }
 }

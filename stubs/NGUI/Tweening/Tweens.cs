@@ -1,12 +1,12 @@
-// Stand-in for NGUI's tweens (TweenAlpha, TweenPosition, TweenScale, TweenRotation, TweenColor, TweenWidth,
-// TweenHeight, TweenLetters): each moves one value from "from" to "to" as its UITweener factor advances.
+// Stand-in for NGUI's tweens (TweenAlpha, TweenPosition, TweenScale, TweenLetters): each moves one value from "from"
+// to "to" as its UITweener factor advances.
 using UnityEngine;
 
 /// <summary>Tweens the alpha of the UIRect (widget or panel) on the object, or of the first one below it.</summary>
 public class TweenAlpha : UITweener
 {
-    [Range(0f, 1f)] public float from = 1f;
-    [Range(0f, 1f)] public float to = 1f;
+    public float from = 1f;
+    public float to = 1f;
 
     [System.NonSerialized] bool mCached = false;
     [System.NonSerialized] UIRect mRect;
@@ -141,163 +141,6 @@ public class TweenScale : UITweener
     public override void SetEndToCurrentValue() { to = value; }
 }
 
-/// <summary>Tweens the local rotation between two sets of Euler angles.</summary>
-public class TweenRotation : UITweener
-{
-    public Vector3 from;
-    public Vector3 to;
-    public bool quaternionLerp = false;
-
-    public Quaternion value
-    {
-        get { return transform.localRotation; }
-        set { transform.localRotation = value; }
-    }
-
-    protected override void OnUpdate(float factor, bool isFinished)
-    {
-        value = quaternionLerp
-            ? Quaternion.Slerp(Quaternion.Euler(from), Quaternion.Euler(to), factor)
-            : Quaternion.Euler(new Vector3(
-                Mathf.Lerp(from.x, to.x, factor),
-                Mathf.Lerp(from.y, to.y, factor),
-                Mathf.Lerp(from.z, to.z, factor)));
-    }
-
-    public static TweenRotation Begin(GameObject go, float duration, Quaternion rot)
-    {
-        TweenRotation comp = Begin<TweenRotation>(go, duration);
-        comp.from = comp.value.eulerAngles;
-        comp.to = rot.eulerAngles;
-        if (duration <= 0f)
-        {
-            comp.Sample(1f, true);
-            comp.enabled = false;
-        }
-        return comp;
-    }
-
-    public override void SetStartToCurrentValue() { from = value.eulerAngles; }
-    public override void SetEndToCurrentValue() { to = value.eulerAngles; }
-}
-
-/// <summary>Tweens the color of the widget on the object.</summary>
-public class TweenColor : UITweener
-{
-    public Color from = Color.white;
-    public Color to = Color.white;
-
-    public Color value
-    {
-        get
-        {
-            UIWidget w = GetComponent<UIWidget>();
-            return w != null ? w.color : Color.black;
-        }
-        set
-        {
-            UIWidget w = GetComponent<UIWidget>();
-            if (w != null) w.color = value;
-        }
-    }
-
-    protected override void OnUpdate(float factor, bool isFinished) { value = Color.Lerp(from, to, factor); }
-
-    public static TweenColor Begin(GameObject go, float duration, Color color)
-    {
-        TweenColor comp = Begin<TweenColor>(go, duration);
-        comp.from = comp.value;
-        comp.to = color;
-        if (duration <= 0f)
-        {
-            comp.Sample(1f, true);
-            comp.enabled = false;
-        }
-        return comp;
-    }
-
-    public override void SetStartToCurrentValue() { from = value; }
-    public override void SetEndToCurrentValue() { to = value; }
-}
-
-/// <summary>Tweens a widget's width.</summary>
-public class TweenWidth : UITweener
-{
-    public int from = 100;
-    public int to = 100;
-
-    public int value
-    {
-        get
-        {
-            UIWidget w = GetComponent<UIWidget>();
-            return w != null ? w.width : 0;
-        }
-        set
-        {
-            UIWidget w = GetComponent<UIWidget>();
-            if (w != null) w.width = value;
-        }
-    }
-
-    protected override void OnUpdate(float factor, bool isFinished) { value = Mathf.RoundToInt(from * (1f - factor) + to * factor); }
-
-    public static TweenWidth Begin(UIWidget widget, float duration, int width)
-    {
-        TweenWidth comp = Begin<TweenWidth>(widget.gameObject, duration);
-        comp.from = widget.width;
-        comp.to = width;
-        if (duration <= 0f)
-        {
-            comp.Sample(1f, true);
-            comp.enabled = false;
-        }
-        return comp;
-    }
-
-    public override void SetStartToCurrentValue() { from = value; }
-    public override void SetEndToCurrentValue() { to = value; }
-}
-
-/// <summary>Tweens a widget's height.</summary>
-public class TweenHeight : UITweener
-{
-    public int from = 100;
-    public int to = 100;
-
-    public int value
-    {
-        get
-        {
-            UIWidget w = GetComponent<UIWidget>();
-            return w != null ? w.height : 0;
-        }
-        set
-        {
-            UIWidget w = GetComponent<UIWidget>();
-            if (w != null) w.height = value;
-        }
-    }
-
-    protected override void OnUpdate(float factor, bool isFinished) { value = Mathf.RoundToInt(from * (1f - factor) + to * factor); }
-
-    public static TweenHeight Begin(UIWidget widget, float duration, int height)
-    {
-        TweenHeight comp = Begin<TweenHeight>(widget.gameObject, duration);
-        comp.from = widget.height;
-        comp.to = height;
-        if (duration <= 0f)
-        {
-            comp.Sample(1f, true);
-            comp.enabled = false;
-        }
-        return comp;
-    }
-
-    public override void SetStartToCurrentValue() { from = value; }
-    public override void SetEndToCurrentValue() { to = value; }
-}
-
 /// <summary>Animates a label's letters one by one (only the timing runs here; letters are not drawn).</summary>
 public class TweenLetters : UITweener
 {
@@ -307,7 +150,7 @@ public class TweenLetters : UITweener
     public class AnimationProperties
     {
         public AnimationLetterOrder animationOrder = AnimationLetterOrder.Random;
-        [Range(0f, 1f)] public float overlap = 0.5f;
+        public float overlap = 0.5f;
         public bool randomDurations = false;
         public Vector3 pos = Vector3.zero;
         public Vector3 rot = Vector3.zero;
