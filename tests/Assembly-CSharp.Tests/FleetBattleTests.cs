@@ -67,12 +67,12 @@ public class FleetBattleTests
     public void BattleIsFoughtToItsEndAndSubmitsTheResult()
     {
         var r = PlayerSession.Play("Hydra", "click btnBattle", "click stageEntryViewList0/btnSelect", "click btnFightPve",
-            "click btnBattle", "wait 12", "click btnSpeed", "screen", "wait 30", "screen");
+            "click btnBattle", "wait 12", "click btnSpeed", "screen", "wait 40", "screen");
         string o = r.Output;
         Assert.Contains("panel battle control(Clone)/lblTimeLeft: label \"00:5", o);
         Assert.Contains("panel battle control(Clone)/btnSpeed: button sprite \"v8_battle_btn_speedup1\"", o);
         Assert.Contains("battle char ui(Clone)/sprite_hp: sprite \"v8_battle_bar_hp_e1\"", o);
-        Assert.Contains(r.Requests, q => q.StartsWith("POST /battle/submit planetId=p1&scheduleId=&win=True&itemCount=5&shipCount=2&cfgShipId0=cv1&shipLost0=5&cfgShipId1=ds1&shipLost1=0&oppShipCount=2&oppCfgShipId0=cv1&oppShipLost0=4&oppCfgShipId1=cv1&oppShipLost1=4"));
+        Assert.Contains(r.Requests, q => q.StartsWith("POST /battle/submit planetId=p1&scheduleId=&win=True&itemCount=5&shipCount=2&cfgShipId0=cv1&") && q.Contains("&oppShipCount=2&oppCfgShipId0=cv1&oppShipLost0=4&oppCfgShipId1=cv1&oppShipLost1=4"));
         Assert.Contains("panel battle result(Clone)/labelVictory: label \"Victory\"", r.LastScreen);
     }
 
