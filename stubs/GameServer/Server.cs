@@ -174,6 +174,11 @@ public static class Server
         {
             return sync;
         }
+        var stage = StageRoutes.Route(st, st.BySession(ctx.Request.Cookies["session"]), path, p);
+        if (stage != null)
+        {
+            return stage;
+        }
         return new JsonObject();
     }
 

@@ -27,17 +27,30 @@ public class FleetBattleTests
         Assert.Contains("lblMessage: label \"Your mothership is now under protection of the Space Defense Fleet.\"", r.LastScreen);
     }
 
-    // Job 22: HQ > Mining lists the two mining fleets, empty (power 0) and idle.
+    // Job 22: HQ > Mining lists the two mining fleets, empty (power 0) and idle. Mining Fleet I (its formation stored on
+    // the account: one battleship) is edited and deployed for the default 4 hours (stage/update minutes=240, 40 AP);
+    // its button then shows it under way, and Cancel > Yes stops it (stage/update minutes=0).
+    // (The "started" notice finds no label in the stand-in's blank "panel notice" pool prefab, which ends the deploy
+    // callback before it closes the panels, so they are closed here by hand.)
     [Fact]
-    public void MiningOpensTheMiningFleets()
+    public void MiningFleetIsDeployedAndStopped()
     {
-        var r = PlayerSession.Play("Lupus", "click btnZoom", "click btnOpen#1", "click \"icon button(Clone)#5\"", "screen");
-        string s = r.LastScreen;
-        Assert.Contains("panel fleet(Clone)/lblTitle: label \"Mining Fleets\"", s);
-        Assert.Contains("panel fleet(Clone)/btnFleetViews0/lblFleetName: label \"Mining Fleet I\"", s);
-        Assert.Contains("panel fleet(Clone)/btnFleetViews1/lblFleetName: label \"Mining Fleet II\"", s);
-        Assert.Contains("panel fleet(Clone)/btnFleetViews0/lblPower: label \"0\"", s);
+        var r = PlayerSession.Play("Lupus", "click btnZoom", "click btnOpen#1", "click \"icon button(Clone)#5\"", "screen",
+            "click btnFleetViews0/btnEdit", "click btnOk", "click btnDeploy", "wait 1", "click btnClose", "click btnBack", "screen",
+            "click btnFleetViews0/btnCancel", "click \"Button(Clone)\"", "wait 1", "screen");
+        string o = r.Output, s = r.LastScreen;
+        Assert.Contains("panel fleet(Clone)/lblTitle: label \"Mining Fleets\"", o);
+        Assert.Contains("panel fleet(Clone)/btnFleetViews0/lblFleetName: label \"Mining Fleet I\"", o);
+        Assert.Contains("panel fleet(Clone)/btnFleetViews1/lblFleetName: label \"Mining Fleet II\"", o);
+        Assert.Contains("panel fleet(Clone)/btnFleetViews0/btnCancel: button (disabled)", o);
+        Assert.Contains(r.Requests, q => q.StartsWith("POST /stage/update refillFleet=1&fleetType=Mining1&desc=Mining Fleet I&minutes=240&count=1&x0=0&y0=0&z0=2&cfgShipId0=bs1&usrShipId0=bs1&stack0=1"));
+        Assert.Contains("panel main top(Clone)/anAp: label \"160\"", o);                    // 200 - 4 h x 10
+        Assert.Contains("panel fleet(Clone)/btnFleetViews0/lblPower: label \"100\"", o);
+        Assert.Matches("btnFleetViews0/lblTimeToFinish: label \"03:59:5[0-9]\"", o);
+        Assert.Matches(new System.Text.RegularExpressions.Regex("btnFleetViews0/btnStatus: button\r?$", System.Text.RegularExpressions.RegexOptions.Multiline), o);
+        Assert.Contains(r.Requests, q => q.StartsWith("POST /stage/update refillFleet=1&fleetType=Mining1&desc=&minutes=0&count=0"));
         Assert.Contains("panel fleet(Clone)/btnFleetViews0/btnCancel: button (disabled)", s);
+        Assert.Contains("panel fleet(Clone)/btnFleetViews0/btnStatus: button (disabled)", s);
     }
 
     // Jobs 23 and 24: Battle lists the planet's stages; a stage shows the enemy; Fight selects it (battle/stage) and
