@@ -103,6 +103,21 @@ namespace PlayerHost
                 instance.name = prefab.name;
             }
             if (scene == "SubMap") WireSubMap(uiRoot);
+            WireEffectPool();
+        }
+
+        /// <summary>The "effect pool" the scenes hold: the top bar's notices ("panel notice", "panel long notice") are a label each.</summary>
+        static void WireEffectPool()
+        {
+            var pool = PathologicalGames.PoolManager.Pools["effect pool"];
+            if (pool.prefabs.ContainsKey("panel notice")) return;
+            var prefabs = Host.BuildAsset(() => new[] { "panel notice", "panel long notice" }.Select(name =>
+            {
+                var notice = new GameObject(name);
+                Child(notice, "lblNotice").AddComponent<UILabel>();
+                return notice;
+            }).ToArray());
+            foreach (var prefab in prefabs) pool.CreatePrefabPool(new PathologicalGames.PrefabPool(prefab.transform));
         }
 
         /// <summary>
