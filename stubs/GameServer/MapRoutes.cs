@@ -15,6 +15,9 @@ public static class MapRoutes
     const string EntityType = "Model.SubMap.UsrEntity";
     const string FleetPosType = "Model.SubMap.UsrFleetPos";
     const string TimeFormat = "yyyy-MM-ddTHH:mm:ssZ";
+    const string MailType = "Model.Game.UsrMail";
+
+    static int s_Spies;
 
     public static JsonObject Route(State st, Account acc, string path, Dictionary<string, string> p)
     {
@@ -33,6 +36,7 @@ public static class MapRoutes
             case "submap/land": return Land(acc, p);
             case "submap/deploy": return Deploy(st, acc, p);
             case "submap/recall": return Recall(acc, p.GetValueOrDefault("fleetType", ""));
+            case "submap/spy": return Spy(st, acc, p);
         }
         return null;
     }
@@ -192,8 +196,9 @@ public static class MapRoutes
     /// <summary>
     /// The planet's surface for this account: made on the first request from the planet's CfgSubMap, one city
     /// entity per city cell (area type 500-599, SubMapService's codes; capitals 600-699) in the order of
-    /// cityEntityIds (a capital holds its centre and the six cells around it), and the account's mothership, not
-    /// landed; then its sub-map, entities and fleet positions, and the other accounts' fleets out on that planet.
+    /// cityEntityIds (a capital holds its centre and the six cells around it; the ids are the server's, the same for
+    /// every account), and the account's mothership, not landed; then its sub-map, entities (the cell a fleet holds
+    /// names it and its owner: Holders) and fleet positions, and the other accounts' fleets out on that planet.
     /// </summary>
     static JsonObject GetSubMap(State st, Account acc, string planetId)
     {
@@ -221,7 +226,7 @@ public static class MapRoutes
                         continue;
                     var cfgEntity = st.Data.ConfigDocs("Model.SubMap.CfgEntity").Select(e => e.doc).FirstOrDefault(d => (string)d["dataId"] == cities[city]);
                     int x = i - (j + 1) / 2, y = j;
-                    string key = x + "." + y, entityId = gaId + "_" + planetId + "_" + cities[city++];
+                    string key = x + "." + y, entityId = serverId + "_" + planetId + "_" + cities[city++];
                     string name = (string)cfgEntity?["name"] ?? "", icon = (string)cfgEntity?["icon"] ?? "";
                     areas[key] = new JsonObject { ["a"] = a, ["t"] = name, ["u"] = "", ["i"] = icon, ["c"] = "" };
                     if (a / 100 == 6) capitals.Add(entityId);
@@ -262,8 +267,17 @@ public static class MapRoutes
             });
         }
         var list = new JsonArray { new JsonObject { ["action"] = "u", [SubMapType] = subMap.DeepClone() } };
+        var holders = Holders(st, serverId, planetId);
         foreach (var e in Docs(acc, EntityType).Where(d => (string)d["planetId"] == planetId))
-            list.Add(new JsonObject { ["action"] = "u", [EntityType] = e.DeepClone() });
+        {
+            var entity = (JsonObject)e.DeepClone();
+            if (holders.TryGetValue((string)e["id"], out var holder) && entity["cells"][Key(holder["to"])] is JsonObject cell)
+            {
+                cell["usrFleetPosIds"] = new JsonArray((string)holder["id"]);
+                cell["usrGameAccountId"] = (string)holder["usrGameAccountId"];
+            }
+            list.Add(new JsonObject { ["action"] = "u", [EntityType] = entity });
+        }
         foreach (var f in fleets)
             list.Add(new JsonObject { ["action"] = "u", [FleetPosType] = f.DeepClone() });
         // the other commanders' fleets out on this planet's surface
@@ -271,6 +285,48 @@ public static class MapRoutes
             foreach (var f in Docs(other, FleetPosType).Where(d => (string)d["planetId"] == planetId && (int)d["from"]["x"] != -1))
                 list.Add(new JsonObject { ["action"] = "u", [FleetPosType] = f.DeepClone() });
         return new JsonObject { ["instructions"] = list };
+    }
+
+    static string Key(JsonNode point) => (int)point["x"] + "." + (int)point["y"];
+
+    /// <summary>A fleet's power: its stage's ships' totalPower x stack, added up.</summary>
+    static double Power(Account acc, JsonObject fleet)
+    {
+        var ga = Game(acc);
+        if (ga["stageDict"]?[(string)fleet["fleetType"]] is not JsonObject stage || stage["usrShipList"] is not JsonArray ships)
+            return 0;
+        return ships.Select((id, i) => Num(ga["shipDict"]?[(string)id]?["character"]?["stat"]?["totalPower"]) * Num(stage["stack"]?[i])).Sum();
+    }
+
+    /// <summary>
+    /// The fleets holding the planet's entities, by entity id: a fleet sent to an entity holds it once there. One that
+    /// arrives where another account's fleet holds fights it: the stronger (Power) holds it, the holder on a tie; the
+    /// loser's fleet is gone from the surface (back to (-1, -1), its stage stopped).
+    /// </summary>
+    static Dictionary<string, JsonObject> Holders(State st, string serverId, string planetId)
+    {
+        var holders = new Dictionary<string, (Account acc, JsonObject fleet)>();
+        var arrived = st.Accounts.Values.SelectMany(a => Docs(a, FleetPosType).Select(f => (acc: a, fleet: f)))
+            .Where(x => (string)x.fleet["serverId"] == serverId && (string)x.fleet["planetId"] == planetId
+                && (string)x.fleet["targetEntityId"] is { Length: > 0 } && Time(x.fleet["finishedAt"]) <= DateTime.UtcNow)
+            .OrderBy(x => Time(x.fleet["finishedAt"])).ToList();
+        foreach (var x in arrived)
+        {
+            string id = (string)x.fleet["targetEntityId"];
+            if (!holders.TryGetValue(id, out var holder))
+                holders[id] = x;
+            else if (holder.acc != x.acc)
+            {
+                var loser = Power(x.acc, x.fleet) > Power(holder.acc, holder.fleet) ? holder : x;
+                holders[id] = loser == holder ? x : holder;
+                loser.fleet["from"] = Point(-1, -1);
+                loser.fleet["to"] = Point(-1, -1);
+                loser.fleet["targetEntityId"] = "";
+                if (Game(loser.acc)["stageDict"]?[(string)loser.fleet["fleetType"]] is JsonObject stage)
+                    stage["started"] = false;
+            }
+        }
+        return holders.ToDictionary(kv => kv.Key, kv => kv.Value.fleet);
     }
 
     /// <summary>An entity's cells by key: a city's own cell; a capital's centre and the six cells around it.</summary>
@@ -420,5 +476,75 @@ public static class MapRoutes
             ["to"] = Point(mx, my), ["toPhy"] = Phy(mx, my), ["startedAt"] = Now(),
             ["finishedAt"] = now.Add((now < end ? now : end) - start).ToString(TimeFormat), ["targetUsrFleetPos"] = "", ["targetEntityId"] = "",
         }));
+    }
+
+    /// <summary>
+    /// A spy from the landed mothership on the fleet named, else on the entity at the cell. Its report (UsrSpyInfo)
+    /// comes at once in a SpyInfo mail: on a fleet (spyId), a copy of its stage and ships, with the ships' ids made
+    /// their owner's own so they don't mix with the spy's, and the owner's summary (UsrInfo) the report shows; on an
+    /// entity, its CfgEntity. The answer marks the mail unread; the box and the report are fetched when read.
+    /// </summary>
+    static JsonObject Spy(State st, Account acc, Dictionary<string, string> p)
+    {
+        var mothership = Docs(acc, FleetPosType).FirstOrDefault(d => (string)d["posType"] == "Mothership");
+        if (mothership == null || (int)mothership["from"]["x"] == -1)
+            return Error("You have not landed on this planet yet.");
+        string targetId = p.GetValueOrDefault("targetUsrFleetPosId", ""), key = p.GetValueOrDefault("x", "") + "." + p.GetValueOrDefault("y", "");
+        var target = st.Accounts.Values.SelectMany(a => Docs(a, FleetPosType).Select(f => (acc: a, fleet: f)))
+            .FirstOrDefault(x => targetId != "" && (string)x.fleet["id"] == targetId && (int)x.fleet["from"]["x"] != -1);
+        var entity = Docs(acc, EntityType).FirstOrDefault(d => (string)d["planetId"] == p.GetValueOrDefault("planetId", "") && d["cells"]?[key] != null);
+        if (target.fleet == null && entity == null)
+            return Error("There is nothing to spy on there.");
+        var ga = Game(acc);
+        string id = (string)ga["id"] + "_spy" + Interlocked.Increment(ref s_Spies), expires = DateTime.UtcNow.AddDays(7).ToString(TimeFormat);
+        var info = new JsonObject
+        {
+            ["id"] = id, ["usrGameAccountId"] = (string)ga["id"], ["sendTime"] = Now(), ["expiredTime"] = expires, ["usrStageId"] = "",
+            ["cfgEntityId"] = target.fleet == null ? (string)entity["cfgEntityId"] : "", ["name"] = "", ["icon"] = "", ["allianceId"] = "",
+            ["alliance"] = "", ["spyId"] = target.fleet != null ? targetId : "", ["spyName"] = (string)ga["name"], ["usrStages"] = new JsonObject(), ["usrShips"] = new JsonObject(),
+        };
+        JsonObject owner = null;
+        if (target.fleet != null)
+        {
+            var tg = Game(target.acc);
+            info["name"] = (string)tg["name"];
+            info["icon"] = (string)tg["icon"];
+            if (tg["stageDict"]?[(string)target.fleet["fleetType"]] is JsonObject stage)
+            {
+                var copy = (JsonObject)stage.DeepClone();
+                copy["usrShipList"] = new JsonArray(((stage["usrShipList"] as JsonArray) ?? new JsonArray()).Select(s =>
+                {
+                    var ship = (JsonObject)tg["shipDict"][(string)s].DeepClone();
+                    ship["dataId"] = (string)ship["id"];
+                    info["usrShips"][(string)ship["id"]] = ship;
+                    return (JsonNode)(string)ship["id"];
+                }).ToArray());
+                copy["power"] = Power(target.acc, target.fleet);
+                info["usrStageId"] = (string)stage["id"];
+                info["usrStages"][(string)stage["id"]] = copy;
+            }
+            owner = new JsonObject
+            {
+                ["id"] = target.acc.GameAccountId, ["usrGameAccountId"] = target.acc.GameAccountId, ["name"] = (string)tg["name"],
+                ["icon"] = (string)tg["icon"], ["level"] = (int)tg["level"], ["allianceTag"] = "", ["vals"] = new JsonObject(),
+            };
+        }
+        Docs(acc, "Model.Game.UsrSpyInfo").Add(info);
+        var mail = new JsonObject
+        {
+            ["id"] = id + "_mail", ["createdAt"] = Now(), ["updatedAt"] = Now(), ["senderGameAccountId"] = "",
+            ["senderInfo"] = new JsonObject { ["id"] = "system", ["name"] = "Command", ["icon"] = "icon1", ["level"] = 1 },
+            ["recipientGameAccountId"] = (string)ga["id"], ["subject"] = "Spy Report", ["body"] = "", ["mailType"] = "SpyInfo",
+            ["mailStatus"] = "Unread", ["sendTime"] = Now(), ["expiredTime"] = expires, ["stringParam"] = id, ["integerParam"] = "",
+            ["timeParam"] = Now(), ["cfgRewardBundleId"] = "", ["thingStack"] = new JsonObject(),
+        };
+        lock (acc.Docs)
+            Docs(acc, MailType).Add(mail);
+        var unread = ga["unreadMailIds"] as JsonArray ?? new JsonArray();
+        unread.Add((string)mail["id"]);
+        var answer = Change((GameAccountType, ga, new JsonObject { ["unreadMailIds"] = unread.DeepClone() }));
+        if (owner != null)
+            ((JsonArray)answer["instructions"]).Add(new JsonObject { ["action"] = "u", ["Model.Multiplayer.UsrInfo"] = owner });
+        return answer;
     }
 }

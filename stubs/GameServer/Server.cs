@@ -179,6 +179,11 @@ public static class Server
         {
             return stage;
         }
+        var pvp = PvpRoutes.Route(st, st.BySession(ctx.Request.Cookies["session"]), path, p);
+        if (pvp != null)
+        {
+            return pvp;
+        }
         return new JsonObject();
     }
 

@@ -46,6 +46,9 @@ public static class SocialRoutes
             case "alliance/tag": return Set(st, acc, "tag", p.GetValueOrDefault("tag", ""));
             case "alliance/request_help": return RequestHelp(st, acc, p.GetValueOrDefault("positionId", ""), p.GetValueOrDefault("cfgThingId", ""));
             case "alliance/members_need_help": return MembersNeedHelp(st, acc);
+            case "alliance/help_a_member":
+                return Help(st, acc, $"{p.GetValueOrDefault("receiverId", "")}.{p.GetValueOrDefault("positionId", "")}.{p.GetValueOrDefault("cfgThingId", "")}.{p.GetValueOrDefault("level", "")}");
+            case "alliance/help_all": return Help(st, acc, null);
             case "rank/ServerMight": return PlayerRanks(st, acc.ServerId, "ServerMight", "", 0);
         }
         if (seg.Length == 3 && seg[0] == "alliance" && seg[1] == "members")
@@ -54,6 +57,15 @@ public static class SocialRoutes
             if (alliance == null) return Error("No such alliance.");
             var ids = Strings(alliance["memberList"]);
             return Docs(st.Accounts.Values.Where(a => ids.Contains(a.GameAccountId)).Select(a => (InfoType, Info(a))));
+        }
+        if (seg.Length == 3 && seg[0] == "alliance" && seg[1] == "alliance_rank_by_name")
+        {
+            var ranks = AllianceRanks(st, acc.ServerId);
+            var list = (JsonArray)ranks["instructions"];
+            foreach (var i in list.ToList())
+                if (!new[] { "name", "tag" }.Any(f => ((string)i[AllianceRankType][f]).StartsWith(seg[2], StringComparison.OrdinalIgnoreCase)))
+                    list.Remove(i);
+            return ranks;
         }
         if (seg.Length == 3 && seg[0] == "friend" && seg[1] == "user_info")
         {
@@ -212,6 +224,43 @@ public static class SocialRoutes
         newHashes.Add(hash);
         return Change((AllianceType, alliance, new JsonObject { [field] = helps }),
             (GameAccountType, ga, new JsonObject { ["helpHashes"] = newHashes }));
+    }
+
+    /// <summary>
+    /// Helps the request keyed hash, or with hash null every request of the alliance the player may help: not the
+    /// player's own, not helped by the player yet, not full. Each help is counted on the request and on the player's
+    /// helpSent, and takes CfgGame memberHelpTimeinSecond off the asker's upgrade (its statusStartAt moves back).
+    /// </summary>
+    static JsonObject Help(State st, Account acc, string hash)
+    {
+        var ga = Game(acc);
+        var (_, alliance) = FindAlliance(st, (string)ga["allianceId"] ?? "");
+        if (alliance == null) return Error("You are not in an alliance.");
+        int seconds = (int)st.Data.FirstConfig("Model.Game.CfgGame")["memberHelpTimeinSecond"];
+        var fields = new JsonObject();
+        int sent = 0;
+        foreach (string field in new[] { "buildingHelps", "researchHelps" })
+        {
+            var helps = (JsonObject)(alliance[field]?.DeepClone() ?? new JsonObject());
+            foreach (var (key, help) in helps.ToList())
+            {
+                if ((hash != null && key != hash) || (string)help["usrGameAccountId"] == acc.GameAccountId
+                    || Strings(help["helpedAccIds"]).Contains(acc.GameAccountId) || (int)help["helpReceived"] >= (int)help["helpMax"])
+                    continue;
+                help["helpReceived"] = (int)help["helpReceived"] + 1;
+                ((JsonArray)help["helpedAccIds"]).Add(acc.GameAccountId);
+                var asker = st.Accounts.Values.FirstOrDefault(a => a.GameAccountId == (string)help["usrGameAccountId"]);
+                var thing = asker == null ? null : (string)help["positionId"] != ""
+                    ? Game(asker)["buildingDict"]?[(string)help["positionId"]] : Game(asker)["thingDict"]?[(string)help["cfgThingId"]];
+                if (thing != null && (string)thing["status"] == "Upgrading")
+                    thing["statusStartAt"] = DateTime.Parse((string)thing["statusStartAt"]).ToUniversalTime().AddSeconds(-seconds).ToString(TimeFormat);
+                fields[field] = helps;
+                sent++;
+            }
+        }
+        if (sent == 0) return Error(hash == null ? "No one needs your help." : "You cannot help with this.");
+        var helpSent = new JsonObject { ["helpSent"] = ((int?)ga["helpSent"] ?? 0) + sent };
+        return Change((AllianceType, alliance, fields), (GameAccountType, ga, helpSent));
     }
 
     /// <summary>The player's alliance with its help lists, and the public summaries of those who asked.</summary>

@@ -1,4 +1,4 @@
-// Stand-in for the game server's answer to stage/update for the mining and scouting fleets (their start and stop).
+// Stand-in for the game server's answer to stage/update and stage/update_incident for the mining and scouting fleets (start, stop, incidents, haul).
 using System.Globalization;
 using System.Text.Json.Nodes;
 
@@ -7,22 +7,30 @@ namespace GameServer;
 /// <summary>
 /// A Mining or Explore fleet's stage/update sets its formation (count, cfgShipId{i}, usrShipId{i}, x/y/z{i}, stack{i})
 /// in the account's stageDict and starts it for `minutes` (startTime now, finishTime now + minutes), taking
-/// CfgGame.energyPerMiningHour AP an hour; minutes 0 stops it. Its incidents and its haul are the game server's and are
-/// not made here. The answer is a "u" instruction with the stage (and energy); null for any other path or fleet.
+/// CfgGame.energyPerMiningHour AP an hour; minutes 0 stops it. Its stage/update_incident rolls the incidents of the
+/// time gone by, one every CfgGame.miningTime seconds of the run (Incidents), and once the run is over (or byGem pays
+/// SpeedUpGemCost for the time left) brings the haul home (Finish). A surface fleet's (Offense) only sets its
+/// formation: submap/deploy starts it. The answer is a "u" instruction with the stage (and the account's changed
+/// fields); null for any other path or fleet.
 /// </summary>
 public static class StageRoutes
 {
     const string TimeFormat = "yyyy-MM-ddTHH:mm:ssZ";
+    const string RewardType = "Model.Game.UsrRewardBundle";
 
     public static JsonObject Route(State st, Account acc, string path, Dictionary<string, string> p)
     {
         string fleetType = p.GetValueOrDefault("fleetType", "");
-        if (acc == null || path != "stage/update" || !(fleetType.StartsWith("Mining") || fleetType.StartsWith("Explore")))
+        if (acc == null || (path != "stage/update" && path != "stage/update_incident") || !(fleetType.StartsWith("Mining") || fleetType.StartsWith("Explore") || fleetType.StartsWith("Offense")))
         {
             return null;
         }
         var game = acc.Docs[State.GameAccountType][0];
-        int minutes = Int(p, "minutes");
+        if (path == "stage/update_incident")
+        {
+            return Incidents(st, game, fleetType, p.GetValueOrDefault("byGem", "0") == "1");
+        }
+        int minutes = fleetType.StartsWith("Offense") ? 0 : Int(p, "minutes");
         var now = DateTime.UtcNow;
         var set = new JsonObject { ["id"] = (string)game["id"] };
         if (minutes > 0)
@@ -73,13 +81,130 @@ public static class StageRoutes
         {
             stage["startTime"] = now.ToString(TimeFormat);
             stage["finishTime"] = now.AddMinutes(minutes).ToString(TimeFormat);
-            stage["nextIncidentTime"] = now.AddMinutes(minutes).ToString(TimeFormat);
+            stage["nextIncidentTime"] = Min(now.AddSeconds(IncidentSeconds(st)), now.AddMinutes(minutes)).ToString(TimeFormat);
             stage["incidents"] = new JsonArray();
             stage["thingStack"] = new JsonObject();
+            stage["rewardBundleId"] = "";
+            foreach (var field in new[] { "money", "resource1", "resource2", "resource3" })
+                stage[field] = 0;
         }
         set["stageDict"] = new JsonObject { [fleetType] = stage.DeepClone() };
         return new JsonObject { ["instructions"] = new JsonArray(new JsonObject { ["action"] = "u", [State.GameAccountType] = set }) };
     }
+
+    /// <summary>
+    /// The incidents due by now (or the run's end), each from the current planet's miningIncidentGroups in turn: the
+    /// k-th is the group's reward incident when k x rewardChance passes a whole number, else its normal one when
+    /// k x normalChance does; a reward incident's CfgRewardBundle adds to the stage's haul. A run that is over (or
+    /// ended by gems) comes home.
+    /// </summary>
+    static JsonObject Incidents(State st, JsonObject game, string fleetType, bool byGem)
+    {
+        if (game["stageDict"]?[fleetType] is not JsonObject stage || stage["started"]?.GetValue<bool>() != true)
+        {
+            return Error("The fleet is not out.");
+        }
+        var now = DateTime.UtcNow;
+        var finish = Time(stage["finishTime"]);
+        var set = new JsonObject { ["id"] = (string)game["id"] };
+        if (byGem && finish > now)
+        {
+            double minutes = (finish - now).TotalMinutes;
+            long price = (long)Math.Ceiling(minutes * (1 - 0.5063291077162285 * Math.Atan(minutes * 0.03 + 0.05)) * 5);
+            if (Num(game["gemCount"]) < price)
+            {
+                return Error("Not enough gems.");
+            }
+            set["gemCount"] = (long)Num(game["gemCount"]) - price;
+            game["gemCount"] = (long)Num(game["gemCount"]) - price;
+            stage["finishTime"] = now.ToString(TimeFormat);
+            finish = now;
+        }
+        var planet = Config(st, "Model.Atlas.CfgPlanet", (string)game["currentPlanetId"]);
+        var groups = (planet?["miningIncidentGroups"] as JsonArray ?? new JsonArray())
+            .Select(g => Config(st, "Model.Atlas.CfgIncidentGroup", (string)g)).Where(g => g != null).ToList();
+        var incidents = (JsonArray)stage["incidents"];
+        var things = (JsonObject)stage["thingStack"];
+        var t = Time(stage["nextIncidentTime"]);
+        for (; t <= now && t < finish; t = t.AddSeconds(IncidentSeconds(st)))
+        {
+            int k = (int)Math.Round((t - Time(stage["startTime"])).TotalSeconds / IncidentSeconds(st));
+            var group = groups.Count == 0 ? null : groups[k % groups.Count];
+            var ids = group?[Crosses(k, group["rewardChance"]) ? "rewardIncidents" : Crosses(k, group["normalChance"]) ? "normalIncidents" : "none"] as JsonArray;
+            if (ids == null || ids.Count == 0)
+            {
+                continue;
+            }
+            string id = (string)ids[k % ids.Count];
+            incidents.Add(new JsonObject { ["id"] = stage["id"] + "_i" + k, ["cfgIncidentId"] = id, ["time"] = t.ToString(TimeFormat), ["win"] = true, ["usrAttackEventId"] = "" });
+            var bundle = Config(st, "Model.Game.CfgRewardBundle", (string)Config(st, "Model.Atlas.CfgIncident", id)?["rewardBundleId"]);
+            foreach (var field in new[] { "money", "resource1", "resource2", "resource3" })
+                stage[field] = Num(stage[field]) + Num(bundle?[field]);
+            foreach (var thing in bundle?["consumableList"] as JsonArray ?? new JsonArray())
+                things[(string)thing] = Num(things[(string)thing]) + 1;
+        }
+        stage["nextIncidentTime"] = Min(t, finish).ToString(TimeFormat);
+        var instructions = new JsonArray();
+        if (now >= finish)
+        {
+            Finish(game, fleetType, stage, set, instructions);
+        }
+        set["stageDict"] = new JsonObject { [fleetType] = stage.DeepClone() };
+        instructions.Add(new JsonObject { ["action"] = "u", [State.GameAccountType] = set });
+        return new JsonObject { ["instructions"] = instructions };
+    }
+
+    /// <summary>
+    /// The fleet comes home with a full hold, its ships' cargo (UsrShip.cargo x stack) of resource1 from mining or of
+    /// money from scouting, with what its incidents brought: all of it goes to the account and is given as the
+    /// stage's UsrRewardBundle.
+    /// </summary>
+    static void Finish(JsonObject game, string fleetType, JsonObject stage, JsonObject set, JsonArray instructions)
+    {
+        var ships = (JsonArray)stage["usrShipList"];
+        double cargo = 0;
+        for (int i = 0; i < ships.Count; i++)
+            cargo += Num(game["shipDict"]?[(string)ships[i]]?["cargo"]) * Num(stage["stack"]?[i]);
+        string hold = fleetType.StartsWith("Mining") ? "resource1" : "money";
+        stage[hold] = Num(stage[hold]) + cargo;
+        var reward = new JsonObject
+        {
+            ["id"] = stage["id"] + "_r" + DateTime.UtcNow.Ticks, ["usrGameAccountId"] = (string)game["id"], ["name"] = fleetType,
+            ["planetId"] = (string)game["currentPlanetId"], ["score"] = 0, ["cfgStageId"] = "", ["usrStageId"] = (string)stage["id"],
+            ["consumableList"] = new JsonArray(), ["itemList"] = new JsonArray(), ["equipmentList"] = new JsonArray(), ["modifierList"] = new JsonArray(),
+        };
+        foreach (var field in new[] { "money", "resource1", "resource2", "resource3" })
+        {
+            reward[field] = Num(stage[field]);
+            set[field] = Num(game[field]) + Num(stage[field]);
+            game[field] = Num(game[field]) + Num(stage[field]);
+        }
+        var consumables = (JsonObject)game["consumableDict"];
+        foreach (var kv in (JsonObject)stage["thingStack"])
+        {
+            consumables[kv.Key] = Num(consumables[kv.Key]) + Num(kv.Value);
+            for (int i = 0; i < Num(kv.Value); i++)
+                ((JsonArray)reward["consumableList"]).Add(kv.Key);
+        }
+        set["consumableDict"] = consumables.DeepClone();
+        stage["started"] = false;
+        stage["rewardBundleId"] = (string)reward["id"];
+        instructions.Add(new JsonObject { ["action"] = "u", [RewardType] = reward });
+    }
+
+    /// <summary>Whether the k-th incident's share of a chance passes a whole number: 0.5 gives every other one.</summary>
+    static bool Crosses(int k, JsonNode chance) => Math.Floor(k * Num(chance)) > Math.Floor((k - 1) * Num(chance));
+
+    static double IncidentSeconds(State st) => Math.Max(1, Num(st.Data.FirstConfig("Model.Game.CfgGame")?["miningTime"]));
+
+    static JsonObject Config(State st, string type, string id) =>
+        id == null ? null : st.Data.ConfigDocs(type).Select(e => e.doc).FirstOrDefault(d => (string)d["dataId"] == id);
+
+    static JsonObject Error(string error) => new JsonObject { ["instructions"] = new JsonArray(), ["error"] = error };
+
+    static DateTime Time(JsonNode n) => DateTime.Parse((string)n, null, DateTimeStyles.AdjustToUniversal);
+
+    static DateTime Min(DateTime a, DateTime b) => a < b ? a : b;
 
     static double Num(JsonNode n) => n == null ? 0 : double.Parse(n.ToJsonString(), CultureInfo.InvariantCulture);
 

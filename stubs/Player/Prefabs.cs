@@ -75,6 +75,13 @@ namespace PlayerHost
             // a view's prefab, or a prefab named after the script it holds (05_Prefabs/Global/NameGenerator)
             if (!s_ViewsByPath.TryGetValue(path, out view) && name.Length > 0) view = s_Game.GetType(name);
             if (view == null && s_Plain.ContainsKey(path)) return Plain(path, name);
+            if (view == null && path.StartsWith("05_Prefabs/Battlescenes/"))
+            {
+                // a battle scene holds the plane the fleet map's ships are dragged over (UIDragDropItemFleet finds it by its tag)
+                var battleScene = new GameObject(name);
+                Child(battleScene, "dragdrop plane").tag = "dragdrop_plane";
+                return battleScene;
+            }
             if (view == null || !typeof(MonoBehaviour).IsAssignableFrom(view))
                 // any other prefab of the game's prefab folder is a blank object; another missing asset is null
                 return path.StartsWith("05_Prefabs/") ? new GameObject(name) : null;
@@ -97,6 +104,8 @@ namespace PlayerHost
             ["05_Prefabs/UI/Battle/panel battle control"] = new (string, Func<object>)[] { ("cameraOffsets", () => new[] { new Vector3(0, 7.5f, 0), new Vector3(0, 15f, -7.5f) }) },
             // The warp effects' places, one per effect of the longer list (BattleIntroCutsceneView.Start, by effect index).
             ["05_Prefabs/Battle/battle intro cutscene"] = new (string, Func<object>)[] { ("wrapEffectPosition", () => new Vector3[2]), ("wrapEffectRotation", () => new Vector3[2]) },
+            // A fleet group's model places for each formation, one per ship of the largest stack a slot holds (FleetModelView.UpdateAvatar, by ship index).
+            ["05_Prefabs/UI/Battle/fleet model"] = new (string, Func<object>)[] { ("form1", () => new Vector3[10]), ("form2", () => new Vector3[10]), ("form3", () => new Vector3[10]) },
         };
 
         // Views a prefab holds that no field of its script names, as the prefab lays them out: the view, the field
@@ -671,6 +680,14 @@ namespace PlayerHost
             if (ft == typeof(Transform))
             {
                 f.SetValue(c, Child(owner, f.Name).transform);
+                return;
+            }
+            if (ft == typeof(Object))
+            {
+                // a prefab the script clones (a tree's node or link): a blank sprite
+                var prefab = Child(owner, f.Name);
+                Add(prefab, typeof(UISprite));
+                f.SetValue(c, prefab);
                 return;
             }
             if (!typeof(Component).IsAssignableFrom(ft) || ft.IsAbstract) return;

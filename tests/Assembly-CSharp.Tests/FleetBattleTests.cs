@@ -11,8 +11,8 @@ using UnityEngine;
 using Xunit;
 
 // Jobs 21-24, fleets and battle: the defense formation, the mining fleets, choosing a stage, and the battle it starts.
-// The new account holds an Offense1 formation (cv1 x10, ds1 x3) and a Defense1 one (ds1 x3), and stage s1 on Terra
-// Nova is two pirate carriers (npc_cv1 x4 each).
+// The new account holds an Offense1 formation (cv1 x10, ds1 x3), a Defense1 one (ds1 x3), a Mining1 one (bs1) and an
+// Explore1 one (cv1 x5), and stage s1 on Terra Nova is two pirate carriers (npc_cv1 x4 each).
 public class FleetBattleTests
 {
     // Job 21: HQ > Defense shows the defense formation's power and troops; Ok deploys it with stage/update.
@@ -28,27 +28,52 @@ public class FleetBattleTests
     }
 
     // Job 22: HQ > Mining lists the two mining fleets, empty (power 0) and idle. Mining Fleet I (its formation stored on
-    // the account: one battleship) is edited and deployed for the default 4 hours (stage/update minutes=240, 40 AP);
-    // its button then shows it under way, and Cancel > Yes stops it (stage/update minutes=0).
-    // (The "started" notice finds no label in the stand-in's blank "panel notice" pool prefab, which ends the deploy
-    // callback before it closes the panels, so they are closed here by hand.)
+    // the account: one battleship) is edited and deployed for one hour (stage/update minutes=60, 10 AP), which closes
+    // the panels. CfgGame.miningTime (10 s in the stand-in's data) later the client asks for its incidents
+    // (stage/update_incident): Terra Nova's first is an ion storm, shown by the fleet's Status. Finishing it with gems
+    // (137 for the hour left) brings the haul home: the battleship's 200 cargo of resource1 ("Energy"). Scouting Fleet I
+    // (five carriers) is deployed for the default 4 hours and stopped: Cancel > Yes (stage/update minutes=0).
     [Fact]
-    public void MiningFleetIsDeployedAndStopped()
+    public void MiningFleetIsDeployedHasAnIncidentAndBringsItsHaul()
     {
         var r = PlayerSession.Play("Lupus", "click btnZoom", "click btnOpen#1", "click \"icon button(Clone)#5\"", "screen",
-            "click btnFleetViews0/btnEdit", "click btnOk", "click btnDeploy", "wait 1", "click btnClose", "click btnBack", "screen",
-            "click btnFleetViews0/btnCancel", "click \"Button(Clone)\"", "wait 1", "screen");
+            "click btnFleetViews0/btnEdit", "click btnOk", "click slider/btnMinus", "click slider/btnMinus", "click slider/btnMinus",
+            "click btnDeploy", "screen", "wait 12",
+            "click btnOpen#1", "click \"icon button(Clone)#5\"", "screen", "click btnFleetViews0/btnStatus", "screen",
+            "click \"panel mining(Clone)/btnClose\"", "click \"panel fleet(Clone)/btnClose\"",
+            "click btnSpeedUp", "screen", "click btnFinishBuilding", "wait 1", "screen", "click btnNext", "wait 2",
+            "click btnOpen#1", "click \"icon button(Clone)#6\"", "click btnFleetViews0/btnEdit", "click btnOk", "click btnDeploy", "wait 1",
+            "click btnOpen#1", "click \"icon button(Clone)#6\"", "screen", "click btnFleetViews0/btnCancel", "click \"Button(Clone)\"", "wait 1", "screen");
         string o = r.Output, s = r.LastScreen;
         Assert.Contains("panel fleet(Clone)/lblTitle: label \"Mining Fleets\"", o);
-        Assert.Contains("panel fleet(Clone)/btnFleetViews0/lblFleetName: label \"Mining Fleet I\"", o);
         Assert.Contains("panel fleet(Clone)/btnFleetViews1/lblFleetName: label \"Mining Fleet II\"", o);
         Assert.Contains("panel fleet(Clone)/btnFleetViews0/btnCancel: button (disabled)", o);
-        Assert.Contains(r.Requests, q => q.StartsWith("POST /stage/update refillFleet=1&fleetType=Mining1&desc=Mining Fleet I&minutes=240&count=1&x0=0&y0=0&z0=2&cfgShipId0=bs1&usrShipId0=bs1&stack0=1"));
-        Assert.Contains("panel main top(Clone)/anAp: label \"160\"", o);                    // 200 - 4 h x 10
+        Assert.Contains(r.Requests, q => q.StartsWith("POST /stage/update refillFleet=1&fleetType=Mining1&desc=Mining Fleet I&minutes=60&count=1&x0=0&y0=0&z0=2&cfgShipId0=bs1&usrShipId0=bs1&stack0=1"));
+        // the deploy closes the confirmation, the setup and the fleet list, and says so on the top bar
+        string deployed = o.Substring(o.IndexOf("> click btnDeploy"), o.IndexOf("> wait 12") - o.IndexOf("> click btnDeploy"));
+        Assert.DoesNotContain("panel fleet setup(Clone)", deployed);
+        Assert.DoesNotContain("panel fleet(Clone)", deployed);
+        Assert.Contains("noticeRoot/000001/lblNotice: label \"Operation of Mining Fleet I started.\"", deployed);
+        Assert.Contains("panel main top(Clone)/anAp: label \"190\"", deployed);                    // 200 - 1 h x 10
+        Assert.Contains("progressRoot/panel progress(Clone)/lblTitle: label \"Mining...\"", deployed);
         Assert.Contains("panel fleet(Clone)/btnFleetViews0/lblPower: label \"100\"", o);
-        Assert.Matches("btnFleetViews0/lblTimeToFinish: label \"03:59:5[0-9]\"", o);
+        Assert.Matches("btnFleetViews0/lblTimeToFinish: label \"00:59:[0-9][0-9]\"", o);
+        Assert.Contains(r.Requests, q => q.StartsWith("POST /stage/update_incident fleetType=Mining1&cfgConsumableId=&stack=0&byGem=0"));
+        Assert.Contains("panel mining(Clone)/lblTitle: label \"Mining Fleet I\"", o);
+        Assert.Contains("incidentRowViews0/lblDesc: label \"An ion storm slowed the drills.\"", o);
+        Assert.Contains("panel accelerate(Clone)/lblGemCount: label \"137\"", o);                  // SpeedUpGemCost(60 min)
+        Assert.Contains(r.Requests, q => q.StartsWith("POST /stage/update_incident fleetType=Mining1&cfgConsumableId=&stack=0&byGem=1"));
+        Assert.Contains("panel rewards(Clone)/lblYouHaveGot: label \"Mining Finished. You've got:\"", o);
+        Assert.Contains("iapItemEntryViewList0/lblAmount: label \"x 200\"", o);
+        Assert.Contains("noticeRoot/000002/lblNotice: label \"Operation of Mining Fleet I finished.\"", o);
+        Assert.Contains("panel main top(Clone)/anResource1: label \"2200\"", o);
+        Assert.Contains("panel main top(Clone)/lblGemAmount: label \"63\"", o);
+
+        Assert.Contains(r.Requests, q => q.StartsWith("POST /stage/update refillFleet=1&fleetType=Explore1&desc=Scouting Fleet I&minutes=240&count=1&x0=0&y0=0&z0=2&cfgShipId0=cv1&usrShipId0=cv1&stack0=5"));
+        Assert.Contains("panel fleet(Clone)/btnFleetViews0/lblFleetName: label \"Scouting Fleet I\"", o);
         Assert.Matches(new System.Text.RegularExpressions.Regex("btnFleetViews0/btnStatus: button\r?$", System.Text.RegularExpressions.RegexOptions.Multiline), o);
-        Assert.Contains(r.Requests, q => q.StartsWith("POST /stage/update refillFleet=1&fleetType=Mining1&desc=&minutes=0&count=0"));
+        Assert.Contains(r.Requests, q => q.StartsWith("POST /stage/update refillFleet=1&fleetType=Explore1&desc=&minutes=0&count=0"));
+        Assert.Contains("noticeRoot/000004/lblNotice: label \"Operation of Scouting Fleet I aborted.\"", s);
         Assert.Contains("panel fleet(Clone)/btnFleetViews0/btnCancel: button (disabled)", s);
         Assert.Contains("panel fleet(Clone)/btnFleetViews0/btnStatus: button (disabled)", s);
     }
@@ -226,6 +251,31 @@ public class FleetBattleTests
             b = lost.teamBList[0];
             a.ApplyDamage(b, a.currentHp, 100, 0, false);
             Assert.Equal(GameState.Defeat, lost.gameState);
+        }
+
+        // A mining or scouting stage under way shows the share of its time gone by and the rest counted down (minutes,
+        // then h:mm:ss); one not started, or past its finish, shows neither.
+        [Fact]
+        public void ExpeditionProgressIsTheShareOfItsTimeGoneBy()
+        {
+            var now = Service.TimeService.EstimatedServerTime();
+            var stage = new Model.Battle.UsrStage { stageType = FleetType.Mining1, started = true, startTime = now.AddMinutes(-15), finishTime = now.AddMinutes(45) };
+            stage.Update();
+            Assert.Equal(45, stage.minutesToFinish, 1);
+            Assert.Equal(0.25f, stage.progress, 2);
+            Assert.Matches("^00:4[45]:[0-9][0-9]$", stage.timeToFinish);
+
+            stage.finishTime = now.AddMinutes(-1);                  // over: the client asks the server for the haul
+            stage.Update();
+            Assert.Equal(0, stage.minutesToFinish);
+            Assert.Equal(0f, stage.progress);
+            Assert.Equal(string.Empty, stage.timeToFinish);
+
+            stage.finishTime = now.AddMinutes(45);
+            stage.started = false;                                  // stopped
+            stage.Update();
+            Assert.Equal(0f, stage.progress);
+            Assert.Equal(string.Empty, stage.timeToFinish);
         }
 
         // Fleet power counts each slot's ship power by its share of the troop count (integer division); the

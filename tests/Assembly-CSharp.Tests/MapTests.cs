@@ -8,8 +8,8 @@ using Xunit;
 
 // Jobs 25-27, the galaxy map and the planet surface: travel to another planet from the galaxy map (25), land the
 // mothership on the current planet's surface and act on it (26: the capital's and the city's panels, a trade that
-// sends a fleet, its recall); smuggling runs (27) have no opener in the code, so only their rules
-// are tested.
+// sends a fleet, its recall, and with two commanders a spy and an attack on a city one of them holds); smuggling runs
+// (27) have no opener in the code, so only their rules are tested.
 public class MapTests
 {
     // Job 25: Home's map button opens the galaxy; tapping the second planet (Kepler Station) opens its bar, whose first
@@ -58,6 +58,41 @@ public class MapTests
         Assert.Contains(r.Requests, q => q.StartsWith("POST /submap/recall fleetType=Offense2&"));
         Assert.Contains("fleetEntryViewList1/lblName: label \"Offense Fleet II\"", r.LastScreen);
         Assert.Contains("fleetEntryViewList1/btnRecall: button", r.LastScreen);
+        Assert.DoesNotContain("Exception", r.Output);
+    }
+
+    // Job 26, two commanders on one surface: Holder sends a battleship to trade at Frontier City and holds it once there
+    // (11 s at fleetSpd 100). Raider lands after: the city's panel names Holder's fleet as its occupier, so Scout shows
+    // and Attack is enabled. The spy (submap/spy at the city's cell, on Holder's fleet) brings a Spy Report mail whose
+    // report shows that fleet; the attack sends a battleship and a carrier (power 110 against 100) at the city, and once
+    // there Raider's fleet holds it. (Raider then calls it back, which frees the city for the trade test.)
+    [Fact]
+    public void SpiesOnAndTakesACityAnotherCommanderHolds()
+    {
+        var a = PlayerSession.Play("Holder", "click btnMap", "click btnLand", "click btnQuestAid", "click btnQuestAid",
+            "click \"Button(Clone)\"", "click \"submap building002\"", "click btnTrade", "click \"btnShipDeployViewList0/slider/btnAdd\"",
+            "click btnDeploy", "wait 11");
+        Assert.Contains(a.Requests, q => q.StartsWith("POST /submap/deploy fleetType=Offense2&targetUsrFleetPosId=&targetEntityId=") && q.Contains("_p1_city1&"));
+        var r = PlayerSession.Play("Raider", "click btnMap", "click btnLand", "click btnQuestAid", "click btnQuestAid",
+            "click \"Button(Clone)\"", "click \"submap building002\"", "screen", "click btnScout", "click \"Button(Clone)\"",
+            "click btnAttack", "click \"btnShipDeployViewList0/slider/btnAdd\"", "click btnTroop", "click \"btnShipDeployViewList0/slider/btnAdd\"",
+            "click btnDeploy", "click btnHome", "click btnMail", "click \"panel attack events(Clone)/btnMail\"", "click mailViews0/btnDetail",
+            "screen", "click \"panel enemy encountered submap(Clone)/btnClose\"", "click \"panel attack events(Clone)/btnClose\"", "wait 11",
+            "click btnLand", "click \"submap building002\"", "screen", "click bgNBtnClose", "click btnManageFleet", "click btnRecall");
+        Assert.Contains("panel city detail(Clone)/objOccupier/lblOccupier: label \"Occupier: Holder (Offense Fleet II)\"", r.Output);
+        Assert.Contains("panel city detail(Clone)/btnScout: button", r.Output);
+        Assert.Matches("panel city detail\\(Clone\\)/btnAttack: button\r?\n", r.Output);
+        Assert.Contains(r.Requests, q => q.StartsWith("POST /submap/spy planetId=p1&x=3&y=6&targetUsrFleetPosId=") && q.Contains("_Offense2&"));
+        Assert.Contains(r.Requests, q => q.StartsWith("GET /usrdoc/Model.Game.UsrSpyInfo/"));
+        Assert.Contains("panel attack events(Clone)/Scroll View/mailGrid/mailViews0/lblTitle: label \"Spy Report\"", r.Output);
+        Assert.Contains("panel enemy encountered submap(Clone)/lblName: label \"Holder (Offense Fleet II)\"", r.Output);
+        Assert.Contains("panel enemy encountered submap(Clone)/lblPower: label \"Power 100\"", r.Output);
+        Assert.Contains(r.Requests, q => q.StartsWith("POST /stage/update refillFleet=1&fleetType=Offense2&")
+            && q.Contains("&cfgShipId0=bs1&usrShipId0=bs1&stack0=1&") && q.Contains("&cfgShipId1=cv1&usrShipId1=cv1&stack1=1&"));
+        Assert.Contains(r.Requests, q => q.StartsWith("POST /submap/deploy fleetType=Offense2&targetUsrFleetPosId=&targetEntityId=") && q.Contains("_p1_city1&"));
+        Assert.Contains("panel city detail(Clone)/objOccupier/lblOccupier: label \"Occupier: Raider (Offense Fleet II)\"", r.LastScreen);
+        Assert.Contains("panel city detail(Clone)/btnAttack: button (disabled)", r.LastScreen);
+        Assert.Contains(r.Requests, q => q.StartsWith("POST /submap/recall fleetType=Offense2&"));
         Assert.DoesNotContain("Exception", r.Output);
     }
 
@@ -230,6 +265,34 @@ public class MapTests
             var pos3 = new Model.SubMap.UsrFleetPos { id = "m16fleets_Offense3", usrGameAccountId = acc.id, fleetType = FleetType.Offense3 };
             RepositoryDao<Model.SubMap.UsrFleetPos>.AddToRepository(pos3.repoId, pos3);
             Assert.Equal(FleetType.None, GameAccountService.GetAvailableOffenseFleetType());
+        }
+
+        // Job 26: an attack or a landing reaches submapDeployRange cells, counted in hex steps: opposite-sign deltas give the
+        // larger one, same signs their sum. A cell is ours when our fleet is the first on it (or our alliance holds it),
+        // another's when no stage is left on it and another's fleet holds it; an empty one has no stage, fleet or alliance.
+        [Fact]
+        public void TheReachIsCountedInHexStepsAndACellIsHeldByItsFirstFleet()
+        {
+            var home = new Gamelogic.Grids2.GridPoint2(4, 7);
+            Assert.Equal(1, DynamicMap.EuclideanDistance(home, new Gamelogic.Grids2.GridPoint2(3, 8)));   // North-west
+            Assert.Equal(2, DynamicMap.EuclideanDistance(home, new Gamelogic.Grids2.GridPoint2(3, 6)));
+            Assert.Equal(3, DynamicMap.EuclideanDistance(home, new Gamelogic.Grids2.GridPoint2(7, 4)));
+            Assert.Equal(4, DynamicMap.EuclideanDistance(home, new Gamelogic.Grids2.GridPoint2(2, 5)));
+
+            foreach (var (id, owner) in new[] { ("m16mine", "m16me"), ("m16theirs", "m16them") })
+            {
+                var pos = new Model.SubMap.UsrFleetPos { id = id, usrGameAccountId = owner };
+                RepositoryDao<Model.SubMap.UsrFleetPos>.AddToRepository(pos.repoId, pos);
+            }
+            Model.SubMap.UsrCell Cell(string allianceId, int stages, params string[] fleets) =>
+                new Model.SubMap.UsrCell { allianceId = allianceId, stageCount = stages, usrFleetPosIds = fleets.ToList() };
+            Assert.True(Cell("", 0, "m16mine").IsConqueredByUs("", "m16me"));
+            Assert.False(Cell("", 0, "m16theirs", "m16mine").IsConqueredByUs("", "m16me"));
+            Assert.True(Cell("", 0, "m16theirs").IsConqueredByOther("", "m16me"));
+            Assert.False(Cell("", 1, "m16theirs").IsConqueredByOther("", "m16me"));
+            Assert.True(Cell("al16", 0, "m16theirs").IsConqueredByUs("al16", "m16me"));
+            Assert.True(Cell("", 0).IsEmptied());
+            Assert.False(Cell("al16", 0).IsEmptied());
         }
 
         // Job 27: a smuggling run costs ceil(distance x energyPerTravelUnit) AP, without the travel bonus, and takes the

@@ -72,45 +72,70 @@ public class AllianceManageTests
     }
 }
 
-// Job 36: a member's upgrade under way offers Help; asking puts it on the alliance's help list, so the top bar's
-// alliance help button shows (the count stays 0: the player's own request is not one to answer); the button asks for
-// the members who need help and lists the request, with Help and Help All off for one's own.
-public class AllianceHelpTests
+// Jobs 32, 33, 36 and 37 with two players. Altair writes a line to the world chat, creates an alliance and asks it
+// for help with an upgrade (its own request is not one to answer: count 0, Help and Help All off). Vega finds the
+// alliance by name and joins it (it approves on its own), helps Altair's request (1 of 5, Help off, nothing left to
+// answer), which takes CfgGame memberHelpTimeinSecond (60 s) off Altair's upgrade; opens Altair's info from the
+// chat line; and sees the alliance first on the might board (two members), and itself on the player board.
+public class TwoPlayersChatHelpInfoBoardsTests
 {
     [Fact]
-    public void MemberAsksTheAllianceForHelpWithAnUpgrade()
+    public void MemberHelpsAnotherOpensItsInfoFromChatAndSeesTheAllianceBoard()
     {
-        var r = PlayerSession.Play("Helper", "click btnAlliance", "click btnCreate", "type inputName Samaritans",
-            "click \"panel create alliance(Clone)/btnCreate\"", "click btnZoom", "click btnOpen#1", "click \"icon button(Clone)#2\"",
-            "click btnBuild", "screen", "click btnHelp", "screen", "click btnAllianceHelp", "screen");
-        Assert.Contains("progressRoot/panel progress(Clone)/btnHelp: button", r.Output);
-        Assert.Contains(r.Requests, q => q.StartsWith("POST /alliance/request_help positionId=p1&cfgThingId=hq&"));
-        Assert.Contains(r.Requests, q => q.StartsWith("GET /alliance/members_need_help"));
-        string s = r.LastScreen;
+        var a = PlayerSession.Play("Altair", "type input Hi_all_from_Altair", "click btnSend", "screen",
+            "click btnAlliance", "click btnCreate", "type inputName Lyrae", "click \"panel create alliance(Clone)/btnCreate\"",
+            "click btnZoom", "click btnOpen#1", "click \"icon button(Clone)#2\"", "click btnBuild", "screen", "click btnHelp",
+            "click btnAllianceHelp", "screen");
+        lock (PlayerSession.Server.Chats)
+        {
+            Assert.Contains(PlayerSession.Server.Chats, c => (string)c["senderName"] == "Altair"
+                && (string)c["targetId"] == "server_1" && (string)c["message"] == "Hi_all_from_Altair");
+        }
+        Assert.Contains("panel chat main(Clone)/lblLastMessage: label \"Hi_all_from_Altair\"", a.Output);
+        Assert.Contains("progressRoot/panel progress(Clone)/btnHelp: button", a.Output);
+        Assert.Contains(a.Requests, q => q.StartsWith("POST /alliance/request_help positionId=p1&cfgThingId=hq&"));
+        Assert.Contains(a.Requests, q => q.StartsWith("GET /alliance/members_need_help"));
+        string s = a.LastScreen;
         Assert.Contains("panel main top(Clone)/memberHelp/lblCount: label \"0\"", s);
-        Assert.Contains("memberHelpRowViewList0/lblName: label \"Helper\"", s);
+        Assert.Contains("memberHelpRowViewList0/lblName: label \"Altair\"", s);
         Assert.Contains("memberHelpRowViewList0/lblDesc: label \"Build: Lv 2 Headquarters\"", s);
         Assert.Contains("memberHelpRowViewList0/lblHelpCount: label \"0/5\"", s);
         Assert.Contains("memberHelpRowViewList0/btnHelp: button (disabled)", s);
         Assert.Contains("panel member helps(Clone)/btnHelpAll: button (disabled)", s);
-    }
-}
 
-// Job 37: the leaderboard button asks for the alliances by might and opens the board; Player Might asks for the
-// players by might and lists them in rank rows, the player's own rank at the foot.
-public class LeaderboardTests
-{
-    [Fact]
-    public void AllianceAndPlayerMightBoards()
-    {
-        var r = PlayerSession.Play("Saiph", "click btnAllianceLeaderboard", "screen", "click btnPlayerMight", "wait 1", "screen");
-        Assert.Contains("panel alliance leaderboard(Clone)/btnAllianceMight: button", r.Output);
-        Assert.Contains("panel alliance leaderboard(Clone)/btnPlayerMight: button", r.Output);
-        Assert.Contains(r.Requests, q => q.StartsWith("GET /alliance/alliance_rank_by_might"));
-        Assert.Contains(r.Requests, q => q.StartsWith("GET /rank/ServerMight"));
-        string s = r.LastScreen;
+        var altair = PlayerSession.Server.Accounts.Values.Single(x => x.Name == "Altair");
+        var game = altair.Docs[GameServer.State.GameAccountType][0];
+        string allianceId = (string)game["allianceId"];
+        var b = PlayerSession.Play("Vega", "click btnAlliance", "click btnJoin", "type \"panel join alliance(Clone)/input\" Lyrae",
+            "click \"panel join alliance(Clone)/btnSearch\"", "click allianceEntryViewList0/btnApply", "click btnAllianceHelp",
+            "screen", "click memberHelpRowViewList0/btnHelp", "wait 1", "screen", "click btnLog", "click chatMessagesWorld0/btnPlayer",
+            "wait 1", "screen", "click btnAllianceLeaderboard", "screen", "click btnPlayerMight", "wait 1", "screen");
+        Assert.Contains(b.Requests, q => q.StartsWith("GET /alliance/alliance_rank_by_name/Lyrae"));
+        Assert.Contains(b.Requests, q => q.StartsWith("POST /alliance/join allianceId=" + allianceId + "&"));
+        string help = b.Output.Substring(b.Output.IndexOf("> click memberHelpRowViewList0/btnHelp", StringComparison.Ordinal));
+        Assert.Contains("panel member helps(Clone)/btnHelpAll: button\n", b.Output.Substring(0, b.Output.Length - help.Length));
+        Assert.Contains(b.Requests, q => q.StartsWith("POST /alliance/help_a_member receiverId=" + altair.GameAccountId + "&positionId=p1&cfgThingId=hq&level=2&"));
+        Assert.Contains("memberHelpRowViewList0/lblName: label \"Altair\"", help);
+        Assert.Contains("memberHelpRowViewList0/lblHelpCount: label \"1/5\"", help);
+        Assert.Contains("memberHelpRowViewList0/btnHelp: button (disabled)", help);
+        Assert.Contains("panel member helps(Clone)/lblHelpReward: label \"Rewards for help 1/10\"", help);
+        Assert.Contains("panel main top(Clone)/memberHelp/lblCount: label \"0\"", help);
+        // The stand-in took the help's 60 s off Altair's upgrade: it now started a minute before Altair asked.
+        var request = PlayerSession.Server.Accounts.Values.SelectMany(x => x.Docs.GetValueOrDefault("Model.Multiplayer.UsrAlliance") ?? new())
+            .Single(d => (string)d["id"] == allianceId)["buildingHelps"].AsObject().Single().Value;
+        Assert.Equal(1, (int)request["helpReceived"]);
+        Assert.True(DateTime.Parse((string)game["buildingDict"]["p1"]["statusStartAt"]) <= DateTime.Parse((string)request["createdAt"]).AddSeconds(-60));
+
+        Assert.Contains(b.Requests, q => q.StartsWith("GET /friend/user_info/" + altair.GameAccountId + " "));
+        Assert.Contains("panel usr info from chat(Clone)/lblName: label \"Altair\"", b.Output);
+        Assert.Contains(b.Requests, q => q.StartsWith("GET /alliance/alliance_rank_by_might"));
+        Assert.Contains("panel alliance leaderboard(Clone)/Scroll View/grid/allianceEntryViewList0/lblName: label \"Lyrae\"", b.Output);
+        Assert.Contains("panel alliance leaderboard(Clone)/Scroll View/grid/allianceEntryViewList0/lblPlayerCount: label \"2/30\"", b.Output);
+        Assert.Contains("panel alliance leaderboard(Clone)/Scroll View/grid/allianceEntryViewList0/lblBtnText: label \"Joined\"", b.Output);
+        Assert.Contains(b.Requests, q => q.StartsWith("GET /rank/ServerMight"));
+        s = b.LastScreen;
         Assert.Contains("panel alliance leaderboard(Clone)/Scroll View/gridPlayers/playerRankViewList0/lblScoreName: label \"Might\"", s);
-        Assert.Contains("panel alliance leaderboard(Clone)/myRank/lblName: label \"Saiph\"", s);
+        Assert.Contains("panel alliance leaderboard(Clone)/myRank/lblName: label \"Vega\"", s);
         Assert.Contains("panel alliance leaderboard(Clone)/myRank/lblScore: label \"140\"", s);
     }
 }
@@ -178,6 +203,38 @@ public class ProfileAllianceRanksEventsRuleTests
         Assert.Equal(MemberType.None, Service.AllianceService.GetMemberType("m17_lead", "m17_nowhere"));
         Assert.Equal("battle_icon_bs1", Service.AllianceService.GetMemberTypeIcon(MemberType.Leader));
         Assert.Equal(string.Empty, Service.AllianceService.GetMemberTypeIcon(MemberType.None));
+    }
+
+    // Job 36: a help row offers Help for another member's request that this account has not helped yet and that is not
+    // full; its count is the helps received over the most it takes.
+    [Fact]
+    public void HelpRowOffersHelpOnlyForAnothersOpenRequest()
+    {
+        InProcess.UseServer("http://127.0.0.1:1");
+        var me = new Model.Game.UsrGameAccount { id = "h17_me", playerId = "p_h17", allianceId = "h17_alli", helpHashes = new List<string>() };
+        var ua = new Model.Selreza.UsrAccount { id = "u_h17", usrGameAccountId = me.id };
+        RepositoryDao<Model.Selreza.UsrAccount>.AddToRepository(ua.repoId, ua);
+        RepositoryDao<Model.Game.UsrGameAccount>.AddToRepository(me.repoId, me);
+        UnityEngine.PlayerPrefs.SetString(Constant.Url() + "uid", ua.id);
+        var alli = new UsrAlliance { id = "h17_alli", leader = "h17_other", officerList = new List<string>(), memberList = new List<string> { "h17_other", me.id },
+            buildingHelps = new Dictionary<string, AllianceHelp>(), researchHelps = new Dictionary<string, AllianceHelp>() };
+        RepositoryDao<UsrAlliance>.AddToRepository(alli.repoId, alli);
+        RepositoryDao<Model.Item.CfgThing>.AddToRepository("h17_lab", new Model.Item.CfgThing { dataId = "h17_lab", name = "Lab" });
+        var other = new UsrInfo { id = "h17_other", usrGameAccountId = "h17_other", allianceId = "h17_alli", name = "Other", icon = "icon1" };
+
+        bool Offered(string asker, int received, params string[] helped)
+        {
+            var help = new AllianceHelp { usrGameAccountId = asker, positionId = "", cfgThingId = "h17_lab", level = 3, helpMax = 5, helpReceived = received, helpedAccIds = helped };
+            var row = new ViewModel.MemberHelpRowVM();
+            row.UpdateContent(new ViewModel.MemberHelpRowVM.Parameters { usrInfo = other, allianceHelp = help });
+            Assert.Equal(received + "/5", row.helpCount);
+            Assert.Matches("^Research: [Ll]v 3 Lab$", row.desc);    // "lv" is localized once the language loads
+            return row.helpEnabled;
+        }
+        Assert.True(Offered("h17_other", 4));
+        Assert.False(Offered("h17_other", 5));                 // full
+        Assert.False(Offered("h17_other", 1, me.id));          // helped already
+        Assert.False(Offered(me.id, 0));                       // one's own
     }
 
     // Job 37: a planet's board holds the all-planet ranks of that planet and period, ranks 0 to 49, in rank order;

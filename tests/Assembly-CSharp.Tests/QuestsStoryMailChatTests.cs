@@ -59,19 +59,8 @@ public class QuestsStoryMailChatTests
         Assert.DoesNotContain("mailGrid/mailViews0/lblTitle", r.LastScreen);
     }
 
-    // Job 32: a line typed into Home's chat goes to the server's world channel through the websocket and comes back
-    // to the chat as its last message.
-    [Fact]
-    public void ChatLineGoesToTheWorldChannelAndComesBack()
-    {
-        var r = PlayerSession.Play("Chatter", "type input Hi_all_from_Chatter", "click btnSend", "screen");
-        lock (PlayerSession.Server.Chats)
-        {
-            Assert.Contains(PlayerSession.Server.Chats, c => (string)c["senderName"] == "Chatter"
-                && (string)c["targetId"] == "server_1" && (string)c["message"] == "Hi_all_from_Chatter");
-        }
-        Assert.Contains("panel chat main(Clone)/lblLastMessage: label \"Hi_all_from_Chatter\"", r.LastScreen);
-    }
+    // Job 32: the chat line sent to the world channel and read by another player is in
+    // TwoPlayersChatHelpInfoBoardsTests (ProfileAllianceRanksEventsTests.cs).
 
     // ---- the rules, in-process ----
     [Collection("Unity engine")]

@@ -4,7 +4,7 @@ namespace Model {
 	/// PlayerPrefs). The numbers matter: OffenseN is N, because IsFleetLocked and FleetEntryVM take
 	/// value - 1 as the ground fleet count needed; Mining1 comes right after Defense6 and the mining
 	/// fleets count up one by one (AutoPlayVM steps to the next with ++); StoryBattle and every
-	/// type after it leave team B fixed (FleetMapVM).
+	/// type after it have no team B on the fleet map (FleetMapVM): only Offense fleets face an enemy there.
 	/// </summary>
 	public enum FleetType {
 		None = 0,
@@ -16,26 +16,26 @@ namespace Model {
 		Offense5 = 5,
 		Offense6 = 6,
 
-		Defense1 = 7,
-		Defense6 = 12,
+		StoryBattle = 7,
 
-		Mining1 = 13,
-		Mining2 = 14,
-		Mining3 = 15,
-		Mining4 = 16,
-		Mining5 = 17,
-		Mining6 = 18,
+		Defense1 = 8,
+		Defense6 = 13,
 
-		Explore1 = 19,
-		Explore2 = 20,
-		Explore3 = 21,
-		Explore4 = 22,
-		Explore5 = 23,
-		Explore6 = 24,
+		Mining1 = 14,
+		Mining2 = 15,
+		Mining3 = 16,
+		Mining4 = 17,
+		Mining5 = 18,
+		Mining6 = 19,
 
-		Mothership = 25,
+		Explore1 = 20,
+		Explore2 = 21,
+		Explore3 = 22,
+		Explore4 = 23,
+		Explore5 = 24,
+		Explore6 = 25,
 
-		StoryBattle = 26,
+		Mothership = 26,
 		Npc = 27,
 	}
 }

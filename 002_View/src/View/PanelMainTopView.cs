@@ -801,7 +801,8 @@ namespace View
                 // For example, 9 becomes "000009" and sorts before "000010". Past 999999 the name
                 // grows a seventh digit and that order breaks.
                 ob.name = string.Format("{0:D6}", noticeCount);
-                UILabel l = ob.GetComponentInChildren<UILabel>();
+                // true: the top bar may be hidden (the fleet map hides it) when a notice comes.
+                UILabel l = ob.GetComponentInChildren<UILabel>(true);
                 l.text = viewModel.notice;
                 Helpers.SetParent(ob, noticeRoot.transform);
 

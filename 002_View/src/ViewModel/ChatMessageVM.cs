@@ -126,11 +126,12 @@ namespace ViewModel
             message = parameters.usrChat.message;
             time = parameters.time;
             chatMessageType = parameters.chatMessageType;
-            guid = parameters.guid;
             iconParam = parameters.iconParam;
             usrChat = parameters.usrChat;
             // A message counts as from a player only when the sender id is not the empty string.
             isPlayer = usrChat.senderGameAccountId != string.Empty;
+            // Last: the view lays the row out (and enables its player button) when guid changes.
+            guid = parameters.guid;
         }
 
         /// <summary>

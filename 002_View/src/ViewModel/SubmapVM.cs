@@ -468,8 +468,8 @@ namespace ViewModel
 
         /// <summary>
         /// While the mothership is choosing where to land, taps pick the port and then the
-        /// destination. Otherwise a tap on a fleet opens its panel, and a tap on an entity opens
-        /// the capital or city detail.
+        /// destination. Otherwise a tap on an entity opens the capital or city detail, and a tap
+        /// on a fleet elsewhere opens its panel.
         /// </summary>
         public void OnTap(GridPoint2 point, Vector2 phyPos)
         {
@@ -494,14 +494,8 @@ namespace ViewModel
                 return;
             }
 
-            var fleet = RepositoryDao<UsrFleetPos>.GetAll().Values.FirstOrDefault(e =>
-                e.planetId == planetId && e.InOperation() && e.currentGridPos == point);
-            if (fleet != null)
-            {
-                PopupContainerVM.SetPopup(PanelSubmapPlayerVM.Create(fleet, point));
-                return;
-            }
-
+            // An entity's panel lists the fleets holding it (the city's occupier, the capital's
+            // stationed troops), so a tap on an entity opens it before a fleet standing there.
             var usrEntity = FindEntity(point);
             if (usrEntity != null)
             {
@@ -513,6 +507,14 @@ namespace ViewModel
                 {
                     PopupContainerVM.SetPopup(PanelCityDetailVM.Create(usrEntity));
                 }
+                return;
+            }
+
+            var fleet = RepositoryDao<UsrFleetPos>.GetAll().Values.FirstOrDefault(e =>
+                e.planetId == planetId && e.InOperation() && e.currentGridPos == point);
+            if (fleet != null)
+            {
+                PopupContainerVM.SetPopup(PanelSubmapPlayerVM.Create(fleet, point));
             }
         }
 

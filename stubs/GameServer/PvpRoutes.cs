@@ -1,0 +1,95 @@
+// Stand-in for the game server's PvP opponent search (battle/findPvp) and its release (battle/unlock_pvp).
+using System.Globalization;
+using System.Text.Json.Nodes;
+
+namespace GameServer;
+
+/// <summary>
+/// battle/findPvp takes as the opponent the fleet out last (a started stage other than the mothership) of another
+/// account on the player's server, and locks it for the player: the account's pvpOpponentId, pvpUsrStageId and
+/// pvpFleetType, that stage with its ships and the opponent's UsrInfo, and the battle's reward bundle
+/// (UsrRewardBundle_v1_0) naming the stage. The ships are sent under their document ids (dataId = id), so they do not
+/// replace the player's own ships of the same kind. With no fleet out, an error. battle/unlock_pvp clears the three
+/// fields. Null for any other path.
+/// </summary>
+public static class PvpRoutes
+{
+    const string StageType = "Model.Battle.UsrStage";
+    const string ShipType = "Model.Item.UsrShip";
+    const string InfoType = "Model.Multiplayer.UsrInfo";
+    const string RewardType = "Model.Game.UsrRewardBundle";
+
+    public static JsonObject Route(State st, Account acc, string path, Dictionary<string, string> p)
+    {
+        if (acc == null || (path != "battle/findPvp" && path != "battle/unlock_pvp"))
+        {
+            return null;
+        }
+        var game = acc.Docs[State.GameAccountType][0];
+        if (path == "battle/unlock_pvp")
+        {
+            return new JsonObject { ["instructions"] = new JsonArray(Lock(game, "", "", "")) };
+        }
+        var found = st.Accounts.Values.Where(a => a != acc && a.ServerId == acc.ServerId)
+            .SelectMany(a => (a.Docs[State.GameAccountType][0]["stageDict"] as JsonObject ?? new JsonObject())
+                .Select(kv => (a, stage: kv.Value as JsonObject)))
+            .Where(x => x.stage != null && (bool?)x.stage["started"] == true && (string)x.stage["stageType"] != "Mothership")
+            .OrderBy(x => (string)x.stage["startTime"], StringComparer.Ordinal).LastOrDefault();
+        if (found.stage == null)
+        {
+            return new JsonObject { ["instructions"] = new JsonArray(), ["error"] = "No opponent found." };
+        }
+        var opp = found.a.Docs[State.GameAccountType][0];
+        var stage = (JsonObject)found.stage.DeepClone();
+        var list = new JsonArray();
+        var ids = new JsonArray();
+        double power = 0;
+        var usrShips = (JsonArray)stage["usrShipList"];
+        for (int i = 0; i < usrShips.Count; i++)
+        {
+            var ship = (JsonObject)opp["shipDict"][(string)usrShips[i]].DeepClone();
+            ship["dataId"] = (string)ship["id"];
+            ids.Add((string)ship["id"]);
+            var cfg = st.Data.ConfigDocs("Model.Item.CfgShip").Select(c => c.doc).FirstOrDefault(c => (string)c["dataId"] == (string)ship["cfgThingId"]);
+            power += Num(ship["character"]["stat"]["totalPower"]) * Num(stage["stack"][i]) / Math.Max(1, Num(cfg?["troopCount"]));
+            list.Add(new JsonObject { ["action"] = "u", [ShipType] = ship });
+        }
+        stage["usrShipList"] = ids;
+        stage["power"] = (int)power;
+        stage["might"] = (int)Num(opp["vals"]?["Might"]);
+        list.Add(new JsonObject { ["action"] = "u", [StageType] = stage });
+        list.Add(new JsonObject
+        {
+            ["action"] = "u", [InfoType] = new JsonObject
+            {
+                ["id"] = (string)opp["id"], ["usrGameAccountId"] = (string)opp["id"], ["playerId"] = (string)opp["playerId"],
+                ["name"] = (string)opp["name"], ["icon"] = (string)opp["icon"], ["allianceId"] = (string)opp["allianceId"],
+                ["alliance"] = (string)opp["alliance"], ["allianceTag"] = (string)opp["allianceTag"], ["might"] = stage["might"].DeepClone(),
+                ["level"] = opp["level"].DeepClone(), ["activeAt"] = (string)opp["activeAt"], ["vals"] = opp["vals"]?.DeepClone() ?? new JsonObject(),
+            },
+        });
+        list.Add(new JsonObject
+        {
+            ["action"] = "u", [RewardType] = new JsonObject
+            {
+                ["id"] = "UsrRewardBundle_v1_0", ["usrGameAccountId"] = acc.GameAccountId, ["cfgStageId"] = "", ["usrStageId"] = (string)stage["id"],
+                ["equipmentList"] = new JsonArray(), ["consumableList"] = new JsonArray(), ["itemList"] = new JsonArray(), ["modifierList"] = new JsonArray(),
+                ["name"] = (string)opp["name"], ["planetId"] = (string)game["currentPlanetId"],
+            },
+        });
+        list.Add(Lock(game, (string)opp["id"], (string)stage["id"], (string)stage["stageType"]));
+        return new JsonObject { ["instructions"] = list };
+    }
+
+    /// <summary>Sets the account's PvP lock on the stored document and gives it as a "u" instruction.</summary>
+    static JsonObject Lock(JsonObject game, string opponentId, string stageId, string fleetType)
+    {
+        game["pvpOpponentId"] = opponentId;
+        game["pvpUsrStageId"] = stageId;
+        game["pvpFleetType"] = fleetType;
+        var set = new JsonObject { ["id"] = (string)game["id"], ["pvpOpponentId"] = opponentId, ["pvpUsrStageId"] = stageId, ["pvpFleetType"] = fleetType };
+        return new JsonObject { ["action"] = "u", [State.GameAccountType] = set };
+    }
+
+    static double Num(JsonNode n) => n == null ? 0 : double.Parse(n.ToJsonString(), CultureInfo.InvariantCulture);
+}
