@@ -24,7 +24,7 @@ public class PvpTests
         PlayerSession.Server.OnRegister["Zosma"] = a => a.Docs[GameServer.State.GameAccountType][0]["energy"] = 8;
         var r = PlayerSession.Play("Zosma", "click btnBattle", "click btnFight", "screen", "click \"Button(Clone)\"", "screen",
             "click \"panel enemy encountered(Clone)/btnClose\"", "screen", "click btnFight", "click \"Button(Clone)\"",
-            "click \"panel enemy encountered(Clone)/btnFight\"", "screen", "click btnBattle", "wait 50", "screen");
+            "click \"panel enemy encountered(Clone)/btnFight\"", "screen", "click btnBattle", "wait 12", "click btnSpeed", "wait 50", "screen");
         string o = r.Output;
         var zosma = PlayerSession.Server.Accounts.Values.Single(a => a.Name == "Zosma").Docs[GameServer.State.GameAccountType][0];
         string opponent = PlayerSession.Server.Accounts.Values.Single(a => a.GameAccountId == (string)zosma["pvpOpponentId"]).Name;
