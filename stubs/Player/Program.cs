@@ -31,7 +31,7 @@ namespace PlayerHost
     static class Program
     {
         const float Step = 1f / 30f;
-        const double QuietSeconds = 0.5, SettleMaxSeconds = 30.0;
+        const double QuietSeconds = 0.5, SettleMaxSeconds = 30.0, FindSeconds = 5.0;
 
         static readonly Stopwatch s_Clock = Stopwatch.StartNew();
         static double s_NextFrame;
@@ -150,6 +150,8 @@ namespace PlayerHost
             spec = spec.Trim();
             if (spec.Length >= 2 && spec[0] == '"' && spec[spec.Length - 1] == '"') spec = spec.Substring(1, spec.Length - 2);
             var go = spec.Length == 0 ? null : NGUIHost.Find(spec);
+            // as a person would, wait a little for it to show (a busy machine may be slow to bring a panel up)
+            for (double end = s_Clock.Elapsed.TotalSeconds + FindSeconds; go == null && spec.Length > 0 && s_Clock.Elapsed.TotalSeconds < end; go = NGUIHost.Find(spec)) Frame();
             if (go == null) Console.WriteLine("error: no active object \"" + spec + "\"");
             return go;
         }

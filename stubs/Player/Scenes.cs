@@ -75,6 +75,8 @@ namespace PlayerHost
             Root("3DCamera", "3DCamera", camRoot.transform).AddComponent<Camera>();
             // the battle's camera follows the fight (the views take FollowTarget from the camera root)
             if (scene == "Battle") camRoot.AddComponent<FollowTarget>();
+            // and the plane its formation's ships are dragged over, there before the fleet map's items start
+            if (scene == "Battle") Root("dragdrop plane", "dragdrop_plane");
             foreach (var tag in tags) Root(tag, tag);
 
             if (GameObject.Find("App") == null)

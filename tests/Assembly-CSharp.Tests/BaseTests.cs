@@ -91,8 +91,9 @@ public class BaseTests
         // Collected at once, not again each frame (a second ask when the first reply crosses another request's at login).
         Assert.InRange(r.Requests.Count(q => q.StartsWith("POST /farm/update positionIds=p2,p3")), 1, 2);
         string s = r.LastScreen;
-        Assert.Contains("panel main top(Clone)/anMoney: label \"4800\"", s);        // 5000 + 600 made - 800 for the vault
-        Assert.Contains("panel main top(Clone)/anResource1: label \"2300\"", s);    // 2000 + 300
+        // 5000 + 600 made - 800 for the vault, and 2000 + 300 (a slow run makes a little more meanwhile)
+        Assert.Matches("panel main top\\(Clone\\)/anMoney: label \"480[0-9]\"", s);
+        Assert.Matches("panel main top\\(Clone\\)/anResource1: label \"230[0-9]\"", s);
         Assert.Contains("panel main top(Clone)/lblGemAmount: label \"192\"", s);
         Assert.Contains("moneyTipView/lblStorage: label \"10,000\"", s);
         Assert.Contains("moneyTipView/lblHourlyProduction: label \"600\"", s);

@@ -53,13 +53,15 @@ public static class PlayerSession
             p.ErrorDataReceived += (s, e) => { if (e.Data != null) lock (output) output.AppendLine(e.Data); };
             p.BeginOutputReadLine();
             p.BeginErrorReadLine();
-            var start = new[] { "click btnS1English", "click btnOk", "click btnNewUser", "type Input_Registration " + name, "click btnDone", "click btnContinue" };
+            var start = new[] { "click btnS1English", "click btnOk", "click btnNewUser", "type Input_Registration " + name, "click btnContinue" };
             foreach (var a in start.Concat(actions)) p.StandardInput.WriteLine(a);
             p.StandardInput.WriteLine("quit");
             p.StandardInput.Close();
             if (!p.WaitForExit(240000)) p.Kill(true);
             p.WaitForExit();
         }
+        string logDir = Environment.GetEnvironmentVariable("PLAYER_LOG_DIR");
+        if (!string.IsNullOrEmpty(logDir)) File.WriteAllText(Path.Combine(logDir, name + ".log"), output.ToString());
         return new Result
         {
             Output = output.ToString(),
