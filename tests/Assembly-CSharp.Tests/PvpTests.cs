@@ -45,7 +45,8 @@ public class PvpTests
         Assert.Contains("panel fleet vs/lblEnergyCurrent: label \"AP:8\"", o);
         Assert.Contains(r.Requests, q => q.StartsWith("POST /stage/update refillFleet=0&fleetType=Offense1&"));
         Assert.Contains(r.Requests, q => q.StartsWith("POST /battle/submit planetId=p1&scheduleId=&win=") && q.Contains("&oppShipCount=") && q.Contains("&oppCfgShipId0="));
-        Assert.Contains("== screen: scene \"Home\" ==", r.LastScreen);
+        // a defeat goes back Home; a victory (a weaker fleet went out last) shows the result panel
+        Assert.Matches("== screen: scene \"Home\" ==|panel battle result\\(Clone\\)/labelVictory: label \"Victory\"", r.LastScreen);
     }
 
     // ---- the rules, in-process ----
