@@ -1,6 +1,7 @@
 // Stand-in for the game server's base requests: farm/build, finish_progress, cancel_progress, demolish, update, the fire and the HQ posts (crew/assign_to_hq).
 using System.Globalization;
 using System.Text.Json.Nodes;
+using static GameServer.Routes;
 
 namespace GameServer;
 
@@ -13,7 +14,6 @@ namespace GameServer;
 public static class FarmRoutes
 {
     const string GameAccountType = State.GameAccountType;
-    const string TimeFormat = "yyyy-MM-ddTHH:mm:ssZ";
     static readonly string[] Resources = { "money", "resource1", "resource2", "resource3" };
     // Level values the client reads from the level itself; the others add up on the account.
     static readonly HashSet<string> LevelOnly = new HashSet<string>
@@ -42,23 +42,12 @@ public static class FarmRoutes
         return null;
     }
 
-    static JsonObject Game(Account acc) => acc.Docs[GameAccountType][0];
-
-    static JsonObject Cfg(State st, string type, string id) =>
-        st.Data.ConfigDocs(type).Select(e => e.doc).FirstOrDefault(d => (string)d["dataId"] == id);
-
-    static double Num(JsonNode n) => n == null ? 0 : double.Parse(n.ToJsonString(), CultureInfo.InvariantCulture);
-
     static long Long(JsonNode n) => (long)Math.Round(Num(n));
 
     /// <summary>A number as the data files hold it, so that any reader's cast (int, long, double) takes it.</summary>
     static JsonNode N(double v) => JsonNode.Parse(v.ToString("R", CultureInfo.InvariantCulture));
 
-    static DateTime Time(JsonNode n) => DateTime.Parse((string)n, null, DateTimeStyles.AdjustToUniversal);
-
     static string Format(DateTime t) => t.ToString(TimeFormat);
-
-    static JsonObject Error(string error) => new JsonObject { ["instructions"] = new JsonArray(), ["error"] = error };
 
     /// <summary>
     /// Sets the fields on the stored game account and answers with them. A dictionary's entries (and a document
@@ -103,7 +92,7 @@ public static class FarmRoutes
     static JsonObject Level(State st, JsonObject cfgThing, int index)
     {
         var ids = cfgThing["thingLevelIds"] as JsonArray;
-        return ids != null && index >= 0 && index < ids.Count ? Cfg(st, "Model.Item.CfgThingLevel", (string)ids[index]) : null;
+        return ids != null && index >= 0 && index < ids.Count ? Config(st, "Model.Item.CfgThingLevel", (string)ids[index]) : null;
     }
 
     /// <summary>Buildings use ConstructSpdMult, techs ResearchSpdMult; times scale by CfgGame.timeFactor.</summary>
@@ -114,7 +103,7 @@ public static class FarmRoutes
     /// <summary>Seconds an upgrade (the next level's time) or a demolition (half the current level's, at least 5 min) takes.</summary>
     static double TotalSeconds(State st, JsonObject game, JsonObject thing, string dict)
     {
-        var cfgThing = Cfg(st, "Model.Item.CfgThing", (string)thing["cfgThingId"]);
+        var cfgThing = Config(st, "Model.Item.CfgThing", (string)thing["cfgThingId"]);
         int level = (int)Long(thing["level"]);
         double mult = 1 + SpeedMult(game, dict);
         if ((string)thing["status"] == "Demolishing")
@@ -151,7 +140,7 @@ public static class FarmRoutes
     /// <summary>The thing's level goes up one and it is Ready; the account takes the level's values.</summary>
     static void Complete(State st, JsonObject game, JsonObject thing, JsonObject fields)
     {
-        var cfgThing = Cfg(st, "Model.Item.CfgThing", (string)thing["cfgThingId"]);
+        var cfgThing = Config(st, "Model.Item.CfgThing", (string)thing["cfgThingId"]);
         int level = (int)Long(thing["level"]);
         fields["vals"] = AddLevelVals(game, Level(st, cfgThing, level - 1), Level(st, cfgThing, level));
         thing["level"] = N(level + 1);
@@ -168,7 +157,7 @@ public static class FarmRoutes
         var game = Game(acc);
         string positionId = p.GetValueOrDefault("positionId", ""), cfgThingId = p.GetValueOrDefault("cfgThingId", "");
         bool instant = p.GetValueOrDefault("instant", "0") == "1";
-        var cfgThing = Cfg(st, "Model.Item.CfgThing", cfgThingId);
+        var cfgThing = Config(st, "Model.Item.CfgThing", cfgThingId);
         if (cfgThing == null)
         {
             return Error("No such thing.");
@@ -326,7 +315,7 @@ public static class FarmRoutes
         if (itemId != "")
         {
             int stack = Math.Max(1, int.TryParse(p.GetValueOrDefault("stack", "1"), out int n) ? n : 1);
-            var cfgItem = Cfg(st, "Model.Item.CfgThing", itemId);
+            var cfgItem = Config(st, "Model.Item.CfgThing", itemId);
             var level = cfgItem == null ? null : Level(st, cfgItem, 0);
             if (level == null)
             {
@@ -348,7 +337,7 @@ public static class FarmRoutes
             var vals = level["vals"] as JsonObject;
             return ((Num(vals?["SpeedUp"]) + Num(vals?["TechSpeedUp"]) + Num(vals?["MapSpeedUp"])) * stack, null);
         }
-        double freeSeconds = free ? Num(Cfg(st, "Model.Game.CfgVip", "vip" + Long(game["vipTier"]))?["freeAcceleration"]) : 0;
+        double freeSeconds = free ? Num(Config(st, "Model.Game.CfgVip", "vip" + Long(game["vipTier"]))?["freeAcceleration"]) : 0;
         if (byGem)
         {
             long price = SpeedUpGems((left - freeSeconds) / 60);
@@ -378,7 +367,7 @@ public static class FarmRoutes
         var fields = new JsonObject();
         if ((string)thing["status"] == "Upgrading")
         {
-            var next = Level(st, Cfg(st, "Model.Item.CfgThing", (string)thing["cfgThingId"]), (int)Long(thing["level"]));
+            var next = Level(st, Config(st, "Model.Item.CfgThing", (string)thing["cfgThingId"]), (int)Long(thing["level"]));
             foreach (var r in Resources) fields[r] = N(Long(game[r]) + Long(next?[r]));
         }
         thing["status"] = dict == "buildingDict" && Long(thing["level"]) == 0 ? "Demolished" : "Idle";
@@ -465,7 +454,7 @@ public static class FarmRoutes
 
     static JsonObject CurrentLevel(State st, JsonObject building)
     {
-        var cfgThing = Cfg(st, "Model.Item.CfgThing", (string)building["cfgThingId"]);
+        var cfgThing = Config(st, "Model.Item.CfgThing", (string)building["cfgThingId"]);
         return cfgThing == null ? null : Level(st, cfgThing, Math.Max(0, (int)Long(building["level"]) - 1));
     }
 

@@ -1,5 +1,6 @@
 // Stand-in for the game server's galaxy map (atlas/get, travel, update, abort) and planet surface (submap/get, land, deploy, recall) requests.
 using System.Text.Json.Nodes;
+using static GameServer.Routes;
 
 namespace GameServer;
 
@@ -14,7 +15,6 @@ public static class MapRoutes
     const string SubMapType = "Model.SubMap.UsrSubMap";
     const string EntityType = "Model.SubMap.UsrEntity";
     const string FleetPosType = "Model.SubMap.UsrFleetPos";
-    const string TimeFormat = "yyyy-MM-ddTHH:mm:ssZ";
     const string MailType = "Model.Game.UsrMail";
 
     static int s_Spies;
@@ -41,13 +41,7 @@ public static class MapRoutes
         return null;
     }
 
-    static JsonObject Game(Account acc) => acc.Docs[GameAccountType][0];
-
     static JsonObject Cfg(State st) => st.Data.FirstConfig("Model.Game.CfgGame");
-
-    static string Now() => DateTime.UtcNow.ToString(TimeFormat);
-
-    static DateTime Time(JsonNode n) => DateTime.Parse((string)n, null, System.Globalization.DateTimeStyles.AdjustToUniversal);
 
     /// <summary>Sets each field on the stored document and answers with them, keyed by the document's id.</summary>
     static JsonObject Change(params (string type, JsonObject doc, JsonObject fields)[] changes)
@@ -65,8 +59,6 @@ public static class MapRoutes
         }
         return new JsonObject { ["instructions"] = list };
     }
-
-    static JsonObject Error(string error) => new JsonObject { ["instructions"] = new JsonArray(), ["error"] = error };
 
     /// <summary>Shortest distance between two planets over the paths (both ways); null when none joins them.</summary>
     static double? Distance(State st, string from, string to)
@@ -364,8 +356,6 @@ public static class MapRoutes
             ["fromPhy"] = Phy(x, y), ["toPhy"] = Phy(x, y), ["startedAt"] = Now(), ["finishedAt"] = Now(),
         }), (GameAccountType, Game(acc), new JsonObject { ["landed"] = true }));
     }
-    static double Num(JsonNode n) => n == null ? 0 : double.Parse(n.ToJsonString(), System.Globalization.CultureInfo.InvariantCulture);
-
     static (double x, double y) PhyOf(JsonNode phy) => (Num(phy["x"]), Num(phy["y"]));
 
     /// <summary>The cell holding a world position: the reverse of Phy, rounded to the nearest hex.</summary>

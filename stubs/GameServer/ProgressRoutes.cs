@@ -1,5 +1,6 @@
 // Stand-in for the game server's quest, tutorial and mail requests (quest/*, account/skip_tutorial, mail/*).
 using System.Text.Json.Nodes;
+using static GameServer.Routes;
 
 namespace GameServer;
 
@@ -16,7 +17,6 @@ public static class ProgressRoutes
     const string QuestType = "Model.Game.UsrQuest";
     const string RewardType = "Model.Game.UsrRewardBundle";
     const string MailType = "Model.Game.UsrMail";
-    const string TimeFormat = "yyyy-MM-ddTHH:mm:ssZ";
 
     static int s_Next;
 
@@ -41,15 +41,6 @@ public static class ProgressRoutes
         }
         return null;
     }
-
-    static JsonObject Game(Account acc) => acc.Docs[GameAccountType][0];
-
-    static string Now() => DateTime.UtcNow.ToString(TimeFormat);
-
-    static JsonObject Error(string error) => new JsonObject { ["instructions"] = new JsonArray(), ["error"] = error };
-
-    static JsonObject Config(State st, string type, string id) =>
-        st.Data.ConfigDocs(type).Select(d => d.doc).FirstOrDefault(d => (string)d["dataId"] == id);
 
     /// <summary>Sets the fields on the game account and gives them as one "u" instruction.</summary>
     static JsonObject Change(JsonObject game, JsonObject fields, params JsonObject[] more)

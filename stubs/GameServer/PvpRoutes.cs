@@ -1,6 +1,6 @@
 // Stand-in for the game server's PvP opponent search (battle/findPvp) and its release (battle/unlock_pvp).
-using System.Globalization;
 using System.Text.Json.Nodes;
+using static GameServer.Routes;
 
 namespace GameServer;
 
@@ -25,13 +25,13 @@ public static class PvpRoutes
         {
             return null;
         }
-        var game = acc.Docs[State.GameAccountType][0];
+        var game = Game(acc);
         if (path == "battle/unlock_pvp")
         {
             return new JsonObject { ["instructions"] = new JsonArray(Lock(game, "", "", "")) };
         }
         var found = st.Accounts.Values.Where(a => a != acc && a.ServerId == acc.ServerId)
-            .SelectMany(a => (a.Docs[State.GameAccountType][0]["stageDict"] as JsonObject ?? new JsonObject())
+            .SelectMany(a => (Game(a)["stageDict"] as JsonObject ?? new JsonObject())
                 .Select(kv => (a, stage: kv.Value as JsonObject)))
             .Where(x => x.stage != null && (bool?)x.stage["started"] == true && (string)x.stage["stageType"] != "Mothership")
             .OrderBy(x => (string)x.stage["startTime"], StringComparer.Ordinal).LastOrDefault();
@@ -39,7 +39,7 @@ public static class PvpRoutes
         {
             return new JsonObject { ["instructions"] = new JsonArray(), ["error"] = "No opponent found." };
         }
-        var opp = found.a.Docs[State.GameAccountType][0];
+        var opp = Game(found.a);
         var stage = (JsonObject)found.stage.DeepClone();
         var list = new JsonArray();
         var ids = new JsonArray();
@@ -90,6 +90,4 @@ public static class PvpRoutes
         var set = new JsonObject { ["id"] = (string)game["id"], ["pvpOpponentId"] = opponentId, ["pvpUsrStageId"] = stageId, ["pvpFleetType"] = fleetType };
         return new JsonObject { ["action"] = "u", [State.GameAccountType] = set };
     }
-
-    static double Num(JsonNode n) => n == null ? 0 : double.Parse(n.ToJsonString(), CultureInfo.InvariantCulture);
 }

@@ -3,6 +3,7 @@ using System.Collections.Concurrent;
 using System.Net.WebSockets;
 using System.Text;
 using System.Text.Json.Nodes;
+using static GameServer.Routes;
 
 namespace GameServer;
 
@@ -195,7 +196,7 @@ public static class Server
             new JsonObject { ["ver"] = st.Version },
             new JsonObject { ["main url"] = "http://" + host + "/" },
             new JsonObject { ["socket url"] = "ws://" + host + "/" },
-            new JsonObject { ["time"] = DateTime.UtcNow.ToString("yyyy-MM-ddTHH:mm:ssZ") },
+            new JsonObject { ["time"] = Now() },
             new JsonObject(),
             new JsonObject(),
             new JsonObject { ["status"] = st.Status },
@@ -231,11 +232,6 @@ public static class Server
     static JsonObject Extras(params JsonObject[] extras)
     {
         return new JsonObject { ["instructions"] = new JsonArray(), ["extras"] = new JsonArray(extras) };
-    }
-
-    static JsonObject Error(string error)
-    {
-        return new JsonObject { ["instructions"] = new JsonArray(), ["error"] = error };
     }
 
     /// <summary>One "u" (upsert) instruction a document, keyed by the document's type FullName.</summary>

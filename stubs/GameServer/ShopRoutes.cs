@@ -1,5 +1,6 @@
 // Stand-in for the game server's dark trader, draw lot and forge requests (item/special_offer/buy, item/drawlot, item/forge).
 using System.Text.Json.Nodes;
+using static GameServer.Routes;
 
 namespace GameServer;
 
@@ -12,7 +13,6 @@ public static class ShopRoutes
 {
     const string GameAccountType = State.GameAccountType;
     const string RewardBundleType = "Model.Game.UsrRewardBundle";
-    const string TimeFormat = "yyyy-MM-ddTHH:mm:ssZ";
     static readonly Random s_Random = new Random();
 
     public static JsonObject Route(State st, Account acc, string path, Dictionary<string, string> p)
@@ -33,7 +33,7 @@ public static class ShopRoutes
     /// <summary>Pays the offer's gems (or its price in money), marks it bought and gives its stack of the thing.</summary>
     static JsonObject BuyOffer(State st, Account acc, string seriesId)
     {
-        var game = acc.Docs[GameAccountType][0];
+        var game = Game(acc);
         if (game["specialOffers"]?[seriesId] is not JsonObject offer)
         {
             return Error("No such offer.");
@@ -72,7 +72,7 @@ public static class ShopRoutes
         {
             return Error("No such draw lot.");
         }
-        var game = acc.Docs[GameAccountType][0];
+        var game = Game(acc);
         int times = int.TryParse(p.GetValueOrDefault("times", "1"), out int t) && t > 0 ? t : 1;
         var fields = new JsonObject();
         if (p.GetValueOrDefault("byGem", "1") == "0")
@@ -128,7 +128,7 @@ public static class ShopRoutes
         {
             return Error("Nothing to forge.");
         }
-        var game = acc.Docs[GameAccountType][0];
+        var game = Game(acc);
         var fields = new JsonObject();
         foreach (var key in new[] { "money", "resource1", "resource2", "resource3" })
         {
@@ -189,6 +189,4 @@ public static class ShopRoutes
                 new JsonObject { ["action"] = "u", [RewardBundleType] = bundle }),
         };
     }
-
-    static JsonObject Error(string error) => new JsonObject { ["instructions"] = new JsonArray(), ["error"] = error };
 }

@@ -1,5 +1,6 @@
 // Stand-in for the game server's profile (account/name, account/icon), alliance (with help requests), rank, player info and event schedule requests.
 using System.Text.Json.Nodes;
+using static GameServer.Routes;
 
 namespace GameServer;
 
@@ -17,7 +18,6 @@ public static class SocialRoutes
     const string InfoType = "Model.Multiplayer.UsrInfo";
     const string RankType = "Model.Multiplayer.UsrRank";
     const string ScheduleType = "Model.Atlas.UsrSchedule";
-    const string TimeFormat = "yyyy-MM-ddTHH:mm:ssZ";
 
     /// <summary>The schedules' cycles are counted from the stand-in's start.</summary>
     static readonly DateTime s_Started = DateTime.UtcNow;
@@ -76,12 +76,6 @@ public static class SocialRoutes
             return PlayerRanks(st, acc.ServerId, "PlanetAll", seg[2], 0);
         return null;
     }
-
-    static JsonObject Game(Account acc) => acc.Docs[GameAccountType][0];
-
-    static string Now() => DateTime.UtcNow.ToString(TimeFormat);
-
-    static JsonObject Error(string error) => new JsonObject { ["instructions"] = new JsonArray(), ["error"] = error };
 
     static List<string> Strings(JsonNode n) => n is JsonArray a ? a.Select(e => (string)e).ToList() : new List<string>();
 

@@ -1,6 +1,6 @@
 // Stand-in for the game server's answer to stage/update and stage/update_incident for the mining and scouting fleets (start, stop, incidents, haul).
-using System.Globalization;
 using System.Text.Json.Nodes;
+using static GameServer.Routes;
 
 namespace GameServer;
 
@@ -15,7 +15,6 @@ namespace GameServer;
 /// </summary>
 public static class StageRoutes
 {
-    const string TimeFormat = "yyyy-MM-ddTHH:mm:ssZ";
     const string RewardType = "Model.Game.UsrRewardBundle";
 
     public static JsonObject Route(State st, Account acc, string path, Dictionary<string, string> p)
@@ -25,7 +24,7 @@ public static class StageRoutes
         {
             return null;
         }
-        var game = acc.Docs[State.GameAccountType][0];
+        var game = Game(acc);
         if (path == "stage/update_incident")
         {
             return Incidents(st, game, fleetType, p.GetValueOrDefault("byGem", "0") == "1");
@@ -197,19 +196,7 @@ public static class StageRoutes
 
     static double IncidentSeconds(State st) => Math.Max(1, Num(st.Data.FirstConfig("Model.Game.CfgGame")?["miningTime"]));
 
-    static JsonObject Config(State st, string type, string id) =>
-        id == null ? null : st.Data.ConfigDocs(type).Select(e => e.doc).FirstOrDefault(d => (string)d["dataId"] == id);
-
-    static JsonObject Error(string error) => new JsonObject { ["instructions"] = new JsonArray(), ["error"] = error };
-
-    static DateTime Time(JsonNode n) => DateTime.Parse((string)n, null, DateTimeStyles.AdjustToUniversal);
-
     static DateTime Min(DateTime a, DateTime b) => a < b ? a : b;
-
-    static double Num(JsonNode n) => n == null ? 0 : double.Parse(n.ToJsonString(), CultureInfo.InvariantCulture);
-
-    static double Num(Dictionary<string, string> p, string key) =>
-        double.TryParse(p.GetValueOrDefault(key, ""), NumberStyles.Float, CultureInfo.InvariantCulture, out var v) ? v : 0;
 
     static int Int(Dictionary<string, string> p, string key) => (int)Num(p, key);
 }

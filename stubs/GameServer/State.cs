@@ -57,7 +57,7 @@ public sealed class GameData
             var ts = new JsonObject();
             foreach (var kv in stamps)
             {
-                ts[kv.Key] = kv.Value.ToString("yyyy-MM-ddTHH:mm:ssZ");
+                ts[kv.Key] = kv.Value.ToString(Routes.TimeFormat);
             }
             return new[] { (type, new JsonObject { ["id"] = "1", ["ver"] = 1, ["timeStamps"] = ts }) };
         }
@@ -186,8 +186,8 @@ public sealed class State
             ["fbid"] = p.GetValueOrDefault("fbid", ""),
             ["glid"] = p.GetValueOrDefault("glid", ""),
             ["gcid"] = p.GetValueOrDefault("gcid", ""),
-            ["now"] = DateTime.UtcNow.ToString("yyyy-MM-ddTHH:mm:ssZ"),
-            ["nextDay"] = DateTime.UtcNow.AddDays(1).ToString("yyyy-MM-ddTHH:mm:ssZ"),
+            ["now"] = DateTime.UtcNow.ToString(Routes.TimeFormat),
+            ["nextDay"] = DateTime.UtcNow.AddDays(1).ToString(Routes.TimeFormat),
         };
         var acc = new Account
         {

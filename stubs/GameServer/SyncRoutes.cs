@@ -2,6 +2,7 @@
 using System.Collections.Concurrent;
 using System.Globalization;
 using System.Text.Json.Nodes;
+using static GameServer.Routes;
 
 namespace GameServer;
 
@@ -12,7 +13,6 @@ namespace GameServer;
 /// </summary>
 public static class SyncRoutes
 {
-    const string TimeFormat = "yyyy-MM-ddTHH:mm:ssZ";
 
     // Per game account, the time the next point is counted from.
     static readonly ConcurrentDictionary<string, DateTime> s_RegenFrom = new ConcurrentDictionary<string, DateTime>();
@@ -23,7 +23,7 @@ public static class SyncRoutes
         {
             return null;
         }
-        var game = acc.Docs[State.GameAccountType][0];
+        var game = Game(acc);
         var now = DateTime.UtcNow;
         double cdr = Math.Max(1, Num(st.Data.FirstConfig("Model.Game.CfgGame")?["energyCdr"], 360));
         int level = (int)Num(game["level"], 1), energy = (int)Num(game["energy"], 0);

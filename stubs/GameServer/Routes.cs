@@ -1,0 +1,27 @@
+// Stand-in for the game server: what its routes share in reading the accounts' and config documents and answering.
+using System.Globalization;
+using System.Text.Json.Nodes;
+
+namespace GameServer;
+
+static class Routes
+{
+    public const string TimeFormat = "yyyy-MM-ddTHH:mm:ssZ";
+
+    public static JsonObject Game(Account acc) => acc.Docs[State.GameAccountType][0];
+
+    public static string Now() => DateTime.UtcNow.ToString(TimeFormat);
+
+    public static DateTime Time(JsonNode n) => DateTime.Parse((string)n, null, DateTimeStyles.AdjustToUniversal);
+
+    public static double Num(JsonNode n) => n == null ? 0 : double.Parse(n.ToJsonString(), CultureInfo.InvariantCulture);
+
+    public static double Num(Dictionary<string, string> p, string key) =>
+        double.TryParse(p.GetValueOrDefault(key, ""), NumberStyles.Float, CultureInfo.InvariantCulture, out var v) ? v : 0;
+
+    /// <summary>The config document of a type with that dataId, or null.</summary>
+    public static JsonObject Config(State st, string type, string id) =>
+        id == null ? null : st.Data.ConfigDocs(type).Select(e => e.doc).FirstOrDefault(d => (string)d["dataId"] == id);
+
+    public static JsonObject Error(string error) => new JsonObject { ["instructions"] = new JsonArray(), ["error"] = error };
+}
