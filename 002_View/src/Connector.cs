@@ -169,12 +169,8 @@ public class Connector : MonoBehaviour
 
 		Action<bool, JObject, bool> serverCallback = null;
 
-		// Unsubscribes first, because onNetworkCallFinish is static and fires for every reply.
-		// Without this the handler would also run for later requests.
 		serverCallback = delegate (bool b, JObject cb, bool blocking)
 		{
-			onNetworkCallFinish -= serverCallback;
-
 			try
 			{
 				if (b)
@@ -225,14 +221,12 @@ public class Connector : MonoBehaviour
 			}
 		};
 
-		onNetworkCallFinish += serverCallback;
-
 		if (onNetworkCallStart != null)
 		{
 			onNetworkCallStart(true);
 		}
 
-		SDNet.Instance.NormalRequest(Constant.Url(), RequestReply, null, true);
+		SDNet.Instance.NormalRequest(Constant.Url(), ReplyTo(serverCallback, RequestReply), null, true);
 	}
 
 	public void VersionCheck(Action<bool> callback = null)
@@ -243,7 +237,6 @@ public class Connector : MonoBehaviour
 
 		serverCallback = delegate (bool b, JObject cb, bool blocking)
 		{
-			onNetworkCallFinish -= serverCallback;
 			try
 			{
 				if (b)
@@ -286,8 +279,6 @@ public class Connector : MonoBehaviour
 			}
 		};
 
-		onNetworkCallFinish += serverCallback;
-
 		if (onNetworkCallStart != null)
 		{
 			onNetworkCallStart(true);
@@ -298,7 +289,7 @@ public class Connector : MonoBehaviour
 		p.Add("apiVersion", "1");
 		p.Add("apiVersionInt", 1 + string.Empty);
 		p.Add("usrAccountId", Service.GameAccountService.GetUsrAccountId());
-		SDNet.Instance.NormalRequest(mainURL + "ver", RequestReply, p);
+		SDNet.Instance.NormalRequest(mainURL + "ver", ReplyTo(serverCallback, RequestReply), p);
 	}
 
 	public void RequestDirectUrl(string url, Dictionary<string, string> p, Action<bool> callback = null,
@@ -308,20 +299,17 @@ public class Connector : MonoBehaviour
 
 		serverCallback = delegate (bool b, JObject cb, bool _blocking)
 		{
-			onNetworkCallFinish -= serverCallback;
 			lock (returnQueueLock)
 			{
 				returnQueue.Add(new ReturnInfo(callback, perInstructionCallback, cb, b, false));
 			}
 		};
 
-		onNetworkCallFinish += serverCallback;
-
 		if (onNetworkCallStart != null)
 		{
 			onNetworkCallStart(blocking);
 		}
-		SDNet.Instance.NormalRequest(url, RequestReply, p, blocking);
+		SDNet.Instance.NormalRequest(url, ReplyTo(serverCallback, RequestReply), p, blocking);
 	}
 
 	//Register new web account 
@@ -349,8 +337,6 @@ public class Connector : MonoBehaviour
 
 		serverCallback = delegate (bool b, JObject cb, bool blocking)
 		{
-			onNetworkCallFinish -= serverCallback;
-
 			try
 			{
                 // The server's instructions are applied before the success check, so a failed
@@ -389,14 +375,12 @@ public class Connector : MonoBehaviour
 			}
 		};
 
-		onNetworkCallFinish += serverCallback;
-
 		if (onNetworkCallStart != null)
 		{
 			onNetworkCallStart(true);
 		}
 
-		SDNet.Instance.NormalRequest(mainURL + "account", RequestReply, p);
+		SDNet.Instance.NormalRequest(mainURL + "account", ReplyTo(serverCallback, RequestReply), p);
 	}
 
 	public void Login(Action<bool> callback = null)
@@ -473,7 +457,6 @@ public class Connector : MonoBehaviour
 
 			serverCallback = delegate (bool b, JObject cb, bool blocking)
 			{
-				onNetworkCallFinish -= serverCallback;
 				_requestInProgress = false;
 				lock (returnQueueLock)
 				{
@@ -481,15 +464,13 @@ public class Connector : MonoBehaviour
 				}
 			};
 
-			onNetworkCallFinish += serverCallback;
-
 			// The version goes in the form body, or in the query string when there are no
 			// parameters. The caller's dictionary is changed in place, so reusing it for a second
 			// call would add the key twice and throw.
 			if (requestInfo.p != null)
 			{
 				requestInfo.p.Add("softwareVersion", "2.1.7");
-				SDNet.Instance.NormalRequest(requestInfo.url, RequestReplyLoop, requestInfo.p, requestInfo.blocking);
+				SDNet.Instance.NormalRequest(requestInfo.url, ReplyTo(serverCallback, RequestReplyLoop), requestInfo.p, requestInfo.blocking);
 			}
 			else
 			{
@@ -497,7 +478,7 @@ public class Connector : MonoBehaviour
 				// has a query, this still adds "?" rather than "&".
 				string c = (requestInfo.url.Substring(requestInfo.url.Length - 1) == "?") ? string.Empty : "?";
 				c += string.Format("{0}={1}", "softwareVersion", "2.1.7");
-				SDNet.Instance.NormalRequest(requestInfo.url + c, RequestReplyLoop, requestInfo.p, requestInfo.blocking);
+				SDNet.Instance.NormalRequest(requestInfo.url + c, ReplyTo(serverCallback, RequestReplyLoop), requestInfo.p, requestInfo.blocking);
 			}
 		}
 		else
@@ -557,21 +538,31 @@ public class Connector : MonoBehaviour
 		// to the per-frame queue only when the call was non-blocking.
 		serverCallback = delegate (bool b, JObject cb, bool _blocking)
 		{
-			onNetworkCallFinish -= serverCallback;
 			lock (returnQueueLock)
 			{
 				returnQueue.Add(new ReturnInfo(callback, perInstructionCallback, cb, b, !blocking));
 			}
 		};
 
-		onNetworkCallFinish += serverCallback;
-
 		if (onNetworkCallStart != null)
 		{
 			onNetworkCallStart(blocking);
 		}
 
-		SDNet.Instance.NormalRequest(mainURL + _method, RequestReply, p, blocking);
+		SDNet.Instance.NormalRequest(mainURL + _method, ReplyTo(serverCallback, RequestReply), p, blocking);
+	}
+
+	/// <summary>
+	/// The reply of one request goes to that request's own handler, once, and then on to next, which tells
+	/// onNetworkCallFinish's listeners that a call ended.
+	/// </summary>
+	private Action<SDNet.ReturnCode, JObject, bool> ReplyTo(Action<bool, JObject, bool> handler, Action<SDNet.ReturnCode, JObject, bool> next)
+	{
+		return delegate (SDNet.ReturnCode code, JObject reply, bool blocking)
+		{
+			handler(code == SDNet.ReturnCode.OK, reply, blocking);
+			next(code, reply, blocking);
+		};
 	}
 
 	private void RequestReply(SDNet.ReturnCode code, JObject _jObject, bool blocking)

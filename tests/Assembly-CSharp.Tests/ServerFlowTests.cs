@@ -85,4 +85,35 @@ public class ServerFlowTests
             await app.StopAsync();
         }
     }
+    // Requests in flight together: each callback gets its own request's reply, once (a refused login, a version check
+    // and a token request), and onNetworkCallFinish still hears of every call that ended.
+    [Fact]
+    public async System.Threading.Tasks.Task OverlappingRequestsEachGetTheirOwnReply()
+    {
+        var app = await GameServer.Server.StartAsync();
+        int ended = 0;
+        Action<bool, Newtonsoft.Json.Linq.JObject, bool> count = (b, reply, blocking) => ended++;
+        try
+        {
+            InProcess.UseServer(GameServer.Server.RootUrl(app));
+            Connector connector = Connector.Instance;
+            Assert.True(Call(cb => connector.ContactMasterServer(cb)));
+            Connector.onNetworkCallFinish += count;
+            var refused = new System.Collections.Generic.List<bool>();
+            var version = new System.Collections.Generic.List<bool>();
+            var servers = new System.Collections.Generic.List<bool>();
+            connector.Request("session", new System.Collections.Generic.Dictionary<string, string> { { "id", "nobody" }, { "pw", "x" } }, refused.Add);
+            connector.Request("ver", null, version.Add);
+            connector.RequestNeedToken("dynamic/Model.Game.CfgServer/by_ver/1", null, servers.Add);
+            RunUntil(() => refused.Count + version.Count + servers.Count == 3 && ended == 3);
+            Assert.Equal(new[] { false }, refused);
+            Assert.Equal(new[] { true }, version);
+            Assert.Equal(new[] { true }, servers);
+        }
+        finally
+        {
+            Connector.onNetworkCallFinish -= count;
+            await app.StopAsync();
+        }
+    }
 }

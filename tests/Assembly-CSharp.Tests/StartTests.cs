@@ -239,8 +239,7 @@ public class StartTestsInProcess
             Func<Func<bool>, Func<bool>> updating = done => () => { meta.Update(); return done(); };
 
             RunUntil(connector.IsConnected);
-            // The replies to MetaGameVM's first requests come in before the push (replies to requests in flight
-            // together may reach the wrong callback: Connector.onNetworkCallFinish).
+            // The replies to MetaGameVM's first requests come in before the push.
             DateTime quiet = DateTime.UtcNow.AddSeconds(1);
             RunUntil(updating(() => DateTime.UtcNow > quiet));
             doc["money"] = 7777;
