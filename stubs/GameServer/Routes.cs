@@ -14,7 +14,7 @@ static class Routes
 
     public static DateTime Time(JsonNode n) => DateTime.Parse((string)n, null, DateTimeStyles.AdjustToUniversal);
 
-    public static double Num(JsonNode n) => n == null ? 0 : double.Parse(n.ToJsonString(), CultureInfo.InvariantCulture);
+    public static double Num(JsonNode n, double otherwise = 0) => n == null ? otherwise : double.Parse(n.ToJsonString(), CultureInfo.InvariantCulture);
 
     public static double Num(Dictionary<string, string> p, string key) =>
         double.TryParse(p.GetValueOrDefault(key, ""), NumberStyles.Float, CultureInfo.InvariantCulture, out var v) ? v : 0;

@@ -1,6 +1,5 @@
 // Stand-in for the game server's answer to the client's background energy refresh (account/energy).
 using System.Collections.Concurrent;
-using System.Globalization;
 using System.Text.Json.Nodes;
 using static GameServer.Routes;
 
@@ -13,7 +12,6 @@ namespace GameServer;
 /// </summary>
 public static class SyncRoutes
 {
-
     // Per game account, the time the next point is counted from.
     static readonly ConcurrentDictionary<string, DateTime> s_RegenFrom = new ConcurrentDictionary<string, DateTime>();
 
@@ -29,7 +27,7 @@ public static class SyncRoutes
         int level = (int)Num(game["level"], 1), energy = (int)Num(game["energy"], 0);
         int cap = 200 + (level > 1 ? level * 4 : 0) + (int)Num(game["energyMaxInc"], 0);
         var from = s_RegenFrom.GetOrAdd(acc.GameAccountId,
-            _ => DateTime.Parse((string)game["energyUpdatedAt"], null, DateTimeStyles.AdjustToUniversal));
+            _ => Time(game["energyUpdatedAt"]));
         if (energy >= cap)
         {
             from = now;
@@ -45,10 +43,5 @@ public static class SyncRoutes
         game["energyUpdatedAt"] = now.ToString(TimeFormat);
         var set = new JsonObject { ["id"] = (string)game["id"], ["energy"] = energy, ["energyUpdatedAt"] = now.ToString(TimeFormat) };
         return new JsonObject { ["instructions"] = new JsonArray(new JsonObject { ["action"] = "u", [State.GameAccountType] = set }) };
-    }
-
-    static double Num(JsonNode n, double otherwise)
-    {
-        return n == null ? otherwise : double.Parse(n.ToJsonString(), CultureInfo.InvariantCulture);
     }
 }
