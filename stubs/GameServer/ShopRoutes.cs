@@ -1,13 +1,14 @@
-// Stand-in for the game server's dark trader, draw lot and forge requests (item/special_offer/buy, item/drawlot, item/forge).
+// Stand-in for the game server's dark trader, draw lot and forge requests (item/special_offer/buy,
+// item/special_offer/generate, item/drawlot, item/forge).
 using System.Text.Json.Nodes;
 using static GameServer.Routes;
 
 namespace GameServer;
 
 /// <summary>
-/// Buying a dark trader offer and drawing a lot, on the account's documents. Each answer is "u" instructions: the
-/// changed fields of the game account and the reward bundle the client shows (an "error" when refused); null for a
-/// path it does not serve.
+/// Buying and renewing the dark trader's offers and drawing a lot, on the account's documents. Each answer is "u"
+/// instructions: the changed fields of the game account and the reward bundle the client shows (an "error" when
+/// refused); null for a path it does not serve.
 /// </summary>
 public static class ShopRoutes
 {
@@ -24,13 +25,14 @@ public static class ShopRoutes
         switch (path)
         {
             case "item/special_offer/buy": return BuyOffer(st, acc, p.GetValueOrDefault("cfgOfferSeriesId", ""));
+            case "item/special_offer/generate": return GenerateOffers(st, acc);
             case "item/drawlot": return DrawLot(st, acc, p);
             case "item/forge": return Forge(st, acc, p);
         }
         return null;
     }
 
-    /// <summary>Pays the offer's gems (or its price in money), marks it bought and gives its stack of the thing.</summary>
+    /// <summary>Pays the offer's gems (or its price in ruby, the Galactic Credit), marks it bought and gives its stack of the thing.</summary>
     static JsonObject BuyOffer(State st, Account acc, string seriesId)
     {
         var game = Game(acc);
@@ -51,14 +53,38 @@ public static class ShopRoutes
         }
         else
         {
-            if ((long)game["money"] < price) return Error("Not enough money.");
-            fields["money"] = (long)game["money"] - price;
+            if (((int?)game["consumableDict"]?["ruby"] ?? 0) < price) return Error("Not enough ruby.");
+            AddConsumable(game, "ruby", -price);
         }
         string thing = (string)offer["cfgThingId"];
         offer["bought"] = true;
         fields["specialOffers"] = game["specialOffers"].DeepClone();
         fields["consumableDict"] = AddConsumable(game, thing, stack);
         return Answer(acc, game, fields, Bundle(acc, "Special Offer", Enumerable.Repeat(thing, stack)));
+    }
+
+    /// <summary>
+    /// Gives each offer series without an offer, or whose offer has ended, a new one for a day: one of the series'
+    /// item offers, picked at random.
+    /// </summary>
+    static JsonObject GenerateOffers(State st, Account acc)
+    {
+        var game = Game(acc);
+        var offers = game["specialOffers"] as JsonObject ?? new JsonObject();
+        foreach (var series in st.Data.ConfigDocs("Model.Item.CfgOfferSeries").Select(e => e.doc))
+        {
+            string id = (string)series["dataId"];
+            if (offers[id] is JsonObject old && Time(old["endAt"]) > DateTime.UtcNow) continue;
+            var ids = (JsonArray)series["cfgItemOfferIds"];
+            var cfg = Config(st, "Model.Item.CfgItemOffer", (string)ids[s_Random.Next(ids.Count)]);
+            offers[id] = new JsonObject
+            {
+                ["cfgOfferSeriesId"] = id, ["cfgThingId"] = cfg["cfgThingId"]?.DeepClone(), ["stack"] = cfg["stack"]?.DeepClone(),
+                ["gemCount"] = cfg["gemCount"]?.DeepClone(), ["price"] = cfg["price"]?.DeepClone(), ["currencyId"] = cfg["currencyId"]?.DeepClone(),
+                ["endAt"] = DateTime.UtcNow.AddDays(1).ToString(TimeFormat), ["bought"] = false,
+            };
+        }
+        return Answer(acc, game, new JsonObject { ["specialOffers"] = offers.DeepClone() }, null);
     }
 
     /// <summary>
@@ -173,7 +199,7 @@ public static class ShopRoutes
         };
     }
 
-    /// <summary>Sets the fields on the stored game account and answers with them and the reward bundle.</summary>
+    /// <summary>Sets the fields on the stored game account and answers with them and the reward bundle (if any).</summary>
     static JsonObject Answer(Account acc, JsonObject game, JsonObject fields, JsonObject bundle)
     {
         var set = new JsonObject { ["id"] = (string)game["id"] };
@@ -182,11 +208,8 @@ public static class ShopRoutes
             game[kv.Key] = kv.Value?.DeepClone();
             set[kv.Key] = kv.Value?.DeepClone();
         }
-        return new JsonObject
-        {
-            ["instructions"] = new JsonArray(
-                new JsonObject { ["action"] = "u", [GameAccountType] = set },
-                new JsonObject { ["action"] = "u", [RewardBundleType] = bundle }),
-        };
+        var instructions = new JsonArray(new JsonObject { ["action"] = "u", [GameAccountType] = set });
+        if (bundle != null) instructions.Add(new JsonObject { ["action"] = "u", [RewardBundleType] = bundle });
+        return new JsonObject { ["instructions"] = instructions };
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Model;
 using Model.Game;
 using Model.Item;
@@ -14,43 +15,91 @@ using Xunit;
 public class ShopSettingsTests
 {
     // Job 39: a package's Buy logs the step, reaches the store stand-in, which does not take the payment; the refusal shows.
+    // The VIP panel's Get Points lists the VipPoint items at their gems; buying the 450-gem one with 200 is refused.
     [Fact]
     public void ShopPurchaseIsRefusedByTheUnpaidStore()
     {
-        var r = PlayerSession.Play("Mira", "click btnShop", "click btnBuy", "screen");
-        Assert.Contains("panel iap(Clone)/grid/0.00/lblTitle: label \"Starter Pack\"", r.LastScreen);
+        var r = PlayerSession.Play("Mira", "click btnShop", "click btnBuy", "screen", "click Button(Clone)", "click btnClose",
+            "click btnVip", "click btnGetPoints", "click accelerateRowList1/btnBuyNUse", "screen");
+        string shop = r.Output.Substring(0, r.Output.LastIndexOf("> click btnVip", StringComparison.Ordinal));
+        Assert.Contains("panel iap(Clone)/grid/0.00/lblTitle: label \"Starter Pack\"", shop);
+        Assert.Contains("panel iap(Clone)/grid/1.00/lblTitle: label \"Pile of Gems\"", shop);
         Assert.Contains("Store: purchase of starter_pack not paid", r.Output);
-        Assert.Contains("panel message(Clone)/lblMessage: label \"PurchaseFail\"", r.LastScreen);
+        Assert.Contains("panel message(Clone)/lblMessage: label \"PurchaseFail\"", shop);
         Assert.Contains("POST /iap/log_status cfgIapPackageId=iap_starter&status=BeforePurchase&softwareVersion=2.1.7", r.Requests);
         Assert.Contains("POST /iap/log_status cfgIapPackageId=iap_starter&status=PurchaseFail&softwareVersion=2.1.7", r.Requests);
         Assert.DoesNotContain(r.Requests, q => q.Contains("/iap/verify"));
+
+        Assert.Contains("accelerateRowList0/lblTitle: label \"VIP Points 100\"", r.LastScreen);
+        Assert.Contains("accelerateRowList0/lblGemCount: label \"100\"", r.LastScreen);
+        Assert.Contains("accelerateRowList1/lblTitle: label \"VIP Points 500\"", r.LastScreen);
+        Assert.Contains("accelerateRowList1/lblGemCount: label \"450\"", r.LastScreen);
+        Assert.Contains("panel message(Clone)/lblMessage: label \"not enough gem\"", r.LastScreen);
+        Assert.DoesNotContain(r.Requests, q => q.Contains("/item/consume"));
     }
 
-    // Job 40: the dark trader lists the account's offers; buying the gem offer is confirmed, and its reward shows.
+    // Job 40: the second offer, bought and ended, is renewed at the start; the dark trader lists both offers. Buying the
+    // gem offer is confirmed and its reward pops up, its 5 copies merged (job 42). The credit offer (2 ruby) is refused
+    // with no credits; selling 20 Xenon gives 2, which buy it.
     [Fact]
     public void DarkTraderOfferIsBoughtAfterConfirmation()
     {
-        var r = PlayerSession.Play("Orin", "click btnDarkTrader", "click btnBuy", "click Button(Clone)", "screen");
+        PlayerSession.Server.OnRegister["Orin"] = a =>
+        {
+            var offer = a.Docs[GameServer.State.GameAccountType][0]["specialOffers"]!["2"]!;
+            offer["endAt"] = "2020-01-01T00:00:00Z";
+            offer["bought"] = true;
+        };
+        var r = PlayerSession.Play("Orin", "wait 1", "click btnDarkTrader", "click btnBuy", "click Button(Clone)", "screen", "click btnNext",
+            "click darkTraderItems1/btnBuy", "click Button(Clone)", "screen", "click Button(Clone)",
+            "click btnSell", "click btnAdd", "click btnChoose", "click Button(Clone)", "click darkTraderItems1/btnBuy", "click Button(Clone)", "screen");
+        string gem = r.Output.Substring(0, r.Output.IndexOf("> click btnNext", StringComparison.Ordinal)).Replace("\r", "");
+        string refused = r.Output.Substring(0, r.Output.IndexOf("> click btnSell", StringComparison.Ordinal));
+        Assert.Contains("POST /item/special_offer/generate x=1&softwareVersion=2.1.7", r.Requests);
         Assert.Contains("POST /item/special_offer/buy cfgOfferSeriesId=1&softwareVersion=2.1.7", r.Requests);
-        Assert.Contains("panel dark trader(Clone)/darkTraderItems0/lblRubyAmount: label \"20\"", r.LastScreen);
-        Assert.Contains("panel dark trader(Clone)/darkTraderItems0/btnBuy: button (disabled)", r.LastScreen);
-        Assert.Contains("panel dark trader(Clone)/darkTraderItems1/btnBuy: button\n", r.LastScreen.Replace("\r", ""));
-        Assert.Contains("panel rewards(Clone)/lblYouHaveGot: label \"You've Got Special Offer.\"", r.LastScreen);
-        Assert.Contains("lblGemAmount: label \"180\"", r.LastScreen);
+        Assert.Contains("panel dark trader(Clone)/darkTraderItems0/lblRubyAmount: label \"20\"", gem);
+        Assert.Contains("panel dark trader(Clone)/darkTraderItems0/btnBuy: button (disabled)", gem);
+        Assert.Contains("panel dark trader(Clone)/darkTraderItems1/lblRubyAmount: label \"2\"", gem);
+        Assert.Contains("panel dark trader(Clone)/darkTraderItems1/btnBuy: button\n", gem);
+        Assert.Contains("panel rewards(Clone)/lblYouHaveGot: label \"You've Got Special Offer.\"", gem);
+        Assert.Contains("iapItemEntryViewList0/lblName: label \"Speed Up 5 min\"", gem);
+        Assert.Contains("iapItemEntryViewList0/lblAmount: label \"x 5\"", gem);
+        Assert.Contains("lblGemAmount: label \"180\"", gem);
+
+        Assert.Contains("panel message(Clone)/lblMessage: label \"Are you sure to buy Energy Packx1 with 2 ruby?\"", refused);
+        Assert.Contains("panel message(Clone)/lblMessage: label \"Not enough ruby.\"", refused);
+        Assert.Equal(2, r.Requests.Count(q => q.StartsWith("POST /item/special_offer/buy cfgOfferSeriesId=2&")));
+        Assert.Contains("panel dark trader(Clone)/lblCredits: label \"Galactic Credit: 0\"", r.LastScreen);
+        Assert.Contains("panel dark trader(Clone)/darkTraderItems1/btnBuy: button (disabled)", r.LastScreen);
     }
 
-    // Jobs 41, 42 and 44: the free draw is sent without gems, its rewards pop up merged into counts, and the free chest
-    // notification is scheduled on the device stand-in; collecting closes the popup. The draw is sent 2 s after the tap.
+    // Jobs 41, 42 and 44: the free draw is sent without gems, its rewards pop up, and the free chest notification is
+    // scheduled on the device stand-in; collecting closes the popup, and the free chest is on cooldown. The gem chest
+    // draws for 120 gems: its 2 picks pop up merged into counts; a second draw with 80 gems left is refused. A draw is
+    // sent 2 s after the tap.
     [Fact]
     public void FreeDrawShowsItsRewardsAndSchedulesTheFreeChestNotification()
     {
-        var r = PlayerSession.Play("Tova", "click btnDrawLot", "click btnDraw", "wait 3", "screen", "click btnNext", "screen");
+        var r = PlayerSession.Play("Tova", "click btnDrawLot", "click btnDraw", "wait 3", "screen", "click btnNext", "screen",
+            "click drawlotEntries0/btnDraw", "click drawlotEntries1/btnDraw", "wait 3", "screen",
+            "click btnNext", "click drawlotEntries1/btnDraw", "wait 3", "screen");
         Assert.Contains("POST /item/drawlot cfgDrawLotId=dl_basic&times=1&byGem=0&softwareVersion=2.1.7", r.Requests);
         Assert.Contains("UTNotifications: #16 \"Free Draw lot Available!\"", r.Output);
-        int collect = r.Output.LastIndexOf("> click btnNext", StringComparison.Ordinal);
-        Assert.Contains("panel rewards(Clone)/lblYouHaveGot: label \"You've Got Draw Lot.\"", r.Output.Substring(0, collect));
-        Assert.Contains("drawlotEntries0/btnDraw: button (disabled)", r.Output.Substring(0, collect));
-        Assert.DoesNotContain("panel rewards(Clone)", r.LastScreen);
+        var screens = r.Output.Split("== screen:");
+        Assert.Contains("panel rewards(Clone)/lblYouHaveGot: label \"You've Got Draw Lot.\"", screens[1]);
+        Assert.Contains("drawlotEntries0/btnDraw: button (disabled)", screens[1]);
+        Assert.DoesNotContain("panel rewards(Clone)", screens[2]);
+        Assert.Matches("drawlotEntries0/lblCountdown: label \"23:5\\d:\\d\\d\"", screens[2]);
+        Assert.Contains("drawlotEntries1/lblGem: label \"120\"", screens[2]);
+
+        Assert.Equal(1, r.Requests.Count(q => q.Contains("cfgDrawLotId=dl_basic")));
+        Assert.Equal(new[] { "POST /item/drawlot cfgDrawLotId=dl_gem&times=1&byGem=1&softwareVersion=2.1.7" },
+            r.Requests.Where(q => q.Contains("cfgDrawLotId=dl_gem")).ToArray());
+        var picks = Regex.Matches(screens[3], "iapItemEntryViewList\\d/lblName: label \"(.*)\"\\s+.*/lblAmount: label \"x (\\d)\"");
+        Assert.All(picks, m => Assert.Contains(m.Groups[1].Value, new[] { "Speed Up 5 min", "Shield 24 h" }));
+        Assert.Equal(2, picks.Sum(m => int.Parse(m.Groups[2].Value)));
+        Assert.Contains("lblGemAmount: label \"80\"", screens[3]);
+        Assert.Contains("panel message(Clone)/lblMessage: label \"not enough gem\"", screens[4]);
     }
 
     // Job 43: choosing German in the settings switches the HUD strings and tells the server.
