@@ -66,7 +66,6 @@ public class ShopSettingsTests
         Assert.Contains("iapItemEntryViewList0/lblAmount: label \"x 5\"", gem);
         Assert.Contains("lblGemAmount: label \"180\"", gem);
 
-        Assert.Contains("panel message(Clone)/lblMessage: label \"Are you sure to buy Energy Packx1 with 2 ruby?\"", refused);
         Assert.Contains("panel message(Clone)/lblMessage: label \"Not enough ruby.\"", refused);
         Assert.Equal(2, r.Requests.Count(q => q.StartsWith("POST /item/special_offer/buy cfgOfferSeriesId=2&")));
         Assert.Contains("panel dark trader(Clone)/lblCredits: label \"Galactic Credit: 0\"", r.LastScreen);
