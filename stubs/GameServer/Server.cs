@@ -118,6 +118,11 @@ public static class Server
             case "session/relogin":
                 return Login(ctx, st, p);
         }
+        if (path == ctx.Request.Host.Host)
+        {
+            // The status host, asked for this host's status: when maintenance ends.
+            return new JsonObject { ["uptime"] = st.UpTime };
+        }
         if (seg[0] == "dynamic" && seg.Length >= 3)
         {
             if (seg[2] == "by_ver" || seg[2] == "by_updated_at")
@@ -179,6 +184,11 @@ public static class Server
         if (stage != null)
         {
             return stage;
+        }
+        var account = AccountRoutes.Route(st, st.BySession(ctx.Request.Cookies["session"]), path, p);
+        if (account != null)
+        {
+            return account;
         }
         var pvp = PvpRoutes.Route(st, st.BySession(ctx.Request.Cookies["session"]), path, p);
         if (pvp != null)

@@ -155,6 +155,8 @@ public sealed class State
     public string Version { get; set; } = Server.SoftwareVersion;
     /// <summary>The status the master info answers: "1" open, "0" under maintenance.</summary>
     public string Status { get; set; } = "1";
+    /// <summary>When maintenance ends, as the status host answers it ("" not known).</summary>
+    public string UpTime { get; set; } = "";
     /// <summary>
     /// Changes to a new account's documents by the account's name, made when it registers: what only the game server
     /// brings about (a fire on the base, resources spent elsewhere), set by a test for its own account.

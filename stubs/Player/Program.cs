@@ -26,7 +26,8 @@ namespace PlayerHost
     /// Before the first action and after each click or type, the game runs until it settles: no request has waited for
     /// an answer and nothing was logged for half a second (at most 30 s), so network replies are in when the next line runs.
     /// Options (or environment): --data DIR (PLAYER_DATA; default ~/.local/share/stubs-player), --server URL
-    /// (PLAYER_SERVER; default http://127.0.0.1:5080), --resources DIR (default 002_View/Resources of this repository).
+    /// (PLAYER_SERVER; default http://127.0.0.1:5080), --status URL (PLAYER_STATUS; where the code's status host is
+    /// asked, default the server), --resources DIR (default 002_View/Resources of this repository).
     /// </summary>
     static class Program
     {
@@ -43,6 +44,7 @@ namespace PlayerHost
                 ?? Path.Combine(Environment.GetEnvironmentVariable("XDG_DATA_HOME") is string x && x.Length > 0
                     ? x : Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".local", "share"), "stubs-player");
             string server = Option(args, "--server", "PLAYER_SERVER") ?? "http://127.0.0.1:5080";
+            string status = (Option(args, "--status", "PLAYER_STATUS") ?? server).TrimEnd('/');
             string resources = Option(args, "--resources", null) ?? FindResources();
 
             s_Out = new CountingWriter(Console.Out);
@@ -55,6 +57,8 @@ namespace PlayerHost
             Console.WriteLine("Player: data " + Host.PersistentDataPath + ", server " + server + ", resources " + Host.ResourcesRoot);
 
             var game = Assembly.Load("Assembly-CSharp");
+            // The status host the code names (Constant.URL_STATUS) is pointed at the status URL, by default the server.
+            Host.UrlMap[(string)game.GetType("Constant").GetField("URL_STATUS", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)] = status;
             Prefabs.Init(game);
             Host.PrefabFactory = Prefabs.Make;
             Scenes.Register(game);

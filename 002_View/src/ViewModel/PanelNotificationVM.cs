@@ -74,8 +74,14 @@ namespace ViewModel
         {
             typeToBeChanged = notifyType;
             statusToBeChnged = enabled;
-            // The type is sent by its enum name, so server-side keys must match these names.
-            Service.NotificationService.EnableNotification(typeToBeChanged.ToString(), enabled, EnableNotificationCallback);
+            // The type is sent by its enum name, so server-side keys must match these names. On success the choice is
+            // kept where the row reads it (PlayerPrefs "Push X").
+            Service.NotificationService.EnableNotification(typeToBeChanged.ToString(), enabled, (succeeded) =>
+            {
+                if (succeeded)
+                    UnityEngine.PlayerPrefs.SetInt(string.Format("Push {0}", notifyType), enabled ? 1 : 0);
+                EnableNotificationCallback(succeeded);
+            });
         }
 
         /// <summary>
@@ -107,7 +113,7 @@ namespace ViewModel
             else if (notifyType == Service.NotificationService.NotifyType.Scouting) 
             {
                 Service.NotificationService.EnableNotification(Service.NotificationService.NotifyType.Scouting1, enabled);
-                Service.NotificationService.EnableNotification(Service.NotificationService.NotifyType.Scouting1, enabled);
+                Service.NotificationService.EnableNotification(Service.NotificationService.NotifyType.Scouting2, enabled);
             }
             else
             {

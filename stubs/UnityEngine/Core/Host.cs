@@ -10,6 +10,10 @@ namespace UnityEngine.Internal
         // then a scene load asked for during the frame.
         public static void RunFrame(float dt) { Engine.RunFrame(dt); }
 
+        // Where HTTP requests go instead: a URL starting with a key is sent to its value with the rest of the URL (the
+        // host points an address the game names at this machine).
+        public static Dictionary<string, string> UrlMap { get; } = new Dictionary<string, string>();
+
         // HTTP requests sent and not answered yet.
         public static int PendingRequests { get { return Http.Pending; } }
 

@@ -121,6 +121,8 @@ namespace UnityEngine
 
         internal static Exchange Start(string method, string url, Dictionary<string, string> headers, byte[] payload, int timeoutSeconds, Action<Exchange> onDone = null)
         {
+            foreach (var kv in Internal.Host.UrlMap)
+                if (url.StartsWith(kv.Key, StringComparison.Ordinal)) url = kv.Value + url.Substring(kv.Key.Length);
             var ex = new Exchange { onDone = onDone };
             if (timeoutSeconds > 0) ex.cancel.CancelAfter(TimeSpan.FromSeconds(timeoutSeconds));
             Interlocked.Increment(ref s_Pending);
