@@ -25,15 +25,15 @@ public class StartTests
 // Jobs 2, 4 and 45 from the start, as a player plays them.
 public class StartTestsPlayed
 {
-    // Job 2: a name left empty is refused on the registration panel, and nothing is registered.
+    // Job 2: a name shorter than three letters leaves Done disabled, and return does not register it either.
     [Fact]
-    public void AnEmptyNameIsRefusedOnTheRegistrationPanel()
+    public void AShortNameIsRefusedOnReturn()
     {
-        var r = PlayerSession.Play("", "screen");
+        var r = PlayerSession.Play("Io", "screen");
         Assert.Contains("== screen: scene \"Login\"", r.LastScreen);
-        Assert.Contains("panel message(Clone)/lblMessage: label \"Please enter a name.\"", r.LastScreen);
-        Assert.Contains("Panel Game Start Registration(Clone)/Input_Registration: input \"\"", r.LastScreen);
-        Assert.DoesNotContain(PlayerSession.Server.Requests, q => q.line.StartsWith("POST /account name=&"));
+        Assert.Contains("Panel Game Start Registration(Clone)/btnDone: button (disabled)", r.LastScreen);
+        Assert.Contains("Panel Game Start Registration(Clone)/Input_Registration: input \"Io\"", r.LastScreen);
+        Assert.DoesNotContain(PlayerSession.Server.Requests, q => q.line.StartsWith("POST /account name=Io&"));
     }
 
     // Job 4: Settings, Account; the Facebook and Google sign-in stand-ins answer not signed in, so nothing is linked.
@@ -62,7 +62,7 @@ public class StartTestsPlayed
 }
 
 /// <summary>
-/// Jobs 1, 3, 4 and 45 through the game's own code in-process: Connector, GameAccountService and the view models,
+/// Jobs 1, 3, 4, 44 and 45 through the game's own code in-process: Connector, GameAccountService and the view models,
 /// against the server stand-in started here, whose version and status a test switches; views are the Player's
 /// placeholder prefabs.
 /// </summary>
@@ -103,22 +103,42 @@ public class StartTestsInProcess
         return VMManager.ResolveSingle<T>(e => !e.closed);
     }
 
-    // Job 1: the boot stops under maintenance and for an outdated build; the maintenance screen polls until the server is up.
+    // What the views show, as the Player's `screen` lists it.
+    static string Screen()
+    {
+        return NGUIHost.DescribeScreenText();
+    }
+
+    // Job 1: the boot stops under maintenance and for an outdated build, whose prompt shows on the Login screen; the
+    // maintenance screen shows when maintenance ends, as the status host (pointed at the stand-in) answers, and polls
+    // until the server is up.
     [Fact]
     public async Task BootRefusesAnOutdatedVersionAndWaitsOutMaintenance()
     {
         var app = await GameServer.Server.StartAsync();
+        string statusHost = (string)typeof(Constant).GetField("URL_STATUS", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
         try
         {
             InProcess.UseServer(GameServer.Server.RootUrl(app));
+            UsePlayerPrefabs();
+            Host.UrlMap[statusHost] = GameServer.Server.RootUrl(app);
             var st = GameServer.Server.StateOf(app);
 
             st.Status = "0";
+            st.UpTime = DateTime.UtcNow.AddHours(2).ToString("yyyy-MM-ddTHH:mm:ssZ");
             Assert.False(Call(GameAccountService.LoginFlow));
             Assert.Equal(0, Connector.Instance.serverStatus);
             Assert.Equal(Language.Get("Maintenance"), GameAccountService.instance.status);
 
-            var maintenance = new PanelSystemMaintenanceVM();
+            // A check goes out once the calls skipped after the last one are used up.
+            bool? statusAnswered = null;
+            for (int i = 0; i < 4; i++) MaintenanceService.CheckMaintenanceHourIfNecessary(b => statusAnswered = b);
+            RunUntil(() => statusAnswered.HasValue);
+            Assert.True(statusAnswered.Value);
+            var maintenance = PanelSystemMaintenanceVM.Create();
+            string until = "lblMessage: label \"The game is under maintenance until " + DateTime.Parse(st.UpTime).ToLocalTime() + ".\"";
+            RunUntil(() => Screen().Contains(until));
+            Assert.Contains(st.Requests, q => q.line == "GET /127.0.0.1 ");
             maintenance.ConnectServer();
             RunUntil(() => GameAccountService.instance.status.EndsWith("OK."));
             Assert.False(maintenance.serverIsUp);
@@ -129,14 +149,67 @@ public class StartTestsInProcess
             maintenance.Close();
 
             st.Version = "2.1.8";
-            Assert.False(Call(GameAccountService.LoginFlow));
-            Assert.Equal(Language.Get("version outdated"), GameAccountService.instance.status);
+            var login = new LoginVM();
+            login.LoginFlow();
+            RunUntil(() => Screen().Contains("lblMessage: label \"A new version is available. Please update the game.\""));
+            Open<MessageVM>().Close();
+            login.Close();
             st.Version = "2.1.6";
             Assert.True(Call(GameAccountService.VersionCheck));
             Assert.Contains(st.Requests, q => q.line.StartsWith("POST /ver softwareVersion=2.1.7"));
         }
         finally
         {
+            Host.UrlMap.Remove(statusHost);
+            Host.PrefabFactory = null;
+            await app.StopAsync();
+        }
+    }
+
+    // Job 3: served from a data folder with two open servers, New user opens the picker with both; the second picked, the
+    // account is registered on it.
+    [Fact]
+    public async Task PickerListsTheServedServersAndRegistersOnThePick()
+    {
+        string data = Directory.CreateTempSubdirectory("twoservers").FullName;
+        foreach (var file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "data"), "*.json", SearchOption.AllDirectories))
+        {
+            string to = Path.Combine(data, Path.GetRelativePath(Path.Combine(AppContext.BaseDirectory, "data"), file));
+            Directory.CreateDirectory(Path.GetDirectoryName(to));
+            File.Copy(file, to);
+        }
+        File.WriteAllText(Path.Combine(data, "config", "Model.Game.CfgServer.json"),
+            "[{\"dataId\": \"1\", \"name\": \"Andromeda\", \"status\": \"New\"}, {\"dataId\": \"2\", \"name\": \"Boötes\", \"status\": \"Hot\"}]");
+        var app = await GameServer.Server.StartAsync(data);
+        LoginVM login = null;
+        try
+        {
+            InProcess.UseServer(GameServer.Server.RootUrl(app));
+            UsePlayerPrefabs();
+            RepositoryDao<CfgServer>.ClearRepository();
+            PlayerPrefs.SetString("serverId", "");
+            var st = GameServer.Server.StateOf(app);
+            Assert.True(Call(Connector.Instance.ContactMasterServer));
+            Assert.True(Call(cb => Connector.Instance.GetObjects<CfgServer>("by_ver", "1", cb)));
+            login = new LoginVM();
+
+            BaseVM.Instance<PanelGameStartVM>().NewUser();
+            RunUntil(() => Screen().Contains("serverEntries1/lblName: label \"Boötes\""));
+            Assert.Contains("serverEntries0/lblName: label \"Andromeda\"", Screen());
+            Open<PanelSelectServerVM>().serverEntries[1].Select();
+            RunUntil(() => Screen().Contains("Registration(Clone)/btnDone: button (disabled)"));
+            NGUIHost.Type(NGUIHost.Find("Input_Registration"), "Deneb");
+            // Registered, then logged in: the start panel's second page (Continue) shows.
+            RunUntil(() => GameAccountService.GetUsrGameAccount()?.name == "Deneb" && Open<PanelGameStartVM>().showPage2);
+            Assert.Equal("2", st.Accounts.Values.Single().ServerId);
+            Assert.Contains(st.Requests, q => q.line.StartsWith("POST /account name=Deneb&serverId=2&"));
+        }
+        finally
+        {
+            if (login != null) login.Close();
+            Connector.Instance.CloseSocket();
+            RepositoryDao<CfgServer>.ClearRepository();
+            Host.PrefabFactory = null;
             await app.StopAsync();
         }
     }
@@ -203,6 +276,66 @@ public class StartTestsInProcess
             PlayerPrefs.SetString(Constant.Url() + "uid", "");
             Host.PrefabFactory = null;
         }
+    }
+
+    // Job 44: a push row switched off is sent, kept on the account (ignoreNotifications) and on the device, so the row
+    // shows off when the panel opens again; switched on, it is taken out. The Scouting row switches both scouting types.
+    // Job 43: the language sent is kept on the account.
+    [Fact]
+    public async Task NotificationRowsAndTheLanguageAreKept()
+    {
+        var app = await GameServer.Server.StartAsync();
+        try
+        {
+            InProcess.UseServer(GameServer.Server.RootUrl(app));
+            var st = GameServer.Server.StateOf(app);
+            Assert.True(Call(Connector.Instance.ContactMasterServer));
+            PlayerPrefs.SetString("serverId", "1");
+            Assert.True(Call(cb => GameAccountService.Register("Wren", "", cb)));
+            Assert.True(Call(GameAccountService.Login));
+            var doc = st.Accounts.Values.Single().Docs[GameServer.State.GameAccountType][0];
+            PlayerPrefs.DeleteKey("Push MothershipArrive");
+
+            var panel = new PanelNotificationVM();
+            var mothership = panel.notifyChoices.Single(c => c.choice == NotificationService.NotifyType.MothershipArrive);
+            var row = new NotifyChoiceVM(Bundle(mothership));
+            Assert.True(row.enabled);
+            row.NotifyChoice();
+            RunUntil(() => st.Requests.Any(q => q.line.StartsWith("POST /account/notification notificationType=MothershipArrive&enable=0")) && PlayerPrefs.HasKey("Push MothershipArrive"));
+            Assert.False(new NotifyChoiceVM(Bundle(new PanelNotificationVM().notifyChoices.Single(c => c.choice == mothership.choice))).enabled);
+            Assert.Equal("[\"MothershipArrive\"]", doc["ignoreNotifications"].ToJsonString());
+            Assert.Equal(new[] { "MothershipArrive" }, GameAccountService.GetUsrGameAccount().ignoreNotifications);
+            row.NotifyChoice();
+            RunUntil(() => PlayerPrefs.GetInt("Push MothershipArrive", 0) == 1);
+            Assert.Equal("[]", doc["ignoreNotifications"].ToJsonString());
+
+            panel.OnNotificationChange(NotificationService.NotifyType.Scouting, false);
+            Assert.False(NotificationService.IsNotificationEnabled(NotificationService.NotifyType.Scouting1));
+            Assert.False(NotificationService.IsNotificationEnabled(NotificationService.NotifyType.Scouting2));
+            panel.OnNotificationChange(NotificationService.NotifyType.Scouting, true);
+            Assert.True(NotificationService.IsNotificationEnabled(NotificationService.NotifyType.Scouting2));
+
+            Language.SwitchLanguage(LanguageCode.DE);
+            Assert.True(Call(GameAccountService.UpdateLanguage));
+            Assert.Equal("DE", (string)doc["language"]);
+            Assert.Equal("DE", GameAccountService.GetUsrGameAccount().language);
+        }
+        finally
+        {
+            Language.SwitchLanguage(LanguageCode.EN);
+            PlayerPrefs.DeleteKey("Push MothershipArrive");
+            PlayerPrefs.DeleteKey("Push Scouting1");
+            PlayerPrefs.DeleteKey("Push Scouting2");
+            Connector.Instance.CloseSocket();
+            await app.StopAsync();
+        }
+    }
+
+    static VMBundle Bundle<T>(T p) where T : class, new()
+    {
+        var b = new VMBundle();
+        b.Write(p);
+        return b;
     }
 
     // Job 45: MetaGameVM, after login: an account update pushed on the websocket is fetched, energy below its cap is
