@@ -53,6 +53,20 @@ public class ShopSettingsTests
         Assert.DoesNotContain("panel rewards(Clone)", r.LastScreen);
     }
 
+    // Job 44: a notification row switched off in the settings still shows off when the panel is opened again; the row
+    // left alone stays on.
+    [Fact]
+    public void NotificationRowSwitchedOffStaysOffAfterReopening()
+    {
+        var r = PlayerSession.Play("Nell", "click btnSetting", "click btnS4PushNotification", "click notifyChoiceViewList0/notifyChoice",
+            "click \"panel notification(Clone)/btnClose\"", "screen", "click btnS4PushNotification", "screen");
+        int closed = r.Output.IndexOf("== screen:", StringComparison.Ordinal);
+        int reopen = r.Output.LastIndexOf("> click btnS4PushNotification", StringComparison.Ordinal);
+        Assert.DoesNotContain("panel notification(Clone)", r.Output.Substring(closed, reopen - closed));
+        Assert.Contains("panel notification(Clone)/Scroll View/grid/notifyChoiceViewList0/utToggle: toggle off", r.LastScreen);
+        Assert.Contains("panel notification(Clone)/Scroll View/grid/notifyChoiceViewList1/utToggle: toggle on", r.LastScreen);
+    }
+
     // Job 43: choosing German in the settings switches the HUD strings and tells the server.
     [Fact]
     public void LanguageSettingSwitchesTheStrings()
