@@ -312,6 +312,7 @@ public class StartTestsInProcess
             panel.OnNotificationChange(NotificationService.NotifyType.Scouting, false);
             Assert.False(NotificationService.IsNotificationEnabled(NotificationService.NotifyType.Scouting1));
             Assert.False(NotificationService.IsNotificationEnabled(NotificationService.NotifyType.Scouting2));
+            Assert.False(new NotifyChoiceVM(Bundle(panel.notifyChoices.Single(c => c.choice == NotificationService.NotifyType.Scouting))).enabled);
             panel.OnNotificationChange(NotificationService.NotifyType.Scouting, true);
             Assert.True(NotificationService.IsNotificationEnabled(NotificationService.NotifyType.Scouting2));
 
@@ -326,6 +327,7 @@ public class StartTestsInProcess
             PlayerPrefs.DeleteKey("Push MothershipArrive");
             PlayerPrefs.DeleteKey("Push Scouting1");
             PlayerPrefs.DeleteKey("Push Scouting2");
+            PlayerPrefs.DeleteKey("Push Scouting");
             Connector.Instance.CloseSocket();
             await app.StopAsync();
         }

@@ -103,8 +103,8 @@ namespace ViewModel
         }
         public void OnNotificationChange(Service.NotificationService.NotifyType notifyType, bool enabled)
         {
-            // Mining and Scouting rows each map to two underlying notification types; other types
-            // pass through unchanged.
+            // Mining and Scouting rows each map to two underlying notification types; every row's own
+            // type is saved too, which is what the row reads.
             if (notifyType == Service.NotificationService.NotifyType.Mining)
             {
                 Service.NotificationService.EnableNotification(Service.NotificationService.NotifyType.Mining1, enabled);
@@ -115,10 +115,7 @@ namespace ViewModel
                 Service.NotificationService.EnableNotification(Service.NotificationService.NotifyType.Scouting1, enabled);
                 Service.NotificationService.EnableNotification(Service.NotificationService.NotifyType.Scouting2, enabled);
             }
-            else
-            {
-                Service.NotificationService.EnableNotification(notifyType, enabled);
-            }
+            Service.NotificationService.EnableNotification(notifyType, enabled);
 
         }
 
