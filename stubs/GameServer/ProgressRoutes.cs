@@ -24,14 +24,23 @@ public static class ProgressRoutes
     {
         if (acc == null)
             return null;
+        if (path.StartsWith("quest/get/") || path.StartsWith("quest/claim/"))
+            Recount(acc);
         switch (path)
         {
-            case "quest/get/adventure": return Adventure(st, acc, p);
-            case "quest/get/daily": return SetQuests(st, acc, "dailyQuests", "dailyQuestExpiredAt", p.GetValueOrDefault("questSetId", ""), false);
-            case "quest/get/regular": return SetQuests(st, acc, "regularQuests", "regularQuestExpiredAt", p.GetValueOrDefault("questSetId", ""), p.GetValueOrDefault("byGem", "0") == "1");
+            case "quest/get/adventure": return Recounted(acc, Adventure(st, acc, p));
+            case "quest/get/daily": return Recounted(acc, SetQuests(st, acc, "dailyQuests", "dailyQuestExpiredAt", p.GetValueOrDefault("questSetId", ""), false));
+            case "quest/get/regular": return Recounted(acc, SetQuests(st, acc, "regularQuests", "regularQuestExpiredAt", p.GetValueOrDefault("questSetId", ""), p.GetValueOrDefault("byGem", "0") == "1"));
             case "quest/claim/adventure": return Claim(st, acc, "adventureQuests", p.GetValueOrDefault("usrQuestId", ""));
             case "quest/claim/daily": return Claim(st, acc, "dailyQuests", p.GetValueOrDefault("usrQuestId", ""));
             case "quest/claim/regular": return Claim(st, acc, "regularQuests", p.GetValueOrDefault("usrQuestId", ""));
+            case "quest/start/regular": return StartTimed(acc, p.GetValueOrDefault("usrQuestId", ""));
+            case "quest/update/regular": return FinishTimed(st, acc, p.GetValueOrDefault("usrQuestId", ""), p.GetValueOrDefault("byGem", "0") == "1");
+            case "quest/updateStory": return Story(st, acc, p.GetValueOrDefault("storyTriggerId", ""));
+            case "account/hint":
+                // Kept on the account (the client merges the dictionary key by key).
+                Dict(Game(acc), "hintDict")[p.GetValueOrDefault("hint", "")] = 1;
+                return new JsonObject { ["instructions"] = new JsonArray { GameUpsert(Game(acc), "hintDict", new JsonObject { [p.GetValueOrDefault("hint", "")] = 1 }) } };
             case "account/skip_tutorial":
                 return Change(Game(acc), new JsonObject { ["tutorialSkipped"] = p.GetValueOrDefault("skip", "0") == "1" ? 1 : 0 });
             case "mail/mail": return Mail(st, acc, p);
@@ -70,12 +79,8 @@ public static class ProgressRoutes
         var q = Config(st, "Model.Game.CfgQuest", cfgQuestId);
         if (q == null)
             return null;
-        var game = Game(acc);
         int level = (int?)q["level"] ?? 1;
-        int achieved = 0;
-        if ((string)q["questType"] == "Building" && game["buildingDict"] is JsonObject buildings)
-            achieved = buildings.Select(b => b.Value).Count(b => (string)b["cfgThingId"] == (string)q["cfgThingId"] && ((int?)b["level"] ?? 0) >= level);
-        return new JsonObject
+        var quest = new JsonObject
         {
             ["id"] = acc.GameAccountId + "_q" + Interlocked.Increment(ref s_Next),
             ["usrGameAccountId"] = acc.GameAccountId,
@@ -88,7 +93,7 @@ public static class ProgressRoutes
             ["cfgQuestId"] = cfgQuestId,
             ["cfgThingId"] = q["cfgThingId"]?.DeepClone(),
             ["cfgRewardBundleId"] = q["rewardBundleId"]?.DeepClone(),
-            ["achieved"] = achieved,
+            ["achieved"] = 0,
             ["level"] = level,
             ["order"] = q["order"]?.DeepClone(),
             ["req"] = q["req"]?.DeepClone(),
@@ -98,6 +103,109 @@ public static class ProgressRoutes
             ["story"] = q["story"]?.DeepClone() ?? new JsonArray(),
             ["mandatory"] = q["mandatory"]?.DeepClone() ?? false,
         };
+        quest["achieved"] = Achieved(Game(acc), quest);
+        return quest;
+    }
+
+    /// <summary>
+    /// What the player has achieved of a quest, from the account as its type implies: for a building quest, the player's
+    /// buildings of that thing at the quest's level or above; for a tech, 1 once the tech is at that level; for a timed
+    /// quest, its requirement once started and its seconds have passed; for any other, the count kept on the quest.
+    /// </summary>
+    static int Achieved(JsonObject game, JsonObject quest)
+    {
+        int level = (int?)quest["level"] ?? 1;
+        bool Reached(JsonNode t) => (string)t["cfgThingId"] == (string)quest["cfgThingId"] && ((int?)t["level"] ?? 0) >= level;
+        switch ((string)quest["questType"])
+        {
+            case "Building": return (game["buildingDict"] as JsonObject ?? new JsonObject()).Count(b => Reached(b.Value));
+            case "Tech": return (game["thingDict"] as JsonObject ?? new JsonObject()).Any(t => Reached(t.Value)) ? 1 : 0;
+            case "Time":
+                return (bool?)quest["started"] == true && Time(quest["startAt"]).AddSeconds((int?)quest["req"] ?? 0) <= DateTime.UtcNow
+                    ? (int?)quest["req"] ?? 0 : 0;
+            default: return (int?)quest["achieved"] ?? 0;
+        }
+    }
+
+    static readonly string[] s_Lists = { "adventureQuests", "dailyQuests", "regularQuests" };
+
+    /// <summary>Recounts each held quest's achieved count; Recounted gives the changed ones with an answer.</summary>
+    static void Recount(Account acc)
+    {
+        var game = Game(acc);
+        var changed = new JsonObject();
+        foreach (string list in s_Lists)
+            foreach (var (id, quest) in Dict(game, list))
+            {
+                int achieved = Achieved(game, (JsonObject)quest);
+                if (achieved == ((int?)quest["achieved"] ?? 0)) continue;
+                quest["achieved"] = achieved;
+                if (changed[list] is not JsonObject c) changed[list] = c = new JsonObject();
+                c[id] = new JsonObject { ["id"] = id, ["achieved"] = achieved };
+            }
+        s_Recounted[acc.GameAccountId] = changed;
+    }
+
+    static readonly System.Collections.Concurrent.ConcurrentDictionary<string, JsonObject> s_Recounted = new();
+
+    static JsonObject Recounted(Account acc, JsonObject answer)
+    {
+        if (s_Recounted.TryRemove(acc.GameAccountId, out var changed) && changed.Count > 0)
+        {
+            changed["id"] = (string)Game(acc)["id"];
+            if (answer["instructions"] is not JsonArray list)
+                answer["instructions"] = list = new JsonArray();
+            list.Insert(0, new JsonObject { ["action"] = "u", [GameAccountType] = changed });
+        }
+        return answer;
+    }
+
+    /// <summary>A timed quest's Go: it starts now, and its id joins the account's work in progress (which the client times).</summary>
+    static JsonObject StartTimed(Account acc, string usrQuestId)
+    {
+        var game = Game(acc);
+        if (Dict(game, "regularQuests")[usrQuestId] is not JsonObject quest || (string)quest["questType"] != "Time")
+            return Error("No such quest.");
+        if ((bool?)quest["started"] == true)
+            return Error("The quest has already started.");
+        quest["started"] = true;
+        quest["startAt"] = Now();
+        var busy = (JsonArray)(game["researchInProgress"]?.DeepClone() ?? new JsonArray());
+        busy.Add(usrQuestId);
+        return Change(game, new JsonObject { ["researchInProgress"] = busy },
+            GameUpsert(game, "regularQuests", new JsonObject { [usrQuestId] = new JsonObject { ["id"] = usrQuestId, ["started"] = true, ["startAt"] = quest["startAt"]?.DeepClone() } }));
+    }
+
+    /// <summary>
+    /// Finishes a started timed quest whose time is up, or whose time left the VIP tier's free acceleration covers, or
+    /// for gems (the client's speed-up price of the minutes left); it leaves the work in progress.
+    /// </summary>
+    static JsonObject FinishTimed(State st, Account acc, string usrQuestId, bool byGem)
+    {
+        var game = Game(acc);
+        if (Dict(game, "regularQuests")[usrQuestId] is not JsonObject quest || (bool?)quest["started"] != true)
+            return Error("The quest has not started.");
+        double left = (Time(quest["startAt"]).AddSeconds((int?)quest["req"] ?? 0) - DateTime.UtcNow).TotalSeconds;
+        var vip = st.Data.ConfigDocs("Model.Game.CfgVip").Select(e => e.doc).FirstOrDefault(v => (int?)v["vipTier"] == ((int?)game["vipTier"] ?? 0));
+        var fields = new JsonObject();
+        if (left > ((int?)vip?["freeAcceleration"] ?? 0))
+        {
+            double min = left / 60;
+            long cost = (long)Math.Ceiling(min * (1 - 0.50633 * Math.Atan(0.03 * min + 0.05)) * 5);
+            long gems = (long?)game["gemCount"] ?? 0;
+            if (!byGem)
+                return Error("The quest is not finished yet.");
+            if (gems < cost)
+                return Error("Not enough gems.");
+            fields["gemCount"] = gems - cost;
+        }
+        int req = (int?)quest["req"] ?? 0;
+        quest["startAt"] = DateTime.UtcNow.AddSeconds(-req).ToString(TimeFormat);
+        quest["achieved"] = req;
+        fields["researchInProgress"] = new JsonArray((game["researchInProgress"] as JsonArray ?? new JsonArray())
+            .Select(n => (string)n).Where(n => n != usrQuestId).Select(n => (JsonNode)n).ToArray());
+        return Change(game, fields, GameUpsert(game, "regularQuests",
+            new JsonObject { [usrQuestId] = new JsonObject { ["id"] = usrQuestId, ["startAt"] = quest["startAt"]?.DeepClone(), ["achieved"] = req } }));
     }
 
     /// <summary>questSetId1..N: each sequential set with room gets its next quest.</summary>
@@ -170,6 +278,18 @@ public static class ProgressRoutes
         fields[expiryName] = DateTime.UtcNow.AddMinutes((int?)set["period"] ?? 1440).ToString(TimeFormat);
         more.Add(GameUpsert(game, listName, added));
         return Change(game, fields, more.ToArray());
+    }
+
+    /// <summary>A story trigger played to its end is finished on the account, so it does not play again.</summary>
+    static JsonObject Story(State st, Account acc, string storyTriggerId)
+    {
+        if (Config(st, "Model.Game.CfgStoryTrigger", storyTriggerId) == null)
+            return Error("No such story.");
+        var game = Game(acc);
+        var finished = (JsonArray)(game["storyFinished"]?.DeepClone() ?? new JsonArray());
+        if (!finished.Any(f => (string)f == storyTriggerId))
+            finished.Add(storyTriggerId);
+        return Change(game, new JsonObject { ["storyFinished"] = finished });
     }
 
     static JsonObject GameUpsert(JsonObject game, string listName, JsonObject entries) =>

@@ -226,7 +226,8 @@ public static class Server
         // One Set-Cookie only, "session=<token>" first: the client keeps the first segment naming
         // "session", and the token holds no '='.
         ctx.Response.Headers.Append("Set-Cookie", "session=" + acc.Session + "; Path=/");
-        return Instructions(acc.AllDocs());
+        // The account's alliance and its members' summaries come too: a member's alliance is kept with its leader.
+        return Instructions(acc.AllDocs().Concat(SocialRoutes.AllianceDocs(st, acc)));
     }
 
     static JsonObject Extras(params JsonObject[] extras)
@@ -254,7 +255,7 @@ public static class Server
         }
         using var ws = await ctx.WebSockets.AcceptWebSocketAsync();
         var acc = st.BySession(ctx.Request.Cookies["session"]);
-        var conn = new Connection(Guid.NewGuid().ToString("N"), ws);
+        var conn = new Connection(Guid.NewGuid().ToString("N"), ws) { Account = acc };
         st.Sockets[conn.Id] = conn;
         Console.WriteLine("WS /socket open {0} account={1}", conn.Id, acc?.Name ?? "-");
         try
@@ -324,7 +325,10 @@ public static class Server
             {
                 st.Chats.Add(chat);
             }
-            foreach (var c in st.Sockets.Values)
+            // An alliance's line reaches its members only.
+            string target = (string)chat["targetId"] ?? "";
+            foreach (var c in st.Sockets.Values.Where(c => !target.StartsWith("alliance_")
+                || (c.Account != null && "alliance_" + (string)Routes.Game(c.Account)["allianceId"] == target)))
             {
                 await c.Send("chat_msg", json);
             }
@@ -351,6 +355,8 @@ public static class Server
         readonly SemaphoreSlim sending = new SemaphoreSlim(1, 1);
         public string Id { get; }
         public WebSocket Socket { get; }
+        /// <summary>The account whose session opened the socket (null without one).</summary>
+        public Account Account { get; init; }
 
         public Connection(string id, WebSocket socket)
         {

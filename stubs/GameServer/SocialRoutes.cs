@@ -18,6 +18,7 @@ public static class SocialRoutes
     const string InfoType = "Model.Multiplayer.UsrInfo";
     const string RankType = "Model.Multiplayer.UsrRank";
     const string ScheduleType = "Model.Atlas.UsrSchedule";
+    const string MailType = "Model.Game.UsrMail";
 
     /// <summary>The schedules' cycles are counted from the stand-in's start.</summary>
     static readonly DateTime s_Started = DateTime.UtcNow;
@@ -34,16 +35,32 @@ public static class SocialRoutes
             case "account/name":
                 string name = p.GetValueOrDefault("name", "").Trim();
                 if (name == "") return Error("Name must not be empty.");
-                return Change((GameAccountType, Game(acc), new JsonObject { ["name"] = name }));
+                return Rename(st, acc, name, p.GetValueOrDefault("cfgConsumableId", ""), p.GetValueOrDefault("buyNuse", "0") == "1");
             case "account/icon":
                 return Change((GameAccountType, Game(acc), new JsonObject { ["icon"] = p.GetValueOrDefault("icon", "") }));
             case "alliance": return Create(st, acc, p);
             case "alliance/join": return Join(st, acc, p.GetValueOrDefault("allianceId", ""));
             case "alliance/alliance_rank_by_might": return AllianceRanks(st, acc.ServerId);
-            case "alliance/publicmessage": return Set(st, acc, "publicMessage", p.GetValueOrDefault("publicmessage", ""));
-            case "alliance/internalmessage": return Set(st, acc, "internalMessage", p.GetValueOrDefault("internalmessage", ""));
-            case "alliance/name": return Set(st, acc, "name", p.GetValueOrDefault("name", ""));
-            case "alliance/tag": return Set(st, acc, "tag", p.GetValueOrDefault("tag", ""));
+            case "alliance/publicmessage": return Set(st, acc, new JsonObject { ["publicMessage"] = p.GetValueOrDefault("publicmessage", "") });
+            case "alliance/internalmessage": return Set(st, acc, new JsonObject { ["internalMessage"] = p.GetValueOrDefault("internalmessage", "") });
+            case "alliance/name": return Set(st, acc, new JsonObject { ["name"] = p.GetValueOrDefault("name", "") });
+            case "alliance/tag": return Set(st, acc, new JsonObject { ["tag"] = p.GetValueOrDefault("tag", "") });
+            case "alliance/language": return Set(st, acc, new JsonObject { ["language"] = p.GetValueOrDefault("language", "") });
+            case "alliance/recruit": return Set(st, acc, new JsonObject { ["autoApprove"] = p.GetValueOrDefault("autoapprove", "") == "1" });
+            case "alliance/logo":
+                return Set(st, acc, new JsonObject { ["logoCrest"] = p.GetValueOrDefault("logoCrest", ""), ["logoBase"] = p.GetValueOrDefault("logoBase", "") });
+            case "alliance/promote":
+            case "alliance/demote":
+            case "alliance/promote_leader":
+            case "alliance/kickout":
+                return Manage(st, acc, seg[1], p.GetValueOrDefault("memberId", ""));
+            case "alliance/leave": return Leave(st, acc);
+            case "alliance/disband": return Disband(st, acc);
+            case "alliance/accept":
+            case "alliance/reject":
+                return Answer(st, acc, p.GetValueOrDefault("mailId", ""), seg[1] == "accept");
+            case "alliance/getapplication": return Applications(st, acc);
+            case "alliance/mailall": return MailAll(st, acc, p);
             case "alliance/request_help": return RequestHelp(st, acc, p.GetValueOrDefault("positionId", ""), p.GetValueOrDefault("cfgThingId", ""));
             case "alliance/members_need_help": return MembersNeedHelp(st, acc);
             case "alliance/help_a_member":
@@ -180,14 +197,26 @@ public static class SocialRoutes
         if (members.Count >= (int)st.Data.FirstConfig("Model.Game.CfgGame")["allianceCount"]) return Error("The alliance is full.");
         if ((bool?)alliance["autoApprove"] != true)
         {
+            // A join request: on the alliance's list, and a mail in its leader's box.
             ((JsonArray)alliance["joinRequests"]).Add(acc.GameAccountId);
+            var (leader, _) = FindAlliance(st, allianceId);
+            ProgressRoutes.Route(st, acc, "mail/mail", new Dictionary<string, string> { ["usrGameAccountId"] = leader.GameAccountId, ["title"] = "Request to join", ["message"] = (string)ga["name"] });
+            lock (leader.Docs[MailType])
+            {
+                leader.Docs[MailType].Last()["mailType"] = "RequestToJoinAlliance";
+                leader.Docs[MailType].Last()["stringParam"] = allianceId;
+            }
             return new JsonObject();
         }
         members.Add(acc.GameAccountId);
         var answer = Change(
-            (AllianceType, alliance, new JsonObject { ["memberList"] = new JsonArray(members.Select(m => (JsonNode)m).ToArray()) }),
-            (GameAccountType, ga, new JsonObject { ["allianceId"] = allianceId, ["alliance"] = (string)alliance["name"], ["allianceTag"] = (string)alliance["tag"] }));
-        ((JsonArray)answer["instructions"]).Insert(0, new JsonObject { ["action"] = "u", [AllianceType] = alliance.DeepClone() });
+            (AllianceType, alliance, new JsonObject { ["memberList"] = Array(members) }),
+            (GameAccountType, ga, Joined(allianceId, (string)alliance["name"], (string)alliance["tag"])));
+        var list = (JsonArray)answer["instructions"];
+        list.Insert(0, new JsonObject { ["action"] = "u", [AllianceType] = alliance.DeepClone() });
+        // The members' summaries, so the member's panel shows the leader's name.
+        foreach (var (type, doc) in AllianceDocs(st, acc).Skip(1))
+            list.Add(new JsonObject { ["action"] = "u", [type] = doc });
         return answer;
     }
 
@@ -269,14 +298,171 @@ public static class SocialRoutes
         return Docs(docs);
     }
 
-    /// <summary>Changes one field of the player's alliance; its leader or an officer only.</summary>
-    static JsonObject Set(State st, Account acc, string field, string value)
+    /// <summary>Changes fields of the player's alliance; its leader or an officer only.</summary>
+    static JsonObject Set(State st, Account acc, JsonObject fields)
+    {
+        var (alliance, error) = Ranked(st, acc, false);
+        return error ?? Change((AllianceType, alliance, fields));
+    }
+
+    /// <summary>The player's alliance, or an error when the player is in none or lacks the rank (the leader's, or an officer's too).</summary>
+    static (JsonObject alliance, JsonObject error) Ranked(State st, Account acc, bool leaderOnly)
+    {
+        var (_, alliance) = FindAlliance(st, (string)Game(acc)["allianceId"] ?? "");
+        if (alliance == null) return (null, Error("You are not in an alliance."));
+        if ((string)alliance["leader"] != acc.GameAccountId && (leaderOnly || !Strings(alliance["officerList"]).Contains(acc.GameAccountId)))
+            return (null, Error(leaderOnly ? "Only the leader can do that." : "Only the leader and officers can do that."));
+        return (alliance, null);
+    }
+
+    static JsonArray Array(IEnumerable<string> ids) => new JsonArray(ids.Select(m => (JsonNode)m).ToArray());
+
+    static JsonObject Joined(string id, string name, string tag) => new JsonObject { ["allianceId"] = id, ["alliance"] = name, ["allianceTag"] = tag };
+
+    /// <summary>The player's alliance and its members' summaries, for the login answer (none when the player is in none).</summary>
+    public static IEnumerable<(string type, JsonObject doc)> AllianceDocs(State st, Account acc)
+    {
+        var (_, alliance) = FindAlliance(st, (string)Game(acc)["allianceId"] ?? "");
+        if (alliance == null) return new List<(string, JsonObject)>();
+        var ids = Strings(alliance["memberList"]);
+        return new[] { (AllianceType, alliance) }.Concat(st.Accounts.Values.Where(a => ids.Contains(a.GameAccountId)).Select(a => (InfoType, Info(a))));
+    }
+
+    /// <summary>
+    /// The leader promotes a member to officer, demotes an officer, hands the lead to a member (the alliance moves to
+    /// the new leader's documents) or kicks a member out (who leaves the alliance).
+    /// </summary>
+    static JsonObject Manage(State st, Account acc, string action, string memberId)
+    {
+        var (alliance, error) = Ranked(st, acc, true);
+        if (error != null) return error;
+        var members = Strings(alliance["memberList"]);
+        var officers = Strings(alliance["officerList"]);
+        var member = st.Accounts.Values.FirstOrDefault(a => a.GameAccountId == memberId);
+        if (member == null || !members.Contains(memberId) || memberId == acc.GameAccountId) return Error("No such member.");
+        var fields = new JsonObject();
+        if (action == "promote" && officers.Contains(memberId)) return Error("The member is already an officer.");
+        if (action == "demote" && !officers.Contains(memberId)) return Error("The member is not an officer.");
+        if (action == "promote") officers.Add(memberId);
+        else officers.Remove(memberId);
+        fields["officerList"] = Array(officers);
+        if (action == "promote_leader")
+        {
+            fields["leader"] = memberId;
+            acc.Docs[AllianceType].Remove(alliance);
+            member.Docs[AllianceType] = new List<JsonObject> { alliance };
+        }
+        if (action != "kickout")
+            return Change((AllianceType, alliance, fields));
+        members.Remove(memberId);
+        fields["memberList"] = Array(members);
+        var answer = Change((AllianceType, alliance, fields), (GameAccountType, Game(member), Joined("", "", "")));
+        ((JsonArray)answer["instructions"]).Add(new JsonObject { ["action"] = "u", [InfoType] = Info(member) });
+        return answer;
+    }
+
+    /// <summary>A member leaves the alliance; the leader hands the lead over or disbands it instead.</summary>
+    static JsonObject Leave(State st, Account acc)
     {
         var (_, alliance) = FindAlliance(st, (string)Game(acc)["allianceId"] ?? "");
         if (alliance == null) return Error("You are not in an alliance.");
-        if ((string)alliance["leader"] != acc.GameAccountId && !Strings(alliance["officerList"]).Contains(acc.GameAccountId))
-            return Error("Only the leader and officers can do that.");
-        return Change((AllianceType, alliance, new JsonObject { [field] = value }));
+        if ((string)alliance["leader"] == acc.GameAccountId) return Error("The leader cannot leave the alliance.");
+        var answer = Change((AllianceType, alliance, new JsonObject
+        {
+            ["memberList"] = Array(Strings(alliance["memberList"]).Where(m => m != acc.GameAccountId)),
+            ["officerList"] = Array(Strings(alliance["officerList"]).Where(m => m != acc.GameAccountId)),
+        }), (GameAccountType, Game(acc), Joined("", "", "")));
+        ((JsonArray)answer["instructions"]).Add(new JsonObject { ["action"] = "u", [InfoType] = Info(acc) });
+        return answer;
+    }
+
+    /// <summary>The leader disbands the alliance: every member leaves it, and it is deleted.</summary>
+    static JsonObject Disband(State st, Account acc)
+    {
+        var (alliance, error) = Ranked(st, acc, true);
+        if (error != null) return error;
+        var ids = Strings(alliance["memberList"]);
+        foreach (var m in st.Accounts.Values.Where(a => ids.Contains(a.GameAccountId)))
+            foreach (var kv in Joined("", "", "")) Game(m)[kv.Key] = kv.Value.DeepClone();
+        acc.Docs.Remove(AllianceType);
+        var answer = Change((GameAccountType, Game(acc), Joined("", "", "")));
+        ((JsonArray)answer["instructions"]).Insert(0, new JsonObject { ["action"] = "d", [AllianceType] = new JsonObject { ["id"] = (string)alliance["id"] } });
+        return answer;
+    }
+
+    /// <summary>The player's alliance's join requests (mails of the leader, RequestToJoinAlliance, unread).</summary>
+    static JsonObject Applications(State st, Account acc)
+    {
+        var (alliance, error) = Ranked(st, acc, false);
+        if (error != null) return error;
+        var (leader, _) = FindAlliance(st, (string)alliance["id"]);
+        return Docs(Requests(leader, (string)alliance["id"]).Select(m => (MailType, m)));
+    }
+
+    static List<JsonObject> Requests(Account leader, string allianceId) =>
+        leader.Docs.GetValueOrDefault(MailType, new List<JsonObject>()).Where(m => (string)m["mailType"] == "RequestToJoinAlliance"
+            && (string)m["mailStatus"] == "Unread" && (string)m["stringParam"] == allianceId).ToList();
+
+    /// <summary>The leader or an officer accepts a join request (its sender joins while the alliance has room) or rejects it; either way it is read.</summary>
+    static JsonObject Answer(State st, Account acc, string mailId, bool accept)
+    {
+        var (alliance, error) = Ranked(st, acc, false);
+        if (error != null) return error;
+        var (leader, _) = FindAlliance(st, (string)alliance["id"]);
+        var mail = Requests(leader, (string)alliance["id"]).FirstOrDefault(m => (string)m["id"] == mailId);
+        if (mail == null) return Error("No such application.");
+        string applicantId = (string)mail["senderGameAccountId"];
+        var applicant = st.Accounts.Values.FirstOrDefault(a => a.GameAccountId == applicantId);
+        var fields = new JsonObject { ["joinRequests"] = Array(Strings(alliance["joinRequests"]).Where(m => m != applicantId)) };
+        var members = Strings(alliance["memberList"]);
+        if (accept && applicant != null && (string)Game(applicant)["allianceId"] != "") return Error("The player is already in an alliance.");
+        if (accept && members.Count >= (int)st.Data.FirstConfig("Model.Game.CfgGame")["allianceCount"]) return Error("The alliance is full.");
+        mail["mailStatus"] = "Read";
+        if (!accept || applicant == null)
+            return Change((AllianceType, alliance, fields), (MailType, mail, new JsonObject { ["mailStatus"] = "Read" }));
+        members.Add(applicantId);
+        fields["memberList"] = Array(members);
+        foreach (var kv in Joined((string)alliance["id"], (string)alliance["name"], (string)alliance["tag"])) Game(applicant)[kv.Key] = kv.Value.DeepClone();
+        var answer = Change((AllianceType, alliance, fields), (MailType, mail, new JsonObject { ["mailStatus"] = "Read" }));
+        ((JsonArray)answer["instructions"]).Add(new JsonObject { ["action"] = "u", [InfoType] = Info(applicant) });
+        return answer;
+    }
+
+    /// <summary>The leader or an officer mails each member (an AllianceMessage in each one's box).</summary>
+    static JsonObject MailAll(State st, Account acc, Dictionary<string, string> p)
+    {
+        var (alliance, error) = Ranked(st, acc, false);
+        if (error != null) return error;
+        foreach (string id in Strings(alliance["memberList"]))
+        {
+            ProgressRoutes.Route(st, acc, "mail/mail", new Dictionary<string, string> { ["usrGameAccountId"] = id, ["title"] = p.GetValueOrDefault("title", ""), ["message"] = p.GetValueOrDefault("message", "") });
+            var member = st.Accounts.Values.First(a => a.GameAccountId == id);
+            lock (member.Docs[MailType]) member.Docs[MailType].Last()["mailType"] = "AllianceMessage";
+        }
+        return new JsonObject();
+    }
+
+    /// <summary>Renaming takes a held name changer, or buys one with gems (its first level's gemCount) when buyNuse is set.</summary>
+    static JsonObject Rename(State st, Account acc, string name, string cfgConsumableId, bool buyNuse)
+    {
+        var ga = Game(acc);
+        var fields = new JsonObject { ["name"] = name };
+        if (buyNuse)
+        {
+            var level = Config(st, "Model.Item.CfgThingLevel", (string)Config(st, "Model.Item.CfgThing", cfgConsumableId)?["thingLevelIds"]?[0]);
+            if (level == null) return Error("No such item.");
+            long gems = (long?)ga["gemCount"] ?? 0, cost = (long?)level["gemCount"] ?? 0;
+            if (gems < cost) return Error("Not enough gems.");
+            fields["gemCount"] = gems - cost;
+        }
+        else
+        {
+            var held = (JsonObject)(ga["consumableDict"]?.DeepClone() ?? new JsonObject());
+            if (((int?)held[cfgConsumableId] ?? 0) < 1) return Error("Not enough items.");
+            held[cfgConsumableId] = (int)held[cfgConsumableId] - 1;
+            fields["consumableDict"] = held;
+        }
+        return Change((GameAccountType, ga, fields));
     }
 
     /// <summary>The server's alliances (AllianceRank), strongest first.</summary>
@@ -304,7 +490,8 @@ public static class SocialRoutes
             doc["planetId"] = planetId;
             doc["period"] = period;
             doc["score"] = Might(a);
-            doc["rank"] = i + 1;
+            // Player ranks are counted from 0, as the client reads them (alliance ranks from 1).
+            doc["rank"] = i;
             return (RankType, doc);
         }));
     }

@@ -170,6 +170,7 @@ namespace Service
 			typeof(CfgHint),
 			typeof(CfgHintLine),
 			typeof(CfgReputation),
+			typeof(Model.Multiplayer.CfgChatPreset),
 		};
 
 		int cfgLoadProgress = 0;

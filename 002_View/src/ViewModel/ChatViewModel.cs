@@ -106,6 +106,8 @@ namespace ViewModel
 			acc = Service.GameAccountService.GetUsrGameAccount ();
 			Bind<Model.Game.UsrGameAccount, string>(acc, g => g.allianceId, UpdateAlliance);
 			UpdateAlliance ();
+			// The preset sentences' panel waits hidden until Preset slides it in.
+			presetVM = CreateViewModel<PanelPresetVM> (null);
 
 			Service.SocketService.instance.onLoginSuccess += CheckLoginSuccess;
 			Service.SocketService.instance.onDisconnected += CheckLoginSuccess;
@@ -228,7 +230,10 @@ namespace ViewModel
 		{
 		}
 
+		PanelPresetVM presetVM;
+
 		public void Preset () {
+			presetVM.isEnable = !presetVM.isEnable;
 		}
 
 		private void markChatAsRead(ChatMessageState state)
