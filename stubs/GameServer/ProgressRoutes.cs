@@ -24,13 +24,12 @@ public static class ProgressRoutes
     {
         if (acc == null)
             return null;
-        if (path.StartsWith("quest/get/") || path.StartsWith("quest/claim/"))
-            Recount(acc);
+        var recounted = path.StartsWith("quest/get/") || path.StartsWith("quest/claim/") ? Recount(acc) : null;
         switch (path)
         {
-            case "quest/get/adventure": return Recounted(acc, Adventure(st, acc, p));
-            case "quest/get/daily": return Recounted(acc, SetQuests(st, acc, "dailyQuests", "dailyQuestExpiredAt", p.GetValueOrDefault("questSetId", ""), false));
-            case "quest/get/regular": return Recounted(acc, SetQuests(st, acc, "regularQuests", "regularQuestExpiredAt", p.GetValueOrDefault("questSetId", ""), p.GetValueOrDefault("byGem", "0") == "1"));
+            case "quest/get/adventure": return Recounted(acc, recounted, Adventure(st, acc, p));
+            case "quest/get/daily": return Recounted(acc, recounted, SetQuests(st, acc, "dailyQuests", "dailyQuestExpiredAt", p.GetValueOrDefault("questSetId", ""), false));
+            case "quest/get/regular": return Recounted(acc, recounted, SetQuests(st, acc, "regularQuests", "regularQuestExpiredAt", p.GetValueOrDefault("questSetId", ""), p.GetValueOrDefault("byGem", "0") == "1"));
             case "quest/claim/adventure": return Claim(st, acc, "adventureQuests", p.GetValueOrDefault("usrQuestId", ""));
             case "quest/claim/daily": return Claim(st, acc, "dailyQuests", p.GetValueOrDefault("usrQuestId", ""));
             case "quest/claim/regular": return Claim(st, acc, "regularQuests", p.GetValueOrDefault("usrQuestId", ""));
@@ -129,8 +128,8 @@ public static class ProgressRoutes
 
     static readonly string[] s_Lists = { "adventureQuests", "dailyQuests", "regularQuests" };
 
-    /// <summary>Recounts each held quest's achieved count; Recounted gives the changed ones with an answer.</summary>
-    static void Recount(Account acc)
+    /// <summary>Recounts each held quest's achieved count (the login's documents and the quest requests read them so); the changed ones by list.</summary>
+    public static JsonObject Recount(Account acc)
     {
         var game = Game(acc);
         var changed = new JsonObject();
@@ -143,14 +142,13 @@ public static class ProgressRoutes
                 if (changed[list] is not JsonObject c) changed[list] = c = new JsonObject();
                 c[id] = new JsonObject { ["id"] = id, ["achieved"] = achieved };
             }
-        s_Recounted[acc.GameAccountId] = changed;
+        return changed;
     }
 
-    static readonly System.Collections.Concurrent.ConcurrentDictionary<string, JsonObject> s_Recounted = new();
-
-    static JsonObject Recounted(Account acc, JsonObject answer)
+    /// <summary>The answer, with the recounted quests first.</summary>
+    static JsonObject Recounted(Account acc, JsonObject changed, JsonObject answer)
     {
-        if (s_Recounted.TryRemove(acc.GameAccountId, out var changed) && changed.Count > 0)
+        if (changed.Count > 0)
         {
             changed["id"] = (string)Game(acc)["id"];
             if (answer["instructions"] is not JsonArray list)
@@ -200,7 +198,8 @@ public static class ProgressRoutes
             fields["gemCount"] = gems - cost;
         }
         int req = (int?)quest["req"] ?? 0;
-        quest["startAt"] = DateTime.UtcNow.AddSeconds(-req).ToString(TimeFormat);
+        // A second or two further back, so the client's estimate of the server's clock finds the time up too.
+        quest["startAt"] = DateTime.UtcNow.AddSeconds(-req - 2).ToString(TimeFormat);
         quest["achieved"] = req;
         fields["researchInProgress"] = new JsonArray((game["researchInProgress"] as JsonArray ?? new JsonArray())
             .Select(n => (string)n).Where(n => n != usrQuestId).Select(n => (JsonNode)n).ToArray());

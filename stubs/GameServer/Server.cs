@@ -226,6 +226,7 @@ public static class Server
         // One Set-Cookie only, "session=<token>" first: the client keeps the first segment naming
         // "session", and the token holds no '='.
         ctx.Response.Headers.Append("Set-Cookie", "session=" + acc.Session + "; Path=/");
+        ProgressRoutes.Recount(acc);
         // The account's alliance and its members' summaries come too: a member's alliance is kept with its leader.
         return Instructions(acc.AllDocs().Concat(SocialRoutes.AllianceDocs(st, acc)));
     }

@@ -357,7 +357,7 @@ public static class SocialRoutes
         members.Remove(memberId);
         fields["memberList"] = Array(members);
         var answer = Change((AllianceType, alliance, fields), (GameAccountType, Game(member), Joined("", "", "")));
-        ((JsonArray)answer["instructions"]).Add(new JsonObject { ["action"] = "u", [InfoType] = Info(member) });
+        ((JsonArray)answer["instructions"]).Insert(0, new JsonObject { ["action"] = "u", [InfoType] = Info(member) });
         return answer;
     }
 
@@ -372,7 +372,7 @@ public static class SocialRoutes
             ["memberList"] = Array(Strings(alliance["memberList"]).Where(m => m != acc.GameAccountId)),
             ["officerList"] = Array(Strings(alliance["officerList"]).Where(m => m != acc.GameAccountId)),
         }), (GameAccountType, Game(acc), Joined("", "", "")));
-        ((JsonArray)answer["instructions"]).Add(new JsonObject { ["action"] = "u", [InfoType] = Info(acc) });
+        ((JsonArray)answer["instructions"]).Insert(0, new JsonObject { ["action"] = "u", [InfoType] = Info(acc) });
         return answer;
     }
 
@@ -424,15 +424,15 @@ public static class SocialRoutes
         fields["memberList"] = Array(members);
         foreach (var kv in Joined((string)alliance["id"], (string)alliance["name"], (string)alliance["tag"])) Game(applicant)[kv.Key] = kv.Value.DeepClone();
         var answer = Change((AllianceType, alliance, fields), (MailType, mail, new JsonObject { ["mailStatus"] = "Read" }));
-        ((JsonArray)answer["instructions"]).Add(new JsonObject { ["action"] = "u", [InfoType] = Info(applicant) });
+        ((JsonArray)answer["instructions"]).Insert(0, new JsonObject { ["action"] = "u", [InfoType] = Info(applicant) });
         return answer;
     }
 
-    /// <summary>The leader or an officer mails each member (an AllianceMessage in each one's box).</summary>
+    /// <summary>A member mails each member (an AllianceMessage in each one's box).</summary>
     static JsonObject MailAll(State st, Account acc, Dictionary<string, string> p)
     {
-        var (alliance, error) = Ranked(st, acc, false);
-        if (error != null) return error;
+        var (_, alliance) = FindAlliance(st, (string)Game(acc)["allianceId"] ?? "");
+        if (alliance == null) return Error("You are not in an alliance.");
         foreach (string id in Strings(alliance["memberList"]))
         {
             ProgressRoutes.Route(st, acc, "mail/mail", new Dictionary<string, string> { ["usrGameAccountId"] = id, ["title"] = p.GetValueOrDefault("title", ""), ["message"] = p.GetValueOrDefault("message", "") });
@@ -451,7 +451,7 @@ public static class SocialRoutes
         {
             var level = Config(st, "Model.Item.CfgThingLevel", (string)Config(st, "Model.Item.CfgThing", cfgConsumableId)?["thingLevelIds"]?[0]);
             if (level == null) return Error("No such item.");
-            long gems = (long?)ga["gemCount"] ?? 0, cost = (long?)level["gemCount"] ?? 0;
+            long gems = (long)Num(ga["gemCount"]), cost = (long)Num(level["gemCount"]);
             if (gems < cost) return Error("Not enough gems.");
             fields["gemCount"] = gems - cost;
         }

@@ -7,36 +7,46 @@ using Xunit;
 // is a class of its own so that they run side by side.
 
 // Job 33: the profile's rename. With the input empty the Use button is disabled (names need 3 to 15 characters);
-// a typed name is sent, paid with gems (no name changer held), and the profile shows it.
+// a typed name is sent, paid with gems (no name changer held: 100 of the 150), and the profile shows it; a second
+// rename finds 50 gems, too few, and is refused.
 public class ProfileRenameTests
 {
     [Fact]
     public void RenameRefusesAnEmptyNameAndSendsTheTypedOne()
     {
-        var r = PlayerSession.Play("Capella", "click btnProfile", "click btnEditName", "screen", "type input Rigel", "click btnUse", "screen");
+        PlayerSession.Server.OnRegister["Capella"] = a => a.Docs[GameServer.State.GameAccountType][0]["gemCount"] = 150;
+        var r = PlayerSession.Play("Capella", "click btnProfile", "click btnEditName", "screen", "type input Rigel", "click btnUse", "wait 1", "screen",
+            "click btnEditName", "type input Spica", "click btnUse", "wait 1", "screen");
         Assert.Contains("panel change name(Clone)/lblItemName: label \"Name Changer\"", r.Output);
         Assert.Contains("panel change name(Clone)/lblGem: label \"100\"", r.Output);
         Assert.Contains("panel change name(Clone)/btnUse: button (disabled)", r.Output.Substring(0, r.Output.IndexOf("> type input", StringComparison.Ordinal)));
         Assert.Contains(r.Requests, q => q.StartsWith("POST /account/name name=Rigel&cfgConsumableId=name_changer&buyNuse=1"));
+        string renamed = r.Output.Substring(0, r.Output.IndexOf("> type input Spica", StringComparison.Ordinal));
+        Assert.Contains("panel player(Clone)/lblName: label \"Rigel\"", renamed);
+        Assert.Contains("panel main top(Clone)/lblGemAmount: label \"50\"", renamed);
+        Assert.Contains(r.Requests, q => q.StartsWith("POST /account/name name=Spica&cfgConsumableId=name_changer&buyNuse=1"));
+        Assert.Contains("panel message(Clone)/lblMessage: label \"Not enough gems.\"", r.LastScreen);
         Assert.Contains("panel player(Clone)/lblName: label \"Rigel\"", r.LastScreen);
     }
 }
 
-// Job 33: the icon. Icons above the player's VIP tier are listed locked (their tier shown) and a tap on one is
-// ignored, so Change sends the icon still selected.
+// Job 33: the icon. The icons are listed by the VIP tier that opens them (a locked one shows its tier; the Player's
+// list holds the first two, both open at VIP 0); the second is picked, Change sends it, and the profile and the top
+// bar show it.
 public class ProfileIconTests
 {
     [Fact]
-    public void IconAboveTheVipTierIsLocked()
+    public void OpenIconIsPickedAndShown()
     {
         var r = PlayerSession.Play("Mirach", "click btnProfile", "click \"panel player(Clone)/btnProfile\"",
-            "click btnPlayerIconViewList1/btnPlayerIcon", "click btnChange", "screen");
+            "click btnPlayerIconViewList1/btnPlayerIcon", "click btnChange", "wait 1", "screen");
         string s = r.LastScreen;
-        Assert.Contains("btnPlayerIconViewList0/btnPlayerIcon: button sprite \"icon1\"", s);
-        Assert.DoesNotContain("btnPlayerIconViewList0/lblVip", s);                         // icon1 is VIP 0: open
-        Assert.Contains("btnPlayerIconViewList1/lblVip: label \"VIP 1\"", s);              // icon2 is VIP 1: locked
-        Assert.Contains(r.Requests, q => q.StartsWith("POST /account/icon icon=icon1"));
-        Assert.DoesNotContain(r.Requests, q => q.StartsWith("POST /account/icon icon=icon2"));
+        Assert.Contains("btnPlayerIconViewList0/btnPlayerIcon: button sprite \"icon1\"", r.Output);
+        Assert.Contains("btnPlayerIconViewList1/btnPlayerIcon: button sprite \"icon2\"", r.Output);
+        Assert.DoesNotContain("btnPlayerIconViewList1/lblVip", r.Output);                  // icon2 is VIP 0: open
+        Assert.Contains(r.Requests, q => q.StartsWith("POST /account/icon icon=icon2"));
+        Assert.Contains("panel player(Clone)/spriteFace: sprite \"icon2\"", s);
+        Assert.Contains("panel main top(Clone)/spriteIcon: sprite \"icon2\"", s);
     }
 }
 
@@ -69,6 +79,78 @@ public class AllianceManageTests
         Assert.Contains("panel alliance(Clone)/lblMembers: label \"1/30 members\"", r.Output);
         Assert.Contains("panel alliance(Clone)/btnManageAlliance: button", r.Output);
         Assert.Contains(r.Requests, q => q.StartsWith("GET /alliance/members/"));
+    }
+}
+
+// Job 35, managed by the leader: Deneb leads Cygnus, which Sadr (weaker, so listed second) has joined. Members lists
+// both; Sadr's Change Grade promotes him (officer), Remove (confirmed) kicks him out, and the list keeps Deneb only.
+public class AllianceLeaderManagesAMemberTests
+{
+    [Fact]
+    public void LeaderPromotesAndKicksOutAMember()
+    {
+        var st = PlayerSession.Server;
+        var sadr = st.Register("Sadr", new Dictionary<string, string>());
+        var sadrGame = sadr.Docs[GameServer.State.GameAccountType][0];
+        sadrGame["vals"]["Might"] = 10;
+        st.OnRegister["Deneb"] = a =>
+        {
+            GameServer.SocialRoutes.Route(st, a, "alliance", new Dictionary<string, string> { ["name"] = "Cygnus", ["tag"] = "CYG" });
+            var alliance = a.Docs["Model.Multiplayer.UsrAlliance"][0];
+            alliance["memberList"].AsArray().Add(sadr.GameAccountId);
+            sadrGame["allianceId"] = (string)alliance["id"];
+            sadrGame["alliance"] = "Cygnus";
+            sadrGame["allianceTag"] = "CYG";
+        };
+        var r = PlayerSession.Play("Deneb", "click btnAlliance", "click btnMembers", "screen", "click memberRowViewList1/btnManage",
+            "click btnChangeGrade", "wait 1", "screen", "click btnRemove", "click \"Button(Clone)\"", "wait 1", "screen");
+        string o = r.Output;
+        Assert.Contains("memberRowViewList0/lblName: label \"[CYG] Deneb\"", o);
+        Assert.Contains("memberRowViewList1/lblName: label \"[CYG] Sadr\"", o);
+        Assert.Contains(r.Requests, q => q.StartsWith("POST /alliance/promote memberId=" + sadr.GameAccountId + "&"));
+        Assert.Contains("panel manage member(Clone)/lblGrade: label \"Officer\"", o);
+        Assert.Contains(r.Requests, q => q.StartsWith("POST /alliance/kickout memberId=" + sadr.GameAccountId + "&"));
+        Assert.Contains("memberRowViewList0/lblName: label \"[CYG] Deneb\"", r.LastScreen);
+        Assert.DoesNotContain("Sadr", r.LastScreen);
+        Assert.Equal("", (string)sadrGame["allianceId"]);
+    }
+}
+
+// Jobs 31, 32, 34 and 35 with a member logging in: Albireo is a member of Gienah's Swan. Its login brings the alliance
+// and its members, so Home has its top bar and chat, and the alliance panel names the leader; the alliance's settings
+// are the leader's and officers' (off for a member). Its mail to all members reaches each one's box, its own too. Its
+// line to the alliance chat reaches it, and not Sadalsuud, a player outside the alliance who is on Home meanwhile.
+public class AllianceMemberLogsInTests
+{
+    [Fact]
+    public void MemberSeesItsAllianceMailsItAndItsChatStaysInside()
+    {
+        var st = PlayerSession.Server;
+        var leader = st.Register("Gienah", new Dictionary<string, string>());
+        GameServer.SocialRoutes.Route(st, leader, "alliance", new Dictionary<string, string> { ["name"] = "Swan", ["tag"] = "SWN" });
+        string allianceId = (string)leader.Docs[GameServer.State.GameAccountType][0]["allianceId"];
+        st.OnRegister["Albireo"] = a => GameServer.SocialRoutes.Route(st, a, "alliance/join", new Dictionary<string, string> { ["allianceId"] = allianceId });
+        var outsider = Task.Run(() => PlayerSession.Play("Sadalsuud", "wait 40", "screen"));
+        for (int i = 0; i < 240 && !st.Requests.Any(q => q.account == "Sadalsuud" && q.line.StartsWith("POST /quest/get/adventure")); i++)
+            Thread.Sleep(500);
+        var r = PlayerSession.Play("Albireo", "click btnAlliance", "click btnManageAlliance", "screen", "click \"panel alliance settings(Clone)/btnClose\"",
+            "click btnMessage", "type inputTitle Muster", "type inputMessage Gather_at_Swan", "click btnSemd", "wait 1", "click \"panel alliance(Clone)/btnClose\"",
+            "click btnLog", "click btnClan", "type input Swan_rally_at_dawn", "click btnSend", "wait 2", "screen",
+            "click btnMail", "click \"panel attack events(Clone)/btnMail\"", "wait 1", "screen");
+        var screens = r.Output.Split("== screen:");
+        Assert.Contains("panel main top(Clone)/lblGemAmount: label \"200\"", screens[1]);
+        Assert.Contains("panel alliance(Clone)/lblAllianceLeader: label \"Alliance Leader: Gienah\"", screens[1]);
+        Assert.Contains("panel alliance(Clone)/lblMembers: label \"2/30 members\"", screens[1]);
+        Assert.Contains("panel alliance settings(Clone)/btnRecruitment: button (disabled)", screens[1]);
+        Assert.Contains(r.Requests, q => q.StartsWith("POST /alliance/mailall allianceId=" + allianceId + "&title=Muster&message=Gather_at_Swan&"));
+        Assert.Contains(leader.Docs["Model.Game.UsrMail"], m => (string)m["subject"] == "Muster" && (string)m["mailType"] == "AllianceMessage");
+        Assert.Contains("panel chat main(Clone)/lblLastMessage: label \"Swan_rally_at_dawn\"", screens[2]);
+        lock (st.Chats)
+        {
+            Assert.Contains(st.Chats, c => (string)c["targetId"] == "alliance_" + allianceId && (string)c["message"] == "Swan_rally_at_dawn");
+        }
+        Assert.Contains("mailViews0/lblTitle: label \"Muster\"", r.LastScreen);
+        Assert.DoesNotContain("Swan_rally_at_dawn", outsider.Result.Output);
     }
 }
 
@@ -135,6 +217,7 @@ public class TwoPlayersChatHelpInfoBoardsTests
         Assert.Contains(b.Requests, q => q.StartsWith("GET /rank/ServerMight"));
         s = b.LastScreen;
         Assert.Contains("panel alliance leaderboard(Clone)/Scroll View/gridPlayers/playerRankViewList0/lblScoreName: label \"Might\"", s);
+        Assert.Contains("panel alliance leaderboard(Clone)/Scroll View/gridPlayers/playerRankViewList0/lblRank: label \"1\"", s);    // ranks from 0, shown from 1
         Assert.Contains("panel alliance leaderboard(Clone)/myRank/lblName: label \"Vega\"", s);
         Assert.Contains("panel alliance leaderboard(Clone)/myRank/lblScore: label \"140\"", s);
     }

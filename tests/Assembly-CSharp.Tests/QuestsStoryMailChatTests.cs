@@ -12,22 +12,42 @@ using Xunit;
 // they rest on, through the game's own services and models.
 public class QuestsStoryMailChatTests
 {
-    // Job 28: Home's quest button opens the quest panel, which asks for the adventure quests. The account's first
-    // adventure quest (a Power Plant, which a new base has) is finished, so its row offers Claim; claiming it brings its
-    // reward (rb_quest: 1000 money, 100 power, 10 gems) to the top bar and empties Home's quest badge. The daily tab
-    // asks for the daily set.
+    // Job 28: Home holds the recommended quest; its quest button opens the quest panel. The account's first adventure
+    // quest (a Power Plant) was made before the plant stood, so it counted 0; the stand-in counts it again from the
+    // account when it is read (the login's documents: 1/1), so its row offers Claim; claiming it brings its
+    // reward (rb_quest: 1000 money, 100 power, 10 gems) to the top bar and empties Home's quest badge. The daily tab asks
+    // for the daily set. On the timed tab, Go starts a 10 s patrol (its timer runs); once it is up the client has the
+    // stand-in finish it, and Claim brings 10 gems more.
     [Fact]
     public void QuestButtonOpensTheQuestsAndAFinishedQuestIsClaimed()
     {
-        var r = PlayerSession.Play("Quester", "click btnQuest", "click questEntryViewList1/btnClaim", "click btnDailyQuest", "screen");
-        Assert.Contains("panel quests(Clone)/btnAdvQuest: button", r.LastScreen);
-        Assert.Contains("POST /quest/get/adventure count=1&questSetId1=1&softwareVersion=2.1.7", r.Requests);
+        PlayerSession.Server.OnRegister["Quester"] = a =>
+        {
+            var plant = a.Docs[GameServer.State.GameAccountType][0]["buildingDict"]["p3"];
+            plant["level"] = 0;
+            GameServer.ProgressRoutes.Route(PlayerSession.Server, a, "quest/get/adventure", new Dictionary<string, string> { ["count"] = "1", ["questSetId1"] = "1" });
+            plant["level"] = 1;
+        };
+        var r = PlayerSession.Play("Quester", "screen", "click btnQuest", "wait 1", "screen", "click questEntryViewList1/btnClaim", "click btnDailyQuest", "screen",
+            "click btnRegularQuest", "click questEntryViewList0/btnGo", "wait 2", "screen", "wait 13", "screen", "click questEntryViewList0/btnClaim", "wait 1", "screen");
+        var screens = r.Output.Split("== screen:");
+        Assert.Contains("recommended quest/lblTitle: label \"Tutorial: Build a Power Plant\"", screens[1]);
+        Assert.Contains("questEntryViewList1/lblTime: label \"1/1\"", screens[2]);
+        Assert.Contains("panel quests(Clone)/btnAdvQuest: button", screens[3]);
+        Assert.Contains("questEntryViewList1/btnClaim: button", screens[2]);
         Assert.Contains(r.Requests, q => q.StartsWith("POST /quest/claim/adventure usrQuestId="));
-        Assert.Contains("panel main top(Clone)/anMoney: label \"6000\"", r.LastScreen);
-        Assert.Contains("panel main top(Clone)/anResource1: label \"2100\"", r.LastScreen);
-        Assert.Contains("panel main top(Clone)/lblGemAmount: label \"210\"", r.LastScreen);
-        Assert.Contains("panel main top(Clone)/questReward/lblCount: label \"0\"", r.LastScreen);
+        Assert.Contains("panel main top(Clone)/anMoney: label \"6000\"", screens[3]);
+        Assert.Contains("panel main top(Clone)/anResource1: label \"2100\"", screens[3]);
+        Assert.Contains("panel main top(Clone)/lblGemAmount: label \"210\"", screens[3]);
+        Assert.Contains("panel main top(Clone)/questReward/lblCount: label \"0\"", screens[3]);
         Assert.Contains("POST /quest/get/daily questSetId=rq_daily&softwareVersion=2.1.7", r.Requests);
+        Assert.Contains(r.Requests, q => q.StartsWith("POST /quest/start/regular usrQuestId="));
+        Assert.Contains("questEntryViewList0/btnSpeedup: button", screens[4]);
+        Assert.Matches("questEntryViewList0/lblTime: label \"00:00:0[0-9]\"", screens[4]);
+        Assert.Contains(r.Requests, q => q.StartsWith("POST /quest/update/regular usrQuestId="));
+        Assert.Contains("questEntryViewList0/lblTime: label \"Finished\"", screens[5]);
+        Assert.Contains(r.Requests, q => q.StartsWith("POST /quest/claim/regular usrQuestId="));
+        Assert.Contains("panel main top(Clone)/lblGemAmount: label \"220\"", r.LastScreen);
     }
 
     // Job 29: skipping the tutorial takes two confirmations ("No" to keep following it, then "Yes"); once the server
@@ -40,6 +60,29 @@ public class QuestsStoryMailChatTests
         Assert.Contains("POST /account/skip_tutorial skip=1&softwareVersion=2.1.7", r.Requests);
         Assert.DoesNotContain("btnSkipTutorial", r.LastScreen);
         Assert.Contains("panel hint(Clone)/btnClose: button", r.LastScreen);
+    }
+
+    // Jobs 29 and 32: a player at Kepler Station is told its story (CfgStoryTrigger 1, one line); Next finishes it on the
+    // account (quest/updateStory), and it does not come back. The chat's preset button opens the preset sentences; the
+    // second is picked into the input and sent, and the chat shows it.
+    [Fact]
+    public void StoryPlaysOnceAndAPresetSentenceIsSent()
+    {
+        PlayerSession.Server.OnRegister["Keplero"] = a => a.Docs[GameServer.State.GameAccountType][0]["currentPlanetId"] = "p2";
+        var r = PlayerSession.Play("Keplero", "wait 1", "screen", "click btnNext", "wait 2", "click btnPreset", "screen",
+            "click presetSentenceView1/presetSentence", "click btnSend", "wait 2", "screen");
+        var screens = r.Output.Split("== screen:");
+        Assert.Contains("panel story(Clone)/lblMessage: label \"Kepler Station, commander. Dock and resupply.\"", screens[1]);
+        Assert.Contains("panel story(Clone)/lblName: label \"Mascot\"", screens[1]);
+        Assert.Contains("POST /quest/updateStory storyTriggerId=1&softwareVersion=2.1.7", r.Requests);
+        Assert.DoesNotContain("panel story(Clone)", screens[2] + screens[3]);
+        Assert.Contains("presetSentenceView0/lblSentence: label \"Hello, commanders!\"", screens[2]);
+        Assert.Contains("presetSentenceView1/lblSentence: label \"Need help here!\"", screens[2]);
+        Assert.Contains("panel chat main(Clone)/lblLastMessage: label \"Need help here!\"", r.LastScreen);
+        lock (PlayerSession.Server.Chats)
+        {
+            Assert.Contains(PlayerSession.Server.Chats, c => (string)c["senderName"] == "Keplero" && (string)c["message"] == "Need help here!");
+        }
     }
 
     // Job 31: Home's mail button opens the battle reports and mail; the mail tab asks for the unread mail, which holds a
