@@ -20,7 +20,7 @@ namespace PlayerHost
             ("Login", "View.LoginView", new string[0]),
             // No view of its own in the code (SelectServerVM loads it after writing staging.txt): the start goes on there.
             ("Preload", "View.LoginView", new string[0]),
-            // and the recommended quest (Go, Claim): nothing in the code creates RecommendedQuestVM, the scene holds its view.
+            // The base, and the recommended quest (Go, Claim): nothing in the code creates RecommendedQuestVM, the scene holds its view.
             ("Home", "View.HomeView,View.RecommendedQuestView", new string[0]),
             // The surface and its HUD: nothing in the code creates UiSubmapVM, the scene holds its view.
             ("SubMap", "View.SubmapView,View.UiSubmapView", new string[0]),

@@ -144,7 +144,7 @@ public class AllianceMemberLogsInTests
         Assert.Contains("panel alliance settings(Clone)/btnRecruitment: button (disabled)", screens[1]);
         Assert.Contains(r.Requests, q => q.StartsWith("POST /alliance/mailall allianceId=" + allianceId + "&title=Muster&message=Gather_at_Swan&"));
         Assert.Contains(leader.Docs["Model.Game.UsrMail"], m => (string)m["subject"] == "Muster" && (string)m["mailType"] == "AllianceMessage");
-        Assert.Contains("panel chat main(Clone)/lblLastMessage: label \"Swan_rally_at_dawn\"", screens[2]);
+        Assert.Contains("chatMessagesAlliance0/lblMessage: label \"Swan_rally_at_dawn\"", screens[2]);
         lock (st.Chats)
         {
             Assert.Contains(st.Chats, c => (string)c["targetId"] == "alliance_" + allianceId && (string)c["message"] == "Swan_rally_at_dawn");
@@ -363,5 +363,49 @@ public class ProfileAllianceRanksEventsRuleTests
         Assert.Matches("^0(1:59:[0-9]{2}|2:00:00)$", noticed.timeLeft);
         Assert.Matches("^0(2:59:[0-9]{2}|3:00:00)$", started.timeLeft);
         Assert.Equal("-", ended.timeLeft);
+    }
+
+    static bool Call(Action<Action<bool>> request)
+    {
+        bool? result = null;
+        request(b => result = b);
+        for (DateTime end = DateTime.UtcNow.AddSeconds(20); !result.HasValue && DateTime.UtcNow < end; Thread.Sleep(2))
+            UnityEngine.Internal.Host.RunFrame(0.02f);
+        Assert.True(result.HasValue, "no reply in time");
+        return result.Value;
+    }
+
+    // Job 35, through AllianceService against the stand-in: the logged-in player joins another's alliance, whose
+    // documents and members' summaries come with the answer; as a plain member it may not promote (the stand-in refuses,
+    // and the service keeps its word); it leaves, and the member list keeps the leader.
+    [Fact]
+    public async Task MemberWithoutTheRankIsRefusedAndLeaves()
+    {
+        var app = await GameServer.Server.StartAsync();
+        try
+        {
+            var st = GameServer.Server.StateOf(app);
+            var leader = st.Register("Leader17", new Dictionary<string, string>());
+            GameServer.SocialRoutes.Route(st, leader, "alliance", new Dictionary<string, string> { ["name"] = "Orion17" });
+            string allianceId = (string)leader.Docs[GameServer.State.GameAccountType][0]["allianceId"];
+            InProcess.UseServer(GameServer.Server.RootUrl(app));
+            var connector = Connector.Instance;
+            Assert.True(Call(cb => connector.ContactMasterServer(cb)));
+            Assert.True(Call(cb => connector.RegisterUser("Member17", "", "1", cb)));
+            Assert.True(Call(cb => connector.Login(cb)));
+
+            Assert.True(Call(cb => Service.AllianceService.Join(allianceId, cb)));
+            Assert.Equal("Orion17", Service.AllianceService.MyAlliance().name);
+            Assert.Equal("Leader17", RepositoryDao<UsrInfo>.Get(leader.GameAccountId).name);
+            Assert.False(Call(cb => Service.AllianceService.Promote(leader.GameAccountId, cb)));
+            Assert.Equal("Only the leader can do that.", Service.AllianceService.instance.status);
+            Assert.True(Call(cb => Service.AllianceService.Leave(cb)));
+            Assert.Null(Service.AllianceService.MyAlliance());
+            Assert.Equal(new[] { leader.GameAccountId }, Service.AllianceService.GetMembers(allianceId).Select(m => m.id));
+        }
+        finally
+        {
+            await app.StopAsync();
+        }
     }
 }

@@ -176,6 +176,52 @@ public class QuestsStoryMailChatTests
             Assert.False(GameAccountService.HintEnabled(UITutorialHint.Hint.SpeedUp, UITutorialHint.Hint.None));
         }
 
+        // Job 29, through the game's services against the stand-in: a hint ended and a story played are kept on the
+        // account, so the next login brings them back (the story does not play again) even when the client lost them.
+        [Fact]
+        public async System.Threading.Tasks.Task HintAndStoryAreKeptOnTheAccountAcrossLogins()
+        {
+            var app = await GameServer.Server.StartAsync();
+            try
+            {
+                InProcess.UseServer(GameServer.Server.RootUrl(app));
+                var connector = Connector.Instance;
+                Assert.True(Call(cb => connector.ContactMasterServer(cb)));
+                Assert.True(Call(cb => connector.GetObjects<CfgStoryTrigger>("by_ver", "1", cb)));
+                Assert.True(Call(cb => connector.RegisterUser("Hinter", "", "1", cb)));
+                Assert.True(Call(cb => connector.Login(cb)));
+                var acc = GameAccountService.GetUsrGameAccount();
+                Assert.Null(QuestService.GetStoryTrigger(false));                      // not at Kepler Station
+                acc.currentPlanetId = "p2";
+                Assert.Equal("1", QuestService.GetStoryTrigger(false).repoId);
+
+                Assert.True(Call(cb => GameAccountService.SetHint(UITutorialHint.Hint.Claim, cb)));
+                Assert.True(Call(cb => QuestService.UpdateStory("1", cb)));
+                acc.hintDict.Clear();
+                acc.storyFinished.Clear();
+                Assert.True(Call(cb => connector.Login(cb)));
+                Assert.True(acc.hintDict.ContainsKey(UITutorialHint.Hint.Claim));
+                Assert.Equal(new[] { "1" }, acc.storyFinished);
+                acc.currentPlanetId = "p2";
+                Assert.Null(QuestService.GetStoryTrigger(false));
+                Assert.False(Call(cb => QuestService.UpdateStory("9", cb)));        // no such story
+            }
+            finally
+            {
+                await app.StopAsync();
+            }
+        }
+
+        static bool Call(System.Action<System.Action<bool>> request)
+        {
+            bool? result = null;
+            request(b => result = b);
+            for (var end = System.DateTime.UtcNow.AddSeconds(20); !result.HasValue && System.DateTime.UtcNow < end; System.Threading.Thread.Sleep(2))
+                UnityEngine.Internal.Host.RunFrame(0.02f);
+            Assert.True(result.HasValue, "no reply in time");
+            return result.Value;
+        }
+
         // Job 30: the assistant's switch is shared by every instance; each toggle flips it.
         [Fact]
         public void AutoPlayToggleFlipsTheSharedSwitch()
