@@ -32,6 +32,7 @@ public class QuestsStoryMailChatTests
             "click btnRegularQuest", "click questEntryViewList0/btnGo", "wait 2", "screen", "wait 13", "screen", "click questEntryViewList0/btnClaim", "wait 1", "screen");
         var screens = r.Output.Split("== screen:");
         Assert.Contains("recommended quest/lblTitle: label \"Tutorial: Build a Power Plant\"", screens[1]);
+        Assert.Contains("recommended quest/btnClaim: button", screens[1]);
         Assert.Contains("questEntryViewList1/lblTime: label \"1/1\"", screens[2]);
         Assert.Contains("panel quests(Clone)/btnAdvQuest: button", screens[3]);
         Assert.Contains("questEntryViewList1/btnClaim: button", screens[2]);
@@ -205,6 +206,48 @@ public class QuestsStoryMailChatTests
                 acc.currentPlanetId = "p2";
                 Assert.Null(QuestService.GetStoryTrigger(false));
                 Assert.False(Call(cb => QuestService.UpdateStory("9", cb)));        // no such story
+            }
+            finally
+            {
+                await app.StopAsync();
+            }
+        }
+
+        // Job 28, through QuestService against the stand-in: a timed quest is claimed only once finished; it is finished
+        // only once started (once), here at once since its 10 s are within the VIP tier's free acceleration; its claim
+        // brings its reward.
+        [Fact]
+        public async System.Threading.Tasks.Task TimedQuestIsStartedFinishedAndThenClaimed()
+        {
+            var app = await GameServer.Server.StartAsync();
+            try
+            {
+                InProcess.UseServer(GameServer.Server.RootUrl(app));
+                var connector = Connector.Instance;
+                Assert.True(Call(cb => connector.ContactMasterServer(cb)));
+                Assert.True(Call(cb => connector.GetObjects<CfgGame>("by_ver", "1", cb)));
+                Assert.True(Call(cb => connector.RegisterUser("Patroller", "", "1", cb)));
+                Assert.True(Call(cb => connector.Login(cb)));
+                var acc = GameAccountService.GetUsrGameAccount();
+                Assert.True(Call(cb => QuestService.GetRegularRequests("rq_time_1", false, cb)));
+                string id = acc.regularQuests.Keys.First();
+
+                Assert.False(Call(cb => QuestService.ClaimRegularQuestReward(id, cb)));
+                Assert.Equal("The quest is not finished yet.", QuestService.status);
+                Assert.False(Call(cb => QuestService.UpdateRegularQuest(id, string.Empty, 0, false, cb)));
+                Assert.Equal("The quest has not started.", QuestService.status);
+                Assert.True(Call(cb => QuestService.StartRegularQuest(id, cb)));
+                Assert.True(acc.regularQuests[id].started);
+                Assert.Contains(id, acc.researchInProgress);
+                Assert.False(Call(cb => QuestService.StartRegularQuest(id, cb)));
+                Assert.Equal("The quest has already started.", QuestService.status);
+                Assert.True(Call(cb => QuestService.UpdateRegularQuest(id, string.Empty, 0, false, cb)));
+                Assert.Equal(1f, acc.regularQuests[id].progress);
+                Assert.DoesNotContain(id, acc.researchInProgress);
+                long gems = acc.gemCount;
+                Assert.True(Call(cb => QuestService.ClaimRegularQuestReward(id, cb)));
+                Assert.Equal(gems + 10, acc.gemCount);
+                Assert.False(acc.regularQuests.ContainsKey(id));
             }
             finally
             {
