@@ -1,4 +1,4 @@
-// Stand-in for the game server's quest, tutorial and mail requests (quest/*, account/skip_tutorial, mail/*).
+// Stand-in for the game server's quest, story, tutorial and mail requests (quest/*, account/skip_tutorial, account/hint, mail/*).
 using System.Text.Json.Nodes;
 using static GameServer.Routes;
 
@@ -7,8 +7,9 @@ namespace GameServer;
 /// <summary>
 /// Quests: the next quest of each sequential set (CfgQuestSet) for the adventure list, a set's quests (CfgRegularQuestSet)
 /// for the daily and timed lists, and claims (the quest leaves its list, its CfgRewardBundle is added to the account and
-/// given as a UsrRewardBundle). A quest's achieved count is the server's: for a building quest, the player's buildings
-/// of that thing at its level or above. Skipping the tutorial, and mail between players (write, list unread and saved,
+/// given as a UsrRewardBundle). A quest's achieved count is the server's, counted again from the account when it is read
+/// or claimed (Achieved); a timed quest is started and finished. A story played is finished on the account, a hint
+/// ended is kept in its hintDict. Skipping the tutorial, and mail between players (write, list unread and saved,
 /// read, save, delete). Each answer is "u" instructions (an "error" when refused); null for a path it does not serve.
 /// </summary>
 public static class ProgressRoutes
