@@ -7,8 +7,8 @@ namespace GameServer;
 /// <summary>
 /// Renaming and the icon, alliances (create, join or ask to, members, settings, ranks, join requests, mail to all,
 /// leave, disband), the player and planet rankings, other players' info, and the server's event schedules made from
-/// CfgSchedule. An alliance is kept with its leader's documents (Model.Multiplayer.UsrAlliance). Each answer is "u" instructions (an "error" when refused); null for a
-/// path it does not serve.
+/// CfgSchedule. An alliance is kept with its leader's documents (Model.Multiplayer.UsrAlliance). Each answer is "u"
+/// instructions (an "error" when refused); null for a path it does not serve.
 /// </summary>
 public static class SocialRoutes
 {
