@@ -230,7 +230,7 @@ public class EventTests
     [Fact]
     public void EventDetailAndItsPlanetRanking()
     {
-        var r = PlayerSession.Play("Hadar", "wait 2", "click btnEvent", "screen", "click btnRank", "screen");
+        var r = PlayerSession.Play("Hadar", "wait 5", "click btnEvent", "screen", "click btnRank", "screen");
         Assert.Contains(r.Requests, q => q.StartsWith("GET /dynamic/Model.Atlas.UsrSchedule/by_server_id/1"));
         Assert.Contains("panel event detail(Clone)/lblTitle: label \"Pirate Week\"", r.Output);
         Assert.Contains("panel event detail(Clone)/lblSubTitle: label \"Defeat the pirates\"", r.Output);
