@@ -17,6 +17,8 @@ namespace PlayerHost
     ///                        the tap, at its place, to the nearest parent that takes one (NGUIHost.ClickTarget: the
     ///                        map's tap trigger), and "#n" counts such objects too
     ///   type &lt;object&gt; &lt;text&gt;  sets the object's UIInput to text and submits it
+    ///   scroll &lt;object&gt; &lt;distance&gt;  drags the list the object sits in so that distance more of it shows, 25 a
+    ///                        frame (a placeholder wrap grid's row is 100; the grid names a row it moves by its index)
     ///   wait &lt;seconds&gt;       runs the game for that long
     ///   screen               prints each active widget's path and what it shows
     ///   quit
@@ -32,6 +34,7 @@ namespace PlayerHost
     {
         const float Step = 1f / 30f;
         const double QuietSeconds = 0.5, SettleMaxSeconds = 30.0, FindSeconds = 5.0;
+        const float ScrollStep = 25f;
 
         static readonly Stopwatch s_Clock = Stopwatch.StartNew();
         static double s_NextFrame;
@@ -115,6 +118,31 @@ namespace PlayerHost
                     Settle();
                     return true;
                 }
+                case "scroll":
+                {
+                    // a drag of the list the object sits in: its scroll view's content moves (UIScrollView.MoveRelative,
+                    // as a drag does) a little a frame, and the list's own code brings the later rows on (a wrap grid
+                    // moves and renames a row that leaves the view and refills it through onInitializeItem)
+                    string spec, text;
+                    SplitFirst(rest, out spec, out text);
+                    float distance;
+                    var go = Find(spec);
+                    if (go == null) return true;
+                    var view = NGUITools.FindInParents<UIScrollView>(go);
+                    if (view == null || !float.TryParse(text, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out distance))
+                    {
+                        Console.WriteLine("error: scroll <object in a scroll view> <distance>");
+                        return true;
+                    }
+                    for (float left = distance, step; left != 0f; left -= step)
+                    {
+                        step = Math.Sign(left) * Math.Min(ScrollStep, Math.Abs(left));
+                        view.MoveRelative(view.canMoveVertically ? new UnityEngine.Vector3(0f, step, 0f) : new UnityEngine.Vector3(-step, 0f, 0f));
+                        Frame();
+                    }
+                    Settle();
+                    return true;
+                }
                 case "wait":
                 {
                     double seconds;
@@ -140,7 +168,7 @@ namespace PlayerHost
                 case "quit":
                     return false;
                 default:
-                    Console.WriteLine("error: unknown action \"" + verb + "\" (click, type, wait, screen, quit)");
+                    Console.WriteLine("error: unknown action \"" + verb + "\" (click, type, scroll, wait, screen, quit)");
                     return true;
             }
         }
@@ -153,6 +181,8 @@ namespace PlayerHost
             // as a person would, wait a little for it to show (a busy machine may be slow to bring a panel up)
             for (double end = s_Clock.Elapsed.TotalSeconds + FindSeconds; go == null && spec.Length > 0 && s_Clock.Elapsed.TotalSeconds < end; go = NGUIHost.Find(spec)) Frame();
             if (go == null) Console.WriteLine("error: no active object \"" + spec + "\"");
+            // input reaches an object only after its Start (where a view binds its buttons): one frame runs a new one's
+            else Frame();
             return go;
         }
 

@@ -61,6 +61,17 @@ public class ShopSettingsTests
         Assert.Contains("POST /account/language language=DE&softwareVersion=2.1.7", r.Requests);
         Assert.Contains("lblShieldTimeLeft: label \"Aus\"", r.LastScreen);
     }
+
+    // Job 44: the notification list's wrap grid brings its 19th type on when scrolled to the end (renaming the row it
+    // reuses "18"); turning that push type off tells the server.
+    [Fact]
+    public void NotificationListScrollsToItsLastTypeAndTurnsItOff()
+    {
+        var r = PlayerSession.Play("Noemi", "click btnSetting", "click btnS4PushNotification", "scroll grid 1750", "click 18/notifyChoice", "screen");
+        Assert.Contains("grid/18/lblName: label \"When one of your alliance capital is under attack\"", r.LastScreen);
+        Assert.Contains("grid/18/utToggle: toggle off", r.LastScreen);
+        Assert.Contains("POST /account/notification notificationType=CapitalAttackAlert&enable=0&softwareVersion=2.1.7", r.Requests);
+    }
 }
 
 // The rules the jobs rest on, through the game's own view models and services.
