@@ -96,9 +96,9 @@ public class UISliderCombo : MonoBehaviour {
         updating = true;
 		// If the text does not parse, _val becomes 0.
 		int.TryParse(input.value, out _val);
-		// Clamps to 0..max-min, adds min, then rounds down to a multiple of step; e.g. min 0, max
-		// 100, step 5 and typed 37 gives 35.
-		_val = (Mathf.FloorToInt((float)((Mathf.Clamp(_val, 0, max - min) + min) / step))) * step;
+		// Clamps to min..max, then rounds down to a multiple of step; e.g. min 0, max 100, step 5
+		// and typed 37 gives 35.
+		_val = Mathf.FloorToInt((float)Mathf.Clamp(_val, min, max) / step) * step;
         OnValueChanged();
         updating = false;
 	}

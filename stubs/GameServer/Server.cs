@@ -185,6 +185,11 @@ public static class Server
         {
             return pvp;
         }
+        var ship = ShipRoutes.Route(st, st.BySession(ctx.Request.Cookies["session"]), path, p);
+        if (ship != null)
+        {
+            return ship;
+        }
         return new JsonObject();
     }
 

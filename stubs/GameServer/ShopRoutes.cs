@@ -148,7 +148,10 @@ public static class ShopRoutes
         }
         string thing = (string)recipe["cfgThingId"];
         fields["consumableDict"] = AddConsumable(game, thing, stack);
-        return Answer(acc, game, fields, Bundle(acc, "Forge", Enumerable.Repeat(thing, stack)));
+        // No forge screen shows or clears a reward bundle: the answer holds the account's changes only.
+        var answer = Answer(acc, game, fields, null);
+        ((JsonArray)answer["instructions"]).RemoveAt(1);
+        return answer;
     }
 
     static JsonObject AddConsumable(JsonObject game, string thing, int count)

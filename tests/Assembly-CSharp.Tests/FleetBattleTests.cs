@@ -11,7 +11,7 @@ using UnityEngine;
 using Xunit;
 
 // Jobs 21-24, fleets and battle: the defense formation, the mining fleets, choosing a stage, and the battle it starts.
-// The new account holds an Offense1 formation (cv1 x10, ds1 x3), a Defense1 one (ds1 x3), a Mining1 one (bs1) and an
+// The new account holds an Offense1 formation (cv1 x10, 11001 x3), a Defense1 one (11001 x3), a Mining1 one (bs1) and an
 // Explore1 one (cv1 x5), and stage s1 on Terra Nova is two pirate carriers (npc_cv1 x4 each).
 public class FleetBattleTests
 {
@@ -21,9 +21,9 @@ public class FleetBattleTests
     {
         var r = PlayerSession.Play("Aquila", "click btnZoom", "click btnOpen#1", "click \"icon button(Clone)#4\"", "screen", "click btnOk", "screen");
         Assert.Contains("panel fleet setup(Clone)/lblFleet: label \"Defense Fleet I\"", r.Output);
-        Assert.Contains("panel fleet setup(Clone)/lblPower: label \"36\"", r.Output);          // ds1 power 12 x 3
+        Assert.Contains("panel fleet setup(Clone)/lblPower: label \"36\"", r.Output);          // 11001 power 12 x 3
         Assert.Contains("panel fleet setup(Clone)/lblTroopCount: label \"47/50\"", r.Output);
-        Assert.Contains(r.Requests, q => q.StartsWith("POST /stage/update refillFleet=1&fleetType=Defense1&desc=Defense Fleet I&minutes=1440000&count=1&x0=0&y0=0&z0=2&cfgShipId0=ds1&usrShipId0=ds1&stack0=3"));
+        Assert.Contains(r.Requests, q => q.StartsWith("POST /stage/update refillFleet=1&fleetType=Defense1&desc=Defense Fleet I&minutes=1440000&count=1&x0=0&y0=0&z0=2&cfgShipId0=11001&usrShipId0=11001&stack0=3"));
         Assert.Contains("lblMessage: label \"Your mothership is now under protection of the Space Defense Fleet.\"", r.LastScreen);
     }
 

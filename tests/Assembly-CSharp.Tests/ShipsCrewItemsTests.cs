@@ -41,7 +41,7 @@ public class ShipsCrewItemsTests
         Assert.Contains("panel create troop(Clone)/lblRes1: label \"500\"", s);
         Assert.Contains("panel create troop(Clone)/lblTime: label \"00:10:00\"", s);
         Assert.Contains("panel create troop(Clone)/btnBuild: button\n", s);
-        Assert.Contains(r.Requests, q => q.StartsWith("POST /ship/produce positionId=p5&cfgShipId=ds1&count=10&instant=0"));
+        Assert.Contains(r.Requests, q => q.StartsWith("POST /ship/produce positionId=p5&cfgShipId=11001&count=10&instant=0"));
     }
 
     // Job 13: the repair dock's Repair opens the garage on the damaged ships (2 destroyers); Select All takes both and
@@ -57,7 +57,7 @@ public class ShipsCrewItemsTests
         Assert.Contains("panel garage(Clone)/lblMoney: label \"100\"", s);
         Assert.Contains("panel garage(Clone)/lblRes1: label \"50\"", s);
         Assert.Contains("panel garage(Clone)/lblTime: label \"00:01:00\"", s);
-        Assert.Contains(r.Requests, q => q.StartsWith("POST /ship/repair count=1&instant=0&cfgShipId0=ds1&rCount0=2"));
+        Assert.Contains(r.Requests, q => q.StartsWith("POST /ship/repair count=1&instant=0&cfgShipId0=11001&rCount0=2"));
     }
 
     // Job 14: Fleet lists the battleships; a battleship's detail shows its level and stats, and Level Up asks the server

@@ -914,7 +914,7 @@ namespace ViewModel
 			// Range, mass and cargo show no crew bonus.
 			statValues +=
 				cfgShip.Range() +
-				'\n';
+				"\n";
 
 			statValues +=
 				(usrShip != null ? cstats.Spd() : cfgShip.Spd()) +
@@ -938,11 +938,11 @@ namespace ViewModel
 
 			statValues +=
 				(usrShip != null ? usrShip.mass : cfgShip.mass) +
-				'\n';
+				"\n";
 
 			statValues +=
 				(usrShip != null ? usrShip.cargo : cfgShip.cargo) +
-				'\n';
+				"\n";
 
 			// Slots 0-3 hold attack skills and 4-7 hold defend skills. Each star tier lists at
 			// most four of each, so eight entries always suffice.

@@ -353,6 +353,12 @@ namespace ViewModel
             {
                 ViewModel.MessageVM.CreateMessage("Error", Service.ItemService.status);
             }
+            else
+            {
+                // The parts held changed, so the limit and the parts are read again.
+                UpdateHierarchy();
+                this.OnPropertyChanged(() => reqs);
+            }
         }
 
         public static PanelForgeVM Create(string kCfgThingId)
