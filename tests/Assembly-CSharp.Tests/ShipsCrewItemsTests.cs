@@ -24,124 +24,176 @@ public class ShipsCrewItemsTests
         };
     }
 
-    // Job 12: the carrier yard's Build menu lists the ships it makes; one chosen at the most the yard takes
-    // (min(CvProdCap 10, CvCap 20 - 5 built) = 10), the panel prices it: ValueForBuildingShip(100 money, 50 energy)·10 and
-    // TimeReqForBuilding(60 s)·10 = 10 min, and Build asks the server to produce them.
+    // Job 12: the carrier yard's Build menu lists the ships of its class (Warden Destroyer to build, Sentinel
+    // Destroyer made only by transforming); 7 Wardens cost ValueForBuildingShip(100 money, 50 energy)·7 and
+    // TimeReqForBuilding(60 s)·7 = 7 min, and Build starts them: the money is paid and the yard shows the production,
+    // which refuses a second batch. Destroy scraps 2 of the 5 idle ships; Transform turns a Warden and 2 pages into a
+    // Sentinel: the 5 the pages would pay for are more than the 3 Wardens left, which the server refuses, and 2 are made.
     [Fact]
     public void ShipyardBuildsShips()
     {
         Building("Mizar", "p5", "cv_yard", "CvYard", "CvProdCap", 10);
-        var r = PlayerSession.Play("Mizar", "click btnZoom", "click btnOpen#4", "click \"icon button(Clone)#3\"", "click createTroopButton", "click btnAdd", "screen",
-            "click btnBuild");
-        string s = r.LastScreen;
-        Assert.Contains("panel create troop(Clone)/lblTitle: label \"Shipyard of Tank(Lv1)\"", s);
-        Assert.Contains("troopBtnViewList0/lblTitle: label \"Warden Destroyer\"", s);
-        Assert.Contains("panel create troop(Clone)/slider/input: input \"10\"", s);
-        Assert.Contains("panel create troop(Clone)/lblMoney: label \"1k\"", s);
-        Assert.Contains("panel create troop(Clone)/lblRes1: label \"500\"", s);
-        Assert.Contains("panel create troop(Clone)/lblTime: label \"00:10:00\"", s);
-        Assert.Contains("panel create troop(Clone)/btnBuild: button\n", s);
-        Assert.Contains(r.Requests, q => q.StartsWith("POST /ship/produce positionId=p5&cfgShipId=11001&count=10&instant=0"));
+        var r = PlayerSession.Play("Mizar", "click btnZoom", "click btnOpen#4", "click \"icon button(Clone)#3\"", "screen",
+            "click createTroopButton", "type slider/input 7", "screen", "click btnBuild", "screen",
+            "click btnOpen#4", "click \"icon button(Clone)#3\"", "click createTroopButton", "click btnBuild", "screen", "click \"buttonParent/Button(Clone)\"",
+            "click btnDestroy", "type \"panel select stack(Clone)/slider/input\" 2", "click btnChoose", "screen", "click \"panel create troop(Clone)/btnClose\"",
+            "click btnOpen#4", "click \"icon button(Clone)#4\"", "click createTroopButtonViewList0/createTroopButton", "screen", "click btnBuild", "screen",
+            "click \"buttonParent/Button(Clone)\"", "type \"panel transform troop(Clone)/slider/input\" 2", "click btnBuild", "screen");
+        Assert.Contains("troopBtnViewList0/lblTitle: label \"Warden Destroyer\"", r.Output);
+        Assert.Contains("troopBtnViewList1/lblTitle: label \"Sentinel Destroyer\"", r.Output);
+        Assert.Contains("panel create troop(Clone)/lblMoney: label \"700\"", r.Output);
+        Assert.Contains("panel create troop(Clone)/lblRes1: label \"350\"", r.Output);
+        Assert.Contains("panel create troop(Clone)/lblTime: label \"00:07:00\"", r.Output);
+        Assert.Contains(r.Requests, q => q.StartsWith("POST /ship/produce positionId=p5&cfgShipId=11001&count=7&instant=0"));
+        Assert.Contains("panel main top(Clone)/anMoney: label \"4300\"", r.Output);
+        Assert.Contains("panel main top(Clone)/anResource1: label \"1650\"", r.Output);
+        Assert.Contains("panel create troop(Clone)/lblProgressDesc: label \"ConstructingWarden Destroyer x 7\"", r.Output);
+        Assert.Contains("panel message(Clone)/lblMessage: label \"You have ship building in progress.\"", r.Output);
+        Assert.Contains(r.Requests, q => q.StartsWith("POST /ship/destroy positionId=p5&cfgShipId=11001&count=2"));
+        Assert.Contains("panel create troop(Clone)/lblTotalTroops: label \"3/20\"", r.Output);
+        Assert.Contains("panel transform troop(Clone)/lblThingAmount: label \"10/10\"", r.Output);
+        Assert.Contains("panel message(Clone)/lblMessage: label \"Not enough idle ships.\"", r.Output);
+        Assert.Contains(r.Requests, q => q.StartsWith("POST /ship/transform cfgRecipeId=recipe_11002&stack=2"));
+        Assert.Contains("createTroopButtonViewList0/lblCount: label \"2\"", r.LastScreen);
+        Assert.Contains("panel transform troop(Clone)/lblThingAmount: label \"6/6\"", r.LastScreen);
+        Assert.Contains("panel main top(Clone)/anMoney: label \"4200\"", r.LastScreen);
     }
 
-    // Job 13: the repair dock's Repair opens the garage on the damaged ships (2 destroyers); Select All takes both and
-    // the panel prices them at half the build: 0.5·100·2 money, 0.5·50·2 energy, 0.5·60 s·2 = 1 min; Repair asks the server.
+    // Job 13: the repair dock's Repair opens the garage on the damaged ships (2 destroyers); Select All takes both and the panel prices them at half the build: 0.5·100·2 money, 0.5·50·2 energy,
+    // 0.5·60 s·2 = 1 min; Repair pays it and the garage then shows them repairing with the time left, and no other
+    // repair meanwhile.
     [Fact]
     public void GarageRepairsDamagedShips()
     {
         Building("Alcor", "p6", "garage", "Garage");
-        var r = PlayerSession.Play("Alcor", "click btnZoom", "click btnOpen#4", "click \"icon button(Clone)#3\"", "click btnSelectAll", "screen", "click btnBuild");
-        string s = r.LastScreen;
-        Assert.Contains("btnViewList0/lblName: label \"Warden Destroyer\"", s);
-        Assert.Contains("btnViewList0/slider/input: input \"2\"", s);
-        Assert.Contains("panel garage(Clone)/lblMoney: label \"100\"", s);
-        Assert.Contains("panel garage(Clone)/lblRes1: label \"50\"", s);
-        Assert.Contains("panel garage(Clone)/lblTime: label \"00:01:00\"", s);
+        var r = PlayerSession.Play("Alcor", "click btnZoom", "click btnOpen#4", "click \"icon button(Clone)#3\"",
+            "click btnSelectAll", "screen", "click btnBuild", "click btnOpen#4", "click \"icon button(Clone)#3\"", "screen");
+        Assert.Contains("btnViewList0/lblName: label \"Warden Destroyer\"", r.Output);
+        Assert.Contains("btnViewList0/slider/input: input \"2\"", r.Output);
+        Assert.Contains("panel garage(Clone)/lblMoney: label \"100\"", r.Output);
+        Assert.Contains("panel garage(Clone)/lblRes1: label \"50\"", r.Output);
+        Assert.Contains("panel garage(Clone)/lblTime: label \"00:01:00\"", r.Output);
         Assert.Contains(r.Requests, q => q.StartsWith("POST /ship/repair count=1&instant=0&cfgShipId0=11001&rCount0=2"));
+        Assert.Contains("panel main top(Clone)/anMoney: label \"4900\"", r.Output);
+        Assert.Contains("panel garage(Clone)/lblMinorTitle: label \"Repairing\"", r.Output);
+        Assert.Contains("panel garage(Clone)/lblProgressTime: label \"00:00:5", r.Output);
+        Assert.Contains("panel garage(Clone)/btnBuild: button (disabled)", r.LastScreen);
     }
 
-    // Job 14: Fleet lists the battleships; a battleship's detail shows its level and stats, and Level Up asks the server
-    // for the next level; Add crew opens the crew picker and equips the chosen crew.
+    // Job 14: Fleet lists the battleships; a battleship's detail shows its level, and Level Up pays the next level
+    // (100 of the 150 money, 50 energy) and shows Lv 2, after which the next level is out of reach; Add crew opens the
+    // crew picker and the chosen crew takes the post. The next battleship, not owned, shows its unlock shards.
     [Fact]
     public void BattleshipLevelsUpAndTakesACrew()
     {
-        var r = PlayerSession.Play("Admiral", "click btnFleet", "screen", "click btnDetail", "screen", "click btnLevelUp", "click btnChangeCrew", "screen",
-            "click btnChoose#2", "screen");
-        Assert.Contains("battleshipRowViewList0/btnBattleShipViews0/lblName: label \"Aegis Battleship\"", r.Output);
-        Assert.Contains("battleshipRowViewList0/btnBattleShipViews0/lblShard: label \"Next Star: 0/40 shards\"", r.Output);
+        PlayerSession.Server.OnRegister["Admiral"] = a => a.Docs[GameServer.State.GameAccountType][0]["money"] = 150;
+        var r = PlayerSession.Play("Admiral", "click btnFleet", "screen", "click btnDetail", "screen",
+            "click btnLevelUp", "screen", "click btnChangeCrew", "screen", "click btnChoose#2", "screen", "click btnRight", "screen");
+        Assert.Contains("btnBattleShipViews0/lblName: label \"Aegis Battleship\"", r.Output);
+        Assert.Contains("btnBattleShipViews0/lblShard: label \"Next Star: 0/40 shards\"", r.Output);
         Assert.Contains("panel bs detail(Clone)/lblLevel: label \"Lv 1/10\"", r.Output);
         Assert.Contains(r.Requests, q => q.StartsWith("POST /ship/levelup cfgThingId=bs1&"));
-        Assert.Contains(r.Requests, q => q.StartsWith("POST /ship/equip "));
+        Assert.Contains("panel bs detail(Clone)/lblLevel: label \"Lv 2/10\"", r.Output);
+        Assert.Contains("panel main top(Clone)/anMoney: label \"50\"", r.Output);
+        Assert.Contains("panel bs detail(Clone)/btnLevelUp: button (disabled)", r.Output);
+        Assert.Contains(r.Requests, q => q.StartsWith("POST /ship/equip cfgShipId=bs1&cfgCrewId=crew_lin&"));
+        Assert.Contains("panel bs detail(Clone)/lblCrewName: label \"Commander Lin\"", r.Output);
+        Assert.Contains("panel bs detail(Clone)/lblName: label \"Bulwark Battleship\"", r.LastScreen);
+        Assert.Contains("panel bs detail(Clone)/lblShardCount: label \"3/5\"", r.LastScreen);
     }
 
-    // Job 15: a battleship's attack slot lists the extensions the player owns; Use binds one after a confirmation.
+    // Job 15: a battleship's attack slot lists the attack extensions the player owns (the defense one goes to its own
+    // slot); the tank-class one does not fit this battleship, the other is bound after a confirmation and fills the slot.
     [Fact]
     public void ModifierIsEquippedToABattleship()
     {
         var r = PlayerSession.Play("Alioth", "click btnFleet", "click btnDetail", "click btnModifierTab", "click modifierEntrys0/btnChangeCrew", "screen",
-            "click btnUse", "screen", "click \"Button(Clone)#1\"", "screen");
+            "click btnUse#2", "screen", "click \"buttonParent/Button(Clone)\"", "click btnUse", "screen", "click \"Button(Clone)#1\"", "screen");
         Assert.Contains("modifierEntrys0/lblName: label \"Attack Extension Slot\"", r.Output);
         Assert.Contains("panel modifiers(Clone)/Scroll View/grid/accelerateRowViewList0/lblTitle: label \"Raises a battleship's attack.\"", r.Output);
+        Assert.Contains("panel modifiers(Clone)/Scroll View/grid/accelerateRowViewList1/lblTitle: label \"Raises a tank battleship's attack.\"", r.Output);
+        Assert.Contains("panel message(Clone)/lblMessage: label \"The chosen equipment must matche the ship type of your battleship.\"", r.Output);
         Assert.Contains("panel message(Clone)/lblMessage: label \"Are you sure to bind this extension to the ship?\"", r.Output);
-        Assert.Contains(r.Requests, q => q.StartsWith("POST /ship/equip_modifier "));
+        Assert.Contains(r.Requests, q => q.StartsWith("POST /ship/equip_modifier cfgShipId=bs1&usrModifierId="));
+        Assert.Contains("modifierEntrys0/lblName: label \"Raises a battleship's attack.\"", r.LastScreen);
     }
 
     // Job 16: Crew, then All, lists the crews; a crew's detail shows the level and the items the next level takes
-    // (3 manuals x ReqForUpgradeCrew(1) = 3), and Upgrade asks the server.
+    // (3 manuals x ReqForUpgradeCrew(1) = 3); Upgrade pays them and shows Lv 2, after which the next level cannot be
+    // paid; Evolve spends 40 medals for the second star.
     [Fact]
     public void CrewLevelsUp()
     {
-        var r = PlayerSession.Play("Phecda", "click btnCrew", "click btn0All", "click btnDetail", "screen", "click btnUpgrade", "screen");
+        var r = PlayerSession.Play("Phecda", "click btnCrew", "click btn0All", "click btnDetail", "screen", "click btnUpgrade", "screen", "click btnEvolve", "screen");
         Assert.Contains("panel crew detail(Clone)/lblName: label \"Commander Lin\"", r.Output);
         Assert.Contains("panel crew detail(Clone)/lblLevel: label \"Lv 1/10\"", r.Output);
         Assert.Contains("panel crew detail(Clone)/Scroll View/grid/thingIcons0/lblStack: label \"3/3\"", r.Output);
-        Assert.Contains("panel crew detail(Clone)/btnUpgrade: button", r.Output);
-        Assert.DoesNotContain("panel crew detail(Clone)/btnUpgrade: button (disabled)", r.Output);
+        Assert.Contains("panel crew detail(Clone)/lblShardCount: label \"40/40\"", r.Output);
         Assert.Contains(r.Requests, q => q.StartsWith("POST /crew/levelup cfgThingId=crew_lin&"));
+        Assert.Contains("panel crew detail(Clone)/lblLevel: label \"Lv 2/10\"", r.Output);
+        Assert.Contains("panel crew detail(Clone)/Scroll View/grid/thingIcons0/lblStack: label \"0/3\"", r.Output);
+        Assert.Contains("panel crew detail(Clone)/btnUpgrade: button (disabled)", r.Output);
+        Assert.Contains(r.Requests, q => q.StartsWith("POST /crew/starup cfgThingId=crew_lin&"));
+        Assert.Contains("panel crew detail(Clone)/lblShardCount: label \"0/160\"", r.LastScreen);
     }
 
-    // Job 17: the item a level takes opens the forge: its recipe (2 pages each), the fleets that drop it, and Forge
-    // asks for the chosen amount.
+    // Job 17: the item a level takes opens the forge: its recipe (2 pages each), the fleets that drop it; Forge offers
+    // at most 10/2 = 5 and makes the chosen one, after which the parts held are 8 and the limit 4.
     [Fact]
     public void ForgeMakesTheItemALevelTakes()
     {
-        var r = PlayerSession.Play("Megrez", "click btnCrew", "click btn0All", "click btnDetail", "click thingIcon", "click btnForge", "screen", "click btnChoose", "screen");
+        var r = PlayerSession.Play("Megrez", "click btnCrew", "click btn0All", "click btnDetail", "click thingIcon", "click btnForge", "screen", "click btnChoose", "screen",
+            "click btnForge", "screen");
         Assert.Contains("panel forge(Clone)/lblItemName: label \"Tactics Manual\"", r.Output);
         Assert.Contains("panel forge(Clone)/reqViews0/lblStack: label \"10/2\"", r.Output);
         Assert.Contains("panel forge(Clone)/lblRobMessage: label \"You may find Tactics Manual in the following fleet(s).\"", r.Output);
         Assert.Contains("panel select stack(Clone)/lblItemName: label \"Tactics Manual\"", r.Output);
+        Assert.Contains("panel select stack(Clone)/slider/lblMax: label \"5\"", r.Output);
         Assert.Contains(r.Requests, q => q.StartsWith("POST /item/forge cfgRecipeId=recipe_41001&stack=1&"));
+        Assert.Contains("panel forge(Clone)/reqViews0/lblStack: label \"8/2\"", r.LastScreen);
+        Assert.Contains("panel select stack(Clone)/slider/lblMax: label \"4\"", r.LastScreen);
     }
 
-    // Job 18: the dark trader's sell rows are the elements the player holds (25 Xenon, sold 10 a run by the recipe
-    // whose only ingredient it is); Sell picks whole stacks (at most 20), and 20 make 20/10 = 2 runs of the recipe
-    // that turns them into ruby.
+    // Job 18: the dark trader's sell rows are the elements the player holds (25 Xenon, 30 Argon, sold 10 a run by the
+    // recipe whose only ingredient it is); Sell picks whole stacks (at most 20 Xenon), and typing 10 makes one run of the
+    // recipe that turns them into ruby.
     [Fact]
     public void DarkTraderSellsElementsForRuby()
     {
-        var r = PlayerSession.Play("Trader", "click btnDarkTrader", "screen", "click btnSell", "click btnAdd", "screen", "click btnChoose", "screen");
+        var r = PlayerSession.Play("Trader", "click btnDarkTrader", "screen", "click btnSell", "screen", "type slider/input 10", "click btnChoose", "screen");
         Assert.Contains("sellElementItems0/lblTitle: label \"Xenon\"", r.Output);
         Assert.Contains("sellElementItems0/lblYouHave: label \"you have: 25\"", r.Output);
         Assert.Contains("sellElementItems0/lblRubyAmount: label \"Sell 10 Xenon\"", r.Output);
+        Assert.Contains("sellElementItems1/lblTitle: label \"Argon\"", r.Output);
+        Assert.Contains("sellElementItems1/lblYouHave: label \"you have: 30\"", r.Output);
         Assert.Contains("panel select stack(Clone)/slider/lblMax: label \"20\"", r.Output);
-        Assert.Contains("panel select stack(Clone)/slider/input: input \"20\"", r.Output);
-        Assert.Contains(r.Requests, q => q.StartsWith("POST /item/forge cfgRecipeId=recipe_ruby_51001&stack=2&"));
-        Assert.Contains("sellElementItems0/lblYouHave: label \"you have: 5\"", r.LastScreen);
-        Assert.Contains("panel dark trader(Clone)/lblCredits: label \"Galactic Credit: 2\"", r.LastScreen);
-        Assert.Contains("panel message(Clone)/lblMessage: label \"You have received 2 ruby.\"", r.LastScreen);
+        Assert.Contains(r.Requests, q => q.StartsWith("POST /item/forge cfgRecipeId=recipe_ruby_51001&stack=1&"));
+        Assert.Contains("sellElementItems0/lblYouHave: label \"you have: 15\"", r.LastScreen);
+        Assert.Contains("panel dark trader(Clone)/lblCredits: label \"Galactic Credit: 1\"", r.LastScreen);
+        Assert.Contains("panel message(Clone)/lblMessage: label \"You have received 1 ruby.\"", r.LastScreen);
     }
 
-    // Job 19: Inventory opens on the speed-ups the player holds; Shield, with no shield on, lists the shields and Use
-    // consumes one.
+    // Job 19: Inventory opens on the speed-ups the player holds (5 speed-ups, 2 research boosts); its Buy tab buys one
+    // more for its 5 of the 7 gems, and not a second. Shield, with no shield on, lists the shields and Use puts one on
+    // for 24 h.
     [Fact]
     public void InventoryAndShieldConsumables()
     {
-        var r = PlayerSession.Play("Dubhe", "click btnInventory", "screen", "click btnClose", "click btnShield", "screen", "click btnUse", "screen");
+        PlayerSession.Server.OnRegister["Dubhe"] = a => a.Docs[GameServer.State.GameAccountType][0]["gemCount"] = 7;
+        var r = PlayerSession.Play("Dubhe", "click btnInventory", "screen", "click btnTab2Buy", "click btnBuyNUse", "click btnBuyNUse", "screen",
+            "click \"buttonParent/Button(Clone)\"", "click btnTab1Inventory", "screen", "click \"inventory(Clone)/btnClose\"",
+            "click btnShield", "screen", "click btnUse", "screen");
         Assert.Contains("panel inventory(Clone)/Scroll View/grid/accelerateRowViewList0/lblTitle: label \"Speed Up 5 min\"", r.Output);
         Assert.Contains("panel inventory(Clone)/Scroll View/grid/accelerateRowViewList0/lblYouHave: label \"you have: 5\"", r.Output);
+        Assert.Contains("panel inventory(Clone)/Scroll View/grid/accelerateRowViewList1/lblTitle: label \"Research Boost 5 min\"", r.Output);
+        Assert.Contains(r.Requests, q => q.StartsWith("POST /item/buy cfgThingId=speedup_5m&stack=1"));
+        Assert.Contains("panel inventory(Clone)/Scroll View/grid/accelerateRowViewList0/lblYouHave: label \"you have: 6\"", r.Output);
+        Assert.Contains("panel main top(Clone)/lblGemAmount: label \"2\"", r.Output);
+        Assert.Contains("panel message(Clone)/lblMessage: label \"not enough gem\"", r.Output);
         Assert.Contains("panel use consumable(Clone)/lblAmount: label \"Shield ends at:Off\"", r.Output);
         Assert.Contains("panel use consumable(Clone)/grid/0000000/lblTitle: label \"Shield 24 h\"", r.Output);
         Assert.Contains(r.Requests, q => q.StartsWith("POST /item/consume cfgThingId=35001&stack=1&byGem=0"));
+        Assert.Matches("panel main top\\(Clone\\)/lblShieldTimeLeft: label \"(1d 00:00:00|23:59:5\\d)\"", r.LastScreen);
     }
 }
 
