@@ -92,6 +92,8 @@ public class ShipsCrewItemsTests
         Assert.Contains("btnBattleShipViews0/lblName: label \"Aegis Battleship\"", r.Output);
         Assert.Contains("btnBattleShipViews0/lblShard: label \"Next Star: 0/40 shards\"", r.Output);
         Assert.Contains("panel bs detail(Clone)/lblLevel: label \"Lv 1/10\"", r.Output);
+        // the range, mass and cargo each on a line of its own
+        Assert.Matches(@"bs detail\(Clone\)/lblStatValues: label ""90\\n60\\n1200\\n2000\\n[^""]*\\n10\\n200\\n""", r.Output);
         Assert.Contains(r.Requests, q => q.StartsWith("POST /ship/levelup cfgThingId=bs1&"));
         Assert.Contains("panel bs detail(Clone)/lblLevel: label \"Lv 2/10\"", r.Output);
         Assert.Contains("panel main top(Clone)/anMoney: label \"50\"", r.Output);
@@ -156,11 +158,13 @@ public class ShipsCrewItemsTests
 
     // Job 18: the dark trader's sell rows are the elements the player holds (25 Xenon, 30 Argon, sold 10 a run by the
     // recipe whose only ingredient it is); Sell picks whole stacks (at most 20 Xenon), and typing 10 makes one run of the
-    // recipe that turns them into ruby.
+    // recipe that turns them into ruby. The element store (Cargo2) then holds 15 Xenon and the Argon.
     [Fact]
     public void DarkTraderSellsElementsForRuby()
     {
-        var r = PlayerSession.Play("Trader", "click btnDarkTrader", "screen", "click btnSell", "screen", "type slider/input 10", "click btnChoose", "screen");
+        Building("Trader", "p6", "cargo2", "Cargo2");
+        var r = PlayerSession.Play("Trader", "click btnDarkTrader", "screen", "click btnSell", "screen", "type slider/input 10", "click btnChoose", "screen",
+            "click \"buttonParent/Button(Clone)\"", "click \"panel dark trader(Clone)/btnClose\"", "click btnZoom", "click btnOpen#4", "click \"icon button(Clone)#2\"", "screen");
         Assert.Contains("sellElementItems0/lblTitle: label \"Xenon\"", r.Output);
         Assert.Contains("sellElementItems0/lblYouHave: label \"you have: 25\"", r.Output);
         Assert.Contains("sellElementItems0/lblRubyAmount: label \"Sell 10 Xenon\"", r.Output);
@@ -168,9 +172,11 @@ public class ShipsCrewItemsTests
         Assert.Contains("sellElementItems1/lblYouHave: label \"you have: 30\"", r.Output);
         Assert.Contains("panel select stack(Clone)/slider/lblMax: label \"20\"", r.Output);
         Assert.Contains(r.Requests, q => q.StartsWith("POST /item/forge cfgRecipeId=recipe_ruby_51001&stack=1&"));
-        Assert.Contains("sellElementItems0/lblYouHave: label \"you have: 15\"", r.LastScreen);
-        Assert.Contains("panel dark trader(Clone)/lblCredits: label \"Galactic Credit: 1\"", r.LastScreen);
-        Assert.Contains("panel message(Clone)/lblMessage: label \"You have received 1 ruby.\"", r.LastScreen);
+        Assert.Contains("sellElementItems0/lblYouHave: label \"you have: 15\"", r.Output);
+        Assert.Contains("panel dark trader(Clone)/lblCredits: label \"Galactic Credit: 1\"", r.Output);
+        Assert.Contains("panel message(Clone)/lblMessage: label \"You have received 1 ruby.\"", r.Output);
+        Assert.Contains("panel cargo2(Clone)/Scroll View/grid/elementRows0/elemnetRowViews0/lblYouHave: label \"you have: 15\"", r.LastScreen);
+        Assert.Contains("panel cargo2(Clone)/Scroll View/grid/elementRows0/elemnetRowViews1/lblTitle: label \"Argon\"", r.LastScreen);
     }
 
     // Job 19: Inventory opens on the speed-ups the player holds (5 speed-ups, 2 research boosts); its Buy tab buys one
@@ -239,6 +245,32 @@ public class ShipsCrewItemsRuleTests
         Assert.Equal(133, thing.MoneyToGemCost(50000));     // ·0.0026667
         Assert.Equal(4000, thing.MoneyToGemCost(2000000));  // ·0.002 from 1500000
         Assert.Equal(32, thing.Resource2ToGemCost(30000));  // tiers three times wider
+    }
+
+    // Jobs 12 and 18: a typed amount is clamped to min..max and rounded down to the step (selling 10 at a time from
+    // 10 to 30: 3 gives 10, 10 gives 10, 25 gives 20, 99 gives 30; building 1 at a time from 1: 7 gives 7).
+    [Fact]
+    public void TypedAmountIsClampedAndRoundedToTheStep()
+    {
+        var go = new UnityEngine.GameObject("slider");
+        var combo = go.AddComponent<UISliderCombo>();
+        var input = go.AddComponent<UIInput>();
+        foreach (var (field, value) in new (string, object)[] { ("input", input), ("slider", go.AddComponent<UISlider>()), ("btnAdd", go.AddComponent<UIButton>()), ("btnMinus", go.AddComponent<UIButton>()) })
+        {
+            typeof(UISliderCombo).GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)!.SetValue(combo, value);
+        }
+        int Typed(int min, int max, int step, string text)
+        {
+            combo.Setup(min, max, min, step);
+            input.value = text;
+            combo.UpdateFromUIInput();
+            return combo.val;
+        }
+        Assert.Equal(10, Typed(10, 30, 10, "3"));
+        Assert.Equal(10, Typed(10, 30, 10, "10"));
+        Assert.Equal(20, Typed(10, 30, 10, "25"));
+        Assert.Equal(30, Typed(10, 30, 10, "99"));
+        Assert.Equal(7, Typed(1, 10, 1, "7"));
     }
 
     // Job 15: an extension fits the battleship class its values name, or any class when they name none.
