@@ -184,7 +184,7 @@ public static class ShipRoutes
         {
             return Error(string.Format("This shipyard has a capacity of {0} ships only.", cap));
         }
-        var ship = Owned(acc, "shipDict", cfg, Math.Max(1, L(cfg["star"])));
+        var ship = Owned(acc, "shipDict", cfg, 1);
         var level = Level(st, cfg, 0);
         var fields = new JsonObject();
         string error = Pay(game, fields, Resources.Select(r => ValueForBuildingShip(Num(level?[r]), L(ship["level"]), L(ship["star"])) * count).ToArray());
@@ -312,7 +312,7 @@ public static class ShipRoutes
         }
         var source = (JsonObject)found.DeepClone();
         AddShips(source, -L(items[0]["count"]) * stack);
-        var ship = Owned(acc, "shipDict", cfg, Math.Max(1, L(cfg["star"])));
+        var ship = Owned(acc, "shipDict", cfg, 1);
         AddShips(ship, stack);
         fields["shipDict"] = new JsonObject { [sourceId] = source, [(string)cfg["dataId"]] = ship };
         return Answer(game, fields);
