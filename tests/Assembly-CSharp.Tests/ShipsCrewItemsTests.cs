@@ -100,6 +100,8 @@ public class ShipsCrewItemsTests
         Assert.Contains("panel bs detail(Clone)/btnLevelUp: button (disabled)", r.Output);
         Assert.Contains(r.Requests, q => q.StartsWith("POST /ship/equip cfgShipId=bs1&cfgCrewId=crew_lin&"));
         Assert.Contains("panel bs detail(Clone)/lblCrewName: label \"Commander Lin\"", r.Output);
+        // the crew's attack, defense, structure, speed, crit chance, crit damage and randomness, one a line
+        Assert.Matches(@"bs detail\(Clone\)/lblCrewStatValues: label ""\d+\\n\d+\\n\d+\\n\d+\\n[^""\\]*%\\n\d+\\n[^""\\]*%\\n""", r.Output);
         Assert.Contains("panel bs detail(Clone)/lblName: label \"Bulwark Battleship\"", r.LastScreen);
         Assert.Contains("panel bs detail(Clone)/lblShardCount: label \"3/5\"", r.LastScreen);
     }

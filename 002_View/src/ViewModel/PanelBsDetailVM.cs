@@ -1046,22 +1046,22 @@ namespace ViewModel
 						crewStatValues = string.Empty;
 						crewStatValues +=
 							cstats.AtkForDisplay() +
-							'\n';
+							"\n";
 						crewStatValues +=
 							cstats.DefForDisplay() +
-							'\n';
+							"\n";
 						crewStatValues +=
 							cstats.Hp() +
-							'\n';
+							"\n";
 						crewStatValues +=
 							cstats.Spd() +
-							'\n';
+							"\n";
 						crewStatValues +=
 							cstats.CriticHitChance().ToString("P1") +
 							'\n';
 						crewStatValues +=
 							cstats.CriticHitDamageC() +
-							'\n';
+							"\n";
 						crewStatValues +=
 							cstats.RandomC().ToString("P1") +
 							'\n';
