@@ -9,9 +9,6 @@ using UnityEngine;
 
 public static class NGUIHost
 {
-    /// <summary>A tap on go (see UICamera.Click): OnPress(true), OnPress(false), OnClick. False when go is missing or inactive.</summary>
-    public static bool Click(GameObject go) { return UICamera.Click(go); }
-
     /// <summary>A tap at the place of at that reaches go (see UICamera.Click(go, at)).</summary>
     public static bool Click(GameObject go, GameObject at) { return UICamera.Click(go, at); }
 
@@ -114,9 +111,6 @@ public static class NGUIHost
         }
         return lines;
     }
-
-    /// <summary>DescribeScreen as one text, a line each.</summary>
-    public static string DescribeScreenText() { return string.Join("\n", DescribeScreen().ToArray()); }
 
     /// <summary>What one object shows (empty when it holds no enabled widget or control).</summary>
     public static string Describe(GameObject go)

@@ -14,31 +14,10 @@ public class UIButtonColor : UIWidgetContainer
     public Color hover = new Color(225f / 255f, 200f / 255f, 150f / 255f, 1f);
     public Color pressed = new Color(183f / 255f, 163f / 255f, 123f / 255f, 1f);
     public Color disabledColor = Color.grey;
-    public float duration = 0.2f;
 
     protected State mState = State.Normal;
     protected Color mDefaultColor = Color.white;
     protected bool mInitDone;
-
-    public State state
-    {
-        get { return mState; }
-        set { SetState(value, false); }
-    }
-
-    public Color defaultColor
-    {
-        get
-        {
-            if (!mInitDone) OnInit();
-            return mDefaultColor;
-        }
-        set
-        {
-            if (!mInitDone) OnInit();
-            mDefaultColor = value;
-        }
-    }
 
     public virtual bool isEnabled
     {
@@ -112,7 +91,6 @@ public class UIButton : UIButtonColor
 {
     public static UIButton current;
 
-    public bool dragHighlight = false;
     public string hoverSprite;
     public string pressedSprite;
     public string disabledSprite;
@@ -218,8 +196,4 @@ public class UIButton : UIButtonColor
 /// <summary>Scales a target while hovered or pressed (only the settings are kept; nothing animates on screen).</summary>
 public class UIButtonScale : MonoBehaviour
 {
-    public Transform tweenTarget;
-    public Vector3 hover = new Vector3(1.1f, 1.1f, 1.1f);
-    public Vector3 pressed = new Vector3(1.05f, 1.05f, 1.05f);
-    public float duration = 0.2f;
 }

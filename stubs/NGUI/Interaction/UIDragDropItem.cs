@@ -74,19 +74,6 @@ public class UIDragDropItem : MonoBehaviour
             StartDragging();
     }
 
-    protected virtual void OnDragStart()
-    {
-        if (!interactable || !enabled || mTouch != UICamera.currentTouch) return;
-        if (restriction != Restriction.None && restriction != Restriction.PressAndHold && mTouch != null)
-        {
-            Vector2 delta = mTouch.totalDelta;
-            if (restriction == Restriction.Horizontal && Mathf.Abs(delta.x) < Mathf.Abs(delta.y)) return;
-            if (restriction == Restriction.Vertical && Mathf.Abs(delta.x) > Mathf.Abs(delta.y)) return;
-        }
-        if (restriction == Restriction.PressAndHold) return;
-        StartDragging();
-    }
-
     /// <summary>Picks the item up (or, with cloneOnDrag, a copy of it).</summary>
     public virtual void StartDragging()
     {
@@ -126,19 +113,6 @@ public class UIDragDropItem : MonoBehaviour
     }
 
     protected virtual void OnClone(GameObject original) { }
-
-    protected virtual void OnDrag(Vector2 delta)
-    {
-        if (!interactable || !mDragging || !enabled || mTouch != UICamera.currentTouch) return;
-        float adj = mRoot != null ? mRoot.pixelSizeAdjustment : 1f;
-        OnDragDropMove(delta * adj);
-    }
-
-    protected virtual void OnDragEnd()
-    {
-        if (!interactable || !enabled || mTouch != UICamera.currentTouch) return;
-        StopDragging(UICamera.hoveredObject);
-    }
 
     /// <summary>Drops the item on go (null = nowhere).</summary>
     public void StopDragging(GameObject go)
@@ -215,13 +189,6 @@ public class UIDragDropItem : MonoBehaviour
     }
 
     protected virtual void OnDragDropEnd() { }
-
-    public static bool IsDragged(GameObject go)
-    {
-        foreach (var item in draggedItems)
-            if (item != null && item.gameObject == go) return true;
-        return false;
-    }
 }
 
 /// <summary>A surface that takes dropped UIDragDropItems as its children (or reparentTarget's).</summary>

@@ -63,14 +63,6 @@ public class UIGrid : UIWidgetContainer
         return list;
     }
 
-    public Transform GetChild(int index)
-    {
-        List<Transform> list = GetChildList();
-        return index < list.Count ? list[index] : null;
-    }
-
-    public int GetIndex(Transform trans) { return GetChildList().IndexOf(trans); }
-
     /// <summary>Makes trans a child of the grid and lays the grid out again.</summary>
     public void AddChild(Transform trans) { AddChild(trans, true); }
 
@@ -79,17 +71,6 @@ public class UIGrid : UIWidgetContainer
         if (trans == null) return;
         trans.parent = transform;
         ResetPosition(GetChildList());
-    }
-
-    public bool RemoveChild(Transform t)
-    {
-        List<Transform> list = GetChildList();
-        if (list.Remove(t))
-        {
-            ResetPosition(list);
-            return true;
-        }
-        return false;
     }
 
     protected virtual void Init() { mInitDone = true; }
@@ -266,8 +247,6 @@ public class UITable : UIWidgetContainer
         if (mReposition) Reposition();
         enabled = false;
     }
-
-    protected virtual void OnValidate() { }
 
     /// <summary>
     /// Cell sizes come from each child's widget bounds; each column is as wide as its widest

@@ -19,10 +19,7 @@ public class UIInput : MonoBehaviour
     public static UIInput selection;
 
     public InputType inputType = InputType.Standard;
-    public OnReturnKey onReturnKey = OnReturnKey.Default;
-    public KeyboardType keyboardType = KeyboardType.Default;
     public bool hideInput = false;
-    public bool selectAllTextOnFocus = true;
     public Validation validation = Validation.None;
 
     /// <summary>Maximum number of characters (0 = no limit).</summary>
@@ -30,10 +27,6 @@ public class UIInput : MonoBehaviour
 
     /// <summary>PlayerPrefs key the value is saved under (none when empty).</summary>
     public string savedAs;
-
-    public Color activeTextColor = Color.white;
-    public Color caretColor = new Color(1f, 1f, 1f, 0.8f);
-    public Color selectionColor = new Color(1f, 223f / 255f, 141f / 255f, 0.5f);
 
     public List<EventDelegate> onSubmit = new List<EventDelegate>();
     public List<EventDelegate> onChange = new List<EventDelegate>();
@@ -208,10 +201,6 @@ public class UIInput : MonoBehaviour
             }
         }
     }
-
-    public void RemoveFocus() { isSelected = false; }
-
-    public void SaveValue() { SaveToPlayerPrefs(mValue); }
 
     /// <summary>Shows the value on the label (the default text while empty and unfocused; stars for hidden input).</summary>
     public void UpdateLabel()

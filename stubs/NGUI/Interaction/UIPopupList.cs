@@ -13,7 +13,6 @@ public class UIPopupList : UIWidgetContainer
     public List<string> items = new List<string>();
     public List<object> itemData = new List<object>();
 
-    public Position position = Position.Auto;
     public OpenOn openOn = OpenOn.ClickOrTap;
 
     /// <summary>Whether item names are keys for Localization.</summary>
@@ -34,16 +33,6 @@ public class UIPopupList : UIWidgetContainer
         set { Set(value, true); }
     }
 
-    /// <summary>The data stored with the selected item.</summary>
-    public object data
-    {
-        get
-        {
-            int index = items.IndexOf(mSelectedItem);
-            return index > -1 && index < itemData.Count ? itemData[index] : null;
-        }
-    }
-
     public bool isColliderEnabled
     {
         get
@@ -57,34 +46,6 @@ public class UIPopupList : UIWidgetContainer
     {
         items.Clear();
         itemData.Clear();
-    }
-
-    public void AddItem(string text)
-    {
-        items.Add(text);
-        itemData.Add(null);
-    }
-
-    public void AddItem(string text, object data)
-    {
-        items.Add(text);
-        itemData.Add(data);
-    }
-
-    public void RemoveItem(string text)
-    {
-        int index = items.IndexOf(text);
-        if (index == -1) return;
-        items.RemoveAt(index);
-        if (index < itemData.Count) itemData.RemoveAt(index);
-    }
-
-    public void RemoveItemByData(object data)
-    {
-        int index = itemData.IndexOf(data);
-        if (index == -1) return;
-        itemData.RemoveAt(index);
-        if (index < items.Count) items.RemoveAt(index);
     }
 
     /// <summary>Selects an item; when it differs and notify is set, onChange runs.</summary>

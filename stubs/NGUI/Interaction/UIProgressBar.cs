@@ -11,9 +11,6 @@ public class UIProgressBar : UIWidgetContainer
     /// <summary>The bar whose onChange is running.</summary>
     public static UIProgressBar current;
 
-    public OnDragFinished onDragFinished;
-    public Transform thumb;
-
     [SerializeField] protected UIWidget mBG;
     [SerializeField] protected UIWidget mFG;
     [SerializeField] protected float mValue = 1f;
@@ -26,10 +23,6 @@ public class UIProgressBar : UIWidgetContainer
 
     public List<EventDelegate> onChange = new List<EventDelegate>();
 
-    public UIWidget foregroundWidget { get { return mFG; } set { mFG = value; ForceUpdate(); } }
-    public UIWidget backgroundWidget { get { return mBG; } set { mBG = value; } }
-    public FillDirection fillDirection { get { return mFill; } set { mFill = value; ForceUpdate(); } }
-
     /// <summary>The value, rounded to the nearest step when numberOfSteps is above 1.</summary>
     public float value
     {
@@ -39,21 +32,6 @@ public class UIProgressBar : UIWidgetContainer
             return mValue;
         }
         set { Set(value, true); }
-    }
-
-    public float alpha
-    {
-        get
-        {
-            if (mFG != null) return mFG.alpha;
-            if (mBG != null) return mBG.alpha;
-            return 1f;
-        }
-        set
-        {
-            if (mFG != null) mFG.alpha = value;
-            if (mBG != null) mBG.alpha = value;
-        }
     }
 
     protected bool isHorizontal { get { return mFill == FillDirection.LeftToRight || mFill == FillDirection.RightToLeft; } }
@@ -124,15 +102,6 @@ public class UIProgressBar : UIWidgetContainer
 /// <summary>A progress bar the user can drag.</summary>
 public class UISlider : UIProgressBar
 {
-    public bool isColliderEnabled
-    {
-        get
-        {
-            Collider c = GetComponent<Collider>();
-            return c == null || c.enabled;
-        }
-    }
-
     protected override void OnStart() { }
 }
 

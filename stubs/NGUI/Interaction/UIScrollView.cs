@@ -13,26 +13,18 @@ public class UIScrollView : MonoBehaviour
     public Movement movement = Movement.Horizontal;
     public DragEffect dragEffect = DragEffect.MomentumAndSpring;
     public bool restrictWithinPanel = true;
-    public bool constrainOnDrag = false;
 
     /// <summary>No dragging when the content fits inside the view.</summary>
     public bool disableDragIfFits = false;
-    public bool smoothDragStart = true;
-    public bool iOSDragEmulation = true;
     public float scrollWheelFactor = 0.25f;
-    public float momentumAmount = 35f;
-    public float dampenStrength = 9f;
 
     public UIProgressBar horizontalScrollBar;
     public UIProgressBar verticalScrollBar;
-    public ShowCondition showScrollBars = ShowCondition.OnlyIfNeeded;
     public Vector2 customMovement = new Vector2(1f, 0f);
     public UIWidget.Pivot contentPivot = UIWidget.Pivot.TopLeft;
 
     public OnDragNotification onDragStarted;
     public OnDragNotification onDragFinished;
-    public OnDragNotification onMomentumMove;
-    public OnDragNotification onStoppedMoving;
 
     [System.NonSerialized] protected Vector3 mMomentum = Vector3.zero;
     [System.NonSerialized] protected bool mPressed = false;
@@ -41,8 +33,6 @@ public class UIScrollView : MonoBehaviour
     public static System.Collections.Generic.List<UIScrollView> list = new System.Collections.Generic.List<UIScrollView>();
 
     public UIPanel panel { get { return GetComponent<UIPanel>(); } }
-
-    public bool isDragging { get { return mPressed && mDragStarted; } }
 
     public Vector3 currentMomentum
     {
@@ -271,16 +261,6 @@ public class UIScrollView : MonoBehaviour
         if (updateScrollbars) UpdateScrollbars(false);
     }
 
-    /// <summary>Puts the content back at its start.</summary>
-    [ContextMenu("Reset Clipping Position")]
-    public void ResetPosition()
-    {
-        if (!NGUITools.GetActive(this)) return;
-        Vector2 pv = NGUIMath.GetPivotOffset(contentPivot);
-        SetDragAmount(pv.x, 1f - pv.y, false);
-        SetDragAmount(pv.x, 1f - pv.y, true);
-    }
-
     /// <summary>Moves the content by relative (the clip offset moves the opposite way).</summary>
     public virtual void MoveRelative(Vector3 relative)
     {
@@ -294,13 +274,6 @@ public class UIScrollView : MonoBehaviour
             p.clipOffset = co;
         }
         UpdateScrollbars(false);
-    }
-
-    public void MoveAbsolute(Vector3 absolute)
-    {
-        Vector3 a = transform.InverseTransformPoint(absolute);
-        Vector3 b = transform.InverseTransformPoint(Vector3.zero);
-        MoveRelative(a - b);
     }
 
     /// <summary>Press or release of a drag on the content.</summary>
@@ -368,16 +341,6 @@ public class UIDragScrollView : MonoBehaviour
     protected virtual void OnPress(bool pressed)
     {
         if (scrollView != null && enabled && NGUITools.GetActive(gameObject)) scrollView.Press(pressed);
-    }
-
-    protected virtual void OnDrag(Vector2 delta)
-    {
-        if (scrollView != null && NGUITools.GetActive(this)) scrollView.Drag(delta);
-    }
-
-    protected virtual void OnScroll(float delta)
-    {
-        if (scrollView != null && NGUITools.GetActive(this)) scrollView.Scroll(delta);
     }
 }
 

@@ -66,17 +66,6 @@ public class UIToggle : UIWidgetContainer
         }
     }
 
-    /// <summary>The active toggle of a group, or null.</summary>
-    public static UIToggle GetActiveToggle(int group)
-    {
-        for (int i = 0; i < list.size; ++i)
-        {
-            UIToggle toggle = list[i];
-            if (toggle != null && toggle.group == group && toggle.mIsActive) return toggle;
-        }
-        return null;
-    }
-
     protected virtual void OnEnable() { if (!list.Contains(this)) list.Add(this); }
 
     protected virtual void OnDisable() { list.Remove(this); }

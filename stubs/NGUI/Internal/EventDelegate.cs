@@ -17,10 +17,6 @@ public class EventDelegate
 
     public EventDelegate() { }
     public EventDelegate(Callback call) { Set(call); }
-    public EventDelegate(MonoBehaviour target, string methodName) { Set(target, methodName); }
-
-    public MonoBehaviour target { get { return mTarget; } }
-    public string methodName { get { return mMethodName; } }
 
     /// <summary>False once the callback is gone or its target object was destroyed.</summary>
     public bool isValid
@@ -30,17 +26,6 @@ public class EventDelegate
             if (mCallback == null) return false;
             var obj = mCallback.Target as UnityEngine.Object;
             return (object)obj == null || obj != null;
-        }
-    }
-
-    /// <summary>Valid, and its target behaviour (if any) is enabled.</summary>
-    public bool isEnabled
-    {
-        get
-        {
-            if (!isValid) return false;
-            var mb = mCallback.Target as MonoBehaviour;
-            return (object)mb == null || mb.enabled;
         }
     }
 

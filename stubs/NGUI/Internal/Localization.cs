@@ -27,29 +27,6 @@ public static class Localization
         }
     }
 
-    /// <summary>Current language (a column of the CSV); the first one by default.</summary>
-    public static string language
-    {
-        get
-        {
-            string[] langs = knownLanguages;
-            return mLanguageIndex < langs.Length ? langs[mLanguageIndex] : PlayerPrefs.GetString("Language", "English");
-        }
-        set
-        {
-            string[] langs = knownLanguages;
-            for (int i = 0; i < langs.Length; ++i)
-            {
-                if (langs[i] == value)
-                {
-                    mLanguageIndex = i;
-                    PlayerPrefs.SetString("Language", value);
-                    return;
-                }
-            }
-        }
-    }
-
     static void Load()
     {
         mDictionary = new Dictionary<string, string[]>();
@@ -95,8 +72,6 @@ public static class Localization
         cols.Add(sb.ToString());
         return cols;
     }
-
-    public static bool Exists(string key) { return key != null && dictionary.ContainsKey(key); }
 
     /// <summary>The text for key in the current language; the key itself when there is none.</summary>
     public static string Get(string key) { return Get(key, true); }

@@ -5,7 +5,6 @@ using UnityEngine;
 public static class NGUIText
 {
     public enum Alignment { Automatic, Left, Center, Right, Justified }
-    public enum SymbolStyle { None, Normal, Colored }
 
     /// <summary>
     /// Length of the encoding symbol at text[index] ([rrggbb], [rrggbbaa], [-], [b], [/b], [i], [u],
@@ -58,15 +57,6 @@ public static class NGUIText
             ++i;
         }
         return sb.ToString();
-    }
-
-    /// <summary>"rrggbb" of a color.</summary>
-    public static string EncodeColor(Color c)
-    {
-        int r = Mathf.RoundToInt(Mathf.Clamp01(c.r) * 255f);
-        int g = Mathf.RoundToInt(Mathf.Clamp01(c.g) * 255f);
-        int b = Mathf.RoundToInt(Mathf.Clamp01(c.b) * 255f);
-        return r.ToString("X2") + g.ToString("X2") + b.ToString("X2");
     }
 }
 
@@ -148,20 +138,8 @@ public static class NGUIMath
         return 1f - Mathf.Pow(1f - step, ms);
     }
 
-    public static float SpringLerp(float from, float to, float strength, float deltaTime)
-    {
-        return Mathf.Lerp(from, to, SpringLerp(strength, deltaTime));
-    }
-
     public static Vector3 SpringLerp(Vector3 from, Vector3 to, float strength, float deltaTime)
     {
         return Vector3.Lerp(from, to, SpringLerp(strength, deltaTime));
     }
-
-    public static Vector2 SpringLerp(Vector2 from, Vector2 to, float strength, float deltaTime)
-    {
-        return Vector2.Lerp(from, to, SpringLerp(strength, deltaTime));
-    }
-
-    public static float Lerp(float from, float to, float factor) { return from * (1f - factor) + to * factor; }
 }

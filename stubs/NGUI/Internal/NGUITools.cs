@@ -29,7 +29,6 @@ public static class NGUITools
 
     /// <summary>Plays a UI sound. There is no audio output here, so nothing plays and no source is returned.</summary>
     public static AudioSource PlaySound(AudioClip clip) { return PlaySound(clip, 1f, 1f); }
-    public static AudioSource PlaySound(AudioClip clip, float volume) { return PlaySound(clip, volume, 1f); }
     public static AudioSource PlaySound(AudioClip clip, float volume, float pitch) { return null; }
 
     /// <summary>A new empty child of parent, on parent's layer.</summary>
@@ -66,21 +65,6 @@ public static class NGUITools
         return go;
     }
 
-    /// <summary>A new child named after T holding a new T.</summary>
-    public static T AddChild<T>(GameObject parent) where T : Component
-    {
-        GameObject go = AddChild(parent);
-        go.name = typeof(T).Name;
-        return go.AddComponent<T>();
-    }
-
-    public static T AddMissingComponent<T>(this GameObject go) where T : Component
-    {
-        T comp = go.GetComponent<T>();
-        if (comp == null) comp = go.AddComponent<T>();
-        return comp;
-    }
-
     /// <summary>The component T on go or on the nearest parent that has one.</summary>
     public static T FindInParents<T>(GameObject go) where T : Component
     {
@@ -98,14 +82,6 @@ public static class NGUITools
         return comp;
     }
 
-    public static T FindInParents<T>(Transform trans) where T : Component
-    {
-        return trans != null ? FindInParents<T>(trans.gameObject) : null;
-    }
-
-    /// <summary>Activates or deactivates go. In compatibility mode an activated object whose children are all inactive has them activated too.</summary>
-    public static void SetActive(GameObject go, bool state) { SetActive(go, state, true); }
-
     public static void SetActive(GameObject go, bool state, bool compatibilityMode)
     {
         if (go == null) return;
@@ -120,14 +96,6 @@ public static class NGUITools
         for (int i = 0; i < t.childCount; ++i)
             if (t.GetChild(i).gameObject.activeSelf) return;
         for (int i = 0; i < t.childCount; ++i) Activate(t.GetChild(i), true);
-    }
-
-    public static void SetActiveSelf(GameObject go, bool state) { go.SetActive(state); }
-
-    public static void SetActiveChildren(GameObject go, bool state)
-    {
-        Transform t = go.transform;
-        for (int i = 0; i < t.childCount; ++i) t.GetChild(i).gameObject.SetActive(state);
     }
 
     public static bool GetActive(Behaviour mb) { return mb != null && mb.enabled && mb.gameObject.activeInHierarchy; }
@@ -145,13 +113,6 @@ public static class NGUITools
         }
     }
 
-    /// <summary>Puts go and all its descendants on the layer.</summary>
-    public static void SetLayer(GameObject go, int layer)
-    {
-        go.layer = layer;
-        SetChildLayer(go.transform, layer);
-    }
-
     public static void Destroy(Object obj)
     {
         if (obj == null) return;
@@ -162,22 +123,6 @@ public static class NGUITools
         }
         if (obj is GameObject) ((GameObject)obj).transform.parent = null;
         Object.Destroy(obj);
-    }
-
-    public static void DestroyImmediate(Object obj)
-    {
-        if (obj != null) Object.DestroyImmediate(obj);
-    }
-
-    public static void Broadcast(string funcName) { UIRoot.Broadcast(funcName); }
-    public static void Broadcast(string funcName, object param) { UIRoot.Broadcast(funcName, param); }
-
-    /// <summary>The topmost ancestor of go.</summary>
-    public static GameObject GetRoot(GameObject go)
-    {
-        Transform t = go.transform;
-        while (t.parent != null) t = t.parent;
-        return t.gameObject;
     }
 
     /// <summary>"root/child/.../go": the names from the top of the hierarchy down to go.</summary>
@@ -193,7 +138,4 @@ public static class NGUITools
         }
         return path;
     }
-
-    public static void MarkParentAsChanged(GameObject go) { }
-    public static void SetDirty(Object obj) { }
 }

@@ -19,17 +19,6 @@ public class UISpriteData
     public int paddingRight = 0;
     public int paddingTop = 0;
     public int paddingBottom = 0;
-
-    public bool hasBorder { get { return (borderLeft | borderRight | borderTop | borderBottom) != 0; } }
-    public bool hasPadding { get { return (paddingLeft | paddingRight | paddingTop | paddingBottom) != 0; } }
-
-    public void SetRect(int x, int y, int width, int height)
-    {
-        this.x = x;
-        this.y = y;
-        this.width = width;
-        this.height = height;
-    }
 }
 
 public class UIAtlas : MonoBehaviour
@@ -54,28 +43,6 @@ public class UIAtlas : MonoBehaviour
         }
     }
 
-    public List<UISpriteData> spriteList
-    {
-        get { return mReplacement != null ? mReplacement.spriteList : mSprites; }
-        set
-        {
-            if (mReplacement != null) mReplacement.spriteList = value;
-            else mSprites = value ?? new List<UISpriteData>();
-        }
-    }
-
-    public float pixelSize
-    {
-        get { return mReplacement != null ? mReplacement.pixelSize : mPixelSize; }
-        set { mPixelSize = Mathf.Clamp(value, 0.25f, 4f); }
-    }
-
-    public UIAtlas replacement
-    {
-        get { return mReplacement; }
-        set { mReplacement = value != this ? value : null; }
-    }
-
     /// <summary>The sprite with that name, or null.</summary>
     public UISpriteData GetSprite(string name)
     {
@@ -98,18 +65,6 @@ public class UIAtlas : MonoBehaviour
         foreach (var n in names) list.Add(n);
         return list;
     }
-
-    /// <summary>Names of the sprites containing match (all sprites when match is empty).</summary>
-    public BetterList<string> GetListOfSprites(string match)
-    {
-        if (string.IsNullOrEmpty(match)) return GetListOfSprites();
-        var list = new BetterList<string>();
-        foreach (var name in GetListOfSprites())
-            if (name.IndexOf(match, StringComparison.OrdinalIgnoreCase) >= 0) list.Add(name);
-        return list;
-    }
-
-    public void SortAlphabetically() { mSprites.Sort((a, b) => string.CompareOrdinal(a.name, b.name)); }
 }
 
 /// <summary>NGUI's list type: a growable buffer with a public size.</summary>
@@ -140,28 +95,10 @@ public class BetterList<T> : IEnumerable<T>
 
     public void Clear() { size = 0; }
 
-    public void Release()
-    {
-        size = 0;
-        buffer = null;
-    }
-
     public void Add(T item)
     {
         if (buffer == null || size == buffer.Length) AllocateMore();
         buffer[size++] = item;
-    }
-
-    public void Insert(int index, T item)
-    {
-        if (buffer == null || size == buffer.Length) AllocateMore();
-        if (index > -1 && index < size)
-        {
-            for (int i = size; i > index; --i) buffer[i] = buffer[i - 1];
-            buffer[index] = item;
-            ++size;
-        }
-        else Add(item);
     }
 
     public bool Contains(T item)
@@ -196,25 +133,5 @@ public class BetterList<T> : IEnumerable<T>
         --size;
         for (int i = index; i < size; ++i) buffer[i] = buffer[i + 1];
         buffer[size] = default(T);
-    }
-
-    public T Pop()
-    {
-        if (buffer == null || size == 0) return default(T);
-        T val = buffer[--size];
-        buffer[size] = default(T);
-        return val;
-    }
-
-    public T[] ToArray()
-    {
-        var arr = new T[size];
-        if (size > 0) Array.Copy(buffer, arr, size);
-        return arr;
-    }
-
-    public void Sort(Comparison<T> comparer)
-    {
-        if (size > 0) Array.Sort(buffer, 0, size, Comparer<T>.Create(comparer));
     }
 }

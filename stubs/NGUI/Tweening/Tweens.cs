@@ -149,17 +149,7 @@ public class TweenLetters : UITweener
     [System.Serializable]
     public class AnimationProperties
     {
-        public AnimationLetterOrder animationOrder = AnimationLetterOrder.Random;
-        public float overlap = 0.5f;
-        public bool randomDurations = false;
-        public Vector3 pos = Vector3.zero;
-        public Vector3 rot = Vector3.zero;
-        public Vector3 scale = Vector3.one;
-        public float alpha = 1f;
     }
-
-    public AnimationProperties hoverOver = new AnimationProperties();
-    public AnimationProperties hoverOut = new AnimationProperties();
 
     protected override void OnUpdate(float factor, bool isFinished) { }
 }

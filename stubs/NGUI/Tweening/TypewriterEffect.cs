@@ -9,11 +9,8 @@ public class TypewriterEffect : MonoBehaviour
     public static TypewriterEffect current;
 
     public int charsPerSecond = 20;
-    public float fadeInTime = 0f;
     public float delayOnPeriod = 0f;
     public float delayOnNewLine = 0f;
-    public UIScrollView scrollView;
-    public bool keepFullDimensions = false;
 
     public List<EventDelegate> onFinished = new List<EventDelegate>();
 
@@ -23,18 +20,6 @@ public class TypewriterEffect : MonoBehaviour
     [System.NonSerialized] float mWait = 0f;
     [System.NonSerialized] bool mReset = true;
     [System.NonSerialized] bool mActive = false;
-
-    public bool isActive { get { return mActive; } }
-
-    /// <summary>Starts again from the first character with the label's current text.</summary>
-    public void ResetToBeginning()
-    {
-        Finish();
-        mReset = true;
-        mActive = true;
-        mWait = 0f;
-        mCurrentOffset = 0;
-    }
 
     /// <summary>Shows the whole text at once and runs onFinished.</summary>
     public void Finish()

@@ -5,9 +5,6 @@ using UnityEngine;
 namespace AnimationOrTween
 {
     public enum Direction { Reverse = -1, Toggle = 0, Forward = 1 }
-    public enum Trigger { OnClick, OnHover, OnPress, OnHoverTrue, OnHoverFalse, OnPressTrue, OnPressFalse, OnActivate, OnActivateTrue, OnActivateFalse, OnDoubleClick, OnSelect, OnSelectTrue, OnSelectFalse }
-    public enum EnableCondition { DoNothing = 0, EnableThenPlay, IgnoreDisabledState }
-    public enum DisableCondition { DisableAfterReverse = -1, DoNotDisable = 0, DisableAfterForward = 1 }
 }
 
 public abstract class UITweener : MonoBehaviour
@@ -20,7 +17,6 @@ public abstract class UITweener : MonoBehaviour
 
     public Method method = Method.Linear;
     public Style style = Style.Once;
-    public bool ignoreTimeScale = true;
     public float delay = 0f;
     public float duration = 1f;
     public bool steeperCurves = false;
@@ -51,26 +47,6 @@ public abstract class UITweener : MonoBehaviour
                 mAmountPerDelta = Mathf.Abs(1f / duration) * Mathf.Sign(mAmountPerDelta);
             }
             return mAmountPerDelta;
-        }
-    }
-
-    public float tweenFactor
-    {
-        get { return mFactor; }
-        set { mFactor = Mathf.Clamp01(value); }
-    }
-
-    public AnimationOrTween.Direction direction
-    {
-        get { return amountPerDelta < 0f ? AnimationOrTween.Direction.Reverse : AnimationOrTween.Direction.Forward; }
-    }
-
-    protected virtual void Reset()
-    {
-        if (!mStarted)
-        {
-            SetStartToCurrentValue();
-            SetEndToCurrentValue();
         }
     }
 
@@ -156,12 +132,6 @@ public abstract class UITweener : MonoBehaviour
         else Sample(mFactor, false);
     }
 
-    public void SetOnFinished(EventDelegate.Callback del) { EventDelegate.Set(onFinished, del); }
-    public void SetOnFinished(EventDelegate del) { EventDelegate.Set(onFinished, del); }
-    public void AddOnFinished(EventDelegate.Callback del) { EventDelegate.Add(onFinished, del); }
-    public void AddOnFinished(EventDelegate del) { EventDelegate.Add(onFinished, del); }
-    public void RemoveOnFinished(EventDelegate del) { if (onFinished != null) onFinished.Remove(del); }
-
     protected virtual void OnDisable() { mStarted = false; }
 
     /// <summary>Applies the factor through the easing method.</summary>
@@ -211,10 +181,6 @@ public abstract class UITweener : MonoBehaviour
         return val;
     }
 
-    public void Play() { Play(true); }
-    public void PlayForward() { Play(true); }
-    public void PlayReverse() { Play(false); }
-
     /// <summary>Plays forward or in reverse from the current factor (re-enabling the tween).</summary>
     public virtual void Play(bool forward)
     {
@@ -226,21 +192,6 @@ public abstract class UITweener : MonoBehaviour
             mStarted = false;
         }
         DoUpdate();
-    }
-
-    /// <summary>Back to the start of the current direction, applied at once.</summary>
-    public void ResetToBeginning()
-    {
-        mStarted = false;
-        mFactor = (amountPerDelta < 0f) ? 1f : 0f;
-        Sample(mFactor, false);
-    }
-
-    public void Toggle()
-    {
-        if (mFactor > 0f) mAmountPerDelta = -amountPerDelta;
-        else mAmountPerDelta = Mathf.Abs(amountPerDelta);
-        enabled = true;
     }
 
     /// <summary>Applies the eased factor (0 = from, 1 = to).</summary>

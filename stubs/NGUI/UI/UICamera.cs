@@ -14,7 +14,6 @@ public class UICamera : MonoBehaviour
     {
         public Vector2 pos;
         public Vector2 lastPos;
-        public Vector2 delta;
         public Vector2 totalDelta;
         public Camera pressedCam;
         public GameObject last;
@@ -23,14 +22,7 @@ public class UICamera : MonoBehaviour
         public GameObject dragged;
         public float pressTime = 0f;
         public float clickTime = 0f;
-        public ClickNotification clickNotification = ClickNotification.Always;
-        public bool touchBegan = true;
         public bool pressStarted = false;
-        public bool dragStarted = false;
-        public int ignoreDelta = 0;
-
-        public float deltaTime { get { return Time.time - pressTime; } }
-        public bool isOverUI { get { return current != null && NGUITools.FindInParents<UIRoot>(current) != null; } }
     }
 
     public delegate void VoidDelegate(GameObject go);
@@ -55,21 +47,12 @@ public class UICamera : MonoBehaviour
     public static UICamera current = null;
     public static Camera currentCamera = null;
     public static GameObject hoveredObject;
-    public static bool isDragging = false;
 
     /// <summary>Receives a copy of every UI message sent through Notify.</summary>
     public static GameObject genericEventHandler;
 
     public static VoidDelegate onClick;
     public static BoolDelegate onPress;
-    public static BoolDelegate onSelect;
-
-    public EventType eventType = EventType.UI_3D;
-    public LayerMask eventReceiverMask = -1;
-    public bool useMouse = true;
-    public bool useTouch = true;
-    public float mouseDragThreshold = 4f;
-    public float touchDragThreshold = 40f;
 
     static GameObject mSelected;
 
@@ -87,10 +70,6 @@ public class UICamera : MonoBehaviour
             if (value != null) Notify(value, "OnSelect", true);
         }
     }
-
-    public static int touchCount { get { return activeTouches.Count; } }
-
-    public Camera cachedCamera { get { return GetComponent<Camera>(); } }
 
     /// <summary>The UICamera drawing the given layer, or null.</summary>
     public static UICamera FindCameraForLayer(int layer)

@@ -43,8 +43,6 @@ public class UIPanel : UIRect
         set { mClipping = value; }
     }
 
-    public bool hasClipping { get { return mClipping == UIDrawCall.Clipping.SoftClip || mClipping == UIDrawCall.Clipping.TextureMask; } }
-
     public Vector2 clipSoftness
     {
         get { return mClipSoftness; }

@@ -11,16 +11,9 @@ public abstract class UIRect : MonoBehaviour
         public float relative = 0f;
         public int absolute = 0;
         [System.NonSerialized] public UIRect rect;
-        [System.NonSerialized] public Camera targetCam;
 
         public AnchorPoint() { }
         public AnchorPoint(float relative) { this.relative = relative; }
-
-        public void Set(float relative, float absolute)
-        {
-            this.relative = relative;
-            this.absolute = Mathf.FloorToInt(absolute + 0.5f);
-        }
 
         public void Set(Transform target, float relative, float absolute)
         {
@@ -54,9 +47,6 @@ public abstract class UIRect : MonoBehaviour
     protected bool mUpdateAnchors = true;
     protected bool mStarted;
 
-    public GameObject cachedGameObject { get { return gameObject; } }
-    public Transform cachedTransform { get { return transform; } }
-
     /// <summary>Nearest UIRect above this one.</summary>
     public UIRect parent
     {
@@ -76,9 +66,6 @@ public abstract class UIRect : MonoBehaviour
             return (leftAnchor.target || rightAnchor.target || topAnchor.target || bottomAnchor.target);
         }
     }
-
-    public virtual bool isAnchoredHorizontally { get { return leftAnchor.target || rightAnchor.target; } }
-    public virtual bool isAnchoredVertically { get { return bottomAnchor.target || topAnchor.target; } }
 
     public abstract float alpha { get; set; }
 
@@ -116,17 +103,6 @@ public abstract class UIRect : MonoBehaviour
         rightAnchor.target = t;
         topAnchor.target = t;
         bottomAnchor.target = t;
-        ResetAnchors();
-        UpdateAnchors();
-    }
-
-    public void SetAnchor(GameObject go, int left, int bottom, int right, int top)
-    {
-        Transform t = go != null ? go.transform : null;
-        leftAnchor.Set(t, 0f, left);
-        rightAnchor.Set(t, 1f, right);
-        bottomAnchor.Set(t, 0f, bottom);
-        topAnchor.Set(t, 1f, top);
         ResetAnchors();
         UpdateAnchors();
     }

@@ -15,8 +15,6 @@ public class UIRoot : MonoBehaviour
     public int maximumHeight = 1536;
     public bool fitWidth = false;
     public bool fitHeight = true;
-    public bool adjustByDPI = false;
-    public bool shrinkPortraitUI = false;
 
     /// <summary>Height of the UI in virtual pixels.</summary>
     public int activeHeight

@@ -6,7 +6,6 @@ public class UIWidget : UIRect
     public enum Pivot { TopLeft, Top, TopRight, Left, Center, Right, BottomLeft, Bottom, BottomRight }
 
     public delegate void OnDimensionsChanged();
-    public delegate void OnPostFillCallback(UIWidget widget, int bufferOffset);
 
     [SerializeField] protected Color mColor = Color.white;
     [SerializeField] protected Pivot mPivot = Pivot.Center;
@@ -15,8 +14,6 @@ public class UIWidget : UIRect
     [SerializeField] protected int mDepth = 0;
 
     public OnDimensionsChanged onChange;
-    public bool autoResizeBoxCollider = false;
-    public bool hideIfOffScreen = false;
 
     public virtual int minWidth { get { return 2; } }
     public virtual int minHeight { get { return 2; } }
@@ -62,12 +59,6 @@ public class UIWidget : UIRect
         }
     }
 
-    public int depth
-    {
-        get { return mDepth; }
-        set { mDepth = value; }
-    }
-
     /// <summary>Changing the pivot keeps the widget where it is on screen.</summary>
     public Pivot pivot
     {
@@ -86,22 +77,12 @@ public class UIWidget : UIRect
         }
     }
 
-    public Pivot rawPivot
-    {
-        get { return mPivot; }
-        set { mPivot = value; }
-    }
-
     public Vector2 pivotOffset { get { return NGUIMath.GetPivotOffset(mPivot); } }
 
     public Vector2 localSize { get { return new Vector2(mWidth, mHeight); } }
 
-    public UIPanel panel { get { return NGUITools.FindInParents<UIPanel>(gameObject); } }
-
     public virtual Texture mainTexture { get { return null; } set { } }
     public virtual Material material { get { return null; } set { } }
-
-    public bool isVisible { get { return finalAlpha > 0.001f && NGUITools.GetActive(this); } }
 
     public override Vector3[] localCorners
     {
@@ -131,12 +112,6 @@ public class UIWidget : UIRect
             for (int i = 0; i < 4; ++i) c[i] = t.TransformPoint(c[i]);
             return c;
         }
-    }
-
-    public void SetDimensions(int w, int h)
-    {
-        width = w;
-        height = h;
     }
 
     /// <summary>Places the widget over the rectangle (x, y = bottom-left corner in parent space).</summary>
@@ -192,8 +167,6 @@ public class UIWidget : UIRect
         Vector3 ls = t.localScale;
         t.localScale = new Vector3(Mathf.Sign(ls.x), Mathf.Sign(ls.y), 1f);
     }
-
-    public void MarkAsChanged() { }
 }
 
 /// <summary>Stand-in for NGUI's UIBasicSprite: the sprite types and the fill settings.</summary>
@@ -201,7 +174,6 @@ public abstract class UIBasicSprite : UIWidget
 {
     public enum Type { Simple, Sliced, Tiled, Filled, Advanced }
     public enum FillDirection { Horizontal, Vertical, Radial90, Radial180, Radial360 }
-    public enum AdvancedType { Invisible, Sliced, Tiled }
     public enum Flip { Nothing, Horizontally, Vertically, Both }
 
     [SerializeField] protected Type mType = Type.Simple;
@@ -211,9 +183,7 @@ public abstract class UIBasicSprite : UIWidget
     [SerializeField] protected Flip mFlip = Flip.Nothing;
 
     public virtual Type type { get { return mType; } set { mType = value; } }
-    public FillDirection fillDirection { get { return mFillDirection; } set { mFillDirection = value; } }
     public bool invert { get { return mInvert; } set { mInvert = value; } }
-    public Flip flip { get { return mFlip; } set { mFlip = value; } }
 
     public float fillAmount
     {
@@ -239,8 +209,6 @@ public class UISprite : UIBasicSprite
         get { return mSpriteName; }
         set { mSpriteName = value; }
     }
-
-    public bool isValid { get { return GetAtlasSprite() != null; } }
 
     public UISpriteData GetAtlasSprite()
     {
@@ -283,12 +251,6 @@ public class UITexture : UIBasicSprite
         get { return mMat; }
         set { mMat = value; }
     }
-
-    public Rect uvRect
-    {
-        get { return mRect; }
-        set { mRect = value; }
-    }
 }
 
 /// <summary>Stand-in for NGUI's UILabel: a widget holding text (with NGUI's [color] codes kept as written).</summary>
@@ -296,7 +258,6 @@ public class UILabel : UIWidget
 {
     public enum Effect { None, Shadow, Outline, Outline8 }
     public enum Overflow { ShrinkContent, ClampContent, ResizeFreely, ResizeHeight }
-    public enum Crispness { Never, OnDesktop, Always }
 
     [SerializeField] string mText = "";
     [SerializeField] int mFontSize = 16;
@@ -318,12 +279,7 @@ public class UILabel : UIWidget
     public int fontSize { get { return mFontSize; } set { mFontSize = value; } }
     public NGUIText.Alignment alignment { get { return mAlignment; } set { mAlignment = value; } }
     public int maxLineCount { get { return mMaxLineCount; } set { mMaxLineCount = value; } }
-    public Overflow overflowMethod { get { return mOverflow; } set { mOverflow = value; } }
     public bool supportEncoding { get { return mEncoding; } set { mEncoding = value; } }
-    public Effect effectStyle { get { return mEffectStyle; } set { mEffectStyle = value; } }
-    public Color effectColor { get { return mEffectColor; } set { mEffectColor = value; } }
-    public int spacingX { get { return mSpacingX; } set { mSpacingX = value; } }
-    public int spacingY { get { return mSpacingY; } set { mSpacingY = value; } }
 
     /// <summary>The text as shown: without encoding symbols when encoding is on, cut to maxLineCount lines.</summary>
     public string processedText

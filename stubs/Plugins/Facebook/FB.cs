@@ -24,8 +24,6 @@ namespace Facebook.Unity
         string Error { get; }
 
         string RawResult { get; }
-
-        bool Cancelled { get; }
     }
 
     /// <summary>

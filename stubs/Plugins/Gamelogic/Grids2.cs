@@ -345,11 +345,6 @@ namespace Gamelogic.Grids2
             listeners.Add(listener);
         }
 
-        public void RemoveListener(Action<GridPoint2> listener)
-        {
-            listeners.Remove(listener);
-        }
-
         public void Invoke(GridPoint2 point)
         {
             foreach (var listener in listeners.ToArray())

@@ -6,8 +6,6 @@ namespace UnitySteer
     /// <summary>An object other vehicles can detect: where it is and where it will be.</summary>
     public class DetectableObject : MonoBehaviour
     {
-        public float radius = 1f;
-
         public Vector3 Position { get { return transform.position; } }
 
         public Transform Transform { get { return transform; } }
@@ -44,8 +42,6 @@ namespace UnitySteer
             get { return maxForce; }
             set { maxForce = Mathf.Max(0f, value); }
         }
-
-        public Vector3 Velocity { get { return velocity; } }
 
         public float Speed { get { return velocity.magnitude; } }
 

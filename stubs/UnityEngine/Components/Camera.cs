@@ -11,14 +11,7 @@ namespace UnityEngine
         public float orthographicSize { get; set; } = 5f;
         public float fieldOfView { get; set; } = 60f;
         public float nearClipPlane { get; set; } = 0.3f;
-        public float farClipPlane { get; set; } = 1000f;
-        public float depth { get; set; }
-        public int cullingMask { get; set; } = -1;
-        public int eventMask { get; set; } = -1;
-        public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
-        public Color backgroundColor { get; set; } = new Color(0.19215687f, 0.3019608f, 0.4745098f, 0f);
         public Rect rect { get; set; } = new Rect(0f, 0f, 1f, 1f);
-        public bool useOcclusionCulling { get; set; } = true;
 
         public Rect pixelRect
         {
@@ -33,8 +26,6 @@ namespace UnityEngine
                 rect = new Rect(w > 0 ? value.x / w : 0f, h > 0 ? value.y / h : 0f, w > 0 ? value.width / w : 0f, h > 0 ? value.height / h : 0f);
             }
         }
-        public int pixelWidth { get { return (int)pixelRect.width; } }
-        public int pixelHeight { get { return (int)pixelRect.height; } }
 
         private float m_Aspect = -1f;
         public float aspect
@@ -47,7 +38,6 @@ namespace UnityEngine
             }
             set { m_Aspect = value; }
         }
-        public void ResetAspect() { m_Aspect = -1f; }
 
         // The enabled camera tagged "MainCamera" on an active object (the first one found).
         public static Camera main
@@ -77,7 +67,6 @@ namespace UnityEngine
                 return result.ToArray();
             }
         }
-        public static int allCamerasCount { get { return allCameras.Length; } }
 
         // Half the height of the view in world units. The mapping is orthographic for every camera
         // (no perspective divide), so world, viewport and screen points convert the same both ways.
@@ -121,9 +110,6 @@ namespace UnityEngine
             return new Vector3(p.width != 0f ? (position.x - p.x) / p.width : 0f, p.height != 0f ? (position.y - p.y) / p.height : 0f, position.z);
         }
 
-        public Vector3 WorldToScreenPoint(Vector3 position) { return ViewportToScreenPoint(WorldToViewportPoint(position)); }
-        public Vector3 ScreenToWorldPoint(Vector3 position) { return ViewportToWorldPoint(ScreenToViewportPoint(position)); }
-
         // A ray from the near plane through the point, along the camera's forward.
         public Ray ViewportPointToRay(Vector3 position)
         {
@@ -132,8 +118,5 @@ namespace UnityEngine
         }
 
         public Ray ScreenPointToRay(Vector3 position) { return ViewportPointToRay(ScreenToViewportPoint(position)); }
-
-        // Rendering is the engine's part; nothing is drawn here.
-        public void Render() { }
     }
 }

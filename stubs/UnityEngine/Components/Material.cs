@@ -26,9 +26,6 @@ namespace UnityEngine
         }
 
         public int renderQueue { get { return 2000; } }
-        public bool isSupported { get { return true; } }
-
-        public static int PropertyToID(string name) { return name == null ? 0 : name.GetHashCode(); }
     }
 
     public class Material : Object
@@ -83,27 +80,6 @@ namespace UnityEngine
             set { SetTextureOffset("_MainTex", value); }
         }
 
-        public Vector2 mainTextureScale
-        {
-            get { return GetTextureScale("_MainTex"); }
-            set { SetTextureScale("_MainTex", value); }
-        }
-
-        public string[] shaderKeywords
-        {
-            get { return new List<string>(m_Keywords).ToArray(); }
-            set { m_Keywords = value != null ? new HashSet<string>(value) : new HashSet<string>(); }
-        }
-
-        public void EnableKeyword(string keyword) { m_Keywords = new HashSet<string>(m_Keywords) { keyword }; }
-        public void DisableKeyword(string keyword)
-        {
-            HashSet<string> k = new HashSet<string>(m_Keywords);
-            k.Remove(keyword);
-            m_Keywords = k;
-        }
-        public bool IsKeywordEnabled(string keyword) { return m_Keywords.Contains(keyword); }
-
         // The shader's property list is unknown here: a material has the main colour and texture every
         // built-in shader has, and whatever was set on it.
         public bool HasProperty(string name)
@@ -122,24 +98,10 @@ namespace UnityEngine
             return name == "_Color" ? Color.white : new Color(0f, 0f, 0f, 0f);
         }
 
-        public void SetFloat(string name, float value) { m_Floats = With(m_Floats, name, value); }
         public float GetFloat(string name)
         {
             float f;
             return m_Floats.TryGetValue(name, out f) ? f : 0f;
-        }
-
-        public void SetInt(string name, int value) { m_Floats = With(m_Floats, name, (float)value); }
-        public int GetInt(string name) { return (int)GetFloat(name); }
-
-        public void SetVector(string name, Vector4 value) { m_Vectors = With(m_Vectors, name, value); }
-        public Vector4 GetVector(string name)
-        {
-            Vector4 v;
-            if (m_Vectors.TryGetValue(name, out v)) return v;
-            Color c;
-            if (m_Colors.TryGetValue(name, out c)) return c;
-            return Vector4.zero;
         }
 
         public void SetTexture(string name, Texture value) { m_Textures = With(m_Textures, name, value); }
@@ -187,8 +149,5 @@ namespace UnityEngine
     public sealed class RenderSettings : Object
     {
         public static Material skybox { get; set; }
-        public static Color ambientLight { get; set; } = new Color(0.2f, 0.2f, 0.2f, 1f);
-        public static bool fog { get; set; }
-        public static Color fogColor { get; set; } = Color.gray;
     }
 }

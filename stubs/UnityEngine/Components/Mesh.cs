@@ -14,52 +14,7 @@ namespace UnityEngine
 
         public Mesh() { name = ""; }
 
-        public int vertexCount { get { return m_Vertices.Length; } }
         public Bounds bounds { get; set; }
-
-        public Vector3[] vertices
-        {
-            get { return (Vector3[])m_Vertices.Clone(); }
-            set
-            {
-                m_Vertices = value != null ? (Vector3[])value.Clone() : new Vector3[0];
-                RecalculateBounds();
-            }
-        }
-        public Vector3[] normals
-        {
-            get { return (Vector3[])m_Normals.Clone(); }
-            set { m_Normals = value != null ? (Vector3[])value.Clone() : new Vector3[0]; }
-        }
-        public Vector2[] uv
-        {
-            get { return (Vector2[])m_UV.Clone(); }
-            set { m_UV = value != null ? (Vector2[])value.Clone() : new Vector2[0]; }
-        }
-        public Color[] colors
-        {
-            get { return (Color[])m_Colors.Clone(); }
-            set { m_Colors = value != null ? (Color[])value.Clone() : new Color[0]; }
-        }
-        public Color32[] colors32
-        {
-            get
-            {
-                Color32[] c = new Color32[m_Colors.Length];
-                for (int i = 0; i < c.Length; i++) c[i] = m_Colors[i];
-                return c;
-            }
-            set
-            {
-                m_Colors = new Color[value != null ? value.Length : 0];
-                for (int i = 0; i < m_Colors.Length; i++) m_Colors[i] = value[i];
-            }
-        }
-        public int[] triangles
-        {
-            get { return (int[])m_Triangles.Clone(); }
-            set { m_Triangles = value != null ? (int[])value.Clone() : new int[0]; }
-        }
 
         public void Clear()
         {
@@ -83,24 +38,7 @@ namespace UnityEngine
             bounds = b;
         }
 
-        // Each vertex normal is the normalized sum of the normals of the triangles that use it.
-        public void RecalculateNormals()
-        {
-            Vector3[] n = new Vector3[m_Vertices.Length];
-            for (int t = 0; t + 2 < m_Triangles.Length; t += 3)
-            {
-                int a = m_Triangles[t], b = m_Triangles[t + 1], c = m_Triangles[t + 2];
-                Vector3 face = Vector3.Cross(m_Vertices[b] - m_Vertices[a], m_Vertices[c] - m_Vertices[a]);
-                n[a] += face;
-                n[b] += face;
-                n[c] += face;
-            }
-            for (int i = 0; i < n.Length; i++) n[i] = n[i].normalized;
-            m_Normals = n;
-        }
-
         public void CombineMeshes(CombineInstance[] combine) { CombineMeshes(combine, true, true); }
-        public void CombineMeshes(CombineInstance[] combine, bool mergeSubMeshes) { CombineMeshes(combine, mergeSubMeshes, true); }
 
         public void CombineMeshes(CombineInstance[] combine, bool mergeSubMeshes, bool useMatrices)
         {
@@ -141,7 +79,6 @@ namespace UnityEngine
     public struct CombineInstance
     {
         public Mesh mesh { get; set; }
-        public int subMeshIndex { get; set; }
         public Matrix4x4 transform { get; set; }
     }
 

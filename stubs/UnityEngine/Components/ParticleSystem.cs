@@ -21,21 +21,6 @@ namespace UnityEngine
                 m_Multiplier = 1f;
             }
 
-            public MinMaxCurve(float min, float max)
-            {
-                m_Mode = ParticleSystemCurveMode.TwoConstants;
-                m_ConstantMin = min;
-                m_ConstantMax = max;
-                m_Multiplier = 1f;
-            }
-
-            public ParticleSystemCurveMode mode { get { return m_Mode; } set { m_Mode = value; } }
-            public float constant { get { return m_ConstantMax; } set { m_ConstantMax = value; m_ConstantMin = value; } }
-            public float constantMin { get { return m_ConstantMin; } set { m_ConstantMin = value; } }
-            public float constantMax { get { return m_ConstantMax; } set { m_ConstantMax = value; } }
-            public float curveMultiplier { get { return m_Multiplier; } set { m_Multiplier = value; } }
-
-            public float Evaluate(float time) { return Evaluate(time, 1f); }
             public float Evaluate(float time, float lerpFactor)
             {
                 if (m_Mode == ParticleSystemCurveMode.TwoConstants) return Mathf.Lerp(m_ConstantMin, m_ConstantMax, lerpFactor);
@@ -86,19 +71,6 @@ namespace UnityEngine
                 m_ColorMax = color;
             }
 
-            public MinMaxGradient(Color min, Color max)
-            {
-                m_Mode = ParticleSystemGradientMode.TwoColors;
-                m_ColorMin = min;
-                m_ColorMax = max;
-            }
-
-            public ParticleSystemGradientMode mode { get { return m_Mode; } set { m_Mode = value; } }
-            public Color color { get { return m_ColorMax; } set { m_ColorMax = value; } }
-            public Color colorMin { get { return m_ColorMin; } set { m_ColorMin = value; } }
-            public Color colorMax { get { return m_ColorMax; } set { m_ColorMax = value; } }
-
-            public Color Evaluate(float time) { return Evaluate(time, 1f); }
             public Color Evaluate(float time, float lerpFactor)
             {
                 if (m_Mode == ParticleSystemGradientMode.TwoColors) return Color.Lerp(m_ColorMin, m_ColorMax, lerpFactor);
@@ -113,33 +85,21 @@ namespace UnityEngine
             private readonly ParticleSystem m_System;
             internal MainModule(ParticleSystem system) { m_System = system; }
 
-            public float duration { get { return m_System.m_Duration; } set { m_System.m_Duration = value; } }
-            public bool loop { get { return m_System.m_Loop; } set { m_System.m_Loop = value; } }
-            public bool playOnAwake { get { return m_System.m_PlayOnAwake; } set { m_System.m_PlayOnAwake = value; } }
-            public int maxParticles { get { return m_System.m_MaxParticles; } set { m_System.m_MaxParticles = value; } }
-            public float simulationSpeed { get { return m_System.m_SimulationSpeed; } set { m_System.m_SimulationSpeed = value; } }
-            public MinMaxCurve startDelay { get { return m_System.m_StartDelay; } set { m_System.m_StartDelay = value; } }
-            public MinMaxCurve startLifetime { get { return m_System.m_StartLifetime; } set { m_System.m_StartLifetime = value; } }
             public float startLifetimeMultiplier
             {
                 get { return m_System.m_StartLifetime.Scale; }
                 set { m_System.m_StartLifetime = m_System.m_StartLifetime.WithScale(value); }
             }
-            public MinMaxCurve startSpeed { get { return m_System.m_StartSpeed; } set { m_System.m_StartSpeed = value; } }
             public float startSpeedMultiplier
             {
                 get { return m_System.m_StartSpeed.Scale; }
                 set { m_System.m_StartSpeed = m_System.m_StartSpeed.WithScale(value); }
             }
-            public MinMaxCurve startSize { get { return m_System.m_StartSize; } set { m_System.m_StartSize = value; } }
             public float startSizeMultiplier
             {
                 get { return m_System.m_StartSize.Scale; }
                 set { m_System.m_StartSize = m_System.m_StartSize.WithScale(value); }
             }
-            public MinMaxCurve startRotation { get { return m_System.m_StartRotation; } set { m_System.m_StartRotation = value; } }
-            public MinMaxGradient startColor { get { return m_System.m_StartColor; } set { m_System.m_StartColor = value; } }
-            public MinMaxCurve gravityModifier { get { return m_System.m_GravityModifier; } set { m_System.m_GravityModifier = value; } }
         }
 
         public struct EmissionModule
@@ -147,14 +107,7 @@ namespace UnityEngine
             private readonly ParticleSystem m_System;
             internal EmissionModule(ParticleSystem system) { m_System = system; }
 
-            public bool enabled { get { return m_System.m_EmissionEnabled; } set { m_System.m_EmissionEnabled = value; } }
             public MinMaxCurve rateOverTime { get { return m_System.m_RateOverTime; } set { m_System.m_RateOverTime = value; } }
-            public float rateOverTimeMultiplier
-            {
-                get { return m_System.m_RateOverTime.Scale; }
-                set { m_System.m_RateOverTime = m_System.m_RateOverTime.WithScale(value); }
-            }
-            public MinMaxCurve rateOverDistance { get { return m_System.m_RateOverDistance; } set { m_System.m_RateOverDistance = value; } }
         }
 
         public struct ShapeModule
@@ -162,13 +115,9 @@ namespace UnityEngine
             private readonly ParticleSystem m_System;
             internal ShapeModule(ParticleSystem system) { m_System = system; }
 
-            public bool enabled { get { return m_System.m_ShapeEnabled; } set { m_System.m_ShapeEnabled = value; } }
             public float angle { get { return m_System.m_ShapeAngle; } set { m_System.m_ShapeAngle = value; } }
             public float radius { get { return m_System.m_ShapeRadius; } set { m_System.m_ShapeRadius = value; } }
             public float length { get { return m_System.m_ShapeLength; } set { m_System.m_ShapeLength = value; } }
-            public float arc { get { return m_System.m_ShapeArc; } set { m_System.m_ShapeArc = value; } }
-            public Vector3 position { get { return m_System.m_ShapePosition; } set { m_System.m_ShapePosition = value; } }
-            public Vector3 rotation { get { return m_System.m_ShapeRotation; } set { m_System.m_ShapeRotation = value; } }
             public Vector3 scale { get { return m_System.m_ShapeScale; } set { m_System.m_ShapeScale = value; } }
         }
 
@@ -177,12 +126,6 @@ namespace UnityEngine
             private readonly ParticleSystem m_System;
             internal VelocityOverLifetimeModule(ParticleSystem system) { m_System = system; }
 
-            public bool enabled { get { return m_System.m_VelocityEnabled; } set { m_System.m_VelocityEnabled = value; } }
-            public MinMaxCurve x { get { return m_System.m_VelocityX; } set { m_System.m_VelocityX = value; } }
-            public MinMaxCurve y { get { return m_System.m_VelocityY; } set { m_System.m_VelocityY = value; } }
-            public MinMaxCurve z { get { return m_System.m_VelocityZ; } set { m_System.m_VelocityZ = value; } }
-            public float xMultiplier { get { return m_System.m_VelocityX.Scale; } set { m_System.m_VelocityX = m_System.m_VelocityX.WithScale(value); } }
-            public float yMultiplier { get { return m_System.m_VelocityY.Scale; } set { m_System.m_VelocityY = m_System.m_VelocityY.WithScale(value); } }
             public float zMultiplier { get { return m_System.m_VelocityZ.Scale; } set { m_System.m_VelocityZ = m_System.m_VelocityZ.WithScale(value); } }
         }
 
@@ -227,12 +170,6 @@ namespace UnityEngine
         public VelocityOverLifetimeModule velocityOverLifetime { get { return new VelocityOverLifetimeModule(this); } }
 
         public bool isPlaying { get { return m_Playing && !m_Paused; } }
-        public bool isPaused { get { return m_Paused; } }
-        public bool isStopped { get { return !m_Playing && !m_Paused; } }
-        public bool isEmitting { get { return isPlaying && m_EmissionEnabled; } }
-
-        // No particles are simulated, so none are alive.
-        public int particleCount { get { return 0; } }
 
         // Seconds the system has played (paused time excluded), within one loop of its duration.
         public float time
@@ -292,9 +229,6 @@ namespace UnityEngine
         public void Clear() { Clear(true); }
         public void Clear(bool withChildren) { }
 
-        // Advances the system by t seconds and leaves it paused, as Unity does.
-        public void Simulate(float t) { Simulate(t, true, true); }
-        public void Simulate(float t, bool withChildren) { Simulate(t, withChildren, true); }
         public void Simulate(float t, bool withChildren, bool restart)
         {
             foreach (ParticleSystem ps in Systems(withChildren))
@@ -307,7 +241,6 @@ namespace UnityEngine
             }
         }
 
-        public bool IsAlive() { return IsAlive(true); }
         public bool IsAlive(bool withChildren)
         {
             foreach (ParticleSystem ps in Systems(withChildren))

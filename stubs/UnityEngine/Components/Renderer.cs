@@ -11,9 +11,6 @@ namespace UnityEngine
 
         public bool enabled { get; set; } = true;
         public int sortingOrder { get; set; }
-        public string sortingLayerName { get; set; } = "Default";
-        public int sortingLayerID { get; set; }
-        public bool receiveShadows { get; set; } = true;
 
         public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 
@@ -23,16 +20,6 @@ namespace UnityEngine
             set
             {
                 m_Materials = WithFirst(value);
-                m_InstanceOwnerId = 0;
-            }
-        }
-
-        public Material[] sharedMaterials
-        {
-            get { return (Material[])m_Materials.Clone(); }
-            set
-            {
-                m_Materials = value != null ? (Material[])value.Clone() : new Material[0];
                 m_InstanceOwnerId = 0;
             }
         }
@@ -126,8 +113,6 @@ namespace UnityEngine
     {
         public Sprite sprite { get; set; }
         public Color color { get; set; } = Color.white;
-        public bool flipX { get; set; }
-        public bool flipY { get; set; }
 
         public override Bounds bounds
         {
@@ -147,22 +132,6 @@ namespace UnityEngine
 
         public Color startColor { get; set; } = Color.white;
         public Color endColor { get; set; } = Color.white;
-        public float startWidth { get; set; } = 1f;
-        public float endWidth { get; set; } = 1f;
-        public float widthMultiplier { get; set; } = 1f;
-        public bool useWorldSpace { get; set; } = true;
-        public bool loop { get; set; }
-
-        public int positionCount
-        {
-            get { return m_Positions.Length; }
-            set
-            {
-                Vector3[] p = new Vector3[Math.Max(0, value)];
-                Array.Copy(m_Positions, p, Math.Min(p.Length, m_Positions.Length));
-                m_Positions = p;
-            }
-        }
 
         public void SetPosition(int index, Vector3 position)
         {
@@ -173,11 +142,6 @@ namespace UnityEngine
             m_Positions = p;
         }
 
-        public Vector3 GetPosition(int index)
-        {
-            return index >= 0 && index < m_Positions.Length ? m_Positions[index] : Vector3.zero;
-        }
-
         public void SetPositions(Vector3[] positions)
         {
             if (positions == null) return;
@@ -185,28 +149,11 @@ namespace UnityEngine
             Array.Copy(positions, p, Math.Min(positions.Length, p.Length));
             m_Positions = p;
         }
-
-        public int GetPositions(Vector3[] positions)
-        {
-            int n = Math.Min(positions.Length, m_Positions.Length);
-            Array.Copy(m_Positions, positions, n);
-            return n;
-        }
     }
 
     public sealed class TrailRenderer : Renderer
     {
         public float time { get; set; } = 5f;
-        public float startWidth { get; set; } = 1f;
-        public float endWidth { get; set; } = 1f;
-        public Color startColor { get; set; } = Color.white;
-        public Color endColor { get; set; } = Color.white;
-        public bool emitting { get; set; } = true;
-        public bool autodestruct { get; set; }
-        public float minVertexDistance { get; set; } = 0.1f;
-
-        // No trail is built here, so it has no points to clear.
-        public int positionCount { get { return 0; } }
 
         public void Clear() { }
     }
@@ -223,11 +170,6 @@ namespace UnityEngine
 
     public sealed class ParticleSystemRenderer : Renderer
     {
-        public ParticleSystemRenderMode renderMode { get; set; }
         public float lengthScale { get; set; } = 2f;
-        public float velocityScale { get; set; }
-        public float cameraVelocityScale { get; set; }
-        public float maxParticleSize { get; set; } = 0.5f;
-        public Mesh mesh { get; set; }
     }
 }

@@ -12,17 +12,12 @@ namespace UnityEngine
 
         public virtual int width { get { return m_Width; } set { m_Width = value; } }
         public virtual int height { get { return m_Height; } set { m_Height = value; } }
-        public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
         public TextureWrapMode wrapMode { get; set; } = TextureWrapMode.Repeat;
-        public int anisoLevel { get; set; } = 1;
-        public Vector2 texelSize { get { return new Vector2(width > 0 ? 1f / width : 0f, height > 0 ? 1f / height : 0f); } }
     }
 
     public sealed class Texture2D : Texture
     {
         private Color[] m_Pixels;
-
-        public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
 
         public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain)
         {
@@ -36,26 +31,6 @@ namespace UnityEngine
 
         public TextureFormat format { get; private set; }
         public int mipmapCount { get; private set; }
-
-        public static Texture2D whiteTexture
-        {
-            get
-            {
-                Texture2D t = new Texture2D(4, 4, TextureFormat.RGBA32, false);
-                for (int i = 0; i < t.m_Pixels.Length; i++) t.m_Pixels[i] = Color.white;
-                return t;
-            }
-        }
-
-        public static Texture2D blackTexture
-        {
-            get
-            {
-                Texture2D t = new Texture2D(4, 4, TextureFormat.RGBA32, false);
-                for (int i = 0; i < t.m_Pixels.Length; i++) t.m_Pixels[i] = Color.black;
-                return t;
-            }
-        }
 
         private int Index(int x, int y)
         {
@@ -73,31 +48,6 @@ namespace UnityEngine
             return y * width + x;
         }
 
-        public Color GetPixel(int x, int y)
-        {
-            if (m_Pixels.Length == 0) return Color.clear;
-            return m_Pixels[Index(x, y)];
-        }
-
-        public void SetPixel(int x, int y, Color color)
-        {
-            if (x < 0 || y < 0 || x >= width || y >= height) return;
-            m_Pixels[y * width + x] = color;
-        }
-
-        public Color GetPixelBilinear(float u, float v)
-        {
-            if (m_Pixels.Length == 0) return Color.clear;
-            float fx = u * width - 0.5f, fy = v * height - 0.5f;
-            int x0 = (int)Math.Floor(fx), y0 = (int)Math.Floor(fy);
-            float tx = fx - x0, ty = fy - y0;
-            Color c00 = m_Pixels[Index(x0, y0)], c10 = m_Pixels[Index(x0 + 1, y0)];
-            Color c01 = m_Pixels[Index(x0, y0 + 1)], c11 = m_Pixels[Index(x0 + 1, y0 + 1)];
-            return Color.LerpUnclamped(Color.LerpUnclamped(c00, c10, tx), Color.LerpUnclamped(c01, c11, tx), ty);
-        }
-
-        public Color[] GetPixels() { return (Color[])m_Pixels.Clone(); }
-
         public Color[] GetPixels(int x, int y, int blockWidth, int blockHeight)
         {
             CheckBlock(x, y, blockWidth, blockHeight);
@@ -105,13 +55,6 @@ namespace UnityEngine
             for (int row = 0; row < blockHeight; row++)
                 Array.Copy(m_Pixels, (y + row) * width + x, result, row * blockWidth, blockWidth);
             return result;
-        }
-
-        public void SetPixels(Color[] colors)
-        {
-            if (colors == null) throw new ArgumentNullException("colors");
-            if (colors.Length < m_Pixels.Length) throw new ArgumentException("Array size must be at least width*height");
-            Array.Copy(colors, m_Pixels, m_Pixels.Length);
         }
 
         public void SetPixels(int x, int y, int blockWidth, int blockHeight, Color[] colors)
@@ -153,14 +96,6 @@ namespace UnityEngine
         {
             format = format == TextureFormat.RGB24 || format == TextureFormat.RGB565 ? TextureFormat.DXT1 : TextureFormat.DXT5;
         }
-
-        public bool Resize(int width, int height)
-        {
-            this.width = width;
-            this.height = height;
-            m_Pixels = new Color[Math.Max(0, width) * Math.Max(0, height)];
-            return true;
-        }
     }
 
     public sealed class Sprite : Object
@@ -169,7 +104,6 @@ namespace UnityEngine
 
         public Texture2D texture { get; private set; }
         public Rect rect { get; private set; }
-        public Rect textureRect { get { return rect; } }
         public Vector2 pivot { get; private set; }
         public float pixelsPerUnit { get; private set; }
         public Vector4 border { get; private set; }

@@ -31,21 +31,10 @@ namespace UnityEngine
             }
         }
 
-        public static bool isPlaying { get { return true; } }
-
         public static void Quit()
         {
             Debug.Log("Application.Quit()");
             Internal.Host.QuitRequested = true;
         }
-
-        public static void OpenURL(string url)
-        {
-            Debug.Log("Application.OpenURL(" + url + ")");
-        }
-
-        public static void LoadLevel(string name) { Engine.LoadScene(name); }
-
-        public static string loadedLevelName { get { return Engine.ActiveSceneName; } }
     }
 }

@@ -44,23 +44,6 @@ namespace UnityEngine.Internal
             set { Application.s_PersistentDataPath = value; }
         }
 
-        public static string DataPath
-        {
-            get { return Application.dataPath; }
-            set { Application.s_DataPath = value; }
-        }
-
-        public static void SetScreenSize(int width, int height)
-        {
-            Screen.s_Width = width;
-            Screen.s_Height = height;
-        }
-
-        // Touches seen by Input during the next frame only.
-        public static void SetTouches(params Touch[] touches) { Input.s_Touches = touches ?? new Touch[0]; }
-
-        public static void SetMousePosition(Vector3 position) { Input.s_MousePosition = position; }
-
         // Set by Application.Quit.
         public static bool QuitRequested { get; set; }
 

@@ -12,11 +12,7 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId { get; set; }
-        public Vector2 position { get; set; }
         public Vector2 deltaPosition { get; set; }
-        public TouchPhase phase { get; set; }
-        public int tapCount { get; set; }
     }
 
     public static class Input
@@ -31,8 +27,6 @@ namespace UnityEngine
             if (index < 0 || index >= s_Touches.Length) throw new UnityException("Index out of bounds.");
             return s_Touches[index];
         }
-
-        public static Vector3 mousePosition { get { return s_MousePosition; } }
 
         // Touches last one frame.
         internal static void EndFrame() { s_Touches = new Touch[0]; }

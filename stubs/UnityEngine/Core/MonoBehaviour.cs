@@ -21,11 +21,6 @@ namespace UnityEngine
             return StartCoroutineNamed(routine, null);
         }
 
-        public Coroutine StartCoroutine(string methodName)
-        {
-            return StartCoroutine(methodName, null);
-        }
-
         public Coroutine StartCoroutine(string methodName, object value)
         {
             var routine = Messages.CallForEnumerator(this, methodName, value);
@@ -80,21 +75,6 @@ namespace UnityEngine
         {
             Engine.AddInvoke(this, methodName, time, -1f);
         }
-
-        public void InvokeRepeating(string methodName, float time, float repeatRate)
-        {
-            if (repeatRate <= 0.00001f && repeatRate != 0f)
-                throw new UnityException("Invoke repeat rate has to be larger than 0.00001F");
-            Engine.AddInvoke(this, methodName, time, repeatRate);
-        }
-
-        public void CancelInvoke() { Engine.CancelInvoke(this, null); }
-
-        public void CancelInvoke(string methodName) { Engine.CancelInvoke(this, methodName); }
-
-        public bool IsInvoking() { return Engine.IsInvoking(this, null); }
-
-        public bool IsInvoking(string methodName) { return Engine.IsInvoking(this, methodName); }
 
         public static void print(object message) { Debug.Log(message); }
     }

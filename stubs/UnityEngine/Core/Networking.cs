@@ -16,8 +16,6 @@ namespace UnityEngine
 
         public void AddField(string fieldName, string value) { m_Fields.Add(new KeyValuePair<string, string>(fieldName, value ?? "")); }
 
-        public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString(System.Globalization.CultureInfo.InvariantCulture)); }
-
         public Dictionary<string, string> headers
         {
             get { return new Dictionary<string, string> { { "Content-Type", "application/x-www-form-urlencoded" } }; }
@@ -43,12 +41,6 @@ namespace UnityEngine
         readonly Http.Exchange m_Exchange;
         readonly string m_Url;
 
-        public WWW(string url) : this(url, null, null) { }
-
-        public WWW(string url, WWWForm form) : this(url, form.data, form.headers) { }
-
-        public WWW(string url, byte[] postData) : this(url, postData, null) { }
-
         public WWW(string url, byte[] postData, Dictionary<string, string> headers)
         {
             m_Url = url;
@@ -58,10 +50,8 @@ namespace UnityEngine
             m_Exchange = Http.Start(postData == null ? "GET" : "POST", url, h, postData, 0);
         }
 
-        public string url { get { return m_Url; } }
         public bool isDone { get { return m_Exchange.done; } }
         public override bool keepWaiting { get { return !m_Exchange.done; } }
-        public byte[] bytes { get { return m_Exchange.done ? m_Exchange.body ?? new byte[0] : new byte[0]; } }
         public string text { get { return m_Exchange.done ? Http.Decode(m_Exchange.body) : ""; } }
 
         public string error
@@ -185,9 +175,6 @@ namespace UnityEngine.Networking
         internal byte[] m_Data;
         internal bool m_Done;
 
-        public byte[] data { get { return m_Data; } }
-        public string text { get { return m_Data == null ? null : Http.Decode(m_Data); } }
-        public bool isDone { get { return m_Done; } }
         public void Dispose() { }
     }
 
@@ -224,10 +211,6 @@ namespace UnityEngine.Networking
 
         public UnityWebRequest() { }
 
-        public UnityWebRequest(string url) { this.url = url; }
-
-        public UnityWebRequest(string url, string method) { this.url = url; this.method = method; }
-
         public UnityWebRequest(string url, string method, DownloadHandler downloadHandler, UploadHandler uploadHandler)
         {
             this.url = url;
@@ -236,99 +219,13 @@ namespace UnityEngine.Networking
             this.uploadHandler = uploadHandler;
         }
 
-        public static UnityWebRequest Get(string uri)
-        {
-            return new UnityWebRequest(uri, kHttpVerbGET, new DownloadHandlerBuffer(), null);
-        }
-
-        public static UnityWebRequest Post(string uri, WWWForm formData)
-        {
-            var r = new UnityWebRequest(uri, kHttpVerbPOST, new DownloadHandlerBuffer(),
-                new UploadHandlerRaw(formData == null ? new byte[0] : formData.data) { contentType = "application/x-www-form-urlencoded" });
-            return r;
-        }
-
-        public static UnityWebRequest Post(string uri, Dictionary<string, string> formFields)
-        {
-            var body = Encoding.UTF8.GetBytes(WWWForm.Encode(formFields ?? new Dictionary<string, string>()));
-            return new UnityWebRequest(uri, kHttpVerbPOST, new DownloadHandlerBuffer(),
-                new UploadHandlerRaw(body) { contentType = "application/x-www-form-urlencoded" });
-        }
-
         public string url { get; set; }
         public string method { get; set; } = kHttpVerbGET;
         public int timeout { get; set; }
         public DownloadHandler downloadHandler { get; set; }
         public UploadHandler uploadHandler { get; set; }
 
-        public void SetRequestHeader(string name, string value) { m_RequestHeaders[name] = value; }
-
-        public string GetRequestHeader(string name)
-        {
-            string v;
-            return m_RequestHeaders.TryGetValue(name, out v) ? v : null;
-        }
-
-        public UnityWebRequestAsyncOperation SendWebRequest()
-        {
-            if (m_Operation != null) throw new InvalidOperationException("UnityWebRequest has already been sent; its state cannot be changed");
-            m_Operation = new UnityWebRequestAsyncOperation { webRequest = this };
-            var headers = new Dictionary<string, string>(m_RequestHeaders, StringComparer.OrdinalIgnoreCase);
-            byte[] payload = uploadHandler != null ? uploadHandler.data ?? new byte[0] : null;
-            if (uploadHandler != null && uploadHandler.contentType != null && !headers.ContainsKey("Content-Type"))
-                headers["Content-Type"] = uploadHandler.contentType;
-            var op = m_Operation;
-            var dh = downloadHandler;
-            m_Exchange = Http.Start(method ?? kHttpVerbGET, url, headers, payload, timeout, ex =>
-            {
-                if (dh != null)
-                {
-                    dh.m_Data = ex.body;
-                    dh.m_Done = true;
-                }
-                op.m_IsDone = true;
-            });
-            return op;
-        }
-
         public bool isDone { get { return m_Operation != null && m_Operation.isDone; } }
-
-        public bool isNetworkError { get { return isDone && m_Exchange.networkError != null; } }
-
-        public bool isHttpError { get { return isDone && m_Exchange.networkError == null && m_Exchange.status >= 400; } }
-
-        public long responseCode { get { return isDone ? m_Exchange.status : 0; } }
-
-        public string error
-        {
-            get
-            {
-                if (!isDone) return null;
-                if (m_Exchange.networkError != null) return m_Exchange.networkError;
-                if (m_Exchange.status >= 400) return "HTTP/1.1 " + m_Exchange.status + " " + m_Exchange.reason;
-                return null;
-            }
-        }
-
-        public string GetResponseHeader(string name)
-        {
-            string v;
-            return isDone && m_Exchange.headers.TryGetValue(name, out v) ? v : null;
-        }
-
-        public Dictionary<string, string> GetResponseHeaders()
-        {
-            return isDone ? new Dictionary<string, string>(m_Exchange.headers, StringComparer.OrdinalIgnoreCase) : null;
-        }
-
-        public void Abort()
-        {
-            if (m_Exchange != null && !m_Exchange.done)
-            {
-                m_Exchange.aborted = true;
-                m_Exchange.cancel.Cancel();
-            }
-        }
 
         public void Dispose() { }
     }

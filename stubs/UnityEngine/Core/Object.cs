@@ -103,19 +103,9 @@ namespace UnityEngine
             return Cloner.Instantiate(original, parent, false, null);
         }
 
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace)
-        {
-            return Cloner.Instantiate(original, parent, instantiateInWorldSpace, null);
-        }
-
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
         {
             return Cloner.Instantiate(original, null, false, new InstantiatePose(position, rotation));
-        }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent)
-        {
-            return Cloner.Instantiate(original, parent, false, new InstantiatePose(position, rotation));
         }
 
         public static T Instantiate<T>(T original) where T : Object
@@ -128,19 +118,9 @@ namespace UnityEngine
             return (T)Cloner.Instantiate(original, parent, false, null);
         }
 
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
-        {
-            return (T)Cloner.Instantiate(original, parent, worldPositionStays, null);
-        }
-
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             return (T)Cloner.Instantiate(original, null, false, new InstantiatePose(position, rotation));
-        }
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-        {
-            return (T)Cloner.Instantiate(original, parent, false, new InstantiatePose(position, rotation));
         }
 
         // ---- Find ----
@@ -161,11 +141,6 @@ namespace UnityEngine
             var list = new List<T>();
             foreach (var o in Engine.FindObjects(typeof(T))) list.Add((T)o);
             return list.ToArray();
-        }
-
-        public static Object[] FindObjectsOfType(Type type)
-        {
-            return new List<Object>(Engine.FindObjects(type)).ToArray();
         }
     }
 

@@ -47,7 +47,6 @@ namespace UnityEngine
             lock (s_Lock) return key != null && Values.TryGetValue(key, out v) && v is int ? (int)v : defaultValue;
         }
 
-        public static float GetFloat(string key) { return GetFloat(key, 0f); }
         public static float GetFloat(string key, float defaultValue)
         {
             object v;
@@ -65,20 +64,6 @@ namespace UnityEngine
             {
                 if (key != null && Values.Remove(key)) Write();
             }
-        }
-
-        public static void DeleteAll()
-        {
-            lock (s_Lock)
-            {
-                Values.Clear();
-                Write();
-            }
-        }
-
-        public static void Save()
-        {
-            lock (s_Lock) Write();
         }
 
         static void Set(string key, object value)

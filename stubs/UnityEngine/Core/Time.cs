@@ -12,12 +12,8 @@ namespace UnityEngine
 
         public static float time { get { return s_InFixedStep ? s_FixedTime : s_Time; } }
         public static float deltaTime { get { return s_InFixedStep ? s_FixedDeltaTime : s_DeltaTime; } }
-        public static float unscaledDeltaTime { get { return s_UnscaledDeltaTime; } }
-        public static float unscaledTime { get { return s_UnscaledTime; } }
         public static float smoothDeltaTime { get { return s_SmoothDeltaTime; } }
         public static float fixedDeltaTime { get { return s_FixedDeltaTime; } set { s_FixedDeltaTime = Math.Max(value, 0.0001f); } }
-        public static float fixedTime { get { return s_FixedTime; } }
-        public static float realtimeSinceStartup { get { return s_UnscaledTime; } }
         public static float timeSinceLevelLoad { get { return time - Engine.LevelLoadTime; } }
         public static int frameCount { get { return s_FrameCount; } }
 

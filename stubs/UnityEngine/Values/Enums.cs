@@ -40,16 +40,6 @@ namespace UnityEngine
         MirrorOnce = 3
     }
 
-    public enum WrapMode
-    {
-        Once = 1,
-        Loop = 2,
-        PingPong = 4,
-        Default = 0,
-        ClampForever = 8,
-        Clamp = 1
-    }
-
     public enum CameraClearFlags
     {
         Skybox = 1,
