@@ -33,7 +33,6 @@ namespace UnityEngine
     public sealed class AddComponentMenu : Attribute
     {
         public string componentMenu { get; private set; }
-        public int componentOrder { get; private set; }
         public AddComponentMenu(string menuName) { componentMenu = menuName; }
     }
 

@@ -7,8 +7,6 @@ public class UIInput : MonoBehaviour
 {
     public enum InputType { Standard, AutoCorrect, Password }
     public enum Validation { None, Integer, Float, Alphanumeric, Username, Name, Filename }
-    public enum KeyboardType { Default, ASCIICapable, NumbersAndPunctuation, URL, NumberPad, PhonePad, NamePhonePad, EmailAddress }
-    public enum OnReturnKey { Default, Submit, NewLine }
 
     public delegate char OnValidate(string text, int charIndex, char addedChar);
 

@@ -4,7 +4,6 @@ using UnityEngine;
 
 public class UIPopupList : UIWidgetContainer
 {
-    public enum Position { Auto, Above, Below }
     public enum OpenOn { ClickOrTap, RightClick, DoubleClick, Manual }
 
     /// <summary>The list whose onChange is running.</summary>

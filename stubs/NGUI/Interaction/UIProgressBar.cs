@@ -6,8 +6,6 @@ public class UIProgressBar : UIWidgetContainer
 {
     public enum FillDirection { LeftToRight, RightToLeft, BottomToTop, TopToBottom }
 
-    public delegate void OnDragFinished();
-
     /// <summary>The bar whose onChange is running.</summary>
     public static UIProgressBar current;
 

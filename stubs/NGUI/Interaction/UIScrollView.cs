@@ -6,7 +6,6 @@ public class UIScrollView : MonoBehaviour
 {
     public enum Movement { Horizontal, Vertical, Unrestricted, Custom }
     public enum DragEffect { None, Momentum, MomentumAndSpring }
-    public enum ShowCondition { Always, OnlyIfNeeded, WhenDragging }
 
     public delegate void OnDragNotification();
 
@@ -21,7 +20,6 @@ public class UIScrollView : MonoBehaviour
     public UIProgressBar horizontalScrollBar;
     public UIProgressBar verticalScrollBar;
     public Vector2 customMovement = new Vector2(1f, 0f);
-    public UIWidget.Pivot contentPivot = UIWidget.Pivot.TopLeft;
 
     public OnDragNotification onDragStarted;
     public OnDragNotification onDragFinished;
@@ -295,36 +293,6 @@ public class UIScrollView : MonoBehaviour
             if (restrictWithinPanel && dragEffect == DragEffect.MomentumAndSpring) RestrictWithinBounds(false, canMoveHorizontally, canMoveVertically);
             if (wasDragging && onDragFinished != null) onDragFinished();
         }
-    }
-
-    /// <summary>Drags the content by a screen-space delta.</summary>
-    public void Drag(Vector2 delta)
-    {
-        if (!enabled || !mPressed || !shouldMove) return;
-        if (!mDragStarted)
-        {
-            mDragStarted = true;
-            if (onDragStarted != null) onDragStarted();
-        }
-        Vector3 offset = new Vector3(delta.x, delta.y, 0f) * UIRoot.GetPixelSizeAdjustment(gameObject);
-        if (movement == Movement.Horizontal) offset.y = 0f;
-        else if (movement == Movement.Vertical) offset.x = 0f;
-        else if (movement == Movement.Custom)
-        {
-            offset.x *= customMovement.x;
-            offset.y *= customMovement.y;
-        }
-        MoveRelative(offset);
-        mMomentum = offset;
-    }
-
-    public void Scroll(float delta)
-    {
-        if (!enabled || !NGUITools.GetActive(gameObject) || scrollWheelFactor == 0f) return;
-        DisableSpring();
-        Vector3 offset = canMoveVertically ? new Vector3(0f, -delta * scrollWheelFactor * 100f, 0f) : new Vector3(delta * scrollWheelFactor * 100f, 0f, 0f);
-        MoveRelative(offset);
-        if (restrictWithinPanel) RestrictWithinBounds(true);
     }
 }
 

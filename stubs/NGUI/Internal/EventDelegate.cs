@@ -36,18 +36,6 @@ public class EventDelegate
         mMethodName = call != null ? call.Method.Name : null;
     }
 
-    public void Set(MonoBehaviour target, string methodName)
-    {
-        mTarget = target;
-        mMethodName = methodName;
-        mCallback = null;
-        if ((object)target == null || string.IsNullOrEmpty(methodName)) return;
-        var mi = target.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic,
-            null, Type.EmptyTypes, null);
-        if (mi != null && mi.ReturnType == typeof(void))
-            mCallback = (Callback)Delegate.CreateDelegate(typeof(Callback), target, mi);
-    }
-
     /// <summary>Runs the callback; false when there was nothing valid to run.</summary>
     public bool Execute()
     {
@@ -123,23 +111,6 @@ public class EventDelegate
         foreach (var del in list)
             if (del != null && del.isValid) return true;
         return false;
-    }
-
-    /// <summary>Replaces the list's contents with the one callback.</summary>
-    public static EventDelegate Set(List<EventDelegate> list, Callback callback)
-    {
-        if (list == null) return null;
-        var del = new EventDelegate(callback);
-        list.Clear();
-        list.Add(del);
-        return del;
-    }
-
-    public static void Set(List<EventDelegate> list, EventDelegate del)
-    {
-        if (list == null) return;
-        list.Clear();
-        list.Add(del);
     }
 
     public static EventDelegate Add(List<EventDelegate> list, Callback callback) { return Add(list, callback, false); }

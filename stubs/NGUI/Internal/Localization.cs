@@ -18,15 +18,6 @@ public static class Localization
         }
     }
 
-    public static string[] knownLanguages
-    {
-        get
-        {
-            if (mDictionary == null) Load();
-            return mLanguages;
-        }
-    }
-
     static void Load()
     {
         mDictionary = new Dictionary<string, string[]>();

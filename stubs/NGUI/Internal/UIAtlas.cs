@@ -7,14 +7,8 @@ using UnityEngine;
 public class UISpriteData
 {
     public string name = "Sprite";
-    public int x = 0;
-    public int y = 0;
     public int width = 0;
     public int height = 0;
-    public int borderLeft = 0;
-    public int borderRight = 0;
-    public int borderTop = 0;
-    public int borderBottom = 0;
     public int paddingLeft = 0;
     public int paddingRight = 0;
     public int paddingTop = 0;
@@ -25,7 +19,6 @@ public class UIAtlas : MonoBehaviour
 {
     [SerializeField] Material material;
     [SerializeField] List<UISpriteData> mSprites = new List<UISpriteData>();
-    [SerializeField] float mPixelSize = 1f;
     [SerializeField] UIAtlas mReplacement;
 
     public Material spriteMaterial

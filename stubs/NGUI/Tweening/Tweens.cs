@@ -146,10 +146,5 @@ public class TweenLetters : UITweener
 {
     public enum AnimationLetterOrder { Forward, Reverse, Random }
 
-    [System.Serializable]
-    public class AnimationProperties
-    {
-    }
-
     protected override void OnUpdate(float factor, bool isFinished) { }
 }

@@ -4,7 +4,6 @@ using UnityEngine;
 
 namespace AnimationOrTween
 {
-    public enum Direction { Reverse = -1, Toggle = 0, Forward = 1 }
 }
 
 public abstract class UITweener : MonoBehaviour
@@ -179,19 +178,6 @@ public abstract class UITweener : MonoBehaviour
         else if (val < 0.909090f) val = 7.5625f * (val -= 0.818181f) * val + 0.9375f;
         else val = 7.5625f * (val -= 0.9545454f) * val + 0.984375f;
         return val;
-    }
-
-    /// <summary>Plays forward or in reverse from the current factor (re-enabling the tween).</summary>
-    public virtual void Play(bool forward)
-    {
-        mAmountPerDelta = Mathf.Abs(amountPerDelta);
-        if (!forward) mAmountPerDelta = -mAmountPerDelta;
-        if (!enabled)
-        {
-            enabled = true;
-            mStarted = false;
-        }
-        DoUpdate();
     }
 
     /// <summary>Applies the eased factor (0 = from, 1 = to).</summary>

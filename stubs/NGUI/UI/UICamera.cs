@@ -6,15 +6,11 @@ using UnityEngine;
 [RequireComponent(typeof(Camera))]
 public class UICamera : MonoBehaviour
 {
-    public enum ClickNotification { None, Always, BasedOnDelta }
-    public enum EventType { World_3D, UI_3D, World_2D, UI_2D }
-
     /// <summary>State of one mouse button or finger.</summary>
     public class MouseOrTouch
     {
         public Vector2 pos;
         public Vector2 lastPos;
-        public Vector2 totalDelta;
         public Camera pressedCam;
         public GameObject last;
         public GameObject current;
@@ -117,14 +113,6 @@ public class UICamera : MonoBehaviour
         }
         return new Vector2(Screen.width * 0.5f, Screen.height * 0.5f);
     }
-
-    /// <summary>
-    /// A tap on go, as a touch on its collider would be: go becomes the hovered and selected
-    /// object, then receives OnPress(true), OnPress(false) and OnClick (each sent to all its
-    /// components). UICamera.currentTouch, currentTouchID, lastHit and lastTouchPosition are set
-    /// while the messages run. Returns false (and sends nothing) when go is missing or inactive.
-    /// </summary>
-    public static bool Click(GameObject go) { return Click(go, go); }
 
     /// <summary>
     /// A tap at the place of the object at that reaches go's collider (a map cell's sprite in front of the map's

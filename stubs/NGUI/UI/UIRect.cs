@@ -15,13 +15,6 @@ public abstract class UIRect : MonoBehaviour
         public AnchorPoint() { }
         public AnchorPoint(float relative) { this.relative = relative; }
 
-        public void Set(Transform target, float relative, float absolute)
-        {
-            this.target = target;
-            this.relative = relative;
-            this.absolute = Mathf.FloorToInt(absolute + 0.5f);
-        }
-
         /// <summary>
         /// The target's side midpoints (left, top, right, bottom) in relativeTo's space, or null when the
         /// target is not a UIRect.

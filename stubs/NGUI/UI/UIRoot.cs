@@ -70,16 +70,4 @@ public class UIRoot : MonoBehaviour
         if (Mathf.Abs(ls.x - size) > float.Epsilon || Mathf.Abs(ls.y - size) > float.Epsilon || Mathf.Abs(ls.z - size) > float.Epsilon)
             transform.localScale = new Vector3(size, size, size);
     }
-
-    public static void Broadcast(string funcName)
-    {
-        foreach (var rt in list.ToArray())
-            if (rt != null) rt.BroadcastMessage(funcName, SendMessageOptions.DontRequireReceiver);
-    }
-
-    public static void Broadcast(string funcName, object param)
-    {
-        foreach (var rt in list.ToArray())
-            if (rt != null) rt.BroadcastMessage(funcName, param, SendMessageOptions.DontRequireReceiver);
-    }
 }

@@ -11,7 +11,6 @@ public class UIWidget : UIRect
     [SerializeField] protected Pivot mPivot = Pivot.Center;
     [SerializeField] protected int mWidth = 100;
     [SerializeField] protected int mHeight = 100;
-    [SerializeField] protected int mDepth = 0;
 
     public OnDimensionsChanged onChange;
 
@@ -177,10 +176,8 @@ public abstract class UIBasicSprite : UIWidget
     public enum Flip { Nothing, Horizontally, Vertically, Both }
 
     [SerializeField] protected Type mType = Type.Simple;
-    [SerializeField] protected FillDirection mFillDirection = FillDirection.Radial360;
     [SerializeField] protected float mFillAmount = 1.0f;
     [SerializeField] protected bool mInvert = false;
-    [SerializeField] protected Flip mFlip = Flip.Nothing;
 
     public virtual Type type { get { return mType; } set { mType = value; } }
     public bool invert { get { return mInvert; } set { mInvert = value; } }
@@ -238,7 +235,6 @@ public class UITexture : UIBasicSprite
 {
     [SerializeField] Texture mTexture;
     [SerializeField] Material mMat;
-    [SerializeField] Rect mRect = new Rect(0f, 0f, 1f, 1f);
 
     public override Texture mainTexture
     {
@@ -263,12 +259,7 @@ public class UILabel : UIWidget
     [SerializeField] int mFontSize = 16;
     [SerializeField] NGUIText.Alignment mAlignment = NGUIText.Alignment.Automatic;
     [SerializeField] int mMaxLineCount = 0;
-    [SerializeField] Overflow mOverflow = Overflow.ShrinkContent;
     [SerializeField] bool mEncoding = true;
-    [SerializeField] Effect mEffectStyle = Effect.None;
-    [SerializeField] Color mEffectColor = Color.black;
-    [SerializeField] int mSpacingX = 0;
-    [SerializeField] int mSpacingY = 0;
 
     public string text
     {

@@ -38,11 +38,5 @@ namespace Gamelogic.Grids2
         public virtual void InitGrid()
         {
         }
-
-        internal void SetGrid(IGrid<TPoint, TCell> grid, GridMap<TPoint> gridMap)
-        {
-            Grid = grid;
-            GridMap = gridMap;
-        }
     }
 }

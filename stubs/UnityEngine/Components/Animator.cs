@@ -5,10 +5,6 @@ namespace UnityEngine
 {
     public sealed class Animator : Behaviour
     {
-        private Dictionary<string, float> m_Floats = new Dictionary<string, float>();
-        private Dictionary<string, int> m_Ints = new Dictionary<string, int>();
-        private Dictionary<string, bool> m_Bools = new Dictionary<string, bool>();
-        private HashSet<string> m_Triggers = new HashSet<string>();
         private Dictionary<int, string> m_States = new Dictionary<int, string>();
 
         public void Play(string stateName, int layer, float normalizedTime)

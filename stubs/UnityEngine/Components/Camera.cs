@@ -56,18 +56,6 @@ namespace UnityEngine
             }
         }
 
-        // Every enabled camera on an active object.
-        public static Camera[] allCameras
-        {
-            get
-            {
-                List<Camera> result = new List<Camera>();
-                foreach (Camera c in FindObjectsOfType<Camera>())
-                    if (c.enabled && c.gameObject.activeInHierarchy) result.Add(c);
-                return result.ToArray();
-            }
-        }
-
         // Half the height of the view in world units. The mapping is orthographic for every camera
         // (no perspective divide), so world, viewport and screen points convert the same both ways.
         private float HalfHeight { get { return orthographicSize; } }

@@ -98,12 +98,6 @@ namespace UnityEngine
             return name == "_Color" ? Color.white : new Color(0f, 0f, 0f, 0f);
         }
 
-        public float GetFloat(string name)
-        {
-            float f;
-            return m_Floats.TryGetValue(name, out f) ? f : 0f;
-        }
-
         public void SetTexture(string name, Texture value) { m_Textures = With(m_Textures, name, value); }
         public Texture GetTexture(string name)
         {
@@ -119,11 +113,6 @@ namespace UnityEngine
         }
 
         public void SetTextureScale(string name, Vector2 value) { m_Scales = With(m_Scales, name, value); }
-        public Vector2 GetTextureScale(string name)
-        {
-            Vector2 v;
-            return m_Scales.TryGetValue(name, out v) ? v : Vector2.one;
-        }
 
         public void CopyPropertiesFromMaterial(Material mat)
         {

@@ -21,12 +21,6 @@ namespace UnityEngine
                 m_Multiplier = 1f;
             }
 
-            public float Evaluate(float time, float lerpFactor)
-            {
-                if (m_Mode == ParticleSystemCurveMode.TwoConstants) return Mathf.Lerp(m_ConstantMin, m_ConstantMax, lerpFactor);
-                return m_ConstantMax;
-            }
-
             // The value a *Multiplier property reads and scales.
             internal float Scale
             {
@@ -69,12 +63,6 @@ namespace UnityEngine
                 m_Mode = ParticleSystemGradientMode.Color;
                 m_ColorMin = color;
                 m_ColorMax = color;
-            }
-
-            public Color Evaluate(float time, float lerpFactor)
-            {
-                if (m_Mode == ParticleSystemGradientMode.TwoColors) return Color.Lerp(m_ColorMin, m_ColorMax, lerpFactor);
-                return m_ColorMax;
             }
 
             public static implicit operator MinMaxGradient(Color color) { return new MinMaxGradient(color); }
@@ -132,30 +120,15 @@ namespace UnityEngine
         // Settings (Unity's defaults for a new system).
         private float m_Duration = 5f;
         private bool m_Loop = true;
-        private bool m_PlayOnAwake = true;
-        private int m_MaxParticles = 1000;
         private float m_SimulationSpeed = 1f;
-        private MinMaxCurve m_StartDelay = 0f;
         private MinMaxCurve m_StartLifetime = 5f;
         private MinMaxCurve m_StartSpeed = 5f;
         private MinMaxCurve m_StartSize = 1f;
-        private MinMaxCurve m_StartRotation = 0f;
-        private MinMaxGradient m_StartColor = Color.white;
-        private MinMaxCurve m_GravityModifier = 0f;
-        private bool m_EmissionEnabled = true;
         private MinMaxCurve m_RateOverTime = 10f;
-        private MinMaxCurve m_RateOverDistance = 0f;
-        private bool m_ShapeEnabled = true;
         private float m_ShapeAngle = 25f;
         private float m_ShapeRadius = 1f;
         private float m_ShapeLength = 5f;
-        private float m_ShapeArc = 360f;
-        private Vector3 m_ShapePosition = Vector3.zero;
-        private Vector3 m_ShapeRotation = Vector3.zero;
         private Vector3 m_ShapeScale = Vector3.one;
-        private bool m_VelocityEnabled;
-        private MinMaxCurve m_VelocityX = 0f;
-        private MinMaxCurve m_VelocityY = 0f;
         private MinMaxCurve m_VelocityZ = 0f;
 
         // Play state.
@@ -228,25 +201,6 @@ namespace UnityEngine
 
         public void Clear() { Clear(true); }
         public void Clear(bool withChildren) { }
-
-        public void Simulate(float t, bool withChildren, bool restart)
-        {
-            foreach (ParticleSystem ps in Systems(withChildren))
-            {
-                if (restart) ps.m_Time = 0f;
-                else if (ps.m_Playing && !ps.m_Paused) ps.m_Time += (Time.time - ps.m_PlayStartedAt) * ps.m_SimulationSpeed;
-                ps.m_Time += t;
-                ps.m_Playing = true;
-                ps.m_Paused = true;
-            }
-        }
-
-        public bool IsAlive(bool withChildren)
-        {
-            foreach (ParticleSystem ps in Systems(withChildren))
-                if (ps.m_Playing && !ps.m_Paused && (ps.m_Loop || ps.time < ps.m_Duration)) return true;
-            return false;
-        }
 
         private ParticleSystem[] Systems(bool withChildren)
         {

@@ -158,16 +158,6 @@ namespace UnityEngine
         public void Clear() { }
     }
 
-    public enum ParticleSystemRenderMode
-    {
-        Billboard = 0,
-        Stretch = 1,
-        HorizontalBillboard = 2,
-        VerticalBillboard = 3,
-        Mesh = 4,
-        None = 5
-    }
-
     public sealed class ParticleSystemRenderer : Renderer
     {
         public float lengthScale { get; set; } = 2f;

@@ -223,13 +223,6 @@ namespace UnityEngine
             s_Invokes.RemoveAll(e => e.cancelled);
         }
 
-        internal static bool IsInvoking(MonoBehaviour mb, string name)
-        {
-            foreach (var e in s_Invokes)
-                if (!e.cancelled && ReferenceEquals(e.owner, mb) && (name == null || e.name == name)) return true;
-            return false;
-        }
-
         static void RunInvokes()
         {
             foreach (var e in s_Invokes.ToArray())

@@ -1,15 +1,6 @@
 // Stand-in for UnityEngine.Input: nothing is touched unless the host says so.
 namespace UnityEngine
 {
-    public enum TouchPhase
-    {
-        Began = 0,
-        Moved = 1,
-        Stationary = 2,
-        Ended = 3,
-        Canceled = 4
-    }
-
     public struct Touch
     {
         public Vector2 deltaPosition { get; set; }
@@ -18,7 +9,6 @@ namespace UnityEngine
     public static class Input
     {
         internal static Touch[] s_Touches = new Touch[0];
-        internal static Vector3 s_MousePosition;
 
         public static int touchCount { get { return s_Touches.Length; } }
 

@@ -21,17 +21,6 @@ namespace UnityEngine
             return StartCoroutineNamed(routine, null);
         }
 
-        public Coroutine StartCoroutine(string methodName, object value)
-        {
-            var routine = Messages.CallForEnumerator(this, methodName, value);
-            if (routine == null)
-            {
-                Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
-                return null;
-            }
-            return StartCoroutineNamed(routine, methodName);
-        }
-
         Coroutine StartCoroutineNamed(IEnumerator routine, string methodName)
         {
             if (routine == null) throw new NullReferenceException("routine is null");

@@ -10,31 +10,6 @@ using UnityEngine.Networking;
 
 namespace UnityEngine
 {
-    public class WWWForm
-    {
-        readonly List<KeyValuePair<string, string>> m_Fields = new List<KeyValuePair<string, string>>();
-
-        public void AddField(string fieldName, string value) { m_Fields.Add(new KeyValuePair<string, string>(fieldName, value ?? "")); }
-
-        public Dictionary<string, string> headers
-        {
-            get { return new Dictionary<string, string> { { "Content-Type", "application/x-www-form-urlencoded" } }; }
-        }
-
-        public byte[] data { get { return Encoding.UTF8.GetBytes(Encode(m_Fields)); } }
-
-        internal static string Encode(IEnumerable<KeyValuePair<string, string>> fields)
-        {
-            var sb = new StringBuilder();
-            foreach (var kv in fields)
-            {
-                if (sb.Length > 0) sb.Append('&');
-                sb.Append(Uri.EscapeDataString(kv.Key)).Append('=').Append(Uri.EscapeDataString(kv.Value ?? ""));
-            }
-            return sb.ToString();
-        }
-    }
-
     // Old-style request: starts on construction; yield it in a coroutine to wait.
     public class WWW : CustomYieldInstruction, IDisposable
     {
@@ -172,60 +147,31 @@ namespace UnityEngine.Networking
 {
     public class DownloadHandler : IDisposable
     {
-        internal byte[] m_Data;
-        internal bool m_Done;
-
         public void Dispose() { }
-    }
-
-    public sealed class DownloadHandlerBuffer : DownloadHandler
-    {
     }
 
     public class UploadHandler : IDisposable
     {
         internal byte[] m_Data;
-        public byte[] data { get { return m_Data; } }
-        public string contentType { get; set; }
         public void Dispose() { }
-    }
-
-    public sealed class UploadHandlerRaw : UploadHandler
-    {
-        public UploadHandlerRaw(byte[] data) { m_Data = data; }
     }
 
     public class UnityWebRequestAsyncOperation : AsyncOperation
     {
-        public UnityWebRequest webRequest { get; internal set; }
     }
 
     public class UnityWebRequest : IDisposable
     {
         public const string kHttpVerbGET = "GET";
-        public const string kHttpVerbPOST = "POST";
 
-        readonly Dictionary<string, string> m_RequestHeaders = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
-        Http.Exchange m_Exchange;
         UnityWebRequestAsyncOperation m_Operation;
 
         public UnityWebRequest() { }
 
-        public UnityWebRequest(string url, string method, DownloadHandler downloadHandler, UploadHandler uploadHandler)
-        {
-            this.url = url;
-            this.method = method;
-            this.downloadHandler = downloadHandler;
-            this.uploadHandler = uploadHandler;
-        }
-
         public string url { get; set; }
         public string method { get; set; } = kHttpVerbGET;
-        public int timeout { get; set; }
         public DownloadHandler downloadHandler { get; set; }
         public UploadHandler uploadHandler { get; set; }
-
-        public bool isDone { get { return m_Operation != null && m_Operation.isDone; } }
 
         public void Dispose() { }
     }

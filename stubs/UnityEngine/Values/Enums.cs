@@ -25,28 +25,12 @@ namespace UnityEngine
         ETC2_RGBA8 = 47
     }
 
-    public enum FilterMode
-    {
-        Point = 0,
-        Bilinear = 1,
-        Trilinear = 2
-    }
-
     public enum TextureWrapMode
     {
         Repeat = 0,
         Clamp = 1,
         Mirror = 2,
         MirrorOnce = 3
-    }
-
-    public enum CameraClearFlags
-    {
-        Skybox = 1,
-        Color = 2,
-        SolidColor = 2,
-        Depth = 3,
-        Nothing = 4
     }
 
     public enum ParticleSystemStopBehavior

@@ -58,12 +58,6 @@ namespace UnityEngine
         private int m_Mask;
 
         public static implicit operator int(LayerMask mask) { return mask.m_Mask; }
-        public static implicit operator LayerMask(int intVal)
-        {
-            LayerMask mask;
-            mask.m_Mask = intVal;
-            return mask;
-        }
 
         public static string LayerToName(int layer)
         {

@@ -39,8 +39,6 @@ namespace UnityEngine
             m_Distance = -Vector3.Dot(m_Normal, inPoint);
         }
 
-        public float GetDistanceToPoint(Vector3 point) { return Vector3.Dot(m_Normal, point) + m_Distance; }
-
         // enter is the distance along the ray; false when parallel or when the plane is behind the ray
         // (then enter is the negative distance, 0 if parallel).
         public bool Raycast(Ray ray, out float enter)
