@@ -15,13 +15,11 @@ public class UIScrollView : MonoBehaviour
 
     /// <summary>No dragging when the content fits inside the view.</summary>
     public bool disableDragIfFits = false;
-    public float scrollWheelFactor = 0.25f;
 
     public UIProgressBar horizontalScrollBar;
     public UIProgressBar verticalScrollBar;
     public Vector2 customMovement = new Vector2(1f, 0f);
 
-    public OnDragNotification onDragStarted;
     public OnDragNotification onDragFinished;
 
     [System.NonSerialized] protected Vector3 mMomentum = Vector3.zero;
@@ -82,15 +80,6 @@ public class UIScrollView : MonoBehaviour
             float size = bounds.size.y;
             if (p.clipping == UIDrawCall.Clipping.SoftClip) size += p.clipSoftness.y * 2f;
             return Mathf.RoundToInt(size - p.height) > 0;
-        }
-    }
-
-    protected virtual bool shouldMove
-    {
-        get
-        {
-            if (!disableDragIfFits) return true;
-            return (canMoveHorizontally && shouldMoveHorizontally) || (canMoveVertically && shouldMoveVertically);
         }
     }
 

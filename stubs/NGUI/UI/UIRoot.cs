@@ -44,12 +44,6 @@ public class UIRoot : MonoBehaviour
         }
     }
 
-    public static float GetPixelSizeAdjustment(GameObject go)
-    {
-        UIRoot rt = NGUITools.FindInParents<UIRoot>(go);
-        return rt != null ? rt.pixelSizeAdjustment : 1f;
-    }
-
     protected virtual void Awake() { }
 
     protected virtual void OnEnable() { if (!list.Contains(this)) list.Add(this); }

@@ -172,8 +172,6 @@ public class UIWidget : UIRect
 public abstract class UIBasicSprite : UIWidget
 {
     public enum Type { Simple, Sliced, Tiled, Filled, Advanced }
-    public enum FillDirection { Horizontal, Vertical, Radial90, Radial180, Radial360 }
-    public enum Flip { Nothing, Horizontally, Vertically, Both }
 
     [SerializeField] protected Type mType = Type.Simple;
     [SerializeField] protected float mFillAmount = 1.0f;
@@ -252,9 +250,6 @@ public class UITexture : UIBasicSprite
 /// <summary>Stand-in for NGUI's UILabel: a widget holding text (with NGUI's [color] codes kept as written).</summary>
 public class UILabel : UIWidget
 {
-    public enum Effect { None, Shadow, Outline, Outline8 }
-    public enum Overflow { ShrinkContent, ClampContent, ResizeFreely, ResizeHeight }
-
     [SerializeField] string mText = "";
     [SerializeField] int mFontSize = 16;
     [SerializeField] NGUIText.Alignment mAlignment = NGUIText.Alignment.Automatic;

@@ -51,23 +51,6 @@ namespace UnityEngine
             public static implicit operator MinMaxCurve(float constant) { return new MinMaxCurve(constant); }
         }
 
-        [Serializable]
-        public struct MinMaxGradient
-        {
-            private ParticleSystemGradientMode m_Mode;
-            private Color m_ColorMin;
-            private Color m_ColorMax;
-
-            public MinMaxGradient(Color color)
-            {
-                m_Mode = ParticleSystemGradientMode.Color;
-                m_ColorMin = color;
-                m_ColorMax = color;
-            }
-
-            public static implicit operator MinMaxGradient(Color color) { return new MinMaxGradient(color); }
-        }
-
         public struct MainModule
         {
             private readonly ParticleSystem m_System;
@@ -143,24 +126,6 @@ namespace UnityEngine
         public VelocityOverLifetimeModule velocityOverLifetime { get { return new VelocityOverLifetimeModule(this); } }
 
         public bool isPlaying { get { return m_Playing && !m_Paused; } }
-
-        // Seconds the system has played (paused time excluded), within one loop of its duration.
-        public float time
-        {
-            get
-            {
-                float t = m_Time;
-                if (isPlaying) t += (Time.time - m_PlayStartedAt) * m_SimulationSpeed;
-                if (m_Loop && m_Duration > 0f) t = t % m_Duration;
-                else if (t > m_Duration) t = m_Duration;
-                return t;
-            }
-            set
-            {
-                m_Time = value;
-                m_PlayStartedAt = Time.time;
-            }
-        }
 
         public void Play() { Play(true); }
         public void Play(bool withChildren)

@@ -100,13 +100,6 @@ namespace UnityEngine
             return () => m.Invoke(mb, null);
         }
 
-        internal static IEnumerator CallForEnumerator(MonoBehaviour mb, string name, object value)
-        {
-            var m = Pick(Find(mb.GetType(), name), value);
-            if (m == null || !typeof(IEnumerator).IsAssignableFrom(m.ReturnType)) return null;
-            return Invoke(mb, m, value) as IEnumerator;
-        }
-
         // Calls the named method on one component; true if it has such a method.
         internal static bool CallOn(MonoBehaviour mb, string name, object value)
         {

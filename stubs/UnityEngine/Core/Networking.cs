@@ -152,27 +152,10 @@ namespace UnityEngine.Networking
 
     public class UploadHandler : IDisposable
     {
-        internal byte[] m_Data;
         public void Dispose() { }
     }
 
     public class UnityWebRequestAsyncOperation : AsyncOperation
     {
-    }
-
-    public class UnityWebRequest : IDisposable
-    {
-        public const string kHttpVerbGET = "GET";
-
-        UnityWebRequestAsyncOperation m_Operation;
-
-        public UnityWebRequest() { }
-
-        public string url { get; set; }
-        public string method { get; set; } = kHttpVerbGET;
-        public DownloadHandler downloadHandler { get; set; }
-        public UploadHandler uploadHandler { get; set; }
-
-        public void Dispose() { }
     }
 }

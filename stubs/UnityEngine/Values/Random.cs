@@ -6,7 +6,6 @@ namespace UnityEngine
     public static class Random
     {
         private static System.Random s_Random = new System.Random();
-        private static int s_Seed = Environment.TickCount;
 
         // A float in [0, 1], both ends included.
         public static float value { get { return (float)(s_Random.Next(0, 16777217) / 16777216.0); } }
