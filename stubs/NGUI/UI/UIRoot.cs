@@ -34,16 +34,6 @@ public class UIRoot : MonoBehaviour
         }
     }
 
-    /// <summary>Virtual pixels per screen pixel.</summary>
-    public float pixelSizeAdjustment
-    {
-        get
-        {
-            int h = Screen.height;
-            return h > 0 ? (float)activeHeight / h : 1f;
-        }
-    }
-
     protected virtual void Awake() { }
 
     protected virtual void OnEnable() { if (!list.Contains(this)) list.Add(this); }

@@ -100,9 +100,6 @@ namespace UnityEngine
             public float zMultiplier { get { return m_System.m_VelocityZ.Scale; } set { m_System.m_VelocityZ = m_System.m_VelocityZ.WithScale(value); } }
         }
 
-        // Settings (Unity's defaults for a new system).
-        private float m_Duration = 5f;
-        private bool m_Loop = true;
         private float m_SimulationSpeed = 1f;
         private MinMaxCurve m_StartLifetime = 5f;
         private MinMaxCurve m_StartSpeed = 5f;
@@ -124,8 +121,6 @@ namespace UnityEngine
         public EmissionModule emission { get { return new EmissionModule(this); } }
         public ShapeModule shape { get { return new ShapeModule(this); } }
         public VelocityOverLifetimeModule velocityOverLifetime { get { return new VelocityOverLifetimeModule(this); } }
-
-        public bool isPlaying { get { return m_Playing && !m_Paused; } }
 
         public void Play() { Play(true); }
         public void Play(bool withChildren)

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.WWW, WWWForm and UnityEngine.Networking.UnityWebRequest: real HTTP through System.Net.Http.
+// Stand-in for UnityEngine.WWW: real HTTP through System.Net.Http.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -6,7 +6,6 @@ using System.Net.Http;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
-using UnityEngine.Networking;
 
 namespace UnityEngine
 {
@@ -22,7 +21,7 @@ namespace UnityEngine
             var h = headers ?? new Dictionary<string, string>();
             if (postData != null && !h.Keys.Any(k => string.Equals(k, "Content-Type", StringComparison.OrdinalIgnoreCase)))
                 h["Content-Type"] = "application/x-www-form-urlencoded";
-            m_Exchange = Http.Start(postData == null ? "GET" : "POST", url, h, postData, 0);
+            m_Exchange = Http.Start(postData == null ? "GET" : "POST", url, h, postData);
         }
 
         public bool isDone { get { return m_Exchange.done; } }
@@ -67,9 +66,6 @@ namespace UnityEngine
             public byte[] body;
             public string networkError;
             public Dictionary<string, string> headers = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
-            public CancellationTokenSource cancel = new CancellationTokenSource();
-            public volatile bool aborted;
-            public Action<Exchange> onDone;
         }
 
         static readonly HttpClient s_Client = new HttpClient(new HttpClientHandler { UseCookies = false, AllowAutoRedirect = true })
@@ -84,10 +80,9 @@ namespace UnityEngine
             return Encoding.UTF8.GetString(body);
         }
 
-        internal static Exchange Start(string method, string url, Dictionary<string, string> headers, byte[] payload, int timeoutSeconds, Action<Exchange> onDone = null)
+        internal static Exchange Start(string method, string url, Dictionary<string, string> headers, byte[] payload)
         {
-            var ex = new Exchange { onDone = onDone };
-            if (timeoutSeconds > 0) ex.cancel.CancelAfter(TimeSpan.FromSeconds(timeoutSeconds));
+            var ex = new Exchange();
             Interlocked.Increment(ref s_Pending);
             Task.Run(() => Run(ex, method, url, headers, payload));
             return ex;
@@ -111,7 +106,7 @@ namespace UnityEngine
                         else if (!req.Headers.TryAddWithoutValidation(kv.Key, kv.Value) && req.Content != null)
                             req.Content.Headers.TryAddWithoutValidation(kv.Key, kv.Value);
                     }
-                    using (var resp = await s_Client.SendAsync(req, ex.cancel.Token).ConfigureAwait(false))
+                    using (var resp = await s_Client.SendAsync(req).ConfigureAwait(false))
                     {
                         ex.body = await resp.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
                         ex.status = (long)resp.StatusCode;
@@ -121,17 +116,12 @@ namespace UnityEngine
                     }
                 }
             }
-            catch (OperationCanceledException)
-            {
-                ex.networkError = ex.aborted ? "Request aborted" : "Request timeout";
-            }
             catch (Exception e)
             {
                 var inner = e;
                 while (inner.InnerException != null) inner = inner.InnerException;
                 ex.networkError = "Cannot connect to destination host (" + inner.Message + ")";
             }
-            if (ex.onDone != null) ex.onDone(ex);
             ex.done = true;
             Interlocked.Decrement(ref s_Pending);
         }
@@ -143,19 +133,10 @@ namespace UnityEngine
     }
 }
 
+// Connector.cs names this namespace (using UnityEngine.Networking) and none of its types; one type makes it exist.
 namespace UnityEngine.Networking
 {
-    public class DownloadHandler : IDisposable
-    {
-        public void Dispose() { }
-    }
-
-    public class UploadHandler : IDisposable
-    {
-        public void Dispose() { }
-    }
-
-    public class UnityWebRequestAsyncOperation : AsyncOperation
+    public class UnityWebRequest
     {
     }
 }

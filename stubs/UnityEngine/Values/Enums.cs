@@ -25,14 +25,6 @@ namespace UnityEngine
         ETC2_RGBA8 = 47
     }
 
-    public enum TextureWrapMode
-    {
-        Repeat = 0,
-        Clamp = 1,
-        Mirror = 2,
-        MirrorOnce = 3
-    }
-
     public enum ParticleSystemStopBehavior
     {
         StopEmittingAndClear = 0,
@@ -45,14 +37,5 @@ namespace UnityEngine
         Curve = 1,
         TwoCurves = 2,
         TwoConstants = 3
-    }
-
-    public enum ParticleSystemGradientMode
-    {
-        Color = 0,
-        Gradient = 1,
-        TwoColors = 2,
-        TwoGradients = 3,
-        RandomColor = 4
     }
 }
