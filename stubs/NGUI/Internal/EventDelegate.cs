@@ -44,13 +44,6 @@ public class EventDelegate
         return true;
     }
 
-    public void Clear()
-    {
-        mCallback = null;
-        mTarget = null;
-        mMethodName = null;
-    }
-
     public override bool Equals(object obj)
     {
         if (obj == null) return mCallback == null;
@@ -127,8 +120,6 @@ public class EventDelegate
         return del;
     }
 
-    public static void Add(List<EventDelegate> list, EventDelegate ev) { Add(list, ev, ev.oneShot); }
-
     public static void Add(List<EventDelegate> list, EventDelegate ev, bool oneShot)
     {
         if (list == null || ev == null) return;
@@ -149,21 +140,6 @@ public class EventDelegate
         {
             var del = list[i];
             if (del != null && del.Equals(callback))
-            {
-                list.RemoveAt(i);
-                return true;
-            }
-        }
-        return false;
-    }
-
-    public static bool Remove(List<EventDelegate> list, EventDelegate ev)
-    {
-        if (list == null) return false;
-        for (int i = 0; i < list.Count; ++i)
-        {
-            var del = list[i];
-            if (del != null && del.Equals(ev))
             {
                 list.RemoveAt(i);
                 return true;

@@ -86,8 +86,6 @@ public class BetterList<T> : IEnumerable<T>
         buffer = newList;
     }
 
-    public void Clear() { size = 0; }
-
     public void Add(T item)
     {
         if (buffer == null || size == buffer.Length) AllocateMore();

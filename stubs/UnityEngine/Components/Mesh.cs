@@ -16,16 +16,6 @@ namespace UnityEngine
 
         public Bounds bounds { get; set; }
 
-        public void Clear()
-        {
-            m_Vertices = new Vector3[0];
-            m_Normals = new Vector3[0];
-            m_UV = new Vector2[0];
-            m_Colors = new Color[0];
-            m_Triangles = new int[0];
-            bounds = new Bounds();
-        }
-
         public void RecalculateBounds()
         {
             if (m_Vertices.Length == 0)
