@@ -4,10 +4,6 @@ namespace UnityEngine
     public sealed class AudioClip : Object
     {
         private AudioClip() { }
-
-        public int samples { get; private set; }
-        public int channels { get; private set; }
-        public int frequency { get; private set; }
     }
 
     public sealed class AudioSource : Behaviour

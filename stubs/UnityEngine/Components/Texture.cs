@@ -99,19 +99,6 @@ namespace UnityEngine
                 return new Bounds(center, size);
             }
         }
-
-        // pivot is given normalized (0..1 of the rect); Sprite.pivot gives it back in pixels.
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit, uint extrude, SpriteMeshType meshType, Vector4 border)
-        {
-            Sprite s = new Sprite();
-            s.texture = texture;
-            s.rect = rect;
-            s.pivot = new Vector2(pivot.x * rect.width, pivot.y * rect.height);
-            s.pixelsPerUnit = pixelsPerUnit;
-            s.border = border;
-            s.name = texture != null ? texture.name : "";
-            return s;
-        }
     }
 
     public enum SpriteMeshType
