@@ -83,11 +83,9 @@ namespace UnityEngine
     {
         private Sprite() { }
 
-        public Texture2D texture { get; private set; }
         public Rect rect { get; private set; }
         public Vector2 pivot { get; private set; }
         public float pixelsPerUnit { get; private set; }
-        public Vector4 border { get; private set; }
 
         public Bounds bounds
         {
@@ -99,11 +97,5 @@ namespace UnityEngine
                 return new Bounds(center, size);
             }
         }
-    }
-
-    public enum SpriteMeshType
-    {
-        FullRect = 0,
-        Tight = 1
     }
 }
