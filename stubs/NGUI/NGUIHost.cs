@@ -9,7 +9,7 @@ using UnityEngine;
 
 public static class NGUIHost
 {
-    /// <summary>A tap at the place of at that reaches go (see UICamera.Click(go, at)).</summary>
+    /// <summary>A tap at the place of at that reaches go (see UICamera.Click): OnPress(true), OnPress(false), OnClick. False when go is missing or inactive.</summary>
     public static bool Click(GameObject go, GameObject at) { return UICamera.Click(go, at); }
 
     /// <summary>

@@ -2,10 +2,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-namespace AnimationOrTween
-{
-}
-
 public abstract class UITweener : MonoBehaviour
 {
     public enum Method { Linear, EaseIn, EaseOut, EaseInOut, BounceIn, BounceOut }

@@ -116,7 +116,10 @@ public class UICamera : MonoBehaviour
 
     /// <summary>
     /// A tap at the place of the object at that reaches go's collider (a map cell's sprite in front of the map's
-    /// collider): as Click(go), the touch and lastHit being where at is.
+    /// collider; at is go itself for a plain tap): go becomes the hovered and selected object, then receives
+    /// OnPress(true), OnPress(false) and OnClick (each sent to all its components). UICamera.currentTouch,
+    /// currentTouchID, lastHit and lastTouchPosition are set, where at is, while the messages run. Returns false
+    /// (and sends nothing) when go is missing or inactive.
     /// </summary>
     public static bool Click(GameObject go, GameObject at)
     {

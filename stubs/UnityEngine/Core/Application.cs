@@ -7,7 +7,6 @@ namespace UnityEngine
     public static class Application
     {
         internal static string s_PersistentDataPath;
-        internal static string s_DataPath;
 
         public static string persistentDataPath
         {
@@ -25,7 +24,6 @@ namespace UnityEngine
         {
             get
             {
-                if (s_DataPath != null) return s_DataPath;
                 var root = Resources.Root;
                 return root == null ? Directory.GetCurrentDirectory() : Path.GetDirectoryName(root.TrimEnd('/', '\\'));
             }

@@ -379,7 +379,6 @@ namespace UnityEngine
                 CallAll(mb => mb.m_LateUpdate);
                 ResumeCoroutines(Coroutine.WaitKind.EndOfFrame);
                 ProcessDestroys();
-                Input.EndFrame();
             }
             finally
             {

@@ -1,4 +1,5 @@
-// Hooks for the host program (the Player) that does the engine's part: frames, scenes, prefabs, folders, input.
+// Not a Unity type: the stand-in engine's entry for the host program (the Player) that does the engine's part:
+// it runs the frames, registers and loads the scenes, makes the prefabs and sets the folders.
 using System;
 using System.Collections.Generic;
 
@@ -13,7 +14,7 @@ namespace UnityEngine.Internal
         // HTTP requests sent and not answered yet.
         public static int PendingRequests { get { return Http.Pending; } }
 
-        // The builder SceneManager.LoadScene / Application.LoadLevel calls for that scene name.
+        // The builder SceneManager.LoadScene calls for that scene name.
         public static void RegisterScene(string sceneName, Action builder) { Engine.SceneBuilders[sceneName] = builder; }
 
         // Loads a scene: destroys the root objects not kept by DontDestroyOnLoad, then runs its builder

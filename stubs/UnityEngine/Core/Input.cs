@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Input: nothing is touched unless the host says so.
+// Stand-in for UnityEngine.Input: there is no touch screen, so there are no touches.
 namespace UnityEngine
 {
     public struct Touch
@@ -8,17 +8,8 @@ namespace UnityEngine
 
     public static class Input
     {
-        internal static Touch[] s_Touches = new Touch[0];
+        public static int touchCount { get { return 0; } }
 
-        public static int touchCount { get { return s_Touches.Length; } }
-
-        public static Touch GetTouch(int index)
-        {
-            if (index < 0 || index >= s_Touches.Length) throw new UnityException("Index out of bounds.");
-            return s_Touches[index];
-        }
-
-        // Touches last one frame.
-        internal static void EndFrame() { s_Touches = new Touch[0]; }
+        public static Touch GetTouch(int index) { throw new UnityException("No touch " + index + ": there are no touches."); }
     }
 }
