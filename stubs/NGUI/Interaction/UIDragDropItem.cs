@@ -20,7 +20,6 @@ public class UIDragDropItem : MonoBehaviour
     [System.NonSerialized] protected Transform mParent;
     [System.NonSerialized] protected Collider mCollider;
     [System.NonSerialized] protected UIButton mButton;
-    [System.NonSerialized] protected UIRoot mRoot;
     [System.NonSerialized] protected UIGrid mGrid;
     [System.NonSerialized] protected UITable mTable;
     [System.NonSerialized] protected float mDragStartTime = 0f;
@@ -132,7 +131,6 @@ public class UIDragDropItem : MonoBehaviour
         else if (mCollider != null) mCollider.enabled = false;
 
         mParent = mTrans.parent;
-        mRoot = NGUITools.FindInParents<UIRoot>(mParent != null ? mParent.gameObject : gameObject);
         mGrid = mParent != null ? NGUITools.FindInParents<UIGrid>(mParent.gameObject) : null;
         mTable = mParent != null ? NGUITools.FindInParents<UITable>(mParent.gameObject) : null;
 

@@ -23,7 +23,6 @@ public class UIScrollView : MonoBehaviour
     public OnDragNotification onDragFinished;
 
     [System.NonSerialized] protected Vector3 mMomentum = Vector3.zero;
-    [System.NonSerialized] protected bool mPressed = false;
     [System.NonSerialized] protected bool mDragStarted = false;
 
     public static System.Collections.Generic.List<UIScrollView> list = new System.Collections.Generic.List<UIScrollView>();
@@ -269,7 +268,6 @@ public class UIScrollView : MonoBehaviour
         if (!enabled || !NGUITools.GetActive(gameObject)) return;
         if (pressed)
         {
-            mPressed = true;
             mDragStarted = false;
             mMomentum = Vector3.zero;
             DisableSpring();
@@ -277,7 +275,6 @@ public class UIScrollView : MonoBehaviour
         else
         {
             bool wasDragging = mDragStarted;
-            mPressed = false;
             mDragStarted = false;
             if (restrictWithinPanel && dragEffect == DragEffect.MomentumAndSpring) RestrictWithinBounds(false, canMoveHorizontally, canMoveVertically);
             if (wasDragging && onDragFinished != null) onDragFinished();

@@ -16,7 +16,6 @@ public class UICamera : MonoBehaviour
         public GameObject current;
         public GameObject pressed;
         public GameObject dragged;
-        public float pressTime = 0f;
         public float clickTime = 0f;
         public bool pressStarted = false;
     }
@@ -132,7 +131,6 @@ public class UICamera : MonoBehaviour
         touch.lastPos = pos;
         touch.current = go;
         touch.last = go;
-        touch.pressTime = Time.time;
         touch.pressedCam = uiCam != null ? uiCam.GetComponent<Camera>() : null;
 
         current = uiCam;

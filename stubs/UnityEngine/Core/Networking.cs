@@ -13,11 +13,9 @@ namespace UnityEngine
     public class WWW : CustomYieldInstruction, IDisposable
     {
         readonly Http.Exchange m_Exchange;
-        readonly string m_Url;
 
         public WWW(string url, byte[] postData, Dictionary<string, string> headers)
         {
-            m_Url = url;
             var h = headers ?? new Dictionary<string, string>();
             if (postData != null && !h.Keys.Any(k => string.Equals(k, "Content-Type", StringComparison.OrdinalIgnoreCase)))
                 h["Content-Type"] = "application/x-www-form-urlencoded";

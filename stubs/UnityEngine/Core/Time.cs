@@ -5,7 +5,7 @@ namespace UnityEngine
 {
     public static class Time
     {
-        static float s_Time, s_DeltaTime, s_UnscaledTime, s_UnscaledDeltaTime, s_SmoothDeltaTime;
+        static float s_Time, s_DeltaTime, s_SmoothDeltaTime;
         static float s_FixedTime, s_TimeScale = 1f, s_FixedDeltaTime = 0.02f;
         static bool s_InFixedStep;
         static int s_FrameCount;
@@ -31,8 +31,6 @@ namespace UnityEngine
         {
             if (dt < 0f) dt = 0f;
             s_FrameCount++;
-            s_UnscaledDeltaTime = dt;
-            s_UnscaledTime += dt;
             s_DeltaTime = dt * s_TimeScale;
             s_Time += s_DeltaTime;
             s_SmoothDeltaTime = s_FrameCount == 1 ? s_DeltaTime : s_SmoothDeltaTime * 0.8f + s_DeltaTime * 0.2f;
