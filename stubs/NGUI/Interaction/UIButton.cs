@@ -193,7 +193,7 @@ public class UIButton : UIButtonColor
     }
 }
 
-/// <summary>Scales a target while hovered or pressed (only the settings are kept; nothing animates on screen).</summary>
+/// <summary>Scales a target while hovered or pressed in NGUI; here nothing scales, and the component holds no settings.</summary>
 public class UIButtonScale : MonoBehaviour
 {
 }

@@ -1,11 +1,11 @@
-// Stands in for Gamelogic Grids2 cells and grid components: TileCell, SpriteCell, IColorableCell, GridBehaviour, and a TileGridBuilder that builds a grid of cells and hands it to the GridBehaviours beside it.
+// Stands in for Gamelogic Grids2 cells and grid components: TileCell, SpriteCell, IColorableCell and GridBehaviour.
 using System.Collections.Generic;
 using Gamelogic.Grids2.Graph;
 using UnityEngine;
 
 namespace Gamelogic.Grids2
 {
-    /// <summary>A cell with a colour.</summary>
+    /// <summary>A cell with a colour (a marker here: nothing reads the colour through it).</summary>
     public interface IColorableCell
     {
     }
@@ -27,7 +27,7 @@ namespace Gamelogic.Grids2
 
     /// <summary>
     /// A component that works on the grid built for its object: Grid holds the cells, GridMap
-    /// converts between grid points and positions; InitGrid is called once both are set.
+    /// converts between grid points and positions. Nothing here builds a grid, so both stay unset.
     /// </summary>
     public class GridBehaviour<TPoint, TCell> : MonoBehaviour
     {

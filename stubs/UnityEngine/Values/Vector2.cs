@@ -7,7 +7,8 @@ namespace UnityEngine
     [Serializable]
     public struct Vector2 : IEquatable<Vector2>
     {
-        public const float kEpsilon = 1E-05f;
+        // Vectors nearer each other than this are equal (==).
+        const float Tiny = 1E-05f;
 
         public float x;
         public float y;
@@ -24,7 +25,7 @@ namespace UnityEngine
         public static bool operator ==(Vector2 lhs, Vector2 rhs)
         {
             float dx = lhs.x - rhs.x, dy = lhs.y - rhs.y;
-            return dx * dx + dy * dy < kEpsilon * kEpsilon;
+            return dx * dx + dy * dy < Tiny * Tiny;
         }
         public static bool operator !=(Vector2 lhs, Vector2 rhs) { return !(lhs == rhs); }
 

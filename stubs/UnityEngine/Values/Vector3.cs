@@ -7,8 +7,8 @@ namespace UnityEngine
     [Serializable]
     public struct Vector3 : IEquatable<Vector3>
     {
-        public const float kEpsilon = 1E-05f;
-        public const float kEpsilonNormalSqrt = 1E-15f;
+        // A length below this counts as none, and vectors nearer each other than this are equal (==).
+        const float Tiny = 1E-05f;
 
         public float x;
         public float y;
@@ -26,7 +26,7 @@ namespace UnityEngine
                     case 0: return x;
                     case 1: return y;
                     case 2: return z;
-                    default: throw new IndexOutOfRangeException("Invalid Vector3 index!");
+                    default: throw new IndexOutOfRangeException("A Vector3 has x, y and z (0 to 2), not " + index + ".");
                 }
             }
             set
@@ -36,7 +36,7 @@ namespace UnityEngine
                     case 0: x = value; break;
                     case 1: y = value; break;
                     case 2: z = value; break;
-                    default: throw new IndexOutOfRangeException("Invalid Vector3 index!");
+                    default: throw new IndexOutOfRangeException("A Vector3 has x, y and z (0 to 2), not " + index + ".");
                 }
             }
         }
@@ -55,7 +55,7 @@ namespace UnityEngine
         public static Vector3 Normalize(Vector3 value)
         {
             float mag = value.magnitude;
-            if (mag > kEpsilon) return value / mag;
+            if (mag > Tiny) return value / mag;
             return zero;
         }
         public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
@@ -79,7 +79,7 @@ namespace UnityEngine
         {
             // Interpolates the direction along the great circle and the length linearly.
             float magA = a.magnitude, magB = b.magnitude;
-            if (magA < kEpsilon || magB < kEpsilon) return LerpUnclamped(a, b, t);
+            if (magA < Tiny || magB < Tiny) return LerpUnclamped(a, b, t);
             Vector3 dirA = a / magA, dirB = b / magB;
             float dot = Mathf.Clamp(Dot(dirA, dirB), -1f, 1f);
             float theta = (float)Math.Acos(dot);
@@ -107,7 +107,7 @@ namespace UnityEngine
         public static float Angle(Vector3 from, Vector3 to)
         {
             float denominator = (float)Math.Sqrt(from.sqrMagnitude * to.sqrMagnitude);
-            if (denominator < kEpsilonNormalSqrt) return 0f;
+            if (denominator < 1E-15f) return 0f; // a zero vector: no direction to measure from
             float dot = Mathf.Clamp(Dot(from, to) / denominator, -1f, 1f);
             return (float)Math.Acos(dot) * Mathf.Rad2Deg;
         }
@@ -126,7 +126,7 @@ namespace UnityEngine
         public static bool operator ==(Vector3 lhs, Vector3 rhs)
         {
             float dx = lhs.x - rhs.x, dy = lhs.y - rhs.y, dz = lhs.z - rhs.z;
-            return dx * dx + dy * dy + dz * dz < kEpsilon * kEpsilon;
+            return dx * dx + dy * dy + dz * dz < Tiny * Tiny;
         }
         public static bool operator !=(Vector3 lhs, Vector3 rhs) { return !(lhs == rhs); }
 
