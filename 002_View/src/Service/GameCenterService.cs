@@ -1,3 +1,5 @@
+// Stand-in for the game's GameCenterService, which the first commit lacks (LoginVM and PanelAccountVM call it):
+// a Game Center sign-in stand-in that is never signed in.
 using System;
 using UnityEngine;
 

@@ -1,3 +1,5 @@
+// Stand-in for the game's GooglePlayService, which the first commit lacks (LoginVM and PanelAccountVM call it):
+// a Google Play Games sign-in stand-in that is never signed in.
 using System;
 using UnityEngine;
 
