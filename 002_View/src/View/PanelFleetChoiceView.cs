@@ -60,7 +60,7 @@ namespace View {
 
 			if (viewModel.tab != PanelFleetChoiceVM.FleetChoiceTab.Troops) {
 				// Simulates a click so the BCs tab is loaded through the same path as a player
-				// tap, unless the panel opened on the tactics tab.
+				// tap, unless the panel opened on the troops tab.
 				btnBCs.SendMessage("OnClick");
 			}
 

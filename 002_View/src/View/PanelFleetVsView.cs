@@ -81,7 +81,7 @@ namespace View
 
         private void UpdateUI()
         {
-            // Details, back and battle are shown only in Story and Testing modes and hidden in
+            // Details, back and battle are shown only in Normal and Testing modes and hidden in
             // every other mode.
             objDetails.SetActive(viewModel.mode == PanelFleetVsVM.Mode.Normal ||
                                  viewModel.mode == PanelFleetVsVM.Mode.Testing);

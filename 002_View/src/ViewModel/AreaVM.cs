@@ -765,7 +765,7 @@ namespace ViewModel
 
 		private bool SetHighlightUpgradeOfBuilding(UsrQuest usrQuest)
 		{
-			// This returns true only for an unfinished ConstructUpgradeThing quest that targets
+			// This returns true only for an unfinished building quest (QuestType.Building) that targets
 			// the config of this building's type. With no building, the type None is compared.
 			if (usrQuest.questType == QuestType.Building && usrQuest.progress < 1f)
 			{

@@ -325,8 +325,8 @@ namespace ViewModel
             // Compared against the device's local clock.
             expired = System.DateTime.Now > usrMail.expiredTime;
 
-            // Manual mails keep read state in the account's readMailIds list; other mails carry it
-            // in their own status.
+            // System game mails and alliance messages keep read state in the account's readMailIds
+            // list; other mails carry it in their own status.
             if (usrMail.mailType == MailType.SystemGameMail || usrMail.mailType == MailType.AllianceMessage)
                 unread = !acc.readMailIds.Contains(usrMail.id);
             else
