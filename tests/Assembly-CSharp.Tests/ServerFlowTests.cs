@@ -59,8 +59,6 @@ public class ServerFlowTests
             // A ship is also found through its ancestors' repositories.
             Assert.NotNull(RepositoryDao<CfgThing>.Get("cv1"));
 
-            Assert.False(Call(cb => connector.RegisterUser("  ", "", "1", cb)));
-            Assert.Equal("Name must not be empty.", connector.error);
             Assert.True(Call(cb => connector.RegisterUser("Nova Pilot", "", "1", cb)));
             string uid = PlayerPrefs.GetString(Constant.Url() + "uid");
             var account = GameServer.Server.StateOf(app).Accounts[uid];

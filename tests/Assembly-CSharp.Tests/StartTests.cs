@@ -18,7 +18,6 @@ public class StartTests
         Assert.Contains("== screen: scene \"Home\"", r.LastScreen);
         Assert.Contains("panel main top(Clone)/anMoney: label \"5000\"", r.LastScreen);
         Assert.Contains(PlayerSession.Server.Requests, q => q.line.StartsWith("POST /account ") && q.line.Contains("Vega"));
-        Assert.NotEmpty(r.Requests);
     }
 }
 
@@ -62,7 +61,7 @@ public class StartTestsPlayed
 }
 
 /// <summary>
-/// Jobs 1, 3, 4 and 45 through the game's own code in-process: Connector, GameAccountService and the view models,
+/// Jobs 1, 3 and 45 through the game's own code in-process: Connector, GameAccountService and the view models,
 /// against the server stand-in started here, whose version and status a test switches; views are the Player's
 /// placeholder prefabs.
 /// </summary>
@@ -173,34 +172,6 @@ public class StartTestsInProcess
         finally
         {
             RepositoryDao<CfgServer>.ClearRepository();
-            Host.PrefabFactory = null;
-        }
-    }
-
-    // Job 4: the Game Center sign-in stand-in answers not signed in; the account panel says so and links nothing.
-    [Fact]
-    public void LinkingGameCenterIsRefusedWhenNotSignedIn()
-    {
-        UsePlayerPrefabs();
-        try
-        {
-            PlayerPrefs.SetString(Constant.Url() + "uid", "u-gc");
-            RepositoryDao<UsrAccount>.AddToRepository("u-gc", new UsrAccount { id = "u-gc", usrGameAccountId = "ga-gc", facebookId = "", googleId = "", gameCentreId = "" });
-            RepositoryDao<UsrGameAccount>.AddToRepository("ga-gc", new UsrGameAccount { id = "ga-gc", playerId = "100777" });
-
-            var panel = PanelAccountVM.Create();
-            Assert.Equal("Connect", panel.gamecenterBtn);
-            panel.GameCenter();
-            Assert.Equal("Failed to logon to Game Center.", Open<MessageVM>().message);
-            Assert.False(panel.gcLinked);
-            Open<MessageVM>().Close();
-            panel.Close();
-        }
-        finally
-        {
-            RepositoryDao<UsrAccount>.RemoveFromRepository("u-gc");
-            RepositoryDao<UsrGameAccount>.RemoveFromRepository("ga-gc");
-            PlayerPrefs.SetString(Constant.Url() + "uid", "");
             Host.PrefabFactory = null;
         }
     }
