@@ -1,7 +1,6 @@
 // Stand-in for NGUI's EventDelegate: a callback kept in a List<EventDelegate> and run by Execute.
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 
 public class EventDelegate

@@ -1,6 +1,4 @@
 // Stands in for Gamelogic Grids2 cells and grid components: TileCell, SpriteCell, IColorableCell and GridBehaviour.
-using System.Collections.Generic;
-using Gamelogic.Grids2.Graph;
 using UnityEngine;
 
 namespace Gamelogic.Grids2

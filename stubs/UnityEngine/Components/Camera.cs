@@ -1,7 +1,5 @@
 // Stand-in for UnityEngine.Camera: kept settings and a plain orthographic mapping between world, viewport
 // and screen space (the same both ways, also for a perspective camera); nothing is rendered.
-using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {

@@ -1,5 +1,4 @@
 // Stand-in for UnityEngine.Mesh, MeshFilter and CombineInstance: vertex data kept in memory; nothing is drawn.
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine

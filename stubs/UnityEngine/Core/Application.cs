@@ -1,5 +1,4 @@
-// Stand-in for UnityEngine.Application: data folders set by the host, Quit and scene loading.
-using System;
+// Stand-in for UnityEngine.Application: the data folders (persistentDataPath set by the host) and Quit.
 using System.IO;
 
 namespace UnityEngine
@@ -19,7 +18,7 @@ namespace UnityEngine
             }
         }
 
-        // Unity's Assets folder: by default the folder holding the Resources root.
+        // Unity's Assets folder: the folder holding the Resources root.
         public static string dataPath
         {
             get

@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine.Component and UnityEngine.Behaviour.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {

@@ -1,6 +1,5 @@
 // Stand-in for Unity's message dispatch: finds script methods by name through reflection (cached per type).
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 

@@ -1,6 +1,4 @@
-// Stand-in for UnityEngine.Random: a seedable pseudo-random source.
-using System;
-
+// Stand-in for UnityEngine.Random: a pseudo-random source.
 namespace UnityEngine
 {
     public static class Random
