@@ -58,7 +58,7 @@ namespace Facebook.Unity
 
         public static void API(string query, HttpMethod method, FacebookDelegate<IResult> callback, IDictionary<string, string> formData)
         {
-            Answer(callback, new Result("not signed in", "{\"error\":{\"message\":\"not signed in\"}}", false));
+            Answer(callback, new Result("not signed in", "{\"error\":{\"message\":\"not signed in\"}}"));
         }
 
         public static void AppRequest(
@@ -99,23 +99,20 @@ namespace Facebook.Unity
 
         class Result : IResult
         {
-            public Result(string error, string rawResult, bool cancelled)
+            public Result(string error, string rawResult)
             {
                 Error = error;
                 RawResult = rawResult;
-                Cancelled = cancelled;
             }
 
             public string Error { get; private set; }
 
             public string RawResult { get; private set; }
-
-            public bool Cancelled { get; private set; }
         }
 
         static class NotSignedIn
         {
-            public static readonly IResult Instance = new Result(null, "{\"cancelled\":true}", true);
+            public static readonly IResult Instance = new Result(null, "{\"cancelled\":true}");
         }
     }
 }
