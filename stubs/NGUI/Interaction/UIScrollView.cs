@@ -6,43 +6,28 @@ public class UIScrollView : MonoBehaviour
 {
     public enum Movement { Horizontal, Vertical, Unrestricted, Custom }
     public enum DragEffect { None, Momentum, MomentumAndSpring }
-    public enum ShowCondition { Always, OnlyIfNeeded, WhenDragging }
 
     public delegate void OnDragNotification();
 
     public Movement movement = Movement.Horizontal;
     public DragEffect dragEffect = DragEffect.MomentumAndSpring;
     public bool restrictWithinPanel = true;
-    public bool constrainOnDrag = false;
 
     /// <summary>No dragging when the content fits inside the view.</summary>
     public bool disableDragIfFits = false;
-    public bool smoothDragStart = true;
-    public bool iOSDragEmulation = true;
-    public float scrollWheelFactor = 0.25f;
-    public float momentumAmount = 35f;
-    public float dampenStrength = 9f;
 
     public UIProgressBar horizontalScrollBar;
     public UIProgressBar verticalScrollBar;
-    public ShowCondition showScrollBars = ShowCondition.OnlyIfNeeded;
     public Vector2 customMovement = new Vector2(1f, 0f);
-    public UIWidget.Pivot contentPivot = UIWidget.Pivot.TopLeft;
 
-    public OnDragNotification onDragStarted;
     public OnDragNotification onDragFinished;
-    public OnDragNotification onMomentumMove;
-    public OnDragNotification onStoppedMoving;
 
     [System.NonSerialized] protected Vector3 mMomentum = Vector3.zero;
-    [System.NonSerialized] protected bool mPressed = false;
     [System.NonSerialized] protected bool mDragStarted = false;
 
     public static System.Collections.Generic.List<UIScrollView> list = new System.Collections.Generic.List<UIScrollView>();
 
     public UIPanel panel { get { return GetComponent<UIPanel>(); } }
-
-    public bool isDragging { get { return mPressed && mDragStarted; } }
 
     public Vector3 currentMomentum
     {
@@ -94,15 +79,6 @@ public class UIScrollView : MonoBehaviour
             float size = bounds.size.y;
             if (p.clipping == UIDrawCall.Clipping.SoftClip) size += p.clipSoftness.y * 2f;
             return Mathf.RoundToInt(size - p.height) > 0;
-        }
-    }
-
-    protected virtual bool shouldMove
-    {
-        get
-        {
-            if (!disableDragIfFits) return true;
-            return (canMoveHorizontally && shouldMoveHorizontally) || (canMoveVertically && shouldMoveVertically);
         }
     }
 
@@ -271,16 +247,6 @@ public class UIScrollView : MonoBehaviour
         if (updateScrollbars) UpdateScrollbars(false);
     }
 
-    /// <summary>Puts the content back at its start.</summary>
-    [ContextMenu("Reset Clipping Position")]
-    public void ResetPosition()
-    {
-        if (!NGUITools.GetActive(this)) return;
-        Vector2 pv = NGUIMath.GetPivotOffset(contentPivot);
-        SetDragAmount(pv.x, 1f - pv.y, false);
-        SetDragAmount(pv.x, 1f - pv.y, true);
-    }
-
     /// <summary>Moves the content by relative (the clip offset moves the opposite way).</summary>
     public virtual void MoveRelative(Vector3 relative)
     {
@@ -296,20 +262,12 @@ public class UIScrollView : MonoBehaviour
         UpdateScrollbars(false);
     }
 
-    public void MoveAbsolute(Vector3 absolute)
-    {
-        Vector3 a = transform.InverseTransformPoint(absolute);
-        Vector3 b = transform.InverseTransformPoint(Vector3.zero);
-        MoveRelative(a - b);
-    }
-
     /// <summary>Press or release of a drag on the content.</summary>
     public void Press(bool pressed)
     {
         if (!enabled || !NGUITools.GetActive(gameObject)) return;
         if (pressed)
         {
-            mPressed = true;
             mDragStarted = false;
             mMomentum = Vector3.zero;
             DisableSpring();
@@ -317,41 +275,10 @@ public class UIScrollView : MonoBehaviour
         else
         {
             bool wasDragging = mDragStarted;
-            mPressed = false;
             mDragStarted = false;
             if (restrictWithinPanel && dragEffect == DragEffect.MomentumAndSpring) RestrictWithinBounds(false, canMoveHorizontally, canMoveVertically);
             if (wasDragging && onDragFinished != null) onDragFinished();
         }
-    }
-
-    /// <summary>Drags the content by a screen-space delta.</summary>
-    public void Drag(Vector2 delta)
-    {
-        if (!enabled || !mPressed || !shouldMove) return;
-        if (!mDragStarted)
-        {
-            mDragStarted = true;
-            if (onDragStarted != null) onDragStarted();
-        }
-        Vector3 offset = new Vector3(delta.x, delta.y, 0f) * UIRoot.GetPixelSizeAdjustment(gameObject);
-        if (movement == Movement.Horizontal) offset.y = 0f;
-        else if (movement == Movement.Vertical) offset.x = 0f;
-        else if (movement == Movement.Custom)
-        {
-            offset.x *= customMovement.x;
-            offset.y *= customMovement.y;
-        }
-        MoveRelative(offset);
-        mMomentum = offset;
-    }
-
-    public void Scroll(float delta)
-    {
-        if (!enabled || !NGUITools.GetActive(gameObject) || scrollWheelFactor == 0f) return;
-        DisableSpring();
-        Vector3 offset = canMoveVertically ? new Vector3(0f, -delta * scrollWheelFactor * 100f, 0f) : new Vector3(delta * scrollWheelFactor * 100f, 0f, 0f);
-        MoveRelative(offset);
-        if (restrictWithinPanel) RestrictWithinBounds(true);
     }
 }
 
@@ -368,16 +295,6 @@ public class UIDragScrollView : MonoBehaviour
     protected virtual void OnPress(bool pressed)
     {
         if (scrollView != null && enabled && NGUITools.GetActive(gameObject)) scrollView.Press(pressed);
-    }
-
-    protected virtual void OnDrag(Vector2 delta)
-    {
-        if (scrollView != null && NGUITools.GetActive(this)) scrollView.Drag(delta);
-    }
-
-    protected virtual void OnScroll(float delta)
-    {
-        if (scrollView != null && NGUITools.GetActive(this)) scrollView.Scroll(delta);
     }
 }
 

@@ -1,7 +1,6 @@
 // Stand-in for NGUI's EventDelegate: a callback kept in a List<EventDelegate> and run by Execute.
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 
 public class EventDelegate
@@ -17,10 +16,6 @@ public class EventDelegate
 
     public EventDelegate() { }
     public EventDelegate(Callback call) { Set(call); }
-    public EventDelegate(MonoBehaviour target, string methodName) { Set(target, methodName); }
-
-    public MonoBehaviour target { get { return mTarget; } }
-    public string methodName { get { return mMethodName; } }
 
     /// <summary>False once the callback is gone or its target object was destroyed.</summary>
     public bool isValid
@@ -33,34 +28,11 @@ public class EventDelegate
         }
     }
 
-    /// <summary>Valid, and its target behaviour (if any) is enabled.</summary>
-    public bool isEnabled
-    {
-        get
-        {
-            if (!isValid) return false;
-            var mb = mCallback.Target as MonoBehaviour;
-            return (object)mb == null || mb.enabled;
-        }
-    }
-
     public void Set(Callback call)
     {
         mCallback = call;
         mTarget = call != null ? call.Target as MonoBehaviour : null;
         mMethodName = call != null ? call.Method.Name : null;
-    }
-
-    public void Set(MonoBehaviour target, string methodName)
-    {
-        mTarget = target;
-        mMethodName = methodName;
-        mCallback = null;
-        if ((object)target == null || string.IsNullOrEmpty(methodName)) return;
-        var mi = target.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic,
-            null, Type.EmptyTypes, null);
-        if (mi != null && mi.ReturnType == typeof(void))
-            mCallback = (Callback)Delegate.CreateDelegate(typeof(Callback), target, mi);
     }
 
     /// <summary>Runs the callback; false when there was nothing valid to run.</summary>
@@ -69,13 +41,6 @@ public class EventDelegate
         if (!isValid) return false;
         mCallback();
         return true;
-    }
-
-    public void Clear()
-    {
-        mCallback = null;
-        mTarget = null;
-        mMethodName = null;
     }
 
     public override bool Equals(object obj)
@@ -140,23 +105,6 @@ public class EventDelegate
         return false;
     }
 
-    /// <summary>Replaces the list's contents with the one callback.</summary>
-    public static EventDelegate Set(List<EventDelegate> list, Callback callback)
-    {
-        if (list == null) return null;
-        var del = new EventDelegate(callback);
-        list.Clear();
-        list.Add(del);
-        return del;
-    }
-
-    public static void Set(List<EventDelegate> list, EventDelegate del)
-    {
-        if (list == null) return;
-        list.Clear();
-        list.Add(del);
-    }
-
     public static EventDelegate Add(List<EventDelegate> list, Callback callback) { return Add(list, callback, false); }
 
     /// <summary>Adds the callback unless the list already holds it; returns the list's entry for it.</summary>
@@ -170,8 +118,6 @@ public class EventDelegate
         list.Add(del);
         return del;
     }
-
-    public static void Add(List<EventDelegate> list, EventDelegate ev) { Add(list, ev, ev.oneShot); }
 
     public static void Add(List<EventDelegate> list, EventDelegate ev, bool oneShot)
     {
@@ -193,21 +139,6 @@ public class EventDelegate
         {
             var del = list[i];
             if (del != null && del.Equals(callback))
-            {
-                list.RemoveAt(i);
-                return true;
-            }
-        }
-        return false;
-    }
-
-    public static bool Remove(List<EventDelegate> list, EventDelegate ev)
-    {
-        if (list == null) return false;
-        for (int i = 0; i < list.Count; ++i)
-        {
-            var del = list[i];
-            if (del != null && del.Equals(ev))
             {
                 list.RemoveAt(i);
                 return true;

@@ -6,31 +6,18 @@ using UnityEngine;
 [RequireComponent(typeof(Camera))]
 public class UICamera : MonoBehaviour
 {
-    public enum ClickNotification { None, Always, BasedOnDelta }
-    public enum EventType { World_3D, UI_3D, World_2D, UI_2D }
-
     /// <summary>State of one mouse button or finger.</summary>
     public class MouseOrTouch
     {
         public Vector2 pos;
         public Vector2 lastPos;
-        public Vector2 delta;
-        public Vector2 totalDelta;
         public Camera pressedCam;
         public GameObject last;
         public GameObject current;
         public GameObject pressed;
         public GameObject dragged;
-        public float pressTime = 0f;
         public float clickTime = 0f;
-        public ClickNotification clickNotification = ClickNotification.Always;
-        public bool touchBegan = true;
         public bool pressStarted = false;
-        public bool dragStarted = false;
-        public int ignoreDelta = 0;
-
-        public float deltaTime { get { return Time.time - pressTime; } }
-        public bool isOverUI { get { return current != null && NGUITools.FindInParents<UIRoot>(current) != null; } }
     }
 
     public delegate void VoidDelegate(GameObject go);
@@ -55,21 +42,12 @@ public class UICamera : MonoBehaviour
     public static UICamera current = null;
     public static Camera currentCamera = null;
     public static GameObject hoveredObject;
-    public static bool isDragging = false;
 
     /// <summary>Receives a copy of every UI message sent through Notify.</summary>
     public static GameObject genericEventHandler;
 
     public static VoidDelegate onClick;
     public static BoolDelegate onPress;
-    public static BoolDelegate onSelect;
-
-    public EventType eventType = EventType.UI_3D;
-    public LayerMask eventReceiverMask = -1;
-    public bool useMouse = true;
-    public bool useTouch = true;
-    public float mouseDragThreshold = 4f;
-    public float touchDragThreshold = 40f;
 
     static GameObject mSelected;
 
@@ -87,10 +65,6 @@ public class UICamera : MonoBehaviour
             if (value != null) Notify(value, "OnSelect", true);
         }
     }
-
-    public static int touchCount { get { return activeTouches.Count; } }
-
-    public Camera cachedCamera { get { return GetComponent<Camera>(); } }
 
     /// <summary>The UICamera drawing the given layer, or null.</summary>
     public static UICamera FindCameraForLayer(int layer)
@@ -140,16 +114,11 @@ public class UICamera : MonoBehaviour
     }
 
     /// <summary>
-    /// A tap on go, as a touch on its collider would be: go becomes the hovered and selected
-    /// object, then receives OnPress(true), OnPress(false) and OnClick (each sent to all its
-    /// components). UICamera.currentTouch, currentTouchID, lastHit and lastTouchPosition are set
-    /// while the messages run. Returns false (and sends nothing) when go is missing or inactive.
-    /// </summary>
-    public static bool Click(GameObject go) { return Click(go, go); }
-
-    /// <summary>
     /// A tap at the place of the object at that reaches go's collider (a map cell's sprite in front of the map's
-    /// collider): as Click(go), the touch and lastHit being where at is.
+    /// collider; at is go itself for a plain tap): go becomes the hovered and selected object, then receives
+    /// OnPress(true), OnPress(false) and OnClick (each sent to all its components). UICamera.currentTouch,
+    /// currentTouchID, lastHit and lastTouchPosition are set, where at is, while the messages run. Returns false
+    /// (and sends nothing) when go is missing or inactive.
     /// </summary>
     public static bool Click(GameObject go, GameObject at)
     {
@@ -162,7 +131,6 @@ public class UICamera : MonoBehaviour
         touch.lastPos = pos;
         touch.current = go;
         touch.last = go;
-        touch.pressTime = Time.time;
         touch.pressedCam = uiCam != null ? uiCam.GetComponent<Camera>() : null;
 
         current = uiCam;

@@ -15,8 +15,6 @@ public class UIRoot : MonoBehaviour
     public int maximumHeight = 1536;
     public bool fitWidth = false;
     public bool fitHeight = true;
-    public bool adjustByDPI = false;
-    public bool shrinkPortraitUI = false;
 
     /// <summary>Height of the UI in virtual pixels.</summary>
     public int activeHeight
@@ -34,22 +32,6 @@ public class UIRoot : MonoBehaviour
                 return Mathf.RoundToInt(manualWidth * (float)Screen.height / Screen.width);
             return manualHeight;
         }
-    }
-
-    /// <summary>Virtual pixels per screen pixel.</summary>
-    public float pixelSizeAdjustment
-    {
-        get
-        {
-            int h = Screen.height;
-            return h > 0 ? (float)activeHeight / h : 1f;
-        }
-    }
-
-    public static float GetPixelSizeAdjustment(GameObject go)
-    {
-        UIRoot rt = NGUITools.FindInParents<UIRoot>(go);
-        return rt != null ? rt.pixelSizeAdjustment : 1f;
     }
 
     protected virtual void Awake() { }
@@ -71,17 +53,5 @@ public class UIRoot : MonoBehaviour
         Vector3 ls = transform.localScale;
         if (Mathf.Abs(ls.x - size) > float.Epsilon || Mathf.Abs(ls.y - size) > float.Epsilon || Mathf.Abs(ls.z - size) > float.Epsilon)
             transform.localScale = new Vector3(size, size, size);
-    }
-
-    public static void Broadcast(string funcName)
-    {
-        foreach (var rt in list.ToArray())
-            if (rt != null) rt.BroadcastMessage(funcName, SendMessageOptions.DontRequireReceiver);
-    }
-
-    public static void Broadcast(string funcName, object param)
-    {
-        foreach (var rt in list.ToArray())
-            if (rt != null) rt.BroadcastMessage(funcName, param, SendMessageOptions.DontRequireReceiver);
     }
 }

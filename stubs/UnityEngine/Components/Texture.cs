@@ -12,17 +12,11 @@ namespace UnityEngine
 
         public virtual int width { get { return m_Width; } set { m_Width = value; } }
         public virtual int height { get { return m_Height; } set { m_Height = value; } }
-        public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
-        public TextureWrapMode wrapMode { get; set; } = TextureWrapMode.Repeat;
-        public int anisoLevel { get; set; } = 1;
-        public Vector2 texelSize { get { return new Vector2(width > 0 ? 1f / width : 0f, height > 0 ? 1f / height : 0f); } }
     }
 
     public sealed class Texture2D : Texture
     {
         private Color[] m_Pixels;
-
-        public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
 
         public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain)
         {
@@ -37,67 +31,6 @@ namespace UnityEngine
         public TextureFormat format { get; private set; }
         public int mipmapCount { get; private set; }
 
-        public static Texture2D whiteTexture
-        {
-            get
-            {
-                Texture2D t = new Texture2D(4, 4, TextureFormat.RGBA32, false);
-                for (int i = 0; i < t.m_Pixels.Length; i++) t.m_Pixels[i] = Color.white;
-                return t;
-            }
-        }
-
-        public static Texture2D blackTexture
-        {
-            get
-            {
-                Texture2D t = new Texture2D(4, 4, TextureFormat.RGBA32, false);
-                for (int i = 0; i < t.m_Pixels.Length; i++) t.m_Pixels[i] = Color.black;
-                return t;
-            }
-        }
-
-        private int Index(int x, int y)
-        {
-            // Coordinates outside the texture clamp or repeat as its wrap mode says.
-            if (wrapMode == TextureWrapMode.Repeat)
-            {
-                x = ((x % width) + width) % width;
-                y = ((y % height) + height) % height;
-            }
-            else
-            {
-                x = Mathf.Clamp(x, 0, width - 1);
-                y = Mathf.Clamp(y, 0, height - 1);
-            }
-            return y * width + x;
-        }
-
-        public Color GetPixel(int x, int y)
-        {
-            if (m_Pixels.Length == 0) return Color.clear;
-            return m_Pixels[Index(x, y)];
-        }
-
-        public void SetPixel(int x, int y, Color color)
-        {
-            if (x < 0 || y < 0 || x >= width || y >= height) return;
-            m_Pixels[y * width + x] = color;
-        }
-
-        public Color GetPixelBilinear(float u, float v)
-        {
-            if (m_Pixels.Length == 0) return Color.clear;
-            float fx = u * width - 0.5f, fy = v * height - 0.5f;
-            int x0 = (int)Math.Floor(fx), y0 = (int)Math.Floor(fy);
-            float tx = fx - x0, ty = fy - y0;
-            Color c00 = m_Pixels[Index(x0, y0)], c10 = m_Pixels[Index(x0 + 1, y0)];
-            Color c01 = m_Pixels[Index(x0, y0 + 1)], c11 = m_Pixels[Index(x0 + 1, y0 + 1)];
-            return Color.LerpUnclamped(Color.LerpUnclamped(c00, c10, tx), Color.LerpUnclamped(c01, c11, tx), ty);
-        }
-
-        public Color[] GetPixels() { return (Color[])m_Pixels.Clone(); }
-
         public Color[] GetPixels(int x, int y, int blockWidth, int blockHeight)
         {
             CheckBlock(x, y, blockWidth, blockHeight);
@@ -105,13 +38,6 @@ namespace UnityEngine
             for (int row = 0; row < blockHeight; row++)
                 Array.Copy(m_Pixels, (y + row) * width + x, result, row * blockWidth, blockWidth);
             return result;
-        }
-
-        public void SetPixels(Color[] colors)
-        {
-            if (colors == null) throw new ArgumentNullException("colors");
-            if (colors.Length < m_Pixels.Length) throw new ArgumentException("Array size must be at least width*height");
-            Array.Copy(colors, m_Pixels, m_Pixels.Length);
         }
 
         public void SetPixels(int x, int y, int blockWidth, int blockHeight, Color[] colors)
@@ -145,21 +71,11 @@ namespace UnityEngine
 
         // Uploading to the GPU is the engine's part; the pixels stay readable here.
         public void Apply() { }
-        public void Apply(bool updateMipmaps) { }
-        public void Apply(bool updateMipmaps, bool makeNoLongerReadable) { }
 
         // Compression keeps the pixels; only the format changes.
         public void Compress(bool highQuality)
         {
             format = format == TextureFormat.RGB24 || format == TextureFormat.RGB565 ? TextureFormat.DXT1 : TextureFormat.DXT5;
-        }
-
-        public bool Resize(int width, int height)
-        {
-            this.width = width;
-            this.height = height;
-            m_Pixels = new Color[Math.Max(0, width) * Math.Max(0, height)];
-            return true;
         }
     }
 
@@ -167,12 +83,9 @@ namespace UnityEngine
     {
         private Sprite() { }
 
-        public Texture2D texture { get; private set; }
         public Rect rect { get; private set; }
-        public Rect textureRect { get { return rect; } }
         public Vector2 pivot { get; private set; }
         public float pixelsPerUnit { get; private set; }
-        public Vector4 border { get; private set; }
 
         public Bounds bounds
         {
@@ -184,40 +97,5 @@ namespace UnityEngine
                 return new Bounds(center, size);
             }
         }
-
-        // pivot is given normalized (0..1 of the rect); Sprite.pivot gives it back in pixels.
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit, uint extrude, SpriteMeshType meshType, Vector4 border)
-        {
-            Sprite s = new Sprite();
-            s.texture = texture;
-            s.rect = rect;
-            s.pivot = new Vector2(pivot.x * rect.width, pivot.y * rect.height);
-            s.pixelsPerUnit = pixelsPerUnit;
-            s.border = border;
-            s.name = texture != null ? texture.name : "";
-            return s;
-        }
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit, uint extrude, SpriteMeshType meshType)
-        {
-            return Create(texture, rect, pivot, pixelsPerUnit, extrude, meshType, Vector4.zero);
-        }
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit, uint extrude)
-        {
-            return Create(texture, rect, pivot, pixelsPerUnit, extrude, SpriteMeshType.Tight, Vector4.zero);
-        }
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit)
-        {
-            return Create(texture, rect, pivot, pixelsPerUnit, 0, SpriteMeshType.Tight, Vector4.zero);
-        }
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
-        {
-            return Create(texture, rect, pivot, 100f, 0, SpriteMeshType.Tight, Vector4.zero);
-        }
-    }
-
-    public enum SpriteMeshType
-    {
-        FullRect = 0,
-        Tight = 1
     }
 }

@@ -1,5 +1,4 @@
-// Stand-in for UnityEngine.Application: data folders set by the host, Quit and scene loading.
-using System;
+// Stand-in for UnityEngine.Application: the data folders (persistentDataPath set by the host) and Quit.
 using System.IO;
 
 namespace UnityEngine
@@ -7,7 +6,6 @@ namespace UnityEngine
     public static class Application
     {
         internal static string s_PersistentDataPath;
-        internal static string s_DataPath;
 
         public static string persistentDataPath
         {
@@ -20,32 +18,20 @@ namespace UnityEngine
             }
         }
 
-        // Unity's Assets folder: by default the folder holding the Resources root.
+        // Unity's Assets folder: the folder holding the Resources root.
         public static string dataPath
         {
             get
             {
-                if (s_DataPath != null) return s_DataPath;
                 var root = Resources.Root;
                 return root == null ? Directory.GetCurrentDirectory() : Path.GetDirectoryName(root.TrimEnd('/', '\\'));
             }
         }
-
-        public static bool isPlaying { get { return true; } }
 
         public static void Quit()
         {
             Debug.Log("Application.Quit()");
             Internal.Host.QuitRequested = true;
         }
-
-        public static void OpenURL(string url)
-        {
-            Debug.Log("Application.OpenURL(" + url + ")");
-        }
-
-        public static void LoadLevel(string name) { Engine.LoadScene(name); }
-
-        public static string loadedLevelName { get { return Engine.ActiveSceneName; } }
     }
 }

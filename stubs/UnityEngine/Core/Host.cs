@@ -1,4 +1,5 @@
-// Hooks for the host program (the Player) that does the engine's part: frames, scenes, prefabs, folders, input.
+// Not a Unity type: the stand-in engine's entry for the host program (the Player) that does the engine's part:
+// it runs the frames, registers and loads the scenes, makes the prefabs and sets the folders.
 using System;
 using System.Collections.Generic;
 
@@ -17,7 +18,7 @@ namespace UnityEngine.Internal
         // HTTP requests sent and not answered yet.
         public static int PendingRequests { get { return Http.Pending; } }
 
-        // The builder SceneManager.LoadScene / Application.LoadLevel calls for that scene name.
+        // The builder SceneManager.LoadScene calls for that scene name.
         public static void RegisterScene(string sceneName, Action builder) { Engine.SceneBuilders[sceneName] = builder; }
 
         // Loads a scene: destroys the root objects not kept by DontDestroyOnLoad, then runs its builder
@@ -47,23 +48,6 @@ namespace UnityEngine.Internal
             get { return Application.persistentDataPath; }
             set { Application.s_PersistentDataPath = value; }
         }
-
-        public static string DataPath
-        {
-            get { return Application.dataPath; }
-            set { Application.s_DataPath = value; }
-        }
-
-        public static void SetScreenSize(int width, int height)
-        {
-            Screen.s_Width = width;
-            Screen.s_Height = height;
-        }
-
-        // Touches seen by Input during the next frame only.
-        public static void SetTouches(params Touch[] touches) { Input.s_Touches = touches ?? new Touch[0]; }
-
-        public static void SetMousePosition(Vector3 position) { Input.s_MousePosition = position; }
 
         // Set by Application.Quit.
         public static bool QuitRequested { get; set; }

@@ -1,6 +1,5 @@
 // Stand-in for Unity's message dispatch: finds script methods by name through reflection (cached per type).
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 
@@ -98,13 +97,6 @@ namespace UnityEngine
             if (m.ReturnType == typeof(void))
                 return (Action)Delegate.CreateDelegate(typeof(Action), mb, m);
             return () => m.Invoke(mb, null);
-        }
-
-        internal static IEnumerator CallForEnumerator(MonoBehaviour mb, string name, object value)
-        {
-            var m = Pick(Find(mb.GetType(), name), value);
-            if (m == null || !typeof(IEnumerator).IsAssignableFrom(m.ReturnType)) return null;
-            return Invoke(mb, m, value) as IEnumerator;
         }
 
         // Calls the named method on one component; true if it has such a method.

@@ -5,19 +5,15 @@ namespace UnityEngine
 {
     public static class Time
     {
-        static float s_Time, s_DeltaTime, s_UnscaledTime, s_UnscaledDeltaTime, s_SmoothDeltaTime;
+        static float s_Time, s_DeltaTime, s_SmoothDeltaTime;
         static float s_FixedTime, s_TimeScale = 1f, s_FixedDeltaTime = 0.02f;
         static bool s_InFixedStep;
         static int s_FrameCount;
 
         public static float time { get { return s_InFixedStep ? s_FixedTime : s_Time; } }
         public static float deltaTime { get { return s_InFixedStep ? s_FixedDeltaTime : s_DeltaTime; } }
-        public static float unscaledDeltaTime { get { return s_UnscaledDeltaTime; } }
-        public static float unscaledTime { get { return s_UnscaledTime; } }
         public static float smoothDeltaTime { get { return s_SmoothDeltaTime; } }
         public static float fixedDeltaTime { get { return s_FixedDeltaTime; } set { s_FixedDeltaTime = Math.Max(value, 0.0001f); } }
-        public static float fixedTime { get { return s_FixedTime; } }
-        public static float realtimeSinceStartup { get { return s_UnscaledTime; } }
         public static float timeSinceLevelLoad { get { return time - Engine.LevelLoadTime; } }
         public static int frameCount { get { return s_FrameCount; } }
 
@@ -35,8 +31,6 @@ namespace UnityEngine
         {
             if (dt < 0f) dt = 0f;
             s_FrameCount++;
-            s_UnscaledDeltaTime = dt;
-            s_UnscaledTime += dt;
             s_DeltaTime = dt * s_TimeScale;
             s_Time += s_DeltaTime;
             s_SmoothDeltaTime = s_FrameCount == 1 ? s_DeltaTime : s_SmoothDeltaTime * 0.8f + s_DeltaTime * 0.2f;
