@@ -14,7 +14,6 @@ namespace GameServer;
 /// </summary>
 public static class ProgressRoutes
 {
-    const string GameAccountType = State.GameAccountType;
     const string QuestType = "Model.Game.UsrQuest";
     const string RewardType = "Model.Game.UsrRewardBundle";
     const string MailType = "Model.Game.UsrMail";
@@ -60,7 +59,7 @@ public static class ProgressRoutes
             game[kv.Key] = kv.Value?.DeepClone();
             set[kv.Key] = kv.Value?.DeepClone();
         }
-        var list = new JsonArray { new JsonObject { ["action"] = "u", [GameAccountType] = set } };
+        var list = new JsonArray { new JsonObject { ["action"] = "u", [State.GameAccountType] = set } };
         foreach (var m in more)
             list.Add(m);
         return new JsonObject { ["instructions"] = list };
@@ -154,7 +153,7 @@ public static class ProgressRoutes
             changed["id"] = (string)Game(acc)["id"];
             if (answer["instructions"] is not JsonArray list)
                 answer["instructions"] = list = new JsonArray();
-            list.Insert(0, new JsonObject { ["action"] = "u", [GameAccountType] = changed });
+            list.Insert(0, new JsonObject { ["action"] = "u", [State.GameAccountType] = changed });
         }
         return answer;
     }
@@ -261,7 +260,7 @@ public static class ProgressRoutes
                 removed[kv.Key] = null;
             gone[listName] = removed;
             quests.Clear();
-            more.Add(new JsonObject { ["action"] = "d", [GameAccountType] = gone });
+            more.Add(new JsonObject { ["action"] = "d", [State.GameAccountType] = gone });
         }
         if (quests.Count > 0 && !byGem)
             return new JsonObject();
@@ -293,7 +292,7 @@ public static class ProgressRoutes
     }
 
     static JsonObject GameUpsert(JsonObject game, string listName, JsonObject entries) =>
-        new JsonObject { ["action"] = "u", [GameAccountType] = new JsonObject { ["id"] = (string)game["id"], [listName] = entries } };
+        new JsonObject { ["action"] = "u", [State.GameAccountType] = new JsonObject { ["id"] = (string)game["id"], [listName] = entries } };
 
     /// <summary>A finished quest leaves its list; its reward bundle goes to the account and is given as a UsrRewardBundle.</summary>
     static JsonObject Claim(State st, Account acc, string listName, string usrQuestId)
@@ -329,7 +328,7 @@ public static class ProgressRoutes
             ["equipmentList"] = new JsonArray(),
             ["modifierList"] = new JsonArray(),
         };
-        var gone = new JsonObject { ["action"] = "d", [GameAccountType] = new JsonObject { ["id"] = (string)game["id"], [listName] = new JsonObject { [usrQuestId] = null } } };
+        var gone = new JsonObject { ["action"] = "d", [State.GameAccountType] = new JsonObject { ["id"] = (string)game["id"], [listName] = new JsonObject { [usrQuestId] = null } } };
         return Change(game, fields, gone, new JsonObject { ["action"] = "u", [RewardType] = reward });
     }
 

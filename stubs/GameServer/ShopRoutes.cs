@@ -12,7 +12,6 @@ namespace GameServer;
 /// </summary>
 public static class ShopRoutes
 {
-    const string GameAccountType = State.GameAccountType;
     const string RewardBundleType = "Model.Game.UsrRewardBundle";
     static readonly Random s_Random = new Random();
 
@@ -103,7 +102,7 @@ public static class ShopRoutes
         var fields = new JsonObject();
         if (p.GetValueOrDefault("byGem", "1") == "0")
         {
-            if (DateTime.Parse((string)game["freeDrawLotAt"], null, System.Globalization.DateTimeStyles.AdjustToUniversal) > DateTime.UtcNow)
+            if (Time(game["freeDrawLotAt"]) > DateTime.UtcNow)
             {
                 return Error("The free draw is not ready yet.");
             }
@@ -211,7 +210,7 @@ public static class ShopRoutes
             game[kv.Key] = kv.Value?.DeepClone();
             set[kv.Key] = kv.Value?.DeepClone();
         }
-        var instructions = new JsonArray(new JsonObject { ["action"] = "u", [GameAccountType] = set });
+        var instructions = new JsonArray(new JsonObject { ["action"] = "u", [State.GameAccountType] = set });
         if (bundle != null) instructions.Add(new JsonObject { ["action"] = "u", [RewardBundleType] = bundle });
         return new JsonObject { ["instructions"] = instructions };
     }

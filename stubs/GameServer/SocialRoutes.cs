@@ -12,7 +12,6 @@ namespace GameServer;
 /// </summary>
 public static class SocialRoutes
 {
-    const string GameAccountType = State.GameAccountType;
     const string AllianceType = "Model.Multiplayer.UsrAlliance";
     const string AllianceRankType = "Model.Multiplayer.AllianceRank";
     const string InfoType = "Model.Multiplayer.UsrInfo";
@@ -37,7 +36,7 @@ public static class SocialRoutes
                 if (name == "") return Error("Name must not be empty.");
                 return Rename(st, acc, name, p.GetValueOrDefault("cfgConsumableId", ""), p.GetValueOrDefault("buyNuse", "0") == "1");
             case "account/icon":
-                return Change((GameAccountType, Game(acc), new JsonObject { ["icon"] = p.GetValueOrDefault("icon", "") }));
+                return Change((State.GameAccountType, Game(acc), new JsonObject { ["icon"] = p.GetValueOrDefault("icon", "") }));
             case "alliance": return Create(st, acc, p);
             case "alliance/join": return Join(st, acc, p.GetValueOrDefault("allianceId", ""));
             case "alliance/alliance_rank_by_might": return AllianceRanks(st, acc.ServerId);
@@ -179,7 +178,7 @@ public static class SocialRoutes
             ["researchHelps"] = new JsonObject(), ["reputations"] = new JsonObject(),
         };
         acc.Docs[AllianceType] = new List<JsonObject> { alliance };
-        var answer = Change((GameAccountType, ga, new JsonObject { ["allianceId"] = id, ["alliance"] = name, ["allianceTag"] = (string)alliance["tag"] }));
+        var answer = Change((State.GameAccountType, ga, new JsonObject { ["allianceId"] = id, ["alliance"] = name, ["allianceTag"] = (string)alliance["tag"] }));
         var list = (JsonArray)answer["instructions"];
         list.Insert(0, new JsonObject { ["action"] = "u", [AllianceType] = alliance.DeepClone() });
         list.Add(new JsonObject { ["action"] = "u", [InfoType] = Info(acc) });
@@ -211,7 +210,7 @@ public static class SocialRoutes
         members.Add(acc.GameAccountId);
         var answer = Change(
             (AllianceType, alliance, new JsonObject { ["memberList"] = Array(members) }),
-            (GameAccountType, ga, Joined(allianceId, (string)alliance["name"], (string)alliance["tag"])));
+            (State.GameAccountType, ga, Joined(allianceId, (string)alliance["name"], (string)alliance["tag"])));
         var list = (JsonArray)answer["instructions"];
         list.Insert(0, new JsonObject { ["action"] = "u", [AllianceType] = alliance.DeepClone() });
         // The members' summaries, so the member's panel shows the leader's name.
@@ -246,7 +245,7 @@ public static class SocialRoutes
         var newHashes = (JsonArray)hashes.DeepClone();
         newHashes.Add(hash);
         return Change((AllianceType, alliance, new JsonObject { [field] = helps }),
-            (GameAccountType, ga, new JsonObject { ["helpHashes"] = newHashes }));
+            (State.GameAccountType, ga, new JsonObject { ["helpHashes"] = newHashes }));
     }
 
     /// <summary>
@@ -276,14 +275,14 @@ public static class SocialRoutes
                 var thing = asker == null ? null : (string)help["positionId"] != ""
                     ? Game(asker)["buildingDict"]?[(string)help["positionId"]] : Game(asker)["thingDict"]?[(string)help["cfgThingId"]];
                 if (thing != null && (string)thing["status"] == "Upgrading")
-                    thing["statusStartAt"] = DateTime.Parse((string)thing["statusStartAt"]).ToUniversalTime().AddSeconds(-seconds).ToString(TimeFormat);
+                    thing["statusStartAt"] = Time(thing["statusStartAt"]).AddSeconds(-seconds).ToString(TimeFormat);
                 fields[field] = helps;
                 sent++;
             }
         }
         if (sent == 0) return Error(hash == null ? "No one needs your help." : "You cannot help with this.");
         var helpSent = new JsonObject { ["helpSent"] = ((int?)ga["helpSent"] ?? 0) + sent };
-        return Change((AllianceType, alliance, fields), (GameAccountType, ga, helpSent));
+        return Change((AllianceType, alliance, fields), (State.GameAccountType, ga, helpSent));
     }
 
     /// <summary>The player's alliance with its help lists, and the public summaries of those who asked.</summary>
@@ -356,7 +355,7 @@ public static class SocialRoutes
             return Change((AllianceType, alliance, fields));
         members.Remove(memberId);
         fields["memberList"] = Array(members);
-        var answer = Change((AllianceType, alliance, fields), (GameAccountType, Game(member), Joined("", "", "")));
+        var answer = Change((AllianceType, alliance, fields), (State.GameAccountType, Game(member), Joined("", "", "")));
         ((JsonArray)answer["instructions"]).Insert(0, new JsonObject { ["action"] = "u", [InfoType] = Info(member) });
         return answer;
     }
@@ -371,7 +370,7 @@ public static class SocialRoutes
         {
             ["memberList"] = Array(Strings(alliance["memberList"]).Where(m => m != acc.GameAccountId)),
             ["officerList"] = Array(Strings(alliance["officerList"]).Where(m => m != acc.GameAccountId)),
-        }), (GameAccountType, Game(acc), Joined("", "", "")));
+        }), (State.GameAccountType, Game(acc), Joined("", "", "")));
         ((JsonArray)answer["instructions"]).Insert(0, new JsonObject { ["action"] = "u", [InfoType] = Info(acc) });
         return answer;
     }
@@ -385,7 +384,7 @@ public static class SocialRoutes
         foreach (var m in st.Accounts.Values.Where(a => ids.Contains(a.GameAccountId)))
             foreach (var kv in Joined("", "", "")) Game(m)[kv.Key] = kv.Value.DeepClone();
         acc.Docs.Remove(AllianceType);
-        var answer = Change((GameAccountType, Game(acc), Joined("", "", "")));
+        var answer = Change((State.GameAccountType, Game(acc), Joined("", "", "")));
         ((JsonArray)answer["instructions"]).Insert(0, new JsonObject { ["action"] = "d", [AllianceType] = new JsonObject { ["id"] = (string)alliance["id"] } });
         return answer;
     }
@@ -462,7 +461,7 @@ public static class SocialRoutes
             held[cfgConsumableId] = (int)held[cfgConsumableId] - 1;
             fields["consumableDict"] = held;
         }
-        return Change((GameAccountType, ga, fields));
+        return Change((State.GameAccountType, ga, fields));
     }
 
     /// <summary>The server's alliances (AllianceRank), strongest first.</summary>
