@@ -149,6 +149,35 @@ public static class FarmRoutes
     }
 
     /// <summary>
+    /// Finished work is Ready on the reply that finishes it, and settled (Idle) after: the stored thing is Idle, and the
+    /// account's client, told over its socket that its game account changed ("accountupdate"), fetches it again.
+    /// </summary>
+    static void Settle(State st, Account acc, string dict, string key)
+    {
+        Game(acc)[dict][key]["status"] = "Idle";
+        foreach (var c in st.Sockets.Values.Where(c => c.Account == acc))
+        {
+            Task.Delay(500).ContinueWith(_ => c.Send("accountupdate", acc.GameAccountId));
+        }
+    }
+
+    /// <summary>
+    /// An upgrade that ends (finished or cancelled) takes its help request, keyed "account.position.thing.level", off
+    /// its alliance's list (kept with the leader's documents); the instruction that deletes it on the client, or null.
+    /// </summary>
+    static JsonObject EndHelpRequest(State st, Account acc, JsonObject thing)
+    {
+        const string AllianceType = "Model.Multiplayer.UsrAlliance";
+        if ((string)thing["status"] != "Upgrading") return null;
+        string field = thing["positionId"] != null ? "buildingHelps" : "researchHelps";
+        string hash = $"{acc.GameAccountId}.{(string)thing["positionId"]}.{(string)thing["cfgThingId"]}.{Long(thing["level"]) + 1}";
+        var alliance = st.Accounts.Values.SelectMany(a => a.Docs.GetValueOrDefault(AllianceType) ?? new List<JsonObject>())
+            .FirstOrDefault(d => (string)d["id"] == (string)Game(acc)["allianceId"]);
+        if (alliance?[field] is not JsonObject helps || !helps.Remove(hash)) return null;
+        return new JsonObject { ["action"] = "d", [AllianceType] = new JsonObject { ["id"] = (string)alliance["id"], [field] = new JsonObject { [hash] = null } } };
+    }
+
+    /// <summary>
     /// Starts the next level of a building (at positionId, a new one on an empty slot) or a tech (cfgThingId): its
     /// requirements met, its cost paid; instant (its gems / (1+speed mult)) finishes at once.
     /// </summary>
@@ -168,6 +197,7 @@ public static class FarmRoutes
         if (thing == null || (dict == "buildingDict" && (string)thing["status"] == "Demolished"))
         {
             var now = Format(DateTime.UtcNow);
+            var demolished = thing;
             thing = new JsonObject
             {
                 ["id"] = acc.GameAccountId + "_" + key, ["cfgThingId"] = cfgThingId, ["thingType"] = (string)cfgThing["thingType"],
@@ -176,7 +206,7 @@ public static class FarmRoutes
             if (dict == "buildingDict")
             {
                 var slot = st.Data.ConfigDocs("Model.Farm.CfgInitialFarm").Select(e => e.doc).SelectMany(f => (f["emptyBldgs"] as JsonArray) ?? new JsonArray())
-                    .OfType<JsonObject>().FirstOrDefault(b => (string)b["positionId"] == positionId);
+                    .OfType<JsonObject>().FirstOrDefault(b => (string)b["positionId"] == positionId) ?? demolished;
                 if (slot == null)
                 {
                     return Error("No such building slot.");
@@ -260,7 +290,9 @@ public static class FarmRoutes
         var list = WithoutId(game, ProgressList(dict), key);
         if (!instant) list.Add(key);
         fields[ProgressList(dict)] = list;
-        return Answer(game, fields);
+        var answer = Answer(game, fields);
+        if (instant) Settle(st, acc, dict, key);
+        return answer;
     }
 
     /// <summary>
@@ -286,6 +318,7 @@ public static class FarmRoutes
             return Error(spent.error);
         }
         left -= spent.seconds;
+        JsonObject help = null;
         if (left > 0)
         {
             thing["statusStartAt"] = Format(Time(thing["statusStartAt"]).AddSeconds(-spent.seconds));
@@ -296,11 +329,15 @@ public static class FarmRoutes
         }
         else
         {
+            help = EndHelpRequest(st, acc, found);
             Complete(st, game, thing, fields);
         }
         fields[dict] = new JsonObject { [key] = thing };
         fields[ProgressList(dict)] = WithoutId(game, ProgressList(dict), left > 0 ? "" : key);
-        return Answer(game, fields);
+        var answer = Answer(game, fields);
+        if (help != null) ((JsonArray)answer["instructions"]).Add(help);
+        if ((string)thing["status"] == "Ready") Settle(st, acc, dict, key);
+        return answer;
     }
 
     /// <summary>
@@ -373,7 +410,10 @@ public static class FarmRoutes
         thing["status"] = dict == "buildingDict" && Long(thing["level"]) == 0 ? "Demolished" : "Idle";
         fields[dict] = new JsonObject { [key] = thing };
         fields[ProgressList(dict)] = WithoutId(game, ProgressList(dict), key);
-        return Answer(game, fields);
+        var help = EndHelpRequest(st, acc, found);
+        var answer = Answer(game, fields);
+        if (help != null) ((JsonArray)answer["instructions"]).Add(help);
+        return answer;
     }
 
     /// <summary>
@@ -440,7 +480,6 @@ public static class FarmRoutes
             var level = CurrentLevel(st, b);
             var lv = level?["vals"] as JsonObject ?? new JsonObject();
             double seconds = (DateTime.UtcNow - Time(b["prodStartAt"])).TotalSeconds;
-            Console.WriteLine("DEBUG " + DateTime.UtcNow.ToString("HH:mm:ss.fff") + " " + (string)b["prodStartAt"]);
             double made = Num(lv[prefix + "Prod"]) * (1 + Num(vals[prefix + "ProdMult"])) * seconds / Math.Max(1, Num(lv["ProductionCdr"]));
             long amount = (long)Math.Clamp(made, 0, Num(lv[prefix + "ProdCap"]));
             long cap = (long)(Num(vals[prefix + "Cap"]) * (1 + Num(vals[prefix + "CapMult"])));

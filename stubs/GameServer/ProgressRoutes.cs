@@ -231,7 +231,10 @@ public static class ProgressRoutes
         return new JsonObject { ["instructions"] = list };
     }
 
-    /// <summary>A player's mail to another game account: it waits unread in the recipient's box.</summary>
+    /// <summary>
+    /// A player's mail to another game account: it waits unread in the recipient's box, one more of its new mails, and
+    /// the recipient's client is told over its socket ("sysmail") to count it.
+    /// </summary>
     static JsonObject Mail(State st, Account acc, Dictionary<string, string> p)
     {
         string to = p.GetValueOrDefault("usrGameAccountId", "");
@@ -268,7 +271,10 @@ public static class ProgressRoutes
             if (rg["unreadMailIds"] is not JsonArray unread)
                 rg["unreadMailIds"] = unread = new JsonArray();
             unread.Add((string)mail["id"]);
+            rg["newMails"] = ((int?)rg["newMails"] ?? 0) + 1;
         }
+        foreach (var c in st.Sockets.Values.Where(c => c.Account == recipient))
+            _ = c.Send("sysmail", (string)mail["id"]);
         return new JsonObject();
     }
 
@@ -279,7 +285,10 @@ public static class ProgressRoutes
             return Docs(box.Where(m => (string)m["mailStatus"] == status).ToList(), MailType);
     }
 
-    /// <summary>Reading keeps (saves) a mail as read; delete marks it deleted. Either way it leaves the account's unread ids.</summary>
+    /// <summary>
+    /// Reading keeps (saves) a mail as read; delete marks it deleted. Either way it leaves the account's unread ids, and
+    /// an unread one is a new mail less.
+    /// </summary>
     static JsonObject Read(Account acc, string usrMailId, bool delete)
     {
         var box = MailsOf(acc);
@@ -291,12 +300,17 @@ public static class ProgressRoutes
         mail["mailStatus"] = delete ? "Deleted" : "Read";
         var game = Game(acc);
         var unread = new JsonArray();
+        int newMails;
         lock (game)
+        {
             foreach (var id in game["unreadMailIds"] as JsonArray ?? new JsonArray())
                 if ((string)id != usrMailId)
                     unread.Add((string)id);
+            int was = (game["unreadMailIds"] as JsonArray)?.Count ?? 0;
+            newMails = Math.Max(0, ((int?)game["newMails"] ?? 0) - (was - unread.Count));
+        }
         // The mail's status goes first, so the lists the client redraws on the unread ids' change already see it.
-        var reply = Change(game, new JsonObject { ["unreadMailIds"] = unread });
+        var reply = Change(game, new JsonObject { ["unreadMailIds"] = unread, ["newMails"] = newMails });
         ((JsonArray)reply["instructions"]).Insert(0, new JsonObject { ["action"] = "u", [MailType] = new JsonObject { ["id"] = usrMailId, ["mailStatus"] = mail["mailStatus"]?.DeepClone() } });
         return reply;
     }

@@ -254,7 +254,7 @@ public static class Server
         }
         using var ws = await ctx.WebSockets.AcceptWebSocketAsync();
         var acc = st.BySession(ctx.Request.Cookies["session"]);
-        var conn = new Connection(Guid.NewGuid().ToString("N"), ws);
+        var conn = new Connection(Guid.NewGuid().ToString("N"), ws) { Account = acc };
         st.Sockets[conn.Id] = conn;
         Console.WriteLine("WS /socket open {0} account={1}", conn.Id, acc?.Name ?? "-");
         try
@@ -351,6 +351,8 @@ public static class Server
         readonly SemaphoreSlim sending = new SemaphoreSlim(1, 1);
         public string Id { get; }
         public WebSocket Socket { get; }
+        /// <summary>The account whose session opened the socket (null for none).</summary>
+        public Account Account { get; init; }
 
         public Connection(string id, WebSocket socket)
         {

@@ -835,6 +835,7 @@ namespace ViewModel
             UpdateResouceTip();
             UpdateZoomIfNeeded();
             UpdateExp();
+            might = Service.GameAccountService.GetCurrentMight();
             UpdateMoney();
             UpdateRes1();
             UpdateRes2();
