@@ -197,7 +197,6 @@ public static class FarmRoutes
         if (thing == null || (dict == "buildingDict" && (string)thing["status"] == "Demolished"))
         {
             var now = Format(DateTime.UtcNow);
-            var demolished = thing;
             thing = new JsonObject
             {
                 ["id"] = acc.GameAccountId + "_" + key, ["cfgThingId"] = cfgThingId, ["thingType"] = (string)cfgThing["thingType"],
@@ -206,7 +205,7 @@ public static class FarmRoutes
             if (dict == "buildingDict")
             {
                 var slot = st.Data.ConfigDocs("Model.Farm.CfgInitialFarm").Select(e => e.doc).SelectMany(f => (f["emptyBldgs"] as JsonArray) ?? new JsonArray())
-                    .OfType<JsonObject>().FirstOrDefault(b => (string)b["positionId"] == positionId) ?? demolished;
+                    .OfType<JsonObject>().FirstOrDefault(b => (string)b["positionId"] == positionId);
                 if (slot == null)
                 {
                     return Error("No such building slot.");

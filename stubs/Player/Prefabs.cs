@@ -280,6 +280,8 @@ namespace PlayerHost
                 if (il == null) continue;
                 bool selfOnStack = false;
                 string fieldOnStack = null;
+                // a local holding a field's object or its clone (var t = Instantiate(textLabel)), by slot
+                var locals = new Dictionary<int, string>();
                 for (int pos = 0; pos < il.Length;)
                 {
                     var op = il[pos] == 0xFE && pos + 1 < il.Length ? s_Two[il[++pos]] : s_One[il[pos]];
@@ -292,9 +294,18 @@ namespace PlayerHost
                     // a field of the script itself (ldarg.0; ldfld): the object that field holds
                     else if (op == OpCodes.Ldfld && selfOnStack) field = Resolve(() => t.Module.ResolveField(BitConverter.ToInt32(il, operand), Args(t), Args(m)))?.Name;
                     else if (op == OpCodes.Ldfld && t != script) self = Resolve(() => t.Module.ResolveField(BitConverter.ToInt32(il, operand), Args(t), Args(m)))?.Name == "<>4__this";
+                    else if (op == OpCodes.Castclass && fieldOnStack != null) field = fieldOnStack;
+                    else if (LocalSlot(op, il, operand, OpCodes.Stloc_0, OpCodes.Stloc_S, OpCodes.Stloc) is int stored)
+                    {
+                        if (fieldOnStack != null) locals[stored] = fieldOnStack;
+                        else locals.Remove(stored);
+                    }
+                    else if (LocalSlot(op, il, operand, OpCodes.Ldloc_0, OpCodes.Ldloc_S, OpCodes.Ldloc) is int loaded) locals.TryGetValue(loaded, out field);
                     else if ((op == OpCodes.Call || op == OpCodes.Callvirt) && fieldOnStack != null)
                     {
                         var callee = Resolve(() => t.Module.ResolveMethod(BitConverter.ToInt32(il, operand), Args(t), Args(m))) as MethodInfo;
+                        // the field's object (btnX.gameObject) or a clone of it (Instantiate(textLabel)) is still that field's
+                        if (callee != null && (callee.Name == "get_gameObject" || callee.Name == "Instantiate")) field = fieldOnStack;
                         var need = TakenComponent(callee);
                         if (need != null)
                         {
@@ -325,10 +336,19 @@ namespace PlayerHost
 
         static Type TakenComponent(MethodInfo callee)
         {
-            if (callee == null || !callee.IsGenericMethod || callee.DeclaringType != typeof(Component)
+            if (callee == null || !callee.IsGenericMethod || (callee.DeclaringType != typeof(Component) && callee.DeclaringType != typeof(GameObject))
                 || (callee.Name != "GetComponent" && callee.Name != "GetComponentInChildren")) return null;
             var need = callee.GetGenericArguments()[0];
             return !need.IsGenericParameter && !need.IsAbstract && typeof(Component).IsAssignableFrom(need) && need != typeof(Transform) ? need : null;
+        }
+
+        /// <summary>The local slot a stloc (or ldloc) names, given its short form's first opcode and its two long forms; null for another op.</summary>
+        static int? LocalSlot(OpCode op, byte[] il, int operand, OpCode first, OpCode shortForm, OpCode longForm)
+        {
+            if (op.Value >= first.Value && op.Value < first.Value + 4) return op.Value - first.Value;
+            if (op == shortForm) return il[operand];
+            if (op == longForm) return BitConverter.ToUInt16(il, operand);
+            return null;
         }
 
         static Type[] Args(MemberInfo m)
@@ -669,7 +689,13 @@ namespace PlayerHost
             var ft = f.FieldType;
             if (ft == typeof(GameObject))
             {
-                f.SetValue(c, Child(owner, f.Name));
+                var held = Child(owner, f.Name);
+                OwnComponents(c.GetType());
+                for (var st = c.GetType(); st != null && IsGameScript(st); st = st.BaseType)
+                    if (s_FieldOwn.TryGetValue((st, f.Name), out var parts))
+                        foreach (var need in parts)
+                            if (!IsGameScript(need) && held.GetComponent(need) == null) Add(held, need);
+                f.SetValue(c, held);
                 return;
             }
             if (ft == typeof(TextAsset))

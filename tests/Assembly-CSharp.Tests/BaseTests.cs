@@ -10,18 +10,22 @@ using Xunit;
 // "icon button(Clone)": "#n" picks the n-th (p1 the HQ is the first area, p4 the first empty slot).
 public class BaseTests
 {
-    // Job 5: the top bar shows the account's resources, each bar at amount/cap, and the badges.
+    // Job 5: the top bar shows the account's resources, each bar at amount/cap, the might, and the badges: the new
+    // welcome mail counts until it is read.
     [Fact]
     public void HomeTopBarShowsResourcesBarsAndBadges()
     {
-        var r = PlayerSession.Play("Alnair", "screen");
-        string s = r.LastScreen;
+        var r = PlayerSession.Play("Alnair", "screen", "click btnMail", "click \"panel attack events(Clone)/btnMail\"",
+            "click mailViews0/btnDetail", "click btnDelete", "wait 1", "screen");
+        string s = r.Output.Substring(0, r.Output.IndexOf("> click btnMail", StringComparison.Ordinal));
         Assert.Contains("panel main top(Clone)/sptMoney: sprite \"\" fill 0.5", s);      // 5000 / MoneyCap 10000
         Assert.Contains("panel main top(Clone)/sptRes1: sprite \"\" fill 0.4", s);       // 2000 / 5000
         Assert.Contains("panel main top(Clone)/sptRes2: sprite \"\" fill 0.33", s);      // 1000 / 3000
         Assert.Contains("panel main top(Clone)/spriteExp: sprite \"\" fill 0", s);
         Assert.Contains("panel main top(Clone)/anResource1: label \"2000\"", s);
-        Assert.Contains("panel main top(Clone)/unreadMail/lblCount: label \"0\"", s);
+        Assert.Contains("panel main top(Clone)/anMight: label \"140\"", s);                // hq 100 + floor 20 + plant 20
+        Assert.Contains("panel main top(Clone)/unreadMail/lblCount: label \"1\"", s);
+        Assert.Contains("panel main top(Clone)/unreadMail/lblCount: label \"0\"", r.LastScreen);
         Assert.DoesNotContain("btnStopFire", s);                                         // a new account is not on fire
         Assert.Contains(r.Requests, q => q.StartsWith("POST /quest/get/adventure"));      // the HUD's recommended quest
     }
@@ -30,12 +34,18 @@ public class BaseTests
     [Fact]
     public void BaseViewOpensTheHeadquartersButtonBar()
     {
-        var r = PlayerSession.Play("Mirzam", "click btnZoom", "click btnOpen#1", "screen");
-        string s = r.LastScreen;
+        var r = PlayerSession.Play("Mirzam", "click btnZoom", "click btnOpen#1", "screen", "click \"icon button(Clone)#1\"", "click btnMore", "screen");
+        string s = r.Output.Substring(0, r.Output.IndexOf("> click \"icon button(Clone)#1\"", StringComparison.Ordinal));
         Assert.Contains("panel button bar(Clone)/lblTitle: label \"Headquarters\"", s);
         foreach (var b in new[] { "Info", "Upgrade", "Crew", "Defense", "Mining", "Scouting" })
             Assert.Contains("icon button(Clone)/text: label \"" + b + "\"", s);
         Assert.Contains("shipInterior/area(Clone)/lblLevel: label \"0\"", s);             // the empty slots
+        // Info → More: the HQ's help table, a row for each level whose caps change
+        s = r.LastScreen;
+        Assert.Contains("panel info bldg detail(Clone)/lblTitle: label \"Headquarters\"", s);
+        Assert.Contains("table(Clone)/labelGrid/00000: label \"Level\"", s);
+        Assert.Contains("table(Clone)/labelGrid/00006: label \"10,000\"", s);          // level 1's MoneyCap
+        Assert.Contains("table(Clone)/labelGrid/00011: label \"20,000\"", s);          // level 2's
     }
 
     // Job 7: Upgrade on the HQ shows the next level's cost and time, and Upgrade sends farm/build for p1: the cost is
@@ -60,9 +70,15 @@ public class BaseTests
     [Fact]
     public void TooFewResourcesAreRefusedAndDemolishingStartsItsTimer()
     {
-        PlayerSession.Server.OnRegister["Pyxis"] = a => a.Docs[GameServer.State.GameAccountType][0]["money"] = 1500;
+        PlayerSession.Server.OnRegister["Pyxis"] = a =>
+        {
+            var game = a.Docs[GameServer.State.GameAccountType][0];
+            game["money"] = 1500;
+            game["buildingDict"]["p2"]["status"] = "Demolished";
+        };
         var r = PlayerSession.Play("Pyxis", "click btnZoom", "click btnOpen#1", "click \"icon button(Clone)#2\"", "click btnBuild", "screen",
-            "click btnClose", "click btnClose", "click btnOpen#3", "click \"icon button(Clone)#1\"", "click btnDemolish", "click btnFree", "screen");
+            "click btnClose", "click btnClose", "click btnOpen#2", "click \"icon button(Clone)#1\"", "click btnDemolish", "click btnFree", "screen",
+            "click btnOpen#7", "screen", "click btnAction#1", "click btnBuildInstant", "click btnOk", "wait 1", "screen");
         Assert.Contains("gridReq/0/sptTick: sprite \"v8_icon_cross1\"", r.Output);   // 1500 of 2000
         Assert.Contains("lblMessage: label \"Not enough resources.\"", r.Output);
         Assert.Contains(r.Requests, q => q.StartsWith("POST /farm/demolish thingType=PowerMultiplier&positionId=p3&cfgThingId=power_plant&byGem=0&cfgConsumableId="));
@@ -100,19 +116,24 @@ public class BaseTests
     }
 
     // Job 9: the speed-up panel of a new building prices the time left after the free minute in gems, and a 5-minute
-    // item finishes the 2-minute build: the lab is level 1, the item spent.
+    // item finishes the 2-minute build: the lab is level 1 with the "upgraded" notice, the item spent; the lab then
+    // settles, so Info → Demolish opens the demolish panel.
     [Fact]
     public void SpeedingUpABuildWithAnItemFinishesIt()
     {
-        var r = PlayerSession.Play("Tucana", "click btnZoom", "click btnOpen#4", "click btnBuild", "click btnSpeedUp", "screen", "click btnUse", "screen");
+        var r = PlayerSession.Play("Tucana", "click btnZoom", "click btnOpen#4", "click btnBuild", "click btnSpeedUp", "screen", "click btnUse", "wait 1", "screen",
+            "click btnOpen#4", "click \"icon button(Clone)#1\"", "click btnDemolish", "screen");
         Assert.Contains("panel accelerate(Clone)/lblProgressDesc: label \"Constructing Research Lab\"", r.Output);
         Assert.Contains("panel accelerate(Clone)/lblGemCount: label \"5\"", r.Output);           // SpeedUpGemCost(2 - 1 free)
         Assert.Contains("accelerate row(Clone)/lblYouHave: label \"you have: 5\"", r.Output);
         Assert.Contains(r.Requests, q => q.StartsWith("POST /farm/finish_progress thingType=ResearchLab&positionId=p4&cfgThingId=research_lab&cfgConsumableId=speedup_5m&stack=1&byGem=0"));
-        string s = r.LastScreen;
+        int used = r.Output.IndexOf("> click btnUse", StringComparison.Ordinal);
+        string s = r.Output.Substring(used, r.Output.IndexOf("> click btnOpen#4", used, StringComparison.Ordinal) - used);
         Assert.DoesNotContain("progressRoot/panel progress(Clone)", s);
         Assert.DoesNotContain("panel accelerate(Clone)", s);
         Assert.Contains("area(Clone)/sptIdle: sprite \"v8_farm_icon_research1\"", s);
+        Assert.Contains("noticeRoot/000001/lblNotice: label \"Research Lab upgraded to Lv1.\"", s);
+        Assert.Contains("panel demolish bldg(Clone)/btnFree: button", r.LastScreen);
         Assert.Equal(4, (long)PlayerSession.Server.Accounts.Values.Single(a => a.Name == "Tucana").Docs[GameServer.State.GameAccountType][0]["consumableDict"]["speedup_5m"]);
     }
 
