@@ -65,8 +65,8 @@ public class BaseTests
         Assert.DoesNotContain("panel create bldg(Clone)", s);                                       // closed on success
     }
 
-    // Job 7: with too little money the upgrade is refused and the error shows; an idle building is demolished for
-    // free over time.
+    // Job 7: with too little money the upgrade is refused and the error shows; a demolished starting building's slot is
+    // empty, and the building is rebuilt there; an idle building is demolished for free over time.
     [Fact]
     public void TooFewResourcesAreRefusedAndDemolishingStartsItsTimer()
     {
@@ -77,13 +77,16 @@ public class BaseTests
             game["buildingDict"]["p2"]["status"] = "Demolished";
         };
         var r = PlayerSession.Play("Pyxis", "click btnZoom", "click btnOpen#1", "click \"icon button(Clone)#2\"", "click btnBuild", "screen",
-            "click btnClose", "click btnClose", "click btnOpen#2", "click \"icon button(Clone)#1\"", "click btnDemolish", "click btnFree", "screen",
-            "click btnOpen#7", "screen", "click btnAction#1", "click btnBuildInstant", "click btnOk", "wait 1", "screen");
+            "click btnClose", "click btnClose", "click btnOpen#7", "screen", "click btnBuildInstant", "click btnOk", "wait 1", "screen",
+            "click btnOpen#2", "click \"icon button(Clone)#1\"", "click btnDemolish", "click btnFree", "screen");
         Assert.Contains("gridReq/0/sptTick: sprite \"v8_icon_cross1\"", r.Output);   // 1500 of 2000
         Assert.Contains("lblMessage: label \"Not enough resources.\"", r.Output);
+        Assert.Contains("panel create bldg(Clone)/lblTitle: label \"Trading Floor\"", r.Output);  // the empty slot p2 (the 7th area)
+        Assert.Contains(r.Requests, q => q.StartsWith("POST /farm/build positionId=p2&thingType=TradingFloor&cfgThingId=trading_floor&instant=1"));
         Assert.Contains(r.Requests, q => q.StartsWith("POST /farm/demolish thingType=PowerMultiplier&positionId=p3&cfgThingId=power_plant&byGem=0&cfgConsumableId="));
         string s = r.LastScreen;
-        Assert.Contains("panel main top(Clone)/anMoney: label \"1500\"", s);
+        Assert.Contains("panel main top(Clone)/anMoney: label \"1000\"", s);                   // 1500 - 500 for the floor
+        Assert.Contains("panel main top(Clone)/lblGemAmount: label \"195\"", s);
         Assert.Contains("progressRoot/panel progress(Clone)/lblTitle: label \"Demolishing...\"", s);
         Assert.Contains("progressRoot/panel progress(Clone)/lblTime: label \"00:0", s);           // at least 5 min
     }
