@@ -304,8 +304,9 @@ namespace PlayerHost
                     else if ((op == OpCodes.Call || op == OpCodes.Callvirt) && fieldOnStack != null)
                     {
                         var callee = Resolve(() => t.Module.ResolveMethod(BitConverter.ToInt32(il, operand), Args(t), Args(m))) as MethodInfo;
-                        // the field's object (btnX.gameObject) or a clone of it (Instantiate(textLabel)) is still that field's
-                        if (callee != null && (callee.Name == "get_gameObject" || callee.Name == "Instantiate")) field = fieldOnStack;
+                        // the field's object (tableRoot.gameObject) is still that field's, a clone of it (Instantiate(textLabel)) its clone's
+                        if (callee != null && callee.Name == "get_gameObject") field = fieldOnStack;
+                        if (callee != null && callee.Name == "Instantiate") field = Clone + fieldOnStack.Replace(Clone, "");
                         var need = TakenComponent(callee);
                         if (need != null)
                         {
@@ -331,7 +332,9 @@ namespace PlayerHost
             }
         }
 
-        // The components a script takes from the object one of its fields holds (btnX.GetComponent<T>()), by script and field.
+        // The components a script takes from the object one of its fields holds (btnX.GetComponent<T>()), by script and field;
+        // "clone:" and the field for those it takes from a clone of the object (a GameObject field the script instantiates).
+        const string Clone = "clone:";
         static readonly Dictionary<(Type, string), List<Type>> s_FieldOwn = new Dictionary<(Type, string), List<Type>>();
 
         static Type TakenComponent(MethodInfo callee)
@@ -692,7 +695,7 @@ namespace PlayerHost
                 var held = Child(owner, f.Name);
                 OwnComponents(c.GetType());
                 for (var st = c.GetType(); st != null && IsGameScript(st); st = st.BaseType)
-                    if (s_FieldOwn.TryGetValue((st, f.Name), out var parts))
+                    if (s_FieldOwn.TryGetValue((st, Clone + f.Name), out var parts))
                         foreach (var need in parts)
                             if (!IsGameScript(need) && held.GetComponent(need) == null) Add(held, need);
                 f.SetValue(c, held);
