@@ -49,20 +49,33 @@ public class BaseTests
     }
 
     // Job 7: Upgrade on the HQ shows the next level's cost and time, and Upgrade sends farm/build for p1: the cost is
-    // paid and the upgrade's timer runs on the top bar.
+    // paid and the upgrade's timer runs on the top bar. In an alliance, its help request shows the alliance help
+    // button; gems finish the upgrade ("upgraded" notice), and the ended upgrade's request leaves the alliance's list.
     [Fact]
     public void UpgradingTheHeadquartersSendsFarmBuild()
     {
-        var r = PlayerSession.Play("Vela", "click btnZoom", "click btnOpen#1", "click \"icon button(Clone)#2\"", "screen", "click btnBuild", "screen");
+        var r = PlayerSession.Play("Vela", "click btnAlliance", "click btnCreate", "type inputName Velorum", "click \"panel create alliance(Clone)/btnCreate\"",
+            "click btnZoom", "click btnOpen#1", "click \"icon button(Clone)#2\"", "screen", "click btnBuild", "screen", "click btnHelp", "wait 1", "screen",
+            "click btnSpeedUp", "click btnFinishBuilding", "wait 1", "screen");
         Assert.Contains("panel create bldg(Clone)/lblTime: label \"00:05:00\"", r.Output);  // hq_2: 300 s
         Assert.Contains("panel create bldg(Clone)/lblGem: label \"20\"", r.Output);
         Assert.Contains("gridReq/0/lblContent: label \"2,000\"", r.Output);
         Assert.Contains(r.Requests, q => q.StartsWith("POST /farm/build positionId=p1&thingType=HeadQuarter&cfgThingId=hq&instant=0"));
-        string s = r.LastScreen;
+        int built = r.Output.IndexOf("> click btnBuild", StringComparison.Ordinal);
+        string s = r.Output.Substring(built, r.Output.IndexOf("> click btnHelp", built, StringComparison.Ordinal) - built);
         Assert.Contains("panel main top(Clone)/anMoney: label \"3000\"", s);                      // 5000 - 2000
         Assert.Contains("progressRoot/panel progress(Clone)/lblTitle: label \"Upgrading...\"", s);
         Assert.Contains("progressRoot/panel progress(Clone)/lblTime: label \"00:0", s);
         Assert.DoesNotContain("panel create bldg(Clone)", s);                                       // closed on success
+        Assert.Contains(r.Requests, q => q.StartsWith("POST /alliance/request_help positionId=p1&cfgThingId=hq&"));
+        int helped = r.Output.IndexOf("> click btnHelp", StringComparison.Ordinal);
+        Assert.Contains("panel main top(Clone)/btnAllianceHelp: button", r.Output.Substring(helped, r.Output.IndexOf("> click btnSpeedUp", helped, StringComparison.Ordinal) - helped));
+        s = r.LastScreen;
+        Assert.Contains("/lblNotice: label \"Headquarters upgraded to Lv2.\"", s);
+        Assert.DoesNotContain("progressRoot/panel progress(Clone)", s);
+        Assert.DoesNotContain("btnAllianceHelp", s);
+        var alliance = PlayerSession.Server.Accounts.Values.Single(a => a.Name == "Vela").Docs["Model.Multiplayer.UsrAlliance"][0];
+        Assert.Empty(alliance["buildingHelps"].AsObject());
     }
 
     // Job 7: with too little money the upgrade is refused and the error shows; a demolished starting building's slot is
