@@ -13,7 +13,6 @@ namespace GameServer;
 /// </summary>
 public static class FarmRoutes
 {
-    const string GameAccountType = State.GameAccountType;
     static readonly string[] Resources = { "money", "resource1", "resource2", "resource3" };
     // Level values the client reads from the level itself; the others add up on the account.
     static readonly HashSet<string> LevelOnly = new HashSet<string>
@@ -78,7 +77,7 @@ public static class FarmRoutes
             }
             set[kv.Key] = kv.Value?.DeepClone();
         }
-        return new JsonObject { ["instructions"] = new JsonArray(new JsonObject { ["action"] = "u", [GameAccountType] = set }) };
+        return new JsonObject { ["instructions"] = new JsonArray(new JsonObject { ["action"] = "u", [State.GameAccountType] = set }) };
     }
 
     /// <summary>The thing and the dictionary it is kept in: the building at positionId, else the tech.</summary>
