@@ -7,8 +7,8 @@ namespace GameServer;
 
 /// <summary>
 /// Buying and renewing the dark trader's offers and drawing a lot, on the account's documents. Each answer is "u"
-/// instructions: the changed fields of the game account and the reward bundle the client shows (an "error" when
-/// refused); null for a path it does not serve.
+/// instructions: the changed fields of the game account and, but for a forge, the reward bundle the client shows (an
+/// "error" when refused); null for a path it does not serve.
 /// </summary>
 public static class ShopRoutes
 {
@@ -174,9 +174,7 @@ public static class ShopRoutes
         string thing = (string)recipe["cfgThingId"];
         fields["consumableDict"] = AddConsumable(game, thing, stack);
         // No forge screen shows or clears a reward bundle: the answer holds the account's changes only.
-        var answer = Answer(acc, game, fields, null);
-        ((JsonArray)answer["instructions"]).RemoveAt(1);
-        return answer;
+        return Answer(acc, game, fields, null);
     }
 
     static JsonObject AddConsumable(JsonObject game, string thing, int count)
