@@ -685,7 +685,9 @@ namespace ViewModel
 
         public void Mining()
         {
-            CallWithFade(() => { this.Create<PanelFleetVM>(null); });
+            VMBundle vMBundle = new VMBundle();
+            vMBundle.Write(new PanelFleetVM.Parameters { fleetTypes = new FleetType[2] { FleetType.Mining1, FleetType.Mining2 } });
+            CallWithFade(() => { this.Create<PanelFleetVM>(vMBundle); });
         }
 
         public void Guild()
