@@ -189,7 +189,7 @@ public static class MapRoutes
     /// The planet's surface for this account: made on the first request from the planet's CfgSubMap, one city
     /// entity per city cell (area type 500-599, SubMapService's codes; capitals 600-699) in the order of
     /// cityEntityIds (a capital holds its centre and the six cells around it; the ids are the server's, the same for
-    /// every account), and the account's mothership, not landed; then its sub-map, entities (the cell a fleet holds
+    /// every account), and the account's mothership, not landed; then its sub-map, the planet (UsrPlanet), entities (the cell a fleet holds
     /// names it and its owner: Holders) and fleet positions, and the other accounts' fleets out on that planet.
     /// </summary>
     static JsonObject GetSubMap(State st, Account acc, string planetId)
@@ -259,6 +259,8 @@ public static class MapRoutes
             });
         }
         var list = new JsonArray { new JsonObject { ["action"] = "u", [SubMapType] = subMap.DeepClone() } };
+        foreach (var planet in (JsonArray)Planets(st, acc, planetId)["instructions"])
+            list.Add(planet.DeepClone());
         var holders = Holders(st, serverId, planetId);
         foreach (var e in Docs(acc, EntityType).Where(d => (string)d["planetId"] == planetId))
         {

@@ -1,4 +1,4 @@
-// Stand-in for the game server's PvP opponent search (battle/findPvp) and its release (battle/unlock_pvp).
+// Stand-in for the game server's PvP opponent search (battle/findPvp), its release (battle/unlock_pvp) and the fight's outcome for both sides.
 using System.Text.Json.Nodes;
 using static GameServer.Routes;
 
@@ -18,6 +18,7 @@ public static class PvpRoutes
     const string ShipType = "Model.Item.UsrShip";
     const string InfoType = "Model.Multiplayer.UsrInfo";
     const string RewardType = "Model.Game.UsrRewardBundle";
+    const string EventType = "Model.Game.UsrAttackEvent";
 
     public static JsonObject Route(State st, Account acc, string path, Dictionary<string, string> p)
     {
@@ -79,6 +80,44 @@ public static class PvpRoutes
         });
         list.Add(Lock(game, (string)opp["id"], (string)stage["id"], (string)stage["stageType"]));
         return new JsonObject { ["instructions"] = list };
+    }
+
+    /// <summary>
+    /// A PvP fight submitted (battle/submit): the opponent's ships lost leave its stacks, and the fight is an attack
+    /// event (UsrAttackEvent) in both accounts' documents, the attacker's given with the answer; nothing is taken past
+    /// the vault (the protected amounts are 0). An opponent that lost it has its base on fire (status OnFire), and its
+    /// client, told on the websocket ("accountupdate", which every client gets and only the owner can fetch), shows it.
+    /// </summary>
+    public static void Fought(State st, Account acc, Account opp, bool win, Dictionary<string, string> p, JsonArray instructions)
+    {
+        if (opp == null)
+        {
+            return;
+        }
+        JsonObject game = Game(acc), other = Game(opp);
+        StageRoutes.Lose(other, p, "opp", new JsonObject());
+        var ev = new JsonObject
+        {
+            ["id"] = "UsrAttackEvent_v1_" + DateTime.UtcNow.Ticks, ["attackTime"] = Now(), ["attackerWin"] = win, ["draw"] = false, ["underProtection"] = false,
+            ["defenderFleetType"] = (string)game["pvpFleetType"], ["attackerPower"] = 0, ["defenderPower"] = 0, ["attackerScore"] = 0, ["defenderScore"] = 0, ["thingStack"] = new JsonObject(),
+            ["attackerShipLost"] = new JsonObject(), ["attackerCrews"] = new JsonObject(), ["defenderShipLost"] = new JsonObject(), ["defenderCrews"] = new JsonObject(),
+            ["attackerLost"] = new JsonArray(), ["defenderLost"] = new JsonArray(),
+        };
+        foreach (var (side, g) in new[] { ("attacker", game), ("defender", other) })
+            foreach (var (field, from) in new[] { ("Id", "id"), ("Name", "name"), ("Icon", "icon"), ("AllianceId", "allianceId"), ("AllianceName", "alliance"), ("AllianceTag", "allianceTag"), ("Level", "level") })
+                ev[side + field] = g[from]?.DeepClone();
+        foreach (var field in new[] { "money", "resource1", "resource2", "resource3", "moneyProtected", "resource1Protected", "resource2Protected", "resource3Protected" })
+            ev[field] = 0;
+        foreach (var a in new[] { acc, opp })
+            (a.Docs.TryGetValue(EventType, out var list) ? list : a.Docs[EventType] = new List<JsonObject>()).Add((JsonObject)ev.DeepClone());
+        instructions.Add(new JsonObject { ["action"] = "u", [EventType] = ev });
+        if (win)
+        {
+            other["status"] = "OnFire";
+            other["statusStartAt"] = Now();
+            foreach (var c in st.Sockets.Values)
+                _ = c.Send("accountupdate", opp.GameAccountId);
+        }
     }
 
     /// <summary>Sets the account's PvP lock on the stored document and gives it as a "u" instruction.</summary>

@@ -20,7 +20,11 @@ public static class StageRoutes
     public static JsonObject Route(State st, Account acc, string path, Dictionary<string, string> p)
     {
         string fleetType = p.GetValueOrDefault("fleetType", "");
-        if (acc == null || (path != "stage/update" && path != "stage/update_incident") || !(fleetType.StartsWith("Mining") || fleetType.StartsWith("Explore") || fleetType.StartsWith("Offense")))
+        if (acc != null && (path == "battle/stage" || path == "battle/submit"))
+        {
+            return path == "battle/stage" ? SelectStage(st, Game(acc), p.GetValueOrDefault("stageId", "")) : Submit(st, acc, p);
+        }
+        if (acc == null || (path != "stage/update" && path != "stage/update_incident") || !(fleetType.StartsWith("Mining") || fleetType.StartsWith("Explore") || fleetType.StartsWith("Offense") || fleetType.StartsWith("Defense")))
         {
             return null;
         }
@@ -29,7 +33,7 @@ public static class StageRoutes
         {
             return Incidents(st, game, fleetType, p.GetValueOrDefault("byGem", "0") == "1");
         }
-        int minutes = fleetType.StartsWith("Offense") ? 0 : Int(p, "minutes");
+        int minutes = fleetType.StartsWith("Offense") || fleetType.StartsWith("Defense") ? 0 : Int(p, "minutes");
         var now = DateTime.UtcNow;
         var set = new JsonObject { ["id"] = (string)game["id"] };
         if (minutes > 0)
@@ -189,6 +193,71 @@ public static class StageRoutes
         stage["started"] = false;
         stage["rewardBundleId"] = (string)reward["id"];
         instructions.Add(new JsonObject { ["action"] = "u", [RewardType] = reward });
+    }
+
+    /// <summary>battle/stage: the stage's apCost is taken (refused when the account has less) and it is the current stage.</summary>
+    static JsonObject SelectStage(State st, JsonObject game, string stageId)
+    {
+        var stage = Config(st, "Model.Battle.CfgStage", stageId);
+        int cost = (int)Num(stage?["apCost"]), energy = (int)Num(game["energy"]);
+        if (stage == null || energy < cost)
+        {
+            return Error(stage == null ? "No such stage." : "Not enough AP.");
+        }
+        game["energy"] = energy - cost;
+        game["currentStageId"] = stageId;
+        var set = new JsonObject { ["id"] = (string)game["id"], ["energy"] = energy - cost, ["currentStageId"] = stageId };
+        return new JsonObject { ["instructions"] = new JsonArray(new JsonObject { ["action"] = "u", [State.GameAccountType] = set }) };
+    }
+
+    /// <summary>
+    /// battle/submit: the ships lost (cfgShipId{i} x shipLost{i}) leave the account's stacks; a won stage (the current
+    /// one) brings its CfgRewardBundle (money, resources, consumables) and its exp. The battle's reward bundle
+    /// (UsrRewardBundle_v1_0, which the result panel shows) says what came; a PvP fight (the account's pvpOpponentId)
+    /// is settled on both sides by PvpRoutes.Fought.
+    /// </summary>
+    static JsonObject Submit(State st, Account acc, Dictionary<string, string> p)
+    {
+        var game = Game(acc);
+        bool win = p.GetValueOrDefault("win", "") == "True";
+        var set = new JsonObject { ["id"] = (string)game["id"] };
+        Lose(game, p, "", set);
+        var stage = win ? Config(st, "Model.Battle.CfgStage", (string)game["currentStageId"]) : null;
+        var bundle = Config(st, "Model.Game.CfgRewardBundle", (string)stage?["rewardBundleId"]);
+        var reward = new JsonObject
+        {
+            ["id"] = "UsrRewardBundle_v1_0", ["usrGameAccountId"] = acc.GameAccountId, ["cfgStageId"] = (string)stage?["dataId"] ?? "",
+            ["usrStageId"] = (string)game["pvpUsrStageId"], ["name"] = (string)stage?["name"] ?? "", ["planetId"] = p.GetValueOrDefault("planetId", ""),
+            ["equipmentList"] = new JsonArray(), ["itemList"] = new JsonArray(), ["modifierList"] = new JsonArray(), ["score"] = 0,
+            ["consumableList"] = bundle?["consumableList"]?.DeepClone() ?? new JsonArray(),
+        };
+        foreach (var (field, from) in new[] { ("money", "money"), ("resource1", "resource1"), ("resource2", "resource2"), ("resource3", "resource3"), ("expCurrent", "exp") })
+        {
+            reward[from] = (long)Num(from == "exp" ? stage?["exp"] : bundle?[from]);
+            set[field] = Num(game[field]) + Num(reward[from]);
+            game[field] = Num(set[field]);
+        }
+        var consumables = (JsonObject)game["consumableDict"];
+        foreach (var thing in (JsonArray)reward["consumableList"])
+            consumables[(string)thing] = Num(consumables[(string)thing]) + 1;
+        set["consumableDict"] = consumables.DeepClone();
+        var instructions = new JsonArray(new JsonObject { ["action"] = "u", [RewardType] = reward }, new JsonObject { ["action"] = "u", [State.GameAccountType] = set });
+        if ((string)game["pvpOpponentId"] is string opp && opp != "")
+        {
+            PvpRoutes.Fought(st, acc, st.Accounts.Values.FirstOrDefault(a => a.GameAccountId == opp), win, p, instructions);
+        }
+        return new JsonObject { ["instructions"] = instructions };
+    }
+
+    /// <summary>Takes the ships a side lost ({prefix}cfgShipId{i} x {prefix}shipLost{i}, prefix "" or "opp") from its stacks.</summary>
+    public static void Lose(JsonObject game, Dictionary<string, string> p, string prefix, JsonObject set)
+    {
+        var ships = (JsonObject)game["shipDict"];
+        string count = prefix == "" ? "shipCount" : "oppShipCount", id = prefix == "" ? "cfgShipId" : "oppCfgShipId", lost = prefix == "" ? "shipLost" : "oppShipLost";
+        for (int i = 0; i < Int(p, count); i++)
+            if (ships[p.GetValueOrDefault(id + i, "")] is JsonObject ship)
+                ship["stack"] = Math.Max(0, (int)Num(ship["stack"]) - Int(p, lost + i));
+        set["shipDict"] = ships.DeepClone();
     }
 
     /// <summary>Whether the k-th incident's share of a chance passes a whole number: 0.5 gives every other one.</summary>

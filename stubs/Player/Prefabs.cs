@@ -88,6 +88,7 @@ namespace PlayerHost
             s_PrefabPath = path;
             var built = Build(view, name, 0);
             AddHeld(path, built);
+            AddHints(path, built);
             (string field, Func<object> value)[] values;
             if (s_Values.TryGetValue(path, out values))
                 foreach (var v in values)
@@ -129,6 +130,26 @@ namespace PlayerHost
                 go.transform.SetParent(parent, false);
                 var f = t.GetField(h.field);
                 f.SetValue(go.GetComponent(t), Enum.Parse(f.FieldType, h.value));
+            }
+        }
+
+        // The tutorial hints a prefab holds, each after the one before it: an object the hint shows (UITutorialHint) while
+        // it is on, whose tap ends it (UIButton, UITutorialHintDisable). The battle control's ultimate help follows the
+        // first ultimate ready (BtnSkillVM.CheckUltimateComboHint); its end resumes the battle (PanelBattleControlVM).
+        static readonly Dictionary<string, string[]> s_Hints = new Dictionary<string, string[]>
+        {
+            ["05_Prefabs/UI/Battle/panel battle control"] = new[] { "UltimateComboReady", "UltimateHelp1", "UltimateHelp2" },
+        };
+
+        static void AddHints(string path, GameObject root)
+        {
+            string[] hints;
+            for (int i = 1; s_Hints.TryGetValue(path, out hints) && i < hints.Length; i++)
+            {
+                var hint = Child(root, "hint " + hints[i]);
+                foreach (var t in new[] { typeof(UIButton), s_Game.GetType("UITutorialHint"), s_Game.GetType("UITutorialHintDisable") })
+                    foreach (var (field, value) in new[] { ("preRequisite", hints[i - 1]), ("hint", hints[i]) })
+                        t.GetField(field, Declared)?.SetValue(Add(hint, t), Enum.Parse(s_Game.GetType("UITutorialHint+Hint"), value));
             }
         }
 
