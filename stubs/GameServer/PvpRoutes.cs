@@ -10,7 +10,8 @@ namespace GameServer;
 /// pvpFleetType, that stage with its ships and the opponent's UsrInfo, and the battle's reward bundle
 /// (UsrRewardBundle_v1_0) naming the stage. The ships are sent under their document ids (dataId = id), so they do not
 /// replace the player's own ships of the same kind. With no fleet out, an error. battle/unlock_pvp clears the three
-/// fields. Null for any other path.
+/// fields. accountupdate/events gives the account's attack events (Fought), as an attacker and as a defender. Null for
+/// any other path.
 /// </summary>
 public static class PvpRoutes
 {
@@ -22,9 +23,13 @@ public static class PvpRoutes
 
     public static JsonObject Route(State st, Account acc, string path, Dictionary<string, string> p)
     {
-        if (acc == null || (path != "battle/findPvp" && path != "battle/unlock_pvp"))
+        if (acc == null || (path != "battle/findPvp" && path != "battle/unlock_pvp" && path != "accountupdate/events"))
         {
             return null;
+        }
+        if (path == "accountupdate/events")
+        {
+            return new JsonObject { ["instructions"] = new JsonArray(acc.Docs.GetValueOrDefault(EventType, new List<JsonObject>()).Select(e => (JsonNode)new JsonObject { ["action"] = "u", [EventType] = e.DeepClone() }).ToArray()) };
         }
         var game = Game(acc);
         if (path == "battle/unlock_pvp")

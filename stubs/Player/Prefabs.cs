@@ -148,8 +148,11 @@ namespace PlayerHost
             {
                 var hint = Child(root, "hint " + hints[i]);
                 foreach (var t in new[] { typeof(UIButton), s_Game.GetType("UITutorialHint"), s_Game.GetType("UITutorialHintDisable") })
+                {
+                    var c = Add(hint, t);
                     foreach (var (field, value) in new[] { ("preRequisite", hints[i - 1]), ("hint", hints[i]) })
-                        t.GetField(field, Declared)?.SetValue(Add(hint, t), Enum.Parse(s_Game.GetType("UITutorialHint+Hint"), value));
+                        t.GetField(field, Declared)?.SetValue(c, Enum.Parse(s_Game.GetType("UITutorialHint+Hint"), value));
+                }
             }
         }
 

@@ -73,8 +73,9 @@ namespace PlayerHost
             var camRoot = Root("CameraRoot", "CameraRoot");
             Root("Main Camera", "MainCamera", camRoot.transform).AddComponent<Camera>();
             Root("3DCamera", "3DCamera", camRoot.transform).AddComponent<Camera>();
-            // the battle's camera follows the fight (the views take FollowTarget from the camera root)
+            // the battle's camera follows the fight and zooms (the views take FollowTarget and ZoomCamera from the camera root)
             if (scene == "Battle") camRoot.AddComponent<FollowTarget>();
+            if (scene == "Battle") camRoot.AddComponent(Script("ZoomCamera"));
             // and the plane its formation's ships are dragged over, there before the fleet map's items start
             if (scene == "Battle") Root("dragdrop plane", "dragdrop_plane");
             foreach (var tag in tags) Root(tag, tag);

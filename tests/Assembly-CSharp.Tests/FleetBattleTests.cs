@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Model;
 using Model.Battle;
 using Model.Character;
@@ -11,23 +12,27 @@ using UnityEngine;
 using Xunit;
 
 // Jobs 21-24, fleets and battle: the defense formation, the mining fleets, choosing a stage, and the battle it starts.
-// The new account holds an Offense1 formation (cv1 x10, ds1 x3), a Defense1 one (ds1 x3), a Mining1 one (bs1) and an
+// The new account holds an Offense1 formation (cv1 x10, ds1 x3, bs1), a Defense1 one (ds1 x3), a Mining1 one (bs1) and an
 // Explore1 one (cv1 x5), and stage s1 on Terra Nova is two pirate carriers (npc_cv1 x4 each).
 public class FleetBattleTests
 {
-    // Job 21: HQ > Defense shows the defense formation's power and troops; Ok deploys it with stage/update.
+    // Job 21: HQ > Defense shows the defense formation's power and troops; with auto-fill turned off, Ok deploys it
+    // with stage/update, and the formation is kept: reopened, its auto-fill stays off.
     [Fact]
     public void DefenseFormationIsDeployedFromTheHeadquarters()
     {
-        var r = PlayerSession.Play("Aquila", "click btnZoom", "click btnOpen#1", "click \"icon button(Clone)#4\"", "screen", "click btnOk", "screen");
+        var r = PlayerSession.Play("Aquila", "click btnZoom", "click btnOpen#1", "click \"icon button(Clone)#4\"", "screen", "click btnAutoFill",
+            "click btnOk", "screen", "click \"Button(Clone)\"", "click btnOpen#1", "click \"icon button(Clone)#4\"", "screen");
         Assert.Contains("panel fleet setup(Clone)/lblFleet: label \"Defense Fleet I\"", r.Output);
         Assert.Contains("panel fleet setup(Clone)/lblPower: label \"36\"", r.Output);          // ds1 power 12 x 3
         Assert.Contains("panel fleet setup(Clone)/lblTroopCount: label \"47/50\"", r.Output);
-        Assert.Contains(r.Requests, q => q.StartsWith("POST /stage/update refillFleet=1&fleetType=Defense1&desc=Defense Fleet I&minutes=1440000&count=1&x0=0&y0=0&z0=2&cfgShipId0=ds1&usrShipId0=ds1&stack0=3"));
-        Assert.Contains("lblMessage: label \"Your mothership is now under protection of the Space Defense Fleet.\"", r.LastScreen);
+        Assert.Contains("panel fleet setup(Clone)/utToggleAutoFill: toggle on", r.Output);
+        Assert.Contains(r.Requests, q => q.StartsWith("POST /stage/update refillFleet=0&fleetType=Defense1&desc=Defense Fleet I&minutes=1440000&count=1&x0=0&y0=0&z0=2&cfgShipId0=ds1&usrShipId0=ds1&stack0=3"));
+        Assert.Contains("lblMessage: label \"Your mothership is now under protection of the Space Defense Fleet.\"", r.Output);
+        Assert.Contains("panel fleet setup(Clone)/utToggleAutoFill: toggle off", r.LastScreen);
     }
 
-    // Job 22: HQ > Mining lists the two mining fleets, empty (power 0) and idle. Mining Fleet I (its formation stored on
+    // Job 22: Home's Mining (as HQ > Mining) lists the two mining fleets, empty (power 0) and idle. Mining Fleet I (its formation stored on
     // the account: one battleship) is edited and deployed for one hour (stage/update minutes=60, 10 AP), which closes
     // the panels. CfgGame.miningTime (10 s in the stand-in's data) later the client asks for its incidents
     // (stage/update_incident): Terra Nova's first is an ion storm, shown by the fleet's Status. Finishing it with gems
@@ -36,7 +41,7 @@ public class FleetBattleTests
     [Fact]
     public void MiningFleetIsDeployedHasAnIncidentAndBringsItsHaul()
     {
-        var r = PlayerSession.Play("Lupus", "click btnZoom", "click btnOpen#1", "click \"icon button(Clone)#5\"", "screen",
+        var r = PlayerSession.Play("Lupus", "click btnZoom", "click btnMining", "screen",
             "click btnFleetViews0/btnEdit", "click btnOk", "click slider/btnMinus", "click slider/btnMinus", "click slider/btnMinus",
             "click btnDeploy", "screen", "wait 12",
             "click btnOpen#1", "click \"icon button(Clone)#5\"", "screen", "click btnFleetViews0/btnStatus", "screen",
@@ -78,13 +83,35 @@ public class FleetBattleTests
         Assert.Contains("panel fleet(Clone)/btnFleetViews0/btnStatus: button (disabled)", s);
     }
 
-    // Jobs 23 and 24: Battle lists the planet's stages; a stage shows the enemy; Fight selects it (battle/stage) and
-    // loads scene "Battle", the formation against the enemy; Battle sends the formation (stage/update) and starts it.
+    // Job 23, the refusal: with 4 AP, Fight on a stage of 5 AP is refused by the server (battle/stage), and the Battle
+    // scene does not load.
     [Fact]
-    public void StageIsChosenAndItsBattleStarts()
+    public void StageNeedsItsAp()
     {
-        var r = PlayerSession.Play("Draco", "click btnBattle", "screen", "click stageEntryViewList0/btnSelect", "screen",
-            "click btnFightPve", "screen", "click btnBattle");
+        PlayerSession.Server.OnRegister["Draco"] = a => a.Docs[GameServer.State.GameAccountType][0]["energy"] = 4;
+        var r = PlayerSession.Play("Draco", "click btnBattle", "click stageEntryViewList0/btnSelect", "click btnFightPve", "screen");
+        Assert.Contains(r.Requests, q => q.StartsWith("POST /battle/stage stageId=s1"));
+        Assert.Contains("panel message(Clone)/lblMessage: label \"Not enough AP.\"", r.LastScreen);
+        Assert.DoesNotContain("scene \"Battle\"", r.Output);
+    }
+
+    // Jobs 23 and 24: Battle lists the planet's stages; a stage shows the enemy; Fight selects it (battle/stage, 5 AP
+    // taken) and loads scene "Battle", the formation (10 carriers, 3 destroyers and the battleship, whose crew Lin is
+    // set as Fleet > Add crew sets it, job 14) against the enemy; Battle sends the formation (stage/update) and starts
+    // it. Once Lin's ultimate (Rally, 3 AP) is first ready the battle pauses for its two-step help; tapping through
+    // it resumes the battle, and the battleship's skill button fires the ultimate. Speed doubles the battle; the
+    // units fight until the enemy is destroyed, a victory with the ships each side lost, submitted with
+    // battle/submit: the result panel shows the stage's exp and no vault. Home then holds the stage's 500 money and
+    // 200 energy; a second fight shows the carriers lost and, the help over, Auto opens.
+    [Fact]
+    public void StageIsChosenFoughtWithItsUltimateAndRewarded()
+    {
+        PlayerSession.Server.OnRegister["Hydra"] = a =>
+            a.Docs[GameServer.State.GameAccountType][0]["shipDict"]!["bs1"]!["equipIdDict"] = new System.Text.Json.Nodes.JsonObject { ["Crew1"] = a.GameAccountId + "_crew_lin" };
+        var r = PlayerSession.Play("Hydra", "click btnBattle", "screen", "click stageEntryViewList0/btnSelect", "screen",
+            "click btnFightPve", "screen", "click btnBattle", "wait 12", "click btnSpeed", "screen", "click \"hint UltimateHelp1\"",
+            "click \"hint UltimateHelp2\"", "click btnSkill", "screen", "wait 40", "screen", "click btnContinue", "wait 1", "screen",
+            "click btnBattle", "click stageEntryViewList0/btnSelect", "click btnFightPve", "screen", "click btnBattle", "click btnAuto", "screen");
         string o = r.Output;
         Assert.Contains("stageEntryViewList0/lblName: label \"Pirate Outpost\\nPower : 40\\nAP -5\"", o);
         Assert.Contains("stageEntryViewList1/lblName: label \"Pirate Base\\nPower : 80\\nAP -5\"", o);
@@ -92,26 +119,37 @@ public class FleetBattleTests
         Assert.Contains("panel enemy encountered(Clone)/lblTroopCount: label \"Troop x 8\"", o);
         Assert.Contains(r.Requests, q => q.StartsWith("POST /battle/stage stageId=s1"));
         Assert.Contains("== screen: scene \"Battle\" ==", o);
-        Assert.Contains("panel fleet vs/lblPlayerPower: label \"136\"", o);                      // 10 x 10 + 3 x 12
+        Assert.Contains("panel fleet vs/lblEnergyCurrent: label \"AP:195\"", o);                  // 200 - 5
+        Assert.Contains("panel fleet vs/lblPlayerPower: label \"236\"", o);                      // 10 x 10 + 3 x 12 + 100
         Assert.Contains("panel fleet vs/lblEnemyPower: label \"40\"", o);
         Assert.Contains("panel fleet vs/lblTroopCount: label \"13/50\"", o);
-        Assert.Contains(r.Requests, q => q.StartsWith("POST /stage/update refillFleet=0&fleetType=Offense1&desc=&minutes=0&count=2&x0=1&y0=0&z0=1&cfgShipId0=cv1&usrShipId0=cv1&stack0=10"));
-    }
-
-    // Job 24: after the intro the battle runs (each unit's HP bar, the clock from the game's 01:00, AP +0.5/s); Speed
-    // doubles it; the units fight until the enemy is destroyed, a victory with the ships each side lost, submitted
-    // with battle/submit, and the result panel shows it.
-    [Fact]
-    public void BattleIsFoughtToItsEndAndSubmitsTheResult()
-    {
-        var r = PlayerSession.Play("Hydra", "click btnBattle", "click stageEntryViewList0/btnSelect", "click btnFightPve",
-            "click btnBattle", "wait 12", "click btnSpeed", "screen", "wait 40", "screen");
-        string o = r.Output;
+        Assert.Contains("panel fleet vs/lblBcCount: label \"1/5\"", o);
+        Assert.Contains(r.Requests, q => q.StartsWith("POST /stage/update refillFleet=0&fleetType=Offense1&desc=&minutes=0&count=3&x0=1&y0=0&z0=1&cfgShipId0=cv1&usrShipId0=cv1&stack0=10"));
         Assert.Contains("panel battle control(Clone)/lblTimeLeft: label \"00:5", o);
         Assert.Contains("panel battle control(Clone)/btnSpeed: button sprite \"v8_battle_btn_speedup1\"", o);
+        Assert.Contains("panel battle control(Clone)/btnAuto: button (disabled)", o);
+        Assert.Contains("panel battle control(Clone)/grid/btn skill(Clone)/lblAp: label \"3\"", o);
         Assert.Contains("battle char ui(Clone)/sprite_hp: sprite \"v8_battle_bar_hp_e1\"", o);
-        Assert.Contains(r.Requests, q => q.StartsWith("POST /battle/submit planetId=p1&scheduleId=&win=True&itemCount=5&shipCount=2&cfgShipId0=cv1&") && q.Contains("&oppShipCount=2&oppCfgShipId0=cv1&oppShipLost0=4&oppCfgShipId1=cv1&oppShipLost1=4"));
-        Assert.Contains("panel battle result(Clone)/labelVictory: label \"Victory\"", r.LastScreen);
+        // the help's two steps, then the ultimate fired: its 3 AP spent and its cooldown begun
+        Assert.Contains("panel battle control(Clone)/hint UltimateHelp1: button", o);
+        Assert.Contains(r.Requests, q => q.StartsWith("POST /account/hint hint=UltimateHelp2"));
+        string fired = o.Substring(o.IndexOf("> click btnSkill"), o.IndexOf("> wait 40") - o.IndexOf("> click btnSkill"));
+        Assert.Contains("grid/btn skill(Clone)/btnSkill: button (disabled)", fired);
+        Assert.Contains("grid/btn skill(Clone)/sptIcon: sprite \"\" fill 0\n", fired.Replace("\r", ""));
+        Assert.Contains("panel battle control(Clone)/lblAp: label \"0\"", fired);
+        Assert.Contains(r.Requests, q => q.StartsWith("POST /battle/submit planetId=p1&scheduleId=&win=True&itemCount=5&shipCount=3&cfgShipId0=cv1&") && q.Contains("&oppShipCount=2&oppCfgShipId0=cv1&oppShipLost0=4&oppCfgShipId1=cv1&oppShipLost1=4"));
+        Assert.Contains("panel battle result(Clone)/labelVictory: label \"Victory\"", o);
+        Assert.Contains("panel battle result(Clone)/lblExp: label \"Exp +20\"", o);
+        Assert.Contains("panel battle result(Clone)/labelVaultDesc: label \"The opponent's vault has no effect.\"", o);
+        Assert.Matches("panel main top\\(Clone\\)/anMoney: label \"55[0-9][0-9]\"", o);          // 5000 + 500, and the trading floor's yield
+        Assert.Matches("panel main top\\(Clone\\)/anResource1: label \"22[0-9][0-9]\"", o);     // 2000 + 200
+        Assert.Contains("panel main top(Clone)/anAp: label \"195\"", o);
+        // the carriers lost are gone from the next fight's troops, and 5 AP more are taken
+        int lost = int.Parse(Regex.Match(string.Join("\n", r.Requests), "battle/submit .*&cfgShipId0=cv1&shipLost0=([0-9]+)&").Groups[1].Value);
+        Assert.Contains("panel fleet vs/lblTroopCount: label \"" + (13 - lost) + "/50\"", o);
+        Assert.Contains("panel fleet vs/lblEnergyCurrent: label \"AP:190\"", o);
+        string s = r.LastScreen;
+        Assert.Contains("panel battle control(Clone)/btnAuto: button sprite \"v8_battle_btn_auto1\"", s);
     }
 
     // ---- the rules, in-process ----

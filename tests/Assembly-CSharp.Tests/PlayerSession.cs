@@ -30,8 +30,23 @@ public static class PlayerSession
         }
     }
 
+    // Each account's Player data folder, kept for its next start.
+    static readonly System.Collections.Concurrent.ConcurrentDictionary<string, string> s_DataDirs = new System.Collections.Concurrent.ConcurrentDictionary<string, string>();
+
     /// <summary>Registers an account named name (one word), continues to Home, then plays actions.</summary>
     public static Result Play(string name, params string[] actions)
+    {
+        s_DataDirs[name] = Directory.CreateTempSubdirectory("player").FullName;
+        return Run(name, new[] { "click btnS1English", "click btnOk", "click btnNewUser", "type Input_Registration " + name, "click btnContinue" }, actions);
+    }
+
+    /// <summary>Starts the game again for the account that Play registered (its saved data), continues, then plays actions.</summary>
+    public static Result Restart(string name, params string[] actions)
+    {
+        return Run(name, new[] { "click btnContinue" }, actions);
+    }
+
+    static Result Run(string name, string[] start, string[] actions)
     {
         var app = s_Server.Value;
         var psi = new ProcessStartInfo("dotnet")
@@ -43,7 +58,7 @@ public static class PlayerSession
         };
         psi.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "Player.dll"));
         psi.ArgumentList.Add("--data");
-        psi.ArgumentList.Add(Directory.CreateTempSubdirectory("player").FullName);
+        psi.ArgumentList.Add(s_DataDirs[name]);
         psi.ArgumentList.Add("--server");
         psi.ArgumentList.Add(GameServer.Server.RootUrl(app));
         var output = new StringBuilder();
@@ -53,7 +68,6 @@ public static class PlayerSession
             p.ErrorDataReceived += (s, e) => { if (e.Data != null) lock (output) output.AppendLine(e.Data); };
             p.BeginOutputReadLine();
             p.BeginErrorReadLine();
-            var start = new[] { "click btnS1English", "click btnOk", "click btnNewUser", "type Input_Registration " + name, "click btnContinue" };
             foreach (var a in start.Concat(actions)) p.StandardInput.WriteLine(a);
             p.StandardInput.WriteLine("quit");
             p.StandardInput.Close();

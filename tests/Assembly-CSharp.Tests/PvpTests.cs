@@ -9,44 +9,64 @@ using UnityEngine;
 using Xunit;
 
 // Job 23, the PvP half: Battle's Fight searches for another player's fleet out in space (battle/findPvp), and that
-// fleet is fought as a stage's is. Terra Nova's search costs 5 AP and a battle 5 more.
+// fleet is fought as a stage's is. Terra Nova's search costs 5 AP and a battle 5 more. Job 20: a base whose fleet is
+// beaten by another player catches fire. The tests that send fleets out share a collection, so the fleet out last is
+// the one a test sent.
+[Collection("Fleets out")]
 public class PvpTests
 {
-    // Ankaa sends its Mining Fleet I (one battleship) out. Zosma, with 8 AP (enough to search, not to search and then
-    // fight), is warned first; OK searches and shows the opponent the server picked; Close releases it
-    // (battle/unlock_pvp); a new search and Fight load the formation against that fleet (another test's may have
-    // gone out last), and the battle is submitted.
+    // Ankaa sends its Mining Fleet I (one battleship) out and stays at Home. Zosma, with 8 AP (enough to search, not to
+    // search and then fight), is warned first; OK searches and shows Ankaa's fleet; Close releases it
+    // (battle/unlock_pvp); a new search and Fight load the formation against that fleet, and Zosma's (carriers,
+    // destroyers and a battleship) wins: the result panel reads the fight's attack event (no vault). Ankaa, told by the
+    // server, sees its base on fire: the stop-fire button; fighting the fire starts its timer, gems finish it and the
+    // client then puts it out; its defense reports list the fight.
     [Fact]
-    public void OpponentIsSearchedReleasedAndFought()
+    public void OpponentIsSearchedReleasedAndFoughtAndItsBaseBurns()
     {
-        PlayerSession.Play("Ankaa", "click btnZoom", "click btnOpen#1", "click \"icon button(Clone)#5\"",
-            "click btnFleetViews0/btnEdit", "click btnOk", "click btnDeploy", "wait 1");
+        var defender = System.Threading.Tasks.Task.Run(() => PlayerSession.Play("Ankaa", "click btnMining", "click btnFleetViews0/btnEdit",
+            "click btnOk", "click btnDeploy", "wait 170", "screen", "click btnStopFire", "screen", "click btnSpeedUp", "screen",
+            "click btnFinishBuilding", "wait 1", "screen", "click btnMail", "click btnDefend", "screen"));
+        for (int i = 0; i < 240 && !PlayerSession.Server.Accounts.Values.Any(a => a.Name == "Ankaa" && (bool?)a.Docs[GameServer.State.GameAccountType][0]["stageDict"]!["Mining1"]!["started"] == true); i++)
+            System.Threading.Thread.Sleep(500);
         PlayerSession.Server.OnRegister["Zosma"] = a => a.Docs[GameServer.State.GameAccountType][0]["energy"] = 8;
         var r = PlayerSession.Play("Zosma", "click btnBattle", "click btnFight", "screen", "click \"Button(Clone)\"", "screen",
             "click \"panel enemy encountered(Clone)/btnClose\"", "screen", "click btnFight", "click \"Button(Clone)\"",
             "click \"panel enemy encountered(Clone)/btnFight\"", "screen", "click btnBattle", "wait 12", "click btnSpeed", "wait 50", "screen");
+        var d = defender.Result;
         string o = r.Output;
-        var zosma = PlayerSession.Server.Accounts.Values.Single(a => a.Name == "Zosma").Docs[GameServer.State.GameAccountType][0];
-        string opponent = PlayerSession.Server.Accounts.Values.Single(a => a.GameAccountId == (string)zosma["pvpOpponentId"]).Name;
 
         Assert.Contains("panel message(Clone)/lblMessage: label \"You don't have enough energy to fight. Are you sure to search for opponent?\"", o);
-        // the fleet out last on the server: Ankaa's Mining Fleet I (one battleship), or one another test sent out meanwhile
-        var found = Regex.Match(o, "panel enemy encountered\\(Clone\\)/lblName: label \"(\\w+) \\(\\w+ Fleet I+\\)\"");
-        Assert.Contains(found.Groups[1].Value, PlayerSession.Server.Accounts.Values.Where(a => a.Name != "Zosma").Select(a => a.Name));
-        Assert.Matches("panel enemy encountered\\(Clone\\)/lblPower: label \"Power [1-9]", o);
+        Assert.Contains("panel enemy encountered(Clone)/lblName: label \"Ankaa (Mining Fleet I)\"", o);
+        Assert.Contains("panel enemy encountered(Clone)/lblPower: label \"Power 100\"", o);
         Assert.Contains("panel enemy encountered(Clone)/btnSearch: button", o);
         Assert.Equal(new[] { "findPvp", "unlock_pvp", "findPvp" },
             r.Requests.Where(q => q.StartsWith("POST /battle/findPvp") || q.StartsWith("POST /battle/unlock_pvp")).Select(q => q.Split(' ')[1].Substring(8)));
         int closed = o.IndexOf("== screen", o.IndexOf("> click \"panel enemy encountered(Clone)/btnClose\"", StringComparison.Ordinal), StringComparison.Ordinal);
         Assert.DoesNotContain("panel enemy encountered(Clone)/", o.Substring(closed, o.IndexOf("> click btnFight", closed, StringComparison.Ordinal) - closed));
 
-        Assert.Contains("panel fleet vs/lblEnemyName: label \"" + opponent + "\"", o);
-        Assert.Matches("panel fleet vs/lblEnemyPower: label \"[1-9]", o);
+        Assert.Contains("panel fleet vs/lblEnemyName: label \"Ankaa\"", o);
         Assert.Contains("panel fleet vs/lblEnergyCurrent: label \"AP:8\"", o);
         Assert.Contains(r.Requests, q => q.StartsWith("POST /stage/update refillFleet=0&fleetType=Offense1&"));
-        Assert.Contains(r.Requests, q => q.StartsWith("POST /battle/submit planetId=p1&scheduleId=&win=") && q.Contains("&oppShipCount=") && q.Contains("&oppCfgShipId0="));
-        // a defeat goes back Home; a victory (a weaker fleet went out last) shows the result panel
-        Assert.Matches("== screen: scene \"Home\" ==|panel battle result\\(Clone\\)/labelVictory: label \"Victory\"", r.LastScreen);
+        Assert.Contains(r.Requests, q => q.StartsWith("POST /battle/submit planetId=p1&scheduleId=&win=True&") && q.Contains("&oppShipCount=1&oppCfgShipId0=bs1&oppShipLost0=1"));
+        string s = r.LastScreen;
+        Assert.Contains("panel battle result(Clone)/labelVictory: label \"Victory\"", s);
+        Assert.Contains("panel battle result(Clone)/labelVaultDesc: label \"The opponent's vault has no effect.\"", s);
+
+        // Ankaa's side: the fire, put out with gems (SpeedUpGemCost(5 min) = 23), and the defense report
+        string f = d.Output;
+        Assert.Contains("panel main top(Clone)/btnStopFire: button", f);
+        Assert.Contains("progressRoot/panel progress(Clone)/lblTitle: label \"Fire Fighting...\"", f);
+        Assert.Contains("panel accelerate(Clone)/lblGemCount: label \"23\"", f);
+        Assert.Contains(d.Requests, q => q.StartsWith("GET /usrdoc/Model.Game.UsrGameAccount/"));
+        Assert.Contains(d.Requests, q => q.StartsWith("POST /farm/fight_fire"));
+        Assert.Contains(d.Requests, q => q.StartsWith("POST /farm/speedup_fight_fire cfgConsumableId=&stack=0&byGem=1"));
+        Assert.Contains(d.Requests, q => q.StartsWith("POST /farm/stop_fire"));
+        string put = f.Substring(f.IndexOf("> click btnFinishBuilding"));
+        Assert.DoesNotContain("btnStopFire", put);
+        Assert.DoesNotContain("progressRoot/panel progress(Clone)", put);
+        Assert.Contains("panel main top(Clone)/lblGemAmount: label \"177\"", put);
+        Assert.Contains("Zosma", d.LastScreen);
     }
 
     // ---- the rules, in-process ----
