@@ -1,4 +1,4 @@
-// Stand-in for the game server's answer to stage/update and stage/update_incident for the mining and scouting fleets (start, stop, incidents, haul).
+// Stand-in for the game server's answer to stage/update and stage/update_incident for the mining and scouting fleets (start, stop, incidents, haul), and to a battle's battle/stage and battle/submit.
 using System.Text.Json.Nodes;
 using static GameServer.Routes;
 
@@ -9,9 +9,10 @@ namespace GameServer;
 /// in the account's stageDict and starts it for `minutes` (startTime now, finishTime now + minutes), taking
 /// CfgGame.energyPerMiningHour AP an hour; minutes 0 stops it. Its stage/update_incident rolls the incidents of the
 /// time gone by, one every CfgGame.miningTime seconds of the run (Incidents), and once the run is over (or byGem pays
-/// SpeedUpGemCost for the time left) brings the haul home (Finish). A surface fleet's (Offense) only sets its
-/// formation: submap/deploy starts it. The answer is a "u" instruction with the stage (and the account's changed
-/// fields); null for any other path or fleet.
+/// SpeedUpGemCost for the time left) brings the haul home (Finish). A surface fleet's (Offense) and the defense fleet's
+/// (Defense) only set their formation: submap/deploy starts a surface fleet. The answer is a "u" instruction with the
+/// stage (and the account's changed fields). battle/stage and battle/submit: SelectStage and Submit. Null for any
+/// other path or fleet.
 /// </summary>
 public static class StageRoutes
 {

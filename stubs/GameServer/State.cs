@@ -157,7 +157,7 @@ public sealed class State
     public string Status { get; set; } = "1";
     /// <summary>
     /// Changes to a new account's documents by the account's name, made when it registers: what only the game server
-    /// brings about (a fire on the base, resources spent elsewhere), set by a test for its own account.
+    /// brings about (resources spent elsewhere), set by a test for its own account.
     /// </summary>
     public ConcurrentDictionary<string, Action<Account>> OnRegister { get; } = new ConcurrentDictionary<string, Action<Account>>();
 

@@ -132,25 +132,6 @@ public class BaseTests
         Assert.Contains("progressRoot/panel progress(Clone)/lblTitle: label \"Researching...\"", s);
     }
 
-    // Job 20: a base on fire shows the stop-fire button; fighting starts the fire timer, gems finish it and the client
-    // then stops the fire.
-    [Fact]
-    public void FightingTheFireAndSpeedingItUp()
-    {
-        PlayerSession.Server.OnRegister["Fornax"] = a => a.Docs[GameServer.State.GameAccountType][0]["status"] = "OnFire";
-        var r = PlayerSession.Play("Fornax", "screen", "click btnStopFire", "screen", "click btnSpeedUp", "screen", "click btnFinishBuilding", "wait 1", "screen");
-        Assert.Contains("panel main top(Clone)/btnStopFire: button", r.Output);
-        Assert.Contains("progressRoot/panel progress(Clone)/lblTitle: label \"Fire Fighting...\"", r.Output);
-        Assert.Contains("panel accelerate(Clone)/lblGemCount: label \"23\"", r.Output);           // SpeedUpGemCost(5 min)
-        Assert.Contains(r.Requests, q => q.StartsWith("POST /farm/fight_fire"));
-        Assert.Contains(r.Requests, q => q.StartsWith("POST /farm/speedup_fight_fire cfgConsumableId=&stack=0&byGem=1"));
-        Assert.Contains(r.Requests, q => q.StartsWith("POST /farm/stop_fire"));
-        string s = r.LastScreen;
-        Assert.DoesNotContain("btnStopFire", s);
-        Assert.DoesNotContain("progressRoot/panel progress(Clone)", s);
-        Assert.Contains("panel main top(Clone)/lblGemAmount: label \"177\"", s);
-    }
-
     // Job 11: Crew on the HQ lists its posts, those above the HQ level locked; the first post's crew picker puts
     // Commander Lin there.
     [Fact]

@@ -14,6 +14,7 @@ using Xunit;
 // Jobs 21-24, fleets and battle: the defense formation, the mining fleets, choosing a stage, and the battle it starts.
 // The new account holds an Offense1 formation (cv1 x10, ds1 x3, bs1), a Defense1 one (ds1 x3), a Mining1 one (bs1) and an
 // Explore1 one (cv1 x5), and stage s1 on Terra Nova is two pirate carriers (npc_cv1 x4 each).
+[Collection("Fleets out")]
 public class FleetBattleTests
 {
     // Job 21: HQ > Defense shows the defense formation's power and troops; with auto-fill turned off, Ok deploys it

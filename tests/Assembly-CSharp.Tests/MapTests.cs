@@ -10,6 +10,7 @@ using Xunit;
 // mothership on the current planet's surface and act on it (26: the capital's and the city's panels, a trade that
 // sends a fleet, its recall, and with two commanders a spy and an attack on a city one of them holds); smuggling runs
 // (27) have no opener in the code, so only their rules are tested.
+[Collection("Fleets out")]
 public class MapTests
 {
     // Job 25: Home's map button opens the galaxy; tapping the second planet (Kepler Station) opens its bar, whose first
@@ -26,6 +27,7 @@ public class MapTests
 
     // Job 26: the galaxy's Ground button opens the current planet's surface (scene SubMap); the quest aid picks the
     // public port, then the ground cell east of it, and the confirmation lands the mothership, which shows its button.
+    // The game quit there and started again, Continue resumes the surface (submap/get alone brings the planet).
     [Fact]
     public void LandsTheMothershipOnThePlanetSurface()
     {
@@ -35,6 +37,10 @@ public class MapTests
         Assert.Contains(r.Requests, q => q.StartsWith("POST /submap/land planetId=p1&portX=3&portY=7&x=4&y=7"));
         Assert.Contains("== screen: scene \"SubMap\"", r.LastScreen);
         Assert.Contains("ui submap/btnMothership: button", r.LastScreen);
+        var again = PlayerSession.Restart("Lyra", "screen");
+        Assert.Contains("== screen: scene \"SubMap\"", again.LastScreen);
+        Assert.Contains("ui submap/btnMothership: button", again.LastScreen);
+        Assert.DoesNotContain("Exception", again.Output);
     }
 
     // Job 26: a tap on the surface reaches the map's trigger at the tapped building: the capital (Nova Prime) opens its

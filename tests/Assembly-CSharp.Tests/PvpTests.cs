@@ -25,7 +25,7 @@ public class PvpTests
     public void OpponentIsSearchedReleasedAndFoughtAndItsBaseBurns()
     {
         var defender = System.Threading.Tasks.Task.Run(() => PlayerSession.Play("Ankaa", "click btnMining", "click btnFleetViews0/btnEdit",
-            "click btnOk", "click btnDeploy", "wait 170", "screen", "click btnStopFire", "screen", "click btnSpeedUp", "screen",
+            "click btnOk", "click btnDeploy", "wait 170", "screen", "click btnStopFire", "screen", "click btnSpeedUp#2", "screen",
             "click btnFinishBuilding", "wait 1", "screen", "click btnMail", "click btnDefend", "screen"));
         for (int i = 0; i < 240 && !PlayerSession.Server.Accounts.Values.Any(a => a.Name == "Ankaa" && (bool?)a.Docs[GameServer.State.GameAccountType][0]["stageDict"]!["Mining1"]!["started"] == true); i++)
             System.Threading.Thread.Sleep(500);
@@ -53,9 +53,10 @@ public class PvpTests
         Assert.Contains("panel battle result(Clone)/labelVictory: label \"Victory\"", s);
         Assert.Contains("panel battle result(Clone)/labelVaultDesc: label \"The opponent's vault has no effect.\"", s);
 
-        // Ankaa's side: the fire, put out with gems (SpeedUpGemCost(5 min) = 23), and the defense report
+        // Ankaa's side (its mining fleet's progress bar first, the fire's second): the fire, put out with gems (SpeedUpGemCost(5 min) = 23), and the defense report
         string f = d.Output;
         Assert.Contains("panel main top(Clone)/btnStopFire: button", f);
+        Assert.Contains("objFireWarning/lblFireWarning: label \"Mothership is on fire.", f);
         Assert.Contains("progressRoot/panel progress(Clone)/lblTitle: label \"Fire Fighting...\"", f);
         Assert.Contains("panel accelerate(Clone)/lblGemCount: label \"23\"", f);
         Assert.Contains(d.Requests, q => q.StartsWith("GET /usrdoc/Model.Game.UsrGameAccount/"));
@@ -64,9 +65,10 @@ public class PvpTests
         Assert.Contains(d.Requests, q => q.StartsWith("POST /farm/stop_fire"));
         string put = f.Substring(f.IndexOf("> click btnFinishBuilding"));
         Assert.DoesNotContain("btnStopFire", put);
-        Assert.DoesNotContain("progressRoot/panel progress(Clone)", put);
+        Assert.DoesNotContain("Fire Fighting...", put);
         Assert.Contains("panel main top(Clone)/lblGemAmount: label \"177\"", put);
-        Assert.Contains("Zosma", d.LastScreen);
+        Assert.Contains("grid/attackEvents0/lblName: label \"Zosma → Mining Fleet I\"", d.LastScreen);
+        Assert.Contains("grid/attackEvents0/lblBattleStatus: label \"You lose.\"", d.LastScreen);
     }
 
     // ---- the rules, in-process ----

@@ -25,7 +25,7 @@ public class ShipsCrewItemsTests
     }
 
     // Job 12: the carrier yard's Build menu lists the ships it makes; one chosen at the most the yard takes
-    // (min(CvProdCap 10, CvCap 20 - 5 built) = 10), the panel prices it: ValueForBuildingShip(100 money, 50 energy)·10 and
+    // (min(CvProdCap 10, CvCap 20 - 10 built) = 10), the panel prices it: ValueForBuildingShip(100 money, 50 energy)·10 and
     // TimeReqForBuilding(60 s)·10 = 10 min, and Build asks the server to produce them.
     [Fact]
     public void ShipyardBuildsShips()
@@ -35,13 +35,13 @@ public class ShipsCrewItemsTests
             "click btnBuild");
         string s = r.LastScreen;
         Assert.Contains("panel create troop(Clone)/lblTitle: label \"Shipyard of Tank(Lv1)\"", s);
-        Assert.Contains("troopBtnViewList0/lblTitle: label \"Warden Destroyer\"", s);
+        Assert.Contains("troopBtnViewList0/lblTitle: label \"Hornet Carrier\"", s);
         Assert.Contains("panel create troop(Clone)/slider/input: input \"10\"", s);
         Assert.Contains("panel create troop(Clone)/lblMoney: label \"1k\"", s);
         Assert.Contains("panel create troop(Clone)/lblRes1: label \"500\"", s);
         Assert.Contains("panel create troop(Clone)/lblTime: label \"00:10:00\"", s);
         Assert.Contains("panel create troop(Clone)/btnBuild: button\n", s);
-        Assert.Contains(r.Requests, q => q.StartsWith("POST /ship/produce positionId=p5&cfgShipId=ds1&count=10&instant=0"));
+        Assert.Contains(r.Requests, q => q.StartsWith("POST /ship/produce positionId=p5&cfgShipId=cv1&count=10&instant=0"));
     }
 
     // Job 13: the repair dock's Repair opens the garage on the damaged ships (2 destroyers); Select All takes both and
