@@ -24,7 +24,7 @@ public class ShipsCrewItemsTests
         };
     }
 
-    // Job 12: the carrier yard's Build menu lists the ships of its class (Warden Destroyer to build, Sentinel
+    // Job 12: the destroyer yard's Build menu lists the ships of its class (Warden Destroyer to build, Sentinel
     // Destroyer made only by transforming); 7 Wardens cost ValueForBuildingShip(100 money, 50 energy)·7 and
     // TimeReqForBuilding(60 s)·7 = 7 min, and Build starts them: the money is paid and the yard shows the production,
     // which refuses a second batch. Destroy scraps 2 of the 5 idle ships; Transform turns a Warden and 2 pages into a
@@ -32,7 +32,7 @@ public class ShipsCrewItemsTests
     [Fact]
     public void ShipyardBuildsShips()
     {
-        Building("Mizar", "p5", "cv_yard", "CvYard", "CvProdCap", 10);
+        Building("Mizar", "p5", "ds_yard", "DsYard", "DsProdCap", 10);
         var r = PlayerSession.Play("Mizar", "click btnZoom", "click btnOpen#4", "click \"icon button(Clone)#3\"", "screen",
             "click createTroopButton", "type slider/input 7", "screen", "click btnBuild", "screen",
             "click btnOpen#4", "click \"icon button(Clone)#3\"", "click createTroopButton", "click btnBuild", "screen", "click \"buttonParent/Button(Clone)\"",
