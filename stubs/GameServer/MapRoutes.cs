@@ -11,7 +11,6 @@ namespace GameServer;
 /// </summary>
 public static class MapRoutes
 {
-    const string GameAccountType = State.GameAccountType;
     const string SubMapType = "Model.SubMap.UsrSubMap";
     const string EntityType = "Model.SubMap.UsrEntity";
     const string FleetPosType = "Model.SubMap.UsrFleetPos";
@@ -125,7 +124,7 @@ public static class MapRoutes
         int energy = (int)ga["energy"];
         if (energy < ap)
             return Error("Not enough AP.");
-        return Change((GameAccountType, ga, new JsonObject
+        return Change((State.GameAccountType, ga, new JsonObject
         {
             ["energy"] = energy - ap, ["startPlanetId"] = current, ["targetPlanetId"] = target,
             ["startTarvelTime"] = Now(), ["abortingTravel"] = false,
@@ -158,7 +157,7 @@ public static class MapRoutes
         }
         if (DateTime.UtcNow < arrival)
             return new JsonObject();
-        return Change((GameAccountType, ga, new JsonObject
+        return Change((State.GameAccountType, ga, new JsonObject
         {
             ["currentPlanetId"] = destination, ["planetToView"] = destination, ["targetPlanetId"] = "",
             ["cfgSmugglingId"] = "", ["abortingTravel"] = false,
@@ -170,7 +169,7 @@ public static class MapRoutes
         var ga = Game(acc);
         if ((string)ga["targetPlanetId"] == "" || (bool?)ga["abortingTravel"] == true)
             return Error("Nothing to abort.");
-        return Change((GameAccountType, ga, new JsonObject { ["abortingTravel"] = true, ["startAbortTime"] = Now() }));
+        return Change((State.GameAccountType, ga, new JsonObject { ["abortingTravel"] = true, ["startAbortTime"] = Now() }));
     }
 
     static List<JsonObject> Docs(Account acc, string type)
@@ -356,7 +355,7 @@ public static class MapRoutes
         {
             ["planetId"] = p.GetValueOrDefault("planetId", ""), ["from"] = Point(x, y), ["to"] = Point(-1, -1),
             ["fromPhy"] = Phy(x, y), ["toPhy"] = Phy(x, y), ["startedAt"] = Now(), ["finishedAt"] = Now(),
-        }), (GameAccountType, Game(acc), new JsonObject { ["landed"] = true }));
+        }), (State.GameAccountType, Game(acc), new JsonObject { ["landed"] = true }));
     }
     static (double x, double y) PhyOf(JsonNode phy) => (Num(phy["x"]), Num(phy["y"]));
 
@@ -439,7 +438,7 @@ public static class MapRoutes
         ((JsonArray)answer["instructions"]).Add(new JsonObject
         {
             ["action"] = "u",
-            [GameAccountType] = new JsonObject { ["id"] = (string)ga["id"], ["stageDict"] = new JsonObject { [fleetType] = stage.DeepClone() } },
+            [State.GameAccountType] = new JsonObject { ["id"] = (string)ga["id"], ["stageDict"] = new JsonObject { [fleetType] = stage.DeepClone() } },
         });
         return answer;
     }
@@ -534,7 +533,7 @@ public static class MapRoutes
             Docs(acc, MailType).Add(mail);
         var unread = ga["unreadMailIds"] as JsonArray ?? new JsonArray();
         unread.Add((string)mail["id"]);
-        var answer = Change((GameAccountType, ga, new JsonObject { ["unreadMailIds"] = unread.DeepClone() }));
+        var answer = Change((State.GameAccountType, ga, new JsonObject { ["unreadMailIds"] = unread.DeepClone() }));
         if (owner != null)
             ((JsonArray)answer["instructions"]).Add(new JsonObject { ["action"] = "u", ["Model.Multiplayer.UsrInfo"] = owner });
         return answer;

@@ -15,7 +15,6 @@ namespace GameServer;
 /// </summary>
 public static class ShipRoutes
 {
-    const string GameAccountType = State.GameAccountType;
     const string ShipType = "Model.Item.CfgShip", CrewType = "Model.Item.CfgEquipment", ThingType = "Model.Item.CfgThing";
     static readonly string[] Resources = { "money", "resource1", "resource2", "resource3" };
     static readonly Dictionary<string, string> YardClass = new Dictionary<string, string> { ["CvYard"] = "Tank", ["DsYard"] = "Speeder", ["FgYard"] = "Ranger", ["BsYard"] = "Bs" };
@@ -72,7 +71,7 @@ public static class ShipRoutes
             }
             set[kv.Key] = kv.Value?.DeepClone();
         }
-        var list = new JsonArray(new JsonObject { ["action"] = "u", [GameAccountType] = set });
+        var list = new JsonArray(new JsonObject { ["action"] = "u", [State.GameAccountType] = set });
         if (removed != null)
         {
             foreach (var kv in removed)
@@ -80,7 +79,7 @@ public static class ShipRoutes
                 foreach (var e in (JsonObject)kv.Value) ((JsonObject)game[kv.Key]).Remove(e.Key);
             }
             removed["id"] = (string)game["id"];
-            list.Add(new JsonObject { ["action"] = "d", [GameAccountType] = removed });
+            list.Add(new JsonObject { ["action"] = "d", [State.GameAccountType] = removed });
         }
         return new JsonObject { ["instructions"] = list };
     }
