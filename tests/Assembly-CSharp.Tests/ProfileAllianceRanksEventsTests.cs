@@ -158,7 +158,9 @@ public class AllianceMemberLogsInTests
 // for help with an upgrade (its own request is not one to answer: count 0, Help and Help All off). Vega finds the
 // alliance by name and joins it (it approves on its own), helps Altair's request (1 of 5, Help off, nothing left to
 // answer), which takes CfgGame memberHelpTimeinSecond (60 s) off Altair's upgrade; opens Altair's info from the
-// chat line; and sees the alliance first on the might board (two members), and itself on the player board.
+// chat line; and sees the alliance first on the might board (two members), and itself on the player board. The tests
+// that write to the world chat run one at a time ("World chat"), so Altair's line is the newest there.
+[Collection("World chat")]
 public class TwoPlayersChatHelpInfoBoardsTests
 {
     [Fact]

@@ -10,6 +10,7 @@ using Xunit;
 
 // Jobs 28-32: quests, the tutorial and hints, the auto-play assistant, mail and chat, played from Home; then the rules
 // they rest on, through the game's own services and models.
+[Collection("World chat")]
 public class QuestsStoryMailChatTests
 {
     // Job 28: Home holds the recommended quest; its quest button opens the quest panel. The account's first adventure

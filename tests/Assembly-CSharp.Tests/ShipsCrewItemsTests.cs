@@ -33,11 +33,11 @@ public class ShipsCrewItemsTests
     public void ShipyardBuildsShips()
     {
         Building("Mizar", "p5", "ds_yard", "DsYard", "DsProdCap", 10);
-        var r = PlayerSession.Play("Mizar", "click btnZoom", "click btnOpen#4", "click \"icon button(Clone)#3\"", "screen",
+        var r = PlayerSession.Play("Mizar", "click btnZoom", "click btnOpen#4", "click \"icon button(Clone)#2\"", "screen",
             "click createTroopButton", "type slider/input 7", "screen", "click btnBuild", "screen",
-            "click btnOpen#4", "click \"icon button(Clone)#3\"", "click createTroopButton", "click btnBuild", "screen", "click \"buttonParent/Button(Clone)\"",
+            "click btnOpen#4", "click \"icon button(Clone)#2\"", "click createTroopButton", "click btnBuild", "screen", "click \"buttonParent/Button(Clone)\"",
             "click btnDestroy", "type \"panel select stack(Clone)/slider/input\" 2", "click btnChoose", "screen", "click \"panel create troop(Clone)/btnClose\"",
-            "click btnOpen#4", "click \"icon button(Clone)#4\"", "click createTroopButtonViewList0/createTroopButton", "screen", "click btnBuild", "screen",
+            "click btnOpen#4", "click \"icon button(Clone)#3\"", "click createTroopButtonViewList0/createTroopButton", "screen", "click btnBuild", "screen",
             "click \"buttonParent/Button(Clone)\"", "type \"panel transform troop(Clone)/slider/input\" 2", "click btnBuild", "screen");
         Assert.Contains("troopBtnViewList0/lblTitle: label \"Warden Destroyer\"", r.Output);
         Assert.Contains("troopBtnViewList1/lblTitle: label \"Sentinel Destroyer\"", r.Output);
