@@ -158,14 +158,15 @@ public class AllianceMemberLogsInTests
 // for help with an upgrade (its own request is not one to answer: count 0, Help and Help All off). Vega finds the
 // alliance by name and joins it (it approves on its own), helps Altair's request (1 of 5, Help off, nothing left to
 // answer), which takes CfgGame memberHelpTimeinSecond (60 s) off Altair's upgrade; opens Altair's info from the
-// chat line; and sees the alliance first on the might board (two members), and itself on the player board. The tests
-// that write to the world chat run one at a time ("World chat"), so Altair's line is the newest there.
+// chat line; and sees the alliance first on the might board (two members), and itself on the player board. The world
+// chat holds Altair's line only: the tests that write there run one at a time ("World chat"), and this one clears it.
 [Collection("World chat")]
 public class TwoPlayersChatHelpInfoBoardsTests
 {
     [Fact]
     public void MemberHelpsAnotherOpensItsInfoFromChatAndSeesTheAllianceBoard()
     {
+        lock (PlayerSession.Server.Chats) PlayerSession.Server.Chats.RemoveAll(c => (string)c["targetId"] == "server_1");
         var a = PlayerSession.Play("Altair", "type input Hi_all_from_Altair", "click btnSend", "screen",
             "click btnAlliance", "click btnCreate", "type inputName Lyrae", "click \"panel create alliance(Clone)/btnCreate\"",
             "click btnZoom", "click btnOpen#1", "click \"icon button(Clone)#2\"", "click btnBuild", "screen", "click btnHelp",
