@@ -30,20 +30,21 @@ public class ProfileRenameTests
     }
 }
 
-// Job 33: the icon. The icons are listed by the VIP tier that opens them (a locked one shows its tier; the Player's
-// list holds the first two, both open at VIP 0); the second is picked, Change sends it, and the profile and the top
-// bar show it.
+// Job 33: the icon. The icons are listed by the VIP tier that opens them: two open at VIP 0, and, scrolled to, a locked
+// one showing its tier; the second is picked, Change sends it, and the profile and the top bar show it.
 public class ProfileIconTests
 {
     [Fact]
     public void OpenIconIsPickedAndShown()
     {
-        var r = PlayerSession.Play("Mirach", "click btnProfile", "click \"panel player(Clone)/btnProfile\"",
-            "click btnPlayerIconViewList1/btnPlayerIcon", "click btnChange", "wait 1", "screen");
+        var r = PlayerSession.Play("Mirach", "click btnProfile", "click \"panel player(Clone)/btnProfile\"", "screen",
+            "scroll btnPlayerIconViewList0 150", "screen", "click btnPlayerIconViewList1/btnPlayerIcon", "click btnChange", "wait 1", "screen");
         string s = r.LastScreen;
         Assert.Contains("btnPlayerIconViewList0/btnPlayerIcon: button sprite \"icon1\"", r.Output);
         Assert.Contains("btnPlayerIconViewList1/btnPlayerIcon: button sprite \"icon2\"", r.Output);
         Assert.DoesNotContain("btnPlayerIconViewList1/lblVip", r.Output);                  // icon2 is VIP 0: open
+        Assert.Contains("panel change icon(Clone)/Scroll View/grid/2/btnPlayerIcon: button sprite \"icon3\"", r.Output);
+        Assert.Contains("panel change icon(Clone)/Scroll View/grid/2/lblVip: label \"VIP 1\"", r.Output);   // locked below VIP 1
         Assert.Contains(r.Requests, q => q.StartsWith("POST /account/icon icon=icon2"));
         Assert.Contains("panel player(Clone)/spriteFace: sprite \"icon2\"", s);
         Assert.Contains("panel main top(Clone)/spriteIcon: sprite \"icon2\"", s);
