@@ -23,5 +23,16 @@ static class Routes
     public static JsonObject Config(State st, string type, string id) =>
         id == null ? null : st.Data.ConfigDocs(type).Select(e => e.doc).FirstOrDefault(d => (string)d["dataId"] == id);
 
+    /// <summary>
+    /// Keeps the account's vals.Cargo2Used, the elements it holds (what its element store, Cargo2, has in use), and
+    /// gives its vals to answer with where the elements held change.
+    /// </summary>
+    public static JsonObject Cargo2Used(State st, JsonObject game)
+    {
+        var held = ((JsonObject)game["consumableDict"] ?? new JsonObject()).Where(kv => (string)Config(st, "Model.Item.CfgThing", kv.Key)?["thingType"] == "Element");
+        game["vals"]["Cargo2Used"] = (long)held.Sum(kv => Num(kv.Value));
+        return (JsonObject)game["vals"].DeepClone();
+    }
+
     public static JsonObject Error(string error) => new JsonObject { ["instructions"] = new JsonArray(), ["error"] = error };
 }

@@ -173,6 +173,7 @@ public static class ShopRoutes
         }
         string thing = (string)recipe["cfgThingId"];
         fields["consumableDict"] = AddConsumable(game, thing, stack);
+        fields["vals"] = Cargo2Used(st, game);
         // No forge screen shows or clears a reward bundle: the answer holds the account's changes only.
         return Answer(acc, game, fields, null);
     }

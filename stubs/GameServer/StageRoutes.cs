@@ -152,6 +152,7 @@ public static class StageRoutes
         if (now >= finish)
         {
             Finish(game, fleetType, stage, set, instructions);
+            set["vals"] = Cargo2Used(st, game);
         }
         set["stageDict"] = new JsonObject { [fleetType] = stage.DeepClone() };
         instructions.Add(new JsonObject { ["action"] = "u", [State.GameAccountType] = set });
@@ -242,6 +243,7 @@ public static class StageRoutes
         foreach (var thing in (JsonArray)reward["consumableList"])
             consumables[(string)thing] = Num(consumables[(string)thing]) + 1;
         set["consumableDict"] = consumables.DeepClone();
+        set["vals"] = Cargo2Used(st, game);
         var instructions = new JsonArray(new JsonObject { ["action"] = "u", [RewardType] = reward }, new JsonObject { ["action"] = "u", [State.GameAccountType] = set });
         if ((string)game["pvpOpponentId"] is string opp && opp != "")
         {

@@ -142,30 +142,37 @@ public class ShipsCrewItemsTests
     }
 
     // Job 17: the item a level takes opens the forge: its recipe (2 pages each), the fleets that drop it; Forge offers
-    // at most 10/2 = 5 and makes the chosen one, after which the parts held are 8 and the limit 4.
+    // at most 10/2 = 5 and makes the chosen one, after which the parts held are 8 and the limit 4. Forging the 4 leaves
+    // no parts: Forge then offers 0, and the one it still sends is refused by the server.
     [Fact]
     public void ForgeMakesTheItemALevelTakes()
     {
         var r = PlayerSession.Play("Megrez", "click btnCrew", "click btn0All", "click btnDetail", "click thingIcon", "click btnForge", "screen", "click btnChoose", "screen",
-            "click btnForge", "screen");
+            "click btnForge", "screen", "type \"panel select stack(Clone)/slider/input\" 4", "click btnChoose", "click btnForge", "click btnChoose", "screen");
         Assert.Contains("panel forge(Clone)/lblItemName: label \"Tactics Manual\"", r.Output);
         Assert.Contains("panel forge(Clone)/reqViews0/lblStack: label \"10/2\"", r.Output);
         Assert.Contains("panel forge(Clone)/lblRobMessage: label \"You may find Tactics Manual in the following fleet(s).\"", r.Output);
         Assert.Contains("panel select stack(Clone)/lblItemName: label \"Tactics Manual\"", r.Output);
         Assert.Contains("panel select stack(Clone)/slider/lblMax: label \"5\"", r.Output);
         Assert.Contains(r.Requests, q => q.StartsWith("POST /item/forge cfgRecipeId=recipe_41001&stack=1&"));
-        Assert.Contains("panel forge(Clone)/reqViews0/lblStack: label \"8/2\"", r.LastScreen);
-        Assert.Contains("panel select stack(Clone)/slider/lblMax: label \"4\"", r.LastScreen);
+        Assert.Contains("panel forge(Clone)/reqViews0/lblStack: label \"8/2\"", r.Output);
+        Assert.Contains("panel select stack(Clone)/slider/lblMax: label \"4\"", r.Output);
+        Assert.Contains(r.Requests, q => q.StartsWith("POST /item/forge cfgRecipeId=recipe_41001&stack=4&"));
+        Assert.Contains("panel forge(Clone)/reqViews0/lblStack: label \"0/2\"", r.LastScreen);
+        Assert.Contains("panel main top(Clone)/anMoney: label \"4500\"", r.LastScreen);
+        Assert.Contains("panel message(Clone)/lblMessage: label \"Not enough items.\"", r.LastScreen);
     }
 
     // Job 18: the dark trader's sell rows are the elements the player holds (25 Xenon, 30 Argon, sold 10 a run by the
     // recipe whose only ingredient it is); Sell picks whole stacks (at most 20 Xenon), and typing 10 makes one run of the
-    // recipe that turns them into ruby. The element store (Cargo2) then holds 15 Xenon and the Argon.
+    // recipe that turns them into ruby. Of the 15 left, typing 99 sells the one stack there is, and the 5 left cannot be
+    // sold. The element store (Cargo2) then holds 5 Xenon and the Argon: 35 of its 500 in use.
     [Fact]
     public void DarkTraderSellsElementsForRuby()
     {
         Building("Trader", "p6", "cargo2", "Cargo2");
         var r = PlayerSession.Play("Trader", "click btnDarkTrader", "screen", "click btnSell", "screen", "type slider/input 10", "click btnChoose", "screen",
+            "click \"buttonParent/Button(Clone)\"", "click btnSell", "type slider/input 99", "click btnChoose", "screen",
             "click \"buttonParent/Button(Clone)\"", "click \"panel dark trader(Clone)/btnClose\"", "click btnZoom", "click btnOpen#4", "click \"icon button(Clone)#2\"", "screen");
         Assert.Contains("sellElementItems0/lblTitle: label \"Xenon\"", r.Output);
         Assert.Contains("sellElementItems0/lblYouHave: label \"you have: 25\"", r.Output);
@@ -177,8 +184,12 @@ public class ShipsCrewItemsTests
         Assert.Contains("sellElementItems0/lblYouHave: label \"you have: 15\"", r.Output);
         Assert.Contains("panel dark trader(Clone)/lblCredits: label \"Galactic Credit: 1\"", r.Output);
         Assert.Contains("panel message(Clone)/lblMessage: label \"You have received 1 ruby.\"", r.Output);
-        Assert.Contains("panel cargo2(Clone)/Scroll View/grid/elementRows0/elemnetRowViews0/lblYouHave: label \"you have: 15\"", r.LastScreen);
+        Assert.Contains("sellElementItems0/lblYouHave: label \"you have: 5\"", r.Output);
+        Assert.Contains("sellElementItems0/btnSell: button (disabled)", r.Output);
+        Assert.Contains("panel dark trader(Clone)/lblCredits: label \"Galactic Credit: 2\"", r.Output);
+        Assert.Contains("panel cargo2(Clone)/Scroll View/grid/elementRows0/elemnetRowViews0/lblYouHave: label \"you have: 5\"", r.LastScreen);
         Assert.Contains("panel cargo2(Clone)/Scroll View/grid/elementRows0/elemnetRowViews1/lblTitle: label \"Argon\"", r.LastScreen);
+        Assert.Contains("panel cargo2(Clone)/lblCapacity: label \"cargo2 capacity 35/500\"", r.LastScreen);
     }
 
     // Job 19: Inventory opens on the speed-ups the player holds (5 speed-ups, 2 research boosts); its Buy tab buys one
