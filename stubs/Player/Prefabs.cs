@@ -88,6 +88,7 @@ namespace PlayerHost
             s_PrefabPath = path;
             var built = Build(view, name, 0);
             AddHeld(path, built);
+            AddGroups(path, built.GetComponent(view));
             AddHints(path, built);
             (string field, Func<object> value)[] values;
             if (s_Values.TryGetValue(path, out values))
@@ -130,6 +131,25 @@ namespace PlayerHost
                 go.transform.SetParent(parent, false);
                 var f = t.GetField(h.field);
                 f.SetValue(go.GetComponent(t), Enum.Parse(f.FieldType, h.value));
+            }
+        }
+
+        // Wrap grids a prefab lays out inside a group its script shows, their rows also in a list of transforms: the battle
+        // result hides both groups in Start and shows each once its grid's rows are set (ShowResult), then the rows one by one.
+        static readonly Dictionary<string, (string grid, string group, string rows)[]> s_Groups = new Dictionary<string, (string, string, string)[]>
+        {
+            ["05_Prefabs/UI/Battle/panel battle result"] = new[] { ("wrapContentShips", "shipLostRoot", "shipTransforms"), ("wrapContentRewards", "rewardRoot", "rewardTransforms") },
+        };
+
+        static void AddGroups(string path, Component c)
+        {
+            (string grid, string group, string rows)[] groups;
+            if (!s_Groups.TryGetValue(path, out groups)) return;
+            foreach (var g in groups)
+            {
+                var grid = ((Component)FieldOf(c.GetType(), g.grid).GetValue(c)).transform;
+                grid.parent.SetParent(((GameObject)FieldOf(c.GetType(), g.group).GetValue(c)).transform, false);
+                foreach (Transform row in grid) ((List<Transform>)FieldOf(c.GetType(), g.rows).GetValue(c)).Add(row);
             }
         }
 
