@@ -108,7 +108,10 @@ public class FleetBattleTests
     public void StageIsChosenFoughtWithItsUltimateAndRewarded()
     {
         PlayerSession.Server.OnRegister["Hydra"] = a =>
+        {
             a.Docs[GameServer.State.GameAccountType][0]["shipDict"]!["bs1"]!["equipIdDict"] = new System.Text.Json.Nodes.JsonObject { ["Crew1"] = a.GameAccountId + "_crew_lin" };
+            a.Docs[GameServer.State.GameAccountType][0]["shipDict"]!["cv1"]!["icon"] = "cv1";
+        };
         var r = PlayerSession.Play("Hydra", "click btnBattle", "screen", "click stageEntryViewList0/btnSelect", "screen",
             "click btnFightPve", "screen", "click btnBattle", "wait 12", "click btnSpeed", "screen", "click \"hint UltimateHelp1\"",
             "click \"hint UltimateHelp2\"", "click btnSkill", "screen", "wait 40", "screen", "click btnContinue", "wait 1", "screen",
@@ -142,6 +145,10 @@ public class FleetBattleTests
         Assert.Contains("panel battle result(Clone)/labelVictory: label \"Victory\"", o);
         Assert.Contains("panel battle result(Clone)/lblExp: label \"Exp +20\"", o);
         Assert.Contains("panel battle result(Clone)/labelVaultDesc: label \"The opponent's vault has no effect.\"", o);
+        // the reward rows (rb_stage1: the 5-minute speed-up, then the 500 money) and the carriers' lost row
+        Assert.Contains("panel battle result(Clone)/rewardRoot/Scroll View/wrapContentRewards/rewardEntries0/sptIcon: sprite \"speedup\"", o);
+        Assert.Contains("panel battle result(Clone)/rewardRoot/Scroll View/wrapContentRewards/rewardEntries1/lblStack: label \"500\"", o);
+        Assert.Contains("panel battle result(Clone)/shipLostRoot/Scroll View/wrapContentShips/shipEntries0/sptIcon: sprite \"cv1\"", o);
         Assert.Matches("panel main top\\(Clone\\)/anMoney: label \"55[0-9][0-9]\"", o);          // 5000 + 500, and the trading floor's yield
         Assert.Matches("panel main top\\(Clone\\)/anResource1: label \"22[0-9][0-9]\"", o);     // 2000 + 200
         Assert.Contains("panel main top(Clone)/anAp: label \"195\"", o);

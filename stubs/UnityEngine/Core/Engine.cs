@@ -313,12 +313,13 @@ namespace UnityEngine
             foreach (var t in subtree)
                 foreach (var c in t.gameObject.m_Components.ToArray())
                     if (c is MonoBehaviour) Disable((MonoBehaviour)c);
+            // an object that an OnDestroy moves out of the hierarchy is no longer among its children, and is not destroyed
             foreach (var t in subtree)
                 foreach (var c in t.gameObject.m_Components.ToArray())
-                    if (c is MonoBehaviour) EndBehaviour((MonoBehaviour)c, false, true);
+                    if (c is MonoBehaviour && t.IsChildOf(go.transform)) EndBehaviour((MonoBehaviour)c, false, true);
             if ((object)go.transform.m_Parent != null) go.transform.m_Parent.m_Children.Remove(go.transform);
             go.transform.m_Parent = null;
-            foreach (var t in subtree)
+            foreach (var t in go.transform.Subtree())
             {
                 foreach (var c in t.gameObject.m_Components) c.m_Destroyed = true;
                 t.gameObject.m_Destroyed = true;
