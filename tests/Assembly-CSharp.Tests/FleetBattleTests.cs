@@ -108,10 +108,7 @@ public class FleetBattleTests
     public void StageIsChosenFoughtWithItsUltimateAndRewarded()
     {
         PlayerSession.Server.OnRegister["Hydra"] = a =>
-        {
             a.Docs[GameServer.State.GameAccountType][0]["shipDict"]!["bs1"]!["equipIdDict"] = new System.Text.Json.Nodes.JsonObject { ["Crew1"] = a.GameAccountId + "_crew_lin" };
-            a.Docs[GameServer.State.GameAccountType][0]["shipDict"]!["cv1"]!["icon"] = "cv1";
-        };
         var r = PlayerSession.Play("Hydra", "click btnBattle", "screen", "click stageEntryViewList0/btnSelect", "screen",
             "click btnFightPve", "screen", "click btnBattle", "wait 12", "click btnSpeed", "screen", "click \"hint UltimateHelp1\"",
             "click \"hint UltimateHelp2\"", "click btnSkill", "screen", "wait 40", "screen", "click btnContinue", "wait 1", "screen",
