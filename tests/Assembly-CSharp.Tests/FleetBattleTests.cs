@@ -139,7 +139,7 @@ public class FleetBattleTests
         if (fired.Contains("panel battle control(Clone)"))
         {
             Assert.Contains("grid/btn skill(Clone)/btnSkill: button (disabled)", fired);
-            Assert.Contains("grid/btn skill(Clone)/sptIcon: sprite \"\" fill 0\n", fired.Replace("\r", ""));
+            Assert.Contains("grid/btn skill(Clone)/sptIcon: sprite \"bs1\" fill 0\n", fired.Replace("\r", ""));
             Assert.Contains("panel battle control(Clone)/lblAp: label \"0\"", fired);
         }
         Assert.Contains(r.Requests, q => q.StartsWith("POST /battle/submit planetId=p1&scheduleId=&win=True&itemCount=5&shipCount=3&cfgShipId0=cv1&") && q.Contains("&oppShipCount=2&oppCfgShipId0=cv1&oppShipLost0=4&oppCfgShipId1=cv1&oppShipLost1=4"));
