@@ -111,7 +111,7 @@ public class FleetBattleTests
             a.Docs[GameServer.State.GameAccountType][0]["shipDict"]!["bs1"]!["equipIdDict"] = new System.Text.Json.Nodes.JsonObject { ["Crew1"] = a.GameAccountId + "_crew_lin" };
         var r = PlayerSession.Play("Hydra", "click btnBattle", "screen", "click stageEntryViewList0/btnSelect", "screen",
             "click btnFightPve", "screen", "click btnBattle", "wait 12", "click btnSpeed", "screen", "click \"hint UltimateHelp1\"",
-            "click \"hint UltimateHelp2\"", "click btnSkill", "screen", "wait 40", "screen", "click btnContinue", "wait 1", "screen",
+            "click \"hint UltimateHelp2\"", "wait 0.2", "click btnSkill", "screen", "wait 40", "screen", "click btnContinue", "wait 1", "screen",
             "click btnBattle", "click stageEntryViewList0/btnSelect", "click btnFightPve", "screen", "click btnBattle", "click btnAuto", "screen");
         string o = r.Output;
         Assert.Contains("stageEntryViewList0/lblName: label \"Pirate Outpost\\nPower : 40\\nAP -5\"", o);
