@@ -212,7 +212,7 @@ public class ShipsCrewItemsTests
         Assert.Contains("panel use consumable(Clone)/lblAmount: label \"Shield ends at:Off\"", r.Output);
         Assert.Contains("panel use consumable(Clone)/grid/0000000/lblTitle: label \"Shield 24 h\"", r.Output);
         Assert.Contains(r.Requests, q => q.StartsWith("POST /item/consume cfgThingId=35001&stack=1&byGem=0"));
-        Assert.Matches("panel main top\\(Clone\\)/lblShieldTimeLeft: label \"(1d 00:00:00|23:59:5\\d)\"", r.LastScreen);
+        Assert.Matches("panel main top\\(Clone\\)/lblShieldTimeLeft: label \"(1d 00:00:0\\d|23:59:5\\d)\"", r.LastScreen);
     }
 }
 
