@@ -13,7 +13,6 @@ namespace GameServer;
 /// </summary>
 public static class FarmRoutes
 {
-    static readonly string[] Resources = { "money", "resource1", "resource2", "resource3" };
     // Level values the client reads from the level itself; the others add up on the account.
     static readonly HashSet<string> LevelOnly = new HashSet<string>
     {
@@ -41,12 +40,8 @@ public static class FarmRoutes
         return null;
     }
 
-    static long Long(JsonNode n) => (long)Math.Round(Num(n));
-
     /// <summary>A number as the data files hold it, so that any reader's cast (int, long, double) takes it.</summary>
     static JsonNode N(double v) => JsonNode.Parse(v.ToString("R", CultureInfo.InvariantCulture));
-
-    static string Format(DateTime t) => t.ToString(TimeFormat);
 
     /// <summary>
     /// Sets the fields on the stored game account and answers with them. A dictionary's entries (and a document
@@ -88,12 +83,6 @@ public static class FarmRoutes
         return (null, null);
     }
 
-    static JsonObject Level(State st, JsonObject cfgThing, int index)
-    {
-        var ids = cfgThing["thingLevelIds"] as JsonArray;
-        return ids != null && index >= 0 && index < ids.Count ? Config(st, "Model.Item.CfgThingLevel", (string)ids[index]) : null;
-    }
-
     /// <summary>Buildings use ConstructSpdMult, techs ResearchSpdMult; times scale by CfgGame.timeFactor.</summary>
     static double SpeedMult(JsonObject game, string dict) => Num(game["vals"]?[dict == "buildingDict" ? "ConstructSpdMult" : "ResearchSpdMult"]);
 
@@ -119,10 +108,6 @@ public static class FarmRoutes
 
     static JsonArray WithoutId(JsonObject game, string list, string id) =>
         new JsonArray(((game[list] as JsonArray) ?? new JsonArray()).Select(x => (string)x).Where(x => x != id).Select(x => (JsonNode)JsonValue.Create(x)).ToArray());
-
-    /// <summary>Gem price of a speed-up: ceil(min·(1−0.50633·atan(0.03·min+0.05))·5), nothing for no time.</summary>
-    static long SpeedUpGems(double minutes) =>
-        minutes <= 0 ? 0 : (long)Math.Ceiling(minutes * (1 - 0.5063291077162285 * Math.Atan(minutes * 0.03 + 0.05)) * 5);
 
     /// <summary>The level's values added to the account's (less the level before's), but those read from the level.</summary>
     static JsonObject AddLevelVals(JsonObject game, JsonObject from, JsonObject to)

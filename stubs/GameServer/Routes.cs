@@ -34,5 +34,22 @@ static class Routes
         return (JsonObject)game["vals"].DeepClone();
     }
 
+    public static readonly string[] Resources = { "money", "resource1", "resource2", "resource3" };
+
+    public static long Long(JsonNode n) => (long)Math.Round(Num(n));
+
+    public static string Format(DateTime t) => t.ToString(TimeFormat);
+
+    /// <summary>The thing's config level at index (its thingLevelIds), or null.</summary>
+    public static JsonObject Level(State st, JsonObject cfgThing, int index)
+    {
+        var ids = cfgThing?["thingLevelIds"] as JsonArray;
+        return ids != null && index >= 0 && index < ids.Count ? Config(st, "Model.Item.CfgThingLevel", (string)ids[index]) : null;
+    }
+
+    /// <summary>Gem price of a speed-up: ceil(min·(1−0.50633·atan(0.03·min+0.05))·5), nothing for no time.</summary>
+    public static long SpeedUpGems(double minutes) =>
+        minutes <= 0 ? 0 : (long)Math.Ceiling(minutes * (1 - 0.5063291077162285 * Math.Atan(minutes * 0.03 + 0.05)) * 5);
+
     public static JsonObject Error(string error) => new JsonObject { ["instructions"] = new JsonArray(), ["error"] = error };
 }

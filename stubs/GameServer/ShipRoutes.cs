@@ -16,7 +16,6 @@ namespace GameServer;
 public static class ShipRoutes
 {
     const string ShipType = "Model.Item.CfgShip", CrewType = "Model.Item.CfgEquipment", ThingType = "Model.Item.CfgThing";
-    static readonly string[] Resources = { "money", "resource1", "resource2", "resource3" };
     static readonly Dictionary<string, string> YardClass = new Dictionary<string, string> { ["CvYard"] = "Tank", ["DsYard"] = "Speeder", ["FgYard"] = "Ranger", ["BsYard"] = "Bs" };
 
     public static JsonObject Route(State st, Account acc, string path, Dictionary<string, string> p)
@@ -44,10 +43,6 @@ public static class ShipRoutes
         }
         return null;
     }
-
-    static long L(JsonNode n) => (long)Math.Round(Num(n));
-
-    static string Format(DateTime t) => t.ToString(TimeFormat);
 
     /// <summary>The fields' entries of a dictionary of the account, to set some of them.</summary>
     static JsonObject Entries(JsonObject fields, string dict) => (JsonObject)(fields[dict] ??= new JsonObject());
@@ -84,12 +79,6 @@ public static class ShipRoutes
         return new JsonObject { ["instructions"] = list };
     }
 
-    static JsonObject Level(State st, JsonObject cfg, int index)
-    {
-        var ids = cfg?["thingLevelIds"] as JsonArray;
-        return ids != null && index >= 0 && index < ids.Count ? Config(st, "Model.Item.CfgThingLevel", (string)ids[index]) : null;
-    }
-
     /// <summary>base·max(1,(5−2.5·atan(n))^n), n = level−1+10(star−1), truncated.</summary>
     static long ValueForBuildingShip(double v, long level, long star)
     {
@@ -100,27 +89,23 @@ public static class ShipRoutes
     /// <summary>base·2^max(0, star−1), truncated.</summary>
     static long TimeReqForBuilding(double v, long star) => (long)(v * Math.Pow(2, Math.Max(0, star - 1)));
 
-    /// <summary>ceil(min·(1−0.50633·atan(0.03·min+0.05))·5), nothing for no time.</summary>
-    static long SpeedUpGems(double minutes) =>
-        minutes <= 0 ? 0 : (long)Math.Ceiling(minutes * (1 - 0.5063291077162285 * Math.Atan(minutes * 0.03 + 0.05)) * 5);
-
     static string Pay(JsonObject game, JsonObject fields, long[] cost)
     {
         for (int i = 0; i < Resources.Length; i++)
         {
-            if (L(game[Resources[i]]) < cost[i]) return "Not enough resources.";
+            if (Long(game[Resources[i]]) < cost[i]) return "Not enough resources.";
         }
         for (int i = 0; i < Resources.Length; i++)
         {
-            if (cost[i] != 0) fields[Resources[i]] = L(game[Resources[i]]) - cost[i];
+            if (cost[i] != 0) fields[Resources[i]] = Long(game[Resources[i]]) - cost[i];
         }
         return null;
     }
 
     static string PayGems(JsonObject game, JsonObject fields, long gems)
     {
-        if (L(game["gemCount"]) < gems) return "Not enough gems.";
-        fields["gemCount"] = L(game["gemCount"]) - gems;
+        if (Long(game["gemCount"]) < gems) return "Not enough gems.";
+        fields["gemCount"] = Long(game["gemCount"]) - gems;
         return null;
     }
 
@@ -128,7 +113,7 @@ public static class ShipRoutes
     static string AddItem(JsonObject game, JsonObject fields, string id, long count)
     {
         var items = Entries(fields, "consumableDict");
-        long have = L(items[id] ?? game["consumableDict"]?[id]);
+        long have = Long(items[id] ?? game["consumableDict"]?[id]);
         if (have + count < 0) return "Not enough items.";
         items[id] = have + count;
         return null;
@@ -151,8 +136,8 @@ public static class ShipRoutes
 
     static void AddShips(JsonObject ship, long n)
     {
-        ship["stack"] = L(ship["stack"]) + n;
-        ship["count"] = L(ship["count"]) + n;
+        ship["stack"] = Long(ship["stack"]) + n;
+        ship["count"] = Long(ship["count"]) + n;
     }
 
     static bool IsClass(JsonObject ship, string cls) =>
@@ -177,8 +162,8 @@ public static class ShipRoutes
         {
             return Error("You have ship building in progress.");
         }
-        long built = ((JsonObject)game["shipDict"]).Select(kv => kv.Value).OfType<JsonObject>().Where(s => IsClass(s, cls)).Sum(s => L(s["stack"]));
-        long cap = L(game["vals"]?[((string)found["thingType"]).Substring(0, 2) + "Cap"]);
+        long built = ((JsonObject)game["shipDict"]).Select(kv => kv.Value).OfType<JsonObject>().Where(s => IsClass(s, cls)).Sum(s => Long(s["stack"]));
+        long cap = Long(game["vals"]?[((string)found["thingType"]).Substring(0, 2) + "Cap"]);
         if (built + count > cap)
         {
             return Error(string.Format("This shipyard has a capacity of {0} ships only.", cap));
@@ -186,8 +171,8 @@ public static class ShipRoutes
         var ship = Owned(acc, "shipDict", cfg, 1);
         var level = Level(st, cfg, 0);
         var fields = new JsonObject();
-        string error = Pay(game, fields, Resources.Select(r => ValueForBuildingShip(Num(level?[r]), L(ship["level"]), L(ship["star"])) * count).ToArray());
-        double minutes = TimeReqForBuilding(Num(level?["time"]), L(ship["star"])) * count / 60.0;
+        string error = Pay(game, fields, Resources.Select(r => ValueForBuildingShip(Num(level?[r]), Long(ship["level"]), Long(ship["star"])) * count).ToArray());
+        double minutes = TimeReqForBuilding(Num(level?["time"]), Long(ship["star"])) * count / 60.0;
         if (error == null && p.GetValueOrDefault("instant", "0") == "1")
         {
             error = PayGems(game, fields, SpeedUpGems(minutes));
@@ -224,7 +209,7 @@ public static class ShipRoutes
             long stack = Math.Max(1, (long)Num(p, "stack"));
             var level = Level(st, Config(st, ThingType, item), 0);
             if (level == null) return (0, "No such item.");
-            return (Num(level["vals"]?["SpeedUp"]) * stack, byGem ? PayGems(game, fields, L(level["gemCount"]) * stack) : AddItem(game, fields, item, -stack));
+            return (Num(level["vals"]?["SpeedUp"]) * stack, byGem ? PayGems(game, fields, Long(level["gemCount"]) * stack) : AddItem(game, fields, item, -stack));
         }
         if (byGem) return (left, PayGems(game, fields, SpeedUpGems(left / 60)));
         // The client asks when its own clock says the time is up; a second either way is the clocks'.
@@ -246,7 +231,7 @@ public static class ShipRoutes
             var yard = (JsonObject)found.DeepClone();
             var cfg = Config(st, ShipType, (string)yard["prodCfgId"]);
             var ship = (JsonObject)(fields["shipDict"]?[(string)yard["prodCfgId"]] ?? game["shipDict"][(string)yard["prodCfgId"]]).DeepClone();
-            double total = TimeReqForBuilding(Num(Level(st, cfg, 0)?["time"]), L(ship["star"])) * L(yard["prodChosen"]);
+            double total = TimeReqForBuilding(Num(Level(st, cfg, 0)?["time"]), Long(ship["star"])) * Long(yard["prodChosen"]);
             double left = total - (DateTime.UtcNow - Time(yard["prodStartAt"])).TotalSeconds;
             var (seconds, error) = SpeedUp(st, game, fields, p, left);
             if (error != null)
@@ -259,7 +244,7 @@ public static class ShipRoutes
             }
             else
             {
-                AddShips(ship, L(yard["prodChosen"]));
+                AddShips(ship, Long(yard["prodChosen"]));
                 Entries(fields, "shipDict")[(string)yard["prodCfgId"]] = ship;
                 yard["prodStatus"] = "Idle";
                 list.Remove(positionId);
@@ -274,7 +259,7 @@ public static class ShipRoutes
     static JsonObject Destroy(Account acc, string id, int count)
     {
         var game = Game(acc);
-        if (game["shipDict"]?[id] is not JsonObject found || count <= 0 || L(found["stack"]) < count)
+        if (game["shipDict"]?[id] is not JsonObject found || count <= 0 || Long(found["stack"]) < count)
         {
             return Error("Not enough idle ships.");
         }
@@ -298,19 +283,19 @@ public static class ShipRoutes
         }
         var items = (JsonArray)recipe["itemList"];
         string sourceId = (string)items[0]["cfgThingId"];
-        if (game["shipDict"]?[sourceId] is not JsonObject found || L(found["stack"]) < L(items[0]["count"]) * stack)
+        if (game["shipDict"]?[sourceId] is not JsonObject found || Long(found["stack"]) < Long(items[0]["count"]) * stack)
         {
             return Error("Not enough idle ships.");
         }
         var fields = new JsonObject();
-        string error = Pay(game, fields, Resources.Select(r => L(recipe[r]) * stack).ToArray())
-            ?? AddItem(game, fields, (string)items[1]["cfgThingId"], -L(items[1]["count"]) * stack);
+        string error = Pay(game, fields, Resources.Select(r => Long(recipe[r]) * stack).ToArray())
+            ?? AddItem(game, fields, (string)items[1]["cfgThingId"], -Long(items[1]["count"]) * stack);
         if (error != null)
         {
             return Error(error);
         }
         var source = (JsonObject)found.DeepClone();
-        AddShips(source, -L(items[0]["count"]) * stack);
+        AddShips(source, -Long(items[0]["count"]) * stack);
         var ship = Owned(acc, "shipDict", cfg, 1);
         AddShips(ship, stack);
         fields["shipDict"] = new JsonObject { [sourceId] = source, [(string)cfg["dataId"]] = ship };
@@ -336,7 +321,7 @@ public static class ShipRoutes
         {
             string id = p.GetValueOrDefault("cfgShipId" + i, "");
             long n = (long)Num(p, "rCount" + i);
-            if (game["shipDict"]?[id] is not JsonObject found || n <= 0 || L(found["damaged"]) - L(found["repairing"]) < n)
+            if (game["shipDict"]?[id] is not JsonObject found || n <= 0 || Long(found["damaged"]) - Long(found["repairing"]) < n)
             {
                 return Error("No such damaged ships.");
             }
@@ -344,12 +329,12 @@ public static class ShipRoutes
             var level = Level(st, Config(st, ShipType, id), 0);
             for (int r = 0; r < Resources.Length; r++)
             {
-                cost[r] += (long)(ValueForBuildingShip(Num(level?[Resources[r]]), L(ship["level"]), L(ship["star"])) * 0.5 * n);
+                cost[r] += (long)(ValueForBuildingShip(Num(level?[Resources[r]]), Long(ship["level"]), Long(ship["star"])) * 0.5 * n);
             }
-            minutes += TimeReqForBuilding(Num(level?["time"]), L(ship["star"])) * n / 60.0 * 0.5;
+            minutes += TimeReqForBuilding(Num(level?["time"]), Long(ship["star"])) * n / 60.0 * 0.5;
             if (instant)
             {
-                ship["damaged"] = L(ship["damaged"]) - n;
+                ship["damaged"] = Long(ship["damaged"]) - n;
                 AddShips(ship, n);
             }
             else
@@ -384,7 +369,7 @@ public static class ShipRoutes
             return Error("No ships are being repaired.");
         }
         var fields = new JsonObject();
-        double left = L(game["repairTimeNeeded"]) - (DateTime.UtcNow - Time(game["startRepairTime"])).TotalSeconds;
+        double left = Long(game["repairTimeNeeded"]) - (DateTime.UtcNow - Time(game["startRepairTime"])).TotalSeconds;
         var (seconds, error) = SpeedUp(st, game, fields, p, left);
         if (error != null)
         {
@@ -398,8 +383,8 @@ public static class ShipRoutes
         foreach (string id in list.Select(x => (string)x))
         {
             var ship = (JsonObject)game["shipDict"][id].DeepClone();
-            ship["damaged"] = L(ship["damaged"]) - L(ship["repairing"]);
-            AddShips(ship, L(ship["repairing"]));
+            ship["damaged"] = Long(ship["damaged"]) - Long(ship["repairing"]);
+            AddShips(ship, Long(ship["repairing"]));
             ship["repairing"] = 0;
             Entries(fields, "shipDict")[id] = ship;
         }
@@ -420,18 +405,18 @@ public static class ShipRoutes
             return Error("You do not have it.");
         }
         var thing = (JsonObject)found.DeepClone();
-        long level = L(thing["level"]);
-        var caps = ((JsonArray)cfg["levelMax"]).Select(L).ToList();
+        long level = Long(thing["level"]);
+        var caps = ((JsonArray)cfg["levelMax"]).Select(Long).ToList();
         var next = Level(st, cfg, caps.FindIndex(c => level + 1 <= c));
         if (next == null)
         {
             return Error("It is at its top level.");
         }
         var fields = new JsonObject();
-        string error = Pay(game, fields, Resources.Select(r => L(next[r])).ToArray());
+        string error = Pay(game, fields, Resources.Select(r => Long(next[r])).ToArray());
         foreach (var item in (JsonObject)next["consumeDict"] ?? new JsonObject())
         {
-            error ??= AddItem(game, fields, item.Key, -L(item.Value) * (long)Math.Ceiling(level * 0.2));
+            error ??= AddItem(game, fields, item.Key, -Long(item.Value) * (long)Math.Ceiling(level * 0.2));
         }
         if (error != null)
         {
@@ -456,13 +441,13 @@ public static class ShipRoutes
             return Error("No such thing.");
         }
         var thing = Owned(acc, dict, cfg, 0);
-        long star = game[dict]?[id] == null ? 0 : L(thing["star"]);
+        long star = game[dict]?[id] == null ? 0 : Long(thing["star"]);
         if (star >= 5)
         {
             return Error("It has all its stars.");
         }
         var fields = new JsonObject();
-        string error = AddItem(game, fields, (string)cfg["shardId"], -(long)Math.Pow(4, star) * L(cfg["shardCount"]));
+        string error = AddItem(game, fields, (string)cfg["shardId"], -(long)Math.Pow(4, star) * Long(cfg["shardCount"]));
         if (error != null)
         {
             return Error(error);
@@ -524,7 +509,7 @@ public static class ShipRoutes
             return Error("No such item.");
         }
         var fields = new JsonObject();
-        string error = p.GetValueOrDefault("byGem", "0") == "1" ? PayGems(game, fields, L(level["gemCount"]) * stack) : AddItem(game, fields, id, -stack);
+        string error = p.GetValueOrDefault("byGem", "0") == "1" ? PayGems(game, fields, Long(level["gemCount"]) * stack) : AddItem(game, fields, id, -stack);
         if (error != null)
         {
             return Error(error);
@@ -534,7 +519,7 @@ public static class ShipRoutes
             string field = v.Key switch { "Money" => "money", "Resource1" => "resource1", "Resource2" => "resource2", "Resource3" => "resource3", "EnergyRecover" => "energy", _ => null };
             if (field != null)
             {
-                fields[field] = L(game[field]) + L(v.Value) * stack;
+                fields[field] = Long(game[field]) + Long(v.Value) * stack;
             }
             else if (v.Key == "Shield")
             {
@@ -555,7 +540,7 @@ public static class ShipRoutes
             return Error("No such item.");
         }
         var fields = new JsonObject();
-        string error = PayGems(game, fields, L(level["gemCount"]) * stack) ?? AddItem(game, fields, id, stack);
+        string error = PayGems(game, fields, Long(level["gemCount"]) * stack) ?? AddItem(game, fields, id, stack);
         return error != null ? Error(error) : Answer(game, fields);
     }
 }
