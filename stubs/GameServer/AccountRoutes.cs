@@ -40,8 +40,6 @@ public static class AccountRoutes
             default:
                 return null;
         }
-        game[field] = value;
-        var set = new JsonObject { ["id"] = (string)game["id"], [field] = value.DeepClone() };
-        return new JsonObject { ["instructions"] = new JsonArray(new JsonObject { ["action"] = "u", [State.GameAccountType] = set }) };
+        return Change(game, new JsonObject { [field] = value });
     }
 }

@@ -43,44 +43,26 @@ public static class FarmRoutes
     /// <summary>A number as the data files hold it, so that any reader's cast (int, long, double) takes it.</summary>
     static JsonNode N(double v) => JsonNode.Parse(v.ToString("R", CultureInfo.InvariantCulture));
 
-    /// <summary>
-    /// Sets the fields on the stored game account and answers with them. A dictionary's entries (and a document
-    /// entry's fields) are set into the stored ones, as the client merges them, so an answer holds only what changed.
-    /// </summary>
-    static JsonObject Answer(JsonObject game, JsonObject fields)
-    {
-        var set = new JsonObject { ["id"] = (string)game["id"] };
-        foreach (var kv in fields)
-        {
-            if (kv.Value is JsonObject entries && game[kv.Key] is JsonObject stored)
-            {
-                foreach (var e in entries)
-                {
-                    if (e.Value is JsonObject entry && stored[e.Key] is JsonObject old)
-                    {
-                        foreach (var f in entry) old[f.Key] = f.Value?.DeepClone();
-                    }
-                    else
-                    {
-                        stored[e.Key] = e.Value?.DeepClone();
-                    }
-                }
-            }
-            else
-            {
-                game[kv.Key] = kv.Value?.DeepClone();
-            }
-            set[kv.Key] = kv.Value?.DeepClone();
-        }
-        return new JsonObject { ["instructions"] = new JsonArray(new JsonObject { ["action"] = "u", [State.GameAccountType] = set }) };
-    }
-
     /// <summary>The thing and the dictionary it is kept in: the building at positionId, else the tech.</summary>
     static (JsonObject thing, string dict) Find(JsonObject game, string positionId, string cfgThingId)
     {
         if (game["buildingDict"]?[positionId] is JsonObject b) return (b, "buildingDict");
         if (game["thingDict"]?[cfgThingId] is JsonObject t) return (t, "thingDict");
         return (null, null);
+    }
+
+    /// <summary>
+    /// The running job (Upgrading or Demolishing) at positionId, else the tech cfgThingId: the stored thing, a copy to
+    /// change, its dictionary and key; no thing when none.
+    /// </summary>
+    static (JsonObject found, JsonObject thing, string dict, string key) Running(JsonObject game, Dictionary<string, string> p)
+    {
+        var (found, dict) = Find(game, p.GetValueOrDefault("positionId", ""), p.GetValueOrDefault("cfgThingId", ""));
+        if (found == null || ((string)found["status"] != "Upgrading" && (string)found["status"] != "Demolishing"))
+        {
+            return (null, null, null, null);
+        }
+        return (found, (JsonObject)found.DeepClone(), dict, dict == "buildingDict" ? (string)found["positionId"] : (string)found["cfgThingId"]);
     }
 
     /// <summary>Buildings use ConstructSpdMult, techs ResearchSpdMult; times scale by CfgGame.timeFactor.</summary>
@@ -151,7 +133,6 @@ public static class FarmRoutes
     /// </summary>
     static JsonObject EndHelpRequest(State st, Account acc, JsonObject thing)
     {
-        const string AllianceType = "Model.Multiplayer.UsrAlliance";
         if ((string)thing["status"] != "Upgrading") return null;
         string field = thing["positionId"] != null ? "buildingHelps" : "researchHelps";
         string hash = $"{acc.GameAccountId}.{(string)thing["positionId"]}.{(string)thing["cfgThingId"]}.{Long(thing["level"]) + 1}";
@@ -273,7 +254,7 @@ public static class FarmRoutes
         var list = WithoutId(game, ProgressList(dict), key);
         if (!instant) list.Add(key);
         fields[ProgressList(dict)] = list;
-        var answer = Answer(game, fields);
+        var answer = Change(game, fields);
         if (instant) Settle(st, acc, dict, key);
         return answer;
     }
@@ -286,13 +267,11 @@ public static class FarmRoutes
     static JsonObject Finish(State st, Account acc, Dictionary<string, string> p)
     {
         var game = Game(acc);
-        var (found, dict) = Find(game, p.GetValueOrDefault("positionId", ""), p.GetValueOrDefault("cfgThingId", ""));
-        if (found == null || ((string)found["status"] != "Upgrading" && (string)found["status"] != "Demolishing"))
+        var (found, thing, dict, key) = Running(game, p);
+        if (found == null)
         {
             return Error("Nothing is in progress there.");
         }
-        var thing = (JsonObject)found.DeepClone();
-        string key = dict == "buildingDict" ? (string)thing["positionId"] : (string)thing["cfgThingId"];
         var fields = new JsonObject();
         double left = SecondsLeft(st, game, thing, dict);
         var spent = SpendSpeedUp(st, game, p, left, fields, true);
@@ -317,8 +296,7 @@ public static class FarmRoutes
         }
         fields[dict] = new JsonObject { [key] = thing };
         fields[ProgressList(dict)] = WithoutId(game, ProgressList(dict), left > 0 ? "" : key);
-        var answer = Answer(game, fields);
-        if (help != null) ((JsonArray)answer["instructions"]).Add(help);
+        var answer = Change(game, fields, help);
         if ((string)thing["status"] == "Ready") Settle(st, acc, dict, key);
         return answer;
     }
@@ -377,13 +355,11 @@ public static class FarmRoutes
     static JsonObject Cancel(State st, Account acc, Dictionary<string, string> p)
     {
         var game = Game(acc);
-        var (found, dict) = Find(game, p.GetValueOrDefault("positionId", ""), p.GetValueOrDefault("cfgThingId", ""));
-        if (found == null || ((string)found["status"] != "Upgrading" && (string)found["status"] != "Demolishing"))
+        var (found, thing, dict, key) = Running(game, p);
+        if (found == null)
         {
             return Error("Nothing is in progress there.");
         }
-        var thing = (JsonObject)found.DeepClone();
-        string key = dict == "buildingDict" ? (string)thing["positionId"] : (string)thing["cfgThingId"];
         var fields = new JsonObject();
         if ((string)thing["status"] == "Upgrading")
         {
@@ -393,10 +369,8 @@ public static class FarmRoutes
         thing["status"] = dict == "buildingDict" && Long(thing["level"]) == 0 ? "Demolished" : "Idle";
         fields[dict] = new JsonObject { [key] = thing };
         fields[ProgressList(dict)] = WithoutId(game, ProgressList(dict), key);
-        var help = EndHelpRequest(st, acc, found);
-        var answer = Answer(game, fields);
-        if (help != null) ((JsonArray)answer["instructions"]).Add(help);
-        return answer;
+        // The help request goes before the stored thing is Idle.
+        return Change(game, fields, EndHelpRequest(st, acc, found));
     }
 
     /// <summary>
@@ -435,7 +409,7 @@ public static class FarmRoutes
         var list = WithoutId(game, "buildingInProgress", positionId);
         if ((string)thing["status"] == "Demolishing") list.Add(positionId);
         fields["buildingInProgress"] = list;
-        return Answer(game, fields);
+        return Change(game, fields);
     }
 
     /// <summary>
@@ -471,7 +445,7 @@ public static class FarmRoutes
             buildings[positionId] = new JsonObject { ["id"] = (string)b["id"], ["prodStartAt"] = Format(DateTime.UtcNow) };
         }
         if (buildings.Count > 0) fields["buildingDict"] = buildings;
-        return Answer(game, fields);
+        return Change(game, fields);
     }
 
     static JsonObject CurrentLevel(State st, JsonObject building)
@@ -489,7 +463,7 @@ public static class FarmRoutes
             return Error("The base is not on fire.");
         }
         double seconds = Num(st.Data.FirstConfig("Model.Game.CfgGame")?["fireFightingInSec"]);
-        return Answer(game, new JsonObject
+        return Change(game, new JsonObject
         {
             ["status"] = "FightingFire", ["statusStartAt"] = Format(DateTime.UtcNow), ["statusEndAt"] = Format(DateTime.UtcNow.AddSeconds(seconds)),
         });
@@ -511,7 +485,7 @@ public static class FarmRoutes
             return Error(spent.error);
         }
         fields["statusEndAt"] = Format(end.AddSeconds(-spent.seconds));
-        return Answer(game, fields);
+        return Change(game, fields);
     }
 
     /// <summary>Once the fight's time is over the fire is out: no status.</summary>
@@ -522,7 +496,7 @@ public static class FarmRoutes
         {
             return Error("The fire is still burning.");
         }
-        return Answer(game, new JsonObject { ["status"] = "" });
+        return Change(game, new JsonObject { ["status"] = "" });
     }
 
     /// <summary>
@@ -546,6 +520,6 @@ public static class FarmRoutes
             if (crew != "" && (string)kv.Value == crew && kv.Key != slot) posts[kv.Key] = "";
         }
         posts[slot] = crew;
-        return Answer(game, new JsonObject { ["equipIdDict"] = posts });
+        return Change(game, new JsonObject { ["equipIdDict"] = posts });
     }
 }

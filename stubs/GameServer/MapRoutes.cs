@@ -14,7 +14,6 @@ public static class MapRoutes
     const string SubMapType = "Model.SubMap.UsrSubMap";
     const string EntityType = "Model.SubMap.UsrEntity";
     const string FleetPosType = "Model.SubMap.UsrFleetPos";
-    const string MailType = "Model.Game.UsrMail";
 
     static int s_Spies;
 
@@ -41,23 +40,6 @@ public static class MapRoutes
     }
 
     static JsonObject Cfg(State st) => st.Data.FirstConfig("Model.Game.CfgGame");
-
-    /// <summary>Sets each field on the stored document and answers with them, keyed by the document's id.</summary>
-    static JsonObject Change(params (string type, JsonObject doc, JsonObject fields)[] changes)
-    {
-        var list = new JsonArray();
-        foreach (var (type, doc, fields) in changes)
-        {
-            var set = new JsonObject { ["id"] = (string)doc["id"] };
-            foreach (var kv in fields)
-            {
-                doc[kv.Key] = kv.Value?.DeepClone();
-                set[kv.Key] = kv.Value?.DeepClone();
-            }
-            list.Add(new JsonObject { ["action"] = "u", [type] = set });
-        }
-        return new JsonObject { ["instructions"] = list };
-    }
 
     /// <summary>Shortest distance between two planets over the paths (both ways); null when none joins them.</summary>
     static double? Distance(State st, string from, string to)
@@ -124,11 +106,11 @@ public static class MapRoutes
         int energy = (int)ga["energy"];
         if (energy < ap)
             return Error("Not enough AP.");
-        return Change((State.GameAccountType, ga, new JsonObject
+        return Change(ga, new JsonObject
         {
             ["energy"] = energy - ap, ["startPlanetId"] = current, ["targetPlanetId"] = target,
             ["startTarvelTime"] = Now(), ["abortingTravel"] = false,
-        }));
+        });
     }
 
     /// <summary>
@@ -157,11 +139,11 @@ public static class MapRoutes
         }
         if (DateTime.UtcNow < arrival)
             return new JsonObject();
-        return Change((State.GameAccountType, ga, new JsonObject
+        return Change(ga, new JsonObject
         {
             ["currentPlanetId"] = destination, ["planetToView"] = destination, ["targetPlanetId"] = "",
             ["cfgSmugglingId"] = "", ["abortingTravel"] = false,
-        }));
+        });
     }
 
     static JsonObject Abort(Account acc)
@@ -169,7 +151,7 @@ public static class MapRoutes
         var ga = Game(acc);
         if ((string)ga["targetPlanetId"] == "" || (bool?)ga["abortingTravel"] == true)
             return Error("Nothing to abort.");
-        return Change((State.GameAccountType, ga, new JsonObject { ["abortingTravel"] = true, ["startAbortTime"] = Now() }));
+        return Change(ga, new JsonObject { ["abortingTravel"] = true, ["startAbortTime"] = Now() });
     }
 
     static List<JsonObject> Docs(Account acc, string type)
@@ -193,7 +175,7 @@ public static class MapRoutes
     /// </summary>
     static JsonObject GetSubMap(State st, Account acc, string planetId)
     {
-        var cfg = st.Data.ConfigDocs("Model.SubMap.CfgSubMap").Select(e => e.doc).FirstOrDefault(d => (string)d["dataId"] == planetId);
+        var cfg = Config(st, "Model.SubMap.CfgSubMap", planetId);
         if (cfg == null)
             return new JsonObject();
         var ga = Game(acc);
@@ -215,7 +197,7 @@ public static class MapRoutes
                     int a = (int)row[j];
                     if (a / 100 != 5 && a / 100 != 6 || city >= cities.Count)
                         continue;
-                    var cfgEntity = st.Data.ConfigDocs("Model.SubMap.CfgEntity").Select(e => e.doc).FirstOrDefault(d => (string)d["dataId"] == cities[city]);
+                    var cfgEntity = Config(st, "Model.SubMap.CfgEntity", cities[city]);
                     int x = i - (j + 1) / 2, y = j;
                     string key = x + "." + y, entityId = serverId + "_" + planetId + "_" + cities[city++];
                     string name = (string)cfgEntity?["name"] ?? "", icon = (string)cfgEntity?["icon"] ?? "";
@@ -351,11 +333,11 @@ public static class MapRoutes
             return Error("The mothership has already landed.");
         if (!int.TryParse(p.GetValueOrDefault("x", ""), out int x) || !int.TryParse(p.GetValueOrDefault("y", ""), out int y))
             return Error("No destination.");
-        return Change((FleetPosType, mothership, new JsonObject
+        return Answer(Upsert(FleetPosType, mothership, new JsonObject
         {
             ["planetId"] = p.GetValueOrDefault("planetId", ""), ["from"] = Point(x, y), ["to"] = Point(-1, -1),
             ["fromPhy"] = Phy(x, y), ["toPhy"] = Phy(x, y), ["startedAt"] = Now(), ["finishedAt"] = Now(),
-        }), (State.GameAccountType, Game(acc), new JsonObject { ["landed"] = true }));
+        }), Upsert(State.GameAccountType, Game(acc), new JsonObject { ["landed"] = true }));
     }
     static (double x, double y) PhyOf(JsonNode phy) => (Num(phy["x"]), Num(phy["y"]));
 
@@ -423,7 +405,7 @@ public static class MapRoutes
         stage["started"] = true;
         stage["startTime"] = Now();
         stage["usrEntityId"] = entityId;
-        var answer = Change((FleetPosType, fleet, new JsonObject
+        return Answer(Upsert(FleetPosType, fleet, new JsonObject
         {
             ["serverId"] = (string)ga["serverId"], ["planetId"] = planetId, ["from"] = Point(fx, fy), ["to"] = Point(tx, ty),
             ["fromPhy"] = Phy(fx, fy), ["toPhy"] = Phy(tx, ty), ["posType"] = "OffenseFleet", ["startedAt"] = Now(),
@@ -434,13 +416,7 @@ public static class MapRoutes
             ["targetUsrFleetPos"] = targetFleetId, ["followerUsrFleetPos"] = new JsonArray(), ["targetEntityId"] = entityId,
             ["speedMult"] = 1, ["allianceTag"] = "", ["icon"] = (string)ga["icon"], ["might"] = 0, ["power"] = 0,
             ["shieldEndAt"] = Now(), ["massSpeedMult"] = 1, ["status"] = "", ["statusEndAt"] = Now(),
-        }));
-        ((JsonArray)answer["instructions"]).Add(new JsonObject
-        {
-            ["action"] = "u",
-            [State.GameAccountType] = new JsonObject { ["id"] = (string)ga["id"], ["stageDict"] = new JsonObject { [fleetType] = stage.DeepClone() } },
-        });
-        return answer;
+        }), Upsert(State.GameAccountType, ga, new JsonObject { ["stageDict"] = new JsonObject { [fleetType] = stage.DeepClone() } }));
     }
 
     /// <summary>
@@ -461,7 +437,7 @@ public static class MapRoutes
         var here = (ax + (bx - ax) * t, ay + (by - ay) * t);
         var (cx, cy) = Cell(here);
         int mx = (int)mothership["from"]["x"], my = (int)mothership["from"]["y"];
-        return Change((FleetPosType, fleet, new JsonObject
+        return Answer(Upsert(FleetPosType, fleet, new JsonObject
         {
             ["from"] = Point(cx, cy), ["fromPhy"] = new JsonObject { ["x"] = here.Item1, ["y"] = here.Item2, ["z"] = 0 },
             ["to"] = Point(mx, my), ["toPhy"] = Phy(mx, my), ["startedAt"] = Now(),
@@ -521,21 +497,8 @@ public static class MapRoutes
             };
         }
         Docs(acc, "Model.Game.UsrSpyInfo").Add(info);
-        var mail = new JsonObject
-        {
-            ["id"] = id + "_mail", ["createdAt"] = Now(), ["updatedAt"] = Now(), ["senderGameAccountId"] = "",
-            ["senderInfo"] = new JsonObject { ["id"] = "system", ["name"] = "Command", ["icon"] = "icon1", ["level"] = 1 },
-            ["recipientGameAccountId"] = (string)ga["id"], ["subject"] = "Spy Report", ["body"] = "", ["mailType"] = "SpyInfo",
-            ["mailStatus"] = "Unread", ["sendTime"] = Now(), ["expiredTime"] = expires, ["stringParam"] = id, ["integerParam"] = "",
-            ["timeParam"] = Now(), ["cfgRewardBundleId"] = "", ["thingStack"] = new JsonObject(),
-        };
-        lock (acc.Docs)
-            Docs(acc, MailType).Add(mail);
-        var unread = ga["unreadMailIds"] as JsonArray ?? new JsonArray();
-        unread.Add((string)mail["id"]);
-        var answer = Change((State.GameAccountType, ga, new JsonObject { ["unreadMailIds"] = unread.DeepClone() }));
-        if (owner != null)
-            ((JsonArray)answer["instructions"]).Add(new JsonObject { ["action"] = "u", ["Model.Multiplayer.UsrInfo"] = owner });
-        return answer;
+        Mail(st, null, acc, "SpyInfo", "Spy Report", "", id, id + "_mail", 7);
+        return Change(ga, new JsonObject { ["unreadMailIds"] = ga["unreadMailIds"].DeepClone() },
+            owner == null ? null : new JsonObject { ["action"] = "u", [InfoType] = owner });
     }
 }

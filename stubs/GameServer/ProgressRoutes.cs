@@ -15,8 +15,6 @@ namespace GameServer;
 public static class ProgressRoutes
 {
     const string QuestType = "Model.Game.UsrQuest";
-    const string RewardType = "Model.Game.UsrRewardBundle";
-    const string MailType = "Model.Game.UsrMail";
 
     static int s_Next;
 
@@ -38,8 +36,7 @@ public static class ProgressRoutes
             case "quest/updateStory": return Story(st, acc, p.GetValueOrDefault("storyTriggerId", ""));
             case "account/hint":
                 // Kept on the account (the client merges the dictionary key by key).
-                Dict(Game(acc), "hintDict")[p.GetValueOrDefault("hint", "")] = 1;
-                return new JsonObject { ["instructions"] = new JsonArray { GameUpsert(Game(acc), "hintDict", new JsonObject { [p.GetValueOrDefault("hint", "")] = 1 }) } };
+                return Change(Game(acc), new JsonObject { ["hintDict"] = new JsonObject { [p.GetValueOrDefault("hint", "")] = 1 } });
             case "account/skip_tutorial":
                 return Change(Game(acc), new JsonObject { ["tutorialSkipped"] = p.GetValueOrDefault("skip", "0") == "1" ? 1 : 0 });
             case "mail/mail": return Mail(st, acc, p);
@@ -48,21 +45,6 @@ public static class ProgressRoutes
             case "mail/read": return Read(acc, p.GetValueOrDefault("usrMailId", ""), p.GetValueOrDefault("delete", "0") == "1");
         }
         return null;
-    }
-
-    /// <summary>Sets the fields on the game account and gives them as one "u" instruction.</summary>
-    static JsonObject Change(JsonObject game, JsonObject fields, params JsonObject[] more)
-    {
-        var set = new JsonObject { ["id"] = (string)game["id"] };
-        foreach (var kv in fields)
-        {
-            game[kv.Key] = kv.Value?.DeepClone();
-            set[kv.Key] = kv.Value?.DeepClone();
-        }
-        var list = new JsonArray { new JsonObject { ["action"] = "u", [State.GameAccountType] = set } };
-        foreach (var m in more)
-            list.Add(m);
-        return new JsonObject { ["instructions"] = list };
     }
 
     static JsonObject Dict(JsonObject game, string name)
@@ -171,7 +153,7 @@ public static class ProgressRoutes
         var busy = (JsonArray)(game["researchInProgress"]?.DeepClone() ?? new JsonArray());
         busy.Add(usrQuestId);
         return Change(game, new JsonObject { ["researchInProgress"] = busy },
-            GameUpsert(game, "regularQuests", new JsonObject { [usrQuestId] = new JsonObject { ["id"] = usrQuestId, ["started"] = true, ["startAt"] = quest["startAt"]?.DeepClone() } }));
+            Upsert(State.GameAccountType, game, new JsonObject { ["regularQuests"] = new JsonObject { [usrQuestId] = new JsonObject { ["id"] = usrQuestId, ["started"] = true, ["startAt"] = quest["startAt"]?.DeepClone() } } }));
     }
 
     /// <summary>
@@ -188,8 +170,7 @@ public static class ProgressRoutes
         var fields = new JsonObject();
         if (left > ((int?)vip?["freeAcceleration"] ?? 0))
         {
-            double min = left / 60;
-            long cost = (long)Math.Ceiling(min * (1 - 0.50633 * Math.Atan(0.03 * min + 0.05)) * 5);
+            long cost = SpeedUpGems(left / 60);
             long gems = (long?)game["gemCount"] ?? 0;
             if (!byGem)
                 return Error("The quest is not finished yet.");
@@ -203,8 +184,10 @@ public static class ProgressRoutes
         quest["achieved"] = req;
         fields["researchInProgress"] = new JsonArray((game["researchInProgress"] as JsonArray ?? new JsonArray())
             .Select(n => (string)n).Where(n => n != usrQuestId).Select(n => (JsonNode)n).ToArray());
-        return Change(game, fields, GameUpsert(game, "regularQuests",
-            new JsonObject { [usrQuestId] = new JsonObject { ["id"] = usrQuestId, ["startAt"] = quest["startAt"]?.DeepClone(), ["achieved"] = req } }));
+        return Change(game, fields, Upsert(State.GameAccountType, game, new JsonObject
+        {
+            ["regularQuests"] = new JsonObject { [usrQuestId] = new JsonObject { ["id"] = usrQuestId, ["startAt"] = quest["startAt"]?.DeepClone(), ["achieved"] = req } },
+        }));
     }
 
     /// <summary>questSetId1..N: each sequential set with room gets its next quest.</summary>
@@ -234,7 +217,7 @@ public static class ProgressRoutes
         }
         if (added.Count == 0)
             return new JsonObject();
-        return Change(game, new JsonObject { ["latestAdvQuestIndices"] = indices.DeepClone() }, GameUpsert(game, "adventureQuests", added));
+        return Change(game, new JsonObject { ["latestAdvQuestIndices"] = indices.DeepClone() }, Upsert(State.GameAccountType, game, new JsonObject { ["adventureQuests"] = added }));
     }
 
     /// <summary>A daily or timed set: its quests when the list is empty or a paid refresh asks, and its new expiry.</summary>
@@ -275,7 +258,7 @@ public static class ProgressRoutes
             added[(string)quest["id"]] = quest.DeepClone();
         }
         fields[expiryName] = DateTime.UtcNow.AddMinutes((int?)set["period"] ?? 1440).ToString(TimeFormat);
-        more.Add(GameUpsert(game, listName, added));
+        more.Add(Upsert(State.GameAccountType, game, new JsonObject { [listName] = added }));
         return Change(game, fields, more.ToArray());
     }
 
@@ -290,9 +273,6 @@ public static class ProgressRoutes
             finished.Add(storyTriggerId);
         return Change(game, new JsonObject { ["storyFinished"] = finished });
     }
-
-    static JsonObject GameUpsert(JsonObject game, string listName, JsonObject entries) =>
-        new JsonObject { ["action"] = "u", [State.GameAccountType] = new JsonObject { ["id"] = (string)game["id"], [listName] = entries } };
 
     /// <summary>A finished quest leaves its list; its reward bundle goes to the account and is given as a UsrRewardBundle.</summary>
     static JsonObject Claim(State st, Account acc, string listName, string usrQuestId)
@@ -332,76 +312,22 @@ public static class ProgressRoutes
         return Change(game, fields, gone, new JsonObject { ["action"] = "u", [RewardType] = reward });
     }
 
-    static List<JsonObject> MailsOf(Account acc)
-    {
-        lock (acc.Docs)
-        {
-            if (!acc.Docs.TryGetValue(MailType, out var list))
-                acc.Docs[MailType] = list = new List<JsonObject>();
-            return list;
-        }
-    }
-
-    static JsonObject Docs(IEnumerable<JsonObject> docs, string type)
-    {
-        var list = new JsonArray();
-        foreach (var d in docs)
-            list.Add(new JsonObject { ["action"] = "u", [type] = d.DeepClone() });
-        return new JsonObject { ["instructions"] = list };
-    }
-
-    /// <summary>
-    /// A player's mail to another game account: it waits unread in the recipient's box, one more of its new mails, and
-    /// the recipient's client is told over its socket ("sysmail") to count it.
-    /// </summary>
+    /// <summary>A player's mail to another game account (Routes.Mail).</summary>
     static JsonObject Mail(State st, Account acc, Dictionary<string, string> p)
     {
         string to = p.GetValueOrDefault("usrGameAccountId", "");
         var recipient = st.Accounts.Values.FirstOrDefault(a => a.GameAccountId == to);
         if (recipient == null)
             return Error("No such player.");
-        var game = Game(acc);
-        var mail = new JsonObject
-        {
-            ["id"] = "mail" + Interlocked.Increment(ref s_Next),
-            ["createdAt"] = Now(),
-            ["updatedAt"] = Now(),
-            ["senderGameAccountId"] = acc.GameAccountId,
-            ["recipientGameAccountId"] = to,
-            ["subject"] = p.GetValueOrDefault("title", ""),
-            ["body"] = p.GetValueOrDefault("message", ""),
-            ["mailType"] = "PlayerMessage",
-            ["mailStatus"] = "Unread",
-            ["sendTime"] = Now(),
-            ["expiredTime"] = DateTime.UtcNow.AddDays(30).ToString(TimeFormat),
-            ["senderInfo"] = new JsonObject { ["id"] = acc.GameAccountId, ["name"] = acc.Name, ["icon"] = game["icon"]?.DeepClone(), ["level"] = game["level"]?.DeepClone() },
-            ["stringParam"] = "",
-            ["integerParam"] = "",
-            ["timeParam"] = Now(),
-            ["cfgRewardBundleId"] = "",
-            ["thingStack"] = new JsonObject(),
-        };
-        var box = MailsOf(recipient);
-        lock (box)
-            box.Add(mail);
-        var rg = Game(recipient);
-        lock (rg)
-        {
-            if (rg["unreadMailIds"] is not JsonArray unread)
-                rg["unreadMailIds"] = unread = new JsonArray();
-            unread.Add((string)mail["id"]);
-            rg["newMails"] = ((int?)rg["newMails"] ?? 0) + 1;
-        }
-        foreach (var c in st.Sockets.Values.Where(c => c.Account == recipient))
-            _ = c.Send("sysmail", (string)mail["id"]);
+        Routes.Mail(st, acc, recipient, "PlayerMessage", p.GetValueOrDefault("title", ""), p.GetValueOrDefault("message", ""));
         return new JsonObject();
     }
 
     static JsonObject Mails(Account acc, string status)
     {
-        var box = MailsOf(acc);
+        var box = MailBox(acc);
         lock (box)
-            return Docs(box.Where(m => (string)m["mailStatus"] == status).ToList(), MailType);
+            return Instructions(box.Where(m => (string)m["mailStatus"] == status).Select(m => (MailType, m)).ToList());
     }
 
     /// <summary>
@@ -410,13 +336,12 @@ public static class ProgressRoutes
     /// </summary>
     static JsonObject Read(Account acc, string usrMailId, bool delete)
     {
-        var box = MailsOf(acc);
+        var box = MailBox(acc);
         JsonObject mail;
         lock (box)
             mail = box.FirstOrDefault(m => (string)m["id"] == usrMailId);
         if (mail == null)
             return Error("No such mail.");
-        mail["mailStatus"] = delete ? "Deleted" : "Read";
         var game = Game(acc);
         var unread = new JsonArray();
         int newMails;
@@ -429,8 +354,7 @@ public static class ProgressRoutes
             newMails = Math.Max(0, ((int?)game["newMails"] ?? 0) - (was - unread.Count));
         }
         // The mail's status goes first, so the lists the client redraws on the unread ids' change already see it.
-        var reply = Change(game, new JsonObject { ["unreadMailIds"] = unread, ["newMails"] = newMails });
-        ((JsonArray)reply["instructions"]).Insert(0, new JsonObject { ["action"] = "u", [MailType] = new JsonObject { ["id"] = usrMailId, ["mailStatus"] = mail["mailStatus"]?.DeepClone() } });
-        return reply;
+        return Answer(Upsert(MailType, mail, new JsonObject { ["mailStatus"] = delete ? "Deleted" : "Read" }),
+            Upsert(State.GameAccountType, game, new JsonObject { ["unreadMailIds"] = unread, ["newMails"] = newMails }));
     }
 }

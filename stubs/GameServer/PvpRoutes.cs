@@ -16,9 +16,7 @@ namespace GameServer;
 public static class PvpRoutes
 {
     const string StageType = "Model.Battle.UsrStage";
-    const string ShipType = "Model.Item.UsrShip";
-    const string InfoType = "Model.Multiplayer.UsrInfo";
-    const string RewardType = "Model.Game.UsrRewardBundle";
+    const string UsrShipType = "Model.Item.UsrShip";
     const string EventType = "Model.Game.UsrAttackEvent";
 
     public static JsonObject Route(State st, Account acc, string path, Dictionary<string, string> p)
@@ -29,12 +27,12 @@ public static class PvpRoutes
         }
         if (path == "accountupdate/events")
         {
-            return new JsonObject { ["instructions"] = new JsonArray(acc.Docs.GetValueOrDefault(EventType, new List<JsonObject>()).Select(e => (JsonNode)new JsonObject { ["action"] = "u", [EventType] = e.DeepClone() }).ToArray()) };
+            return Instructions(acc.Docs.GetValueOrDefault(EventType, new List<JsonObject>()).Select(e => (EventType, e)));
         }
         var game = Game(acc);
         if (path == "battle/unlock_pvp")
         {
-            return new JsonObject { ["instructions"] = new JsonArray(Lock(game, "", "", "")) };
+            return Answer(Lock(game, "", "", ""));
         }
         var found = st.Accounts.Values.Where(a => a != acc && a.ServerId == acc.ServerId)
             .SelectMany(a => (Game(a)["stageDict"] as JsonObject ?? new JsonObject())
@@ -43,7 +41,7 @@ public static class PvpRoutes
             .OrderBy(x => (string)x.stage["startTime"], StringComparer.Ordinal).LastOrDefault();
         if (found.stage == null)
         {
-            return new JsonObject { ["instructions"] = new JsonArray(), ["error"] = "No opponent found." };
+            return Error("No opponent found.");
         }
         var opp = Game(found.a);
         var stage = (JsonObject)found.stage.DeepClone();
@@ -56,24 +54,15 @@ public static class PvpRoutes
             var ship = (JsonObject)opp["shipDict"][(string)usrShips[i]].DeepClone();
             ship["dataId"] = (string)ship["id"];
             ids.Add((string)ship["id"]);
-            var cfg = st.Data.ConfigDocs("Model.Item.CfgShip").Select(c => c.doc).FirstOrDefault(c => (string)c["dataId"] == (string)ship["cfgThingId"]);
+            var cfg = Config(st, "Model.Item.CfgShip", (string)ship["cfgThingId"]);
             power += Num(ship["character"]["stat"]["totalPower"]) * Num(stage["stack"][i]) / Math.Max(1, Num(cfg?["troopCount"]));
-            list.Add(new JsonObject { ["action"] = "u", [ShipType] = ship });
+            list.Add(new JsonObject { ["action"] = "u", [UsrShipType] = ship });
         }
         stage["usrShipList"] = ids;
         stage["power"] = (int)power;
         stage["might"] = (int)Num(opp["vals"]?["Might"]);
         list.Add(new JsonObject { ["action"] = "u", [StageType] = stage });
-        list.Add(new JsonObject
-        {
-            ["action"] = "u", [InfoType] = new JsonObject
-            {
-                ["id"] = (string)opp["id"], ["usrGameAccountId"] = (string)opp["id"], ["playerId"] = (string)opp["playerId"],
-                ["name"] = (string)opp["name"], ["icon"] = (string)opp["icon"], ["allianceId"] = (string)opp["allianceId"],
-                ["alliance"] = (string)opp["alliance"], ["allianceTag"] = (string)opp["allianceTag"], ["might"] = stage["might"].DeepClone(),
-                ["level"] = opp["level"].DeepClone(), ["activeAt"] = (string)opp["activeAt"], ["vals"] = opp["vals"]?.DeepClone() ?? new JsonObject(),
-            },
-        });
+        list.Add(new JsonObject { ["action"] = "u", [InfoType] = SocialRoutes.Info(found.a) });
         list.Add(new JsonObject
         {
             ["action"] = "u", [RewardType] = new JsonObject
@@ -126,12 +115,6 @@ public static class PvpRoutes
     }
 
     /// <summary>Sets the account's PvP lock on the stored document and gives it as a "u" instruction.</summary>
-    static JsonObject Lock(JsonObject game, string opponentId, string stageId, string fleetType)
-    {
-        game["pvpOpponentId"] = opponentId;
-        game["pvpUsrStageId"] = stageId;
-        game["pvpFleetType"] = fleetType;
-        var set = new JsonObject { ["id"] = (string)game["id"], ["pvpOpponentId"] = opponentId, ["pvpUsrStageId"] = stageId, ["pvpFleetType"] = fleetType };
-        return new JsonObject { ["action"] = "u", [State.GameAccountType] = set };
-    }
+    static JsonObject Lock(JsonObject game, string opponentId, string stageId, string fleetType) => Upsert(State.GameAccountType, game,
+        new JsonObject { ["pvpOpponentId"] = opponentId, ["pvpUsrStageId"] = stageId, ["pvpFleetType"] = fleetType });
 }

@@ -251,17 +251,6 @@ public static class Server
         return new JsonObject { ["instructions"] = new JsonArray(), ["extras"] = new JsonArray(extras) };
     }
 
-    /// <summary>One "u" (upsert) instruction a document, keyed by the document's type FullName.</summary>
-    static JsonObject Instructions(IEnumerable<(string type, JsonObject doc)> docs)
-    {
-        var list = new JsonArray();
-        foreach (var (type, doc) in docs)
-        {
-            list.Add(new JsonObject { ["action"] = "u", [type] = doc.DeepClone() });
-        }
-        return new JsonObject { ["instructions"] = list };
-    }
-
     static async Task Socket(HttpContext ctx, State st)
     {
         if (!ctx.WebSockets.IsWebSocketRequest)

@@ -15,7 +15,7 @@ namespace GameServer;
 /// </summary>
 public static class ShipRoutes
 {
-    const string ShipType = "Model.Item.CfgShip", CrewType = "Model.Item.CfgEquipment", ThingType = "Model.Item.CfgThing";
+    const string CfgShipType = "Model.Item.CfgShip", CrewType = "Model.Item.CfgEquipment", ThingType = "Model.Item.CfgThing";
     static readonly Dictionary<string, string> YardClass = new Dictionary<string, string> { ["CvYard"] = "Tank", ["DsYard"] = "Speeder", ["FgYard"] = "Ranger", ["BsYard"] = "Bs" };
 
     public static JsonObject Route(State st, Account acc, string path, Dictionary<string, string> p)
@@ -32,9 +32,9 @@ public static class ShipRoutes
             case "ship/transform": return Transform(st, acc, p.GetValueOrDefault("cfgRecipeId", ""), (int)Num(p, "stack"));
             case "ship/repair": return Repair(st, acc, p);
             case "ship/finish_repair": return FinishRepair(st, acc, p);
-            case "ship/levelup": return LevelUp(st, acc, "shipDict", ShipType, p.GetValueOrDefault("cfgThingId", ""));
+            case "ship/levelup": return LevelUp(st, acc, "shipDict", CfgShipType, p.GetValueOrDefault("cfgThingId", ""));
             case "crew/levelup": return LevelUp(st, acc, "equipmentDict", CrewType, p.GetValueOrDefault("cfgThingId", ""));
-            case "ship/starup": return StarUp(st, acc, "shipDict", ShipType, p.GetValueOrDefault("cfgThingId", ""));
+            case "ship/starup": return StarUp(st, acc, "shipDict", CfgShipType, p.GetValueOrDefault("cfgThingId", ""));
             case "crew/starup": return StarUp(st, acc, "equipmentDict", CrewType, p.GetValueOrDefault("cfgThingId", ""));
             case "ship/equip": return Equip(acc, p.GetValueOrDefault("cfgShipId", ""), p.GetValueOrDefault("cfgCrewId", ""));
             case "ship/equip_modifier": return EquipModifier(acc, p.GetValueOrDefault("cfgShipId", ""), p.GetValueOrDefault("usrModifierId", ""), p.GetValueOrDefault("slot", ""));
@@ -46,38 +46,6 @@ public static class ShipRoutes
 
     /// <summary>The fields' entries of a dictionary of the account, to set some of them.</summary>
     static JsonObject Entries(JsonObject fields, string dict) => (JsonObject)(fields[dict] ??= new JsonObject());
-
-    /// <summary>
-    /// Sets the fields on the stored game account (a dictionary's entries into the stored ones) and answers with them;
-    /// the entries of removed are taken out of the account's dictionaries by a "d" instruction.
-    /// </summary>
-    static JsonObject Answer(JsonObject game, JsonObject fields, JsonObject removed = null)
-    {
-        var set = new JsonObject { ["id"] = (string)game["id"] };
-        foreach (var kv in fields)
-        {
-            if (kv.Value is JsonObject entries && game[kv.Key] is JsonObject stored)
-            {
-                foreach (var e in entries) stored[e.Key] = e.Value?.DeepClone();
-            }
-            else
-            {
-                game[kv.Key] = kv.Value?.DeepClone();
-            }
-            set[kv.Key] = kv.Value?.DeepClone();
-        }
-        var list = new JsonArray(new JsonObject { ["action"] = "u", [State.GameAccountType] = set });
-        if (removed != null)
-        {
-            foreach (var kv in removed)
-            {
-                foreach (var e in (JsonObject)kv.Value) ((JsonObject)game[kv.Key]).Remove(e.Key);
-            }
-            removed["id"] = (string)game["id"];
-            list.Add(new JsonObject { ["action"] = "d", [State.GameAccountType] = removed });
-        }
-        return new JsonObject { ["instructions"] = list };
-    }
 
     /// <summary>base·max(1,(5−2.5·atan(n))^n), n = level−1+10(star−1), truncated.</summary>
     static long ValueForBuildingShip(double v, long level, long star)
@@ -152,7 +120,7 @@ public static class ShipRoutes
         var game = Game(acc);
         string positionId = p.GetValueOrDefault("positionId", ""), id = p.GetValueOrDefault("cfgShipId", "");
         int count = (int)Num(p, "count");
-        var cfg = Config(st, ShipType, id);
+        var cfg = Config(st, CfgShipType, id);
         if (game["buildingDict"]?[positionId] is not JsonObject found || cfg == null || count <= 0
             || !YardClass.TryGetValue((string)found["thingType"], out string cls) || !IsClass(cfg, cls))
         {
@@ -193,7 +161,7 @@ public static class ShipRoutes
             Entries(fields, "buildingDict")[positionId] = yard;
             fields["prodInProgress"] = new JsonArray(((JsonArray)game["prodInProgress"]).Select(x => (string)x).Where(x => x != positionId).Append(positionId).Select(x => (JsonNode)x).ToArray());
         }
-        return Answer(game, fields);
+        return Change(game, fields);
     }
 
     /// <summary>
@@ -229,7 +197,7 @@ public static class ShipRoutes
                 return Error("Nothing is being built there.");
             }
             var yard = (JsonObject)found.DeepClone();
-            var cfg = Config(st, ShipType, (string)yard["prodCfgId"]);
+            var cfg = Config(st, CfgShipType, (string)yard["prodCfgId"]);
             var ship = (JsonObject)(fields["shipDict"]?[(string)yard["prodCfgId"]] ?? game["shipDict"][(string)yard["prodCfgId"]]).DeepClone();
             double total = TimeReqForBuilding(Num(Level(st, cfg, 0)?["time"]), Long(ship["star"])) * Long(yard["prodChosen"]);
             double left = total - (DateTime.UtcNow - Time(yard["prodStartAt"])).TotalSeconds;
@@ -252,7 +220,7 @@ public static class ShipRoutes
             Entries(fields, "buildingDict")[positionId] = yard;
         }
         fields["prodInProgress"] = new JsonArray(list.Select(x => (JsonNode)x).ToArray());
-        return Answer(game, fields);
+        return Change(game, fields);
     }
 
     /// <summary>Scraps count of the idle ships of a kind.</summary>
@@ -265,7 +233,7 @@ public static class ShipRoutes
         }
         var ship = (JsonObject)found.DeepClone();
         AddShips(ship, -count);
-        return Answer(game, new JsonObject { ["shipDict"] = new JsonObject { [id] = ship } });
+        return Change(game, new JsonObject { ["shipDict"] = new JsonObject { [id] = ship } });
     }
 
     /// <summary>
@@ -276,7 +244,7 @@ public static class ShipRoutes
     {
         var game = Game(acc);
         var recipe = Config(st, "Model.Item.CfgRecipe", recipeId);
-        var cfg = Config(st, ShipType, (string)recipe?["cfgThingId"]);
+        var cfg = Config(st, CfgShipType, (string)recipe?["cfgThingId"]);
         if (cfg == null || stack <= 0)
         {
             return Error("No such recipe.");
@@ -299,7 +267,7 @@ public static class ShipRoutes
         var ship = Owned(acc, "shipDict", cfg, 1);
         AddShips(ship, stack);
         fields["shipDict"] = new JsonObject { [sourceId] = source, [(string)cfg["dataId"]] = ship };
-        return Answer(game, fields);
+        return Change(game, fields);
     }
 
     /// <summary>
@@ -326,7 +294,7 @@ public static class ShipRoutes
                 return Error("No such damaged ships.");
             }
             var ship = (JsonObject)found.DeepClone();
-            var level = Level(st, Config(st, ShipType, id), 0);
+            var level = Level(st, Config(st, CfgShipType, id), 0);
             for (int r = 0; r < Resources.Length; r++)
             {
                 cost[r] += (long)(ValueForBuildingShip(Num(level?[Resources[r]]), Long(ship["level"]), Long(ship["star"])) * 0.5 * n);
@@ -356,7 +324,7 @@ public static class ShipRoutes
             fields["repairTimeNeeded"] = (long)(minutes * 60);
             fields["repairList"] = new JsonArray(ships.Select(kv => (JsonNode)kv.Key).ToArray());
         }
-        return Answer(game, fields);
+        return Change(game, fields);
     }
 
     /// <summary>Ends (or speeds up) the repair: the repaired ships join the stack and repairList empties.</summary>
@@ -378,7 +346,7 @@ public static class ShipRoutes
         if (left - seconds > 1)
         {
             fields["startRepairTime"] = Format(Time(game["startRepairTime"]).AddSeconds(-seconds));
-            return Answer(game, fields);
+            return Change(game, fields);
         }
         foreach (string id in list.Select(x => (string)x))
         {
@@ -389,7 +357,7 @@ public static class ShipRoutes
             Entries(fields, "shipDict")[id] = ship;
         }
         fields["repairList"] = new JsonArray();
-        return Answer(game, fields);
+        return Change(game, fields);
     }
 
     /// <summary>
@@ -425,7 +393,7 @@ public static class ShipRoutes
         thing["level"] = level + 1;
         if (thing["character"] is JsonObject character) character["level"] = level + 1;
         fields[dict] = new JsonObject { [id] = thing };
-        return Answer(game, fields);
+        return Change(game, fields);
     }
 
     /// <summary>
@@ -455,7 +423,7 @@ public static class ShipRoutes
         thing["star"] = star + 1;
         if (star == 0) AddShips(thing, 1);
         fields[dict] = new JsonObject { [id] = thing };
-        return Answer(game, fields);
+        return Change(game, fields);
     }
 
     /// <summary>Puts an owned crew on a battleship (its one crew post), a crew of class Any or the ship's class.</summary>
@@ -472,7 +440,7 @@ public static class ShipRoutes
         }
         var ship = (JsonObject)found.DeepClone();
         ship["equipIdDict"] = new JsonObject { ["Crew1"] = crewId };
-        return Answer(game, new JsonObject { ["shipDict"] = new JsonObject { [shipId] = ship } });
+        return Change(game, new JsonObject { ["shipDict"] = new JsonObject { [shipId] = ship } });
     }
 
     /// <summary>Binds an extension the account holds to the empty slot of its type on a ship; it leaves the account's list.</summary>
@@ -490,8 +458,11 @@ public static class ShipRoutes
         }
         var ship = (JsonObject)found.DeepClone();
         ship["modifierDict"][slot] = modifier.DeepClone();
-        return Answer(game, new JsonObject { ["shipDict"] = new JsonObject { [shipId] = ship } },
-            new JsonObject { ["modifierDict"] = new JsonObject { [modifierId] = null } });
+        ((JsonObject)game["modifierDict"]).Remove(modifierId);
+        return Change(game, new JsonObject { ["shipDict"] = new JsonObject { [shipId] = ship } }, new JsonObject
+        {
+            ["action"] = "d", [State.GameAccountType] = new JsonObject { ["id"] = (string)game["id"], ["modifierDict"] = new JsonObject { [modifierId] = null } },
+        });
     }
 
     /// <summary>
@@ -527,7 +498,7 @@ public static class ShipRoutes
                 fields["shieldEndAt"] = Format(from.AddSeconds(Num(v.Value) * stack));
             }
         }
-        return Answer(game, fields);
+        return Change(game, fields);
     }
 
     /// <summary>Buys stack of an item at its first level's gem price.</summary>
@@ -541,6 +512,6 @@ public static class ShipRoutes
         }
         var fields = new JsonObject();
         string error = PayGems(game, fields, Long(level["gemCount"]) * stack) ?? AddItem(game, fields, id, stack);
-        return error != null ? Error(error) : Answer(game, fields);
+        return error != null ? Error(error) : Change(game, fields);
     }
 }

@@ -12,7 +12,6 @@ namespace GameServer;
 /// </summary>
 public static class ShopRoutes
 {
-    const string RewardBundleType = "Model.Game.UsrRewardBundle";
     static readonly Random s_Random = new Random();
 
     public static JsonObject Route(State st, Account acc, string path, Dictionary<string, string> p)
@@ -59,7 +58,7 @@ public static class ShopRoutes
         offer["bought"] = true;
         fields["specialOffers"] = game["specialOffers"].DeepClone();
         fields["consumableDict"] = AddConsumable(game, thing, stack);
-        return Answer(acc, game, fields, Bundle(acc, "Special Offer", Enumerable.Repeat(thing, stack)));
+        return Change(game, fields, Bundle(acc, "Special Offer", Enumerable.Repeat(thing, stack)));
     }
 
     /// <summary>
@@ -83,7 +82,7 @@ public static class ShopRoutes
                 ["endAt"] = DateTime.UtcNow.AddDays(1).ToString(TimeFormat), ["bought"] = false,
             };
         }
-        return Answer(acc, game, new JsonObject { ["specialOffers"] = offers.DeepClone() }, null);
+        return Change(game, new JsonObject { ["specialOffers"] = offers.DeepClone() });
     }
 
     /// <summary>
@@ -92,7 +91,7 @@ public static class ShopRoutes
     /// </summary>
     static JsonObject DrawLot(State st, Account acc, Dictionary<string, string> p)
     {
-        var lot = st.Data.ConfigDocs("Model.Game.CfgDrawLot").Select(e => e.doc).FirstOrDefault(d => (string)d["dataId"] == p.GetValueOrDefault("cfgDrawLotId", ""));
+        var lot = Config(st, "Model.Game.CfgDrawLot", p.GetValueOrDefault("cfgDrawLotId", ""));
         if (lot == null)
         {
             return Error("No such draw lot.");
@@ -134,7 +133,7 @@ public static class ShopRoutes
             dict = AddConsumable(game, g.Key, g.Count());
         }
         if (dict != null) fields["consumableDict"] = dict;
-        return Answer(acc, game, fields, Bundle(acc, "Draw Lot", got));
+        return Change(game, fields, Bundle(acc, "Draw Lot", got));
     }
 
     /// <summary>
@@ -143,7 +142,7 @@ public static class ShopRoutes
     /// </summary>
     static JsonObject Forge(State st, Account acc, Dictionary<string, string> p)
     {
-        var recipe = st.Data.ConfigDocs("Model.Item.CfgRecipe").Select(e => e.doc).FirstOrDefault(d => (string)d["dataId"] == p.GetValueOrDefault("cfgRecipeId", ""));
+        var recipe = Config(st, "Model.Item.CfgRecipe", p.GetValueOrDefault("cfgRecipeId", ""));
         if (recipe == null)
         {
             return Error("No such recipe.");
@@ -155,7 +154,7 @@ public static class ShopRoutes
         }
         var game = Game(acc);
         var fields = new JsonObject();
-        foreach (var key in new[] { "money", "resource1", "resource2", "resource3" })
+        foreach (var key in Resources)
         {
             long cost = ((long?)recipe[key] ?? 0) * stack;
             if (cost == 0) continue;
@@ -175,7 +174,7 @@ public static class ShopRoutes
         fields["consumableDict"] = AddConsumable(game, thing, stack);
         fields["vals"] = Cargo2Used(st, game);
         // No forge screen shows or clears a reward bundle: the answer holds the account's changes only.
-        return Answer(acc, game, fields, null);
+        return Change(game, fields);
     }
 
     static JsonObject AddConsumable(JsonObject game, string thing, int count)
@@ -186,31 +185,21 @@ public static class ShopRoutes
         return (JsonObject)dict.DeepClone();
     }
 
+    /// <summary>The reward bundle the client shows, as a "u" instruction.</summary>
     static JsonObject Bundle(Account acc, string name, IEnumerable<string> consumables)
     {
         return new JsonObject
         {
-            ["id"] = "UsrRewardBundle_" + Guid.NewGuid().ToString("N"), ["usrGameAccountId"] = acc.GameAccountId,
-            ["cfgStageId"] = "", ["usrStageId"] = "", ["name"] = name, ["planetId"] = "",
-            ["equipmentList"] = new JsonArray(), ["itemList"] = new JsonArray(), ["modifierList"] = new JsonArray(),
-            ["consumableList"] = new JsonArray(consumables.Select(c => (JsonNode)JsonValue.Create(c)).ToArray()),
-            ["money"] = 0, ["resource1"] = 0, ["resource2"] = 0, ["resource3"] = 0, ["gemCount"] = 0,
-            ["fame"] = 0, ["vipPoint"] = 0, ["exp"] = 0, ["score"] = 0,
-            ["createdAt"] = DateTime.UtcNow.ToString(TimeFormat), ["updatedAt"] = DateTime.UtcNow.ToString(TimeFormat),
+            ["action"] = "u", [RewardType] = new JsonObject
+            {
+                ["id"] = "UsrRewardBundle_" + Guid.NewGuid().ToString("N"), ["usrGameAccountId"] = acc.GameAccountId,
+                ["cfgStageId"] = "", ["usrStageId"] = "", ["name"] = name, ["planetId"] = "",
+                ["equipmentList"] = new JsonArray(), ["itemList"] = new JsonArray(), ["modifierList"] = new JsonArray(),
+                ["consumableList"] = new JsonArray(consumables.Select(c => (JsonNode)JsonValue.Create(c)).ToArray()),
+                ["money"] = 0, ["resource1"] = 0, ["resource2"] = 0, ["resource3"] = 0, ["gemCount"] = 0,
+                ["fame"] = 0, ["vipPoint"] = 0, ["exp"] = 0, ["score"] = 0,
+                ["createdAt"] = DateTime.UtcNow.ToString(TimeFormat), ["updatedAt"] = DateTime.UtcNow.ToString(TimeFormat),
+            },
         };
-    }
-
-    /// <summary>Sets the fields on the stored game account and answers with them and the reward bundle (if any).</summary>
-    static JsonObject Answer(Account acc, JsonObject game, JsonObject fields, JsonObject bundle)
-    {
-        var set = new JsonObject { ["id"] = (string)game["id"] };
-        foreach (var kv in fields)
-        {
-            game[kv.Key] = kv.Value?.DeepClone();
-            set[kv.Key] = kv.Value?.DeepClone();
-        }
-        var instructions = new JsonArray(new JsonObject { ["action"] = "u", [State.GameAccountType] = set });
-        if (bundle != null) instructions.Add(new JsonObject { ["action"] = "u", [RewardBundleType] = bundle });
-        return new JsonObject { ["instructions"] = instructions };
     }
 }

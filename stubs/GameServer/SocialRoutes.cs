@@ -12,12 +12,9 @@ namespace GameServer;
 /// </summary>
 public static class SocialRoutes
 {
-    const string AllianceType = "Model.Multiplayer.UsrAlliance";
     const string AllianceRankType = "Model.Multiplayer.AllianceRank";
-    const string InfoType = "Model.Multiplayer.UsrInfo";
     const string RankType = "Model.Multiplayer.UsrRank";
     const string ScheduleType = "Model.Atlas.UsrSchedule";
-    const string MailType = "Model.Game.UsrMail";
 
     /// <summary>The schedules' cycles are counted from the stand-in's start.</summary>
     static readonly DateTime s_Started = DateTime.UtcNow;
@@ -36,7 +33,7 @@ public static class SocialRoutes
                 if (name == "") return Error("Name must not be empty.");
                 return Rename(st, acc, name, p.GetValueOrDefault("cfgConsumableId", ""), p.GetValueOrDefault("buyNuse", "0") == "1");
             case "account/icon":
-                return Change((State.GameAccountType, Game(acc), new JsonObject { ["icon"] = p.GetValueOrDefault("icon", "") }));
+                return Change(Game(acc), new JsonObject { ["icon"] = p.GetValueOrDefault("icon", "") });
             case "alliance": return Create(st, acc, p);
             case "alliance/join": return Join(st, acc, p.GetValueOrDefault("allianceId", ""));
             case "alliance/alliance_rank_by_might": return AllianceRanks(st, acc.ServerId);
@@ -57,7 +54,7 @@ public static class SocialRoutes
             case "alliance/disband": return Disband(st, acc);
             case "alliance/accept":
             case "alliance/reject":
-                return Answer(st, acc, p.GetValueOrDefault("mailId", ""), seg[1] == "accept");
+                return AnswerRequest(st, acc, p.GetValueOrDefault("mailId", ""), seg[1] == "accept");
             case "alliance/getapplication": return Applications(st, acc);
             case "alliance/mailall": return MailAll(st, acc, p);
             case "alliance/request_help": return RequestHelp(st, acc, p.GetValueOrDefault("positionId", ""), p.GetValueOrDefault("cfgThingId", ""));
@@ -72,7 +69,7 @@ public static class SocialRoutes
             var (_, alliance) = FindAlliance(st, seg[2]);
             if (alliance == null) return Error("No such alliance.");
             var ids = Strings(alliance["memberList"]);
-            return Docs(st.Accounts.Values.Where(a => ids.Contains(a.GameAccountId)).Select(a => (InfoType, Info(a))));
+            return Instructions(st.Accounts.Values.Where(a => ids.Contains(a.GameAccountId)).Select(a => (InfoType, Info(a))));
         }
         if (seg.Length == 3 && seg[0] == "alliance" && seg[1] == "alliance_rank_by_name")
         {
@@ -86,7 +83,7 @@ public static class SocialRoutes
         if (seg.Length == 3 && seg[0] == "friend" && seg[1] == "user_info")
         {
             var ids = seg[2].Split(',');
-            return Docs(st.Accounts.Values.Where(a => ids.Contains(a.GameAccountId)).Select(a => (InfoType, Info(a))));
+            return Instructions(st.Accounts.Values.Where(a => ids.Contains(a.GameAccountId)).Select(a => (InfoType, Info(a))));
         }
         if (seg.Length == 3 && seg[0] == "rank" && seg[1] == "get")
             return PlayerRanks(st, acc.ServerId, "PlanetAll", seg[2], 0);
@@ -97,33 +94,8 @@ public static class SocialRoutes
 
     static int Might(Account a) => (int?)(Game(a)["vals"]?["Might"]) ?? 0;
 
-    /// <summary>Sets each field on the stored document and answers with them, keyed by the document's id.</summary>
-    static JsonObject Change(params (string type, JsonObject doc, JsonObject fields)[] changes)
-    {
-        var list = new JsonArray();
-        foreach (var (type, doc, fields) in changes)
-        {
-            var set = new JsonObject { ["id"] = (string)doc["id"] };
-            foreach (var kv in fields)
-            {
-                doc[kv.Key] = kv.Value?.DeepClone();
-                set[kv.Key] = kv.Value?.DeepClone();
-            }
-            list.Add(new JsonObject { ["action"] = "u", [type] = set });
-        }
-        return new JsonObject { ["instructions"] = list };
-    }
-
-    static JsonObject Docs(IEnumerable<(string type, JsonObject doc)> docs)
-    {
-        var list = new JsonArray();
-        foreach (var (type, doc) in docs)
-            list.Add(new JsonObject { ["action"] = "u", [type] = doc.DeepClone() });
-        return new JsonObject { ["instructions"] = list };
-    }
-
     /// <summary>A player's public summary (UsrInfo), keyed by the game account's id.</summary>
-    static JsonObject Info(Account a)
+    public static JsonObject Info(Account a)
     {
         var ga = Game(a);
         return new JsonObject
@@ -178,11 +150,8 @@ public static class SocialRoutes
             ["researchHelps"] = new JsonObject(), ["reputations"] = new JsonObject(),
         };
         acc.Docs[AllianceType] = new List<JsonObject> { alliance };
-        var answer = Change((State.GameAccountType, ga, new JsonObject { ["allianceId"] = id, ["alliance"] = name, ["allianceTag"] = (string)alliance["tag"] }));
-        var list = (JsonArray)answer["instructions"];
-        list.Insert(0, new JsonObject { ["action"] = "u", [AllianceType] = alliance.DeepClone() });
-        list.Add(new JsonObject { ["action"] = "u", [InfoType] = Info(acc) });
-        return answer;
+        return Answer(new JsonObject { ["action"] = "u", [AllianceType] = alliance.DeepClone() },
+            Upsert(State.GameAccountType, ga, Joined(id, name, (string)alliance["tag"])), new JsonObject { ["action"] = "u", [InfoType] = Info(acc) });
     }
 
     /// <summary>Joins an alliance that approves on its own, while it has room (CfgGame allianceCount).</summary>
@@ -199,18 +168,12 @@ public static class SocialRoutes
             // A join request: on the alliance's list, and a mail in its leader's box.
             ((JsonArray)alliance["joinRequests"]).Add(acc.GameAccountId);
             var (leader, _) = FindAlliance(st, allianceId);
-            ProgressRoutes.Route(st, acc, "mail/mail", new Dictionary<string, string> { ["usrGameAccountId"] = leader.GameAccountId, ["title"] = "Request to join", ["message"] = (string)ga["name"] });
-            lock (leader.Docs[MailType])
-            {
-                leader.Docs[MailType].Last()["mailType"] = "RequestToJoinAlliance";
-                leader.Docs[MailType].Last()["stringParam"] = allianceId;
-            }
+            Mail(st, acc, leader, "RequestToJoinAlliance", "Request to join", (string)ga["name"], allianceId);
             return new JsonObject();
         }
         members.Add(acc.GameAccountId);
-        var answer = Change(
-            (AllianceType, alliance, new JsonObject { ["memberList"] = Array(members) }),
-            (State.GameAccountType, ga, Joined(allianceId, (string)alliance["name"], (string)alliance["tag"])));
+        var answer = Answer(Upsert(AllianceType, alliance, new JsonObject { ["memberList"] = Array(members) }),
+            Upsert(State.GameAccountType, ga, Joined(allianceId, (string)alliance["name"], (string)alliance["tag"])));
         var list = (JsonArray)answer["instructions"];
         list.Insert(0, new JsonObject { ["action"] = "u", [AllianceType] = alliance.DeepClone() });
         // The members' summaries, so the member's panel shows the leader's name.
@@ -244,8 +207,8 @@ public static class SocialRoutes
         };
         var newHashes = (JsonArray)hashes.DeepClone();
         newHashes.Add(hash);
-        return Change((AllianceType, alliance, new JsonObject { [field] = helps }),
-            (State.GameAccountType, ga, new JsonObject { ["helpHashes"] = newHashes }));
+        return Answer(Upsert(AllianceType, alliance, new JsonObject { [field] = helps }),
+            Upsert(State.GameAccountType, ga, new JsonObject { ["helpHashes"] = newHashes }));
     }
 
     /// <summary>
@@ -282,7 +245,7 @@ public static class SocialRoutes
         }
         if (sent == 0) return Error(hash == null ? "No one needs your help." : "You cannot help with this.");
         var helpSent = new JsonObject { ["helpSent"] = ((int?)ga["helpSent"] ?? 0) + sent };
-        return Change((AllianceType, alliance, fields), (State.GameAccountType, ga, helpSent));
+        return Answer(Upsert(AllianceType, alliance, fields), Upsert(State.GameAccountType, ga, helpSent));
     }
 
     /// <summary>The player's alliance with its help lists, and the public summaries of those who asked.</summary>
@@ -294,14 +257,14 @@ public static class SocialRoutes
             .Select(kv => (string)kv.Value["usrGameAccountId"])).Distinct().ToList();
         var docs = new List<(string, JsonObject)> { (AllianceType, alliance) };
         docs.AddRange(st.Accounts.Values.Where(a => askers.Contains(a.GameAccountId)).Select(a => (InfoType, Info(a))));
-        return Docs(docs);
+        return Instructions(docs);
     }
 
     /// <summary>Changes fields of the player's alliance; its leader or an officer only.</summary>
     static JsonObject Set(State st, Account acc, JsonObject fields)
     {
         var (alliance, error) = Ranked(st, acc, false);
-        return error ?? Change((AllianceType, alliance, fields));
+        return error ?? Answer(Upsert(AllianceType, alliance, fields));
     }
 
     /// <summary>The player's alliance, or an error when the player is in none or lacks the rank (the leader's, or an officer's too).</summary>
@@ -352,10 +315,10 @@ public static class SocialRoutes
             member.Docs[AllianceType] = new List<JsonObject> { alliance };
         }
         if (action != "kickout")
-            return Change((AllianceType, alliance, fields));
+            return Answer(Upsert(AllianceType, alliance, fields));
         members.Remove(memberId);
         fields["memberList"] = Array(members);
-        var answer = Change((AllianceType, alliance, fields), (State.GameAccountType, Game(member), Joined("", "", "")));
+        var answer = Answer(Upsert(AllianceType, alliance, fields), Upsert(State.GameAccountType, Game(member), Joined("", "", "")));
         ((JsonArray)answer["instructions"]).Insert(0, new JsonObject { ["action"] = "u", [InfoType] = Info(member) });
         return answer;
     }
@@ -366,11 +329,11 @@ public static class SocialRoutes
         var (_, alliance) = FindAlliance(st, (string)Game(acc)["allianceId"] ?? "");
         if (alliance == null) return Error("You are not in an alliance.");
         if ((string)alliance["leader"] == acc.GameAccountId) return Error("The leader cannot leave the alliance.");
-        var answer = Change((AllianceType, alliance, new JsonObject
+        var answer = Answer(Upsert(AllianceType, alliance, new JsonObject
         {
             ["memberList"] = Array(Strings(alliance["memberList"]).Where(m => m != acc.GameAccountId)),
             ["officerList"] = Array(Strings(alliance["officerList"]).Where(m => m != acc.GameAccountId)),
-        }), (State.GameAccountType, Game(acc), Joined("", "", "")));
+        }), Upsert(State.GameAccountType, Game(acc), Joined("", "", "")));
         ((JsonArray)answer["instructions"]).Insert(0, new JsonObject { ["action"] = "u", [InfoType] = Info(acc) });
         return answer;
     }
@@ -384,9 +347,8 @@ public static class SocialRoutes
         foreach (var m in st.Accounts.Values.Where(a => ids.Contains(a.GameAccountId)))
             foreach (var kv in Joined("", "", "")) Game(m)[kv.Key] = kv.Value.DeepClone();
         acc.Docs.Remove(AllianceType);
-        var answer = Change((State.GameAccountType, Game(acc), Joined("", "", "")));
-        ((JsonArray)answer["instructions"]).Insert(0, new JsonObject { ["action"] = "d", [AllianceType] = new JsonObject { ["id"] = (string)alliance["id"] } });
-        return answer;
+        return Answer(new JsonObject { ["action"] = "d", [AllianceType] = new JsonObject { ["id"] = (string)alliance["id"] } },
+            Upsert(State.GameAccountType, Game(acc), Joined("", "", "")));
     }
 
     /// <summary>The player's alliance's join requests (mails of the leader, RequestToJoinAlliance, unread).</summary>
@@ -395,7 +357,7 @@ public static class SocialRoutes
         var (alliance, error) = Ranked(st, acc, false);
         if (error != null) return error;
         var (leader, _) = FindAlliance(st, (string)alliance["id"]);
-        return Docs(Requests(leader, (string)alliance["id"]).Select(m => (MailType, m)));
+        return Instructions(Requests(leader, (string)alliance["id"]).Select(m => (MailType, m)));
     }
 
     static List<JsonObject> Requests(Account leader, string allianceId) =>
@@ -403,7 +365,7 @@ public static class SocialRoutes
             && (string)m["mailStatus"] == "Unread" && (string)m["stringParam"] == allianceId).ToList();
 
     /// <summary>The leader or an officer accepts a join request (its sender joins while the alliance has room) or rejects it; either way it is read.</summary>
-    static JsonObject Answer(State st, Account acc, string mailId, bool accept)
+    static JsonObject AnswerRequest(State st, Account acc, string mailId, bool accept)
     {
         var (alliance, error) = Ranked(st, acc, false);
         if (error != null) return error;
@@ -416,13 +378,12 @@ public static class SocialRoutes
         var members = Strings(alliance["memberList"]);
         if (accept && applicant != null && (string)Game(applicant)["allianceId"] != "") return Error("The player is already in an alliance.");
         if (accept && members.Count >= (int)st.Data.FirstConfig("Model.Game.CfgGame")["allianceCount"]) return Error("The alliance is full.");
-        mail["mailStatus"] = "Read";
         if (!accept || applicant == null)
-            return Change((AllianceType, alliance, fields), (MailType, mail, new JsonObject { ["mailStatus"] = "Read" }));
+            return Answer(Upsert(AllianceType, alliance, fields), Upsert(MailType, mail, new JsonObject { ["mailStatus"] = "Read" }));
         members.Add(applicantId);
         fields["memberList"] = Array(members);
         foreach (var kv in Joined((string)alliance["id"], (string)alliance["name"], (string)alliance["tag"])) Game(applicant)[kv.Key] = kv.Value.DeepClone();
-        var answer = Change((AllianceType, alliance, fields), (MailType, mail, new JsonObject { ["mailStatus"] = "Read" }));
+        var answer = Answer(Upsert(AllianceType, alliance, fields), Upsert(MailType, mail, new JsonObject { ["mailStatus"] = "Read" }));
         ((JsonArray)answer["instructions"]).Insert(0, new JsonObject { ["action"] = "u", [InfoType] = Info(applicant) });
         return answer;
     }
@@ -433,11 +394,7 @@ public static class SocialRoutes
         var (_, alliance) = FindAlliance(st, (string)Game(acc)["allianceId"] ?? "");
         if (alliance == null) return Error("You are not in an alliance.");
         foreach (string id in Strings(alliance["memberList"]))
-        {
-            ProgressRoutes.Route(st, acc, "mail/mail", new Dictionary<string, string> { ["usrGameAccountId"] = id, ["title"] = p.GetValueOrDefault("title", ""), ["message"] = p.GetValueOrDefault("message", "") });
-            var member = st.Accounts.Values.First(a => a.GameAccountId == id);
-            lock (member.Docs[MailType]) member.Docs[MailType].Last()["mailType"] = "AllianceMessage";
-        }
+            Mail(st, acc, st.Accounts.Values.First(a => a.GameAccountId == id), "AllianceMessage", p.GetValueOrDefault("title", ""), p.GetValueOrDefault("message", ""));
         return new JsonObject();
     }
 
@@ -448,7 +405,7 @@ public static class SocialRoutes
         var fields = new JsonObject { ["name"] = name };
         if (buyNuse)
         {
-            var level = Config(st, "Model.Item.CfgThingLevel", (string)Config(st, "Model.Item.CfgThing", cfgConsumableId)?["thingLevelIds"]?[0]);
+            var level = Level(st, Config(st, "Model.Item.CfgThing", cfgConsumableId), 0);
             if (level == null) return Error("No such item.");
             long gems = (long)Num(ga["gemCount"]), cost = (long)Num(level["gemCount"]);
             if (gems < cost) return Error("Not enough gems.");
@@ -461,14 +418,14 @@ public static class SocialRoutes
             held[cfgConsumableId] = (int)held[cfgConsumableId] - 1;
             fields["consumableDict"] = held;
         }
-        return Change((State.GameAccountType, ga, fields));
+        return Change(ga, fields);
     }
 
     /// <summary>The server's alliances (AllianceRank), strongest first.</summary>
     static JsonObject AllianceRanks(State st, string serverId)
     {
         var ranked = Alliances(st, serverId).Select(d => (doc: d, might: AllianceMight(st, d))).OrderByDescending(e => e.might).ToList();
-        return Docs(ranked.Select((e, i) => (AllianceRankType, new JsonObject
+        return Instructions(ranked.Select((e, i) => (AllianceRankType, new JsonObject
         {
             ["id"] = (string)e.doc["id"], ["allianceId"] = (string)e.doc["id"], ["logoCrest"] = (string)e.doc["logoCrest"],
             ["logoBase"] = (string)e.doc["logoBase"], ["name"] = (string)e.doc["name"], ["tag"] = (string)e.doc["tag"],
@@ -481,7 +438,7 @@ public static class SocialRoutes
     static JsonObject PlayerRanks(State st, string serverId, string rankType, string planetId, int period)
     {
         var ranked = st.Accounts.Values.Where(a => a.ServerId == serverId).OrderByDescending(Might).ToList();
-        return Docs(ranked.Select((a, i) =>
+        return Instructions(ranked.Select((a, i) =>
         {
             var doc = Info(a);
             doc["id"] = a.GameAccountId + "_" + rankType + "_" + planetId + "_" + period;
@@ -522,6 +479,6 @@ public static class SocialRoutes
                 ["cfgScheduleId"] = (string)cfg["dataId"],
             }));
         }
-        return Docs(list);
+        return Instructions(list);
     }
 }

@@ -16,8 +16,6 @@ namespace GameServer;
 /// </summary>
 public static class StageRoutes
 {
-    const string RewardType = "Model.Game.UsrRewardBundle";
-
     public static JsonObject Route(State st, Account acc, string path, Dictionary<string, string> p)
     {
         string fleetType = p.GetValueOrDefault("fleetType", "");
@@ -36,17 +34,16 @@ public static class StageRoutes
         }
         int minutes = fleetType.StartsWith("Offense") || fleetType.StartsWith("Defense") ? 0 : Int(p, "minutes");
         var now = DateTime.UtcNow;
-        var set = new JsonObject { ["id"] = (string)game["id"] };
+        var fields = new JsonObject();
         if (minutes > 0)
         {
             int cost = (int)Math.Ceiling(Num(st.Data.FirstConfig("Model.Game.CfgGame")?["energyPerMiningHour"]) * minutes / 60.0);
             int energy = (int)Num(game["energy"]);
             if (energy < cost)
             {
-                return new JsonObject { ["instructions"] = new JsonArray(), ["error"] = "Not enough AP." };
+                return Error("Not enough AP.");
             }
-            game["energy"] = energy - cost;
-            set["energy"] = energy - cost;
+            fields["energy"] = energy - cost;
         }
         var stages = game["stageDict"] as JsonObject;
         if (stages == null)
@@ -89,11 +86,11 @@ public static class StageRoutes
             stage["incidents"] = new JsonArray();
             stage["thingStack"] = new JsonObject();
             stage["rewardBundleId"] = "";
-            foreach (var field in new[] { "money", "resource1", "resource2", "resource3" })
+            foreach (var field in Resources)
                 stage[field] = 0;
         }
-        set["stageDict"] = new JsonObject { [fleetType] = stage.DeepClone() };
-        return new JsonObject { ["instructions"] = new JsonArray(new JsonObject { ["action"] = "u", [State.GameAccountType] = set }) };
+        fields["stageDict"] = new JsonObject { [fleetType] = stage.DeepClone() };
+        return Change(game, fields);
     }
 
     /// <summary>
@@ -110,17 +107,15 @@ public static class StageRoutes
         }
         var now = DateTime.UtcNow;
         var finish = Time(stage["finishTime"]);
-        var set = new JsonObject { ["id"] = (string)game["id"] };
+        var fields = new JsonObject();
         if (byGem && finish > now)
         {
-            double minutes = (finish - now).TotalMinutes;
-            long price = (long)Math.Ceiling(minutes * (1 - 0.5063291077162285 * Math.Atan(minutes * 0.03 + 0.05)) * 5);
+            long price = SpeedUpGems((finish - now).TotalMinutes);
             if (Num(game["gemCount"]) < price)
             {
                 return Error("Not enough gems.");
             }
-            set["gemCount"] = (long)Num(game["gemCount"]) - price;
-            game["gemCount"] = (long)Num(game["gemCount"]) - price;
+            fields["gemCount"] = (long)Num(game["gemCount"]) - price;
             stage["finishTime"] = now.ToString(TimeFormat);
             finish = now;
         }
@@ -142,21 +137,20 @@ public static class StageRoutes
             string id = (string)ids[k % ids.Count];
             incidents.Add(new JsonObject { ["id"] = stage["id"] + "_i" + k, ["cfgIncidentId"] = id, ["time"] = t.ToString(TimeFormat), ["win"] = true, ["usrAttackEventId"] = "" });
             var bundle = Config(st, "Model.Game.CfgRewardBundle", (string)Config(st, "Model.Atlas.CfgIncident", id)?["rewardBundleId"]);
-            foreach (var field in new[] { "money", "resource1", "resource2", "resource3" })
+            foreach (var field in Resources)
                 stage[field] = Num(stage[field]) + Num(bundle?[field]);
             foreach (var thing in bundle?["consumableList"] as JsonArray ?? new JsonArray())
                 things[(string)thing] = Num(things[(string)thing]) + 1;
         }
         stage["nextIncidentTime"] = Min(t, finish).ToString(TimeFormat);
-        var instructions = new JsonArray();
+        JsonObject reward = null;
         if (now >= finish)
         {
-            Finish(game, fleetType, stage, set, instructions);
-            set["vals"] = Cargo2Used(st, game);
+            reward = Finish(game, fleetType, stage, fields);
+            fields["vals"] = Cargo2Used(st, game);
         }
-        set["stageDict"] = new JsonObject { [fleetType] = stage.DeepClone() };
-        instructions.Add(new JsonObject { ["action"] = "u", [State.GameAccountType] = set });
-        return new JsonObject { ["instructions"] = instructions };
+        fields["stageDict"] = new JsonObject { [fleetType] = stage.DeepClone() };
+        return Answer(reward, Upsert(State.GameAccountType, game, fields));
     }
 
     /// <summary>
@@ -164,7 +158,7 @@ public static class StageRoutes
     /// money from scouting, with what its incidents brought: all of it goes to the account and is given as the
     /// stage's UsrRewardBundle.
     /// </summary>
-    static void Finish(JsonObject game, string fleetType, JsonObject stage, JsonObject set, JsonArray instructions)
+    static JsonObject Finish(JsonObject game, string fleetType, JsonObject stage, JsonObject fields)
     {
         var ships = (JsonArray)stage["usrShipList"];
         double cargo = 0;
@@ -178,11 +172,10 @@ public static class StageRoutes
             ["planetId"] = (string)game["currentPlanetId"], ["score"] = 0, ["cfgStageId"] = "", ["usrStageId"] = (string)stage["id"],
             ["consumableList"] = new JsonArray(), ["itemList"] = new JsonArray(), ["equipmentList"] = new JsonArray(), ["modifierList"] = new JsonArray(),
         };
-        foreach (var field in new[] { "money", "resource1", "resource2", "resource3" })
+        foreach (var field in Resources)
         {
             reward[field] = Num(stage[field]);
-            set[field] = Num(game[field]) + Num(stage[field]);
-            game[field] = Num(game[field]) + Num(stage[field]);
+            fields[field] = Num(game[field]) + Num(stage[field]);
         }
         var consumables = (JsonObject)game["consumableDict"];
         foreach (var kv in (JsonObject)stage["thingStack"])
@@ -191,10 +184,10 @@ public static class StageRoutes
             for (int i = 0; i < Num(kv.Value); i++)
                 ((JsonArray)reward["consumableList"]).Add(kv.Key);
         }
-        set["consumableDict"] = consumables.DeepClone();
+        fields["consumableDict"] = consumables.DeepClone();
         stage["started"] = false;
         stage["rewardBundleId"] = (string)reward["id"];
-        instructions.Add(new JsonObject { ["action"] = "u", [RewardType] = reward });
+        return new JsonObject { ["action"] = "u", [RewardType] = reward };
     }
 
     /// <summary>battle/stage: the stage's apCost is taken (refused when the account has less) and it is the current stage.</summary>
@@ -206,10 +199,7 @@ public static class StageRoutes
         {
             return Error(stage == null ? "No such stage." : "Not enough AP.");
         }
-        game["energy"] = energy - cost;
-        game["currentStageId"] = stageId;
-        var set = new JsonObject { ["id"] = (string)game["id"], ["energy"] = energy - cost, ["currentStageId"] = stageId };
-        return new JsonObject { ["instructions"] = new JsonArray(new JsonObject { ["action"] = "u", [State.GameAccountType] = set }) };
+        return Change(game, new JsonObject { ["energy"] = energy - cost, ["currentStageId"] = stageId });
     }
 
     /// <summary>
@@ -222,8 +212,8 @@ public static class StageRoutes
     {
         var game = Game(acc);
         bool win = p.GetValueOrDefault("win", "") == "True";
-        var set = new JsonObject { ["id"] = (string)game["id"] };
-        Lose(game, p, "", set);
+        var fields = new JsonObject();
+        Lose(game, p, "", fields);
         var stage = win ? Config(st, "Model.Battle.CfgStage", (string)game["currentStageId"]) : null;
         var bundle = Config(st, "Model.Game.CfgRewardBundle", (string)stage?["rewardBundleId"]);
         var reward = new JsonObject
@@ -236,31 +226,30 @@ public static class StageRoutes
         foreach (var (field, from) in new[] { ("money", "money"), ("resource1", "resource1"), ("resource2", "resource2"), ("resource3", "resource3"), ("expCurrent", "exp") })
         {
             reward[from] = (long)Num(from == "exp" ? stage?["exp"] : bundle?[from]);
-            set[field] = Num(game[field]) + Num(reward[from]);
-            game[field] = Num(set[field]);
+            fields[field] = Num(game[field]) + Num(reward[from]);
         }
         var consumables = (JsonObject)game["consumableDict"];
         foreach (var thing in (JsonArray)reward["consumableList"])
             consumables[(string)thing] = Num(consumables[(string)thing]) + 1;
-        set["consumableDict"] = consumables.DeepClone();
-        set["vals"] = Cargo2Used(st, game);
-        var instructions = new JsonArray(new JsonObject { ["action"] = "u", [RewardType] = reward }, new JsonObject { ["action"] = "u", [State.GameAccountType] = set });
+        fields["consumableDict"] = consumables.DeepClone();
+        fields["vals"] = Cargo2Used(st, game);
+        var answer = Answer(new JsonObject { ["action"] = "u", [RewardType] = reward }, Upsert(State.GameAccountType, game, fields));
         if ((string)game["pvpOpponentId"] is string opp && opp != "")
         {
-            PvpRoutes.Fought(st, acc, st.Accounts.Values.FirstOrDefault(a => a.GameAccountId == opp), win, p, instructions);
+            PvpRoutes.Fought(st, acc, st.Accounts.Values.FirstOrDefault(a => a.GameAccountId == opp), win, p, (JsonArray)answer["instructions"]);
         }
-        return new JsonObject { ["instructions"] = instructions };
+        return answer;
     }
 
     /// <summary>Takes the ships a side lost ({prefix}cfgShipId{i} x {prefix}shipLost{i}, prefix "" or "opp") from its stacks.</summary>
-    public static void Lose(JsonObject game, Dictionary<string, string> p, string prefix, JsonObject set)
+    public static void Lose(JsonObject game, Dictionary<string, string> p, string prefix, JsonObject fields)
     {
         var ships = (JsonObject)game["shipDict"];
         string count = prefix == "" ? "shipCount" : "oppShipCount", id = prefix == "" ? "cfgShipId" : "oppCfgShipId", lost = prefix == "" ? "shipLost" : "oppShipLost";
         for (int i = 0; i < Int(p, count); i++)
             if (ships[p.GetValueOrDefault(id + i, "")] is JsonObject ship)
                 ship["stack"] = Math.Max(0, (int)Num(ship["stack"]) - Int(p, lost + i));
-        set["shipDict"] = ships.DeepClone();
+        fields["shipDict"] = ships.DeepClone();
     }
 
     /// <summary>Whether the k-th incident's share of a chance passes a whole number: 0.5 gives every other one.</summary>

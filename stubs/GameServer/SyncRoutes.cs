@@ -39,9 +39,6 @@ public static class SyncRoutes
             from = energy >= cap ? now : from.AddSeconds(gained * cdr);
         }
         s_RegenFrom[acc.GameAccountId] = from;
-        game["energy"] = energy;
-        game["energyUpdatedAt"] = now.ToString(TimeFormat);
-        var set = new JsonObject { ["id"] = (string)game["id"], ["energy"] = energy, ["energyUpdatedAt"] = now.ToString(TimeFormat) };
-        return new JsonObject { ["instructions"] = new JsonArray(new JsonObject { ["action"] = "u", [State.GameAccountType] = set }) };
+        return Change(game, new JsonObject { ["energy"] = energy, ["energyUpdatedAt"] = now.ToString(TimeFormat) });
     }
 }
