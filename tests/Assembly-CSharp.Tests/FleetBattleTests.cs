@@ -12,8 +12,8 @@ using UnityEngine;
 using Xunit;
 
 // Jobs 21-24, fleets and battle: the defense formation, the mining fleets, choosing a stage, and the battle it starts.
-// The new account holds an Offense1 formation (cv1 x10, 11001 x3, bs1), a Defense1 one (11001 x3), a Mining1 one (bs1) and an
-// Explore1 one (cv1 x5), and stage s1 on Terra Nova is two pirate carriers (npc_cv1 x4 each).
+// The new account holds an Offense1 formation (10001 x10, 11001 x3, bs1), a Defense1 one (11001 x3), a Mining1 one (bs1) and an
+// Explore1 one (10001 x5), and stage s1 on Terra Nova is two pirate carriers (npc_cv1 x4 each).
 [Collection("Fleets out")]
 public class FleetBattleTests
 {
@@ -75,7 +75,7 @@ public class FleetBattleTests
         Assert.Contains("panel main top(Clone)/anResource1: label \"2200\"", o);
         Assert.Contains("panel main top(Clone)/lblGemAmount: label \"63\"", o);
 
-        Assert.Contains(r.Requests, q => q.StartsWith("POST /stage/update refillFleet=1&fleetType=Explore1&desc=Scouting Fleet I&minutes=240&count=1&x0=0&y0=0&z0=2&cfgShipId0=cv1&usrShipId0=cv1&stack0=5"));
+        Assert.Contains(r.Requests, q => q.StartsWith("POST /stage/update refillFleet=1&fleetType=Explore1&desc=Scouting Fleet I&minutes=240&count=1&x0=0&y0=0&z0=2&cfgShipId0=10001&usrShipId0=10001&stack0=5"));
         Assert.Contains("panel fleet(Clone)/btnFleetViews0/lblFleetName: label \"Scouting Fleet I\"", o);
         Assert.Matches(new System.Text.RegularExpressions.Regex("btnFleetViews0/btnStatus: button\r?$", System.Text.RegularExpressions.RegexOptions.Multiline), o);
         Assert.Contains(r.Requests, q => q.StartsWith("POST /stage/update refillFleet=1&fleetType=Explore1&desc=&minutes=0&count=0"));
@@ -125,7 +125,7 @@ public class FleetBattleTests
         Assert.Contains("panel fleet vs/lblEnemyPower: label \"40\"", o);
         Assert.Contains("panel fleet vs/lblTroopCount: label \"13/50\"", o);
         Assert.Contains("panel fleet vs/lblBcCount: label \"1/5\"", o);
-        Assert.Contains(r.Requests, q => q.StartsWith("POST /stage/update refillFleet=0&fleetType=Offense1&desc=&minutes=0&count=3&x0=1&y0=0&z0=1&cfgShipId0=cv1&usrShipId0=cv1&stack0=10"));
+        Assert.Contains(r.Requests, q => q.StartsWith("POST /stage/update refillFleet=0&fleetType=Offense1&desc=&minutes=0&count=3&x0=1&y0=0&z0=1&cfgShipId0=10001&usrShipId0=10001&stack0=10"));
         Assert.Contains("panel battle control(Clone)/lblTimeLeft: label \"00:5", o);
         Assert.Contains("panel battle control(Clone)/btnSpeed: button sprite \"v8_battle_btn_speedup1\"", o);
         Assert.Contains("panel battle control(Clone)/btnAuto: button (disabled)", o);
@@ -142,7 +142,7 @@ public class FleetBattleTests
             Assert.Contains("grid/btn skill(Clone)/sptIcon: sprite \"bs1\" fill 0\n", fired.Replace("\r", ""));
             Assert.Contains("panel battle control(Clone)/lblAp: label \"0\"", fired);
         }
-        Assert.Contains(r.Requests, q => q.StartsWith("POST /battle/submit planetId=p1&scheduleId=&win=True&itemCount=5&shipCount=3&cfgShipId0=cv1&") && q.Contains("&oppShipCount=2&oppCfgShipId0=cv1&oppShipLost0=4&oppCfgShipId1=cv1&oppShipLost1=4"));
+        Assert.Contains(r.Requests, q => q.StartsWith("POST /battle/submit planetId=p1&scheduleId=&win=True&itemCount=5&shipCount=3&cfgShipId0=10001&") && q.Contains("&oppShipCount=2&oppCfgShipId0=10001&oppShipLost0=4&oppCfgShipId1=10001&oppShipLost1=4"));
         Assert.Contains("panel battle result(Clone)/labelVictory: label \"Victory\"", o);
         Assert.Contains("panel battle result(Clone)/lblExp: label \"Exp +20\"", o);
         Assert.Contains("panel battle result(Clone)/labelVaultDesc: label \"The opponent's vault has no effect.\"", o);
@@ -154,7 +154,7 @@ public class FleetBattleTests
         Assert.Matches("panel main top\\(Clone\\)/anResource1: label \"22[0-9][0-9]\"", o);     // 2000 + 200
         Assert.Contains("panel main top(Clone)/anAp: label \"195\"", o);
         // the carriers lost are gone from the next fight's troops, and 5 AP more are taken
-        int lost = int.Parse(Regex.Match(string.Join("\n", r.Requests), "battle/submit .*&cfgShipId0=cv1&shipLost0=([0-9]+)&").Groups[1].Value);
+        int lost = int.Parse(Regex.Match(string.Join("\n", r.Requests), "battle/submit .*&cfgShipId0=10001&shipLost0=([0-9]+)&").Groups[1].Value);
         Assert.Contains("panel fleet vs/lblTroopCount: label \"" + (13 - lost) + "/50\"", o);
         Assert.Contains("panel fleet vs/lblEnergyCurrent: label \"AP:190\"", o);
         string s = r.LastScreen;

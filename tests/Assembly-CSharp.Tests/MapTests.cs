@@ -94,7 +94,7 @@ public class MapTests
         Assert.Contains("panel enemy encountered submap(Clone)/lblName: label \"Holder (Offense Fleet II)\"", r.Output);
         Assert.Contains("panel enemy encountered submap(Clone)/lblPower: label \"Power 100\"", r.Output);
         Assert.Contains(r.Requests, q => q.StartsWith("POST /stage/update refillFleet=1&fleetType=Offense2&")
-            && q.Contains("&cfgShipId0=bs1&usrShipId0=bs1&stack0=1&") && q.Contains("&cfgShipId1=cv1&usrShipId1=cv1&stack1=1&"));
+            && q.Contains("&cfgShipId0=bs1&usrShipId0=bs1&stack0=1&") && q.Contains("&cfgShipId1=10001&usrShipId1=10001&stack1=1&"));
         Assert.Contains(r.Requests, q => q.StartsWith("POST /submap/deploy fleetType=Offense2&targetUsrFleetPosId=&targetEntityId=") && q.Contains("_p1_city1&"));
         Assert.Contains("panel city detail(Clone)/objOccupier/lblOccupier: label \"Occupier: Raider (Offense Fleet II)\"", r.LastScreen);
         Assert.Contains("panel city detail(Clone)/btnAttack: button (disabled)", r.LastScreen);

@@ -1,12 +1,13 @@
 using System.Diagnostics;
 using System.Text;
+using System.Text.RegularExpressions;
 using Microsoft.AspNetCore.Builder;
 
 /// <summary>
 /// Plays the game from its start as a person would: the server stand-in runs in-process (one for the whole run), and
 /// stubs/Player runs as its own process with the player's actions on its standard input. A session registers a new
 /// account, continues to Home, then does the given actions; it gives back what the Player printed and the requests
-/// that account's session sent.
+/// that account's session sent. A session whose Player logged an error or an exception fails.
 /// </summary>
 public static class PlayerSession
 {
@@ -76,6 +77,9 @@ public static class PlayerSession
         }
         string logDir = Environment.GetEnvironmentVariable("PLAYER_LOG_DIR");
         if (!string.IsNullOrEmpty(logDir)) File.WriteAllText(Path.Combine(logDir, name + ".log"), output.ToString());
+        // A session fails when the game logged an error or an exception (shown with the lines after it).
+        var fault = Regex.Match(output.ToString(), @"^.*(\[Error\]|\[Exception\]|Unhandled exception).*(\n.*){0,4}", RegexOptions.Multiline);
+        Xunit.Assert.False(fault.Success, name + "'s Player logged: " + fault.Value);
         return new Result
         {
             Output = output.ToString(),

@@ -57,7 +57,7 @@ public class ServerFlowTests
             Assert.Equal("Andromeda", RepositoryDao<CfgServer>.Get("1").name);
             Assert.Equal(ThingType.HeadQuarter, RepositoryDao<CfgThing>.Get("hq").thingType);
             // A ship is also found through its ancestors' repositories.
-            Assert.NotNull(RepositoryDao<CfgThing>.Get("cv1"));
+            Assert.NotNull(RepositoryDao<CfgThing>.Get("10001"));
 
             Assert.True(Call(cb => connector.RegisterUser("Nova Pilot", "", "1", cb)));
             string uid = PlayerPrefs.GetString(Constant.Url() + "uid");

@@ -59,30 +59,33 @@ public class ShipsCrewItemsTests
         Assert.Contains("panel main top(Clone)/anMoney: label \"4200\"", r.LastScreen);
     }
 
-    // Job 13: the repair dock's Repair opens the garage on the damaged ships (2 destroyers); Select All takes both and the panel prices them at half the build: 0.5·100·2 money, 0.5·50·2 energy,
-    // 0.5·60 s·2 = 1 min; Repair pays it and the garage then shows them repairing with the time left, and no other
-    // repair meanwhile.
+    // Job 13: the repair dock's Repair opens the garage on the damaged ships (3 carriers, 2 destroyers); Select All takes
+    // all 5 and the panel prices them at half the build: 0.5·100·5 money, 0.5·50·5 energy, 0.5·60 s·5 = 2.5 min; Repair
+    // pays it and the garage then shows them repairing with the time left, and no other repair meanwhile.
     [Fact]
     public void GarageRepairsDamagedShips()
     {
         Building("Alcor", "p6", "garage", "Garage");
         var r = PlayerSession.Play("Alcor", "click btnZoom", "click btnOpen#4", "click \"icon button(Clone)#3\"",
             "click btnSelectAll", "screen", "click btnBuild", "click btnOpen#4", "click \"icon button(Clone)#3\"", "screen");
-        Assert.Contains("btnViewList0/lblName: label \"Warden Destroyer\"", r.Output);
-        Assert.Contains("btnViewList0/slider/input: input \"2\"", r.Output);
-        Assert.Contains("panel garage(Clone)/lblMoney: label \"100\"", r.Output);
-        Assert.Contains("panel garage(Clone)/lblRes1: label \"50\"", r.Output);
-        Assert.Contains("panel garage(Clone)/lblTime: label \"00:01:00\"", r.Output);
-        Assert.Contains(r.Requests, q => q.StartsWith("POST /ship/repair count=1&instant=0&cfgShipId0=11001&rCount0=2"));
-        Assert.Contains("panel main top(Clone)/anMoney: label \"4900\"", r.Output);
+        Assert.Contains("btnViewList0/lblName: label \"Hornet Carrier\"", r.Output);
+        Assert.Contains("btnViewList0/slider/input: input \"3\"", r.Output);
+        Assert.Contains("btnViewList1/lblName: label \"Warden Destroyer\"", r.Output);
+        Assert.Contains("btnViewList1/slider/input: input \"2\"", r.Output);
+        Assert.Contains("panel garage(Clone)/lblMoney: label \"250\"", r.Output);
+        Assert.Contains("panel garage(Clone)/lblRes1: label \"125\"", r.Output);
+        Assert.Contains("panel garage(Clone)/lblTime: label \"00:02:30\"", r.Output);
+        Assert.Contains(r.Requests, q => q.StartsWith("POST /ship/repair count=2&instant=0&cfgShipId0=10001&rCount0=3&cfgShipId1=11001&rCount1=2"));
+        Assert.Contains("panel main top(Clone)/anMoney: label \"4750\"", r.Output);
         Assert.Contains("panel garage(Clone)/lblMinorTitle: label \"Repairing\"", r.Output);
-        Assert.Contains("panel garage(Clone)/lblProgressTime: label \"00:00:5", r.Output);
+        Assert.Contains("panel garage(Clone)/lblProgressTime: label \"00:02:2", r.Output);
         Assert.Contains("panel garage(Clone)/btnBuild: button (disabled)", r.LastScreen);
     }
 
     // Job 14: Fleet lists the battleships; a battleship's detail shows its level, and Level Up pays the next level
     // (100 of the 150 money, 50 energy) and shows Lv 2, after which the next level is out of reach; Add crew opens the
-    // crew picker and the chosen crew takes the post. The next battleship, not owned, shows its unlock shards.
+    // crew picker and the chosen crew takes the post. The next battleship, not owned, shows its unlock shards and no
+    // extension slots.
     [Fact]
     public void BattleshipLevelsUpAndTakesACrew()
     {
@@ -104,6 +107,7 @@ public class ShipsCrewItemsTests
         Assert.Matches(@"bs detail\(Clone\)/lblCrewStatValues: label ""\d+\\n\d+\\n\d+\\n\d+\\n[^""\\]*%\\n\d+\\n[^""\\]*%\\n""", r.Output);
         Assert.Contains("panel bs detail(Clone)/lblName: label \"Bulwark Battleship\"", r.LastScreen);
         Assert.Contains("panel bs detail(Clone)/lblShardCount: label \"3/5\"", r.LastScreen);
+        Assert.DoesNotContain("gridModifier/modifierEntrys0", r.LastScreen);
     }
 
     // Job 15: a battleship's attack slot lists the attack extensions the player owns (the defense one goes to its own
@@ -124,7 +128,8 @@ public class ShipsCrewItemsTests
 
     // Job 16: Crew, then All, lists the crews; a crew's detail shows the level and the items the next level takes
     // (3 manuals x ReqForUpgradeCrew(1) = 3); Upgrade pays them and shows Lv 2, after which the next level cannot be
-    // paid; Evolve spends 40 medals for the second star.
+    // paid; Evolve spends 40 medals for the second star: the star-up panel shows its skill, and the detail the skill the
+    // third star brings.
     [Fact]
     public void CrewLevelsUp()
     {
@@ -139,11 +144,15 @@ public class ShipsCrewItemsTests
         Assert.Contains("panel crew detail(Clone)/btnUpgrade: button (disabled)", r.Output);
         Assert.Contains(r.Requests, q => q.StartsWith("POST /crew/starup cfgThingId=crew_lin&"));
         Assert.Contains("panel crew detail(Clone)/lblShardCount: label \"0/160\"", r.LastScreen);
+        Assert.Contains("panel star up(Clone)/Scroll View/gridStat/statEntryViewList0/lblText: label \"Rally : The fleet fires as one.\"", r.LastScreen);
+        Assert.Contains("panel crew detail(Clone)/crewSkillEntryViews1/sptStar: sprite \"v8_battle_star3\"", r.LastScreen);
+        Assert.Contains("panel crew detail(Clone)/crewSkillEntryViews1/lblSkillName: label \"Volley\"", r.LastScreen);
     }
 
-    // Job 17: the item a level takes opens the forge: its recipe (2 pages each), the fleets that drop it; Forge offers
-    // at most 10/2 = 5 and makes the chosen one, after which the parts held are 8 and the limit 4. Forging the 4 leaves
-    // no parts: Forge then offers 0, and the one it still sends is refused by the server.
+    // Job 17: the item a level takes opens the forge: its recipe (2 pages each), the fleets that drop it (stage s1 on
+    // Terra Nova, whose reward bundle holds it); Forge offers at most 10/2 = 5 and makes the chosen one, after which the
+    // parts held are 8 and the limit 4. Forging the 4 leaves no parts: Forge then offers 0, and the one it still sends
+    // is refused by the server.
     [Fact]
     public void ForgeMakesTheItemALevelTakes()
     {
@@ -152,6 +161,8 @@ public class ShipsCrewItemsTests
         Assert.Contains("panel forge(Clone)/lblItemName: label \"Tactics Manual\"", r.Output);
         Assert.Contains("panel forge(Clone)/reqViews0/lblStack: label \"10/2\"", r.Output);
         Assert.Contains("panel forge(Clone)/lblRobMessage: label \"You may find Tactics Manual in the following fleet(s).\"", r.Output);
+        Assert.Contains("panel forge(Clone)/Scroll View/grid/fleetLocationViews0/lblFleetName: label \"Pirate Outpost\"", r.Output);
+        Assert.Contains("panel forge(Clone)/Scroll View/grid/fleetLocationViews0/lblLocation: label \"Terra Nova\"", r.Output);
         Assert.Contains("panel select stack(Clone)/lblItemName: label \"Tactics Manual\"", r.Output);
         Assert.Contains("panel select stack(Clone)/slider/lblMax: label \"5\"", r.Output);
         Assert.Contains(r.Requests, q => q.StartsWith("POST /item/forge cfgRecipeId=recipe_41001&stack=1&"));
