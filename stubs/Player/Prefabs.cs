@@ -19,7 +19,8 @@ namespace PlayerHost
     ///   highest constant index + 1 (x[1] gives 2), or the constant bound of a loop whose counter indexes it (i &lt; 2
     ///   gives 2; i &lt; y.Length gives as many as y holds); rows of a game script hold at least two;
     /// - a wrap grid (UIWrapContentMF) sits in a vertical scroll view (UIPanel, UIScrollView: the grid takes them from
-    ///   its parents), and the list its onInitializeItem handler indexes by wrapIndex are its children, its rows;
+    ///   its parents), and the list its onInitializeItem handler indexes by wrapIndex are its children, its rows, which
+    ///   stay there when they start;
     /// - a label lblX sits inside the object objX of the same script, the group the code shows and hides.
     /// A prefab named after a script (05_Prefabs/Global/NameGenerator) holds that script, its text asset fields read from
     /// the files beside it; any other prefab under 05_Prefabs is a blank object, and another missing asset is null.
@@ -89,6 +90,8 @@ namespace PlayerHost
             var built = Build(view, name, 0);
             AddHeld(path, built);
             AddGroups(path, built.GetComponent(view));
+            AddScrollPanels(path, built.GetComponent(view));
+            AddWidgetGroup(path, built.GetComponent(view));
             AddHints(path, built);
             (string field, Func<object> value)[] values;
             if (s_Values.TryGetValue(path, out values))
@@ -151,6 +154,45 @@ namespace PlayerHost
                 grid.parent.SetParent(((GameObject)FieldOf(c.GetType(), g.group).GetValue(c)).transform, false);
                 foreach (Transform row in grid) ((List<Transform>)FieldOf(c.GetType(), g.rows).GetValue(c)).Add(row);
             }
+        }
+
+        // Wrap grids whose scroll view a prefab's script also holds in a field of its own, the panel it springs: the chat
+        // springs each channel's panel to its last lines (ChatView.OnMessageReceived, dragPanelWorld and the others).
+        static readonly Dictionary<string, (string grid, string panel)[]> s_ScrollPanels = new Dictionary<string, (string, string)[]>
+        {
+            ["05_Prefabs/UI/Chat/panel chat main"] = new[] { ("wrapContentWorld", "dragPanelWorld"), ("wrapContentAlliance", "dragPanelAlliance"),
+                ("wrapContentSystem", "dragPanelSystem"), ("wrapContentNews", "dragPanelNews") },
+        };
+
+        static void AddScrollPanels(string path, Component c)
+        {
+            (string grid, string panel)[] panels;
+            if (!s_ScrollPanels.TryGetValue(path, out panels)) return;
+            foreach (var p in panels)
+            {
+                var field = FieldOf(c.GetType(), p.panel);
+                Object.DestroyImmediate((GameObject)field.GetValue(c));
+                field.SetValue(c, ((Component)FieldOf(c.GetType(), p.grid).GetValue(c)).transform.parent.gameObject);
+            }
+        }
+
+        // The group a prefab's script shows and hides that holds its widgets (labels, sprites, buttons), a transform it
+        // spawns into left beside it: the recommended quest hides objUi, its title and buttons, once no quest is left
+        // (RecommendedQuestVM.active), while a claim's rewards fly from rewardRoot.
+        static readonly Dictionary<string, string> s_WidgetGroups = new Dictionary<string, string>
+        {
+            ["05_Prefabs/UI/Global/recommended quest"] = "objUi",
+        };
+
+        static void AddWidgetGroup(string path, Component c)
+        {
+            string group;
+            if (!s_WidgetGroups.TryGetValue(path, out group)) return;
+            var under = ((GameObject)FieldOf(c.GetType(), group).GetValue(c)).transform;
+            for (var t = c.GetType(); t != null && IsGameScript(t); t = t.BaseType)
+                foreach (var f in t.GetFields(Declared))
+                    if (f.GetValue(c) is Component w && (w is UIWidget || w is UIWidgetContainer) && w.transform.parent == c.transform)
+                        w.transform.SetParent(under, false);
         }
 
         // The tutorial hints a prefab holds, each after the one before it: an object the hint shows (UITutorialHint) while
@@ -257,10 +299,19 @@ namespace PlayerHost
                     foreach (var row in rows)
                     {
                         var r = row as Component;
-                        if (r != null) r.transform.SetParent(grid.transform, false);
+                        if (r != null) KeepInGrid(r, grid.transform);
                         else if (row is GameObject go && go != null) go.transform.SetParent(grid.transform, false);
                     }
                 }
+        }
+
+        // A row sits in its grid and stays there when it starts: its view's findCameraAsRoot is off, else UIView.Start moves
+        // it under the UI camera when no camera is above it, as with the chat panel's rows, which start once the panel has
+        // been carried into Home under the UIRoot.
+        static void KeepInGrid(Component row, Transform grid)
+        {
+            row.transform.SetParent(grid, false);
+            FieldOf(row.GetType(), "findCameraAsRoot")?.SetValue(row, false);
         }
 
         // A label lblX of a script that also holds an object objX sits inside objX, as the code names them: the group
@@ -715,6 +766,8 @@ namespace PlayerHost
             if (count == 0) return;
             var rows = Array.CreateInstance(et, count);
             for (int i = 0; i < count; i++) rows.SetValue(script ? AddScript(Child(owner, f.Name + i), et, depth + 1) : Blank(owner, f.Name + i, et), i);
+            if (script && owner.GetComponents<Component>().Any(w => IsWrap(w.GetType())))
+                foreach (Component r in rows) KeepInGrid(r, owner.transform);
             if (ft.IsArray) f.SetValue(c, rows);
             else foreach (var r in rows) list.Add(r);
         }

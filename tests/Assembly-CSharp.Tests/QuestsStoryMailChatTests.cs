@@ -16,9 +16,10 @@ public class QuestsStoryMailChatTests
     // Job 28: Home holds the recommended quest; its quest button opens the quest panel. The account's first adventure
     // quest (a Power Plant) was made before the plant stood, so it counted 0; the stand-in counts it again from the
     // account when it is read (the login's documents: 1/1), so its row offers Claim; claiming it brings its
-    // reward (rb_quest: 1000 money, 100 power, 10 gems) to the top bar and empties Home's quest badge. The daily tab asks
-    // for the daily set. On the timed tab, Go starts a 10 s patrol (its timer runs); once it is up the client has the
-    // stand-in finish it, and Claim brings 10 gems more.
+    // reward (rb_quest: 1000 money, 100 power, 10 gems) to the top bar, empties Home's quest badge and takes the claimed
+    // quest's title and Claim off Home's recommended quest. The daily tab asks for the daily set. On the timed tab, Go
+    // starts a 10 s patrol (its timer runs); once it is up the client has the stand-in finish it, and Claim brings 10
+    // gems more.
     [Fact]
     public void QuestButtonOpensTheQuestsAndAFinishedQuestIsClaimed()
     {
@@ -32,8 +33,8 @@ public class QuestsStoryMailChatTests
         var r = PlayerSession.Play("Quester", "screen", "click btnQuest", "wait 1", "screen", "click questEntryViewList1/btnClaim", "click btnDailyQuest", "screen",
             "click btnRegularQuest", "click questEntryViewList0/btnGo", "wait 2", "screen", "wait 13", "screen", "click questEntryViewList0/btnClaim", "wait 1", "screen");
         var screens = r.Output.Split("== screen:");
-        Assert.Contains("recommended quest/lblTitle: label \"Tutorial: Build a Power Plant\"", screens[1]);
-        Assert.Contains("recommended quest/btnClaim: button", screens[1]);
+        Assert.Contains("recommended quest/objUi/lblTitle: label \"Tutorial: Build a Power Plant\"", screens[1]);
+        Assert.Contains("recommended quest/objUi/btnClaim: button", screens[1]);
         Assert.Contains("questEntryViewList1/lblTime: label \"1/1\"", screens[2]);
         Assert.Contains("panel quests(Clone)/btnAdvQuest: button", screens[3]);
         Assert.Contains("questEntryViewList1/btnClaim: button", screens[2]);
@@ -42,6 +43,8 @@ public class QuestsStoryMailChatTests
         Assert.Contains("panel main top(Clone)/anResource1: label \"2100\"", screens[3]);
         Assert.Contains("panel main top(Clone)/lblGemAmount: label \"210\"", screens[3]);
         Assert.Contains("panel main top(Clone)/questReward/lblCount: label \"0\"", screens[3]);
+        Assert.DoesNotContain("recommended quest/objUi/lblTitle: label \"Tutorial: Build a Power Plant\"", screens[3]);
+        Assert.DoesNotContain("recommended quest/objUi/btnClaim", screens[3]);
         Assert.Contains("POST /quest/get/daily questSetId=rq_daily&softwareVersion=2.1.7", r.Requests);
         Assert.Contains(r.Requests, q => q.StartsWith("POST /quest/start/regular usrQuestId="));
         Assert.Contains("questEntryViewList0/btnSpeedup: button", screens[4]);
@@ -65,13 +68,14 @@ public class QuestsStoryMailChatTests
     }
 
     // Jobs 29 and 32: a player at Kepler Station is told its story (CfgStoryTrigger 1, one line); Next finishes it on the
-    // account (quest/updateStory), and it does not come back. The chat's preset button opens the preset sentences; the
-    // second is picked into the input and sent, and the chat shows it.
+    // account (quest/updateStory), and it does not come back. A typed line goes to the world chat; the chat's preset button
+    // opens the preset sentences; the second is picked into the input and sent, and the chat shows it, its rows the
+    // channel's last two lines.
     [Fact]
     public void StoryPlaysOnceAndAPresetSentenceIsSent()
     {
         PlayerSession.Server.OnRegister["Keplero"] = a => a.Docs[GameServer.State.GameAccountType][0]["currentPlanetId"] = "p2";
-        var r = PlayerSession.Play("Keplero", "wait 1", "screen", "click btnNext", "wait 2", "click btnPreset", "screen",
+        var r = PlayerSession.Play("Keplero", "wait 1", "screen", "click btnNext", "wait 2", "type input Ahoy_from_Keplero", "click btnSend", "wait 1", "click btnPreset", "screen",
             "click presetSentenceView1/presetSentence", "click btnSend", "wait 2", "screen");
         var screens = r.Output.Split("== screen:");
         Assert.Contains("panel story(Clone)/lblMessage: label \"Kepler Station, commander. Dock and resupply.\"", screens[1]);
@@ -81,6 +85,8 @@ public class QuestsStoryMailChatTests
         Assert.Contains("presetSentenceView0/lblSentence: label \"Hello, commanders!\"", screens[2]);
         Assert.Contains("presetSentenceView1/lblSentence: label \"Need help here!\"", screens[2]);
         Assert.Contains("panel chat main(Clone)/lblLastMessage: label \"Need help here!\"", r.LastScreen);
+        Assert.Matches("wrapContentWorld/[^/]+/lblMessage: label \"Ahoy_from_Keplero\"", r.LastScreen);
+        Assert.Matches("wrapContentWorld/[^/]+/lblMessage: label \"Need help here!\"", r.LastScreen);
         lock (PlayerSession.Server.Chats)
         {
             Assert.Contains(PlayerSession.Server.Chats, c => (string)c["senderName"] == "Keplero" && (string)c["message"] == "Need help here!");
