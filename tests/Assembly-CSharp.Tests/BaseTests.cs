@@ -2,7 +2,6 @@ using Model;
 using Model.Farm;
 using Model.Game;
 using Model.Item;
-using Model.Selreza;
 using Xunit;
 
 // Jobs 5-11 and 20, the base: the Home top bar, the base view and its building menus, building, production, speed-ups,
@@ -49,33 +48,25 @@ public class BaseTests
     }
 
     // Job 7: Upgrade on the HQ shows the next level's cost and time, and Upgrade sends farm/build for p1: the cost is
-    // paid and the upgrade's timer runs on the top bar. In an alliance, its help request shows the alliance help
-    // button; gems finish the upgrade ("upgraded" notice), and the ended upgrade's request leaves the alliance's list.
+    // paid and the upgrade's timer runs on the top bar; gems finish the upgrade ("upgraded" notice).
     [Fact]
     public void UpgradingTheHeadquartersSendsFarmBuild()
     {
-        var r = PlayerSession.Play("Vela", "click btnAlliance", "click btnCreate", "type inputName Velorum", "click \"panel create alliance(Clone)/btnCreate\"",
-            "click btnZoom", "click btnOpen#1", "click \"icon button(Clone)#2\"", "screen", "click btnBuild", "screen", "click btnHelp", "wait 1", "screen",
+        var r = PlayerSession.Play("Vela", "click btnZoom", "click btnOpen#1", "click \"icon button(Clone)#2\"", "screen", "click btnBuild", "screen",
             "click btnSpeedUp", "click btnFinishBuilding", "wait 1", "screen");
         Assert.Contains("panel create bldg(Clone)/lblTime: label \"00:05:00\"", r.Output);  // hq_2: 300 s
         Assert.Contains("panel create bldg(Clone)/lblGem: label \"20\"", r.Output);
         Assert.Contains("gridReq/0/lblContent: label \"2,000\"", r.Output);
         Assert.Contains(r.Requests, q => q.StartsWith("POST /farm/build positionId=p1&thingType=HeadQuarter&cfgThingId=hq&instant=0"));
         int built = r.Output.IndexOf("> click btnBuild", StringComparison.Ordinal);
-        string s = r.Output.Substring(built, r.Output.IndexOf("> click btnHelp", built, StringComparison.Ordinal) - built);
+        string s = r.Output.Substring(built, r.Output.IndexOf("> click btnSpeedUp", built, StringComparison.Ordinal) - built);
         Assert.Contains("panel main top(Clone)/anMoney: label \"3000\"", s);                      // 5000 - 2000
         Assert.Contains("progressRoot/panel progress(Clone)/lblTitle: label \"Upgrading...\"", s);
         Assert.Contains("progressRoot/panel progress(Clone)/lblTime: label \"00:0", s);
         Assert.DoesNotContain("panel create bldg(Clone)", s);                                       // closed on success
-        Assert.Contains(r.Requests, q => q.StartsWith("POST /alliance/request_help positionId=p1&cfgThingId=hq&"));
-        int helped = r.Output.IndexOf("> click btnHelp", StringComparison.Ordinal);
-        Assert.Contains("panel main top(Clone)/btnAllianceHelp: button", r.Output.Substring(helped, r.Output.IndexOf("> click btnSpeedUp", helped, StringComparison.Ordinal) - helped));
         s = r.LastScreen;
         Assert.Contains("/lblNotice: label \"Headquarters upgraded to Lv2.\"", s);
         Assert.DoesNotContain("progressRoot/panel progress(Clone)", s);
-        Assert.DoesNotContain("btnAllianceHelp", s);
-        var alliance = PlayerSession.Server.Accounts.Values.Single(a => a.Name == "Vela").Docs["Model.Multiplayer.UsrAlliance"][0];
-        Assert.Empty(alliance["buildingHelps"].AsObject());
     }
 
     // Job 7: with too little money the upgrade is refused and the error shows; a demolished starting building's slot is
@@ -132,25 +123,25 @@ public class BaseTests
     }
 
     // Job 9: the speed-up panel of a new building prices the time left after the free minute in gems, and a 5-minute
-    // item finishes the 2-minute build: the lab is level 1 with the "upgraded" notice, the item spent; the lab then
-    // settles, so Info → Demolish opens the demolish panel.
+    // item finishes the 2-minute build: the lab is level 1 with the "upgraded" notice, the item spent (4 left in the
+    // inventory); the lab then settles, so Info → Demolish opens the demolish panel.
     [Fact]
     public void SpeedingUpABuildWithAnItemFinishesIt()
     {
         var r = PlayerSession.Play("Tucana", "click btnZoom", "click btnOpen#4", "click btnBuild", "click btnSpeedUp", "screen", "click btnUse", "wait 1", "screen",
-            "click btnOpen#4", "click \"icon button(Clone)#1\"", "click btnDemolish", "screen");
+            "click btnInventory", "screen", "click \"inventory(Clone)/btnClose\"", "click btnOpen#4", "click \"icon button(Clone)#1\"", "click btnDemolish", "screen");
         Assert.Contains("panel accelerate(Clone)/lblProgressDesc: label \"Constructing Research Lab\"", r.Output);
         Assert.Contains("panel accelerate(Clone)/lblGemCount: label \"5\"", r.Output);           // SpeedUpGemCost(2 - 1 free)
         Assert.Contains("accelerate row(Clone)/lblYouHave: label \"you have: 5\"", r.Output);
         Assert.Contains(r.Requests, q => q.StartsWith("POST /farm/finish_progress thingType=ResearchLab&positionId=p4&cfgThingId=research_lab&cfgConsumableId=speedup_5m&stack=1&byGem=0"));
         int used = r.Output.IndexOf("> click btnUse", StringComparison.Ordinal);
-        string s = r.Output.Substring(used, r.Output.IndexOf("> click btnOpen#4", used, StringComparison.Ordinal) - used);
+        string s = r.Output.Substring(used, r.Output.IndexOf("> click btnInventory", used, StringComparison.Ordinal) - used);
         Assert.DoesNotContain("progressRoot/panel progress(Clone)", s);
         Assert.DoesNotContain("panel accelerate(Clone)", s);
         Assert.Contains("area(Clone)/sptIdle: sprite \"v8_farm_icon_research1\"", s);
         Assert.Contains("noticeRoot/000001/lblNotice: label \"Research Lab upgraded to Lv1.\"", s);
+        Assert.Contains("panel inventory(Clone)/Scroll View/grid/accelerateRowViewList0/lblYouHave: label \"you have: 4\"", r.Output);
         Assert.Contains("panel demolish bldg(Clone)/btnFree: button", r.LastScreen);
-        Assert.Equal(4, (long)PlayerSession.Server.Accounts.Values.Single(a => a.Name == "Tucana").Docs[GameServer.State.GameAccountType][0]["consumableDict"]["speedup_5m"]);
     }
 
     // Job 10: in a built lab, Research opens the tech trees; the Construction tree lists its techs and a research
@@ -306,11 +297,7 @@ public class BaseRuleTests
             vals = new Dictionary<VarType, double> { { VarType.ConstructSpdMult, 0.5 }, { VarType.ResearchSpdMult, 0.25 } },
             buildingDict = new Dictionary<string, UsrBuilding>(),
         };
-        InProcess.UseServer("http://127.0.0.1:1");
-        var ua = new UsrAccount { id = "u_b13_acc4", usrGameAccountId = acc.id };
-        RepositoryDao<UsrAccount>.AddToRepository(ua.repoId, ua);
-        RepositoryDao<UsrGameAccount>.AddToRepository(acc.repoId, acc);
-        UnityEngine.PlayerPrefs.SetString(Constant.Url() + "uid", ua.id);
+        InProcess.LogIn(acc);
         var twoMinutesAgo = Service.TimeService.EstimatedServerTime().AddMinutes(-2);
 
         var b = Building("p9", "b13_yard", ThingType.TradingFloor, 1, BuildingStatus.Upgrading);

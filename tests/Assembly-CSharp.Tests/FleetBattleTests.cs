@@ -7,7 +7,6 @@ using Model.Battle;
 using Model.Character;
 using Model.Game;
 using Model.Item;
-using Model.Selreza;
 using UnityEngine;
 using Xunit;
 
@@ -111,7 +110,8 @@ public class FleetBattleTests
             a.Docs[GameServer.State.GameAccountType][0]["shipDict"]!["bs1"]!["equipIdDict"] = new System.Text.Json.Nodes.JsonObject { ["Crew1"] = a.GameAccountId + "_crew_lin" };
         var r = PlayerSession.Play("Hydra", "click btnBattle", "screen", "click stageEntryViewList0/btnSelect", "screen",
             "click btnFightPve", "screen", "click btnBattle", "wait 12", "click btnSpeed", "screen", "click \"hint UltimateHelp1\"",
-            "click \"hint UltimateHelp2\"", "wait 0.2", "click btnSkill", "screen", "wait 40", "screen", "click btnContinue", "wait 1", "screen",
+            "click \"hint UltimateHelp2\"", "wait 0.2", "click btnSkill", "click \"panel battle control(Clone)/btnHelp\"", "screen",
+            "click btnHelpClose", "wait 40", "screen", "click btnContinue", "wait 1", "screen",
             "click btnBattle", "click stageEntryViewList0/btnSelect", "click btnFightPve", "screen", "click btnBattle", "click btnAuto", "screen");
         string o = r.Output;
         Assert.Contains("stageEntryViewList0/lblName: label \"Pirate Outpost\\nPower : 40\\nAP -5\"", o);
@@ -131,17 +131,15 @@ public class FleetBattleTests
         Assert.Contains("panel battle control(Clone)/btnAuto: button (disabled)", o);
         Assert.Contains("panel battle control(Clone)/grid/btn skill(Clone)/lblAp: label \"3\"", o);
         Assert.Contains("battle char ui(Clone)/sprite_hp: sprite \"v8_battle_bar_hp_e1\"", o);
-        // the help's two steps, then the ultimate fired: its 3 AP spent and its cooldown begun; on a slow machine the
-        // screen may come only once its cut-in, which hides the battle's panels, has begun
+        // the help's two steps, then the ultimate fired: once its cut-in, which hides the battle's panels, is over, the
+        // battle's own help pauses it there, and its 3 AP are spent and its cooldown begun
         Assert.Contains("panel battle control(Clone)/hint UltimateHelp1: button", o);
         Assert.Contains(r.Requests, q => q.StartsWith("POST /account/hint hint=UltimateHelp2"));
-        string fired = o.Substring(o.IndexOf("> click btnSkill"), o.IndexOf("> wait 40") - o.IndexOf("> click btnSkill"));
-        if (fired.Contains("panel battle control(Clone)"))
-        {
-            Assert.Contains("grid/btn skill(Clone)/btnSkill: button (disabled)", fired);
-            Assert.Contains("grid/btn skill(Clone)/sptIcon: sprite \"bs1\" fill 0\n", fired.Replace("\r", ""));
-            Assert.Contains("panel battle control(Clone)/lblAp: label \"0\"", fired);
-        }
+        int paused = o.IndexOf("> click \"panel battle control(Clone)/btnHelp\"");
+        string fired = o.Substring(paused, o.IndexOf("> click btnHelpClose") - paused);
+        Assert.Contains("grid/btn skill(Clone)/btnSkill: button (disabled)", fired);
+        Assert.Contains("grid/btn skill(Clone)/sptIcon: sprite \"bs1\" fill 0\n", fired.Replace("\r", ""));
+        Assert.Contains("panel battle control(Clone)/lblAp: label \"0\"", fired);
         Assert.Contains(r.Requests, q => q.StartsWith("POST /battle/submit planetId=p1&scheduleId=&win=True&itemCount=5&shipCount=3&cfgShipId0=cv1&") && q.Contains("&oppShipCount=2&oppCfgShipId0=cv1&oppShipLost0=4&oppCfgShipId1=cv1&oppShipLost1=4"));
         Assert.Contains("panel battle result(Clone)/labelVictory: label \"Victory\"", o);
         Assert.Contains("panel battle result(Clone)/lblExp: label \"Exp +20\"", o);
@@ -344,11 +342,7 @@ public class FleetBattleTests
             acc.shipDict["fb_light"] = light;
             acc.stageDict["Defense1"] = new UsrStage { id = "fb_def", stageType = FleetType.Defense1, started = true, usrShipList = new[] { "fb_heavy", "fb_light" }, cfgShipList = new string[0], stack = new[] { 3, 3 } };
 
-            InProcess.UseServer("http://127.0.0.1:1");
-            var ua = new UsrAccount { id = "u_fb_acc", usrGameAccountId = acc.id };
-            RepositoryDao<UsrAccount>.AddToRepository(ua.repoId, ua);
-            RepositoryDao<UsrGameAccount>.AddToRepository(acc.repoId, acc);
-            PlayerPrefs.SetString(Constant.Url() + "uid", ua.id);
+            InProcess.LogIn(acc);
 
             Assert.Equal(75 + 7, Service.FleetService.GetPowerFromAcc(FleetType.Defense1));     // 100x3/4 + 10x3/4
             Assert.Equal(0, Service.FleetService.GetPowerFromAcc(FleetType.Mining1));

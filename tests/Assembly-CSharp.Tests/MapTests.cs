@@ -1,7 +1,6 @@
 using Model;
 using Model.Atlas;
 using Model.Game;
-using Model.Selreza;
 using Service;
 using UnityEngine;
 using Xunit;
@@ -144,17 +143,11 @@ public class MapTests
         // Makes an account of this level the logged-in one, as the login leaves it.
         static UsrGameAccount LogIn(string id, int level, double travelSpdMult = 0)
         {
-            var acc = new UsrGameAccount
+            return InProcess.LogIn(new UsrGameAccount
             {
                 id = id, level = level, currentPlanetId = "m16a", startPlanetId = "m16a", targetPlanetId = string.Empty,
                 cfgSmugglingId = string.Empty, vals = new Dictionary<VarType, double> { { VarType.TravelSpdMult, travelSpdMult } },
-            };
-            InProcess.UseServer("http://127.0.0.1:1");
-            var ua = new UsrAccount { id = "u_" + id, usrGameAccountId = id };
-            RepositoryDao<UsrAccount>.AddToRepository(ua.repoId, ua);
-            RepositoryDao<UsrGameAccount>.AddToRepository(acc.repoId, acc);
-            PlayerPrefs.SetString(Constant.Url() + "uid", ua.id);
-            return acc;
+            });
         }
 
         // The route search skips planets above the player's level; travel costs ceil(distance x energyPerTravelUnit x

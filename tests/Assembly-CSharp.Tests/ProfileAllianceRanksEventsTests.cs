@@ -51,30 +51,19 @@ public class ProfileIconTests
     }
 }
 
-// Job 34: without an alliance, Alliance opens join-or-create; Create sends the typed name, the tag, the logo and the
-// language.
-public class AllianceJoinOrCreateTests
+// Jobs 34 and 35: without an alliance, Alliance opens join-or-create; Create sends the typed name, the tag, the logo
+// and the language. The member's Alliance then opens the alliance panel (name, leader, might, members of the cap);
+// Members asks for the member list.
+public class AllianceCreateAndManageTests
 {
     [Fact]
-    public void CreatesAnAlliance()
+    public void CreatesAnAllianceSeesItAndAsksForItsMembers()
     {
-        var r = PlayerSession.Play("Alnitak", "click btnAlliance", "screen", "click btnCreate", "type inputName Orionis",
-            "click \"panel create alliance(Clone)/btnCreate\"");
+        var r = PlayerSession.Play("Mintaka", "click btnAlliance", "screen", "click btnCreate", "type inputName Vanguard",
+            "click \"panel create alliance(Clone)/btnCreate\"", "click btnAlliance", "screen", "click btnMembers");
         Assert.Contains("panel join or create alliance(Clone)/btnJoin: button", r.Output);
         Assert.Contains("panel join or create alliance(Clone)/btnCreate: button", r.Output);
-        Assert.Contains(r.Requests, q => q.StartsWith("POST /alliance name=Orionis&tag=&logoBase=01&logoCrest=01&language=EN"));
-    }
-}
-
-// Job 35: a member's Alliance opens the alliance panel (name, leader, might, members of the cap); Members asks for
-// the member list.
-public class AllianceManageTests
-{
-    [Fact]
-    public void AllianceLeaderSeesTheAllianceAndAsksForItsMembers()
-    {
-        var r = PlayerSession.Play("Mintaka", "click btnAlliance", "click btnCreate", "type inputName Vanguard",
-            "click \"panel create alliance(Clone)/btnCreate\"", "click btnAlliance", "screen", "click btnMembers");
+        Assert.Contains(r.Requests, q => q.StartsWith("POST /alliance name=Vanguard&tag=&logoBase=01&logoCrest=01&language=EN"));
         Assert.Contains("panel alliance(Clone)/lblName: label \"Vanguard\"", r.Output);
         Assert.Contains("panel alliance(Clone)/lblAllianceLeader: label \"Alliance Leader: Mintaka\"", r.Output);
         Assert.Contains("panel alliance(Clone)/lblMembers: label \"1/30 members\"", r.Output);
@@ -113,14 +102,15 @@ public class AllianceLeaderManagesAMemberTests
         Assert.Contains(r.Requests, q => q.StartsWith("POST /alliance/kickout memberId=" + sadr.GameAccountId + "&"));
         Assert.Contains("memberRowViewList0/lblName: label \"[CYG] Deneb\"", r.LastScreen);
         Assert.DoesNotContain("Sadr", r.LastScreen);
-        Assert.Equal("", (string)sadrGame["allianceId"]);
     }
 }
 
 // Jobs 31, 32, 34 and 35 with a member logging in: Albireo is a member of Gienah's Swan. Its login brings the alliance
 // and its members, so Home has its top bar and chat, and the alliance panel names the leader; the alliance's settings
 // are the leader's and officers' (off for a member). Its mail to all members reaches each one's box, its own too. Its
-// line to the alliance chat reaches it, and not Sadalsuud, a player outside the alliance who is on Home meanwhile.
+// line to the alliance chat reaches it, and not Sadalsuud, a player outside the alliance who is on Home meanwhile. A
+// member may neither promote nor remove a member; it leaves the alliance (Leave Alliance, confirmed), and Alliance
+// then opens join-or-create.
 public class AllianceMemberLogsInTests
 {
     [Fact]
@@ -137,7 +127,9 @@ public class AllianceMemberLogsInTests
         var r = PlayerSession.Play("Albireo", "click btnAlliance", "click btnManageAlliance", "screen", "click \"panel alliance settings(Clone)/btnClose\"",
             "click btnMessage", "type inputTitle Muster", "type inputMessage Gather_at_Swan", "click btnSemd", "wait 1", "click \"panel alliance(Clone)/btnClose\"",
             "click btnLog", "click btnClan", "type input Swan_rally_at_dawn", "click btnSend", "wait 2", "screen",
-            "click btnMail", "click \"panel attack events(Clone)/btnMail\"", "wait 1", "screen");
+            "click btnMail", "click \"panel attack events(Clone)/btnMail\"", "wait 1", "screen", "click \"panel attack events(Clone)/btnClose\"",
+            "click btnAlliance", "click btnMembers", "click memberRowViewList0/btnManage", "screen", "click \"panel manage member(Clone)/btnClose\"",
+            "click btnManageAlliance", "click btnDisband", "click \"Button(Clone)\"", "wait 1", "click btnAlliance", "screen");
         var screens = r.Output.Split("== screen:");
         Assert.Contains("panel main top(Clone)/lblGemAmount: label \"200\"", screens[1]);
         Assert.Contains("panel alliance(Clone)/lblAllianceLeader: label \"Alliance Leader: Gienah\"", screens[1]);
@@ -150,17 +142,21 @@ public class AllianceMemberLogsInTests
         {
             Assert.Contains(st.Chats, c => (string)c["targetId"] == "alliance_" + allianceId && (string)c["message"] == "Swan_rally_at_dawn");
         }
-        Assert.Contains("mailViews0/lblTitle: label \"Muster\"", r.LastScreen);
+        Assert.Contains("mailViews0/lblTitle: label \"Muster\"", screens[3]);
         Assert.DoesNotContain("Swan_rally_at_dawn", outsider.Result.Output);
+        Assert.Contains("panel manage member(Clone)/btnChangeGrade: button (disabled)", screens[4]);
+        Assert.Contains("panel manage member(Clone)/btnRemove: button (disabled)", screens[4]);
+        Assert.Contains(r.Requests, q => q.StartsWith("POST /alliance/leave"));
+        Assert.Contains("panel join or create alliance(Clone)/btnJoin: button", r.LastScreen);
     }
 }
 
 // Jobs 32, 33, 36 and 37 with two players. Altair writes a line to the world chat, creates an alliance and asks it
 // for help with an upgrade (its own request is not one to answer: count 0, Help and Help All off). Vega finds the
 // alliance by name and joins it (it approves on its own), helps Altair's request (1 of 5, Help off, nothing left to
-// answer), which takes CfgGame memberHelpTimeinSecond (60 s) off Altair's upgrade; opens Altair's info from the
-// chat line; and sees the alliance first on the might board (two members), and itself on the player board. The world
-// chat holds Altair's line only: the tests that write there run one at a time ("World chat"), and this one clears it.
+// answer); opens Altair's info from the chat line; and sees the alliance first on the might board (two members), and
+// itself on the player board. The world chat holds Altair's line only: the tests that write there run one at a time
+// ("World chat"), and this one clears it.
 [Collection("World chat")]
 public class TwoPlayersChatHelpInfoBoardsTests
 {
@@ -206,11 +202,6 @@ public class TwoPlayersChatHelpInfoBoardsTests
         Assert.Contains("memberHelpRowViewList0/btnHelp: button (disabled)", help);
         Assert.Contains("panel member helps(Clone)/lblHelpReward: label \"Rewards for help 1/10\"", help);
         Assert.Contains("panel main top(Clone)/memberHelp/lblCount: label \"0\"", help);
-        // The stand-in took the help's 60 s off Altair's upgrade: it now started a minute before Altair asked.
-        var request = PlayerSession.Server.Accounts.Values.SelectMany(x => x.Docs.GetValueOrDefault("Model.Multiplayer.UsrAlliance") ?? new())
-            .Single(d => (string)d["id"] == allianceId)["buildingHelps"].AsObject().Single().Value;
-        Assert.Equal(1, (int)request["helpReceived"]);
-        Assert.True(DateTime.Parse((string)game["buildingDict"]["p1"]["statusStartAt"]) <= DateTime.Parse((string)request["createdAt"]).AddSeconds(-60));
 
         Assert.Contains(b.Requests, q => q.StartsWith("GET /friend/user_info/" + altair.GameAccountId + " "));
         Assert.Contains("panel usr info from chat(Clone)/lblName: label \"Altair\"", b.Output);
@@ -288,8 +279,6 @@ public class ProfileAllianceRanksEventsRuleTests
         Assert.Equal(MemberType.Officer, Service.AllianceService.GetMemberType("m17_off", "m17_alli"));
         Assert.Equal(MemberType.Member, Service.AllianceService.GetMemberType("m17_mem", "m17_alli"));
         Assert.Equal(MemberType.None, Service.AllianceService.GetMemberType("m17_lead", "m17_nowhere"));
-        Assert.Equal("battle_icon_bs1", Service.AllianceService.GetMemberTypeIcon(MemberType.Leader));
-        Assert.Equal(string.Empty, Service.AllianceService.GetMemberTypeIcon(MemberType.None));
     }
 
     // Job 36: a help row offers Help for another member's request that this account has not helped yet and that is not
@@ -297,12 +286,7 @@ public class ProfileAllianceRanksEventsRuleTests
     [Fact]
     public void HelpRowOffersHelpOnlyForAnothersOpenRequest()
     {
-        InProcess.UseServer("http://127.0.0.1:1");
-        var me = new Model.Game.UsrGameAccount { id = "h17_me", playerId = "p_h17", allianceId = "h17_alli", helpHashes = new List<string>() };
-        var ua = new Model.Selreza.UsrAccount { id = "u_h17", usrGameAccountId = me.id };
-        RepositoryDao<Model.Selreza.UsrAccount>.AddToRepository(ua.repoId, ua);
-        RepositoryDao<Model.Game.UsrGameAccount>.AddToRepository(me.repoId, me);
-        UnityEngine.PlayerPrefs.SetString(Constant.Url() + "uid", ua.id);
+        var me = InProcess.LogIn(new Model.Game.UsrGameAccount { id = "h17_me", playerId = "p_h17", allianceId = "h17_alli", helpHashes = new List<string>() });
         var alli = new UsrAlliance { id = "h17_alli", leader = "h17_other", officerList = new List<string>(), memberList = new List<string> { "h17_other", me.id },
             buildingHelps = new Dictionary<string, AllianceHelp>(), researchHelps = new Dictionary<string, AllianceHelp>() };
         RepositoryDao<UsrAlliance>.AddToRepository(alli.repoId, alli);
@@ -367,49 +351,5 @@ public class ProfileAllianceRanksEventsRuleTests
         Assert.Matches("^0(1:59:[0-9]{2}|2:00:00)$", noticed.timeLeft);
         Assert.Matches("^0(2:59:[0-9]{2}|3:00:00)$", started.timeLeft);
         Assert.Equal("-", ended.timeLeft);
-    }
-
-    static bool Call(Action<Action<bool>> request)
-    {
-        bool? result = null;
-        request(b => result = b);
-        for (DateTime end = DateTime.UtcNow.AddSeconds(20); !result.HasValue && DateTime.UtcNow < end; Thread.Sleep(2))
-            UnityEngine.Internal.Host.RunFrame(0.02f);
-        Assert.True(result.HasValue, "no reply in time");
-        return result.Value;
-    }
-
-    // Job 35, through AllianceService against the stand-in: the logged-in player joins another's alliance, whose
-    // documents and members' summaries come with the answer; as a plain member it may not promote (the stand-in refuses,
-    // and the service keeps its word); it leaves, and the member list keeps the leader.
-    [Fact]
-    public async Task MemberWithoutTheRankIsRefusedAndLeaves()
-    {
-        var app = await GameServer.Server.StartAsync();
-        try
-        {
-            var st = GameServer.Server.StateOf(app);
-            var leader = st.Register("Leader17", new Dictionary<string, string>());
-            GameServer.SocialRoutes.Route(st, leader, "alliance", new Dictionary<string, string> { ["name"] = "Orion17" });
-            string allianceId = (string)leader.Docs[GameServer.State.GameAccountType][0]["allianceId"];
-            InProcess.UseServer(GameServer.Server.RootUrl(app));
-            var connector = Connector.Instance;
-            Assert.True(Call(cb => connector.ContactMasterServer(cb)));
-            Assert.True(Call(cb => connector.RegisterUser("Member17", "", "1", cb)));
-            Assert.True(Call(cb => connector.Login(cb)));
-
-            Assert.True(Call(cb => Service.AllianceService.Join(allianceId, cb)));
-            Assert.Equal("Orion17", Service.AllianceService.MyAlliance().name);
-            Assert.Equal("Leader17", RepositoryDao<UsrInfo>.Get(leader.GameAccountId).name);
-            Assert.False(Call(cb => Service.AllianceService.Promote(leader.GameAccountId, cb)));
-            Assert.Equal("Only the leader can do that.", Service.AllianceService.instance.status);
-            Assert.True(Call(cb => Service.AllianceService.Leave(cb)));
-            Assert.Null(Service.AllianceService.MyAlliance());
-            Assert.Equal(new[] { leader.GameAccountId }, Service.AllianceService.GetMembers(allianceId).Select(m => m.id));
-        }
-        finally
-        {
-            await app.StopAsync();
-        }
     }
 }

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Model;
 using Model.Game;
-using Model.Selreza;
 using UnityEngine;
 using Xunit;
 
@@ -87,11 +86,7 @@ public class PvpTests
             var game = RepositoryDao<CfgGame>.GetAll().First().Value;
             var rep = RepositoryDao<CfgReputation>.GetAll().First().Value;
             var acc = new UsrGameAccount { id = "pvp_acc", level = 12, vals = new Dictionary<VarType, double>() };
-            InProcess.UseServer("http://127.0.0.1:1");
-            var ua = new UsrAccount { id = "u_pvp_acc", usrGameAccountId = acc.id };
-            RepositoryDao<UsrAccount>.AddToRepository(ua.repoId, ua);
-            RepositoryDao<UsrGameAccount>.AddToRepository(acc.repoId, acc);
-            PlayerPrefs.SetString(Constant.Url() + "uid", ua.id);
+            InProcess.LogIn(acc);
 
             int lockLevel = game.pvpLevelLock;
             try

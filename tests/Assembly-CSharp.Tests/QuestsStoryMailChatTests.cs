@@ -2,9 +2,7 @@ using System.IO;
 using Model;
 using Model.Game;
 using Model.Multiplayer;
-using Model.Selreza;
 using Service;
-using UnityEngine;
 using ViewModel;
 using Xunit;
 
@@ -17,8 +15,8 @@ public class QuestsStoryMailChatTests
     // quest (a Power Plant) was made before the plant stood, so it counted 0; the stand-in counts it again from the
     // account when it is read (the login's documents: 1/1), so its row offers Claim; claiming it brings its
     // reward (rb_quest: 1000 money, 100 power, 10 gems) to the top bar and empties Home's quest badge. The daily tab asks
-    // for the daily set. On the timed tab, Go starts a 10 s patrol (its timer runs); once it is up the client has the
-    // stand-in finish it, and Claim brings 10 gems more.
+    // for the daily set. On the timed tab, Go starts a 10 s patrol (its timer runs, with neither Go nor Claim); once it is
+    // up the client has the stand-in finish it, and Claim brings 10 gems more.
     [Fact]
     public void QuestButtonOpensTheQuestsAndAFinishedQuestIsClaimed()
     {
@@ -45,6 +43,8 @@ public class QuestsStoryMailChatTests
         Assert.Contains("POST /quest/get/daily questSetId=rq_daily&softwareVersion=2.1.7", r.Requests);
         Assert.Contains(r.Requests, q => q.StartsWith("POST /quest/start/regular usrQuestId="));
         Assert.Contains("questEntryViewList0/btnSpeedup: button", screens[4]);
+        Assert.DoesNotContain("questEntryViewList0/btnGo", screens[4]);                 // started once
+        Assert.DoesNotContain("questEntryViewList0/btnClaim", screens[4]);              // claimed only once finished
         Assert.Matches("questEntryViewList0/lblTime: label \"00:00:0[0-9]\"", screens[4]);
         Assert.Contains(r.Requests, q => q.StartsWith("POST /quest/update/regular usrQuestId="));
         Assert.Contains("questEntryViewList0/lblTime: label \"Finished\"", screens[5]);
@@ -65,8 +65,8 @@ public class QuestsStoryMailChatTests
     }
 
     // Jobs 29 and 32: a player at Kepler Station is told its story (CfgStoryTrigger 1, one line); Next finishes it on the
-    // account (quest/updateStory), and it does not come back. The chat's preset button opens the preset sentences; the
-    // second is picked into the input and sent, and the chat shows it.
+    // account (quest/updateStory), and it does not come back, nor when the game starts again. The chat's preset button
+    // opens the preset sentences; the second is picked into the input and sent, and the chat shows it.
     [Fact]
     public void StoryPlaysOnceAndAPresetSentenceIsSent()
     {
@@ -85,6 +85,9 @@ public class QuestsStoryMailChatTests
         {
             Assert.Contains(PlayerSession.Server.Chats, c => (string)c["senderName"] == "Keplero" && (string)c["message"] == "Need help here!");
         }
+        var again = PlayerSession.Restart("Keplero", "wait 1", "screen");
+        Assert.Contains("== screen: scene \"Home\"", again.LastScreen);
+        Assert.DoesNotContain("panel story(Clone)", again.Output);
     }
 
     // Job 31: Home's mail button opens the battle reports and mail; the mail tab asks for the unread mail, which holds a
@@ -111,17 +114,6 @@ public class QuestsStoryMailChatTests
     [Collection("Unity engine")]
     public class Rules
     {
-        // Makes acc the logged-in account, as the login leaves it: the uid under the server's URL, the documents in their
-        // repositories.
-        static void LogIn(UsrGameAccount acc)
-        {
-            InProcess.UseServer("http://127.0.0.1:1");
-            var ua = new UsrAccount { id = "u_" + acc.id, usrGameAccountId = acc.id };
-            RepositoryDao<UsrAccount>.AddToRepository(ua.repoId, ua);
-            RepositoryDao<UsrGameAccount>.AddToRepository(acc.repoId, acc);
-            PlayerPrefs.SetString(Constant.Url() + "uid", ua.id);
-        }
-
         static UsrGameAccount Account(string id)
         {
             return new UsrGameAccount
@@ -162,7 +154,7 @@ public class QuestsStoryMailChatTests
         public void TutorialSkipAndHintsFollowTheAccount()
         {
             var acc = Account("tut");
-            LogIn(acc);
+            InProcess.LogIn(acc);
             Assert.False(GameAccountService.CanSkipTutorial());
             acc.adventureQuests["q1"] = new UsrQuest { id = "q1" };
             Assert.True(GameAccountService.CanSkipTutorial());
@@ -178,104 +170,34 @@ public class QuestsStoryMailChatTests
             Assert.False(GameAccountService.HintEnabled(UITutorialHint.Hint.SpeedUp, UITutorialHint.Hint.None));
         }
 
-        // Job 29, through the game's services against the stand-in: a hint ended and a story played are kept on the
-        // account, so the next login brings them back (the story does not play again) even when the client lost them.
+        // Job 30: switched on, the assistant taps through the story on screen: at Kepler Station (not elsewhere) its one
+        // line is told, the assistant taps Next, the story is finished on the account and its panel closes.
         [Fact]
-        public async System.Threading.Tasks.Task HintAndStoryAreKeptOnTheAccountAcrossLogins()
+        public async System.Threading.Tasks.Task AssistantTapsThroughTheStory()
         {
             var app = await GameServer.Server.StartAsync();
             try
             {
-                InProcess.UseServer(GameServer.Server.RootUrl(app));
-                var connector = Connector.Instance;
-                Assert.True(Call(cb => connector.ContactMasterServer(cb)));
-                Assert.True(Call(cb => connector.GetObjects<CfgStoryTrigger>("by_ver", "1", cb)));
-                Assert.True(Call(cb => connector.RegisterUser("Hinter", "", "1", cb)));
-                Assert.True(Call(cb => connector.Login(cb)));
-                var acc = GameAccountService.GetUsrGameAccount();
-                Assert.Null(QuestService.GetStoryTrigger(false));                      // not at Kepler Station
-                acc.currentPlanetId = "p2";
-                Assert.Equal("1", QuestService.GetStoryTrigger(false).repoId);
-
-                Assert.True(Call(cb => GameAccountService.SetHint(UITutorialHint.Hint.Claim, cb)));
-                Assert.True(Call(cb => QuestService.UpdateStory("1", cb)));
-                acc.hintDict.Clear();
-                acc.storyFinished.Clear();
-                Assert.True(Call(cb => connector.Login(cb)));
-                Assert.True(acc.hintDict.ContainsKey(UITutorialHint.Hint.Claim));
-                Assert.Equal(new[] { "1" }, acc.storyFinished);
-                acc.currentPlanetId = "p2";
+                InProcess.UsePlayerPrefabs();
+                var acc = InProcess.Register(app, "Autopilot");
+                Assert.True(InProcess.Call(cb => Connector.Instance.GetObjects<CfgStoryTrigger>("by_ver", "1", cb)));
+                Assert.True(InProcess.Call(cb => Connector.Instance.GetObjects<CfgStory>("by_ver", "1", cb)));
                 Assert.Null(QuestService.GetStoryTrigger(false));
-                Assert.False(Call(cb => QuestService.UpdateStory("9", cb)));        // no such story
+                acc.currentPlanetId = "p2";
+                var story = PanelStoryVM.Create(null, QuestService.GetStoryTrigger(false));
+                Assert.Equal("Kepler Station, commander. Dock and resupply.", story.message);
+                BaseVM.Instance<AutoPlayVM>().ToogleAutoPlay();
+                // it taps each frame until the answer closes the story; the requests it sent are answered before the stand-in stops
+                InProcess.RunUntil(() => story.closed && UnityEngine.Internal.Host.PendingRequests == 0);
+                Assert.Equal(new[] { "1" }, acc.storyFinished);
             }
             finally
             {
+                if (AutoPlayVM.autoPlay) BaseVM.Instance<AutoPlayVM>().ToogleAutoPlay();
+                BaseVM.Instance<AutoPlayVM>(false)?.Close();
+                UnityEngine.Internal.Host.PrefabFactory = null;
                 await app.StopAsync();
             }
-        }
-
-        // Job 28, through QuestService against the stand-in: a timed quest is claimed only once finished; it is finished
-        // only once started (once), here at once since its 10 s are within the VIP tier's free acceleration; its claim
-        // brings its reward.
-        [Fact]
-        public async System.Threading.Tasks.Task TimedQuestIsStartedFinishedAndThenClaimed()
-        {
-            var app = await GameServer.Server.StartAsync();
-            try
-            {
-                InProcess.UseServer(GameServer.Server.RootUrl(app));
-                var connector = Connector.Instance;
-                Assert.True(Call(cb => connector.ContactMasterServer(cb)));
-                Assert.True(Call(cb => connector.GetObjects<CfgGame>("by_ver", "1", cb)));
-                Assert.True(Call(cb => connector.RegisterUser("Patroller", "", "1", cb)));
-                Assert.True(Call(cb => connector.Login(cb)));
-                var acc = GameAccountService.GetUsrGameAccount();
-                Assert.True(Call(cb => QuestService.GetRegularRequests("rq_time_1", false, cb)));
-                string id = acc.regularQuests.Keys.First();
-
-                Assert.False(Call(cb => QuestService.ClaimRegularQuestReward(id, cb)));
-                Assert.Equal("The quest is not finished yet.", QuestService.status);
-                Assert.False(Call(cb => QuestService.UpdateRegularQuest(id, string.Empty, 0, false, cb)));
-                Assert.Equal("The quest has not started.", QuestService.status);
-                Assert.True(Call(cb => QuestService.StartRegularQuest(id, cb)));
-                Assert.True(acc.regularQuests[id].started);
-                Assert.Contains(id, acc.researchInProgress);
-                Assert.False(Call(cb => QuestService.StartRegularQuest(id, cb)));
-                Assert.Equal("The quest has already started.", QuestService.status);
-                Assert.True(Call(cb => QuestService.UpdateRegularQuest(id, string.Empty, 0, false, cb)));
-                Assert.Equal(1f, acc.regularQuests[id].progress);
-                Assert.DoesNotContain(id, acc.researchInProgress);
-                long gems = acc.gemCount;
-                Assert.True(Call(cb => QuestService.ClaimRegularQuestReward(id, cb)));
-                Assert.Equal(gems + 10, acc.gemCount);
-                Assert.False(acc.regularQuests.ContainsKey(id));
-            }
-            finally
-            {
-                await app.StopAsync();
-            }
-        }
-
-        static bool Call(System.Action<System.Action<bool>> request)
-        {
-            bool? result = null;
-            request(b => result = b);
-            for (var end = System.DateTime.UtcNow.AddSeconds(20); !result.HasValue && System.DateTime.UtcNow < end; System.Threading.Thread.Sleep(2))
-                UnityEngine.Internal.Host.RunFrame(0.02f);
-            Assert.True(result.HasValue, "no reply in time");
-            return result.Value;
-        }
-
-        // Job 30: the assistant's switch is shared by every instance; each toggle flips it.
-        [Fact]
-        public void AutoPlayToggleFlipsTheSharedSwitch()
-        {
-            LogIn(Account("auto"));
-            bool before = AutoPlayVM.autoPlay;
-            new AutoPlayVM().ToogleAutoPlay();
-            Assert.Equal(!before, AutoPlayVM.autoPlay);
-            new AutoPlayVM().ToogleAutoPlay();
-            Assert.Equal(before, AutoPlayVM.autoPlay);
         }
 
         // A player's mail is unread or saved by its own status, a deleted one in neither; a system mail is unread until its
@@ -284,7 +206,7 @@ public class QuestsStoryMailChatTests
         public void MailIsSortedIntoUnreadAndSaved()
         {
             var acc = Account("mail");
-            LogIn(acc);
+            InProcess.LogIn(acc);
             foreach (var m in RepositoryDao<UsrMail>.GetAll().Keys) RepositoryDao<UsrMail>.RemoveFromRepository(m);
             var t = new DateTime(2024, 1, 1, 0, 0, 0, DateTimeKind.Utc);
             void Add(string id, MailType type, MailStatus status, int minutes)
@@ -309,7 +231,7 @@ public class QuestsStoryMailChatTests
         public void ChatLineIsOwnOrReceivedAndTimedInNanoseconds()
         {
             var acc = Account("chat");
-            LogIn(acc);
+            InProcess.LogIn(acc);
             var own = ChatMessageService.ReadChatMessage(new UsrChat { id = "c1", senderPlayerId = acc.playerId, timestamp = 1500000000L, command = "None" });
             Assert.Equal(ChatMessageVM.ChatMessageType.Send, own.chatMessageType);
             Assert.Equal(new DateTime(1970, 1, 1, 0, 0, 1, 500, DateTimeKind.Utc), own.time);

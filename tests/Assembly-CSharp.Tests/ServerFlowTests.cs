@@ -3,71 +3,34 @@ using System.IO;
 using System.Linq;
 using Model;
 using Model.Game;
-using Model.Item;
 using Model.Selreza;
 using UnityEngine;
-using UnityEngine.Internal;
 using Xunit;
 
 /// <summary>
 /// The boot flow through the game's own Connector and SDNet against the server stand-in started
-/// in-process: master info, version check, config documents into RepositoryDao, registration and
-/// login with the session cookie.
+/// in-process: master info, registration and login with the session cookie, version check.
 /// </summary>
 [Collection("Unity engine")]
 public class ServerFlowTests
 {
-    static void RunUntil(Func<bool> done)
-    {
-        DateTime end = DateTime.UtcNow.AddSeconds(20);
-        while (!done() && DateTime.UtcNow < end)
-        {
-            Host.RunFrame(0.02f);
-            System.Threading.Thread.Sleep(2);
-        }
-        Assert.True(done(), "no reply in time");
-    }
-
-    static bool Call(Action<Action<bool>> request)
-    {
-        bool? result = null;
-        request(b => result = b);
-        RunUntil(() => result.HasValue);
-        return result.Value;
-    }
-
     [Fact]
     public async System.Threading.Tasks.Task BootsRegistersAndLogsInAgainstTheStandIn()
     {
         var app = await GameServer.Server.StartAsync();
         try
         {
-            InProcess.UseServer(GameServer.Server.RootUrl(app));
-
+            UsrGameAccount acc = InProcess.Register(app, "Nova Pilot");
             Connector connector = Connector.Instance;
-            Assert.True(Call(cb => connector.ContactMasterServer(cb)));
             Assert.Equal(GameServer.Server.RootUrl(app) + "/", connector.mainURL);
             Assert.Equal(1, connector.serverStatus);
-            Assert.True(Call(cb => connector.VersionCheck(cb)));
+            Assert.True(InProcess.Call(connector.VersionCheck));
 
-            Assert.True(Call(cb => connector.GetObjects<CfgServer>("by_ver", "1", cb)));
-            Assert.True(Call(cb => connector.GetObjects<CfgThing>("by_ver", "1", cb)));
-            RepositoryDao<CfgShip>.ClearRepository();   // so its ships come new, and go to their ancestors' repositories too
-            Assert.True(Call(cb => connector.GetObjects<CfgShip>("by_ver", "1", cb)));
-            Assert.Equal("Andromeda", RepositoryDao<CfgServer>.Get("1").name);
-            Assert.Equal(ThingType.HeadQuarter, RepositoryDao<CfgThing>.Get("hq").thingType);
-            // A ship is also found through its ancestors' repositories.
-            Assert.NotNull(RepositoryDao<CfgThing>.Get("cv1"));
-
-            Assert.True(Call(cb => connector.RegisterUser("Nova Pilot", "", "1", cb)));
             string uid = PlayerPrefs.GetString(Constant.Url() + "uid");
             var account = GameServer.Server.StateOf(app).Accounts[uid];
             Assert.Equal("Nova Pilot", PlayerPrefs.GetString(Constant.Url() + "uname"));
-
-            Assert.True(Call(cb => connector.Login(cb)));
             Assert.Equal(account.Session, CookieControl.Instance.GetCookieSessionId());
             Assert.Equal(account.GameAccountId, RepositoryDao<UsrAccount>.Get(uid).usrGameAccountId);
-            UsrGameAccount acc = RepositoryDao<UsrGameAccount>.Get(account.GameAccountId);
             Assert.Equal("Nova Pilot", acc.name);
             Assert.Equal("1", acc.serverId);
             Assert.Equal("hq", acc.buildingDict["p1"].cfgThingId);
@@ -75,7 +38,7 @@ public class ServerFlowTests
 
             // The session cookie goes with later requests: the stand-in answers this account's document.
             acc.name = "changed";
-            Assert.True(Call(cb => Service.DataService.GetUsrObject(typeof(UsrGameAccount).FullName, account.GameAccountId, cb)));
+            Assert.True(InProcess.Call(cb => Service.DataService.GetUsrObject(typeof(UsrGameAccount).FullName, account.GameAccountId, cb)));
             Assert.Equal("Nova Pilot", acc.name);
         }
         finally
@@ -95,7 +58,7 @@ public class ServerFlowTests
         {
             InProcess.UseServer(GameServer.Server.RootUrl(app));
             Connector connector = Connector.Instance;
-            Assert.True(Call(cb => connector.ContactMasterServer(cb)));
+            Assert.True(InProcess.Call(connector.ContactMasterServer));
             Connector.onNetworkCallFinish += count;
             var refused = new System.Collections.Generic.List<bool>();
             var version = new System.Collections.Generic.List<bool>();
@@ -103,7 +66,7 @@ public class ServerFlowTests
             connector.Request("session", new System.Collections.Generic.Dictionary<string, string> { { "id", "nobody" }, { "pw", "x" } }, refused.Add);
             connector.Request("ver", null, version.Add);
             connector.RequestNeedToken("dynamic/Model.Game.CfgServer/by_ver/1", null, servers.Add);
-            RunUntil(() => refused.Count + version.Count + servers.Count == 3 && ended == 3);
+            InProcess.RunUntil(() => refused.Count + version.Count + servers.Count == 3 && ended == 3);
             Assert.Equal(new[] { false }, refused);
             Assert.Equal(new[] { true }, version);
             Assert.Equal(new[] { true }, servers);

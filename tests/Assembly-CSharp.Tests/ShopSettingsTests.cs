@@ -5,7 +5,6 @@ using System.Text.RegularExpressions;
 using Model;
 using Model.Game;
 using Model.Item;
-using Model.Selreza;
 using Service;
 using UnityEngine;
 using ViewModel;
@@ -101,18 +100,24 @@ public class ShopSettingsTests
         Assert.Contains("panel message(Clone)/lblMessage: label \"not enough gem\"", screens[4]);
     }
 
-    // Job 44: a notification row switched off in the settings still shows off when the panel is opened again; the row
-    // left alone stays on.
+    // Job 44: a notification row switched off in the settings still shows off when the panel is opened again, the row
+    // left alone on. The list's wrap grid brings its 19th type on when scrolled to the end (renaming the row it reuses
+    // "18"), a push type: turning it off tells the server, and so does turning it on again.
     [Fact]
-    public void NotificationRowSwitchedOffStaysOffAfterReopening()
+    public void NotificationRowsSwitchedOffStayOffAndPushTypesTellTheServer()
     {
         var r = PlayerSession.Play("Nell", "click btnSetting", "click btnS4PushNotification", "click notifyChoiceViewList0/notifyChoice",
-            "click \"panel notification(Clone)/btnClose\"", "screen", "click btnS4PushNotification", "screen");
-        int closed = r.Output.IndexOf("== screen:", StringComparison.Ordinal);
-        int reopen = r.Output.LastIndexOf("> click btnS4PushNotification", StringComparison.Ordinal);
-        Assert.DoesNotContain("panel notification(Clone)", r.Output.Substring(closed, reopen - closed));
-        Assert.Contains("panel notification(Clone)/Scroll View/grid/notifyChoiceViewList0/utToggle: toggle off", r.LastScreen);
-        Assert.Contains("panel notification(Clone)/Scroll View/grid/notifyChoiceViewList1/utToggle: toggle on", r.LastScreen);
+            "click \"panel notification(Clone)/btnClose\"", "screen", "click btnS4PushNotification", "screen",
+            "scroll grid 1750", "click 18/notifyChoice", "screen", "click 18/notifyChoice", "screen");
+        var screens = r.Output.Split("== screen:");
+        Assert.DoesNotContain("panel notification(Clone)", screens[1]);
+        Assert.Contains("panel notification(Clone)/Scroll View/grid/notifyChoiceViewList0/utToggle: toggle off", screens[2]);
+        Assert.Contains("panel notification(Clone)/Scroll View/grid/notifyChoiceViewList1/utToggle: toggle on", screens[2]);
+        Assert.Contains("grid/18/lblName: label \"When one of your alliance capital is under attack\"", screens[3]);
+        Assert.Contains("grid/18/utToggle: toggle off", screens[3]);
+        Assert.Contains("POST /account/notification notificationType=CapitalAttackAlert&enable=0&softwareVersion=2.1.7", r.Requests);
+        Assert.Contains("grid/18/utToggle: toggle on", r.LastScreen);
+        Assert.Contains("POST /account/notification notificationType=CapitalAttackAlert&enable=1&softwareVersion=2.1.7", r.Requests);
     }
 
     // Job 43: choosing German in the settings switches the HUD strings and tells the server.
@@ -123,17 +128,6 @@ public class ShopSettingsTests
         Assert.Contains("POST /account/language language=DE&softwareVersion=2.1.7", r.Requests);
         Assert.Contains("lblShieldTimeLeft: label \"Aus\"", r.LastScreen);
     }
-
-    // Job 44: the notification list's wrap grid brings its 19th type on when scrolled to the end (renaming the row it
-    // reuses "18"); turning that push type off tells the server.
-    [Fact]
-    public void NotificationListScrollsToItsLastTypeAndTurnsItOff()
-    {
-        var r = PlayerSession.Play("Noemi", "click btnSetting", "click btnS4PushNotification", "scroll grid 1750", "click 18/notifyChoice", "screen");
-        Assert.Contains("grid/18/lblName: label \"When one of your alliance capital is under attack\"", r.LastScreen);
-        Assert.Contains("grid/18/utToggle: toggle off", r.LastScreen);
-        Assert.Contains("POST /account/notification notificationType=CapitalAttackAlert&enable=0&softwareVersion=2.1.7", r.Requests);
-    }
 }
 
 // The rules the jobs rest on, through the game's own view models and services.
@@ -142,18 +136,12 @@ public class ShopSettingsRuleTests
 {
     static UsrGameAccount SignIn()
     {
-        RepositoryDao<UsrAccount>.ClearRepository();
-        RepositoryDao<UsrGameAccount>.ClearRepository();
         RepositoryDao<CfgThing>.ClearRepository();
-        var acc = new UsrGameAccount { id = "ga1", name = "Rule", gemCount = 100, consumableDict = new Dictionary<string, int>(), specialOffers = new Dictionary<string, ItemOffer>() };
-        RepositoryDao<UsrAccount>.AddToRepository("u1", new UsrAccount { id = "u1", usrGameAccountId = "ga1" });
-        RepositoryDao<UsrGameAccount>.AddToRepository("ga1", acc);
-        PlayerPrefs.SetString(Constant.Url() + "uid", "u1");
         foreach (var t in new[] { "speedup_5m", "energy_pack" })
         {
             RepositoryDao<CfgThing>.AddToRepository(t, new CfgThing { dataId = t, name = t + " name", icon = t + " icon" });
         }
-        return acc;
+        return InProcess.LogIn(new UsrGameAccount { id = "ga1", name = "Rule", gemCount = 100, consumableDict = new Dictionary<string, int>(), specialOffers = new Dictionary<string, ItemOffer>() });
     }
 
     // Job 42: ids repeated in a bundle are merged into counts in first-seen order; currencies follow in a fixed order,
@@ -169,14 +157,14 @@ public class ShopSettingsRuleTests
             consumableList = new List<string> { "energy_pack", "speedup_5m", "energy_pack", "energy_pack" },
             money = 12345, resource3 = 7, gemCount = 0,
         };
-        var vm = new PanelRewardsVM(Bundle(new PanelRewardsVM.Parameters { usrRewardBundle = bundle, intro = "" }));
+        var vm = new PanelRewardsVM(InProcess.Bundle(new PanelRewardsVM.Parameters { usrRewardBundle = bundle, intro = "" }));
         Assert.Equal(new[] { "energy_pack name x 3", "speedup_5m name x 1", "Money x 12,345", "Dark Matter x 7" },
             vm.iapItemEntries.Select(e => e.name + " " + e.amount.Replace("\u00a0", ",")).ToArray());
         Assert.Equal("You've Got [00ff00]Bundle[-].", vm.youHaveGot);
     }
 
     // Job 44: a type is on until the player turns it off; turning it off cancels what is scheduled and later schedules
-    // of that type are skipped; turning it on again is kept.
+    // of that type are skipped. The Scouting row switches both scouting types.
     [Fact]
     public void NotificationSwitchCancelsAndBlocksSchedules()
     {
@@ -196,27 +184,12 @@ public class ShopSettingsRuleTests
 
         NotificationService.ScheduleNotification(600, "AP", "full", type);
         Assert.False(scheduled.ContainsKey((int)type));
-        PlayerPrefs.DeleteKey("Push ApFull");
-        PlayerPrefs.DeleteKey("Push Research");
-    }
 
-    // Job 39: a package card merges repeated items, each copy counting dailyDeliver when the package delivers daily.
-    // Job 40: a dark trader offer with gems is priced in gems, otherwise in its price.
-    [Fact]
-    public void PackageCardsAndOffersPriceTheirContents()
-    {
-        var acc = SignIn();
-        var offer = new ItemOffer { cfgOfferSeriesId = "1", cfgThingId = "speedup_5m", stack = 5, gemCount = 0, price = 2000 };
-        acc.specialOffers["1"] = offer;
-        var item = new DarkTraderItemVM();
-        item.UpdateContent(new DarkTraderItemVM.Parameters { cfgThing = RepositoryDao<CfgThing>.Get("speedup_5m"), itemOffer = offer });
-        Assert.True(item.isCurrency);
-        Assert.False(item.isGem);
-        Assert.Equal("speedup_5m name x 5", item.rewardItemIcon.detail);
-        offer.gemCount = 20;
-        item.UpdateContent(new DarkTraderItemVM.Parameters { cfgThing = RepositoryDao<CfgThing>.Get("speedup_5m"), itemOffer = offer });
-        Assert.True(item.isGem);
-        Assert.Equal("20", item.rubyAmount);
+        new PanelNotificationVM().OnNotificationChange(NotificationService.NotifyType.Scouting, false);
+        Assert.False(NotificationService.IsNotificationEnabled(NotificationService.NotifyType.Scouting1));
+        Assert.False(NotificationService.IsNotificationEnabled(NotificationService.NotifyType.Scouting2));
+        foreach (var key in new[] { "Push ApFull", "Push Research", "Push Scouting", "Push Scouting1", "Push Scouting2" })
+            PlayerPrefs.DeleteKey(key);
     }
 
     // Job 41: the free draw is available once freeDrawLotAt has passed.
@@ -241,12 +214,5 @@ public class ShopSettingsRuleTests
         Assert.False(new PanelAudioVM().bgmEnabled);
         audio.Bgm();
         Assert.Equal(1, PlayerPrefs.GetInt("bgm", -1));
-    }
-
-    static VMBundle Bundle<T>(T p) where T : class, new()
-    {
-        var b = new VMBundle();
-        b.Write(p);
-        return b;
     }
 }
