@@ -467,7 +467,8 @@ public static class ShipRoutes
 
     /// <summary>
     /// Uses stack of an item held (or bought with its gems when byGem): its first level's values add money,
-    /// resources and energy, or a shield of that many seconds from now or from the end of the one on.
+    /// resources and energy, or a shield of that many seconds from now or from the end of the one on, or VIP points
+    /// (VipPt), the account's tier then the highest CfgVip tier its points reach.
     /// </summary>
     static JsonObject Consume(State st, Account acc, Dictionary<string, string> p)
     {
@@ -496,6 +497,12 @@ public static class ShipRoutes
             {
                 var from = game["shieldEndAt"] != null && Time(game["shieldEndAt"]) > DateTime.UtcNow ? Time(game["shieldEndAt"]) : DateTime.UtcNow;
                 fields["shieldEndAt"] = Format(from.AddSeconds(Num(v.Value) * stack));
+            }
+            else if (v.Key == "VipPt")
+            {
+                long points = Long(game["vipPoint"]) + Long(v.Value) * stack;
+                fields["vipPoint"] = points;
+                fields["vipTier"] = st.Data.ConfigDocs("Model.Game.CfgVip").Select(e => e.doc).Where(c => Long(c["vipPts"]) <= points).Max(c => Long(c["vipTier"]));
             }
         }
         return Change(game, fields);

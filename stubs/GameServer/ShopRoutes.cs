@@ -1,5 +1,5 @@
 // Stand-in for the game server's dark trader, draw lot and forge requests (item/special_offer/buy,
-// item/special_offer/generate, item/drawlot, item/forge).
+// item/special_offer/generate, item/drawlot, item/drawlotlist, item/forge).
 using System.Text.Json.Nodes;
 using static GameServer.Routes;
 
@@ -7,11 +7,12 @@ namespace GameServer;
 
 /// <summary>
 /// Buying and renewing the dark trader's offers and drawing a lot, on the account's documents. Each answer is "u"
-/// instructions: the changed fields of the game account and, but for a forge, the reward bundle the client shows (an
-/// "error" when refused); null for a path it does not serve.
+/// instructions: the changed fields of the game account and, but for a forge, the reward bundle the client shows (the
+/// draw list's answer is the account's draw list; an "error" when refused); null for a path it does not serve.
 /// </summary>
 public static class ShopRoutes
 {
+    const string DrawLotListType = "Model.Game.UsrDrawLotList";
     static readonly Random s_Random = new Random();
 
     public static JsonObject Route(State st, Account acc, string path, Dictionary<string, string> p)
@@ -25,6 +26,7 @@ public static class ShopRoutes
             case "item/special_offer/buy": return BuyOffer(st, acc, p.GetValueOrDefault("cfgOfferSeriesId", ""));
             case "item/special_offer/generate": return GenerateOffers(st, acc);
             case "item/drawlot": return DrawLot(st, acc, p);
+            case "item/drawlotlist": return DrawLotList(st, acc);
             case "item/forge": return Forge(st, acc, p);
         }
         return null;
@@ -42,23 +44,24 @@ public static class ShopRoutes
         {
             return Error("Already bought.");
         }
-        int gems = (int?)offer["gemCount"] ?? 0, price = (int?)offer["price"] ?? 0, stack = (int?)offer["stack"] ?? 1;
+        long gems = Long(offer["gemCount"]), price = Long(offer["price"]), stack = Long(offer["stack"] ?? 1);
         var fields = new JsonObject();
         if (gems > 0)
         {
-            if ((long)game["gemCount"] < gems) return Error("Not enough gems.");
-            fields["gemCount"] = (long)game["gemCount"] - gems;
+            if (Long(game["gemCount"]) < gems) return Error("Not enough gems.");
+            fields["gemCount"] = Long(game["gemCount"]) - gems;
         }
-        else
+        else if (Long(game["consumableDict"]?["ruby"]) < price)
         {
-            if (((int?)game["consumableDict"]?["ruby"] ?? 0) < price) return Error("Not enough ruby.");
-            AddConsumable(game, "ruby", -price);
+            return Error("Not enough ruby.");
         }
+        // The account changes once nothing can refuse.
         string thing = (string)offer["cfgThingId"];
+        if (gems <= 0) AddConsumable(game, "ruby", -price);
         offer["bought"] = true;
         fields["specialOffers"] = game["specialOffers"].DeepClone();
         fields["consumableDict"] = AddConsumable(game, thing, stack);
-        return Change(game, fields, Bundle(acc, "Special Offer", Enumerable.Repeat(thing, stack)));
+        return Change(game, fields, Bundle(acc, "Special Offer", Enumerable.Repeat(thing, (int)stack)));
     }
 
     /// <summary>
@@ -86,8 +89,9 @@ public static class ShopRoutes
     }
 
     /// <summary>
-    /// Draws times from the lot's first batch, each pick by its chance, a pick giving its stack. A free draw (byGem 0)
-    /// starts the lot's free timer; a paid one costs the lot's gems each time.
+    /// Draws times from the lot's first batch, each pick by its chance, a pick giving its stack. A free draw (byGem 0),
+    /// one draw of a lot with a free draw (durationToFree) once freeDrawLotAt has passed, starts the lot's free timer;
+    /// a paid one costs the lot's gems each time.
     /// </summary>
     static JsonObject DrawLot(State st, Account acc, Dictionary<string, string> p)
     {
@@ -101,6 +105,10 @@ public static class ShopRoutes
         var fields = new JsonObject();
         if (p.GetValueOrDefault("byGem", "1") == "0")
         {
+            if (Num(lot["durationToFree"]) <= 0 || times != 1)
+            {
+                return Error("This draw is not free.");
+            }
             if (Time(game["freeDrawLotAt"]) > DateTime.UtcNow)
             {
                 return Error("The free draw is not ready yet.");
@@ -164,11 +172,11 @@ public static class ShopRoutes
         var dict = game["consumableDict"] as JsonObject ?? new JsonObject();
         foreach (var item in (JsonArray)recipe["itemList"])
         {
-            if (((int?)dict[(string)item["cfgThingId"]] ?? 0) < (int)item["count"] * stack) return Error("Not enough items.");
+            if (Long(dict[(string)item["cfgThingId"]]) < Long(item["count"]) * stack) return Error("Not enough items.");
         }
         foreach (var item in (JsonArray)recipe["itemList"])
         {
-            AddConsumable(game, (string)item["cfgThingId"], -(int)item["count"] * stack);
+            AddConsumable(game, (string)item["cfgThingId"], -Long(item["count"]) * stack);
         }
         string thing = (string)recipe["cfgThingId"];
         fields["consumableDict"] = AddConsumable(game, thing, stack);
@@ -177,12 +185,28 @@ public static class ShopRoutes
         return Change(game, fields);
     }
 
-    static JsonObject AddConsumable(JsonObject game, string thing, int count)
+    static JsonObject AddConsumable(JsonObject game, string thing, long count)
     {
         var dict = game["consumableDict"] as JsonObject ?? new JsonObject();
-        dict[thing] = ((int?)dict[thing] ?? 0) + count;
+        dict[thing] = Long(dict[thing]) + count;
         game["consumableDict"] = dict;
         return (JsonObject)dict.DeepClone();
+    }
+
+    /// <summary>
+    /// The account's draw list, renewed for a day once it has expired with the next CfgDrawLotList in turn (whose first
+    /// lot is the free draw the client shows, and whose button it shows).
+    /// </summary>
+    static JsonObject DrawLotList(State st, Account acc)
+    {
+        var list = acc.Docs[DrawLotListType][0];
+        if (Time(list["nextDrawLotListAt"]) <= DateTime.UtcNow)
+        {
+            var ids = st.Data.ConfigDocs("Model.Game.CfgDrawLotList").Select(e => (string)e.doc["dataId"]).ToList();
+            list["cfgDrawLotListId"] = ids[(ids.IndexOf((string)list["cfgDrawLotListId"]) + 1) % ids.Count];
+            list["nextDrawLotListAt"] = Format(DateTime.UtcNow.AddDays(1));
+        }
+        return Instructions(new[] { (DrawLotListType, list) });
     }
 
     /// <summary>The reward bundle the client shows, as a "u" instruction.</summary>

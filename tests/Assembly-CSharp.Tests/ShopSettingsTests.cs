@@ -15,12 +15,14 @@ using Xunit;
 public class ShopSettingsTests
 {
     // Job 39: a package's Buy logs the step, reaches the store stand-in, which does not take the payment; the refusal shows.
-    // The VIP panel's Get Points lists the VipPoint items at their gems; buying the 450-gem one with 200 is refused.
+    // The VIP panel's Get Points lists the VipPoint items at their gems; buying the 450-gem one with 200 is refused, the
+    // 100-gem one gives its 100 points, which reach VIP 1.
     [Fact]
     public void ShopPurchaseIsRefusedByTheUnpaidStore()
     {
         var r = PlayerSession.Play("Mira", "click btnShop", "click btnBuy", "screen", "click Button(Clone)", "click btnClose",
-            "click btnVip", "click btnGetPoints", "click accelerateRowList1/btnBuyNUse", "screen");
+            "click btnVip", "click btnGetPoints", "click accelerateRowList1/btnBuyNUse", "screen", "click Button(Clone)",
+            "click accelerateRowList0/btnBuyNUse", "screen");
         string shop = r.Output.Substring(0, r.Output.LastIndexOf("> click btnVip", StringComparison.Ordinal));
         Assert.Contains("panel iap(Clone)/grid/0.00/lblTitle: label \"Starter Pack\"", shop);
         Assert.Contains("panel iap(Clone)/grid/1.00/lblTitle: label \"Pile of Gems\"", shop);
@@ -30,17 +32,23 @@ public class ShopSettingsTests
         Assert.Contains("POST /iap/log_status cfgIapPackageId=iap_starter&status=PurchaseFail&softwareVersion=2.1.7", r.Requests);
         Assert.DoesNotContain(r.Requests, q => q.Contains("/iap/verify"));
 
-        Assert.Contains("accelerateRowList0/lblTitle: label \"VIP Points 100\"", r.LastScreen);
-        Assert.Contains("accelerateRowList0/lblGemCount: label \"100\"", r.LastScreen);
-        Assert.Contains("accelerateRowList1/lblTitle: label \"VIP Points 500\"", r.LastScreen);
-        Assert.Contains("accelerateRowList1/lblGemCount: label \"450\"", r.LastScreen);
-        Assert.Contains("panel message(Clone)/lblMessage: label \"not enough gem\"", r.LastScreen);
-        Assert.DoesNotContain(r.Requests, q => q.Contains("/item/consume"));
+        string refused = r.Output.Split("== screen:")[2];
+        Assert.Contains("accelerateRowList0/lblTitle: label \"VIP Points 100\"", refused);
+        Assert.Contains("accelerateRowList0/lblGemCount: label \"100\"", refused);
+        Assert.Contains("accelerateRowList1/lblTitle: label \"VIP Points 500\"", refused);
+        Assert.Contains("accelerateRowList1/lblGemCount: label \"450\"", refused);
+        Assert.Contains("panel message(Clone)/lblMessage: label \"not enough gem\"", refused);
+        Assert.Equal(new[] { "POST /item/consume cfgThingId=vip_pts_100&stack=1&byGem=1&softwareVersion=2.1.7" },
+            r.Requests.Where(q => q.Contains("/item/consume")).ToArray());
+        Assert.Contains("panel get vip(Clone)/lblVipCurrent: label \"VIP 1\"", r.LastScreen);
+        Assert.Matches("panel get vip\\(Clone\\)/lblVipPoints: label \".* : 100 / 500\"", r.LastScreen);
+        Assert.Contains("panel main top(Clone)/lblGemAmount: label \"100\"", r.LastScreen);
     }
 
     // Job 40: the second offer, bought and ended, is renewed at the start; the dark trader lists both offers. Buying the
-    // gem offer is confirmed and its reward pops up, its 5 copies merged (job 42). The credit offer (2 ruby) is refused
-    // with no credits; selling 20 Xenon gives 2, which buy it.
+    // gem offer, after a speed-up bought in the inventory, is confirmed and its reward pops up, its 5 copies merged
+    // (job 42), and the inventory holds them. The credit offer (2 ruby) is refused with no credits; selling 20 Xenon
+    // gives 2, which buy it.
     [Fact]
     public void DarkTraderOfferIsBoughtAfterConfirmation()
     {
@@ -50,9 +58,11 @@ public class ShopSettingsTests
             offer["endAt"] = "2020-01-01T00:00:00Z";
             offer["bought"] = true;
         };
-        var r = PlayerSession.Play("Orin", "wait 1", "click btnDarkTrader", "click btnBuy", "click Button(Clone)", "screen", "click btnNext",
+        var r = PlayerSession.Play("Orin", "wait 1", "click btnInventory", "click btnTab2Buy", "click btnBuyNUse",
+            "click btnDarkTrader", "click btnBuy", "click Button(Clone)", "screen", "click btnNext",
             "click darkTraderItems1/btnBuy", "click Button(Clone)", "screen", "click Button(Clone)",
-            "click btnSell", "click btnAdd", "click btnChoose", "click Button(Clone)", "click darkTraderItems1/btnBuy", "click Button(Clone)", "screen");
+            "click btnSell", "click btnAdd", "click btnChoose", "click Button(Clone)", "click darkTraderItems1/btnBuy", "click Button(Clone)", "screen",
+            "click btnInventory", "click btnTab1Inventory", "screen");
         string gem = r.Output.Substring(0, r.Output.IndexOf("> click btnNext", StringComparison.Ordinal)).Replace("\r", "");
         string refused = r.Output.Substring(0, r.Output.IndexOf("> click btnSell", StringComparison.Ordinal));
         Assert.Contains("POST /item/special_offer/generate x=1&softwareVersion=2.1.7", r.Requests);
@@ -64,34 +74,41 @@ public class ShopSettingsTests
         Assert.Contains("panel rewards(Clone)/lblYouHaveGot: label \"You've Got Special Offer.\"", gem);
         Assert.Contains("iapItemEntryViewList0/lblName: label \"Speed Up 5 min\"", gem);
         Assert.Contains("iapItemEntryViewList0/lblAmount: label \"x 5\"", gem);
-        Assert.Contains("lblGemAmount: label \"180\"", gem);
+        Assert.Contains("lblGemAmount: label \"175\"", gem);
 
         Assert.Contains("panel message(Clone)/lblMessage: label \"Not enough ruby.\"", refused);
         Assert.Equal(2, r.Requests.Count(q => q.StartsWith("POST /item/special_offer/buy cfgOfferSeriesId=2&")));
-        Assert.Contains("panel dark trader(Clone)/lblCredits: label \"Galactic Credit: 0\"", r.LastScreen);
-        Assert.Contains("panel dark trader(Clone)/darkTraderItems1/btnBuy: button (disabled)", r.LastScreen);
+        string credit = r.Output.Split("== screen:")[3];
+        Assert.Contains("panel dark trader(Clone)/lblCredits: label \"Galactic Credit: 0\"", credit);
+        Assert.Contains("panel dark trader(Clone)/darkTraderItems1/btnBuy: button (disabled)", credit);
+        Assert.Contains("accelerateRowViewList0/lblYouHave: label \"you have: 11\"", r.LastScreen);
     }
 
     // Jobs 41, 42 and 44: the free draw is sent without gems, its rewards pop up, and the free chest notification is
-    // scheduled on the device stand-in; collecting closes the popup, and the free chest is on cooldown. The gem chest
-    // draws for 120 gems: its 2 picks pop up merged into counts; a second draw with 80 gems left is refused. A draw is
-    // sent 2 s after the tap.
+    // scheduled on the device stand-in; a second tap before the answer sends another free draw, refused as not due;
+    // collecting closes the popup, and the free chest is on cooldown. The gem chest draws for 120 gems: its 2 picks pop
+    // up merged into counts; a second draw with 80 gems left is refused. A draw is sent 2 s after the tap. The
+    // account's draw list, expired, is renewed once.
     [Fact]
     public void FreeDrawShowsItsRewardsAndSchedulesTheFreeChestNotification()
     {
-        var r = PlayerSession.Play("Tova", "click btnDrawLot", "click btnDraw", "wait 3", "screen", "click btnNext", "screen",
+        PlayerSession.Server.OnRegister["Tova"] = a => a.Docs["Model.Game.UsrDrawLotList"][0]["nextDrawLotListAt"] = "2020-01-01T00:00:00Z";
+        var r = PlayerSession.Play("Tova", "click btnDrawLot", "click btnDraw", "click btnDraw", "wait 3", "screen",
+            "click buttonParent/Button(Clone)", "click btnNext", "screen",
             "click drawlotEntries0/btnDraw", "click drawlotEntries1/btnDraw", "wait 3", "screen",
             "click btnNext", "click drawlotEntries1/btnDraw", "wait 3", "screen");
         Assert.Contains("POST /item/drawlot cfgDrawLotId=dl_basic&times=1&byGem=0&softwareVersion=2.1.7", r.Requests);
         Assert.Contains("UTNotifications: #16 \"Free Draw lot Available!\"", r.Output);
+        Assert.Single(r.Requests, q => q.Contains("/item/drawlotlist"));
         var screens = r.Output.Split("== screen:");
         Assert.Contains("panel rewards(Clone)/lblYouHaveGot: label \"You've Got Draw Lot.\"", screens[1]);
         Assert.Contains("drawlotEntries0/btnDraw: button (disabled)", screens[1]);
+        Assert.Contains("panel message(Clone)/lblMessage: label \"The free draw is not ready yet.\"", screens[1]);
         Assert.DoesNotContain("panel rewards(Clone)", screens[2]);
         Assert.Matches("drawlotEntries0/lblCountdown: label \"23:5\\d:\\d\\d\"", screens[2]);
         Assert.Contains("drawlotEntries1/lblGem: label \"120\"", screens[2]);
 
-        Assert.Equal(1, r.Requests.Count(q => q.Contains("cfgDrawLotId=dl_basic")));
+        Assert.Equal(2, r.Requests.Count(q => q.Contains("cfgDrawLotId=dl_basic")));
         Assert.Equal(new[] { "POST /item/drawlot cfgDrawLotId=dl_gem&times=1&byGem=1&softwareVersion=2.1.7" },
             r.Requests.Where(q => q.Contains("cfgDrawLotId=dl_gem")).ToArray());
         var picks = Regex.Matches(screens[3], "iapItemEntryViewList\\d/lblName: label \"(.*)\"\\s+.*/lblAmount: label \"x (\\d)\"");
