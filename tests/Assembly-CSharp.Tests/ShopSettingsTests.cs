@@ -40,7 +40,7 @@ public class ShopSettingsTests
         Assert.Equal(new[] { "POST /item/consume cfgThingId=vip_pts_100&stack=1&byGem=1&softwareVersion=2.1.7" },
             r.Requests.Where(q => q.Contains("/item/consume")).ToArray());
         Assert.Contains("panel get vip(Clone)/lblVipCurrent: label \"VIP 1\"", r.LastScreen);
-        Assert.Matches("panel get vip\\(Clone\\)/lblVipPoints: label \".* : 100 / 500\"", r.LastScreen);
+        Assert.Contains("panel get vip(Clone)/lblVipPoints: label \"VIP Points : 100 / 500\"", r.LastScreen);
         Assert.Contains("panel main top(Clone)/lblGemAmount: label \"100\"", r.LastScreen);
     }
 
