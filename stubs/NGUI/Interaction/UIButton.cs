@@ -5,18 +5,12 @@ using UnityEngine;
 /// <summary>Base of NGUI's interactive scripts.</summary>
 public abstract class UIWidgetContainer : MonoBehaviour { }
 
-/// <summary>Tracks the button state (normal, hover, pressed, disabled) and its colors.</summary>
+/// <summary>Tracks the button state (normal, hover, pressed, disabled); nothing is tinted.</summary>
 public class UIButtonColor : UIWidgetContainer
 {
     public enum State { Normal, Hover, Pressed, Disabled }
 
-    public GameObject tweenTarget;
-    public Color hover = new Color(225f / 255f, 200f / 255f, 150f / 255f, 1f);
-    public Color pressed = new Color(183f / 255f, 163f / 255f, 123f / 255f, 1f);
-    public Color disabledColor = Color.grey;
-
     protected State mState = State.Normal;
-    protected Color mDefaultColor = Color.white;
     protected bool mInitDone;
 
     public virtual bool isEnabled
@@ -25,21 +19,7 @@ public class UIButtonColor : UIWidgetContainer
         set { enabled = value; }
     }
 
-    protected UIWidget targetWidget
-    {
-        get
-        {
-            GameObject go = tweenTarget != null ? tweenTarget : gameObject;
-            return go.GetComponent<UIWidget>();
-        }
-    }
-
-    protected virtual void OnInit()
-    {
-        mInitDone = true;
-        UIWidget w = targetWidget;
-        if (w != null) mDefaultColor = w.color;
-    }
+    protected virtual void OnInit() { mInitDone = true; }
 
     protected virtual void Awake()
     {
@@ -72,17 +52,7 @@ public class UIButtonColor : UIWidgetContainer
     public virtual void SetState(State state, bool instant)
     {
         if (!mInitDone) OnInit();
-        if (mState == state) return;
         mState = state;
-        UIWidget w = targetWidget;
-        if (w == null) return;
-        switch (state)
-        {
-            case State.Hover: w.color = hover; break;
-            case State.Pressed: w.color = pressed; break;
-            case State.Disabled: w.color = disabledColor; break;
-            default: w.color = mDefaultColor; break;
-        }
     }
 }
 
@@ -93,8 +63,6 @@ public class UIButton : UIButtonColor
 
     public string hoverSprite;
     public string pressedSprite;
-    public string disabledSprite;
-    public bool pixelSnap = false;
 
     public List<EventDelegate> onClick = new List<EventDelegate>();
 
@@ -143,8 +111,7 @@ public class UIButton : UIButtonColor
     protected override void OnInit()
     {
         base.OnInit();
-        GameObject go = tweenTarget != null ? tweenTarget : gameObject;
-        mSprite = go.GetComponent<UISprite>();
+        mSprite = GetComponent<UISprite>();
         if (mSprite != null && string.IsNullOrEmpty(mNormalSprite)) mNormalSprite = mSprite.spriteName;
     }
 
@@ -179,17 +146,12 @@ public class UIButton : UIButtonColor
             case State.Normal: SetSprite(mNormalSprite); break;
             case State.Hover: SetSprite(string.IsNullOrEmpty(hoverSprite) ? mNormalSprite : hoverSprite); break;
             case State.Pressed: SetSprite(pressedSprite); break;
-            case State.Disabled: SetSprite(disabledSprite); break;
         }
     }
 
     protected void SetSprite(string sp)
     {
-        if (mSprite != null && !string.IsNullOrEmpty(sp) && mSprite.spriteName != sp)
-        {
-            mSprite.spriteName = sp;
-            if (pixelSnap) mSprite.MakePixelPerfect();
-        }
+        if (mSprite != null && !string.IsNullOrEmpty(sp) && mSprite.spriteName != sp) mSprite.spriteName = sp;
     }
 }
 

@@ -5,8 +5,6 @@ using UnityEngine;
 
 public class UIGrid : UIWidgetContainer
 {
-    public delegate void OnReposition();
-
     public enum Arrangement { Horizontal, Vertical, CellSnap }
     public enum Sorting { None, Alphabetic, Horizontal, Vertical, Custom }
 
@@ -18,11 +16,7 @@ public class UIGrid : UIWidgetContainer
     public int maxPerLine = 0;
     public float cellWidth = 200f;
     public float cellHeight = 200f;
-    public bool animateSmoothly = false;
-    public bool hideInactive = false;
-    public bool keepWithinPanel = false;
 
-    public OnReposition onReposition;
     public Comparison<Transform> onCustomSort;
 
     [System.NonSerialized] protected bool mReposition = false;
@@ -46,11 +40,7 @@ public class UIGrid : UIWidgetContainer
     {
         Transform myTrans = transform;
         var list = new List<Transform>();
-        for (int i = 0; i < myTrans.childCount; ++i)
-        {
-            Transform t = myTrans.GetChild(i);
-            if (!hideInactive || (t && t.gameObject.activeSelf)) list.Add(t);
-        }
+        for (int i = 0; i < myTrans.childCount; ++i) list.Add(myTrans.GetChild(i));
 
         if (sorting != Sorting.None && arrangement != Arrangement.CellSnap)
         {
@@ -78,10 +68,7 @@ public class UIGrid : UIWidgetContainer
     protected virtual void Start()
     {
         if (!mInitDone) Init();
-        bool smooth = animateSmoothly;
-        animateSmoothly = false;
         Reposition();
-        animateSmoothly = smooth;
         enabled = false;
     }
 
@@ -105,14 +92,6 @@ public class UIGrid : UIWidgetContainer
         if (!mInitDone) Init();
         mReposition = false;
         ResetPosition(GetChildList());
-        if (keepWithinPanel) ConstrainWithinPanel();
-        if (onReposition != null) onReposition();
-    }
-
-    public void ConstrainWithinPanel()
-    {
-        UIScrollView sv = NGUITools.FindInParents<UIScrollView>(gameObject);
-        if (sv != null) sv.RestrictWithinBounds(true);
     }
 
     /// <summary>
@@ -184,8 +163,6 @@ public class UIGrid : UIWidgetContainer
 /// <summary>Stand-in for NGUI's UITable: lays children out in columns sized by their widgets' bounds.</summary>
 public class UITable : UIWidgetContainer
 {
-    public delegate void OnReposition();
-
     public enum Direction { Down, Up }
     public enum Sorting { None, Alphabetic, Horizontal, Vertical, Custom }
 
@@ -193,11 +170,6 @@ public class UITable : UIWidgetContainer
     public Direction direction = Direction.Down;
     public Sorting sorting = Sorting.None;
     public UIWidget.Pivot pivot = UIWidget.Pivot.TopLeft;
-    public UIWidget.Pivot cellAlignment = UIWidget.Pivot.TopLeft;
-    public bool hideInactive = true;
-    public bool keepWithinPanel = false;
-    public Vector2 padding = Vector2.zero;
-    public OnReposition onReposition;
     public Comparison<Transform> onCustomSort;
 
     [System.NonSerialized] protected bool mReposition = false;
@@ -221,7 +193,7 @@ public class UITable : UIWidgetContainer
         for (int i = 0; i < myTrans.childCount; ++i)
         {
             Transform t = myTrans.GetChild(i);
-            if (!hideInactive || (t && t.gameObject.activeSelf)) list.Add(t);
+            if (t.gameObject.activeSelf) list.Add(t);
         }
         if (sorting != Sorting.None)
         {
@@ -250,7 +222,8 @@ public class UITable : UIWidgetContainer
 
     /// <summary>
     /// Cell sizes come from each child's widget bounds; each column is as wide as its widest
-    /// cell and each row as tall as its tallest. Rows go down (or up), columns to the right.
+    /// cell and each row as tall as its tallest. Rows go down (or up), columns to the right;
+    /// a child sits at its cell's top-left.
     /// </summary>
     protected void RepositionVariableSize(List<Transform> children)
     {
@@ -268,7 +241,7 @@ public class UITable : UIWidgetContainer
         for (int i = 0; i < children.Count; ++i)
         {
             Transform t = children[i];
-            Bounds b = NGUIMath.CalculateRelativeWidgetBounds(t, !hideInactive);
+            Bounds b = NGUIMath.CalculateRelativeWidgetBounds(t, false);
             Vector3 scale = t.localScale;
             b.min = Vector3.Scale(b.min, scale);
             b.max = Vector3.Scale(b.max, scale);
@@ -284,7 +257,6 @@ public class UITable : UIWidgetContainer
 
         x = 0;
         y = 0;
-        Vector2 po = NGUIMath.GetPivotOffset(cellAlignment);
         for (int i = 0; i < children.Count; ++i)
         {
             Transform t = children[i];
@@ -294,20 +266,10 @@ public class UITable : UIWidgetContainer
 
             Vector3 pos = t.localPosition;
             pos.x = xOffset + b.extents.x - b.center.x;
-            pos.x -= Mathf.Lerp(0f, b.max.x - b.min.x - br.max.x + br.min.x, po.x) - padding.x;
+            if (direction == Direction.Down) pos.y = -yOffset - b.extents.y - b.center.y;
+            else pos.y = yOffset + b.extents.y - b.center.y - b.size.y + bc.size.y;
 
-            if (direction == Direction.Down)
-            {
-                pos.y = -yOffset - b.extents.y - b.center.y;
-                pos.y += Mathf.Lerp(b.max.y - b.min.y - bc.max.y + bc.min.y, 0f, po.y) - padding.y;
-            }
-            else
-            {
-                pos.y = yOffset + b.extents.y - b.center.y;
-                pos.y -= Mathf.Lerp(0f, b.max.y - b.min.y - bc.max.y + bc.min.y, po.y) - padding.y;
-            }
-
-            xOffset += br.size.x + padding.x * 2f;
+            xOffset += br.size.x;
             t.localPosition = pos;
 
             if (++x >= columns && columns > 0)
@@ -315,13 +277,13 @@ public class UITable : UIWidgetContainer
                 x = 0;
                 ++y;
                 xOffset = 0f;
-                yOffset += bc.size.y + padding.y * 2f;
+                yOffset += bc.size.y;
             }
         }
 
         if (pivot != UIWidget.Pivot.TopLeft)
         {
-            po = NGUIMath.GetPivotOffset(pivot);
+            Vector2 po = NGUIMath.GetPivotOffset(pivot);
             Bounds b = NGUIMath.CalculateRelativeWidgetBounds(transform);
             float fx = Mathf.Lerp(0f, b.size.x, po.x);
             float fy = Mathf.Lerp(-b.size.y, 0f, po.y);
@@ -344,11 +306,5 @@ public class UITable : UIWidgetContainer
         mReposition = false;
         List<Transform> ch = GetChildList();
         if (ch.Count > 0) RepositionVariableSize(ch);
-        if (keepWithinPanel)
-        {
-            UIScrollView sv = NGUITools.FindInParents<UIScrollView>(gameObject);
-            if (sv != null) sv.RestrictWithinBounds(true);
-        }
-        if (onReposition != null) onReposition();
     }
 }

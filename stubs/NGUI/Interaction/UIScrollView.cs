@@ -5,13 +5,10 @@ using UnityEngine;
 public class UIScrollView : MonoBehaviour
 {
     public enum Movement { Horizontal, Vertical, Unrestricted, Custom }
-    public enum DragEffect { None, Momentum, MomentumAndSpring }
 
     public delegate void OnDragNotification();
 
     public Movement movement = Movement.Horizontal;
-    public DragEffect dragEffect = DragEffect.MomentumAndSpring;
-    public bool restrictWithinPanel = true;
 
     /// <summary>No dragging when the content fits inside the view.</summary>
     public bool disableDragIfFits = false;
@@ -22,18 +19,11 @@ public class UIScrollView : MonoBehaviour
 
     public OnDragNotification onDragFinished;
 
-    [System.NonSerialized] protected Vector3 mMomentum = Vector3.zero;
-    [System.NonSerialized] protected bool mDragStarted = false;
-
     public static System.Collections.Generic.List<UIScrollView> list = new System.Collections.Generic.List<UIScrollView>();
 
     public UIPanel panel { get { return GetComponent<UIPanel>(); } }
 
-    public Vector3 currentMomentum
-    {
-        get { return mMomentum; }
-        set { mMomentum = value; }
-    }
+    public Vector3 currentMomentum { get; set; }
 
     /// <summary>Bounds of the content widgets, in this object's space.</summary>
     public virtual Bounds bounds { get { return NGUIMath.CalculateRelativeWidgetBounds(transform, transform); } }
@@ -99,36 +89,21 @@ public class UIScrollView : MonoBehaviour
         if (sp != null) sp.enabled = false;
     }
 
-    /// <summary>Moves the content back inside the view; true when it had to move.</summary>
-    public bool RestrictWithinBounds(bool instant) { return RestrictWithinBounds(instant, true, true); }
-
-    public bool RestrictWithinBounds(bool instant, bool horizontal, bool vertical)
+    /// <summary>Springs the content back inside the view (along the directions it moves in).</summary>
+    void RestrictWithinBounds()
     {
         UIPanel p = panel;
-        if (p == null) return false;
-        Bounds b = bounds;
-        Vector3 constraint = CalculateConstrainOffset(p, b);
-        if (!horizontal) constraint.x = 0f;
-        if (!vertical) constraint.y = 0f;
+        if (p == null) return;
+        Vector3 constraint = CalculateConstrainOffset(p, bounds);
         if (!canMoveHorizontally) constraint.x = 0f;
         if (!canMoveVertically) constraint.y = 0f;
         if (constraint.magnitude > 0.1f)
         {
-            if (!instant && dragEffect == DragEffect.MomentumAndSpring)
-            {
-                Vector3 pos = transform.localPosition + constraint;
-                pos.x = Mathf.Round(pos.x);
-                pos.y = Mathf.Round(pos.y);
-                SpringPanel.Begin(p.gameObject, pos, 8f);
-            }
-            else
-            {
-                MoveRelative(constraint);
-                mMomentum = Vector3.zero;
-            }
-            return true;
+            Vector3 pos = transform.localPosition + constraint;
+            pos.x = Mathf.Round(pos.x);
+            pos.y = Mathf.Round(pos.y);
+            SpringPanel.Begin(p.gameObject, pos, 8f);
         }
-        return false;
     }
 
     /// <summary>How far the content must move so that it covers the view (or sits at its top-left when smaller).</summary>
@@ -262,23 +237,16 @@ public class UIScrollView : MonoBehaviour
         UpdateScrollbars(false);
     }
 
-    /// <summary>Press or release of a drag on the content.</summary>
+    /// <summary>A press on the content stops it; the release springs it back inside the view.</summary>
     public void Press(bool pressed)
     {
         if (!enabled || !NGUITools.GetActive(gameObject)) return;
         if (pressed)
         {
-            mDragStarted = false;
-            mMomentum = Vector3.zero;
+            currentMomentum = Vector3.zero;
             DisableSpring();
         }
-        else
-        {
-            bool wasDragging = mDragStarted;
-            mDragStarted = false;
-            if (restrictWithinPanel && dragEffect == DragEffect.MomentumAndSpring) RestrictWithinBounds(false, canMoveHorizontally, canMoveVertically);
-            if (wasDragging && onDragFinished != null) onDragFinished();
-        }
+        else RestrictWithinBounds();
     }
 }
 

@@ -10,18 +10,10 @@ public class UICamera : MonoBehaviour
     public class MouseOrTouch
     {
         public Vector2 pos;
-        public Vector2 lastPos;
-        public Camera pressedCam;
         public GameObject last;
-        public GameObject current;
         public GameObject pressed;
         public GameObject dragged;
-        public float clickTime = 0f;
-        public bool pressStarted = false;
     }
-
-    public delegate void VoidDelegate(GameObject go);
-    public delegate void BoolDelegate(GameObject go, bool state);
 
     public static List<UICamera> list = new List<UICamera>();
 
@@ -37,17 +29,7 @@ public class UICamera : MonoBehaviour
     /// <summary>Where the last event's ray hit, in world space.</summary>
     public static RaycastHit lastHit;
 
-    public static Vector2 lastTouchPosition = Vector2.zero;
-    public static Vector3 lastWorldPosition = Vector3.zero;
-    public static UICamera current = null;
-    public static Camera currentCamera = null;
     public static GameObject hoveredObject;
-
-    /// <summary>Receives a copy of every UI message sent through Notify.</summary>
-    public static GameObject genericEventHandler;
-
-    public static VoidDelegate onClick;
-    public static BoolDelegate onPress;
 
     static GameObject mSelected;
 
@@ -84,13 +66,11 @@ public class UICamera : MonoBehaviour
         return false;
     }
 
-    /// <summary>Sends a UI message to every component of go (when go is active), and to the generic handler.</summary>
+    /// <summary>Sends a UI message to every component of go (when go is active).</summary>
     public static void Notify(GameObject go, string funcName, object obj)
     {
         if (go == null || !NGUITools.GetActive(go)) return;
         go.SendMessage(funcName, obj, SendMessageOptions.DontRequireReceiver);
-        if (genericEventHandler != null && genericEventHandler != go)
-            genericEventHandler.SendMessage(funcName, obj, SendMessageOptions.DontRequireReceiver);
     }
 
     protected virtual void Awake() { }
@@ -98,9 +78,9 @@ public class UICamera : MonoBehaviour
     protected virtual void OnDisable() { list.Remove(this); }
 
     /// <summary>Screen position of a world point as the UI camera for go's layer sees it (screen center without one).</summary>
-    static Vector2 ScreenPointOf(GameObject go, out UICamera uiCam)
+    static Vector2 ScreenPointOf(GameObject go)
     {
-        uiCam = FindCameraForLayer(go.layer);
+        UICamera uiCam = FindCameraForLayer(go.layer);
         if (uiCam == null && list.Count > 0) uiCam = list[0];
         Camera cam = uiCam != null ? uiCam.GetComponent<Camera>() : null;
         if (cam == null) cam = Camera.main;
@@ -116,29 +96,19 @@ public class UICamera : MonoBehaviour
     /// <summary>
     /// A tap at the place of the object at that reaches go's collider (a map cell's sprite in front of the map's
     /// collider; at is go itself for a plain tap): go becomes the hovered and selected object, then receives
-    /// OnPress(true), OnPress(false) and OnClick (each sent to all its components). UICamera.currentTouch,
-    /// currentTouchID, lastHit and lastTouchPosition are set, where at is, while the messages run. Returns false
+    /// OnPress(true), OnPress(false) and OnClick (each sent to all its components). UICamera.currentTouch
+    /// (at's screen position), currentTouchID and lastHit (at's position) are set while the messages run. Returns false
     /// (and sends nothing) when go is missing or inactive.
     /// </summary>
     public static bool Click(GameObject go, GameObject at)
     {
         if (go == null || !NGUITools.GetActive(go)) return false;
 
-        UICamera uiCam;
-        Vector2 pos = ScreenPointOf(at, out uiCam);
         var touch = new MouseOrTouch();
-        touch.pos = pos;
-        touch.lastPos = pos;
-        touch.current = go;
-        touch.last = go;
-        touch.pressedCam = uiCam != null ? uiCam.GetComponent<Camera>() : null;
+        touch.pos = ScreenPointOf(at);
 
-        current = uiCam;
-        currentCamera = touch.pressedCam;
         currentTouch = touch;
         currentTouchID = -1;
-        lastTouchPosition = pos;
-        lastWorldPosition = at.transform.position;
         var hit = new RaycastHit();
         hit.point = at.transform.position;
         lastHit = hit;
@@ -153,10 +123,8 @@ public class UICamera : MonoBehaviour
 
             // Press
             touch.pressed = go;
-            touch.pressStarted = true;
             activeTouches.Add(touch);
             Notify(go, "OnPress", true);
-            if (onPress != null) onPress(go, true);
             if (currentTouch == null) currentTouch = touch;
             selectedObject = go;
 
@@ -164,24 +132,15 @@ public class UICamera : MonoBehaviour
             currentTouch = touch;
             currentTouchID = -1;
             Notify(touch.pressed, "OnPress", false);
-            if (onPress != null) onPress(go, false);
             if (currentTouch == null) currentTouch = touch;
-            if (touch.pressed == touch.current && touch.pressed != null)
-            {
-                touch.clickTime = Time.time;
-                Notify(touch.pressed, "OnClick", null);
-                if (onClick != null) onClick(touch.pressed);
-            }
+            if (touch.pressed == go) Notify(go, "OnClick", null);
         }
         finally
         {
             activeTouches.Remove(touch);
             touch.pressed = null;
-            touch.pressStarted = false;
             currentTouch = null;
             currentTouchID = -100;
-            current = null;
-            currentCamera = null;
         }
         return true;
     }

@@ -1,44 +1,16 @@
-// Stand-in for NGUI's UIRoot: top of a UI hierarchy; turns its virtual height into the root's scale.
-using System.Collections.Generic;
+// Stand-in for NGUI's UIRoot: top of a UI hierarchy; the UI is as many virtual pixels high as the screen, and the root's
+// scale makes them span two world units.
 using UnityEngine;
 
 public class UIRoot : MonoBehaviour
 {
-    public enum Scaling { Flexible, Constrained, ConstrainedOnMobiles }
-
-    public static List<UIRoot> list = new List<UIRoot>();
-
-    public Scaling scalingStyle = Scaling.Flexible;
-    public int manualWidth = 1280;
-    public int manualHeight = 720;
-    public int minimumHeight = 320;
-    public int maximumHeight = 1536;
-    public bool fitWidth = false;
-    public bool fitHeight = true;
+    // The game's UIResizer reads and sets these; the UI's height stays the screen's.
+    public int manualHeight;
+    public int minimumHeight;
+    public int maximumHeight;
 
     /// <summary>Height of the UI in virtual pixels.</summary>
-    public int activeHeight
-    {
-        get
-        {
-            if (scalingStyle == Scaling.Flexible)
-            {
-                int h = Screen.height;
-                if (h < minimumHeight) return minimumHeight;
-                if (h > maximumHeight) return maximumHeight;
-                return h;
-            }
-            if (fitWidth && !fitHeight && Screen.width > 0)
-                return Mathf.RoundToInt(manualWidth * (float)Screen.height / Screen.width);
-            return manualHeight;
-        }
-    }
-
-    protected virtual void Awake() { }
-
-    protected virtual void OnEnable() { if (!list.Contains(this)) list.Add(this); }
-
-    protected virtual void OnDisable() { list.Remove(this); }
+    public int activeHeight { get { return Screen.height; } }
 
     protected virtual void Start() { UpdateScale(); }
 
@@ -47,11 +19,8 @@ public class UIRoot : MonoBehaviour
     /// <summary>Scales the root so that activeHeight virtual pixels span two world units.</summary>
     public void UpdateScale()
     {
-        int h = activeHeight;
-        if (h <= 0) return;
-        float size = 2f / h;
-        Vector3 ls = transform.localScale;
-        if (Mathf.Abs(ls.x - size) > float.Epsilon || Mathf.Abs(ls.y - size) > float.Epsilon || Mathf.Abs(ls.z - size) > float.Epsilon)
-            transform.localScale = new Vector3(size, size, size);
+        float size = 2f / activeHeight;
+        Vector3 scale = new Vector3(size, size, size);
+        if (transform.localScale != scale) transform.localScale = scale;
     }
 }

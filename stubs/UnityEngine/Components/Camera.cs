@@ -6,9 +6,7 @@ namespace UnityEngine
     public sealed class Camera : Behaviour
     {
         public bool orthographic { get; set; }
-        public float orthographicSize { get; set; } = 5f;
-        public float fieldOfView { get; set; } = 60f;
-        public float nearClipPlane { get; set; } = 0.3f;
+        public float fieldOfView { get; set; }
         public Rect rect { get; set; } = new Rect(0f, 0f, 1f, 1f);
 
         public Rect pixelRect
@@ -54,10 +52,6 @@ namespace UnityEngine
             }
         }
 
-        // Half the height of the view in world units. The mapping is orthographic for every camera
-        // (no perspective divide), so world, viewport and screen points convert the same both ways.
-        private float HalfHeight { get { return orthographicSize; } }
-
         // View space: the camera's position and rotation (not its scale), x right, y up, z forward.
         private Vector3 ToView(Vector3 world)
         {
@@ -71,17 +65,17 @@ namespace UnityEngine
             return t.position + t.rotation * view;
         }
 
+        // The mapping is orthographic for every camera (no perspective divide), so world, viewport and screen points
+        // convert the same both ways: the view is two world units high (y from -1 to 1) and aspect times that wide.
         public Vector3 WorldToViewportPoint(Vector3 position)
         {
             Vector3 v = ToView(position);
-            float halfH = HalfHeight, halfW = halfH * aspect;
-            return new Vector3(halfW != 0f ? v.x / (2f * halfW) + 0.5f : 0.5f, halfH != 0f ? v.y / (2f * halfH) + 0.5f : 0.5f, v.z);
+            return new Vector3(v.x / (2f * aspect) + 0.5f, v.y / 2f + 0.5f, v.z);
         }
 
         public Vector3 ViewportToWorldPoint(Vector3 position)
         {
-            float halfH = HalfHeight, halfW = halfH * aspect;
-            return FromView(new Vector3((position.x - 0.5f) * 2f * halfW, (position.y - 0.5f) * 2f * halfH, position.z));
+            return FromView(new Vector3((position.x - 0.5f) * 2f * aspect, (position.y - 0.5f) * 2f, position.z));
         }
 
         public Vector3 ViewportToScreenPoint(Vector3 position)
@@ -96,10 +90,10 @@ namespace UnityEngine
             return new Vector3(p.width != 0f ? (position.x - p.x) / p.width : 0f, p.height != 0f ? (position.y - p.y) / p.height : 0f, position.z);
         }
 
-        // A ray from the near plane through the point, along the camera's forward.
+        // A ray from the camera's plane through the point, along the camera's forward.
         public Ray ViewportPointToRay(Vector3 position)
         {
-            Vector3 origin = ViewportToWorldPoint(new Vector3(position.x, position.y, nearClipPlane));
+            Vector3 origin = ViewportToWorldPoint(new Vector3(position.x, position.y, 0f));
             return new Ray(origin, transform.rotation * Vector3.forward);
         }
 

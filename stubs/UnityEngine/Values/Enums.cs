@@ -24,18 +24,4 @@ namespace UnityEngine
         ETC_RGB4 = 34,
         ETC2_RGBA8 = 47
     }
-
-    public enum ParticleSystemStopBehavior
-    {
-        StopEmittingAndClear = 0,
-        StopEmitting = 1
-    }
-
-    public enum ParticleSystemCurveMode
-    {
-        Constant = 0,
-        Curve = 1,
-        TwoCurves = 2,
-        TwoConstants = 3
-    }
 }

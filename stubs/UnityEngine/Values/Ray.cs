@@ -1,57 +1,38 @@
 // Stand-in for UnityEngine.Ray, Plane and RaycastHit.
-using System;
-using System.Globalization;
-
 namespace UnityEngine
 {
-    [Serializable]
     public struct Ray
     {
-        private Vector3 m_Origin;
-        private Vector3 m_Direction;
-
         public Ray(Vector3 origin, Vector3 direction)
         {
-            m_Origin = origin;
-            m_Direction = direction.normalized;
+            this.origin = origin;
+            this.direction = direction.normalized;
         }
 
-        public Vector3 origin { get { return m_Origin; } set { m_Origin = value; } }
-        public Vector3 direction { get { return m_Direction; } set { m_Direction = value.normalized; } }
+        public Vector3 origin { get; }
+        public Vector3 direction { get; }
 
-        public Vector3 GetPoint(float distance) { return m_Origin + m_Direction * distance; }
-
-        public override string ToString()
-        {
-            return string.Format(CultureInfo.InvariantCulture, "Origin: {0}, Dir: {1}", m_Origin, m_Direction);
-        }
+        public Vector3 GetPoint(float distance) { return origin + direction * distance; }
     }
 
-    [Serializable]
     public struct Plane
     {
-        private Vector3 m_Normal;
-        private float m_Distance;
+        private readonly Vector3 normal;
+        private readonly Vector3 point;
 
-        public Plane(Vector3 inNormal, Vector3 inPoint)
+        public Plane(Vector3 normal, Vector3 point)
         {
-            m_Normal = inNormal.normalized;
-            m_Distance = -Vector3.Dot(m_Normal, inPoint);
+            this.normal = normal;
+            this.point = point;
         }
 
-        // enter is the distance along the ray; false when parallel or when the plane is behind the ray
-        // (then enter is the negative distance, 0 if parallel).
-        public bool Raycast(Ray ray, out float enter)
+        // True when the ray meets the plane ahead of its origin; distance is how far along the ray (0 when the ray
+        // runs parallel to the plane).
+        public bool Raycast(Ray ray, out float distance)
         {
-            float vdot = Vector3.Dot(ray.direction, m_Normal);
-            float ndot = -Vector3.Dot(ray.origin, m_Normal) - m_Distance;
-            if (Mathf.Approximately(vdot, 0f))
-            {
-                enter = 0f;
-                return false;
-            }
-            enter = ndot / vdot;
-            return enter > 0f;
+            float towards = Vector3.Dot(ray.direction, normal);
+            distance = towards != 0f ? Vector3.Dot(point - ray.origin, normal) / towards : 0f;
+            return distance > 0f;
         }
     }
 

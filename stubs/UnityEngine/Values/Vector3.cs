@@ -1,15 +1,11 @@
-// Stand-in for UnityEngine.Vector3: a 3D vector with Unity's operators (== is approximate).
+// Stand-in for UnityEngine.Vector3: a 3D vector, its operators and maths.
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
     [Serializable]
-    public struct Vector3 : IEquatable<Vector3>
+    public struct Vector3
     {
-        // A length below this counts as none, and vectors nearer each other than this are equal (==).
-        const float Tiny = 1E-05f;
-
         public float x;
         public float y;
         public float z;
@@ -55,7 +51,7 @@ namespace UnityEngine
         public static Vector3 Normalize(Vector3 value)
         {
             float mag = value.magnitude;
-            if (mag > Tiny) return value / mag;
+            if (mag > 0f) return value / mag;
             return zero;
         }
         public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
@@ -79,7 +75,7 @@ namespace UnityEngine
         {
             // Interpolates the direction along the great circle and the length linearly.
             float magA = a.magnitude, magB = b.magnitude;
-            if (magA < Tiny || magB < Tiny) return LerpUnclamped(a, b, t);
+            if (magA == 0f || magB == 0f) return LerpUnclamped(a, b, t);
             Vector3 dirA = a / magA, dirB = b / magB;
             float dot = Mathf.Clamp(Dot(dirA, dirB), -1f, 1f);
             float theta = (float)Math.Acos(dot);
@@ -101,13 +97,13 @@ namespace UnityEngine
         public static Vector3 Project(Vector3 vector, Vector3 onNormal)
         {
             float sqr = Dot(onNormal, onNormal);
-            if (sqr < Mathf.Epsilon) return zero;
+            if (sqr == 0f) return zero;
             return onNormal * Dot(vector, onNormal) / sqr;
         }
         public static float Angle(Vector3 from, Vector3 to)
         {
             float denominator = (float)Math.Sqrt(from.sqrMagnitude * to.sqrMagnitude);
-            if (denominator < 1E-15f) return 0f; // a zero vector: no direction to measure from
+            if (denominator == 0f) return 0f; // a zero vector: no direction to measure from
             float dot = Mathf.Clamp(Dot(from, to) / denominator, -1f, 1f);
             return (float)Math.Acos(dot) * Mathf.Rad2Deg;
         }
@@ -123,22 +119,10 @@ namespace UnityEngine
         public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
         public static Vector3 operator *(float d, Vector3 a) { return new Vector3(a.x * d, a.y * d, a.z * d); }
         public static Vector3 operator /(Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
-        public static bool operator ==(Vector3 lhs, Vector3 rhs)
-        {
-            float dx = lhs.x - rhs.x, dy = lhs.y - rhs.y, dz = lhs.z - rhs.z;
-            return dx * dx + dy * dy + dz * dz < Tiny * Tiny;
-        }
-        public static bool operator !=(Vector3 lhs, Vector3 rhs) { return !(lhs == rhs); }
+        public static bool operator ==(Vector3 a, Vector3 b) { return a.x == b.x && a.y == b.y && a.z == b.z; }
+        public static bool operator !=(Vector3 a, Vector3 b) { return !(a == b); }
 
-        public override bool Equals(object other) { return other is Vector3 && Equals((Vector3)other); }
-        public bool Equals(Vector3 other) { return x == other.x && y == other.y && z == other.z; }
-        public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2); }
-
-        public override string ToString() { return ToString("F1"); }
-        public string ToString(string format)
-        {
-            return string.Format(CultureInfo.InvariantCulture, "({0}, {1}, {2})",
-                x.ToString(format, CultureInfo.InvariantCulture), y.ToString(format, CultureInfo.InvariantCulture), z.ToString(format, CultureInfo.InvariantCulture));
-        }
+        public override bool Equals(object other) { return other is Vector3 && this == (Vector3)other; }
+        public override int GetHashCode() { return (x, y, z).GetHashCode(); }
     }
 }
