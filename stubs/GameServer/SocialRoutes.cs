@@ -16,9 +16,6 @@ public static class SocialRoutes
     const string RankType = "Model.Multiplayer.UsrRank";
     const string ScheduleType = "Model.Atlas.UsrSchedule";
 
-    /// <summary>The schedules' cycles are counted from the stand-in's start.</summary>
-    static readonly DateTime s_Started = DateTime.UtcNow;
-
     public static JsonObject Route(State st, Account acc, string path, Dictionary<string, string> p)
     {
         string[] seg = path.Split('/');
@@ -464,7 +461,7 @@ public static class SocialRoutes
         {
             if ((bool?)cfg["enabled"] == false) continue;
             double cycle = (double)cfg["cycle"];
-            var first = s_Started.AddMinutes((double)cfg["initialDelay"]);
+            var first = st.Started.AddMinutes((double)cfg["initialDelay"]);
             double passed = Math.Max(0, (now - first).TotalMinutes);
             var start = first.AddMinutes(Math.Floor(passed / cycle) * cycle);
             double at = (now - start).TotalMinutes;

@@ -157,6 +157,8 @@ public sealed class State
     public string Status { get; set; } = "1";
     /// <summary>When maintenance ends, as the status host answers it ("" not known).</summary>
     public string UpTime { get; set; } = "";
+    /// <summary>When the stand-in started: the events' cycles count from it.</summary>
+    public DateTime Started { get; } = DateTime.UtcNow;
     /// <summary>
     /// Changes to a new account's documents by the account's name, made when it registers: what only the game server
     /// brings about (resources spent elsewhere), set by a test for its own account.
