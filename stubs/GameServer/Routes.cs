@@ -92,6 +92,27 @@ static class Routes
         return new JsonObject { ["action"] = "u", [type] = set };
     }
 
+    /// <summary>
+    /// Removes the entries named null in the fields from the stored document (an entry holding fields, with its id,
+    /// has those removed in turn) and gives them as one "d" instruction, as the client's MFDataContext deletes them.
+    /// </summary>
+    public static JsonObject Delete(string type, JsonObject doc, JsonObject fields)
+    {
+        Remove(doc, fields);
+        var set = (JsonObject)fields.DeepClone();
+        set["id"] = (string)doc["id"];
+        return new JsonObject { ["action"] = "d", [type] = set };
+    }
+
+    static void Remove(JsonObject stored, JsonObject fields)
+    {
+        foreach (var kv in fields)
+        {
+            if (kv.Value == null) stored.Remove(kv.Key);
+            else if (kv.Value is JsonObject entries && stored[kv.Key] is JsonObject entry) Remove(entry, entries);
+        }
+    }
+
     /// <summary>The answer: these instructions in turn (null ones left out).</summary>
     public static JsonObject Answer(params JsonObject[] instructions) =>
         new JsonObject { ["instructions"] = new JsonArray(instructions.Where(i => i != null).ToArray()) };

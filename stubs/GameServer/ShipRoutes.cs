@@ -1,4 +1,4 @@
-// Stand-in for the game server's ship, crew and item requests: ship/produce, destroy, transform, repair, levelup, starup, equip, equip_modifier (and the finish of a production or repair), crew/levelup and starup, item/consume and buy.
+// Stand-in for the game server's ship, crew and item requests: ship/produce, destroy, transform, repair, levelup, starup, equip, equip_modifier, clear_modifier (and the finish or cancel of a production or repair, the deletion of damaged ships), crew/levelup and starup, item/consume, buy, forge_modifier and sell_usr_modifier.
 using System.Text.Json.Nodes;
 using static GameServer.Routes;
 
@@ -15,7 +15,9 @@ namespace GameServer;
 /// </summary>
 public static class ShipRoutes
 {
-    const string CfgShipType = "Model.Item.CfgShip", CrewType = "Model.Item.CfgEquipment", ThingType = "Model.Item.CfgThing";
+    const string CfgShipType = "Model.Item.CfgShip", CrewType = "Model.Item.CfgEquipment", ThingType = "Model.Item.CfgThing", ModifierType = "Model.Item.CfgModifier";
+    static readonly string[] AnyClass = { "BsAtk", "BsAtkMult", "BsDf", "BsDfMult", "BsHp", "BsHpMult" };
+    static int s_Forged;
     static readonly Dictionary<string, string> YardClass = new Dictionary<string, string> { ["CvYard"] = "Tank", ["DsYard"] = "Speeder", ["FgYard"] = "Ranger", ["BsYard"] = "Bs" };
 
     public static JsonObject Route(State st, Account acc, string path, Dictionary<string, string> p)
@@ -28,16 +30,22 @@ public static class ShipRoutes
         {
             case "ship/produce": return Produce(st, acc, p);
             case "ship/finish_production": return FinishProduction(st, acc, p);
+            case "ship/cancel_production": return CancelProduction(st, acc, p.GetValueOrDefault("positionId", ""));
             case "ship/destroy": return Destroy(acc, p.GetValueOrDefault("cfgShipId", ""), (int)Num(p, "count"));
             case "ship/transform": return Transform(st, acc, p.GetValueOrDefault("cfgRecipeId", ""), (int)Num(p, "stack"));
             case "ship/repair": return Repair(st, acc, p);
             case "ship/finish_repair": return FinishRepair(st, acc, p);
+            case "ship/cancel_repair": return CancelRepair(st, acc);
+            case "ship/delete_damaged": return DeleteDamaged(acc, p.GetValueOrDefault("cfgShipId", ""));
             case "ship/levelup": return LevelUp(st, acc, "shipDict", CfgShipType, p.GetValueOrDefault("cfgThingId", ""));
             case "crew/levelup": return LevelUp(st, acc, "equipmentDict", CrewType, p.GetValueOrDefault("cfgThingId", ""));
             case "ship/starup": return StarUp(st, acc, "shipDict", CfgShipType, p.GetValueOrDefault("cfgThingId", ""));
             case "crew/starup": return StarUp(st, acc, "equipmentDict", CrewType, p.GetValueOrDefault("cfgThingId", ""));
             case "ship/equip": return Equip(acc, p.GetValueOrDefault("cfgShipId", ""), p.GetValueOrDefault("cfgCrewId", ""));
             case "ship/equip_modifier": return EquipModifier(acc, p.GetValueOrDefault("cfgShipId", ""), p.GetValueOrDefault("usrModifierId", ""), p.GetValueOrDefault("slot", ""));
+            case "ship/clear_modifier": return ClearModifier(st, acc, p);
+            case "item/forge_modifier": return ForgeModifier(st, acc, p);
+            case "item/sell_usr_modifier": return SellModifier(st, acc, p.GetValueOrDefault("usrModifierId", ""));
             case "item/consume": return Consume(st, acc, p);
             case "item/buy": return Buy(st, acc, p.GetValueOrDefault("cfgThingId", ""), Math.Max(1, (int)Num(p, "stack")));
         }
@@ -223,6 +231,26 @@ public static class ShipRoutes
         return Change(game, fields);
     }
 
+    /// <summary>Stops a yard's production: what it cost comes back (Pay of the cost taken off) and the yard is Idle.</summary>
+    static JsonObject CancelProduction(State st, Account acc, string positionId)
+    {
+        var game = Game(acc);
+        if (game["buildingDict"]?[positionId] is not JsonObject found || (string)found["prodStatus"] != "Upgrading")
+        {
+            return Error("Nothing is being built there.");
+        }
+        var yard = (JsonObject)found.DeepClone();
+        var ship = game["shipDict"][(string)yard["prodCfgId"]];
+        var level = Level(st, Config(st, CfgShipType, (string)yard["prodCfgId"]), 0);
+        var fields = new JsonObject();
+        Pay(game, fields, Resources.Select(r => -ValueForBuildingShip(Num(level?[r]), Long(ship["level"]), Long(ship["star"])) * Long(yard["prodChosen"])).ToArray());
+        // prodCfgId stays: the client names the ship cancelled from it.
+        yard["prodStatus"] = "Idle";
+        fields["buildingDict"] = new JsonObject { [positionId] = yard };
+        fields["prodInProgress"] = new JsonArray(((JsonArray)game["prodInProgress"]).Select(x => (string)x).Where(x => x != positionId).Select(x => (JsonNode)x).ToArray());
+        return Change(game, fields);
+    }
+
     /// <summary>Scraps count of the idle ships of a kind.</summary>
     static JsonObject Destroy(Account acc, string id, int count)
     {
@@ -270,6 +298,13 @@ public static class ShipRoutes
         return Change(game, fields);
     }
 
+    /// <summary>The money/resources repairing n ships of a kind costs: half their build cost.</summary>
+    static long[] RepairCost(State st, JsonObject ship, long n)
+    {
+        var level = Level(st, Config(st, CfgShipType, (string)ship["cfgThingId"]), 0);
+        return Resources.Select(r => (long)(ValueForBuildingShip(Num(level?[r]), Long(ship["level"]), Long(ship["star"])) * 0.5 * n)).ToArray();
+    }
+
     /// <summary>
     /// Repairs damaged ships (cfgShipId{i}, rCount{i}) at half their build cost and time: instant pays the time's gems
     /// and gives them back at once, else they are repaired over the summed time.
@@ -294,12 +329,8 @@ public static class ShipRoutes
                 return Error("No such damaged ships.");
             }
             var ship = (JsonObject)found.DeepClone();
-            var level = Level(st, Config(st, CfgShipType, id), 0);
-            for (int r = 0; r < Resources.Length; r++)
-            {
-                cost[r] += (long)(ValueForBuildingShip(Num(level?[Resources[r]]), Long(ship["level"]), Long(ship["star"])) * 0.5 * n);
-            }
-            minutes += TimeReqForBuilding(Num(level?["time"]), Long(ship["star"])) * n / 60.0 * 0.5;
+            cost = cost.Zip(RepairCost(st, ship, n), (a, b) => a + b).ToArray();
+            minutes += TimeReqForBuilding(Num(Level(st, Config(st, CfgShipType, id), 0)?["time"]), Long(ship["star"])) * n / 60.0 * 0.5;
             if (instant)
             {
                 ship["damaged"] = Long(ship["damaged"]) - n;
@@ -358,6 +389,42 @@ public static class ShipRoutes
         }
         fields["repairList"] = new JsonArray();
         return Change(game, fields);
+    }
+
+    /// <summary>Stops the repair: what it cost comes back (Pay of the cost taken off) and the ships stay damaged.</summary>
+    static JsonObject CancelRepair(State st, Account acc)
+    {
+        var game = Game(acc);
+        var list = (JsonArray)game["repairList"];
+        if (list.Count == 0)
+        {
+            return Error("No ships are being repaired.");
+        }
+        var fields = new JsonObject();
+        var cost = new long[Resources.Length];
+        foreach (string id in list.Select(x => (string)x))
+        {
+            var ship = (JsonObject)game["shipDict"][id].DeepClone();
+            cost = cost.Zip(RepairCost(st, ship, Long(ship["repairing"])), (a, b) => a - b).ToArray();
+            ship["repairing"] = 0;
+            Entries(fields, "shipDict")[id] = ship;
+        }
+        Pay(game, fields, cost);
+        fields["repairList"] = new JsonArray();
+        return Change(game, fields);
+    }
+
+    /// <summary>Scraps the damaged ships of a kind, none of them under repair.</summary>
+    static JsonObject DeleteDamaged(Account acc, string id)
+    {
+        var game = Game(acc);
+        if (game["shipDict"]?[id] is not JsonObject found || Long(found["damaged"]) == 0 || Long(found["repairing"]) > 0)
+        {
+            return Error("No damaged ships to delete.");
+        }
+        var ship = (JsonObject)found.DeepClone();
+        ship["damaged"] = 0;
+        return Change(game, new JsonObject { ["shipDict"] = new JsonObject { [id] = ship } });
     }
 
     /// <summary>
@@ -458,12 +525,117 @@ public static class ShipRoutes
         }
         var ship = (JsonObject)found.DeepClone();
         ship["modifierDict"][slot] = modifier.DeepClone();
-        ((JsonObject)game["modifierDict"]).Remove(modifierId);
-        return Change(game, new JsonObject { ["shipDict"] = new JsonObject { [shipId] = ship } }, new JsonObject
-        {
-            ["action"] = "d", [State.GameAccountType] = new JsonObject { ["id"] = (string)game["id"], ["modifierDict"] = new JsonObject { [modifierId] = null } },
-        });
+        return Change(game, new JsonObject { ["shipDict"] = new JsonObject { [shipId] = ship } },
+            Delete(State.GameAccountType, game, new JsonObject { ["modifierDict"] = new JsonObject { [modifierId] = null } }));
     }
+
+    /// <summary>
+    /// Destroys the extension bound to a ship's slot for an extension remover (cfgConsumableId) held, or bought
+    /// with its gems when byGem.
+    /// </summary>
+    static JsonObject ClearModifier(State st, Account acc, Dictionary<string, string> p)
+    {
+        var game = Game(acc);
+        string shipId = p.GetValueOrDefault("cfgShipId", ""), slot = p.GetValueOrDefault("slot", ""), id = p.GetValueOrDefault("cfgConsumableId", "");
+        var cfg = Config(st, ThingType, id);
+        if (game["shipDict"]?[shipId] is not JsonObject found || found["modifierDict"]?[slot] == null)
+        {
+            return Error("No such ship or extension.");
+        }
+        if ((string)cfg?["thingType"] != "ClearModifier")
+        {
+            return Error("No such item.");
+        }
+        var fields = new JsonObject();
+        string error = p.GetValueOrDefault("byGem", "0") == "1" ? PayGems(game, fields, Long(Level(st, cfg, 0)?["gemCount"])) : AddItem(game, fields, id, -1);
+        if (error != null)
+        {
+            return Error(error);
+        }
+        // The client keeps a ship under its dataId.
+        var slots = new JsonObject { ["id"] = (string)found["id"], ["dataId"] = shipId, ["modifierDict"] = new JsonObject { [slot] = null } };
+        return Change(game, fields, Delete(State.GameAccountType, game, new JsonObject { ["shipDict"] = new JsonObject { [shipId] = slots } }));
+    }
+
+    /// <summary>
+    /// Forges an extension from three parts held (cfgModiferId1..3: a main part, then two supporting ones) for their
+    /// money/resources summed: the main part's kind, their weights summed, each value rolled within the parts' summed
+    /// range (a battleship value of any class counted for the class the main part names). Refused over the room of
+    /// the extension store (ModifierCount) or the weight the account forges (ModifierWeight).
+    /// </summary>
+    static JsonObject ForgeModifier(State st, Account acc, Dictionary<string, string> p)
+    {
+        var game = Game(acc);
+        var parts = Enumerable.Range(1, 3).Select(i => Config(st, ModifierType, p.GetValueOrDefault("cfgModiferId" + i, ""))).ToList();
+        if (parts.Contains(null) || parts.Select((m, i) => (string)m["modifierType"] == "Support" != (i > 0)).Any(wrong => wrong))
+        {
+            return Error("You need three parts forge a battleship equipment.");
+        }
+        if (((JsonObject)game["modifierDict"]).Count >= Long(game["vals"]["ModifierCount"]))
+        {
+            return Error("Your Battleship Equipment Store is full.");
+        }
+        long weight = parts.Sum(m => Long(m["weight"]));
+        if (weight > Long(game["vals"]["ModifierWeight"]))
+        {
+            return Error(string.Format("You can forge equipment of weight {0} or below only.", Long(game["vals"]["ModifierWeight"])));
+        }
+        var fields = new JsonObject();
+        string error = Pay(game, fields, Resources.Select(r => parts.Sum(m => Long(m[r]))).ToArray());
+        foreach (var m in parts)
+        {
+            error ??= AddItem(game, fields, (string)m["dataId"], -1);
+        }
+        if (error != null)
+        {
+            return Error(error);
+        }
+        string cls = ((JsonObject)parts[0]["valsFrom"]).Select(v => v.Key).FirstOrDefault(k => k.StartsWith("BsCv") || k.StartsWith("BsDs") || k.StartsWith("BsFg"))?.Substring(2, 2);
+        var vals = new JsonObject();
+        foreach (var m in parts)
+        {
+            foreach (var v in (JsonObject)m["valsFrom"])
+            {
+                string key = cls != null && AnyClass.Contains(v.Key) ? "Bs" + cls + v.Key.Substring(2) : v.Key;
+                vals[key] = Math.Round(Num(vals[key]) + Num(v.Value) + Random.Shared.NextDouble() * (Num(m["valsTo"]?[v.Key]) - Num(v.Value)), 4);
+            }
+        }
+        string id = acc.GameAccountId + "_forged" + Interlocked.Increment(ref s_Forged);
+        fields["modifierDict"] = new JsonObject
+        {
+            [id] = new JsonObject { ["id"] = id, ["cfgModifierId"] = (string)parts[0]["dataId"], ["modifierType"] = (string)parts[0]["modifierType"], ["vals"] = vals, ["weight"] = weight },
+        };
+        return Change(game, fields, Bundle(acc, (string)parts[0]["name"], new string[0], id));
+    }
+
+    /// <summary>Salvages an extension the account holds: it leaves the account's list for its salvage items, shown as a reward bundle.</summary>
+    static JsonObject SellModifier(State st, Account acc, string modifierId)
+    {
+        var game = Game(acc);
+        var cfg = Config(st, ModifierType, (string)game["modifierDict"]?[modifierId]?["cfgModifierId"]);
+        if (cfg == null)
+        {
+            return Error("No such extension.");
+        }
+        var fields = new JsonObject();
+        AddItem(game, fields, (string)cfg["salvageThingId"], Long(cfg["salvageAmount"]));
+        return Change(game, fields, Delete(State.GameAccountType, game, new JsonObject { ["modifierDict"] = new JsonObject { [modifierId] = null } }),
+            Bundle(acc, "Salvage", Enumerable.Repeat((string)cfg["salvageThingId"], (int)Long(cfg["salvageAmount"])).ToArray()));
+    }
+
+    /// <summary>
+    /// The reward bundle of a forge or salvage the client shows (one an account, renewed each time, as the forge's
+    /// result panel leaves it in place): consumableList one id a thing, modifierList the extensions' ids.
+    /// </summary>
+    static JsonObject Bundle(Account acc, string name, string[] consumables, params string[] modifiers) => new JsonObject
+    {
+        ["action"] = "u", [RewardType] = new JsonObject
+        {
+            ["id"] = acc.GameAccountId + "_forge", ["usrGameAccountId"] = acc.GameAccountId, ["cfgStageId"] = "", ["usrStageId"] = "", ["name"] = name,
+            ["consumableList"] = new JsonArray(consumables.Select(c => (JsonNode)c).ToArray()), ["itemList"] = new JsonArray(),
+            ["equipmentList"] = new JsonArray(), ["modifierList"] = new JsonArray(modifiers.Select(m => (JsonNode)m).ToArray()),
+        },
+    };
 
     /// <summary>
     /// Uses stack of an item held (or bought with its gems when byGem): its first level's values add money,

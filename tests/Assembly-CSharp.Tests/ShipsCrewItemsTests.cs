@@ -27,7 +27,7 @@ public class ShipsCrewItemsTests
     // Job 12: the destroyer yard's Build menu lists the ships of its class (Warden Destroyer to build, Sentinel
     // Destroyer made only by transforming); 7 Wardens cost ValueForBuildingShip(100 money, 50 energy)·7 and
     // TimeReqForBuilding(60 s)·7 = 7 min, and Build starts them: the money is paid and the yard shows the production,
-    // which refuses a second batch. Destroy scraps 2 of the 5 idle ships; Transform turns a Warden and 2 pages into a
+    // which refuses a second batch; Cancel stops it and gives the money back. Destroy scraps 2 of the 5 idle ships; Transform turns a Warden and 2 pages into a
     // Sentinel: the 5 the pages would pay for are more than the 3 Wardens left, which the server refuses, and 2 are made.
     [Fact]
     public void ShipyardBuildsShips()
@@ -36,7 +36,7 @@ public class ShipsCrewItemsTests
         var r = PlayerSession.Play("Mizar", "click btnZoom", "click btnOpen#4", "click \"icon button(Clone)#2\"", "screen",
             "click createTroopButton", "type slider/input 7", "screen", "click btnBuild", "screen",
             "click btnOpen#4", "click \"icon button(Clone)#2\"", "click createTroopButton", "click btnBuild", "screen", "click \"buttonParent/Button(Clone)\"",
-            "click btnDestroy", "type \"panel select stack(Clone)/slider/input\" 2", "click btnChoose", "screen", "click \"panel create troop(Clone)/btnClose\"",
+            "click btnCancelBuild", "click \"buttonParent/Button(Clone)\"", "click btnOpen#4", "click \"icon button(Clone)#2\"", "click createTroopButton", "click btnDestroy", "type \"panel select stack(Clone)/slider/input\" 2", "click btnChoose", "screen", "click \"panel create troop(Clone)/btnClose\"",
             "click btnOpen#4", "click \"icon button(Clone)#3\"", "click createTroopButtonViewList0/createTroopButton", "screen", "click btnBuild", "screen",
             "click \"buttonParent/Button(Clone)\"", "type \"panel transform troop(Clone)/slider/input\" 2", "click btnBuild", "screen");
         Assert.Contains("troopBtnViewList0/lblTitle: label \"Warden Destroyer\"", r.Output);
@@ -49,6 +49,7 @@ public class ShipsCrewItemsTests
         Assert.Contains("panel main top(Clone)/anResource1: label \"1650\"", r.Output);
         Assert.Contains("panel create troop(Clone)/lblProgressDesc: label \"ConstructingWarden Destroyer x 7\"", r.Output);
         Assert.Contains("panel message(Clone)/lblMessage: label \"You have ship building in progress.\"", r.Output);
+        Assert.Contains(r.Requests, q => q.StartsWith("POST /ship/cancel_production positionId=p5&"));
         Assert.Contains(r.Requests, q => q.StartsWith("POST /ship/destroy positionId=p5&cfgShipId=11001&count=2"));
         Assert.Contains("panel create troop(Clone)/lblTotalTroops: label \"3/20\"", r.Output);
         Assert.Contains("panel transform troop(Clone)/lblThingAmount: label \"10/10\"", r.Output);
@@ -56,18 +57,22 @@ public class ShipsCrewItemsTests
         Assert.Contains(r.Requests, q => q.StartsWith("POST /ship/transform cfgRecipeId=recipe_11002&stack=2"));
         Assert.Contains("createTroopButtonViewList0/lblCount: label \"2\"", r.LastScreen);
         Assert.Contains("panel transform troop(Clone)/lblThingAmount: label \"6/6\"", r.LastScreen);
-        Assert.Contains("panel main top(Clone)/anMoney: label \"4200\"", r.LastScreen);
+        Assert.Contains("panel main top(Clone)/anMoney: label \"4900\"", r.LastScreen);
     }
 
     // Job 13: the repair dock's Repair opens the garage on the damaged ships (3 carriers, 2 destroyers); Select All takes
     // all 5 and the panel prices them at half the build: 0.5·100·5 money, 0.5·50·5 energy, 0.5·60 s·5 = 2.5 min; Repair
-    // pays it and the garage then shows them repairing with the time left, and no other repair meanwhile.
+    // pays it and the garage then shows them repairing with the time left, and no other repair meanwhile. Cancel gives
+    // the price back and lists them to repair again; Delete scraps the damaged carriers, and a second Cancel, with
+    // nothing repairing, is refused.
     [Fact]
     public void GarageRepairsDamagedShips()
     {
         Building("Alcor", "p6", "garage", "Garage");
         var r = PlayerSession.Play("Alcor", "click btnZoom", "click btnOpen#4", "click \"icon button(Clone)#3\"",
-            "click btnSelectAll", "screen", "click btnBuild", "click btnOpen#4", "click \"icon button(Clone)#3\"", "screen");
+            "click btnSelectAll", "screen", "click btnBuild", "click btnOpen#4", "click \"icon button(Clone)#3\"", "screen",
+            "click btnCancel", "click \"buttonParent/Button(Clone)\"", "click btnOpen#4", "click \"icon button(Clone)#3\"",
+            "click btnViewList0/btnDelete", "click btnCancel", "click \"buttonParent/Button(Clone)\"", "screen");
         Assert.Contains("btnViewList0/lblName: label \"Hornet Carrier\"", r.Output);
         Assert.Contains("btnViewList0/slider/input: input \"3\"", r.Output);
         Assert.Contains("btnViewList1/lblName: label \"Warden Destroyer\"", r.Output);
@@ -79,7 +84,13 @@ public class ShipsCrewItemsTests
         Assert.Contains("panel main top(Clone)/anMoney: label \"4750\"", r.Output);
         Assert.Contains("panel garage(Clone)/lblMinorTitle: label \"Repairing\"", r.Output);
         Assert.Contains("panel garage(Clone)/lblProgressTime: label \"00:02:2", r.Output);
-        Assert.Contains("panel garage(Clone)/btnBuild: button (disabled)", r.LastScreen);
+        Assert.Matches(@"lblMinorTitle: label ""Repairing""(\n.*){3}\n.*/btnBuild: button \(disabled\)", r.Output);
+        Assert.Contains(r.Requests, q => q.StartsWith("POST /ship/cancel_repair "));
+        Assert.Contains("panel main top(Clone)/anMoney: label \"5000\"", r.LastScreen);
+        Assert.Contains(r.Requests, q => q.StartsWith("POST /ship/delete_damaged cfgShipId=10001&"));
+        Assert.Contains("btnViewList0/lblName: label \"Warden Destroyer\"", r.LastScreen);
+        Assert.DoesNotContain("Hornet Carrier", r.LastScreen);
+        Assert.Contains("panel message(Clone)/lblMessage: label \"No ships are being repaired.\"", r.LastScreen);
     }
 
     // Job 14: Fleet lists the battleships; a battleship's detail shows its level, and Level Up pays the next level
@@ -112,18 +123,23 @@ public class ShipsCrewItemsTests
 
     // Job 15: a battleship's attack slot lists the attack extensions the player owns (the defense one goes to its own
     // slot); the tank-class one does not fit this battleship, the other is bound after a confirmation and fills the slot.
+    // The filled slot offers the extension remover held, which destroys the extension and empties the slot.
     [Fact]
     public void ModifierIsEquippedToABattleship()
     {
         var r = PlayerSession.Play("Alioth", "click btnFleet", "click btnDetail", "click btnModifierTab", "click modifierEntrys0/btnChangeCrew", "screen",
-            "click btnUse#2", "screen", "click \"buttonParent/Button(Clone)\"", "click btnUse", "screen", "click \"Button(Clone)#1\"", "screen");
+            "click btnUse#2", "screen", "click \"buttonParent/Button(Clone)\"", "click btnUse", "screen", "click \"Button(Clone)#1\"", "screen",
+            "click modifierEntrys0/btnChangeCrew", "screen", "click btnUse", "click \"Button(Clone)#1\"", "screen");
         Assert.Contains("modifierEntrys0/lblName: label \"Attack Extension Slot\"", r.Output);
         Assert.Contains("panel modifiers(Clone)/Scroll View/grid/accelerateRowViewList0/lblTitle: label \"Raises a battleship's attack.\"", r.Output);
         Assert.Contains("panel modifiers(Clone)/Scroll View/grid/accelerateRowViewList1/lblTitle: label \"Raises a tank battleship's attack.\"", r.Output);
         Assert.Contains("panel message(Clone)/lblMessage: label \"The chosen equipment must matche the ship type of your battleship.\"", r.Output);
         Assert.Contains("panel message(Clone)/lblMessage: label \"Are you sure to bind this extension to the ship?\"", r.Output);
         Assert.Contains(r.Requests, q => q.StartsWith("POST /ship/equip_modifier cfgShipId=bs1&usrModifierId="));
-        Assert.Contains("modifierEntrys0/lblName: label \"Raises a battleship's attack.\"", r.LastScreen);
+        Assert.Contains("modifierEntrys0/lblName: label \"Raises a battleship's attack.\"", r.Output);
+        Assert.Contains("accelerateRowViewList0/lblTitle: label \"Extension Remover\"", r.Output);
+        Assert.Contains(r.Requests, q => q.StartsWith("POST /ship/clear_modifier cfgShipId=bs1&slot=Atk&cfgConsumableId=36001&byGem=0"));
+        Assert.Contains("modifierEntrys0/lblName: label \"Attack Extension Slot\"", r.LastScreen);
     }
 
     // Job 16: Crew, then All, lists the crews; a crew's detail shows the level and the items the next level takes
@@ -152,12 +168,16 @@ public class ShipsCrewItemsTests
     // Job 17: the item a level takes opens the forge: its recipe (2 pages each), the fleets that drop it (stage s1 on
     // Terra Nova, whose reward bundle holds it); Forge offers at most 10/2 = 5 and makes the chosen one, after which the
     // parts held are 8 and the limit 4. Forging the 4 leaves no parts: Forge then offers 0, and the one it still sends
-    // is refused by the server.
+    // is refused by the server. The extension factory's Create takes the attack part held as its main part.
     [Fact]
     public void ForgeMakesTheItemALevelTakes()
     {
-        var r = PlayerSession.Play("Megrez", "click btnCrew", "click btn0All", "click btnDetail", "click thingIcon", "click btnForge", "screen", "click btnChoose", "screen",
+        Building("Megrez", "p6", "bs_eq_factory", "BsEqFactory");
+        var r = PlayerSession.Play("Megrez", "click btnZoom", "click btnOpen#4", "click \"icon button(Clone)#2\"", "click btnCfgModifierList0/btnCfgModifier",
+            "click btnChoose", "screen", "click \"forge equipmnet(Clone)/btnClose\"", "click btnCrew", "click btn0All", "click btnDetail", "click thingIcon", "click btnForge", "screen", "click btnChoose", "screen",
             "click btnForge", "screen", "type \"panel select stack(Clone)/slider/input\" 4", "click btnChoose", "click btnForge", "click btnChoose", "screen");
+        Assert.Contains("panel forge equipmnet(Clone)/btnCfgModifierList0/lblName: label \"Attack Extension I\"", r.Output);
+        Assert.Contains("panel forge equipmnet(Clone)/lblName: label \"Raises a battleship's attack.\"", r.Output);
         Assert.Contains("panel forge(Clone)/lblItemName: label \"Tactics Manual\"", r.Output);
         Assert.Contains("panel forge(Clone)/reqViews0/lblStack: label \"10/2\"", r.Output);
         Assert.Contains("panel forge(Clone)/lblRobMessage: label \"You may find Tactics Manual in the following fleet(s).\"", r.Output);
@@ -204,14 +224,15 @@ public class ShipsCrewItemsTests
     }
 
     // Job 19: Inventory opens on the speed-ups the player holds (5 speed-ups, 2 research boosts); its Buy tab buys one
-    // more for its 5 of the 7 gems, and not a second. Shield, with no shield on, lists the shields and Use puts one on
-    // for 24 h.
+    // more for its 5 of the 7 gems, and not a second. Its Modifier tab lists the extensions held, and Salvage gives one
+    // up for its manual page. Shield, with no shield on, lists the shields and Use puts one on for 24 h.
     [Fact]
     public void InventoryAndShieldConsumables()
     {
         PlayerSession.Server.OnRegister["Dubhe"] = a => a.Docs[GameServer.State.GameAccountType][0]["gemCount"] = 7;
         var r = PlayerSession.Play("Dubhe", "click btnInventory", "screen", "click btnTab2Buy", "click btnBuyNUse", "click btnBuyNUse", "screen",
-            "click \"buttonParent/Button(Clone)\"", "click btnTab1Inventory", "screen", "click \"inventory(Clone)/btnClose\"",
+            "click \"buttonParent/Button(Clone)\"", "click btnTab1Inventory", "screen", "click btnTab7Modifier", "click btnBuyNUse", "screen",
+            "click \"rewards(Clone)/btnClose\"", "click \"inventory(Clone)/btnClose\"",
             "click btnShield", "screen", "click btnUse", "screen");
         Assert.Contains("panel inventory(Clone)/Scroll View/grid/accelerateRowViewList0/lblTitle: label \"Speed Up 5 min\"", r.Output);
         Assert.Contains("panel inventory(Clone)/Scroll View/grid/accelerateRowViewList0/lblYouHave: label \"you have: 5\"", r.Output);
@@ -219,6 +240,9 @@ public class ShipsCrewItemsTests
         Assert.Contains(r.Requests, q => q.StartsWith("POST /item/buy cfgThingId=speedup_5m&stack=1"));
         Assert.Contains("panel inventory(Clone)/Scroll View/grid/accelerateRowViewList0/lblYouHave: label \"you have: 6\"", r.Output);
         Assert.Contains("panel main top(Clone)/lblGemAmount: label \"2\"", r.Output);
+        Assert.Contains(r.Requests, q => q.StartsWith("POST /item/sell_usr_modifier usrModifierId="));
+        Assert.Contains("panel rewards(Clone)/Scroll View/gridDetail/iapItemEntryViewList0/lblName: label \"Manual Page\"", r.Output);
+        Assert.Contains("panel inventory(Clone)/Scroll View/grid/accelerateRowViewList0/lblTitle: label \"Raises a battleship's defense.\"", r.Output);
         Assert.Contains("panel message(Clone)/lblMessage: label \"not enough gem\"", r.Output);
         Assert.Contains("panel use consumable(Clone)/lblAmount: label \"Shield ends at:Off\"", r.Output);
         Assert.Contains("panel use consumable(Clone)/grid/0000000/lblTitle: label \"Shield 24 h\"", r.Output);
