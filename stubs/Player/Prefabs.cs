@@ -22,6 +22,7 @@ namespace PlayerHost
     ///   its parents), and the list its onInitializeItem handler indexes by wrapIndex are its children, its rows, which
     ///   stay there when they start;
     /// - a label lblX sits inside the object objX of the same script, the group the code shows and hides.
+    /// - a row the code taps (rows[0].SendMessage("OnClick")) holds its button on its own object, as the tap reaches it.
     /// A prefab named after a script (05_Prefabs/Global/NameGenerator) holds that script, its text asset fields read from
     /// the files beside it; any other prefab under 05_Prefabs is a blank object, and another missing asset is null.
     /// </summary>
@@ -503,6 +504,8 @@ namespace PlayerHost
             public readonly Dictionary<string, string> GridRows = new Dictionary<string, string>();
             // lists the code clears and fills itself (BattleCharView.charViews): its own, the prefab holds none
             public readonly HashSet<string> Filled = new HashSet<string>();
+            // lists whose rows the code taps (PanelHintView: questionRowViewList[0].SendMessage("OnClick")): each row's button is its own object
+            public readonly HashSet<string> Tapped = new HashSet<string>();
         }
 
         static readonly Dictionary<Type, CodeFacts> s_Facts = new Dictionary<Type, CodeFacts>();
@@ -564,7 +567,11 @@ namespace PlayerHost
                     if (f.DeclaringType.IsAssignableFrom(script) && ElementType(f.FieldType) != null && i + 2 < code.Count)
                     {
                         int? k = Const(code[i + 1]);
-                        if (k != null && IsElementRead(code[i + 2])) Need(facts, f.Name, k.Value + 1);
+                        if (k != null && IsElementRead(code[i + 2]))
+                        {
+                            Need(facts, f.Name, k.Value + 1);
+                            if (i + 4 < code.Count && code[i + 3].Op == OpCodes.Ldstr && code[i + 3].String() == "OnClick" && code[i + 4].Method()?.Name == "SendMessage") facts.Tapped.Add(f.Name);
+                        }
                         else if ((code[i + 1].Op == OpCodes.Callvirt || code[i + 1].Op == OpCodes.Call) && code[i + 1].Method()?.Name == "Clear") facts.Filled.Add(f.Name);
                         else if ((counter = Counter(code, i + 1, out next)) != null && next < code.Count && IsElementRead(code[next])) indexed.Add((f.Name, counter));
                     }
@@ -629,6 +636,7 @@ namespace PlayerHost
                 int token = Token;
                 return Resolve(() => t.Module.ResolveField(token, Args(t), Args(m)));
             }
+            public string String() { return In.Module.ResolveString(Token); }
             public MethodBase Method()
             {
                 var t = In.DeclaringType;
@@ -768,8 +776,21 @@ namespace PlayerHost
             for (int i = 0; i < count; i++) rows.SetValue(script ? AddScript(Child(owner, f.Name + i), et, depth + 1) : Blank(owner, f.Name + i, et), i);
             if (script && owner.GetComponents<Component>().Any(w => IsWrap(w.GetType())))
                 foreach (Component r in rows) KeepInGrid(r, owner.transform);
+            if (script && Facts(c.GetType()).Tapped.Contains(f.Name))
+                foreach (Component r in rows) ButtonOnRow(r);
             if (ft.IsArray) f.SetValue(c, rows);
             else foreach (var r in rows) list.Add(r);
+        }
+
+        // A row the code taps holds the button it binds on its own object, where the tap (SendMessage("OnClick")) reaches it.
+        static void ButtonOnRow(Component row)
+        {
+            foreach (var f in row.GetType().GetFields(Declared))
+                if (f.GetValue(row) is UIButton b && b.transform.parent == row.transform)
+                {
+                    Object.DestroyImmediate(b.gameObject);
+                    f.SetValue(row, Add(row.gameObject, typeof(UIButton)));
+                }
         }
 
         // A blank element of an array of widgets: a child holding that component (a sprite with the blank atlas).
