@@ -28,6 +28,8 @@ namespace View
 
         protected override void Start()
         {
+            // The chat's panel, kept across scene loads as the chat keeps itself (ChatView).
+            uiDontDestroyOnLoad = true;
             base.Start();
 
             // Toggle is not called at start, so the panel stays hidden until isEnable changes.

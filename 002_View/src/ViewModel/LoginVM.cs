@@ -286,6 +286,9 @@ namespace ViewModel
             PanelGameStartVM startVm = Instance<PanelGameStartVM>();
             if (GameAccountService.loginDone)
             {
+                // Logged in, the socket brings chat lines: the chat starts here (as PopLoginVM's login did) and its
+                // panel is carried into the next scene (ChatView keeps itself across scene loads).
+                ChatVM.CreateInstance();
                 startVm.ShowPage2();
             }
             else
