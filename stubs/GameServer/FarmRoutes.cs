@@ -91,10 +91,14 @@ public static class FarmRoutes
     static JsonArray WithoutId(JsonObject game, string list, string id) =>
         new JsonArray(((game[list] as JsonArray) ?? new JsonArray()).Select(x => (string)x).Where(x => x != id).Select(x => (JsonNode)JsonValue.Create(x)).ToArray());
 
-    /// <summary>The level's values added to the account's (less the level before's), but those read from the level.</summary>
+    /// <summary>
+    /// The level's values added to the account's (less the level before's), but those read from the level; its might
+    /// goes to the account's Might the same way.
+    /// </summary>
     static JsonObject AddLevelVals(JsonObject game, JsonObject from, JsonObject to)
     {
         var vals = (JsonObject)(game["vals"]?.DeepClone() ?? new JsonObject());
+        vals["Might"] = N(Num(vals["Might"]) + Num(to?["might"]) - Num(from?["might"]));
         foreach (var kv in (to?["vals"] as JsonObject) ?? new JsonObject())
         {
             if (LevelOnly.Contains(kv.Key)) continue;
@@ -128,12 +132,13 @@ public static class FarmRoutes
     }
 
     /// <summary>
-    /// An upgrade that ends (finished or cancelled) takes its help request, keyed "account.position.thing.level", off
-    /// its alliance's list (kept with the leader's documents); the instruction that deletes it on the client, or null.
+    /// An upgrade or demolition that ends (finished or cancelled) takes its help request, keyed
+    /// "account.position.thing.level", off its alliance's list (kept with the leader's documents); the instruction that
+    /// deletes it on the client, or null.
     /// </summary>
     static JsonObject EndHelpRequest(State st, Account acc, JsonObject thing)
     {
-        if ((string)thing["status"] != "Upgrading") return null;
+        if ((string)thing["status"] != "Upgrading" && (string)thing["status"] != "Demolishing") return null;
         string field = thing["positionId"] != null ? "buildingHelps" : "researchHelps";
         string hash = $"{acc.GameAccountId}.{(string)thing["positionId"]}.{(string)thing["cfgThingId"]}.{Long(thing["level"]) + 1}";
         var alliance = st.Accounts.Values.SelectMany(a => a.Docs.GetValueOrDefault(AllianceType) ?? new List<JsonObject>())
@@ -262,7 +267,8 @@ public static class FarmRoutes
     /// <summary>
     /// Spends a speed-up on a running job: an item (cfgConsumableId, stack of them, bought with gems when byGem) takes
     /// its seconds off; gems alone pay the time left after the free acceleration; neither is the free acceleration
-    /// (the VIP tier's seconds) or the end of the time. A job with no time left is done.
+    /// (the VIP tier's seconds) or the end of the time. A building that a mandatory adventure quest still asks for (the
+    /// tutorial's) is finished free, as the client offers it. A job with no time left is done.
     /// </summary>
     static JsonObject Finish(State st, Account acc, Dictionary<string, string> p)
     {
@@ -274,7 +280,9 @@ public static class FarmRoutes
         }
         var fields = new JsonObject();
         double left = SecondsLeft(st, game, thing, dict);
-        var spent = SpendSpeedUp(st, game, p, left, fields, true);
+        bool quest = dict == "buildingDict" && p.GetValueOrDefault("cfgConsumableId", "") == "" && p.GetValueOrDefault("byGem", "0") != "1"
+            && ProgressRoutes.AsksFor(game, thing);
+        var spent = quest ? (Math.Max(0, left), null) : SpendSpeedUp(st, game, p, left, fields, true);
         if (spent.error != null)
         {
             return Error(spent.error);
@@ -285,14 +293,11 @@ public static class FarmRoutes
         {
             thing["statusStartAt"] = Format(Time(thing["statusStartAt"]).AddSeconds(-spent.seconds));
         }
-        else if ((string)thing["status"] == "Demolishing")
-        {
-            thing["status"] = "Demolished";
-        }
         else
         {
             help = EndHelpRequest(st, acc, found);
-            Complete(st, game, thing, fields);
+            if ((string)thing["status"] == "Demolishing") thing["status"] = "Demolished";
+            else Complete(st, game, thing, fields);
         }
         fields[dict] = new JsonObject { [key] = thing };
         fields[ProgressList(dict)] = WithoutId(game, ProgressList(dict), left > 0 ? "" : key);
@@ -414,7 +419,8 @@ public static class FarmRoutes
 
     /// <summary>
     /// Collects what each resource building made since prodStartAt: prod·(1+mult)·seconds/cdr, at most its ProdCap,
-    /// added to the account up to its cap (Cap·(1+CapMult)); prodStartAt starts again.
+    /// added to the account up to its cap (Cap·(1+CapMult)); prodStartAt starts again. While the base burns (OnFire or
+    /// FightingFire) nothing is made.
     /// </summary>
     static JsonObject Collect(State st, Account acc, string positionIds)
     {
@@ -425,18 +431,11 @@ public static class FarmRoutes
         foreach (string positionId in positionIds.Split(',', StringSplitOptions.RemoveEmptyEntries))
         {
             if (game["buildingDict"]?[positionId] is not JsonObject b) continue;
-            var (field, prefix) = (string)b["thingType"] switch
-            {
-                "TradingFloor" => ("money", "Money"),
-                "PowerMultiplier" => ("resource1", "Res1"),
-                "OreMultiplier" => ("resource2", "Res2"),
-                "DarkMatterMultiplier" => ("resource3", "Res3"),
-                _ => (null, null),
-            };
+            var (field, prefix) = Produces(b);
             if (field == null) continue;
             var level = CurrentLevel(st, b);
             var lv = level?["vals"] as JsonObject ?? new JsonObject();
-            double seconds = (DateTime.UtcNow - Time(b["prodStartAt"])).TotalSeconds;
+            double seconds = (string)game["status"] is "OnFire" or "FightingFire" ? 0 : (DateTime.UtcNow - Time(b["prodStartAt"])).TotalSeconds;
             double made = Num(lv[prefix + "Prod"]) * (1 + Num(vals[prefix + "ProdMult"])) * seconds / Math.Max(1, Num(lv["ProductionCdr"]));
             long amount = (long)Math.Clamp(made, 0, Num(lv[prefix + "ProdCap"]));
             long cap = (long)(Num(vals[prefix + "Cap"]) * (1 + Num(vals[prefix + "CapMult"])));
@@ -447,6 +446,16 @@ public static class FarmRoutes
         if (buildings.Count > 0) fields["buildingDict"] = buildings;
         return Change(game, fields);
     }
+
+    /// <summary>The account's field a resource building makes and its values' prefix; none for another building.</summary>
+    static (string field, string prefix) Produces(JsonObject building) => (string)building["thingType"] switch
+    {
+        "TradingFloor" => ("money", "Money"),
+        "PowerMultiplier" => ("resource1", "Res1"),
+        "OreMultiplier" => ("resource2", "Res2"),
+        "DarkMatterMultiplier" => ("resource3", "Res3"),
+        _ => (null, null),
+    };
 
     static JsonObject CurrentLevel(State st, JsonObject building)
     {
@@ -488,7 +497,7 @@ public static class FarmRoutes
         return Change(game, fields);
     }
 
-    /// <summary>Once the fight's time is over the fire is out: no status.</summary>
+    /// <summary>Once the fight's time is over the fire is out: no status, and the resource buildings make again from now.</summary>
     static JsonObject StopFire(Account acc)
     {
         var game = Game(acc);
@@ -496,7 +505,12 @@ public static class FarmRoutes
         {
             return Error("The fire is still burning.");
         }
-        return Change(game, new JsonObject { ["status"] = "" });
+        var buildings = new JsonObject();
+        foreach (var (positionId, b) in (game["buildingDict"] as JsonObject) ?? new JsonObject())
+        {
+            if (Produces((JsonObject)b).field != null) buildings[positionId] = new JsonObject { ["id"] = (string)b["id"], ["prodStartAt"] = Format(DateTime.UtcNow) };
+        }
+        return Change(game, new JsonObject { ["status"] = "", ["buildingDict"] = buildings });
     }
 
     /// <summary>

@@ -7,8 +7,9 @@ namespace GameServer;
 /// <summary>
 /// Quests: the next quest of each sequential set (CfgQuestSet) for the adventure list, a set's quests (CfgRegularQuestSet)
 /// for the daily and timed lists, and claims (the quest leaves its list, its CfgRewardBundle is added to the account and
-/// given as a UsrRewardBundle). A quest's achieved count is the server's, counted again from the account when it is read
-/// or claimed (Achieved); a timed quest is started and finished. A story played is finished on the account, a hint
+/// given as a UsrRewardBundle, its features are unlocked). A quest's achieved count is the server's, counted again from
+/// the account when it is read or claimed (Achieved), a won battle counted for a Battle quest (Won); a timed quest is
+/// started and finished. A story played is finished on the account, a hint
 /// ended is kept in its hintDict. Skipping the tutorial, and mail between players (write, list unread and saved,
 /// read, save, delete). Each answer is "u" instructions (an "error" when refused); null for a path it does not serve.
 /// </summary>
@@ -108,6 +109,14 @@ public static class ProgressRoutes
         }
     }
 
+    /// <summary>
+    /// Whether a mandatory adventure quest not yet achieved asks for this building above its level: the client offers its
+    /// speed-up free then.
+    /// </summary>
+    public static bool AsksFor(JsonObject game, JsonObject building) => Dict(game, "adventureQuests").Select(kv => (JsonObject)kv.Value)
+        .Any(q => (bool?)q["mandatory"] == true && (string)q["cfgThingId"] == (string)building["cfgThingId"]
+            && ((int?)q["level"] ?? 1) > (int)Num(building["level"]) && Achieved(game, q) < ((int?)q["req"] ?? 1));
+
     static readonly string[] s_Lists = { "adventureQuests", "dailyQuests", "regularQuests" };
 
     /// <summary>Recounts each held quest's achieved count (the login's documents and the quest requests read them so); the changed ones by list.</summary>
@@ -125,6 +134,20 @@ public static class ProgressRoutes
                 c[id] = new JsonObject { ["id"] = id, ["achieved"] = achieved };
             }
         return changed;
+    }
+
+    /// <summary>A won battle counts for each held Battle quest, up to its requirement: the answer, with those quests first.</summary>
+    public static JsonObject Won(Account acc, bool win, JsonObject answer)
+    {
+        var changed = new JsonObject();
+        foreach (string list in s_Lists)
+            foreach (var (id, quest) in Dict(Game(acc), list).Where(q => win && (string)q.Value["questType"] == "Battle"))
+            {
+                quest["achieved"] = Math.Min((int?)quest["req"] ?? 1, ((int?)quest["achieved"] ?? 0) + 1);
+                if (changed[list] is not JsonObject c) changed[list] = c = new JsonObject();
+                c[id] = new JsonObject { ["id"] = id, ["achieved"] = (int)quest["achieved"] };
+            }
+        return Recounted(acc, changed, answer);
     }
 
     /// <summary>The answer, with the recounted quests first.</summary>
@@ -274,7 +297,10 @@ public static class ProgressRoutes
         return Change(game, new JsonObject { ["storyFinished"] = finished });
     }
 
-    /// <summary>A finished quest leaves its list; its reward bundle goes to the account and is given as a UsrRewardBundle.</summary>
+    /// <summary>
+    /// A finished quest leaves its list; its reward bundle goes to the account and is given as a UsrRewardBundle, and the
+    /// features it unlocks join the account's featureUnlocked.
+    /// </summary>
     static JsonObject Claim(State st, Account acc, string listName, string usrQuestId)
     {
         var game = Game(acc);
@@ -290,8 +316,13 @@ public static class ProgressRoutes
         {
             long add = (long?)bundle[from] ?? 0;
             if (add != 0)
-                fields[field] = ((long?)game[field] ?? 0) + add;
+                fields[field] = Long(game[field]) + add;
         }
+        var unlocked = new JsonObject();
+        foreach (var feature in quest["featuresToUnlock"] as JsonArray ?? new JsonArray())
+            unlocked[(string)feature] = 1;
+        if (unlocked.Count > 0)
+            fields["featureUnlocked"] = unlocked;
         var reward = new JsonObject
         {
             ["id"] = acc.GameAccountId + "_r" + Interlocked.Increment(ref s_Next),

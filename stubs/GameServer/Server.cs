@@ -139,6 +139,8 @@ public static class Server
         if (seg[0] == "usrdoc" && seg.Length == 3)
         {
             var acc = st.BySession(ctx.Request.Cookies["session"]);
+            // The game account fetched after finished work has its quests counted again, as the login's has.
+            if (acc != null && seg[1] == State.GameAccountType) ProgressRoutes.Recount(acc);
             var docs = acc != null && acc.Docs.TryGetValue(seg[1], out var list) ? list : new List<JsonObject>();
             return Instructions(docs.Where(d => (string)d["id"] == seg[2]).Select(d => (seg[1], d)));
         }

@@ -5,10 +5,11 @@ using static GameServer.Routes;
 namespace GameServer;
 
 /// <summary>
-/// Renaming and the icon, alliances (create, join or ask to, members, settings, ranks, join requests, mail to all,
-/// leave, disband), the player and planet rankings, other players' info, and the server's event schedules made from
-/// CfgSchedule. An alliance is kept with its leader's documents (Model.Multiplayer.UsrAlliance). Each answer is "u"
-/// instructions (an "error" when refused); null for a path it does not serve.
+/// Renaming and the icon, alliances (create, join or ask to, another's info, members, settings, ranks and the search
+/// by name, tag or language, join requests, mail to all, leave, disband), the player and planet rankings, other
+/// players' info, and the server's event schedules made from CfgSchedule. An alliance is kept with its leader's
+/// documents (Model.Multiplayer.UsrAlliance). Each answer is "u" instructions (an "error" when refused); null for a path
+/// it does not serve.
 /// </summary>
 public static class SocialRoutes
 {
@@ -71,12 +72,21 @@ public static class SocialRoutes
             var ids = Strings(alliance["memberList"]);
             return Instructions(st.Accounts.Values.Where(a => ids.Contains(a.GameAccountId)).Select(a => (InfoType, Info(a))));
         }
-        if (seg.Length == 3 && seg[0] == "alliance" && seg[1] == "alliance_rank_by_name")
+        if (seg.Length == 3 && seg[0] == "alliance" && seg[1] == "get")
         {
+            var (leader, alliance) = FindAlliance(st, seg[2]);
+            if (alliance == null) return Error("No such alliance.");
+            return Instructions(new[] { (AllianceType, alliance), (InfoType, Info(leader)) });
+        }
+        if (seg[0] == "alliance" && (seg.Length == 3 && seg[1] is "alliance_rank_by_name" or "alliance_rank_by_lang" || seg.Length == 4 && seg[1] == "alliance_rank_by_name_lang"))
+        {
+            // A name or tag prefix, a language (DefaultLang's name), or both.
+            string prefix = seg[1] == "alliance_rank_by_lang" ? "" : seg[2], lang = seg[1] == "alliance_rank_by_name" ? null : seg[^1];
             var ranks = AllianceRanks(st, acc.ServerId);
             var list = (JsonArray)ranks["instructions"];
             foreach (var i in list.ToList())
-                if (!new[] { "name", "tag" }.Any(f => ((string)i[AllianceRankType][f]).StartsWith(seg[2], StringComparison.OrdinalIgnoreCase)))
+                if (!new[] { "name", "tag" }.Any(f => ((string)i[AllianceRankType][f]).StartsWith(prefix, StringComparison.OrdinalIgnoreCase))
+                    || (lang != null && (string)i[AllianceRankType]["language"] != lang))
                     list.Remove(i);
             return ranks;
         }
@@ -112,7 +122,11 @@ public static class SocialRoutes
         foreach (var a in st.Accounts.Values)
             if (a.Docs.TryGetValue(AllianceType, out var list))
                 foreach (var doc in list)
-                    if ((string)doc["id"] == id) return (a, doc);
+                    if ((string)doc["id"] == id)
+                    {
+                        doc["might"] = AllianceMight(st, Strings(doc["memberList"]));
+                        return (a, doc);
+                    }
         return (null, null);
     }
 
@@ -122,12 +136,8 @@ public static class SocialRoutes
             .Where(d => (string)d["serverId"] == serverId);
     }
 
-    /// <summary>An alliance's might is its members' might added up.</summary>
-    static long AllianceMight(State st, JsonObject alliance)
-    {
-        var ids = Strings(alliance["memberList"]);
-        return st.Accounts.Values.Where(a => ids.Contains(a.GameAccountId)).Sum(a => (long)Might(a));
-    }
+    /// <summary>An alliance's might is its members' might added up (kept so each time the alliance is found).</summary>
+    static long AllianceMight(State st, List<string> ids) => st.Accounts.Values.Where(a => ids.Contains(a.GameAccountId)).Sum(a => (long)Might(a));
 
     /// <summary>Creates an alliance led by the player, who must be in none; name 3 to 15 characters.</summary>
     static JsonObject Create(State st, Account acc, Dictionary<string, string> p)
@@ -172,7 +182,7 @@ public static class SocialRoutes
             return new JsonObject();
         }
         members.Add(acc.GameAccountId);
-        var answer = Answer(Upsert(AllianceType, alliance, new JsonObject { ["memberList"] = Array(members) }),
+        var answer = Answer(Upsert(AllianceType, alliance, new JsonObject { ["memberList"] = Array(members), ["might"] = AllianceMight(st, members) }),
             Upsert(State.GameAccountType, ga, Joined(allianceId, (string)alliance["name"], (string)alliance["tag"])));
         var list = (JsonArray)answer["instructions"];
         list.Insert(0, new JsonObject { ["action"] = "u", [AllianceType] = alliance.DeepClone() });
@@ -318,6 +328,7 @@ public static class SocialRoutes
             return Answer(Upsert(AllianceType, alliance, fields));
         members.Remove(memberId);
         fields["memberList"] = Array(members);
+        fields["might"] = AllianceMight(st, members);
         var answer = Answer(Upsert(AllianceType, alliance, fields), Upsert(State.GameAccountType, Game(member), Joined("", "", "")));
         ((JsonArray)answer["instructions"]).Insert(0, new JsonObject { ["action"] = "u", [InfoType] = Info(member) });
         return answer;
@@ -329,9 +340,10 @@ public static class SocialRoutes
         var (_, alliance) = FindAlliance(st, (string)Game(acc)["allianceId"] ?? "");
         if (alliance == null) return Error("You are not in an alliance.");
         if ((string)alliance["leader"] == acc.GameAccountId) return Error("The leader cannot leave the alliance.");
+        var members = Strings(alliance["memberList"]).Where(m => m != acc.GameAccountId).ToList();
         var answer = Answer(Upsert(AllianceType, alliance, new JsonObject
         {
-            ["memberList"] = Array(Strings(alliance["memberList"]).Where(m => m != acc.GameAccountId)),
+            ["memberList"] = Array(members), ["might"] = AllianceMight(st, members),
             ["officerList"] = Array(Strings(alliance["officerList"]).Where(m => m != acc.GameAccountId)),
         }), Upsert(State.GameAccountType, Game(acc), Joined("", "", "")));
         ((JsonArray)answer["instructions"]).Insert(0, new JsonObject { ["action"] = "u", [InfoType] = Info(acc) });
@@ -382,6 +394,7 @@ public static class SocialRoutes
             return Answer(Upsert(AllianceType, alliance, fields), Upsert(MailType, mail, new JsonObject { ["mailStatus"] = "Read" }));
         members.Add(applicantId);
         fields["memberList"] = Array(members);
+        fields["might"] = AllianceMight(st, members);
         foreach (var kv in Joined((string)alliance["id"], (string)alliance["name"], (string)alliance["tag"])) Game(applicant)[kv.Key] = kv.Value.DeepClone();
         var answer = Answer(Upsert(AllianceType, alliance, fields), Upsert(MailType, mail, new JsonObject { ["mailStatus"] = "Read" }));
         ((JsonArray)answer["instructions"]).Insert(0, new JsonObject { ["action"] = "u", [InfoType] = Info(applicant) });
@@ -424,7 +437,7 @@ public static class SocialRoutes
     /// <summary>The server's alliances (AllianceRank), strongest first.</summary>
     static JsonObject AllianceRanks(State st, string serverId)
     {
-        var ranked = Alliances(st, serverId).Select(d => (doc: d, might: AllianceMight(st, d))).OrderByDescending(e => e.might).ToList();
+        var ranked = Alliances(st, serverId).Select(d => (doc: d, might: AllianceMight(st, Strings(d["memberList"])))).OrderByDescending(e => e.might).ToList();
         return Instructions(ranked.Select((e, i) => (AllianceRankType, new JsonObject
         {
             ["id"] = (string)e.doc["id"], ["allianceId"] = (string)e.doc["id"], ["logoCrest"] = (string)e.doc["logoCrest"],

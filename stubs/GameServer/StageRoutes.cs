@@ -238,7 +238,7 @@ public static class StageRoutes
         {
             PvpRoutes.Fought(st, acc, st.Accounts.Values.FirstOrDefault(a => a.GameAccountId == opp), win, p, (JsonArray)answer["instructions"]);
         }
-        return answer;
+        return ProgressRoutes.Won(acc, win, answer);
     }
 
     /// <summary>Takes the ships a side lost ({prefix}cfgShipId{i} x {prefix}shipLost{i}, prefix "" or "opp") from its stacks.</summary>

@@ -11,12 +11,18 @@ using Xunit;
 public class BaseTests
 {
     // Job 5: the top bar shows the account's resources, each bar at amount/cap, the might, and the badges: the new
-    // welcome mail counts until it is read.
+    // welcome mail counts until it is read, and the report of Hadir's beaten attack until the defend list is shown; the
+    // report deleted there does not come back when the list opens again.
     [Fact]
     public void HomeTopBarShowsResourcesBarsAndBadges()
     {
-        var r = PlayerSession.Play("Alnair", "screen", "click btnMail", "click \"panel attack events(Clone)/btnMail\"",
-            "click mailViews0/btnDetail", "click btnDelete", "wait 1", "screen");
+        var st = PlayerSession.Server;
+        var raider = st.Register("Hadir", new Dictionary<string, string>());
+        raider.Docs[GameServer.State.GameAccountType][0]["pvpFleetType"] = "Mining1";
+        st.OnRegister["Alnair"] = a => GameServer.PvpRoutes.Fought(st, raider, a, false, new Dictionary<string, string>(), new System.Text.Json.Nodes.JsonArray());
+        var r = PlayerSession.Play("Alnair", "screen", "click btnMail", "click btnDefend", "wait 1", "screen", "click attackEvents0/btnDelete",
+            "click \"panel attack events(Clone)/btnMail\"", "click mailViews0/btnDetail", "click btnDelete", "wait 1",
+            "click \"panel attack events(Clone)/btnClose\"", "click btnMail", "click btnDefend", "wait 1", "screen");
         string s = r.Output.Substring(0, r.Output.IndexOf("> click btnMail", StringComparison.Ordinal));
         Assert.Contains("panel main top(Clone)/sptMoney: sprite \"\" fill 0.5", s);      // 5000 / MoneyCap 10000
         Assert.Contains("panel main top(Clone)/sptRes1: sprite \"\" fill 0.4", s);       // 2000 / 5000
@@ -24,8 +30,12 @@ public class BaseTests
         Assert.Contains("panel main top(Clone)/spriteExp: sprite \"\" fill 0", s);
         Assert.Contains("panel main top(Clone)/anResource1: label \"2000\"", s);
         Assert.Contains("panel main top(Clone)/anMight: label \"140\"", s);                // hq 100 + floor 20 + plant 20
-        Assert.Contains("panel main top(Clone)/unreadMail/lblCount: label \"1\"", s);
+        Assert.Contains("panel main top(Clone)/unreadMail/lblCount: label \"2\"", s);
+        string shown = r.Output.Split("== screen:")[2];
+        Assert.Contains("grid/attackEvents0/lblName: label \"Hadir → Mining Fleet I\"", shown);
+        Assert.Contains("panel main top(Clone)/unreadMail/lblCount: label \"1\"", shown);
         Assert.Contains("panel main top(Clone)/unreadMail/lblCount: label \"0\"", r.LastScreen);
+        Assert.DoesNotContain("attackEvents0/lblName", r.LastScreen);
         Assert.DoesNotContain("btnStopFire", s);                                         // a new account is not on fire
         Assert.Contains(r.Requests, q => q.StartsWith("POST /quest/get/adventure"));      // the HUD's recommended quest
     }
@@ -50,13 +60,15 @@ public class BaseTests
 
     // Job 7: Upgrade on the HQ shows the next level's cost and time, and Upgrade sends farm/build for p1: the cost is
     // paid and the upgrade's timer runs on the top bar. In an alliance, its help request shows the alliance help
-    // button; gems finish the upgrade ("upgraded" notice), and the ended upgrade's request leaves the alliance's list.
+    // button; gems finish the upgrade ("upgraded" notice, the might up by Lv2's 150), and the ended upgrade's request
+    // leaves the alliance's list; so does a demolition's, once gems finish it.
     [Fact]
     public void UpgradingTheHeadquartersSendsFarmBuild()
     {
         var r = PlayerSession.Play("Vela", "click btnAlliance", "click btnCreate", "type inputName Velorum", "click \"panel create alliance(Clone)/btnCreate\"",
             "click btnZoom", "click btnOpen#1", "click \"icon button(Clone)#2\"", "screen", "click btnBuild", "screen", "click btnHelp", "wait 1", "screen",
-            "click btnSpeedUp", "click btnFinishBuilding", "wait 1", "screen");
+            "click btnSpeedUp", "click btnFinishBuilding", "wait 1", "screen", "click btnOpen#3", "click \"icon button(Clone)#1\"", "click btnDemolish",
+            "click btnFree", "click btnHelp", "wait 1", "screen", "click btnSpeedUp", "click btnFinishBuilding", "wait 1", "screen");
         Assert.Contains("panel create bldg(Clone)/lblTime: label \"00:05:00\"", r.Output);  // hq_2: 300 s
         Assert.Contains("panel create bldg(Clone)/lblGem: label \"20\"", r.Output);
         Assert.Contains("gridReq/0/lblContent: label \"2,000\"", r.Output);
@@ -70,10 +82,16 @@ public class BaseTests
         Assert.Contains(r.Requests, q => q.StartsWith("POST /alliance/request_help positionId=p1&cfgThingId=hq&"));
         int helped = r.Output.IndexOf("> click btnHelp", StringComparison.Ordinal);
         Assert.Contains("panel main top(Clone)/btnAllianceHelp: button", r.Output.Substring(helped, r.Output.IndexOf("> click btnSpeedUp", helped, StringComparison.Ordinal) - helped));
-        s = r.LastScreen;
+        var screens = r.Output.Split("== screen:");
+        s = screens[4];
         Assert.Contains("/lblNotice: label \"Headquarters upgraded to Lv2.\"", s);
+        Assert.Contains("panel main top(Clone)/anMight: label \"290\"", s);
         Assert.DoesNotContain("progressRoot/panel progress(Clone)", s);
         Assert.DoesNotContain("btnAllianceHelp", s);
+        Assert.Contains(r.Requests, q => q.StartsWith("POST /alliance/request_help positionId=p3&cfgThingId=power_plant&"));
+        Assert.Contains("panel main top(Clone)/btnAllianceHelp: button", screens[5]);
+        Assert.Contains("/lblNotice: label \"Lv1 Power Plant demolished.\"", r.LastScreen);
+        Assert.DoesNotContain("btnAllianceHelp", r.LastScreen);
         var alliance = PlayerSession.Server.Accounts.Values.Single(a => a.Name == "Vela").Docs["Model.Multiplayer.UsrAlliance"][0];
         Assert.Empty(alliance["buildingHelps"].AsObject());
     }
@@ -129,6 +147,24 @@ public class BaseTests
         Assert.Contains("panel main top(Clone)/lblGemAmount: label \"192\"", s);
         Assert.Contains("moneyTipView/lblStorage: label \"10,000\"", s);
         Assert.Contains("moneyTipView/lblHourlyProduction: label \"600\"", s);
+    }
+
+    // Job 20: nothing is made while the base burns: a fire fought for the last hour is put out at login (stop_fire), and
+    // the hour's production is not collected after it, so the money stays.
+    [Fact]
+    public void NothingIsMadeWhileTheBaseBurns()
+    {
+        PlayerSession.Server.OnRegister["Fornax"] = a =>
+        {
+            var game = a.Docs[GameServer.State.GameAccountType][0];
+            foreach (var p in new[] { "p2", "p3" }) game["buildingDict"][p]["prodStartAt"] = DateTime.UtcNow.AddHours(-1).ToString("yyyy-MM-ddTHH:mm:ssZ");
+            game["status"] = "FightingFire";
+            game["statusEndAt"] = DateTime.UtcNow.ToString("yyyy-MM-ddTHH:mm:ssZ");
+        };
+        var r = PlayerSession.Play("Fornax", "wait 3", "screen");
+        Assert.Contains(r.Requests, q => q.StartsWith("POST /farm/stop_fire"));
+        Assert.DoesNotContain(r.Requests, q => q.StartsWith("POST /farm/update"));
+        Assert.Contains("panel main top(Clone)/anMoney: label \"5000\"", r.LastScreen);
     }
 
     // Job 9: the speed-up panel of a new building prices the time left after the free minute in gems, and a 5-minute

@@ -51,17 +51,32 @@ public class ProfileIconTests
     }
 }
 
-// Job 34: without an alliance, Alliance opens join-or-create; Create sends the typed name, the tag, the logo and the
-// language.
+// Job 34: without an alliance, Alliance opens join-or-create. Join's search for "Ari" in English finds Hamal's Aries
+// and not Sheratan's Ariel (German); Aries' info opens: its leader, its two members and their might added up. Create
+// sends the typed name, the tag, the logo and the language.
 public class AllianceJoinOrCreateTests
 {
     [Fact]
     public void CreatesAnAlliance()
     {
-        var r = PlayerSession.Play("Alnitak", "click btnAlliance", "screen", "click btnCreate", "type inputName Orionis",
+        var st = PlayerSession.Server;
+        foreach (var (leader, name, lang) in new[] { ("Hamal", "Aries", "EN"), ("Sheratan", "Ariel", "DE") })
+            GameServer.SocialRoutes.Route(st, st.Register(leader, new Dictionary<string, string>()), "alliance", new Dictionary<string, string> { ["name"] = name, ["language"] = lang });
+        string aries = (string)st.Accounts.Values.Single(a => a.Name == "Hamal").Docs[GameServer.State.GameAccountType][0]["allianceId"];
+        GameServer.SocialRoutes.Route(st, st.Register("Mesarthim", new Dictionary<string, string>()), "alliance/join", new Dictionary<string, string> { ["allianceId"] = aries });
+        var r = PlayerSession.Play("Alnitak", "click btnAlliance", "screen", "click btnJoin", "click btnChangeLanguage", "click selectDefaultLanguageEntryViewList0/btnChoose",
+            "type \"panel join alliance(Clone)/input\" Ari", "click \"panel join alliance(Clone)/btnSearch\"", "click allianceEntryViewList0/btnSearch", "wait 1", "screen",
+            "click \"panel other alliance(Clone)/btnClose\"", "click \"panel join alliance(Clone)/btnClose\"", "click btnCreate", "type inputName Orionis",
             "click \"panel create alliance(Clone)/btnCreate\"");
         Assert.Contains("panel join or create alliance(Clone)/btnJoin: button", r.Output);
         Assert.Contains("panel join or create alliance(Clone)/btnCreate: button", r.Output);
+        Assert.Contains(r.Requests, q => q.StartsWith("GET /alliance/alliance_rank_by_name_lang/Ari/EN"));
+        Assert.Contains("allianceEntryViewList0/lblName: label \"Aries\"", r.LastScreen);
+        Assert.DoesNotContain("allianceEntryViewList1", r.LastScreen);
+        Assert.Contains(r.Requests, q => q.StartsWith("GET /alliance/get/" + aries));
+        Assert.Contains("panel other alliance(Clone)/lblAllianceLeader: label \"Alliance Leader: Hamal\"", r.LastScreen);
+        Assert.Contains("panel other alliance(Clone)/lblMight: label \"Might: 280\"", r.LastScreen);
+        Assert.Contains("panel other alliance(Clone)/lblMembers: label \"2\"", r.LastScreen);
         Assert.Contains(r.Requests, q => q.StartsWith("POST /alliance name=Orionis&tag=&logoBase=01&logoCrest=01&language=EN"));
     }
 }
@@ -159,8 +174,9 @@ public class AllianceMemberLogsInTests
 // for help with an upgrade (its own request is not one to answer: count 0, Help and Help All off). Vega finds the
 // alliance by name and joins it (it approves on its own), helps Altair's request (1 of 5, Help off, nothing left to
 // answer), which takes CfgGame memberHelpTimeinSecond (60 s) off Altair's upgrade; opens Altair's info from the
-// chat line; and sees the alliance first on the might board (two members), and itself on the player board. The world
-// chat holds Altair's line only: the tests that write there run one at a time ("World chat"), and this one clears it.
+// chat line; and sees the alliance first on the might board (two members, Altair's might above what the other tests
+// build), and itself on the player board. The world chat holds Altair's line only: the tests that write there run one
+// at a time ("World chat"), and this one clears it.
 [Collection("World chat")]
 public class TwoPlayersChatHelpInfoBoardsTests
 {
@@ -168,6 +184,7 @@ public class TwoPlayersChatHelpInfoBoardsTests
     public void MemberHelpsAnotherOpensItsInfoFromChatAndSeesTheAllianceBoard()
     {
         lock (PlayerSession.Server.Chats) PlayerSession.Server.Chats.RemoveAll(c => (string)c["targetId"] == "server_1");
+        PlayerSession.Server.OnRegister["Altair"] = x => x.Docs[GameServer.State.GameAccountType][0]["vals"]["Might"] = 1000;
         var a = PlayerSession.Play("Altair", "type input Hi_all_from_Altair", "click btnSend", "screen",
             "click btnAlliance", "click btnCreate", "type inputName Lyrae", "click \"panel create alliance(Clone)/btnCreate\"",
             "click btnZoom", "click btnOpen#1", "click \"icon button(Clone)#2\"", "click btnBuild", "screen", "click btnHelp",

@@ -52,6 +52,27 @@ public class QuestsStoryMailChatTests
         Assert.Contains("panel main top(Clone)/lblGemAmount: label \"220\"", r.LastScreen);
     }
 
+    // Job 28: the tutorial's quest, Upgrade the Trading Floor to level 2, shows Go; the floor's upgrade is offered free
+    // (the speed-up's "Free", sent without gems) and finished at once, and the quest's Go turns to Claim.
+    [Fact]
+    public void QuestBuildingIsFinishedFreeAndItsQuestOffersClaim()
+    {
+        PlayerSession.Server.OnRegister["Builder"] = a =>
+        {
+            a.Docs[GameServer.State.GameAccountType][0]["latestAdvQuestIndices"]["1"] = 0;
+            GameServer.ProgressRoutes.Route(PlayerSession.Server, a, "quest/get/adventure", new Dictionary<string, string> { ["count"] = "1", ["questSetId1"] = "1" });
+        };
+        var r = PlayerSession.Play("Builder", "click btnZoom", "click btnOpen#2", "click \"icon button(Clone)#2\"", "click btnBuild", "screen",
+            "click btnSpeedUp", "screen", "click btnFinishBuilding", "wait 2", "screen");
+        var screens = r.Output.Split("== screen:");
+        Assert.Contains("recommended quest/lblTitle: label \"Tutorial: Upgrade the Trading Floor to level 2\"", screens[1]);
+        Assert.Contains("recommended quest/btnGo: button", screens[1]);
+        Assert.Contains("panel accelerate(Clone)/lblGemCount: label \"Free\"", screens[2]);
+        Assert.Contains(r.Requests, q => q.StartsWith("POST /farm/finish_progress thingType=TradingFloor&positionId=p2&cfgThingId=trading_floor&cfgConsumableId=&stack=0&byGem=0"));
+        Assert.Contains("lblNotice: label \"Trading Floor upgraded to Lv2.\"", r.LastScreen);
+        Assert.Contains("recommended quest/btnClaim: button", r.LastScreen);
+    }
+
     // Job 29: skipping the tutorial takes two confirmations ("No" to keep following it, then "Yes"); once the server
     // has it, the skip button gives way to the hint button, which opens the help panel.
     [Fact]
@@ -249,6 +270,83 @@ public class QuestsStoryMailChatTests
                 Assert.True(Call(cb => QuestService.ClaimRegularQuestReward(id, cb)));
                 Assert.Equal(gems + 10, acc.gemCount);
                 Assert.False(acc.regularQuests.ContainsKey(id));
+            }
+            finally
+            {
+                await app.StopAsync();
+            }
+        }
+
+        // Jobs 28 and 29, through the game's services against the stand-in: a won battle counts for each daily "Win a
+        // battle" quest (a lost one does not), and claiming the HQ quest unlocks its feature, the map: its UnlockVM turns
+        // active.
+        [Fact]
+        public async System.Threading.Tasks.Task WonBattleCountsAndAClaimUnlocksItsFeatures()
+        {
+            var app = await GameServer.Server.StartAsync();
+            try
+            {
+                InProcess.UseServer(GameServer.Server.RootUrl(app));
+                var connector = Connector.Instance;
+                Assert.True(Call(cb => connector.ContactMasterServer(cb)));
+                Assert.True(Call(cb => connector.GetObjects<CfgQuestSet>("by_ver", "1", cb)));
+                Assert.True(Call(cb => connector.RegisterUser("Victor", "", "1", cb)));
+                var game = GameServer.Server.StateOf(app).Accounts.Values.Single(a => a.Name == "Victor").Docs[GameServer.State.GameAccountType][0];
+                game["latestAdvQuestIndices"]["1"] = 1;
+                game["buildingDict"]["p1"]["level"] = 2;
+                Assert.True(Call(GameAccountService.Login));
+                var acc = GameAccountService.GetUsrGameAccount();
+                Assert.True(Call(cb => QuestService.GetDailyRequests("rq_daily", cb)));
+                var none = new string[0];
+                Assert.True(Call(cb => BattleService.SubmitResult(false, 0, none, new int[0], none, new int[0], cb)));
+                Assert.All(acc.dailyQuests.Values, q => Assert.Equal(0, q.achieved));
+                Assert.True(Call(cb => BattleService.SubmitResult(true, 0, none, new int[0], none, new int[0], cb)));
+                Assert.Equal(3, acc.dailyQuests.Values.Count(q => q.achieved == 1));
+
+                var bundle = new VMBundle();
+                bundle.Write(new UnlockVM.Parameters { featureId = "map" });
+                var unlock = new UnlockVM(bundle);
+                Assert.False(unlock.active);
+                Assert.True(Call(cb => QuestService.GetAdventureQuests(cb)));
+                var quest = acc.adventureQuests.Values.Single(q => q.cfgQuestId == "q_build_hq2");
+                Assert.True(Call(cb => QuestService.ClaimAdventureQuestReward(quest.id, cb)));
+                Assert.True(acc.featureUnlocked.ContainsKey("map"));
+                Assert.True(unlock.active);
+            }
+            finally
+            {
+                Connector.Instance.CloseSocket();
+                await app.StopAsync();
+            }
+        }
+
+        // Job 31, through the game's services against the stand-in: the account's updates tell of a defence fought since
+        // they were last cleaned (Hadir's beaten attack: its notice, and its report counted), and of none once cleaned.
+        [Fact]
+        public async System.Threading.Tasks.Task DefenceIsToldUntilTheUpdatesAreCleaned()
+        {
+            var app = await GameServer.Server.StartAsync();
+            try
+            {
+                var st = GameServer.Server.StateOf(app);
+                InProcess.UseServer(GameServer.Server.RootUrl(app));
+                var connector = Connector.Instance;
+                Assert.True(Call(cb => connector.ContactMasterServer(cb)));
+                Assert.True(Call(cb => connector.RegisterUser("Defender", "", "1", cb)));
+                Assert.True(Call(cb => connector.Login(cb)));
+                var raider = st.Register("Hadir", new Dictionary<string, string>());
+                raider.Docs[GameServer.State.GameAccountType][0]["pvpFleetType"] = "Mining1";
+                GameServer.PvpRoutes.Fought(st, raider, st.Accounts.Values.Single(a => a.Name == "Defender"), false, new Dictionary<string, string>(), new System.Text.Json.Nodes.JsonArray());
+                var acc = GameAccountService.GetUsrGameAccount();
+                Assert.True(Call(BattleService.GetUsrUpdateOnly));
+                acc.UpdateLastDefendEvent();
+                Assert.Equal("Hadir was defeated by you.", acc.longNotice);
+                Assert.Equal(1, GameAccountService.GetDefendEventCount());
+                Assert.True(Call(BattleService.CleanUsrUpdate));
+                acc.DisplayLongNotice(string.Empty);
+                Assert.True(Call(BattleService.GetUsrUpdateOnly));
+                acc.UpdateLastDefendEvent();
+                Assert.Equal(string.Empty, acc.longNotice);
             }
             finally
             {
