@@ -68,12 +68,12 @@ public class QuestsStoryMailChatTests
         var r = PlayerSession.Play("Builder", "click btnZoom", "click btnOpen#2", "click \"icon button(Clone)#2\"", "click btnBuild", "screen",
             "click btnSpeedUp", "screen", "click btnFinishBuilding", "wait 2", "screen");
         var screens = r.Output.Split("== screen:");
-        Assert.Contains("recommended quest/lblTitle: label \"Tutorial: Upgrade the Trading Floor to level 2\"", screens[1]);
-        Assert.Contains("recommended quest/btnGo: button", screens[1]);
+        Assert.Contains("recommended quest/objUi/lblTitle: label \"Tutorial: Upgrade the Trading Floor to level 2\"", screens[1]);
+        Assert.Contains("recommended quest/objUi/btnGo: button", screens[1]);
         Assert.Contains("panel accelerate(Clone)/lblGemCount: label \"Free\"", screens[2]);
         Assert.Contains(r.Requests, q => q.StartsWith("POST /farm/finish_progress thingType=TradingFloor&positionId=p2&cfgThingId=trading_floor&cfgConsumableId=&stack=0&byGem=0"));
         Assert.Contains("lblNotice: label \"Trading Floor upgraded to Lv2.\"", r.LastScreen);
-        Assert.Contains("recommended quest/btnClaim: button", r.LastScreen);
+        Assert.Contains("recommended quest/objUi/btnClaim: button", r.LastScreen);
     }
 
     // Job 29: skipping the tutorial takes two confirmations ("No" to keep following it, then "Yes"); once the server
