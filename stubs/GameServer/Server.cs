@@ -142,7 +142,12 @@ public static class Server
             // The game account fetched after finished work has its quests counted again, as the login's has.
             if (acc != null && seg[1] == State.GameAccountType) ProgressRoutes.Recount(acc);
             var docs = acc != null && acc.Docs.TryGetValue(seg[1], out var list) ? list : new List<JsonObject>();
-            return Instructions(docs.Where(d => (string)d["id"] == seg[2]).Select(d => (seg[1], d)));
+            var found = docs.Where(d => (string)d["id"] == seg[2]).Select(d => (seg[1], d)).ToList();
+            // A spy report shows its fleet's owner: the owner's summary comes with it, as it does with the spy's answer.
+            if (seg[1] == "Model.Game.UsrSpyInfo")
+                found.AddRange(found.SelectMany(f => ((JsonObject)f.d["usrStages"]).Select(kv => st.Accounts.Values.FirstOrDefault(a => a.GameAccountId == (string)kv.Value["usrGameAccountId"])))
+                    .Where(a => a != null).Select(a => (InfoType, SocialRoutes.Info(a))).ToList());
+            return Instructions(found);
         }
         if (seg[0] == "iap" && path.Contains("verify", StringComparison.OrdinalIgnoreCase))
         {
