@@ -17,7 +17,8 @@ namespace PlayerHost
     /// What the script's code reads shapes the rest, as the real prefab must hold it:
     /// - an array or list of objects (widgets, GameObjects, rows) holds as many blank children as the code indexes: its
     ///   highest constant index + 1 (x[1] gives 2), or the constant bound of a loop whose counter indexes it (i &lt; 2
-    ///   gives 2; i &lt; y.Length gives as many as y holds); rows of a game script hold at least two;
+    ///   gives 2; i &lt; y.Length gives as many as y holds; a counter that also indexes a list of the view model,
+    ///   viewModel.btnCfgModifiers[i], as many as the view model's constructor adds to it); rows of a game script hold at least two;
     /// - a wrap grid (UIWrapContentMF) sits in a vertical scroll view (UIPanel, UIScrollView: the grid takes them from
     ///   its parents), and the list its onInitializeItem handler indexes by wrapIndex are its children, its rows, which
     ///   stay there when they start;
@@ -177,23 +178,35 @@ namespace PlayerHost
             }
         }
 
-        // The group a prefab's script shows and hides that holds its widgets (labels, sprites, buttons), a transform it
-        // spawns into left beside it: the recommended quest hides objUi, its title and buttons, once no quest is left
-        // (RecommendedQuestVM.active), while a claim's rewards fly from rewardRoot.
-        static readonly Dictionary<string, string> s_WidgetGroups = new Dictionary<string, string>
+        // The groups a prefab's script shows and hides that hold its widgets (labels, sprites, buttons), each with the fields
+        // it holds (null: every widget beside the script), a transform it spawns into left beside it: the recommended quest
+        // hides objUi, its title and buttons, once no quest is left (RecommendedQuestVM.active), while a claim's rewards fly
+        // from rewardRoot. The start panel shows page 1 (a new user, plain or signed in, or retrieve) while no account is
+        // there to continue, page 2 (continue, retrieve another, link a sign-in and its ready mark) once one is
+        // (PanelGameStartVM.ShowPage1, ShowPage2), and neither while registration or retrieval is open (DisableAllPages).
+        static readonly Dictionary<string, (string group, string[] fields)[]> s_WidgetGroups = new Dictionary<string, (string, string[])[]>
         {
-            ["05_Prefabs/UI/Global/recommended quest"] = "objUi",
+            ["05_Prefabs/UI/Global/recommended quest"] = new[] { ("objUi", (string[])null) },
+            ["05_Prefabs/UI/Login/Panel Game Start"] = new[] { ("gPage1", new[] { "btnNewUser", "btnNewUserFacebook", "btnNewUserGameCenter", "btnNewUserGooglePlus", "btnRetrieve" }),
+                ("gPage2", new[] { "btnContinue", "btnRetrieve2", "btnFacebook", "btnGameCenter", "btnGooglePlus", "objFacebookReady", "objGooglePlusReady", "objGameCenterReady" }) },
         };
 
         static void AddWidgetGroup(string path, Component c)
         {
-            string group;
-            if (!s_WidgetGroups.TryGetValue(path, out group)) return;
-            var under = ((GameObject)FieldOf(c.GetType(), group).GetValue(c)).transform;
-            for (var t = c.GetType(); t != null && IsGameScript(t); t = t.BaseType)
-                foreach (var f in t.GetFields(Declared))
-                    if (f.GetValue(c) is Component w && (w is UIWidget || w is UIWidgetContainer) && w.transform.parent == c.transform)
-                        w.transform.SetParent(under, false);
+            (string group, string[] fields)[] groups;
+            if (!s_WidgetGroups.TryGetValue(path, out groups)) return;
+            foreach (var g in groups)
+            {
+                var under = ((GameObject)FieldOf(c.GetType(), g.group).GetValue(c)).transform;
+                for (var t = c.GetType(); t != null && IsGameScript(t); t = t.BaseType)
+                    foreach (var f in t.GetFields(Declared))
+                    {
+                        var held = f.GetValue(c);
+                        var w = held is GameObject go ? go.transform : (held as Component)?.transform;
+                        if (w != null && w.parent == c.transform && (g.fields == null ? held is UIWidget || held is UIWidgetContainer : g.fields.Contains(f.Name)))
+                            w.SetParent(under, false);
+                    }
+            }
         }
 
         // The tutorial hints a prefab holds, each after the one before it: an object the hint shows (UITutorialHint) while
@@ -291,6 +304,7 @@ namespace PlayerHost
                     var scroll = Child(c.gameObject, "scroll view");
                     Add(scroll, typeof(UIPanel));
                     ((UIScrollView)Add(scroll, typeof(UIScrollView))).movement = UIScrollView.Movement.Vertical;
+                    ClipToOneRow(scroll);
                     grid.transform.SetParent(scroll.transform, false);
                     var margin = wrapType.GetField("endMargin")?.GetValue(grid) as Component;
                     if (margin != null && margin.transform.parent == grid.transform) margin.transform.SetParent(scroll.transform, false);
@@ -552,6 +566,7 @@ namespace PlayerHost
             var indexed = new List<(string field, string counter)>();
             var bounds = new Dictionary<string, int>();
             var boundBy = new Dictionary<string, string>();
+            var paired = new Dictionary<string, int>();
             FieldInfo grid = null;
             MethodBase handler = null;
             for (int i = 0; i < code.Count; i++)
@@ -576,6 +591,11 @@ namespace PlayerHost
                         else if ((counter = Counter(code, i + 1, out next)) != null && next < code.Count && IsElementRead(code[next])) indexed.Add((f.Name, counter));
                     }
                 }
+                // a list of the view model's that the counter also indexes (viewModel.btnCfgModifiers[i]), whose entries
+                // the rows show: as many as the view model's constructor adds to it
+                else if ((op == OpCodes.Call || op == OpCodes.Callvirt) && (counter = Counter(code, i + 1, out next)) != null && next < code.Count
+                    && IsElementRead(code[next]) && code[i].Method() is MethodInfo getter && IsGameScript(getter.DeclaringType))
+                    paired[counter] = getter.DeclaringType.GetConstructors(Declared).Sum(c => Code(c).Count(a => a.Op == OpCodes.Callvirt && a.Method() is MethodInfo add && add.Name == "Add" && add.DeclaringType == getter.ReturnType));
                 else if (op == OpCodes.Ldftn) handler = code[i].Method();
                 else if (op == OpCodes.Stfld && grid != null && handler != null && code[i].Field()?.Name == "onInitializeItem") handlers[grid.Name] = handler;
                 // a loop's test: counter, constant, comparison
@@ -603,6 +623,7 @@ namespace PlayerHost
                 int bound;
                 string other;
                 if (bounds.TryGetValue(counter, out bound)) Need(facts, field, bound);
+                if (paired.TryGetValue(counter, out bound)) Need(facts, field, bound);
                 if (boundBy.TryGetValue(counter, out other) && other != field) sameAs.Add((field, other));
             }
         }
@@ -733,6 +754,15 @@ namespace PlayerHost
             }
         }
 
+        // The prefab's scroll view clips its list to a view the rows fill: here one row (100) high, so a drag's end
+        // (UIScrollView's release, UIWrapContentMF.TrySpringBack) does not take the list for one shorter than its view.
+        static void ClipToOneRow(GameObject scroll)
+        {
+            var panel = scroll.GetComponent<UIPanel>();
+            panel.clipping = UIDrawCall.Clipping.SoftClip;
+            panel.baseClipRegion = new Vector4(0f, 0f, Screen.width, 100f);
+        }
+
         // A recycling list (UIWrapContentMF, UIWrapContent) sits in a scroll view and its rows are its children: the
         // wrap content of a script holds the rows its onInitializeItem handler indexes, else those of the list of game
         // scripts declared nearest to it.
@@ -847,6 +877,7 @@ namespace PlayerHost
                     var scroll = Child(owner, "Scroll View");
                     Add(scroll, typeof(UIScrollView));
                     scroll.GetComponent<UIScrollView>().movement = UIScrollView.Movement.Vertical;
+                    ClipToOneRow(scroll);
                     var wrapGo = Child(scroll, f.Name);
                     f.SetValue(c, AddScript(wrapGo, ft, depth + 1));
                     for (int i = wrapGo.transform.childCount - 1; i >= 0; i--) wrapGo.transform.GetChild(i).SetParent(scroll.transform, false);

@@ -124,9 +124,10 @@ namespace PlayerHost
                 }
                 case "scroll":
                 {
-                    // a drag of the list the object sits in: its scroll view's content moves (UIScrollView.MoveRelative,
+                    // a drag of the list the object sits in: a press on its scroll view, its content moves (UIScrollView.MoveRelative,
                     // as a drag does) a little a frame, and the list's own code brings the later rows on (a wrap grid
-                    // moves and renames a row that leaves the view and refills it through onInitializeItem)
+                    // moves and renames a row that leaves the view and refills it through onInitializeItem), then the
+                    // release (the drag's end, onDragFinished)
                     string spec, text;
                     SplitFirst(rest, out spec, out text);
                     float distance;
@@ -138,12 +139,14 @@ namespace PlayerHost
                         Console.WriteLine("error: scroll <object in a scroll view> <distance>");
                         return true;
                     }
+                    view.Press(true);
                     for (float left = distance, step; left != 0f; left -= step)
                     {
                         step = Math.Sign(left) * Math.Min(ScrollStep, Math.Abs(left));
                         view.MoveRelative(view.canMoveVertically ? new UnityEngine.Vector3(0f, step, 0f) : new UnityEngine.Vector3(-step, 0f, 0f));
                         Frame();
                     }
+                    view.Press(false);
                     Settle();
                     return true;
                 }

@@ -168,16 +168,22 @@ public class ShipsCrewItemsTests
     // Job 17: the item a level takes opens the forge: its recipe (2 pages each), the fleets that drop it (stage s1 on
     // Terra Nova, whose reward bundle holds it); Forge offers at most 10/2 = 5 and makes the chosen one, after which the
     // parts held are 8 and the limit 4. Forging the 4 leaves no parts: Forge then offers 0, and the one it still sends
-    // is refused by the server. The extension factory's Create takes the attack part held as its main part.
+    // is refused by the server. The extension factory's Create lists the core held (type None) for its main slot and
+    // refuses to forge it alone; with the two Plating Parts (weight 2 + 1 + 1 of 6, 2000 money) it forges the extension.
     [Fact]
     public void ForgeMakesTheItemALevelTakes()
     {
         Building("Megrez", "p6", "bs_eq_factory", "BsEqFactory");
         var r = PlayerSession.Play("Megrez", "click btnZoom", "click btnOpen#4", "click \"icon button(Clone)#2\"", "click btnCfgModifierList0/btnCfgModifier",
-            "click btnChoose", "screen", "click \"forge equipmnet(Clone)/btnClose\"", "click btnCrew", "click btn0All", "click btnDetail", "click thingIcon", "click btnForge", "screen", "click btnChoose", "screen",
+            "click btnChoose", "click \"panel forge equipmnet(Clone)/btnForge\"", "screen", "click \"panel message(Clone)/btnClose\"", "click btnCfgModifierList1/btnCfgModifier",
+            "click btnChoose", "click btnCfgModifierList2/btnCfgModifier", "click btnChoose", "screen", "click \"panel forge equipmnet(Clone)/btnForge\"", "screen",
+            "click btnReceive", "click btnCrew", "click btn0All", "click btnDetail", "click thingIcon", "click btnForge", "screen", "click btnChoose", "screen",
             "click btnForge", "screen", "type \"panel select stack(Clone)/slider/input\" 4", "click btnChoose", "click btnForge", "click btnChoose", "screen");
-        Assert.Contains("panel forge equipmnet(Clone)/btnCfgModifierList0/lblName: label \"Attack Extension I\"", r.Output);
-        Assert.Contains("panel forge equipmnet(Clone)/lblName: label \"Raises a battleship's attack.\"", r.Output);
+        Assert.Contains("panel forge equipmnet(Clone)/btnCfgModifierList0/lblName: label \"Extension Core I\"", r.Output);
+        Assert.Contains("panel message(Clone)/lblMessage: label \"You need three parts forge a battleship equipment.\"", r.Output);
+        Assert.Contains(r.Requests, q => q.StartsWith("POST /item/forge_modifier cfgModiferId1=m_core1&cfgModiferId2=m_sup1&cfgModiferId3=m_sup1&"));
+        Assert.Contains("panel forge result(Clone)/lblName: label \"The core a battleship extension is forged on.\"", r.Output);
+        Assert.Contains("panel forge result(Clone)/lblDesc: label \"Weight 4\\nBattleship Attack +", r.Output);
         Assert.Contains("panel forge(Clone)/lblItemName: label \"Tactics Manual\"", r.Output);
         Assert.Contains("panel forge(Clone)/reqViews0/lblStack: label \"10/2\"", r.Output);
         Assert.Contains("panel forge(Clone)/lblRobMessage: label \"You may find Tactics Manual in the following fleet(s).\"", r.Output);
@@ -190,7 +196,7 @@ public class ShipsCrewItemsTests
         Assert.Contains("panel select stack(Clone)/slider/lblMax: label \"4\"", r.Output);
         Assert.Contains(r.Requests, q => q.StartsWith("POST /item/forge cfgRecipeId=recipe_41001&stack=4&"));
         Assert.Contains("panel forge(Clone)/reqViews0/lblStack: label \"0/2\"", r.LastScreen);
-        Assert.Contains("panel main top(Clone)/anMoney: label \"4500\"", r.LastScreen);
+        Assert.Contains("panel main top(Clone)/anMoney: label \"2500\"", r.LastScreen);
         Assert.Contains("panel message(Clone)/lblMessage: label \"Not enough items.\"", r.LastScreen);
     }
 

@@ -94,9 +94,9 @@ namespace ViewModel
 
             // Load from Cfgs
             IEnumerable<KeyValuePair<string, CfgModifier>> cfgConsumableDict = null;
-            // Attack, and None (the forge's main slot, any part), show every modifier that is not
-            // Support; any other type shows only its own modifiers.
-            if (modifierType == ModifierType.Atk || modifierType == ModifierType.None)
+            // Attack shows every modifier that is not Support; any other type shows only its own
+            // modifiers.
+            if (modifierType == ModifierType.Atk)
             {
                 cfgConsumableDict = 
                     RepositoryDao<CfgModifier>

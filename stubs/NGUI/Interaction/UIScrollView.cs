@@ -19,6 +19,9 @@ public class UIScrollView : MonoBehaviour
 
     public OnDragNotification onDragFinished;
 
+    // The content was dragged since the press: its release ends the drag.
+    bool mDragged;
+
     public static System.Collections.Generic.List<UIScrollView> list = new System.Collections.Generic.List<UIScrollView>();
 
     public UIPanel panel { get { return GetComponent<UIPanel>(); } }
@@ -222,9 +225,10 @@ public class UIScrollView : MonoBehaviour
         if (updateScrollbars) UpdateScrollbars(false);
     }
 
-    /// <summary>Moves the content by relative (the clip offset moves the opposite way).</summary>
+    /// <summary>A drag moves the content by relative (the clip offset moves the opposite way).</summary>
     public virtual void MoveRelative(Vector3 relative)
     {
+        mDragged = true;
         transform.localPosition += relative;
         UIPanel p = panel;
         if (p != null)
@@ -237,7 +241,7 @@ public class UIScrollView : MonoBehaviour
         UpdateScrollbars(false);
     }
 
-    /// <summary>A press on the content stops it; the release springs it back inside the view.</summary>
+    /// <summary>A press on the content stops it; the release springs it back inside the view and ends a drag (onDragFinished).</summary>
     public void Press(bool pressed)
     {
         if (!enabled || !NGUITools.GetActive(gameObject)) return;
@@ -245,8 +249,13 @@ public class UIScrollView : MonoBehaviour
         {
             currentMomentum = Vector3.zero;
             DisableSpring();
+            mDragged = false;
         }
-        else RestrictWithinBounds();
+        else
+        {
+            RestrictWithinBounds();
+            if (mDragged && onDragFinished != null) onDragFinished();
+        }
     }
 }
 
