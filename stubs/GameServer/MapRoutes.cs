@@ -1,4 +1,4 @@
-// Stand-in for the game server's galaxy map (atlas/get, travel, update, abort) and planet surface (submap/get, land, deploy, recall) requests.
+// Stand-in for the game server's galaxy map (atlas/get, travel, update, abort) and planet surface (submap/get, land, deploy, recall, stop_mine, speedup, instant_arrive, instant_takeoff, spy) requests.
 using System.Text.Json.Nodes;
 using static GameServer.Routes;
 
@@ -34,6 +34,11 @@ public static class MapRoutes
             case "submap/land": return Land(acc, p);
             case "submap/deploy": return Deploy(st, acc, p);
             case "submap/recall": return Recall(acc, p.GetValueOrDefault("fleetType", ""));
+            case "submap/stop_mine":
+                return Recall(acc, (string)Docs(acc, FleetPosType).FirstOrDefault(d => (string)d["id"] == p.GetValueOrDefault("usrFleetPosId", ""))?["fleetType"] ?? "");
+            case "submap/speedup":
+            case "submap/instant_arrive": return Arrive(acc, p);
+            case "submap/instant_takeoff": return TakeOff(st, acc, p);
             case "submap/spy": return Spy(st, acc, p);
         }
         return null;
@@ -171,7 +176,8 @@ public static class MapRoutes
     /// entity per city cell (area type 500-599, SubMapService's codes; capitals 600-699) in the order of
     /// cityEntityIds (a capital holds its centre and the six cells around it; the ids are the server's, the same for
     /// every account), and the account's mothership, not landed; then its sub-map, the planet (UsrPlanet), entities (the cell a fleet holds
-    /// names it and its owner: Holders) and fleet positions, and the other accounts' fleets out on that planet.
+    /// names it and its owner: Holders) and fleet positions, and the other accounts' fleets out on that planet. The
+    /// account's fleets home from a recall, or beaten, are deleted ("d") and their stages stopped.
     /// </summary>
     static JsonObject GetSubMap(State st, Account acc, string planetId)
     {
@@ -243,6 +249,17 @@ public static class MapRoutes
         foreach (var planet in (JsonArray)Planets(st, acc, planetId)["instructions"])
             list.Add(planet.DeepClone());
         var holders = Holders(st, serverId, planetId);
+        // a fleet home from a recall, or beaten, is gone: it stops (to (-1, -1), which takes it off the client's moving
+        // fleets), its position is deleted and its stage stopped
+        foreach (var f in fleets.Where(f => (string)f["posType"] != "Mothership" && ((int)f["from"]["x"] == -1
+            || (string)f["targetEntityId"] == "" && (string)f["targetUsrFleetPos"] == "" && Time(f["finishedAt"]) <= DateTime.UtcNow)).ToList())
+        {
+            fleets.Remove(f);
+            list.Add(Upsert(FleetPosType, f, new JsonObject { ["to"] = Point(-1, -1) }));
+            list.Add(new JsonObject { ["action"] = "d", [FleetPosType] = new JsonObject { ["id"] = (string)f["id"] } });
+            if (ga["stageDict"]?[(string)f["fleetType"]] is JsonObject stage)
+                list.Add(Upsert(State.GameAccountType, ga, new JsonObject { ["stageDict"] = new JsonObject { [(string)f["fleetType"]] = new JsonObject { ["id"] = (string)stage["id"], ["started"] = false } } }));
+        }
         foreach (var e in Docs(acc, EntityType).Where(d => (string)d["planetId"] == planetId))
         {
             var entity = (JsonObject)e.DeepClone();
@@ -421,7 +438,7 @@ public static class MapRoutes
 
     /// <summary>
     /// Turns a fleet that is out back to the mothership, from where it is now (on its way, the point between its ends
-    /// the time flown gives), in the time it has flown out.
+    /// the time flown gives), in the time it has flown out (submap/stop_mine names it by its position's id).
     /// </summary>
     static JsonObject Recall(Account acc, string fleetType)
     {
@@ -443,6 +460,51 @@ public static class MapRoutes
             ["to"] = Point(mx, my), ["toPhy"] = Phy(mx, my), ["startedAt"] = Now(),
             ["finishedAt"] = now.Add((now < end ? now : end) - start).ToString(TimeFormat), ["targetUsrFleetPos"] = "", ["targetEntityId"] = "",
         }));
+    }
+
+    /// <summary>
+    /// What a speed-up or an instant take-off costs: gems (byGem; refused when short), else one of the consumable
+    /// cfgConsumableId (refused when none is held). The account's changed fields, or the refusal.
+    /// </summary>
+    static (JsonObject fields, JsonObject error) Pay(JsonObject ga, Dictionary<string, string> p, long gems)
+    {
+        string item = p.GetValueOrDefault("cfgConsumableId", "");
+        if (p.GetValueOrDefault("byGem", "0") == "1")
+            return Num(ga["gemCount"]) < gems ? (null, Error("Not enough gems.")) : (new JsonObject { ["gemCount"] = (long)Num(ga["gemCount"]) - gems }, null);
+        int held = (int)Num(ga["consumableDict"]?[item]);
+        return held < 1 ? (null, Error("You have none of that item.")) : (new JsonObject { ["consumableDict"] = new JsonObject { [item] = held - 1 } }, null);
+    }
+
+    /// <summary>
+    /// submap/speedup and submap/instant_arrive: a fleet of the account on its way (fleetType) arrives now; by gems it
+    /// costs SpeedUpGems of the minutes left, as the client's accelerate panel prices it.
+    /// </summary>
+    static JsonObject Arrive(Account acc, Dictionary<string, string> p)
+    {
+        var fleet = Docs(acc, FleetPosType).FirstOrDefault(d => (string)d["fleetType"] == p.GetValueOrDefault("fleetType", "") && (int)d["from"]["x"] != -1);
+        if (fleet == null || Time(fleet["finishedAt"]) <= DateTime.UtcNow)
+            return Error("This fleet is not on its way.");
+        var ga = Game(acc);
+        var (fields, error) = Pay(ga, p, SpeedUpGems((Time(fleet["finishedAt"]) - DateTime.UtcNow).TotalMinutes));
+        return error ?? Answer(Upsert(FleetPosType, fleet, new JsonObject { ["finishedAt"] = Now() }), Upsert(State.GameAccountType, ga, fields));
+    }
+
+    /// <summary>
+    /// submap/instant_takeoff: the mothership landed on planetId lifts off now (off the surface, not landed); by gems it
+    /// costs the consumable's level-0 gemCount, the price the client checks.
+    /// </summary>
+    static JsonObject TakeOff(State st, Account acc, Dictionary<string, string> p)
+    {
+        var mothership = Docs(acc, FleetPosType).FirstOrDefault(d => (string)d["posType"] == "Mothership");
+        if (mothership == null || (int)mothership["from"]["x"] == -1 || (string)mothership["planetId"] != p.GetValueOrDefault("planetId", ""))
+            return Error("The mothership has not landed on this planet.");
+        var ga = Game(acc);
+        var (fields, error) = Pay(ga, p, (long)Num(Level(st, Config(st, "Model.Item.CfgThing", p.GetValueOrDefault("cfgConsumableId", "")), 0)?["gemCount"]));
+        if (error != null)
+            return error;
+        fields["landed"] = false;
+        return Answer(Upsert(FleetPosType, mothership, new JsonObject { ["from"] = Point(-1, -1), ["to"] = Point(-1, -1), ["finishedAt"] = Now() }),
+            Upsert(State.GameAccountType, ga, fields));
     }
 
     /// <summary>

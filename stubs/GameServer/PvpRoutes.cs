@@ -7,11 +7,12 @@ namespace GameServer;
 /// <summary>
 /// battle/findPvp takes as the opponent the fleet out last (a started stage other than the mothership) of another
 /// account on the player's server, and locks it for the player: the account's pvpOpponentId, pvpUsrStageId and
-/// pvpFleetType, that stage with its ships and the opponent's UsrInfo, and the battle's reward bundle
-/// (UsrRewardBundle_v1_0) naming the stage. The ships are sent under their document ids (dataId = id), so they do not
-/// replace the player's own ships of the same kind. With no fleet out, an error. battle/unlock_pvp clears the three
-/// fields. accountupdate/events gives the account's attack events (Fought), as an attacker and as a defender. Null for
-/// any other path.
+/// pvpFleetType (and no current stage), that stage with its ships and the opponent's UsrInfo, and the battle's reward
+/// bundle (UsrRewardBundle_v1_0) naming the stage. The ships are sent under their document ids (dataId = id), so they do
+/// not replace the player's own ships of the same kind. The search takes the current planet's exploreCost AP (refused
+/// when the account has less; the fight's AP is taken when it is settled). With no fleet out, an error.
+/// battle/unlock_pvp clears the three fields. accountupdate/events gives the account's attack events (Fought), as an
+/// attacker and as a defender. Null for any other path.
 /// </summary>
 public static class PvpRoutes
 {
@@ -33,6 +34,11 @@ public static class PvpRoutes
         if (path == "battle/unlock_pvp")
         {
             return Answer(Lock(game, "", "", ""));
+        }
+        int cost = (int)Num(Config(st, "Model.Atlas.CfgPlanet", (string)game["currentPlanetId"])?["exploreCost"]), energy = (int)Num(game["energy"]);
+        if (energy < cost)
+        {
+            return Error("Not enough AP.");
         }
         var found = st.Accounts.Values.Where(a => a != acc && a.ServerId == acc.ServerId)
             .SelectMany(a => (Game(a)["stageDict"] as JsonObject ?? new JsonObject())
@@ -72,6 +78,7 @@ public static class PvpRoutes
                 ["name"] = (string)opp["name"], ["planetId"] = (string)game["currentPlanetId"],
             },
         });
+        list.Add(Upsert(State.GameAccountType, game, new JsonObject { ["energy"] = energy - cost }));
         list.Add(Lock(game, (string)opp["id"], (string)stage["id"], (string)stage["stageType"]));
         return new JsonObject { ["instructions"] = list };
     }
@@ -114,7 +121,7 @@ public static class PvpRoutes
         }
     }
 
-    /// <summary>Sets the account's PvP lock on the stored document and gives it as a "u" instruction.</summary>
-    static JsonObject Lock(JsonObject game, string opponentId, string stageId, string fleetType) => Upsert(State.GameAccountType, game,
-        new JsonObject { ["pvpOpponentId"] = opponentId, ["pvpUsrStageId"] = stageId, ["pvpFleetType"] = fleetType });
+    /// <summary>Sets the account's PvP lock (and no current stage) on the stored document and gives it as a "u" instruction.</summary>
+    public static JsonObject Lock(JsonObject game, string opponentId, string stageId, string fleetType) => Upsert(State.GameAccountType, game,
+        new JsonObject { ["pvpOpponentId"] = opponentId, ["pvpUsrStageId"] = stageId, ["pvpFleetType"] = fleetType, ["currentStageId"] = "" });
 }

@@ -1,4 +1,4 @@
-// Stand-in for the game server's answer to stage/update and stage/update_incident for the mining and scouting fleets (start, stop, incidents, haul), and to a battle's battle/stage and battle/submit.
+// Stand-in for the game server's answer to stage/update, stage/update_incident and stage/stop for the mining and scouting fleets (start, stop, incidents, haul) and the defenders, to a battle's battle/stage and battle/submit, and to crew/assign_to_fleet.
 using System.Text.Json.Nodes;
 using static GameServer.Routes;
 
@@ -10,9 +10,10 @@ namespace GameServer;
 /// CfgGame.energyPerMiningHour AP an hour; minutes 0 stops it. Its stage/update_incident rolls the incidents of the
 /// time gone by, one every CfgGame.miningTime seconds of the run (Incidents), and once the run is over (or byGem pays
 /// SpeedUpGemCost for the time left) brings the haul home (Finish). A surface fleet's (Offense) and the defense fleet's
-/// (Defense) only set their formation: submap/deploy starts a surface fleet. The answer is a "u" instruction with the
-/// stage (and the account's changed fields). battle/stage and battle/submit: SelectStage and Submit. Null for any
-/// other path or fleet.
+/// (Defense) only set their formation: submap/deploy starts a surface fleet; the mothership's defenders (Mothership)
+/// start at once, with no AP, until stage/stop stops them. The answer is a "u" instruction with the stage (and the
+/// account's changed fields). battle/stage and battle/submit: SelectStage and Submit; crew/assign_to_fleet:
+/// AssignToFleet. Null for any other path or fleet.
 /// </summary>
 public static class StageRoutes
 {
@@ -23,7 +24,17 @@ public static class StageRoutes
         {
             return path == "battle/stage" ? SelectStage(st, Game(acc), p.GetValueOrDefault("stageId", "")) : Submit(st, acc, p);
         }
-        if (acc == null || (path != "stage/update" && path != "stage/update_incident") || !(fleetType.StartsWith("Mining") || fleetType.StartsWith("Explore") || fleetType.StartsWith("Offense") || fleetType.StartsWith("Defense")))
+        if (acc != null && path == "crew/assign_to_fleet")
+        {
+            return AssignToFleet(acc, p.GetValueOrDefault("cfgCrewId", ""), p.GetValueOrDefault("slot", ""), fleetType);
+        }
+        if (acc != null && path == "stage/stop")
+        {
+            return Game(acc)["stageDict"]?[fleetType] is JsonObject defenders && defenders["started"]?.GetValue<bool>() == true
+                ? Change(Game(acc), new JsonObject { ["stageDict"] = new JsonObject { [fleetType] = new JsonObject { ["id"] = (string)defenders["id"], ["started"] = false } } })
+                : Error("The fleet is not out.");
+        }
+        if (acc == null || (path != "stage/update" && path != "stage/update_incident") || !(fleetType.StartsWith("Mining") || fleetType.StartsWith("Explore") || fleetType.StartsWith("Offense") || fleetType.StartsWith("Defense") || fleetType == "Mothership"))
         {
             return null;
         }
@@ -32,7 +43,7 @@ public static class StageRoutes
         {
             return Incidents(st, game, fleetType, p.GetValueOrDefault("byGem", "0") == "1");
         }
-        int minutes = fleetType.StartsWith("Offense") || fleetType.StartsWith("Defense") ? 0 : Int(p, "minutes");
+        int minutes = fleetType.StartsWith("Offense") || fleetType.StartsWith("Defense") || fleetType == "Mothership" ? 0 : Int(p, "minutes");
         var now = DateTime.UtcNow;
         var fields = new JsonObject();
         if (minutes > 0)
@@ -77,7 +88,7 @@ public static class StageRoutes
         stage["troopCount"] = stacks.DeepClone();
         stage["desiredStack"] = stacks.DeepClone();
         stage["refillFleet"] = p.GetValueOrDefault("refillFleet", "1") == "1";
-        stage["started"] = minutes > 0;
+        stage["started"] = minutes > 0 || fleetType == "Mothership";
         if (minutes > 0)
         {
             stage["startTime"] = now.ToString(TimeFormat);
@@ -190,23 +201,26 @@ public static class StageRoutes
         return new JsonObject { ["action"] = "u", [RewardType] = reward };
     }
 
-    /// <summary>battle/stage: the stage's apCost is taken (refused when the account has less) and it is the current stage.</summary>
+    /// <summary>
+    /// battle/stage: refused when the account has less AP than the stage's apCost (taken when the fight is settled); the
+    /// stage is the current one, and a PvP opponent held before is released.
+    /// </summary>
     static JsonObject SelectStage(State st, JsonObject game, string stageId)
     {
         var stage = Config(st, "Model.Battle.CfgStage", stageId);
-        int cost = (int)Num(stage?["apCost"]), energy = (int)Num(game["energy"]);
-        if (stage == null || energy < cost)
+        if (stage == null || Num(game["energy"]) < Num(stage["apCost"]))
         {
             return Error(stage == null ? "No such stage." : "Not enough AP.");
         }
-        return Change(game, new JsonObject { ["energy"] = energy - cost, ["currentStageId"] = stageId });
+        return Change(game, new JsonObject { ["currentStageId"] = stageId, ["pvpOpponentId"] = "", ["pvpUsrStageId"] = "", ["pvpFleetType"] = "" });
     }
 
     /// <summary>
-    /// battle/submit: the ships lost (cfgShipId{i} x shipLost{i}) leave the account's stacks; a won stage (the current
-    /// one) brings its CfgRewardBundle (money, resources, consumables) and its exp. The battle's reward bundle
-    /// (UsrRewardBundle_v1_0, which the result panel shows) says what came; a PvP fight (the account's pvpOpponentId)
-    /// is settled on both sides by PvpRoutes.Fought.
+    /// battle/submit: the ships lost (cfgShipId{i} x shipLost{i}) leave the account's stacks. A PvP fight (the account
+    /// holds a pvpOpponentId) costs CfgGame.energyPerBattle AP and is settled on both sides by PvpRoutes.Fought; else the
+    /// current stage's fight costs its apCost, and a won one brings its CfgRewardBundle (money, resources, consumables)
+    /// and its exp. The battle's reward bundle (UsrRewardBundle_v1_0, which the result panel shows) says what came; the
+    /// current stage and the PvP lock are cleared.
     /// </summary>
     static JsonObject Submit(State st, Account acc, Dictionary<string, string> p)
     {
@@ -214,7 +228,10 @@ public static class StageRoutes
         bool win = p.GetValueOrDefault("win", "") == "True";
         var fields = new JsonObject();
         Lose(game, p, "", fields);
-        var stage = win ? Config(st, "Model.Battle.CfgStage", (string)game["currentStageId"]) : null;
+        string opp = (string)game["pvpOpponentId"] ?? "";
+        var fought = opp == "" ? Config(st, "Model.Battle.CfgStage", (string)game["currentStageId"]) : null;
+        var stage = win ? fought : null;
+        fields["energy"] = (int)Math.Max(0, Num(game["energy"]) - Num(opp == "" ? fought?["apCost"] : st.Data.FirstConfig("Model.Game.CfgGame")?["energyPerBattle"]));
         var bundle = Config(st, "Model.Game.CfgRewardBundle", (string)stage?["rewardBundleId"]);
         var reward = new JsonObject
         {
@@ -234,11 +251,30 @@ public static class StageRoutes
         fields["consumableDict"] = consumables.DeepClone();
         fields["vals"] = Cargo2Used(st, game);
         var answer = Answer(new JsonObject { ["action"] = "u", [RewardType] = reward }, Upsert(State.GameAccountType, game, fields));
-        if ((string)game["pvpOpponentId"] is string opp && opp != "")
+        if (opp != "")
         {
             PvpRoutes.Fought(st, acc, st.Accounts.Values.FirstOrDefault(a => a.GameAccountId == opp), win, p, (JsonArray)answer["instructions"]);
         }
+        ((JsonArray)answer["instructions"]).Add(PvpRoutes.Lock(game, "", "", ""));
         return answer;
+    }
+
+    /// <summary>
+    /// crew/assign_to_fleet: the crew the account holds (cfgCrewId; empty clears the slot) commands the fleet's stage in
+    /// slot, named by its document key (UsrEquipment's dataId, else id); it leaves any other slot of that fleet.
+    /// </summary>
+    static JsonObject AssignToFleet(Account acc, string cfgCrewId, string slot, string fleetType)
+    {
+        var ga = Game(acc);
+        var crew = ga["equipmentDict"]?[cfgCrewId];
+        if (ga["stageDict"]?[fleetType] is not JsonObject stage || cfgCrewId != "" && crew == null)
+            return Error(crew == null && cfgCrewId != "" ? "No such crew." : "No such fleet.");
+        string key = crew == null ? "" : (string)crew["dataId"] is { Length: > 0 } dataId ? dataId : (string)crew["id"];
+        var commanders = stage["commanders"]?.DeepClone() as JsonObject ?? new JsonObject();
+        foreach (var other in commanders.Where(kv => key != "" && (string)kv.Value == key).Select(kv => kv.Key).ToList())
+            commanders[other] = "";
+        commanders[slot] = key;
+        return Change(ga, new JsonObject { ["stageDict"] = new JsonObject { [fleetType] = new JsonObject { ["id"] = (string)stage["id"], ["commanders"] = commanders } } });
     }
 
     /// <summary>Takes the ships a side lost ({prefix}cfgShipId{i} x {prefix}shipLost{i}, prefix "" or "opp") from its stacks.</summary>

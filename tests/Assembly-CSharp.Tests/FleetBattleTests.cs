@@ -96,14 +96,14 @@ public class FleetBattleTests
         Assert.DoesNotContain("scene \"Battle\"", r.Output);
     }
 
-    // Jobs 23 and 24: Battle lists the planet's stages; a stage shows the enemy; Fight selects it (battle/stage, 5 AP
-    // taken) and loads scene "Battle", the formation (10 carriers, 3 destroyers and the battleship, whose crew Lin is
-    // set as Fleet > Add crew sets it, job 14) against the enemy; Battle sends the formation (stage/update) and starts
-    // it. Once Lin's ultimate (Rally, 3 AP) is first ready the battle pauses for its two-step help; tapping through
-    // it resumes the battle, and the battleship's skill button fires the ultimate. Speed doubles the battle; the
-    // units fight until the enemy is destroyed, a victory with the ships each side lost, submitted with
-    // battle/submit: the result panel shows the stage's exp and no vault. Home then holds the stage's 500 money and
-    // 200 energy; a second fight shows the carriers lost and, the help over, Auto opens.
+    // Jobs 23 and 24: Battle lists the planet's stages; a stage shows the enemy; Fight selects it (battle/stage; its 5
+    // AP are taken when the fight is settled) and loads scene "Battle", the formation (10 carriers, 3 destroyers and
+    // the battleship, whose crew Lin is set as Fleet > Add crew sets it, job 14) against the enemy; Battle sends the
+    // formation (stage/update) and starts it. Once Lin's ultimate (Rally, 3 AP) is first ready the battle pauses for
+    // its two-step help; tapping through it resumes the battle, and the battleship's skill button fires the ultimate.
+    // Speed doubles the battle; the units fight until the enemy is destroyed, a victory with the ships each side lost,
+    // submitted with battle/submit: the result panel shows the stage's exp and no vault. Home then holds the stage's
+    // 500 money and 200 energy; a second fight shows the carriers lost and, the help over, Auto opens.
     [Fact]
     public void StageIsChosenFoughtWithItsUltimateAndRewarded()
     {
@@ -120,7 +120,7 @@ public class FleetBattleTests
         Assert.Contains("panel enemy encountered(Clone)/lblTroopCount: label \"Troop x 8\"", o);
         Assert.Contains(r.Requests, q => q.StartsWith("POST /battle/stage stageId=s1"));
         Assert.Contains("== screen: scene \"Battle\" ==", o);
-        Assert.Contains("panel fleet vs/lblEnergyCurrent: label \"AP:195\"", o);                  // 200 - 5
+        Assert.Contains("panel fleet vs/lblEnergyCurrent: label \"AP:200\"", o);
         Assert.Contains("panel fleet vs/lblPlayerPower: label \"236\"", o);                      // 10 x 10 + 3 x 12 + 100
         Assert.Contains("panel fleet vs/lblEnemyPower: label \"40\"", o);
         Assert.Contains("panel fleet vs/lblTroopCount: label \"13/50\"", o);
@@ -152,11 +152,11 @@ public class FleetBattleTests
         Assert.Contains("panel battle result(Clone)/shipLostRoot/Scroll View/wrapContentShips/shipEntries0/sptIcon: sprite \"cv1\"", o);
         Assert.Matches("panel main top\\(Clone\\)/anMoney: label \"55[0-9][0-9]\"", o);          // 5000 + 500, and the trading floor's yield
         Assert.Matches("panel main top\\(Clone\\)/anResource1: label \"22[0-9][0-9]\"", o);     // 2000 + 200
-        Assert.Contains("panel main top(Clone)/anAp: label \"195\"", o);
-        // the carriers lost are gone from the next fight's troops, and 5 AP more are taken
+        Assert.Contains("panel main top(Clone)/anAp: label \"195\"", o);                         // 200 - 5
+        // the carriers lost are gone from the next fight's troops, which starts with the 195 AP left
         int lost = int.Parse(Regex.Match(string.Join("\n", r.Requests), "battle/submit .*&cfgShipId0=cv1&shipLost0=([0-9]+)&").Groups[1].Value);
         Assert.Contains("panel fleet vs/lblTroopCount: label \"" + (13 - lost) + "/50\"", o);
-        Assert.Contains("panel fleet vs/lblEnergyCurrent: label \"AP:190\"", o);
+        Assert.Contains("panel fleet vs/lblEnergyCurrent: label \"AP:195\"", o);
         string s = r.LastScreen;
         Assert.Contains("panel battle control(Clone)/btnAuto: button sprite \"v8_battle_btn_auto1\"", s);
     }

@@ -45,15 +45,20 @@ public class MapTests
 
     // Job 26: a tap on the surface reaches the map's trigger at the tapped building: the capital (Nova Prime) opens its
     // panel, the city (Frontier City) its panel, whose Trade opens the deploy panel for the first surface fleet
-    // (Offense2); one battleship is sent (stage/update, then submap/deploy at the city), and the fleet list's Recall
-    // calls it back (submap/recall).
+    // (Offense2); one battleship is sent (stage/update, then submap/deploy at the city). In the fleet list its
+    // speed-up (1 gem for the seconds left) brings it there at once (submap/speedup), and Lin is made the mothership's
+    // commander (crew/assign_to_fleet). Landed again, the city names the fleet its occupier, and the city's Recall
+    // calls it back (submap/stop_mine); once home it is gone from the surface, so Trade sends it out again.
     [Fact]
     public void TradesWithACityAndRecallsTheFleet()
     {
         var r = PlayerSession.Play("Lander", "click btnMap", "click btnLand", "click btnQuestAid", "click btnQuestAid",
             "click \"Button(Clone)\"", "click \"submap building001\"", "screen", "click bgNBtnClose",
             "click \"submap building002\"", "screen", "click btnTrade", "click \"btnShipDeployViewList0/slider/btnAdd\"", "screen",
-            "click btnDeploy", "click btnManageFleet", "click btnRecall", "screen");
+            "click btnDeploy", "click btnManageFleet", "click fleetEntryViewList1/btnSpeedUp", "screen", "click btnFinishBuilding", "wait 1",
+            "click fleetEntryViewList0/btnSelect", "click crewEntryViewList0/btnDeployCrew", "click btnCrewViews1/btnChoose", "screen",
+            "click \"panel fleet manage(Clone)/btnClose\"", "click btnHome", "click btnLand", "click \"submap building002\"", "screen",
+            "click btnRecall", "wait 5", "click btnHome", "screen", "click btnLand", "click \"submap building002\"", "click btnTrade", "screen");
         Assert.Contains("panel capital detail(Clone)/lblTitle: label \"Nova Prime Lv1\"", r.Output);
         Assert.Contains("panel capital detail(Clone)/lblCoordinate: label \"Terra Nova\t X:4\tY:8\"", r.Output);
         Assert.Contains("panel city detail(Clone)/lblTitle: label \"Frontier City Lv1\"", r.Output);
@@ -61,9 +66,13 @@ public class MapTests
         Assert.Contains("panel deploy fleet(Clone)/lblBuild: label \"Frontier City Lv1\"", r.Output);
         Assert.Contains(r.Requests, q => q.StartsWith("POST /stage/update refillFleet=1&fleetType=Offense2&") && q.Contains("&cfgShipId0=bs1&usrShipId0=bs1&stack0=1&"));
         Assert.Contains(r.Requests, q => q.StartsWith("POST /submap/deploy fleetType=Offense2&targetUsrFleetPosId=&targetEntityId=") && q.Contains("_p1_city1&"));
-        Assert.Contains(r.Requests, q => q.StartsWith("POST /submap/recall fleetType=Offense2&"));
-        Assert.Contains("fleetEntryViewList1/lblName: label \"Offense Fleet II\"", r.LastScreen);
-        Assert.Contains("fleetEntryViewList1/btnRecall: button", r.LastScreen);
+        Assert.Contains("panel accelerate(Clone)/lblGemCount: label \"1\"", r.Output);
+        Assert.Contains("fleetEntryViewList1/objProgress/lblProgress: label \"Stationed\"", r.Output);
+        Assert.Contains("panel fleet manage(Clone)/lblCommanders: label \"Commanders 1/3 (Ground Defense I)\"", r.Output);
+        Assert.Contains("panel city detail(Clone)/objOccupier/lblOccupier: label \"Occupier: Lander (Offense Fleet II)\"", r.Output);
+        Assert.Contains(r.Requests, q => q.StartsWith("POST /submap/stop_mine usrFleetPosId=") && q.Contains("_Offense2&fleetType=Offense2&"));
+        Assert.Contains("panel main top(Clone)/lblGemAmount: label \"199\"", r.Output);
+        Assert.Contains("panel deploy fleet(Clone)/lblTitle: label \"Offense Fleet II\"", r.LastScreen);
         Assert.DoesNotContain("Exception", r.Output);
     }
 
@@ -71,7 +80,8 @@ public class MapTests
     // (11 s at fleetSpd 100). Raider lands after: the city's panel names Holder's fleet as its occupier, so Scout shows
     // and Attack is enabled. The spy (submap/spy at the city's cell, on Holder's fleet) brings a Spy Report mail whose
     // report shows that fleet; the attack sends a battleship and a carrier (power 110 against 100) at the city, and once
-    // there Raider's fleet holds it. (Raider then calls it back, which frees the city for the trade test.)
+    // there Raider's fleet holds it. (Raider then calls it back, which frees the city for the trade test.) Holder,
+    // started again, finds its beaten fleet gone from the surface: Trade opens the deploy panel for it.
     [Fact]
     public void SpiesOnAndTakesACityAnotherCommanderHolds()
     {
@@ -100,6 +110,8 @@ public class MapTests
         Assert.Contains("panel city detail(Clone)/btnAttack: button (disabled)", r.LastScreen);
         Assert.Contains(r.Requests, q => q.StartsWith("POST /submap/recall fleetType=Offense2&"));
         Assert.DoesNotContain("Exception", r.Output);
+        var again = PlayerSession.Restart("Holder", "click \"submap building002\"", "click btnTrade", "screen");
+        Assert.Contains("panel deploy fleet(Clone)/lblTitle: label \"Offense Fleet II\"", again.LastScreen);
     }
 
     // ---- the rules, in-process ----

@@ -15,28 +15,38 @@ using Xunit;
 [Collection("Fleets out")]
 public class PvpTests
 {
-    // Ankaa sends its Mining Fleet I (one battleship) out and stays at Home. Zosma, with 8 AP (enough to search, not to
-    // search and then fight), is warned first; OK searches and shows Ankaa's fleet; Close releases it
-    // (battle/unlock_pvp); a new search and Fight load the formation against that fleet, and Zosma's (carriers,
-    // destroyers and a battleship) wins: the result panel reads the fight's attack event (no vault). Ankaa, told by the
-    // server, sees its base on fire: the stop-fire button; fighting the fire starts its timer, gems finish it and the
-    // client then puts it out; its defense reports list the fight.
+    // Zosma (30 AP) first fights the Pirate Outpost: the AP is taken when the fight is settled (Fight shows 30), and it
+    // pays the stage (Exp +20). Ankaa then sends its Mining Fleet I (one battleship) out and stays at Home. Zosma, again,
+    // searches (5 AP) and is shown Ankaa's fleet; Close releases it (battle/unlock_pvp); a new search (5 AP) and Fight
+    // load the formation against that fleet, and Zosma's (carriers, destroyers and a battleship) wins, settled as PvP (5
+    // AP, Exp +0, logged as PvP): the result panel reads the fight's attack event (no vault). The Outpost after it is
+    // fought and paid as the stage, and Ankaa is not attacked again; with the 5 AP left a search is warned of.
+    // Ankaa, told by the server, sees its base on fire: the stop-fire button; fighting the fire starts its timer, gems
+    // finish it and the client then puts it out; its defense reports list the fight.
     [Fact]
     public void OpponentIsSearchedReleasedAndFoughtAndItsBaseBurns()
     {
+        string[] outpost = { "click btnBattle", "click stageEntryViewList0/btnSelect", "click btnFightPve", "screen", "click btnBattle", "wait 12",
+            "click btnSpeed", "wait 40", "screen", "click btnContinue", "wait 1" };
+        PlayerSession.Server.OnRegister["Zosma"] = a => a.Docs[GameServer.State.GameAccountType][0]["energy"] = 30;
+        var stage = PlayerSession.Play("Zosma", outpost.Append("screen").ToArray());
         var defender = System.Threading.Tasks.Task.Run(() => PlayerSession.Play("Ankaa", "click btnMining", "click btnFleetViews0/btnEdit",
             "click btnOk", "click btnDeploy", "wait 170", "screen", "click btnStopFire", "screen", "click btnSpeedUp#2", "screen",
             "click btnFinishBuilding", "wait 1", "screen", "click btnMail", "click btnDefend", "screen"));
         for (int i = 0; i < 240 && !PlayerSession.Server.Accounts.Values.Any(a => a.Name == "Ankaa" && (bool?)a.Docs[GameServer.State.GameAccountType][0]["stageDict"]!["Mining1"]!["started"] == true); i++)
             System.Threading.Thread.Sleep(500);
-        PlayerSession.Server.OnRegister["Zosma"] = a => a.Docs[GameServer.State.GameAccountType][0]["energy"] = 8;
-        var r = PlayerSession.Play("Zosma", "click btnBattle", "click btnFight", "screen", "click \"Button(Clone)\"", "screen",
-            "click \"panel enemy encountered(Clone)/btnClose\"", "screen", "click btnFight", "click \"Button(Clone)\"",
-            "click \"panel enemy encountered(Clone)/btnFight\"", "screen", "click btnBattle", "wait 12", "click btnSpeed", "wait 50", "screen");
+        var r = PlayerSession.Restart("Zosma", new[] { "click btnBattle", "click btnFight", "screen",
+            "click \"panel enemy encountered(Clone)/btnClose\"", "screen", "click btnFight",
+            "click \"panel enemy encountered(Clone)/btnFight\"", "screen", "click btnBattle", "wait 12", "click btnSpeed", "wait 50", "screen",
+            "click btnContinue", "wait 1", "screen" }.Concat(outpost).Concat(new[] { "click btnMail", "screen", "click \"panel attack events(Clone)/btnClose\"",
+            "click btnBattle", "click btnFight", "screen" }).ToArray());
         var d = defender.Result;
-        string o = r.Output;
+        string o = r.Output, s0 = stage.Output;
+        var fights = Regex.Split(o, "> click btnContinue");
 
-        Assert.Contains("panel message(Clone)/lblMessage: label \"You don't have enough energy to fight. Are you sure to search for opponent?\"", o);
+        Assert.Contains("panel fleet vs/lblEnergyCurrent: label \"AP:30\"", s0);
+        Assert.Contains("panel battle result(Clone)/lblExp: label \"Exp +20\"", s0);
+        Assert.Contains("panel main top(Clone)/anAp: label \"25\"", stage.LastScreen);
         Assert.Contains("panel enemy encountered(Clone)/lblName: label \"Ankaa (Mining Fleet I)\"", o);
         Assert.Contains("panel enemy encountered(Clone)/lblPower: label \"Power 100\"", o);
         Assert.Contains("panel enemy encountered(Clone)/btnSearch: button", o);
@@ -45,13 +55,23 @@ public class PvpTests
         int closed = o.IndexOf("== screen", o.IndexOf("> click \"panel enemy encountered(Clone)/btnClose\"", StringComparison.Ordinal), StringComparison.Ordinal);
         Assert.DoesNotContain("panel enemy encountered(Clone)/", o.Substring(closed, o.IndexOf("> click btnFight", closed, StringComparison.Ordinal) - closed));
 
-        Assert.Contains("panel fleet vs/lblEnemyName: label \"Ankaa\"", o);
-        Assert.Contains("panel fleet vs/lblEnergyCurrent: label \"AP:8\"", o);
+        // the PvP fight (fights[1]), then the Outpost (fights[2]), then the attack reports and a search at 5 AP
+        Assert.Contains("panel fleet vs/lblEnemyName: label \"Ankaa\"", fights[1]);
+        Assert.Contains("panel fleet vs/lblEnergyCurrent: label \"AP:15\"", fights[1]);
         Assert.Contains(r.Requests, q => q.StartsWith("POST /stage/update refillFleet=0&fleetType=Offense1&"));
         Assert.Contains(r.Requests, q => q.StartsWith("POST /battle/submit planetId=p1&scheduleId=&win=True&") && q.Contains("&oppShipCount=1&oppCfgShipId0=bs1&oppShipLost0=1"));
-        string s = r.LastScreen;
-        Assert.Contains("panel battle result(Clone)/labelVictory: label \"Victory\"", s);
-        Assert.Contains("panel battle result(Clone)/labelVaultDesc: label \"The opponent's vault has no effect.\"", s);
+        Assert.Contains("Analytics: gp2_battle_start type=space_pvp", fights[1]);
+        Assert.Contains("panel battle result(Clone)/labelVictory: label \"Victory\"", fights[1]);
+        Assert.Contains("panel battle result(Clone)/lblExp: label \"Exp +0\"", fights[1]);
+        Assert.Contains("panel battle result(Clone)/labelVaultDesc: label \"The opponent's vault has no effect.\"", fights[1]);
+        Assert.Contains("panel main top(Clone)/anAp: label \"10\"", fights[2]);
+        Assert.Contains("panel fleet vs/lblEnergyCurrent: label \"AP:10\"", fights[2]);
+        Assert.Contains("Analytics: gp2_battle_start type=space_pve", fights[2]);
+        Assert.Contains("panel battle result(Clone)/lblExp: label \"Exp +20\"", fights[2]);
+        Assert.Contains("grid/attackEvents0/lblName: label \"Ankaa (Mining Fleet I)\"", fights[3]);
+        Assert.DoesNotContain("grid/attackEvents1/", fights[3]);
+        Assert.Contains("panel main top(Clone)/anAp: label \"5\"", fights[3]);
+        Assert.Contains("panel message(Clone)/lblMessage: label \"You don't have enough energy to fight. Are you sure to search for opponent?\"", r.LastScreen);
 
         // Ankaa's side (its mining fleet's progress bar first, the fire's second): the fire, put out with gems (SpeedUpGemCost(5 min) = 23), and the defense report
         string f = d.Output;
