@@ -367,8 +367,8 @@ public class BaseRuleTests
     [Fact]
     public void FireTimeLeftFollowsTheStatus()
     {
-        RepositoryDao<CfgGame>.AddToRepository("1", new CfgGame { id = "1", dataId = "1", fireFightingInSec = 600 });
-        int seconds = RepositoryDao<CfgGame>.Get("1").fireFightingInSec;   // the stand-in's when its config came first
+        RepositoryDao<CfgGame>.AddToRepository("1", new CfgGame { id = "1", dataId = "1" });   // kept when another test's came first
+        int seconds = RepositoryDao<CfgGame>.Get("1").fireFightingInSec = 600;
         var acc = new UsrGameAccount { id = "b13_acc3", status = ShipStatus.OnFire.ToString() };
         acc.UpdateTimeLeftForFire();
         Assert.Equal(seconds / 60.0, acc.minutesToFinishFire, 3);
