@@ -34,25 +34,13 @@ public static class NGUITools
     /// <summary>A new empty child of parent, on parent's layer.</summary>
     public static GameObject AddChild(GameObject parent) { return AddChild(parent, true); }
 
-    public static GameObject AddChild(GameObject parent, bool undo)
-    {
-        var go = new GameObject();
-        if (parent != null)
-        {
-            Transform t = go.transform;
-            t.parent = parent.transform;
-            t.localPosition = Vector3.zero;
-            t.localRotation = Quaternion.identity;
-            t.localScale = Vector3.one;
-            go.layer = parent.layer;
-        }
-        return go;
-    }
+    public static GameObject AddChild(GameObject parent, bool undo) { return Attach(parent, new GameObject()); }
 
     /// <summary>A copy of prefab as a child of parent, on parent's layer, at the parent's origin.</summary>
-    public static GameObject AddChild(GameObject parent, GameObject prefab)
+    public static GameObject AddChild(GameObject parent, GameObject prefab) { return Attach(parent, Object.Instantiate(prefab)); }
+
+    static GameObject Attach(GameObject parent, GameObject go)
     {
-        GameObject go = Object.Instantiate(prefab);
         if (go != null && parent != null)
         {
             Transform t = go.transform;
