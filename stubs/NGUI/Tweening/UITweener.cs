@@ -183,6 +183,17 @@ public abstract class UITweener : MonoBehaviour
     /// The tweener T on go (added when missing), reset to run once from its current value over
     /// duration after delay.
     /// </summary>
+    /// <summary>A tween begun with no duration ends at once, at its end value.</summary>
+    protected static T EndIfInstant<T>(T comp) where T : UITweener
+    {
+        if (comp.duration <= 0f)
+        {
+            comp.Sample(1f, true);
+            comp.enabled = false;
+        }
+        return comp;
+    }
+
     public static T Begin<T>(GameObject go, float duration, float delay = 0f) where T : UITweener
     {
         T comp = null;
