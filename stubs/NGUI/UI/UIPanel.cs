@@ -106,26 +106,7 @@ public class UIPanel : UIRect
             Vector4 cr = finalClipRegion;
             float x0 = cr.x - 0.5f * cr.z;
             float y0 = cr.y - 0.5f * cr.w;
-            float x1 = x0 + cr.z;
-            float y1 = y0 + cr.w;
-            return new[]
-            {
-                new Vector3(x0, y0, 0f),
-                new Vector3(x0, y1, 0f),
-                new Vector3(x1, y1, 0f),
-                new Vector3(x1, y0, 0f),
-            };
-        }
-    }
-
-    public override Vector3[] worldCorners
-    {
-        get
-        {
-            Vector3[] c = localCorners;
-            Transform t = transform;
-            for (int i = 0; i < 4; ++i) c[i] = t.TransformPoint(c[i]);
-            return c;
+            return Corners(x0, y0, x0 + cr.z, y0 + cr.w);
         }
     }
 

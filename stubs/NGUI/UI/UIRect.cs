@@ -73,7 +73,24 @@ public abstract class UIRect : MonoBehaviour
     }
 
     public abstract Vector3[] localCorners { get; }
-    public abstract Vector3[] worldCorners { get; }
+
+    /// <summary>The local corners in world space.</summary>
+    public Vector3[] worldCorners
+    {
+        get
+        {
+            Vector3[] c = localCorners;
+            Transform t = transform;
+            for (int i = 0; i < 4; ++i) c[i] = t.TransformPoint(c[i]);
+            return c;
+        }
+    }
+
+    /// <summary>The corners of a rectangle: bottom-left, top-left, top-right, bottom-right.</summary>
+    protected static Vector3[] Corners(float x0, float y0, float x1, float y1)
+    {
+        return new[] { new Vector3(x0, y0, 0f), new Vector3(x0, y1, 0f), new Vector3(x1, y1, 0f), new Vector3(x1, y0, 0f) };
+    }
 
     /// <summary>Side midpoints (left, top, right, bottom) in relativeTo's space (world space when null).</summary>
     public virtual Vector3[] GetSides(Transform relativeTo)

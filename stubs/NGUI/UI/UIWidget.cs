@@ -90,26 +90,7 @@ public class UIWidget : UIRect
             Vector2 po = pivotOffset;
             float x0 = -po.x * mWidth;
             float y0 = -po.y * mHeight;
-            float x1 = x0 + mWidth;
-            float y1 = y0 + mHeight;
-            return new[]
-            {
-                new Vector3(x0, y0, 0f),
-                new Vector3(x0, y1, 0f),
-                new Vector3(x1, y1, 0f),
-                new Vector3(x1, y0, 0f),
-            };
-        }
-    }
-
-    public override Vector3[] worldCorners
-    {
-        get
-        {
-            Vector3[] c = localCorners;
-            Transform t = transform;
-            for (int i = 0; i < 4; ++i) c[i] = t.TransformPoint(c[i]);
-            return c;
+            return Corners(x0, y0, x0 + mWidth, y0 + mHeight);
         }
     }
 
