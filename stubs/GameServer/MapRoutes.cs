@@ -31,7 +31,7 @@ public static class MapRoutes
             case "atlas/update": return Update(st, acc);
             case "atlas/abort": return Abort(acc);
             case "submap/get": return GetSubMap(st, acc, p.GetValueOrDefault("planetId", ""));
-            case "submap/land": return Land(acc, p);
+            case "submap/land": return Land(st, acc, p);
             case "submap/deploy": return Deploy(st, acc, p);
             case "submap/recall": return Recall(acc, p.GetValueOrDefault("fleetType", ""));
             case "submap/stop_mine":
@@ -177,7 +177,8 @@ public static class MapRoutes
     /// cityEntityIds (a capital holds its centre and the six cells around it; the ids are the server's, the same for
     /// every account), and the account's mothership, not landed; then its sub-map, the planet (UsrPlanet), entities (the cell a fleet holds
     /// names it and its owner: Holders) and fleet positions, and the other accounts' fleets out on that planet. The
-    /// account's fleets home from a recall, or beaten, are deleted ("d") and their stages stopped.
+    /// account's fleets home from a recall, or beaten, are deleted ("d") and their stages stopped. A fleet position's
+    /// id begins "UsrFleetPos", as the client's progress bars of moving fleets take it (PanelMainTopVM.UpdateFleetPos).
     /// </summary>
     static JsonObject GetSubMap(State st, Account acc, string planetId)
     {
@@ -235,7 +236,7 @@ public static class MapRoutes
         {
             fleets.Add(new JsonObject
             {
-                ["id"] = gaId + "_mothership", ["serverId"] = serverId, ["planetId"] = "", ["from"] = Point(-1, -1), ["to"] = Point(-1, -1),
+                ["id"] = "UsrFleetPos_" + gaId + "_mothership", ["serverId"] = serverId, ["planetId"] = "", ["from"] = Point(-1, -1), ["to"] = Point(-1, -1),
                 ["fromPhy"] = Phy(0, 0), ["toPhy"] = Phy(0, 0), ["posType"] = "Mothership", ["startedAt"] = Now(), ["finishedAt"] = Now(),
                 ["cellId"] = "", ["forward"] = new JsonObject { ["x"] = 1, ["y"] = 0, ["z"] = 0 },
                 ["usrGameAccountId"] = gaId, ["playerId"] = (string)ga["playerId"], ["name"] = (string)ga["name"], ["allianceId"] = "",
@@ -245,6 +246,7 @@ public static class MapRoutes
                 ["massSpeedMult"] = 1, ["status"] = "", ["statusEndAt"] = Now(),
             });
         }
+        Mothership(acc);
         var list = new JsonArray { new JsonObject { ["action"] = "u", [SubMapType] = subMap.DeepClone() } };
         foreach (var planet in (JsonArray)Planets(st, acc, planetId)["instructions"])
             list.Add(planet.DeepClone());
@@ -340,23 +342,48 @@ public static class MapRoutes
         return cells;
     }
 
-    /// <summary>Lands the mothership on the destination cell at once; it must take off before landing again.</summary>
-    static JsonObject Land(Account acc, Dictionary<string, string> p)
+    /// <summary>
+    /// Lands the mothership at the public port (portX, portY), from where it flies to the destination cell in
+    /// distance / (mothershipSpd x 10) minutes; it must take off before landing again.
+    /// </summary>
+    static JsonObject Land(State st, Account acc, Dictionary<string, string> p)
     {
-        var mothership = Docs(acc, FleetPosType).FirstOrDefault(d => (string)d["posType"] == "Mothership");
+        var mothership = Mothership(acc);
         if (mothership == null)
             return Error("The mothership is not on this planet's surface.");
         if ((int)mothership["from"]["x"] != -1 || (int)mothership["from"]["y"] != -1)
             return Error("The mothership has already landed.");
-        if (!int.TryParse(p.GetValueOrDefault("x", ""), out int x) || !int.TryParse(p.GetValueOrDefault("y", ""), out int y))
+        if (!int.TryParse(p.GetValueOrDefault("x", ""), out int x) || !int.TryParse(p.GetValueOrDefault("y", ""), out int y)
+            || !int.TryParse(p.GetValueOrDefault("portX", ""), out int px) || !int.TryParse(p.GetValueOrDefault("portY", ""), out int py))
             return Error("No destination.");
         return Answer(Upsert(FleetPosType, mothership, new JsonObject
         {
-            ["planetId"] = p.GetValueOrDefault("planetId", ""), ["from"] = Point(x, y), ["to"] = Point(-1, -1),
-            ["fromPhy"] = Phy(x, y), ["toPhy"] = Phy(x, y), ["startedAt"] = Now(), ["finishedAt"] = Now(),
+            ["planetId"] = p.GetValueOrDefault("planetId", ""), ["from"] = Point(px, py), ["to"] = Point(x, y), ["fromPhy"] = Phy(px, py),
+            ["toPhy"] = Phy(x, y), ["startedAt"] = Now(), ["finishedAt"] = DateTime.UtcNow.AddMinutes(Minutes(st, "mothershipSpd", px, py, x, y)).ToString(TimeFormat),
         }), Upsert(State.GameAccountType, Game(acc), new JsonObject { ["landed"] = true }));
     }
     static (double x, double y) PhyOf(JsonNode phy) => (Num(phy["x"]), Num(phy["y"]));
+
+    /// <summary>The minutes a flight between two cells takes at CfgGame's speed named: distance / (speed x 10).</summary>
+    static double Minutes(State st, string speed, int fx, int fy, int tx, int ty)
+    {
+        var (ax, ay) = PhyOf(Phy(fx, fy));
+        var (bx, by) = PhyOf(Phy(tx, ty));
+        return Math.Sqrt((ax - bx) * (ax - bx) + (ay - by) * (ay - by)) / ((double?)Cfg(st)[speed] ?? 1) / 10;
+    }
+
+    /// <summary>The account's mothership; once its flight from the port is over it stands on the cell it flew to.</summary>
+    static JsonObject Mothership(Account acc)
+    {
+        var mothership = Docs(acc, FleetPosType).FirstOrDefault(d => (string)d["posType"] == "Mothership");
+        if (mothership != null && (int)mothership["to"]["x"] != -1 && Time(mothership["finishedAt"]) <= DateTime.UtcNow)
+        {
+            mothership["from"] = mothership["to"].DeepClone();
+            mothership["fromPhy"] = mothership["toPhy"].DeepClone();
+            mothership["to"] = Point(-1, -1);
+        }
+        return mothership;
+    }
 
     /// <summary>The cell holding a world position: the reverse of Phy, rounded to the nearest hex.</summary>
     static (int x, int y) Cell((double x, double y) phy)
@@ -379,7 +406,7 @@ public static class MapRoutes
     static JsonObject Deploy(State st, Account acc, Dictionary<string, string> p)
     {
         var fleets = Docs(acc, FleetPosType);
-        var mothership = fleets.FirstOrDefault(d => (string)d["posType"] == "Mothership");
+        var mothership = Mothership(acc);
         if (mothership == null || (int)mothership["from"]["x"] == -1)
             return Error("You have not landed on this planet yet.");
         string fleetType = p.GetValueOrDefault("fleetType", "");
@@ -395,14 +422,12 @@ public static class MapRoutes
         if (to == null || (int)to["x"] == -1)
             return Error("The target is gone.");
         int fx = (int)mothership["from"]["x"], fy = (int)mothership["from"]["y"], tx = (int)to["x"], ty = (int)to["y"];
-        var (ax, ay) = PhyOf(Phy(fx, fy));
-        var (bx, by) = PhyOf(Phy(tx, ty));
-        double minutes = Math.Sqrt((ax - bx) * (ax - bx) + (ay - by) * (ay - by)) / ((double?)Cfg(st)["fleetSpd"] ?? 1) / 10;
+        double minutes = Minutes(st, "fleetSpd", fx, fy, tx, ty);
         var ga = Game(acc);
         var fleet = fleets.FirstOrDefault(d => (string)d["fleetType"] == fleetType);
         if (fleet == null)
         {
-            fleet = new JsonObject { ["id"] = (string)ga["id"] + "_" + fleetType };
+            fleet = new JsonObject { ["id"] = "UsrFleetPos_" + (string)ga["id"] + "_" + fleetType };
             fleets.Add(fleet);
         }
         // the fleet's stage is started (kept in the account's stageDict; made here when none was stored)
@@ -444,7 +469,7 @@ public static class MapRoutes
     {
         var fleets = Docs(acc, FleetPosType);
         var fleet = fleets.FirstOrDefault(d => (string)d["fleetType"] == fleetType && (int)d["from"]["x"] != -1);
-        var mothership = fleets.FirstOrDefault(d => (string)d["posType"] == "Mothership");
+        var mothership = Mothership(acc);
         if (fleet == null || fleetType == "Mothership" || mothership == null)
             return Error("This fleet is not out.");
         DateTime start = Time(fleet["startedAt"]), end = Time(fleet["finishedAt"]), now = DateTime.UtcNow;
@@ -476,8 +501,9 @@ public static class MapRoutes
     }
 
     /// <summary>
-    /// submap/speedup and submap/instant_arrive: a fleet of the account on its way (fleetType) arrives now; by gems it
-    /// costs SpeedUpGems of the minutes left, as the client's accelerate panel prices it.
+    /// submap/speedup and submap/instant_arrive: a fleet of the account on its way (fleetType) arrives now (the mothership
+    /// then stands on the cell it flew to); by gems it costs SpeedUpGems of the minutes left, as the client's accelerate
+    /// panel prices it.
     /// </summary>
     static JsonObject Arrive(Account acc, Dictionary<string, string> p)
     {
@@ -486,18 +512,25 @@ public static class MapRoutes
             return Error("This fleet is not on its way.");
         var ga = Game(acc);
         var (fields, error) = Pay(ga, p, SpeedUpGems((Time(fleet["finishedAt"]) - DateTime.UtcNow).TotalMinutes));
-        return error ?? Answer(Upsert(FleetPosType, fleet, new JsonObject { ["finishedAt"] = Now() }), Upsert(State.GameAccountType, ga, fields));
+        if (error != null)
+            return error;
+        fleet["finishedAt"] = Now();
+        Mothership(acc);
+        return Answer(Upsert(FleetPosType, fleet, new JsonObject { ["finishedAt"] = Now(), ["from"] = fleet["from"].DeepClone(),
+            ["fromPhy"] = fleet["fromPhy"].DeepClone(), ["to"] = fleet["to"].DeepClone() }),
+            Upsert(State.GameAccountType, ga, fields));
     }
 
     /// <summary>
-    /// submap/instant_takeoff: the mothership landed on planetId lifts off now (off the surface, not landed); by gems it
-    /// costs the consumable's level-0 gemCount, the price the client checks.
+    /// submap/instant_takeoff: the landed mothership lifts off now (off the surface, not landed); by gems it costs the
+    /// consumable's level-0 gemCount, the price the client checks. (planetId is the planet the player would travel to,
+    /// whose bar offered the take-off.)
     /// </summary>
     static JsonObject TakeOff(State st, Account acc, Dictionary<string, string> p)
     {
-        var mothership = Docs(acc, FleetPosType).FirstOrDefault(d => (string)d["posType"] == "Mothership");
-        if (mothership == null || (int)mothership["from"]["x"] == -1 || (string)mothership["planetId"] != p.GetValueOrDefault("planetId", ""))
-            return Error("The mothership has not landed on this planet.");
+        var mothership = Mothership(acc);
+        if (mothership == null || (int)mothership["from"]["x"] == -1)
+            return Error("The mothership has not landed.");
         var ga = Game(acc);
         var (fields, error) = Pay(ga, p, (long)Num(Level(st, Config(st, "Model.Item.CfgThing", p.GetValueOrDefault("cfgConsumableId", "")), 0)?["gemCount"]));
         if (error != null)
@@ -515,7 +548,7 @@ public static class MapRoutes
     /// </summary>
     static JsonObject Spy(State st, Account acc, Dictionary<string, string> p)
     {
-        var mothership = Docs(acc, FleetPosType).FirstOrDefault(d => (string)d["posType"] == "Mothership");
+        var mothership = Mothership(acc);
         if (mothership == null || (int)mothership["from"]["x"] == -1)
             return Error("You have not landed on this planet yet.");
         string targetId = p.GetValueOrDefault("targetUsrFleetPosId", ""), key = p.GetValueOrDefault("x", "") + "." + p.GetValueOrDefault("y", "");
@@ -552,11 +585,7 @@ public static class MapRoutes
                 info["usrStageId"] = (string)stage["id"];
                 info["usrStages"][(string)stage["id"]] = copy;
             }
-            owner = new JsonObject
-            {
-                ["id"] = target.acc.GameAccountId, ["usrGameAccountId"] = target.acc.GameAccountId, ["name"] = (string)tg["name"],
-                ["icon"] = (string)tg["icon"], ["level"] = (int)tg["level"], ["allianceTag"] = "", ["vals"] = new JsonObject(),
-            };
+            owner = SocialRoutes.Info(target.acc);
         }
         Docs(acc, "Model.Game.UsrSpyInfo").Add(info);
         Mail(st, null, acc, "SpyInfo", "Spy Report", "", id, id + "_mail", 7);

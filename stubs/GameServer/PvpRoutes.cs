@@ -86,8 +86,9 @@ public static class PvpRoutes
     /// <summary>
     /// A PvP fight submitted (battle/submit): the opponent's ships lost leave its stacks, and the fight is an attack
     /// event (UsrAttackEvent) in both accounts' documents, the attacker's given with the answer; nothing is taken past
-    /// the vault (the protected amounts are 0). An opponent that lost it has its base on fire (status OnFire), and its
-    /// client, told on the websocket ("accountupdate", which every client gets and only the owner can fetch), shows it.
+    /// the vault (the protected amounts are 0). The opponent's client is told on the websocket ("usrupdate") to fetch its
+    /// updates. An opponent that lost it has its base on fire (status OnFire), and its client, told on the websocket
+    /// ("accountupdate", which every client gets and only the owner can fetch), shows it.
     /// </summary>
     public static void Fought(State st, Account acc, Account opp, bool win, Dictionary<string, string> p, JsonArray instructions)
     {
@@ -112,6 +113,9 @@ public static class PvpRoutes
         foreach (var a in new[] { acc, opp })
             (a.Docs.TryGetValue(EventType, out var list) ? list : a.Docs[EventType] = new List<JsonObject>()).Add((JsonObject)ev.DeepClone());
         instructions.Add(new JsonObject { ["action"] = "u", [EventType] = ev });
+        // the defender's client fetches its updates (accountupdate/update_only), which raise its mail badge
+        foreach (var c in st.Sockets.Values.Where(c => c.Account == opp))
+            _ = c.Send("usrupdate", "");
         if (win)
         {
             other["status"] = "OnFire";

@@ -13,34 +13,63 @@ using Xunit;
 public class MapTests
 {
     // Job 25: Home's map button opens the galaxy; tapping the second planet (Kepler Station) opens its bar, whose first
-    // button is Travel (AP x 23: ceil(45 x 0.5)). The trip takes 45 x 1.0 / 2 s; atlas/update then lands it there.
+    // button is Travel (AP x 23: ceil(45 x 0.5)). A mothership landed on the surface must take off first: the notice's
+    // Instant Arrive lists the Warp Beacon the account holds, which lifts it off (submap/instant_takeoff), and Travel
+    // then leaves. The trip takes 45 x 1.0 / 2 s; atlas/update then lands it there.
     [Fact]
     public void TravelsToAnotherPlanetFromTheGalaxyMap()
     {
-        var r = PlayerSession.Play("Voyager", "click btnMap", "click btnExpand#2", "click \"icon button(Clone)\"", "wait 25", "screen");
+        var r = PlayerSession.Play("Voyager", "click btnMap", "click btnLand", "click btnQuestAid", "click btnQuestAid", "click \"Button(Clone)\"",
+            "click btnHome", "click btnMap", "click btnExpand#2", "click \"icon button(Clone)\"", "click \"Button(Clone)#2\"", "screen", "click btnUse", "wait 1",
+            "click btnExpand#2", "click \"icon button(Clone)\"", "wait 25", "screen");
+        Assert.Contains("panel use consumable(Clone)/grid/0000000/lblYouHave: label \"you have: 1\"", r.Output);
+        Assert.Contains(r.Requests, q => q.StartsWith("POST /submap/instant_takeoff planetId=p2&cfgConsumableId=34001&byGem=0"));
         Assert.Contains(r.Requests, q => q.StartsWith("POST /atlas/travel targetPlanetId=p2"));
         Assert.Contains(r.Requests, q => q.StartsWith("POST /atlas/update "));
         Assert.Contains("panel main top(Clone)/anAp: label \"177\"", r.LastScreen);
         Assert.Contains("ui galaxy map(Clone)/lblPlanetName: label \"Kepler Station\"", r.LastScreen);
     }
 
-    // Job 26: the galaxy's Ground button opens the current planet's surface (scene SubMap); the quest aid picks the
-    // public port, then the ground cell east of it, and the confirmation lands the mothership, which shows its button.
-    // The game quit there and started again, Continue resumes the surface (submap/get alone brings the planet).
+    // Job 26: the base's Control Tower (built at once for gems, the 8th area) offers Safeguard: a battleship set to
+    // defend the mothership (Update Defense, Stop) is stopped again (stage/stop), and Defend is offered once more. The
+    // galaxy's Ground button opens the current planet's surface (scene SubMap); the quest aid picks the public port,
+    // then the ground cell east of it, and the confirmation lands the mothership at the port, which shows its button;
+    // it flies on to that cell (102 / (mothershipSpd 1 x 10) = 10.2 min). The game quit there and started again,
+    // Continue resumes the surface (submap/get alone brings the planet); at Home the flight's progress bar, sped up with
+    // the Warp Beacon the account holds (submap/instant_arrive), is gone: the mothership is there.
     [Fact]
     public void LandsTheMothershipOnThePlanetSurface()
     {
-        var r = PlayerSession.Play("Lyra", "click btnMap", "click btnLand", "click btnQuestAid", "click btnQuestAid",
+        var r = PlayerSession.Play("Lyra", "click btnZoom", "click btnOpen#8", "click btnBuildInstant", "click btnOk", "click btnOpen#8",
+            "click \"icon button(Clone)#3\"", "click \"btnShipDeployViewList0/slider/btnAdd\"", "click btnDefense", "click \"Button(Clone)\"",
+            "click btnOpen#8", "click \"icon button(Clone)#3\"", "screen", "click btnStop", "wait 1", "screen",
+            "click \"panel deploy fleet(Clone)/btnClose\"", "click btnMap", "click btnLand", "click btnQuestAid", "click btnQuestAid",
             "click \"Button(Clone)\"", "screen");
+        var screens = r.Output.Split("== screen:");
+        Assert.Contains("panel deploy fleet(Clone)/objDefense/lblDefense: label \"Update Defense\"", screens[1]);
+        Assert.Matches("panel deploy fleet\\(Clone\\)/btnStop: button\r?\n", screens[1]);
+        Assert.Contains(r.Requests, q => q.StartsWith("POST /stage/stop fleetType=Mothership"));
+        Assert.Contains("panel deploy fleet(Clone)/objDefense/lblDefense: label \"Defend\"", screens[2]);
+        Assert.Contains("panel deploy fleet(Clone)/btnStop: button (disabled)", screens[2]);
         Assert.Contains(r.Requests, q => q.StartsWith("POST /submap/get planetId=p1"));
         Assert.Contains(r.Requests, q => q.StartsWith("POST /submap/land planetId=p1&portX=3&portY=7&x=4&y=7"));
         Assert.Contains("== screen: scene \"SubMap\"", r.LastScreen);
         Assert.Contains("ui submap/btnMothership: button", r.LastScreen);
-        var again = PlayerSession.Restart("Lyra", "screen");
-        Assert.Contains("== screen: scene \"SubMap\"", again.LastScreen);
-        Assert.Contains("ui submap/btnMothership: button", again.LastScreen);
+        var again = PlayerSession.Restart("Lyra", "screen", "click btnHome", "click btnSpeedUp", "screen", "click btnUse", "wait 1", "screen");
+        screens = again.Output.Split("== screen:");
+        Assert.Contains(" scene \"SubMap\"", screens[1]);
+        Assert.Contains("ui submap/btnMothership: button", screens[1]);
+        Assert.Contains("panel accelerate(Clone)/lblProgressDesc: label \"Moving Ground Defense I\"", screens[2]);
+        Assert.Contains("panel accelerate(Clone)/grid/accelerate row(Clone)/lblTitle: label \"Warp Beacon\"", screens[2]);
+        Assert.Contains(again.Requests, q => q.StartsWith("POST /submap/instant_arrive fleetType=Mothership&cfgConsumableId=34001&byGem=0"));
+        Assert.DoesNotContain("progressRoot/panel progress(Clone)", again.LastScreen);
         Assert.DoesNotContain("Exception", again.Output);
     }
+
+    // Landed on Terra Nova's surface: the mothership, flying on from the port, arrives at once with the Warp Beacon the
+    // account holds (Home's progress bar), and Ground brings the surface back.
+    static readonly string[] Landed = { "click btnMap", "click btnLand", "click btnQuestAid", "click btnQuestAid", "click \"Button(Clone)\"",
+        "click btnHome", "click btnSpeedUp", "click btnUse", "click btnLand" };
 
     // Job 26: a tap on the surface reaches the map's trigger at the tapped building: the capital (Nova Prime) opens its
     // panel, the city (Frontier City) its panel, whose Trade opens the deploy panel for the first surface fleet
@@ -51,13 +80,12 @@ public class MapTests
     [Fact]
     public void TradesWithACityAndRecallsTheFleet()
     {
-        var r = PlayerSession.Play("Lander", "click btnMap", "click btnLand", "click btnQuestAid", "click btnQuestAid",
-            "click \"Button(Clone)\"", "click \"submap building001\"", "screen", "click bgNBtnClose",
+        var r = PlayerSession.Play("Lander", Landed.Concat(new[] { "click \"submap building001\"", "screen", "click bgNBtnClose",
             "click \"submap building002\"", "screen", "click btnTrade", "click \"btnShipDeployViewList0/slider/btnAdd\"", "screen",
             "click btnDeploy", "click btnManageFleet", "click fleetEntryViewList1/btnSpeedUp", "screen", "click btnFinishBuilding", "wait 1",
             "click fleetEntryViewList0/btnSelect", "click crewEntryViewList0/btnDeployCrew", "click btnCrewViews1/btnChoose", "screen",
             "click \"panel fleet manage(Clone)/btnClose\"", "click btnHome", "click btnLand", "click \"submap building002\"", "screen",
-            "click btnRecall", "wait 5", "click btnHome", "screen", "click btnLand", "click \"submap building002\"", "click btnTrade", "screen");
+            "click btnRecall", "wait 5", "click btnHome", "screen", "click btnLand", "click \"submap building002\"", "click btnTrade", "screen" }).ToArray());
         Assert.Contains("panel capital detail(Clone)/lblTitle: label \"Nova Prime Lv1\"", r.Output);
         Assert.Contains("panel capital detail(Clone)/lblCoordinate: label \"Terra Nova\t X:4\tY:8\"", r.Output);
         Assert.Contains("panel city detail(Clone)/lblTitle: label \"Frontier City Lv1\"", r.Output);
@@ -80,20 +108,19 @@ public class MapTests
     // and Attack is enabled. The spy (submap/spy at the city's cell, on Holder's fleet) brings a Spy Report mail whose
     // report shows that fleet; the attack sends a battleship and a carrier (power 110 against 100) at the city, and once
     // there Raider's fleet holds it. (Raider then calls it back, which frees the city for the trade test.) Holder,
-    // started again, finds its beaten fleet gone from the surface: Trade opens the deploy panel for it.
+    // started again, finds its beaten fleet gone from the surface: Trade opens the deploy panel for it. Raider, started
+    // again, reads the spy report again: it names Holder's fleet (the owner's summary comes with the report).
     [Fact]
     public void SpiesOnAndTakesACityAnotherCommanderHolds()
     {
-        var a = PlayerSession.Play("Holder", "click btnMap", "click btnLand", "click btnQuestAid", "click btnQuestAid",
-            "click \"Button(Clone)\"", "click \"submap building002\"", "click btnTrade", "click \"btnShipDeployViewList0/slider/btnAdd\"",
-            "click btnDeploy", "wait 11");
+        var a = PlayerSession.Play("Holder", Landed.Concat(new[] { "click \"submap building002\"", "click btnTrade",
+            "click \"btnShipDeployViewList0/slider/btnAdd\"", "click btnDeploy", "wait 11" }).ToArray());
         Assert.Contains(a.Requests, q => q.StartsWith("POST /submap/deploy fleetType=Offense2&targetUsrFleetPosId=&targetEntityId=") && q.Contains("_p1_city1&"));
-        var r = PlayerSession.Play("Raider", "click btnMap", "click btnLand", "click btnQuestAid", "click btnQuestAid",
-            "click \"Button(Clone)\"", "click \"submap building002\"", "screen", "click btnScout", "click \"Button(Clone)\"",
+        var r = PlayerSession.Play("Raider", Landed.Concat(new[] { "click \"submap building002\"", "screen", "click btnScout", "click \"Button(Clone)\"",
             "click btnAttack", "click \"btnShipDeployViewList0/slider/btnAdd\"", "click btnTroop", "click \"btnShipDeployViewList0/slider/btnAdd\"",
             "click btnDeploy", "click btnHome", "click btnMail", "click \"panel attack events(Clone)/btnMail\"", "click mailViews0/btnDetail",
             "screen", "click \"panel enemy encountered submap(Clone)/btnClose\"", "click \"panel attack events(Clone)/btnClose\"", "wait 11",
-            "click btnLand", "click \"submap building002\"", "screen", "click bgNBtnClose", "click btnManageFleet", "click btnRecall");
+            "click btnLand", "click \"submap building002\"", "screen", "click bgNBtnClose", "click btnManageFleet", "click btnRecall" }).ToArray());
         Assert.Contains("panel city detail(Clone)/objOccupier/lblOccupier: label \"Occupier: Holder (Offense Fleet II)\"", r.Output);
         Assert.Contains("panel city detail(Clone)/btnScout: button", r.Output);
         Assert.Matches("panel city detail\\(Clone\\)/btnAttack: button\r?\n", r.Output);
@@ -111,6 +138,9 @@ public class MapTests
         Assert.DoesNotContain("Exception", r.Output);
         var again = PlayerSession.Restart("Holder", "click \"submap building002\"", "click btnTrade", "screen");
         Assert.Contains("panel deploy fleet(Clone)/lblTitle: label \"Offense Fleet II\"", again.LastScreen);
+        var report = PlayerSession.Restart("Raider", "click btnHome", "click btnMail", "click \"panel attack events(Clone)/btnMail\"",
+            "click mailViews0/btnDetail", "wait 2", "screen");
+        Assert.Contains("panel enemy encountered submap(Clone)/lblName: label \"Holder (Offense Fleet II)\"", report.LastScreen);
     }
 
     // ---- the rules, in-process ----

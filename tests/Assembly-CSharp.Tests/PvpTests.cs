@@ -20,8 +20,9 @@ public class PvpTests
     // load the formation against that fleet, and Zosma's (carriers, destroyers and a battleship) wins, settled as PvP (5
     // AP, Exp +0, logged as PvP): the result panel reads the fight's attack event (no vault). The Outpost after it is
     // fought and paid as the stage, and Ankaa is not attacked again; with the 5 AP left a search is warned of.
-    // Ankaa, told by the server, sees its base on fire: the stop-fire button; fighting the fire starts its timer, gems
-    // finish it and the client then puts it out; its defense reports list the fight.
+    // Ankaa, told by the server, sees its base on fire: the stop-fire button, and its mail badge counts the defense
+    // report (its updates fetched on "usrupdate"); fighting the fire starts its timer, gems finish it and the client then
+    // puts it out; its defense reports list the fight.
     [Fact]
     public void OpponentIsSearchedReleasedAndFoughtAndItsBaseBurns()
     {
@@ -76,6 +77,7 @@ public class PvpTests
         string f = d.Output;
         Assert.Contains("panel main top(Clone)/btnStopFire: button", f);
         Assert.Contains("objFireWarning/lblFireWarning: label \"Mothership is on fire.", f);
+        Assert.Contains("panel main top(Clone)/unreadMail/lblCount: label \"2\"", f.Substring(0, f.IndexOf("> click btnStopFire")));   // welcome mail + the report
         Assert.Contains("progressRoot/panel progress(Clone)/lblTitle: label \"Fire Fighting...\"", f);
         Assert.Contains("panel accelerate(Clone)/lblGemCount: label \"23\"", f);
         Assert.Contains(d.Requests, q => q.StartsWith("GET /usrdoc/Model.Game.UsrGameAccount/"));
