@@ -99,19 +99,20 @@ public class FleetBattleTests
     // AP are taken when the fight is settled) and loads scene "Battle", the formation (10 carriers, 3 destroyers and
     // the battleship, whose crew Lin is set as Fleet > Add crew sets it, job 14) against the enemy; Battle sends the
     // formation (stage/update) and starts it. Once Lin's ultimate (Rally, 3 AP) is first ready the battle pauses for
-    // its two-step help; tapping through it resumes the battle, and the battleship's skill button fires the ultimate.
-    // Speed doubles the battle; the units fight until the enemy is destroyed, a victory with the ships each side lost,
-    // submitted with battle/submit: the result panel shows the stage's exp and no vault. Home then holds the stage's
-    // 500 money and 200 energy; a second fight shows the carriers lost and, the help over, Auto opens.
+    // its two-step help; at the second step the battleship's skill button fires the ultimate, and tapping the step
+    // ends the help, which resumes the battle. Speed doubles the battle; the units fight until the enemy is destroyed,
+    // a victory with the ships each side lost, submitted with battle/submit: the result panel shows the stage's exp and
+    // no vault. Home then holds the stage's 500 money and 200 energy; a second fight shows the carriers lost and, the
+    // help over, Auto opens.
     [Fact]
     public void StageIsChosenFoughtWithItsUltimateAndRewarded()
     {
         PlayerSession.Server.OnRegister["Hydra"] = a =>
             a.Docs[GameServer.State.GameAccountType][0]["shipDict"]!["bs1"]!["equipIdDict"] = new System.Text.Json.Nodes.JsonObject { ["Crew1"] = a.GameAccountId + "_crew_lin" };
         var r = PlayerSession.Play("Hydra", "click btnBattle", "screen", "click stageEntryViewList0/btnSelect", "screen",
-            "click btnFightPve", "screen", "click btnBattle", "wait 12", "click btnSpeed", "screen", "click \"hint UltimateHelp1\"",
-            "click \"hint UltimateHelp2\"", "wait 0.2", "click btnSkill", "click \"panel battle control(Clone)/btnHelp\"", "screen",
-            "click btnHelpClose", "wait 40", "screen", "click btnContinue", "wait 1", "screen",
+            "click btnFightPve", "screen", "click btnBattle", "wait 12", "screen", "click \"hint UltimateHelp1\"", "click btnSkill",
+            "click \"panel battle control(Clone)/btnHelp\"", "click btnSpeed", "screen", "click \"hint UltimateHelp2\"", "wait 40",
+            "screen", "click btnContinue", "wait 1", "screen",
             "click btnBattle", "click stageEntryViewList0/btnSelect", "click btnFightPve", "screen", "click btnBattle", "click btnAuto", "screen");
         string o = r.Output;
         Assert.Contains("stageEntryViewList0/lblName: label \"Pirate Outpost\\nPower : 40\\nAP -5\"", o);
@@ -131,12 +132,13 @@ public class FleetBattleTests
         Assert.Contains("panel battle control(Clone)/btnAuto: button (disabled)", o);
         Assert.Contains("panel battle control(Clone)/grid/btn skill(Clone)/lblAp: label \"3\"", o);
         Assert.Contains("battle char ui(Clone)/sprite_hp: sprite \"v8_battle_bar_hp_e1\"", o);
-        // the help's two steps, then the ultimate fired: once its cut-in, which hides the battle's panels, is over, the
-        // battle's own help pauses it there, and its 3 AP are spent and its cooldown begun
+        // the help's first step, then the ultimate fired at the second (once the help ends, the enemy falls in about two
+        // seconds): once its cut-in, which hides the battle's panels, is over, the battle's own help pauses it there, and
+        // its 3 AP are spent and its cooldown begun
         Assert.Contains("panel battle control(Clone)/hint UltimateHelp1: button", o);
         Assert.Contains(r.Requests, q => q.StartsWith("POST /account/hint hint=UltimateHelp2"));
         int paused = o.IndexOf("> click \"panel battle control(Clone)/btnHelp\"");
-        string fired = o.Substring(paused, o.IndexOf("> click btnHelpClose") - paused);
+        string fired = o.Substring(paused, o.IndexOf("> click \"hint UltimateHelp2\"") - paused);
         Assert.Contains("grid/btn skill(Clone)/btnSkill: button (disabled)", fired);
         Assert.Contains("grid/btn skill(Clone)/sptIcon: sprite \"bs1\" fill 0\n", fired.Replace("\r", ""));
         Assert.Contains("panel battle control(Clone)/lblAp: label \"0\"", fired);

@@ -21,6 +21,18 @@ public static class InProcess
         typeof(Constant).GetField("url", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
     }
 
+    /// <summary>
+    /// The persistent App object of scene "Login", as the game has it from its start: its view binds the AppVM that runs the
+    /// game's coroutines and takes its analytics events (without it, the first of these leaves an AppVM with no view).
+    /// </summary>
+    public static void UseApp()
+    {
+        if (UnityEngine.GameObject.Find("App") == null)
+        {
+            new UnityEngine.GameObject("App").AddComponent<View.AppView>();
+        }
+    }
+
     /// <summary>Runs frames until done, for at most 20 s.</summary>
     public static void RunUntil(Func<bool> done)
     {

@@ -237,6 +237,7 @@ public class QuestsStoryMailChatTests
             try
             {
                 InProcess.UseServer(GameServer.Server.RootUrl(app));
+                InProcess.UseApp();   // the claim's analytics event goes to the App's view
                 var connector = Connector.Instance;
                 Assert.True(InProcess.Call(connector.ContactMasterServer));
                 Assert.True(InProcess.Call(cb => connector.GetObjects<CfgQuestSet>("by_ver", "1", cb)));

@@ -219,11 +219,7 @@ public class StartTestsInProcess
         {
             InProcess.UseServer(GameServer.Server.RootUrl(app));
             InProcess.UsePlayerPrefabs();
-            // The persistent App object of scene "Login", whose view runs the game's coroutines.
-            if (GameObject.Find("App") == null)
-            {
-                new GameObject("App").AddComponent<View.AppView>();
-            }
+            InProcess.UseApp();
             var st = GameServer.Server.StateOf(app);
             Connector connector = Connector.Instance;
             Assert.True(InProcess.Call(connector.ContactMasterServer));
