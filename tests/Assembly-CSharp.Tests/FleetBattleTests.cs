@@ -108,7 +108,12 @@ public class FleetBattleTests
     public void StageIsChosenFoughtWithItsUltimateAndRewarded()
     {
         PlayerSession.Server.OnRegister["Hydra"] = a =>
-            a.Docs[GameServer.State.GameAccountType][0]["shipDict"]!["bs1"]!["equipIdDict"] = new System.Text.Json.Nodes.JsonObject { ["Crew1"] = a.GameAccountId + "_crew_lin" };
+        {
+            var ships = a.Docs[GameServer.State.GameAccountType][0]["shipDict"]!;
+            ships["bs1"]!["equipIdDict"] = new System.Text.Json.Nodes.JsonObject { ["Crew1"] = a.GameAccountId + "_crew_lin" };
+            foreach (var id in new[] { "10001", "11001", "bs1" })
+                ships[id]!["character"]!["stat"]!["critC"] = 0;                  // no crit ends the fight during the cut-in
+        };
         var r = PlayerSession.Play("Hydra", "click btnBattle", "screen", "click stageEntryViewList0/btnSelect", "screen",
             "click btnFightPve", "screen", "click btnBattle", "wait 12", "screen", "click \"hint UltimateHelp1\"", "click btnSkill",
             "click \"panel battle control(Clone)/btnHelp\"", "click btnSpeed", "screen", "click \"hint UltimateHelp2\"", "wait 40",
