@@ -24,6 +24,8 @@ namespace PlayerHost
     ///   stay there when they start;
     /// - a label lblX sits inside the object objX of the same script, the group the code shows and hides.
     /// - a row the code taps (rows[0].SendMessage("OnClick")) holds its button on its own object, as the tap reaches it.
+    /// - a toggle utX and the button btnX the script binds beside it are one object, the toggle's, as a click on it
+    ///   reaches both (PanelAudioView's utBgm and btnBgm).
     /// A prefab named after a script (05_Prefabs/Global/NameGenerator) holds that script, its text asset fields read from
     /// the files beside it; any other prefab under 05_Prefabs is a blank object, and another missing asset is null.
     /// </summary>
@@ -94,6 +96,7 @@ namespace PlayerHost
             AddGroups(path, built.GetComponent(view));
             AddScrollPanels(path, built.GetComponent(view));
             AddWidgetGroup(path, built.GetComponent(view));
+            ButtonsOnToggles(built.GetComponent(view));
             AddHints(path, built);
             (string field, Func<object> value)[] values;
             if (s_Values.TryGetValue(path, out values))
@@ -820,6 +823,20 @@ namespace PlayerHost
                 {
                     Object.DestroyImmediate(b.gameObject);
                     f.SetValue(row, Add(row.gameObject, typeof(UIButton)));
+                }
+        }
+
+        // A toggle utX and its button btnX are one object, the toggle's: a click flips the toggle as the button's handler runs.
+        static void ButtonsOnToggles(Component c)
+        {
+            for (var t = c.GetType(); t != null && IsGameScript(t); t = t.BaseType)
+                foreach (var f in t.GetFields(Declared))
+                {
+                    var toggle = f.Name.StartsWith("ut") ? f.GetValue(c) as UIToggle : null;
+                    var b = toggle != null ? FieldOf(c.GetType(), "btn" + f.Name.Substring(2)) : null;
+                    if (b == null || !(b.GetValue(c) is UIButton button) || button.transform.parent != c.transform) continue;
+                    Object.DestroyImmediate(button.gameObject);
+                    b.SetValue(c, Add(toggle.gameObject, typeof(UIButton)));
                 }
         }
 

@@ -231,15 +231,27 @@ public class ShipsCrewItemsTests
 
     // Job 19: Inventory opens on the speed-ups the player holds (5 speed-ups, 2 research boosts); its Buy tab buys one
     // more for its 5 of the 7 gems, and not a second. Its Modifier tab lists the extensions held, and Salvage gives one
-    // up for its manual page. Shield, with no shield on, lists the shields and Use puts one on for 24 h.
+    // up for its manual page. Shield, with no shield on, lists the shields and Use puts one on for 24 h. The Money tab
+    // lists the money packs held, and each resource tab's pack used raises that resource. With 1500 of the 2000 money
+    // the HQ upgrade takes, the upgrade is refused and the money row's top-up lists the money pack, whose Use raises the
+    // money shown to 2500, enough.
     [Fact]
     public void InventoryAndShieldConsumables()
     {
-        PlayerSession.Server.OnRegister["Dubhe"] = a => a.Docs[GameServer.State.GameAccountType][0]["gemCount"] = 7;
+        PlayerSession.Server.OnRegister["Dubhe"] = a =>
+        {
+            a.Docs[GameServer.State.GameAccountType][0]["gemCount"] = 7;
+            a.Docs[GameServer.State.GameAccountType][0]["money"] = 1500;
+        };
         var r = PlayerSession.Play("Dubhe", "click btnInventory", "screen", "click btnTab2Buy", "click btnBuyNUse", "click btnBuyNUse", "screen",
             "click \"buttonParent/Button(Clone)\"", "click btnTab1Inventory", "screen", "click btnTab7Modifier", "click btnBuyNUse", "screen",
             "click \"rewards(Clone)/btnClose\"", "click \"inventory(Clone)/btnClose\"",
-            "click btnShield", "screen", "click btnUse", "screen");
+            "click btnShield", "screen", "click btnUse", "screen", "click \"buttonParent/Button(Clone)\"",
+            "click btnInventory", "click btnTab2Money", "screen", "click btnTab3Res1", "click accelerateRowViewList0/btnUse", "wait 1",
+            "click btnTab4Res2", "click accelerateRowViewList0/btnUse", "wait 1", "click btnTab5Res3", "click accelerateRowViewList0/btnUse", "wait 1",
+            "screen", "click \"inventory(Clone)/btnClose\"",
+            "click btnZoom", "click btnOpen#1", "click \"icon button(Clone)#2\"", "click btnBuild", "screen", "click \"buttonParent/Button(Clone)\"",
+            "click gridReq/0/btnGo", "screen", "click btnUse", "wait 1", "screen");
         Assert.Contains("panel inventory(Clone)/Scroll View/grid/accelerateRowViewList0/lblTitle: label \"Speed Up 5 min\"", r.Output);
         Assert.Contains("panel inventory(Clone)/Scroll View/grid/accelerateRowViewList0/lblYouHave: label \"you have: 5\"", r.Output);
         Assert.Contains("panel inventory(Clone)/Scroll View/grid/accelerateRowViewList1/lblTitle: label \"Research Boost 5 min\"", r.Output);
@@ -253,7 +265,25 @@ public class ShipsCrewItemsTests
         Assert.Contains("panel use consumable(Clone)/lblAmount: label \"Shield ends at:Off\"", r.Output);
         Assert.Contains("panel use consumable(Clone)/grid/0000000/lblTitle: label \"Shield 24 h\"", r.Output);
         Assert.Contains(r.Requests, q => q.StartsWith("POST /item/consume cfgThingId=35001&stack=1&byGem=0"));
-        Assert.Matches("panel main top\\(Clone\\)/lblShieldTimeLeft: label \"(1d 00:00:0\\d|23:59:5\\d)\"", r.LastScreen);
+        var screens = r.Output.Split("== screen:");
+        Assert.Matches("panel main top\\(Clone\\)/lblShieldTimeLeft: label \"(1d 00:00:0\\d|23:59:5\\d)\"", screens[6]);
+        Assert.Contains("panel inventory(Clone)/Scroll View/grid/accelerateRowViewList0/lblTitle: label \"Money Pack\"", screens[7]);
+        Assert.Contains("panel inventory(Clone)/Scroll View/grid/accelerateRowViewList0/lblYouHave: label \"you have: 2\"", screens[7]);
+        foreach (var pack in new[] { "23001", "24001", "25001" })
+            Assert.Contains(r.Requests, q => q.StartsWith("POST /item/consume cfgThingId=" + pack + "&stack=1&byGem=0"));
+        Assert.Contains("panel main top(Clone)/anResource1: label \"2500\"", screens[8]);   // 2000 + 500
+        Assert.Contains("panel main top(Clone)/anResource2: label \"1300\"", screens[8]);   // 1000 + 300
+        Assert.Contains("panel main top(Clone)/anResource3: label \"600\"", screens[8]);    // 500 + 100
+        Assert.Contains("panel create bldg(Clone)/gridReq/0/sptTick: sprite \"v8_icon_cross1\"", screens[9]);
+        Assert.Contains("panel message(Clone)/lblMessage: label \"Not enough resources.\"", screens[9]);
+        Assert.Contains("panel use consumable(Clone)/lblAmount: label \"1.5k/10k\"", screens[10]);
+        Assert.Contains("panel use consumable(Clone)/grid/0000000/lblTitle: label \"Money Pack\"", screens[10]);
+        Assert.Contains("panel use consumable(Clone)/grid/0000000/lblYouHave: label \"you have: 2\"", screens[10]);
+        Assert.Contains(r.Requests, q => q.StartsWith("POST /item/consume cfgThingId=21001&stack=1&byGem=0"));
+        Assert.Contains("panel main top(Clone)/anMoney: label \"2500\"", r.LastScreen);
+        Assert.Contains("panel use consumable(Clone)/lblAmount: label \"2.5k/10k\"", r.LastScreen);
+        Assert.Contains("panel use consumable(Clone)/grid/0000000/lblYouHave: label \"you have: 1\"", r.LastScreen);
+        Assert.Contains("panel create bldg(Clone)/gridReq/0/sptTick: sprite \"v8_icon_tick1\"", r.LastScreen);
     }
 }
 

@@ -137,11 +137,21 @@ public class ShopSettingsTests
         Assert.Contains("POST /account/notification notificationType=CapitalAttackAlert&enable=1&softwareVersion=2.1.7", r.Requests);
     }
 
-    // Job 43: choosing German in the settings switches the HUD strings and tells the server.
+    // Job 43: the sound switches and the display switch show their new state at the click, and the sound panel opened
+    // again shows it kept; choosing German in the settings switches the HUD strings and tells the server.
     [Fact]
-    public void LanguageSettingSwitchesTheStrings()
+    public void SettingsSwitchSoundDisplayAndLanguage()
     {
-        var r = PlayerSession.Play("Ulla", "click btnSetting", "click btnS1Language", "click btnS7German", "screen");
+        var r = PlayerSession.Play("Ulla", "click btnSetting", "click btnS2Sound", "screen", "click utBgm", "click utSfx", "screen",
+            "click \"panel audio(Clone)/btnClose\"", "click btnS3Display", "click utDisplay", "screen", "click \"panel display(Clone)/btnClose\"",
+            "click btnS2Sound", "screen", "click \"panel audio(Clone)/btnClose\"", "click btnS1Language", "click btnS7German", "screen");
+        var screens = r.Output.Split("== screen:");
+        Assert.Contains("panel audio(Clone)/utBgm: toggle on; button", screens[1]);
+        Assert.Contains("panel audio(Clone)/utSfx: toggle on; button", screens[1]);
+        Assert.Contains("panel audio(Clone)/utBgm: toggle off; button", screens[2]);
+        Assert.Contains("panel audio(Clone)/utSfx: toggle off; button", screens[2]);
+        Assert.Contains("panel display(Clone)/utDisplay: toggle off; button", screens[3]);
+        Assert.Contains("panel audio(Clone)/utBgm: toggle off; button", screens[4]);
         Assert.Contains("POST /account/language language=DE&softwareVersion=2.1.7", r.Requests);
         Assert.Contains("lblShieldTimeLeft: label \"Aus\"", r.LastScreen);
     }

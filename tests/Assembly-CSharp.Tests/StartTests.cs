@@ -23,15 +23,14 @@ public class StartTests
 // Jobs 2 and 4 from the start, as a player plays them.
 public class StartTestsPlayed
 {
-    // Job 2: a name shorter than three letters leaves Done disabled, and return does not register it either.
+    // Job 2: return calls Done as the button does, whose only refusal is an empty name: a name shorter than three letters
+    // (which leaves the button disabled) is registered on return.
     [Fact]
-    public void AShortNameIsRefusedOnReturn()
+    public void ReturnCallsDoneWhichRefusesOnlyAnEmptyName()
     {
         var r = PlayerSession.Play("Io", "screen");
-        Assert.Contains("== screen: scene \"Login\"", r.LastScreen);
-        Assert.Contains("Panel Game Start Registration(Clone)/btnDone: button (disabled)", r.LastScreen);
-        Assert.Contains("Panel Game Start Registration(Clone)/Input_Registration: input \"Io\"", r.LastScreen);
-        Assert.DoesNotContain(PlayerSession.Server.Requests, q => q.line.StartsWith("POST /account name=Io&"));
+        Assert.Contains("== screen: scene \"Home\"", r.LastScreen);
+        Assert.Contains(PlayerSession.Server.Requests, q => q.line.StartsWith("POST /account name=Io&"));
     }
 
     // Job 4: Settings, Account; the Facebook and Google sign-in stand-ins answer not signed in, so nothing is linked.
@@ -48,7 +47,7 @@ public class StartTestsPlayed
 }
 
 /// <summary>
-/// Jobs 1, 3 and 45 through the game's own code in-process: Connector, GameAccountService and the view models,
+/// Jobs 1, 2, 3 and 45 through the game's own code in-process: Connector, GameAccountService and the view models,
 /// against the server stand-in started here, whose version and status a test switches; views are the Player's
 /// placeholder prefabs.
 /// </summary>
@@ -124,7 +123,8 @@ public class StartTestsInProcess
     }
 
     // Job 3: served from a data folder with two open servers, New user opens the picker with both; the second picked, the
-    // account is registered on it.
+    // account is registered on it. Job 2: a name shorter than three letters, typed without return, leaves Done disabled,
+    // and a tap on Done registers nothing.
     [Fact]
     public async Task PickerListsTheServedServersAndRegistersOnThePick()
     {
@@ -155,6 +155,13 @@ public class StartTestsInProcess
             Assert.Contains("serverEntries0/lblName: label \"Andromeda\"", Screen());
             Open<PanelSelectServerVM>().serverEntries[1].Select();
             InProcess.RunUntil(() => Screen().Contains("Registration(Clone)/btnDone: button (disabled)"));
+            NGUIHost.Find("Input_Registration").GetComponent<UIInput>().value = "Io";
+            var done = NGUIHost.Find("btnDone");
+            Assert.True(NGUIHost.Click(done, done));
+            InProcess.RunUntil(() => Screen().Contains("Registration(Clone)/Input_Registration: input \"Io\""));
+            Assert.Contains("Registration(Clone)/btnDone: button (disabled)", Screen());
+            Assert.NotNull(Open<PanelGameStartRegistrationVM>());
+            Assert.DoesNotContain(st.Requests, q => q.line.StartsWith("POST /account "));
             NGUIHost.Type(NGUIHost.Find("Input_Registration"), "Deneb");
             // Registered, then logged in: the start panel's second page (Continue) shows.
             InProcess.RunUntil(() => GameAccountService.GetUsrGameAccount()?.name == "Deneb" && Open<PanelGameStartVM>().showPage2);

@@ -35,8 +35,8 @@ namespace View
             Bind(btnDone, viewModel.Done, "07_sfx/sfx generic click");
             Bind(btnX, viewModel.X, "07_sfx/sfx generic click");
 
-            // Submitting from the keyboard calls Done when the button would take a tap.
-            Bind(Input_Registration, "onSubmit", Submit);
+            // Submitting from the keyboard calls Done just as the button does.
+            Bind(Input_Registration, "onSubmit", viewModel.Done);
             Bind(Input_Registration, "onChange", RegisterInputChanged);
             // Run once at start so the button state and limit match before typing.
             RegisterInputChanged();
@@ -66,12 +66,6 @@ namespace View
             } 
             // The view model always receives the trimmed name, never the raw input.
             viewModel.userName = name;
-        }
-
-        void Submit()
-        {
-            if (btnDone.isEnabled)
-                viewModel.Done();
         }
 
         void RandomName()
