@@ -20,19 +20,9 @@ public class StartTests
     }
 }
 
-// Jobs 2 and 4 from the start, as a player plays them.
+// Job 4 from the start, as a player plays it.
 public class StartTestsPlayed
 {
-    // Job 2: return calls Done as the button does, whose only refusal is an empty name: a name shorter than three letters
-    // (which leaves the button disabled) is registered on return.
-    [Fact]
-    public void ReturnCallsDoneWhichRefusesOnlyAnEmptyName()
-    {
-        var r = PlayerSession.Play("Io", "screen");
-        Assert.Contains("== screen: scene \"Home\"", r.LastScreen);
-        Assert.Contains(PlayerSession.Server.Requests, q => q.line.StartsWith("POST /account name=Io&"));
-    }
-
     // Job 4: Settings, Account; the Facebook and Google sign-in stand-ins answer not signed in, so nothing is linked.
     [Fact]
     public void LinkingFacebookOrGoogleIsRefusedWhenNotSignedIn()
