@@ -92,19 +92,28 @@ public static class FarmRoutes
         new JsonArray(((game[list] as JsonArray) ?? new JsonArray()).Select(x => (string)x).Where(x => x != id).Select(x => (JsonNode)JsonValue.Create(x)).ToArray());
 
     /// <summary>
-    /// The level's values added to the account's (less the level before's), but those read from the level; its might
-    /// goes to the account's Might the same way.
+    /// The level's values added to the account's (less the level before's; no level is none), but those read from the
+    /// level; its might goes to the account's Might the same way.
     /// </summary>
     static JsonObject AddLevelVals(JsonObject game, JsonObject from, JsonObject to)
     {
         var vals = (JsonObject)(game["vals"]?.DeepClone() ?? new JsonObject());
         vals["Might"] = N(Num(vals["Might"]) + Num(to?["might"]) - Num(from?["might"]));
-        foreach (var kv in (to?["vals"] as JsonObject) ?? new JsonObject())
+        var keys = new[] { to, from }.SelectMany(l => (l?["vals"] as JsonObject) ?? new JsonObject()).Select(kv => kv.Key).Distinct().ToList();
+        foreach (string key in keys)
         {
-            if (LevelOnly.Contains(kv.Key)) continue;
-            vals[kv.Key] = N(Num(vals[kv.Key]) + Num(kv.Value) - Num(from?["vals"]?[kv.Key]));
+            if (LevelOnly.Contains(key)) continue;
+            vals[key] = N(Num(vals[key]) + Num(to?["vals"]?[key]) - Num(from?["vals"]?[key]));
         }
         return vals;
+    }
+
+    /// <summary>The building is Demolished; the account gives back its level's values.</summary>
+    static void Demolished(State st, JsonObject game, JsonObject thing, JsonObject fields)
+    {
+        var cfgThing = Config(st, "Model.Item.CfgThing", (string)thing["cfgThingId"]);
+        fields["vals"] = AddLevelVals(game, Level(st, cfgThing, (int)Long(thing["level"]) - 1), null);
+        thing["status"] = "Demolished";
     }
 
     /// <summary>The thing's level goes up one and it is Ready; the account takes the level's values.</summary>
@@ -134,7 +143,8 @@ public static class FarmRoutes
     /// <summary>
     /// An upgrade or demolition that ends (finished or cancelled) takes its help request, keyed
     /// "account.position.thing.level", off its alliance's list (kept with the leader's documents); the instruction that
-    /// deletes it on the client, or null.
+    /// deletes it on the client, or null. The alliance's other members get that instruction over their sockets
+    /// ("object"), so the request leaves their help lists while they play.
     /// </summary>
     static JsonObject EndHelpRequest(State st, Account acc, JsonObject thing)
     {
@@ -144,7 +154,14 @@ public static class FarmRoutes
         var alliance = st.Accounts.Values.SelectMany(a => a.Docs.GetValueOrDefault(AllianceType) ?? new List<JsonObject>())
             .FirstOrDefault(d => (string)d["id"] == (string)Game(acc)["allianceId"]);
         if (alliance?[field] is not JsonObject helps || !helps.Remove(hash)) return null;
-        return new JsonObject { ["action"] = "d", [AllianceType] = new JsonObject { ["id"] = (string)alliance["id"], [field] = new JsonObject { [hash] = null } } };
+        var delete = new JsonObject { ["action"] = "d", [AllianceType] = new JsonObject { ["id"] = (string)alliance["id"], [field] = new JsonObject { [hash] = null } } };
+        string message = Answer((JsonObject)delete.DeepClone()).ToJsonString();
+        var members = ((alliance["memberList"] as JsonArray) ?? new JsonArray()).Select(m => (string)m).ToList();
+        foreach (var c in st.Sockets.Values.Where(c => c.Account != null && c.Account != acc && members.Contains(c.Account.GameAccountId)))
+        {
+            _ = c.Send("object", message);
+        }
+        return delete;
     }
 
     /// <summary>
@@ -296,7 +313,7 @@ public static class FarmRoutes
         else
         {
             help = EndHelpRequest(st, acc, found);
-            if ((string)thing["status"] == "Demolishing") thing["status"] = "Demolished";
+            if ((string)thing["status"] == "Demolishing") Demolished(st, game, thing, fields);
             else Complete(st, game, thing, fields);
         }
         fields[dict] = new JsonObject { [key] = thing };
@@ -403,7 +420,7 @@ public static class FarmRoutes
             {
                 return Error(spent.error);
             }
-            thing["status"] = "Demolished";
+            Demolished(st, game, thing, fields);
         }
         else
         {

@@ -60,14 +60,16 @@ public class BaseTests
     // Job 7: Upgrade on the HQ shows the next level's cost and time, and Upgrade sends farm/build for p1: the cost is
     // paid and the upgrade's timer runs on the top bar. In an alliance, its help request shows the alliance help
     // button; gems finish the upgrade ("upgraded" notice, the might up by Lv2's 150), and the ended upgrade's request
-    // leaves the alliance's list; so does a demolition's, once gems finish it.
+    // leaves the alliance's list; so does a demolition's, once gems finish it, and the might is down by the power
+    // plant's 20; rebuilt at once on its slot, Lv1's 20 are back.
     [Fact]
     public void UpgradingTheHeadquartersSendsFarmBuild()
     {
         var r = PlayerSession.Play("Vela", "click btnAlliance", "click btnCreate", "type inputName Velorum", "click \"panel create alliance(Clone)/btnCreate\"",
             "click btnZoom", "click btnOpen#1", "click \"icon button(Clone)#2\"", "screen", "click btnBuild", "screen", "click btnHelp", "wait 1", "screen",
             "click btnSpeedUp", "click btnFinishBuilding", "wait 1", "screen", "click btnOpen#3", "click \"icon button(Clone)#1\"", "click btnDemolish",
-            "click btnFree", "click btnHelp", "wait 1", "screen", "click btnSpeedUp", "click btnFinishBuilding", "wait 1", "screen");
+            "click btnFree", "click btnHelp", "wait 1", "screen", "click btnSpeedUp", "click btnFinishBuilding", "wait 1", "screen",
+            "click btnOpen#3", "click btnBuildInstant", "click btnOk", "wait 1", "screen");
         Assert.Contains("panel create bldg(Clone)/lblTime: label \"00:05:00\"", r.Output);  // hq_2: 300 s
         Assert.Contains("panel create bldg(Clone)/lblGem: label \"20\"", r.Output);
         Assert.Contains("gridReq/0/lblContent: label \"2,000\"", r.Output);
@@ -89,8 +91,13 @@ public class BaseTests
         Assert.DoesNotContain("btnAllianceHelp", s);
         Assert.Contains(r.Requests, q => q.StartsWith("POST /alliance/request_help positionId=p3&cfgThingId=power_plant&"));
         Assert.Contains("panel main top(Clone)/btnAllianceHelp: button", screens[5]);
-        Assert.Contains("/lblNotice: label \"Lv1 Power Plant demolished.\"", r.LastScreen);
-        Assert.DoesNotContain("btnAllianceHelp", r.LastScreen);
+        s = screens[6];
+        Assert.Contains("/lblNotice: label \"Lv1 Power Plant demolished.\"", s);
+        Assert.DoesNotContain("btnAllianceHelp", s);
+        Assert.Contains("panel main top(Clone)/anMight: label \"270\"", s);                      // 290 - power plant Lv1's 20
+        Assert.Contains(r.Requests, q => q.StartsWith("POST /farm/build positionId=p3&thingType=PowerMultiplier&cfgThingId=power_plant&instant=1"));
+        Assert.Contains("/lblNotice: label \"Power Plant upgraded to Lv1.\"", r.LastScreen);
+        Assert.Contains("panel main top(Clone)/anMight: label \"290\"", r.LastScreen);
     }
 
     // Job 7: with too little money the upgrade is refused and the error shows; a demolished starting building's slot is
@@ -166,12 +173,14 @@ public class BaseTests
 
     // Job 9: the speed-up panel of a new building prices the time left after the free minute in gems, and a 5-minute
     // item finishes the 2-minute build: the lab is level 1 with the "upgraded" notice, the item spent (4 left in the
-    // inventory); the lab then settles, so Info → Demolish opens the demolish panel.
+    // inventory); the lab then settles, so Info → Demolish opens the demolish panel. The demolition crew bought with
+    // gems demolishes the lab at once, and the might (170 with the lab) is down by its Lv1's 30.
     [Fact]
     public void SpeedingUpABuildWithAnItemFinishesIt()
     {
         var r = PlayerSession.Play("Tucana", "click btnZoom", "click btnOpen#4", "click btnBuild", "click btnSpeedUp", "screen", "click btnUse", "wait 1", "screen",
-            "click btnInventory", "screen", "click \"inventory(Clone)/btnClose\"", "click btnOpen#4", "click \"icon button(Clone)#1\"", "click btnDemolish", "screen");
+            "click btnInventory", "screen", "click \"inventory(Clone)/btnClose\"", "click btnOpen#4", "click \"icon button(Clone)#1\"", "click btnDemolish", "screen",
+            "click btnFinishDemolitionByGem", "click \"panel confirm gem bldg(Clone)/btnOk\"", "wait 1", "screen");
         Assert.Contains("panel accelerate(Clone)/lblProgressDesc: label \"Constructing Research Lab\"", r.Output);
         Assert.Contains("panel accelerate(Clone)/lblGemCount: label \"5\"", r.Output);           // SpeedUpGemCost(2 - 1 free)
         Assert.Contains("accelerate row(Clone)/lblYouHave: label \"you have: 5\"", r.Output);
@@ -183,7 +192,12 @@ public class BaseTests
         Assert.Contains("area(Clone)/sptIdle: sprite \"v8_farm_icon_research1\"", s);
         Assert.Contains("noticeRoot/000001/lblNotice: label \"Research Lab upgraded to Lv1.\"", s);
         Assert.Contains("panel inventory(Clone)/Scroll View/grid/accelerateRowViewList0/lblYouHave: label \"you have: 4\"", r.Output);
-        Assert.Contains("panel demolish bldg(Clone)/btnFree: button", r.LastScreen);
+        s = r.Output.Split("== screen:")[4];
+        Assert.Contains("panel demolish bldg(Clone)/btnFree: button", s);
+        Assert.Contains("panel main top(Clone)/anMight: label \"170\"", s);
+        Assert.Contains(r.Requests, q => q.StartsWith("POST /farm/demolish thingType=ResearchLab&positionId=p4&cfgThingId=research_lab&byGem=1&cfgConsumableId=finish_demolition&"));
+        Assert.DoesNotContain("panel demolish bldg(Clone)", r.LastScreen);
+        Assert.Contains("panel main top(Clone)/anMight: label \"140\"", r.LastScreen);
     }
 
     // Job 10: in a built lab, Research opens the tech trees; the Construction tree lists its techs and a research

@@ -170,9 +170,10 @@ public class AllianceMemberLogsInTests
 // Jobs 32, 33, 36 and 37 with two players. Altair writes a line to the world chat, creates an alliance and asks it
 // for help with an upgrade (its own request is not one to answer: count 0, Help and Help All off). Vega finds the
 // alliance by name and joins it (it approves on its own), helps Altair's request (1 of 5, Help off, nothing left to
-// answer), which takes CfgGame memberHelpTimeinSecond (60 s) off Altair's upgrade; opens Altair's info from the
-// chat line; and sees the alliance first on the might board (two members, Altair's might above what the other tests
-// build), and itself on the player board. The world chat holds Altair's line only: the tests that write there run one
+// answer), which takes CfgGame memberHelpTimeinSecond (60 s) off Altair's upgrade. Altair, back meanwhile, finishes the
+// upgrade with gems, and its request leaves Vega's help list and the alliance help button while Vega plays on (no
+// relogin). Vega opens Altair's info from the chat line; and sees the alliance first on the might board (two members,
+// Altair's might above what the other tests build), and itself on the player board. The world chat holds Altair's line only: the tests that write there run one
 // at a time ("World chat"), and this one clears it.
 [Collection("World chat")]
 public class TwoPlayersChatHelpInfoBoardsTests
@@ -206,20 +207,33 @@ public class TwoPlayersChatHelpInfoBoardsTests
         var altair = PlayerSession.Server.Accounts.Values.Single(x => x.Name == "Altair");
         var game = altair.Docs[GameServer.State.GameAccountType][0];
         string allianceId = (string)game["allianceId"];
-        var b = PlayerSession.Play("Vega", "click btnAlliance", "click btnJoin", "type \"panel join alliance(Clone)/input\" Lyrae",
+        var vega = Task.Run(() => PlayerSession.Play("Vega", "click btnAlliance", "click btnJoin", "type \"panel join alliance(Clone)/input\" Lyrae",
             "click \"panel join alliance(Clone)/btnSearch\"", "click allianceEntryViewList0/btnApply", "click btnAllianceHelp",
-            "screen", "click memberHelpRowViewList0/btnHelp", "wait 1", "screen", "click btnLog", "click chatMessagesWorld0/btnPlayer",
-            "wait 1", "screen", "click btnAllianceLeaderboard", "screen", "click btnPlayerMight", "wait 1", "screen");
+            "screen", "click memberHelpRowViewList0/btnHelp", "wait 1", "screen", "wait 40", "screen", "click btnLog", "click chatMessagesWorld0/btnPlayer",
+            "wait 1", "screen", "click btnAllianceLeaderboard", "screen", "click btnPlayerMight", "wait 1", "screen"));
+        for (int i = 0; i < 240 && !PlayerSession.Server.Requests.Any(q => q.account == "Vega" && q.line.StartsWith("POST /alliance/help_a_member")); i++)
+            Thread.Sleep(500);
+        Thread.Sleep(2000);
+        var back = PlayerSession.Restart("Altair", "click btnSpeedUp", "click btnFinishBuilding", "wait 1", "screen");
+        Assert.Contains("/lblNotice: label \"Headquarters upgraded to Lv2.\"", back.LastScreen);
+        var b = vega.Result;
         Assert.Contains(b.Requests, q => q.StartsWith("GET /alliance/alliance_rank_by_name/Lyrae"));
         Assert.Contains(b.Requests, q => q.StartsWith("POST /alliance/join allianceId=" + allianceId + "&"));
-        string help = b.Output.Substring(b.Output.IndexOf("> click memberHelpRowViewList0/btnHelp", StringComparison.Ordinal));
-        Assert.Contains("panel member helps(Clone)/btnHelpAll: button\n", b.Output.Substring(0, b.Output.Length - help.Length));
+        int helped = b.Output.IndexOf("> click memberHelpRowViewList0/btnHelp", StringComparison.Ordinal), waited = b.Output.IndexOf("> wait 40", StringComparison.Ordinal);
+        string help = b.Output.Substring(helped, waited - helped);
+        Assert.Contains("panel member helps(Clone)/btnHelpAll: button\n", b.Output.Substring(0, helped));
         Assert.Contains(b.Requests, q => q.StartsWith("POST /alliance/help_a_member receiverId=" + altair.GameAccountId + "&positionId=p1&cfgThingId=hq&level=2&"));
         Assert.Contains("memberHelpRowViewList0/lblName: label \"Altair\"", help);
         Assert.Contains("memberHelpRowViewList0/lblHelpCount: label \"1/5\"", help);
         Assert.Contains("memberHelpRowViewList0/btnHelp: button (disabled)", help);
         Assert.Contains("panel member helps(Clone)/lblHelpReward: label \"Rewards for help 1/10\"", help);
         Assert.Contains("panel main top(Clone)/memberHelp/lblCount: label \"0\"", help);
+        Assert.Contains("panel main top(Clone)/btnAllianceHelp: button", help);
+        string ended = b.Output.Substring(waited, b.Output.IndexOf("> click btnLog", StringComparison.Ordinal) - waited);
+        Assert.Contains("panel member helps(Clone)/lblHelpReward: label \"Rewards for help 1/10\"", ended);
+        Assert.DoesNotContain("memberHelpRowViewList0/lblName", ended);
+        Assert.DoesNotContain("btnAllianceHelp", ended);
+        Assert.DoesNotContain(b.Requests, q => q.StartsWith("POST /session"));                  // no relogin
 
         Assert.Contains(b.Requests, q => q.StartsWith("GET /friend/user_info/" + altair.GameAccountId + " "));
         Assert.Contains("panel usr info from chat(Clone)/lblName: label \"Altair\"", b.Output);
