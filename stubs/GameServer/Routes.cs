@@ -159,7 +159,7 @@ static class Routes
             ["sendTime"] = Now(),
             ["expiredTime"] = DateTime.UtcNow.AddDays(days).ToString(TimeFormat),
             ["senderInfo"] = sender == null ? new JsonObject { ["id"] = "system", ["name"] = "Command", ["icon"] = "icon1", ["level"] = 1 }
-                : new JsonObject { ["id"] = sender.GameAccountId, ["name"] = sender.Name, ["icon"] = game["icon"]?.DeepClone(), ["level"] = game["level"]?.DeepClone() },
+                : new JsonObject { ["id"] = sender.GameAccountId, ["name"] = (string)game["name"], ["icon"] = game["icon"]?.DeepClone(), ["level"] = game["level"]?.DeepClone() },
             ["stringParam"] = stringParam,
             ["integerParam"] = "",
             ["timeParam"] = Now(),

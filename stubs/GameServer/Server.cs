@@ -270,6 +270,10 @@ public static class Server
         var conn = new Connection(Guid.NewGuid().ToString("N"), ws) { Account = acc };
         st.Sockets[conn.Id] = conn;
         Console.WriteLine("WS /socket open {0} account={1}", conn.Id, acc?.Name ?? "-");
+        // The account's older sockets are told, each with its own id, that it logged in again elsewhere.
+        if (acc != null)
+            foreach (var old in st.Sockets.Values.Where(c => c != conn && c.Account == acc))
+                _ = old.Send("duplicate connection", old.Id);
         try
         {
             // A pause first: websocket-sharp on .NET stops taking messages for good when one arrives while its

@@ -119,7 +119,7 @@ public class QuestsStoryMailChatTests
 
     // Job 31: Home's mail button opens the battle reports and mail; the mail tab asks for the unread mail, which holds a
     // new account's welcome mail. Its row opens the mail; deleting it sends mail/read with delete=1, closes the mail
-    // and takes its row off the unread list.
+    // and takes its row off the unread list. A player's mail, from Hollis renamed Hollister, names its sender by the new name.
     [Fact]
     public void MailButtonOpensTheUnreadMailWhichIsReadAndDeleted()
     {
@@ -132,6 +132,15 @@ public class QuestsStoryMailChatTests
         Assert.Contains("panel attack events(Clone)/btnSavedMail: button", r.LastScreen);
         Assert.DoesNotContain("panel mail detail(Clone)", r.LastScreen);
         Assert.DoesNotContain("mailGrid/mailViews0/lblTitle", r.LastScreen);
+
+        var st = PlayerSession.Server;
+        var sender = st.Register("Hollis", new Dictionary<string, string>());
+        GameServer.SocialRoutes.Route(st, sender, "account/name", new Dictionary<string, string> { ["name"] = "Hollister", ["cfgConsumableId"] = "name_changer", ["buyNuse"] = "1" });
+        var postman = st.Accounts.Values.Single(a => a.Name == "Postman");
+        GameServer.ProgressRoutes.Route(st, sender, "mail/mail", new Dictionary<string, string> { ["usrGameAccountId"] = postman.GameAccountId, ["title"] = "Supplies", ["message"] = "Crates at the port." });
+        var again = PlayerSession.Restart("Postman", "click btnMail", "click \"panel attack events(Clone)/btnMail\"", "click mailViews0/btnDetail", "screen");
+        Assert.Contains("panel mail detail(Clone)/lblTitle: label \"Hollister:Supplies\"", again.LastScreen);
+        Assert.Contains("panel mail detail(Clone)/lblContent: label \"Crates at the port.\"", again.LastScreen);
     }
 
     // Job 32: the chat line sent to the world channel and read by another player is in

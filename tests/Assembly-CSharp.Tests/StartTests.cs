@@ -47,6 +47,28 @@ public class StartTestsPlayed
     }
 }
 
+// Job 45: the same account started on a second device while the first still plays: the first is told it logged in
+// from another machine, the second is not.
+public class SecondDeviceTests
+{
+    [Fact]
+    public async Task TheFirstDeviceIsToldOfTheSecondLogin()
+    {
+        PlayerSession.Play("Gemini");
+        var st = PlayerSession.Server;
+        Func<int> sockets = () => st.Sockets.Values.Count(c => c.Account?.Name == "Gemini");
+        SpinWait.SpinUntil(() => sockets() == 0, 10000);
+        var first = Task.Run(() => PlayerSession.Restart("Gemini", "wait 20", "screen"));
+        Assert.True(SpinWait.SpinUntil(() => sockets() == 1, 60000));
+        Thread.Sleep(2000);
+        var second = PlayerSession.Restart("Gemini", "wait 3", "screen");
+        string notice = "panel message(Clone)/lblMessage: label \"You logged in from another machine. Tap OK to quit now.\"";
+        Assert.Contains(notice, (await first).LastScreen);
+        Assert.Contains("== screen: scene \"Home\"", second.LastScreen);
+        Assert.DoesNotContain(notice, second.Output);
+    }
+}
+
 /// <summary>
 /// Jobs 1, 3 and 45 through the game's own code in-process: Connector, GameAccountService and the view models,
 /// against the server stand-in started here, whose version and status a test switches; views are the Player's
