@@ -464,8 +464,8 @@ public static class ShipRoutes
     }
 
     /// <summary>
-    /// Raises a ship or crew a star (up to 5) for its shards, 4^star·shardCount of them; with none owned yet, the first
-    /// star unlocks one.
+    /// Raises a ship or crew a star (up to 5, a ship up to its config's star) for its shards, 4^star·shardCount of them;
+    /// with none owned yet, the first star unlocks one.
     /// </summary>
     static JsonObject StarUp(State st, Account acc, string dict, string cfgType, string id)
     {
@@ -477,7 +477,7 @@ public static class ShipRoutes
         }
         var thing = Owned(acc, dict, cfg, 0);
         long star = game[dict]?[id] == null ? 0 : Long(thing["star"]);
-        if (star >= 5)
+        if (star >= (cfgType == CfgShipType ? Math.Min(5, Long(cfg["star"])) : 5))
         {
             return Error("It has all its stars.");
         }

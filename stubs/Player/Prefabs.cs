@@ -184,8 +184,11 @@ namespace PlayerHost
         // from rewardRoot. The start panel shows page 1 (a new user, plain or signed in, or retrieve) while no account is
         // there to continue, page 2 (continue, retrieve another, link a sign-in and its ready mark) once one is
         // (PanelGameStartVM.ShowPage1, ShowPage2), and neither while registration or retrieval is open (DisableAllPages).
+        // The battleship panel shows its level-up's name, time, bar, Speed Up and Cancel Level Up only while one is under
+        // way (PanelBattleshipTechView.UpdateResearchInProgress).
         static readonly Dictionary<string, (string group, string[] fields)[]> s_WidgetGroups = new Dictionary<string, (string, string[])[]>
         {
+            ["05_Prefabs/UI/Farm/panel battleship tech"] = new[] { ("progress", new[] { "lblProgressName", "lblProgressTime", "sptProgress", "btnSpeedUp", "btnCancelLevelUp" }) },
             ["05_Prefabs/UI/Global/recommended quest"] = new[] { ("objUi", (string[])null) },
             ["05_Prefabs/UI/Login/Panel Game Start"] = new[] { ("gPage1", new[] { "btnNewUser", "btnNewUserFacebook", "btnNewUserGameCenter", "btnNewUserGooglePlus", "btnRetrieve" }),
                 ("gPage2", new[] { "btnContinue", "btnRetrieve2", "btnFacebook", "btnGameCenter", "btnGooglePlus", "objFacebookReady", "objGooglePlusReady", "objGameCenterReady" }) },

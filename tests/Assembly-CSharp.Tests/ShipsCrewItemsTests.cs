@@ -93,10 +93,10 @@ public class ShipsCrewItemsTests
         Assert.Contains("panel message(Clone)/lblMessage: label \"No ships are being repaired.\"", r.LastScreen);
     }
 
-    // Job 14: Fleet lists the battleships; a battleship's detail shows its level, and Level Up pays the next level
-    // (100 of the 150 money, 50 energy) and shows Lv 2, after which the next level is out of reach; Add crew opens the
-    // crew picker and the chosen crew takes the post. The next battleship, not owned, shows its unlock shards and no
-    // extension slots.
+    // Job 14: Fleet lists the battleships, with no level-up under way (no progress, no Cancel Level Up); a battleship's
+    // detail shows its level of the top star's 30, and Level Up pays the next level (100 of the 150 money, 50 energy)
+    // and shows Lv 2, after which the next level is out of reach; Add crew opens the crew picker and the chosen crew
+    // takes the post. The next battleship, not owned, shows its unlock shards and no extension slots.
     [Fact]
     public void BattleshipLevelsUpAndTakesACrew()
     {
@@ -104,12 +104,13 @@ public class ShipsCrewItemsTests
         var r = PlayerSession.Play("Admiral", "click btnFleet", "screen", "click btnDetail", "screen",
             "click btnLevelUp", "screen", "click btnChangeCrew", "screen", "click btnChoose#2", "screen", "click btnRight", "screen");
         Assert.Contains("btnBattleShipViews0/lblName: label \"Aegis Battleship\"", r.Output);
-        Assert.Contains("btnBattleShipViews0/lblShard: label \"Next Star: 0/40 shards\"", r.Output);
-        Assert.Contains("panel bs detail(Clone)/lblLevel: label \"Lv 1/10\"", r.Output);
+        Assert.Contains("btnBattleShipViews0/lblShard: label \"Next Star: 0/4 shards\"", r.Output);
+        Assert.DoesNotContain("btnCancelLevelUp", r.Output.Split("== screen:")[1]);
+        Assert.Contains("panel bs detail(Clone)/lblLevel: label \"Lv 1/30\"", r.Output);
         // the range, mass and cargo each on a line of its own
         Assert.Matches(@"bs detail\(Clone\)/lblStatValues: label ""90\\n60\\n1200\\n2000\\n[^""]*\\n10\\n200\\n""", r.Output);
         Assert.Contains(r.Requests, q => q.StartsWith("POST /ship/levelup cfgThingId=bs1&"));
-        Assert.Contains("panel bs detail(Clone)/lblLevel: label \"Lv 2/10\"", r.Output);
+        Assert.Contains("panel bs detail(Clone)/lblLevel: label \"Lv 2/30\"", r.Output);
         Assert.Contains("panel main top(Clone)/anMoney: label \"50\"", r.Output);
         Assert.Contains("panel bs detail(Clone)/btnLevelUp: button (disabled)", r.Output);
         Assert.Contains(r.Requests, q => q.StartsWith("POST /ship/equip cfgShipId=bs1&cfgCrewId=crew_lin&"));
@@ -254,6 +255,73 @@ public class ShipsCrewItemsTests
         Assert.Contains("panel use consumable(Clone)/grid/0000000/lblTitle: label \"Shield 24 h\"", r.Output);
         Assert.Contains(r.Requests, q => q.StartsWith("POST /item/consume cfgThingId=35001&stack=1&byGem=0"));
         Assert.Matches("panel main top\\(Clone\\)/lblShieldTimeLeft: label \"(1d 00:00:0\\d|23:59:5\\d)\"", r.LastScreen);
+    }
+}
+
+// Job 14's star-up, whose blueprints are mined: it sends a fleet out, so it shares the collection of the tests that do.
+[Collection("Fleets out")]
+public class ShipsCrewItemsMiningTests
+{
+    // Job 14, the star-up: the Aegis (star 1 of its top 3) holds 0 of the 4 blueprints its second star takes (4^1 x 1),
+    // so Evolve is off; Add shard says where they are mined: Sol, whose Terra Nova lists them (Info). Its Mining sends
+    // Mining Fleet I (the Aegis) out; the second incident (20 s in) is a derelict's cargo of 4 Aegis and 2 Bulwark
+    // Blueprints, and gems bring the haul home. The same account on another device then unlocks the Bulwark with its 5
+    // blueprints: the Unlock this client still shows is refused by the server (its second star takes 20). Evolve stars
+    // the Aegis up (the 4 blueprints taken): its detail shows the second star and 0/16 for the third.
+    [Fact]
+    public void BattleshipStarsUpWithTheBlueprintsMined()
+    {
+        var st = PlayerSession.Server;
+        var otherDevice = Task.Run(() =>
+        {
+            for (int i = 0; i < 1200; i++, Thread.Sleep(200))
+            {
+                var acc = st.Accounts.Values.FirstOrDefault(a => a.Name == "Capella");
+                var held = acc?.Docs[GameServer.State.GameAccountType][0]["consumableDict"]?["bs2_shard"];
+                if (held != null && double.Parse(held.ToJsonString(), System.Globalization.CultureInfo.InvariantCulture) >= 5)
+                {
+                    Thread.Sleep(500);
+                    return GameServer.ShipRoutes.Route(st, acc!, "ship/starup", new Dictionary<string, string> { ["cfgThingId"] = "bs2" });
+                }
+            }
+            return null;
+        });
+        var r = PlayerSession.Play("Capella", "click btnFleet", "click btnDetail", "screen", "click btnAddShard", "screen",
+            "click systemEntry", "click \"Button(Clone)\"", "wait 1", "click btnExpand", "click \"icon button(Clone)#4\"", "screen",
+            "click \"panel planet info(Clone)/btnClose\"", "click btnExpand", "click \"icon button(Clone)#2\"", "click btnFleetViews0/btnEdit", "click btnOk",
+            "click slider/btnMinus", "click slider/btnMinus", "click slider/btnMinus", "click btnDeploy", "wait 23",
+            "click btnSpeedUp", "click btnFinishBuilding", "wait 3", "screen", "click \"panel rewards(Clone)/btnClose\"",
+            "click btnFleet", "screen", "click btnUnlock", "wait 1", "screen", "click \"panel message(Clone)/btnClose\"",
+            "scroll wrapContent -200", "click btnDetail", "screen", "click btnEvolve", "wait 1", "screen");
+        var screens = r.Output.Split("== screen:");
+        Assert.Contains("panel bs detail(Clone)/lblShardCount: label \"0/4\"", screens[1]);
+        Assert.Contains("panel bs detail(Clone)/btnEvolve: button (disabled)", screens[1]);
+        Assert.Contains("panel evolve locations(Clone)/lblDesc: label \"You may find Aegis Blueprint when mining in the following systems.\"", screens[2]);
+        Assert.Contains("panel evolve locations(Clone)/Scroll View/grid/systemEntryViewList0/lblName: label \"Sol\"", screens[2]);
+        Assert.Contains("panel planet info(Clone)/lblTitle: label \"Terra Nova\"", screens[3]);
+        Assert.Contains("panel planet info(Clone)/Scroll View/wrapContent/rewardItemList1/sptIcon: sprite \"bs1_shard\"", screens[3]);
+        Assert.Contains(r.Requests, q => q.StartsWith("POST /stage/update refillFleet=1&fleetType=Mining1&desc=Mining Fleet I&minutes=60&count=1&") && q.Contains("&cfgShipId0=bs1&"));
+        Assert.Contains(r.Requests, q => q.StartsWith("POST /stage/update_incident fleetType=Mining1&cfgConsumableId=&stack=0&byGem=1"));
+        Assert.Contains("panel rewards(Clone)/Scroll View/gridDetail/iapItemEntryViewList1/lblName: label \"Aegis Blueprint\"", screens[4]);
+        Assert.Contains("panel rewards(Clone)/Scroll View/gridDetail/iapItemEntryViewList1/lblAmount: label \"x 4\"", screens[4]);
+
+        // the Bulwark, unlocked meanwhile on the other device, still offers Unlock here, which the server refuses
+        var unlocked = otherDevice.Result;
+        Assert.NotNull(unlocked);
+        Assert.Null(unlocked!["error"]);
+        Assert.Contains("wrapContent/2/btnBattleShipViews0/lblShard: label \"Unlock: 5/5 shards\"", screens[5]);
+        Assert.Contains(r.Requests, q => q.StartsWith("POST /ship/starup cfgThingId=bs2&"));
+        Assert.Contains("panel message(Clone)/lblMessage: label \"Not enough items.\"", screens[6]);
+
+        Assert.Contains("panel bs detail(Clone)/lblShardCount: label \"4/4\"", screens[7]);
+        Assert.Matches(new System.Text.RegularExpressions.Regex("panel bs detail\\(Clone\\)/btnEvolve: button\r?$", System.Text.RegularExpressions.RegexOptions.Multiline), screens[7]);
+        Assert.Contains(r.Requests, q => q.StartsWith("POST /ship/starup cfgThingId=bs1&"));
+        Assert.Contains("panel bs detail(Clone)/sptStar: sprite \"v8_battle_star2\"", r.LastScreen);
+        Assert.Contains("panel bs detail(Clone)/lblShardCount: label \"0/16\"", r.LastScreen);
+        Assert.Contains("panel star up(Clone)/Scroll View/gridIcons/thingIcons1/sptStar: sprite \"v8_battle_star2\"", r.LastScreen);
+        var game = st.Accounts.Values.Single(a => a.Name == "Capella").Docs[GameServer.State.GameAccountType][0];
+        Assert.Equal("2", game["shipDict"]!["bs1"]!["star"]!.ToJsonString());
+        Assert.Equal("0", game["consumableDict"]!["bs1_shard"]!.ToJsonString());
     }
 }
 
