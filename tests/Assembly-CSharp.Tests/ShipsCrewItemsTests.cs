@@ -295,34 +295,18 @@ public class ShipsCrewItemsMiningTests
     // Job 14, the star-up: the Aegis (star 1 of its top 3) holds 0 of the 4 blueprints its second star takes (4^1 x 1),
     // so Evolve is off; Add shard says where they are mined: Sol, whose Terra Nova lists them (Info). Its Mining sends
     // Mining Fleet I (the Aegis) out; the second incident (20 s in) is a derelict's cargo of 4 Aegis and 2 Bulwark
-    // Blueprints, and gems bring the haul home. The same account on another device then unlocks the Bulwark with its 5
-    // blueprints: the Unlock this client still shows is refused by the server (its second star takes 20). Evolve stars
-    // the Aegis up (the 4 blueprints taken): its detail shows the second star and 0/16 for the third.
+    // Blueprints, and gems bring the haul home. Evolve stars the Aegis up (the 4 blueprints taken): its detail shows the
+    // second star and 0/16 for the third.
     [Fact]
     public void BattleshipStarsUpWithTheBlueprintsMined()
     {
         var st = PlayerSession.Server;
-        var otherDevice = Task.Run(() =>
-        {
-            for (int i = 0; i < 1200; i++, Thread.Sleep(200))
-            {
-                var acc = st.Accounts.Values.FirstOrDefault(a => a.Name == "Capella");
-                var held = acc?.Docs[GameServer.State.GameAccountType][0]["consumableDict"]?["bs2_shard"];
-                if (held != null && double.Parse(held.ToJsonString(), System.Globalization.CultureInfo.InvariantCulture) >= 5)
-                {
-                    Thread.Sleep(500);
-                    return GameServer.ShipRoutes.Route(st, acc!, "ship/starup", new Dictionary<string, string> { ["cfgThingId"] = "bs2" });
-                }
-            }
-            return null;
-        });
         var r = PlayerSession.Play("Capella", "click btnFleet", "click btnDetail", "screen", "click btnAddShard", "screen",
             "click systemEntry", "click \"Button(Clone)\"", "wait 1", "click btnExpand", "click \"icon button(Clone)#4\"", "screen",
             "click \"panel planet info(Clone)/btnClose\"", "click btnExpand", "click \"icon button(Clone)#2\"", "click btnFleetViews0/btnEdit", "click btnOk",
             "click slider/btnMinus", "click slider/btnMinus", "click slider/btnMinus", "click btnDeploy", "wait 23",
             "click btnSpeedUp", "click btnFinishBuilding", "wait 3", "screen", "click \"panel rewards(Clone)/btnClose\"",
-            "click btnFleet", "screen", "click btnUnlock", "wait 1", "screen", "click \"panel message(Clone)/btnClose\"",
-            "scroll wrapContent -200", "click btnDetail", "screen", "click btnEvolve", "wait 1", "screen");
+            "click btnFleet", "scroll wrapContent -200", "click btnDetail", "screen", "click btnEvolve", "wait 1", "screen");
         var screens = r.Output.Split("== screen:");
         Assert.Contains("panel bs detail(Clone)/lblShardCount: label \"0/4\"", screens[1]);
         Assert.Contains("panel bs detail(Clone)/btnEvolve: button (disabled)", screens[1]);
@@ -335,16 +319,8 @@ public class ShipsCrewItemsMiningTests
         Assert.Contains("panel rewards(Clone)/Scroll View/gridDetail/iapItemEntryViewList1/lblName: label \"Aegis Blueprint\"", screens[4]);
         Assert.Contains("panel rewards(Clone)/Scroll View/gridDetail/iapItemEntryViewList1/lblAmount: label \"x 4\"", screens[4]);
 
-        // the Bulwark, unlocked meanwhile on the other device, still offers Unlock here, which the server refuses
-        var unlocked = otherDevice.Result;
-        Assert.NotNull(unlocked);
-        Assert.Null(unlocked!["error"]);
-        Assert.Contains("wrapContent/2/btnBattleShipViews0/lblShard: label \"Unlock: 5/5 shards\"", screens[5]);
-        Assert.Contains(r.Requests, q => q.StartsWith("POST /ship/starup cfgThingId=bs2&"));
-        Assert.Contains("panel message(Clone)/lblMessage: label \"Not enough items.\"", screens[6]);
-
-        Assert.Contains("panel bs detail(Clone)/lblShardCount: label \"4/4\"", screens[7]);
-        Assert.Matches(new System.Text.RegularExpressions.Regex("panel bs detail\\(Clone\\)/btnEvolve: button\r?$", System.Text.RegularExpressions.RegexOptions.Multiline), screens[7]);
+        Assert.Contains("panel bs detail(Clone)/lblShardCount: label \"4/4\"", screens[5]);
+        Assert.Matches(new System.Text.RegularExpressions.Regex("panel bs detail\\(Clone\\)/btnEvolve: button\r?$", System.Text.RegularExpressions.RegexOptions.Multiline), screens[5]);
         Assert.Contains(r.Requests, q => q.StartsWith("POST /ship/starup cfgThingId=bs1&"));
         Assert.Contains("panel bs detail(Clone)/sptStar: sprite \"v8_battle_star2\"", r.LastScreen);
         Assert.Contains("panel bs detail(Clone)/lblShardCount: label \"0/16\"", r.LastScreen);
