@@ -108,7 +108,7 @@ public static class MapRoutes
         if (dist == null)
             return Error("No route leads to that planet.");
         int ap = (int)Math.Ceiling(dist.Value * (double)Cfg(st)["energyPerTravelUnit"]);
-        int energy = (int)ga["energy"];
+        int energy = (int)Num(ga["energy"]);
         if (energy < ap)
             return Error("Not enough AP.");
         return Change(ga, new JsonObject
@@ -240,7 +240,7 @@ public static class MapRoutes
                 ["fromPhy"] = Phy(0, 0), ["toPhy"] = Phy(0, 0), ["posType"] = "Mothership", ["startedAt"] = Now(), ["finishedAt"] = Now(),
                 ["cellId"] = "", ["forward"] = new JsonObject { ["x"] = 1, ["y"] = 0, ["z"] = 0 },
                 ["usrGameAccountId"] = gaId, ["playerId"] = (string)ga["playerId"], ["name"] = (string)ga["name"], ["allianceId"] = "",
-                ["alliance"] = "", ["level"] = (int)ga["level"], ["usrStageIds"] = new JsonArray(), ["fleetType"] = "Mothership",
+                ["alliance"] = "", ["level"] = (int)Num(ga["level"]), ["usrStageIds"] = new JsonArray(), ["fleetType"] = "Mothership",
                 ["targetUsrFleetPos"] = "", ["followerUsrFleetPos"] = new JsonArray(), ["targetEntityId"] = "", ["speedMult"] = 1,
                 ["allianceTag"] = "", ["icon"] = (string)ga["icon"], ["might"] = 0, ["power"] = 0, ["shieldEndAt"] = Now(),
                 ["massSpeedMult"] = 1, ["status"] = "", ["statusEndAt"] = Now(),
@@ -313,14 +313,23 @@ public static class MapRoutes
             {
                 var loser = Power(x.acc, x.fleet) > Power(holder.acc, holder.fleet) ? holder : x;
                 holders[id] = loser == holder ? x : holder;
-                loser.fleet["from"] = Point(-1, -1);
-                loser.fleet["to"] = Point(-1, -1);
-                loser.fleet["targetEntityId"] = "";
-                if (Game(loser.acc)["stageDict"]?[(string)loser.fleet["fleetType"]] is JsonObject stage)
-                    stage["started"] = false;
+                Beaten(loser.acc, (string)loser.fleet["fleetType"]);
             }
         }
         return holders.ToDictionary(kv => kv.Key, kv => kv.Value.fleet);
+    }
+
+    /// <summary>A beaten fleet is gone from the surface (back to (-1, -1), deleted once its owner gets the surface) and its stage stopped.</summary>
+    public static void Beaten(Account acc, string fleetType)
+    {
+        foreach (var fleet in Docs(acc, FleetPosType).Where(f => (string)f["fleetType"] == fleetType && (string)f["posType"] != "Mothership"))
+        {
+            fleet["from"] = Point(-1, -1);
+            fleet["to"] = Point(-1, -1);
+            fleet["targetEntityId"] = "";
+        }
+        if (Game(acc)["stageDict"]?[fleetType] is JsonObject stage)
+            stage["started"] = false;
     }
 
     /// <summary>An entity's cells by key: a city's own cell; a capital's centre and the six cells around it.</summary>
@@ -454,7 +463,7 @@ public static class MapRoutes
             ["finishedAt"] = DateTime.UtcNow.AddMinutes(minutes).ToString(TimeFormat), ["cellId"] = "",
             ["forward"] = new JsonObject { ["x"] = 1, ["y"] = 0, ["z"] = 0 }, ["usrGameAccountId"] = (string)ga["id"],
             ["playerId"] = (string)ga["playerId"], ["name"] = (string)ga["name"], ["allianceId"] = "", ["alliance"] = "",
-            ["level"] = (int)ga["level"], ["usrStageIds"] = new JsonArray((string)ga["id"] + "_" + fleetType), ["fleetType"] = fleetType,
+            ["level"] = (int)Num(ga["level"]), ["usrStageIds"] = new JsonArray((string)ga["id"] + "_" + fleetType), ["fleetType"] = fleetType,
             ["targetUsrFleetPos"] = targetFleetId, ["followerUsrFleetPos"] = new JsonArray(), ["targetEntityId"] = entityId,
             ["speedMult"] = 1, ["allianceTag"] = "", ["icon"] = (string)ga["icon"], ["might"] = 0, ["power"] = 0,
             ["shieldEndAt"] = Now(), ["massSpeedMult"] = 1, ["status"] = "", ["statusEndAt"] = Now(),

@@ -189,12 +189,12 @@ public static class ProgressRoutes
         if (Dict(game, "regularQuests")[usrQuestId] is not JsonObject quest || (bool?)quest["started"] != true)
             return Error("The quest has not started.");
         double left = (Time(quest["startAt"]).AddSeconds((int?)quest["req"] ?? 0) - DateTime.UtcNow).TotalSeconds;
-        var vip = st.Data.ConfigDocs("Model.Game.CfgVip").Select(e => e.doc).FirstOrDefault(v => (int?)v["vipTier"] == ((int?)game["vipTier"] ?? 0));
+        var vip = st.Data.ConfigDocs("Model.Game.CfgVip").Select(e => e.doc).FirstOrDefault(v => (int?)v["vipTier"] == (int)Num(game["vipTier"]));
         var fields = new JsonObject();
         if (left > ((int?)vip?["freeAcceleration"] ?? 0))
         {
             long cost = SpeedUpGems(left / 60);
-            long gems = (long?)game["gemCount"] ?? 0;
+            long gems = (long)Num(game["gemCount"]);
             if (!byGem)
                 return Error("The quest is not finished yet.");
             if (gems < cost)
@@ -256,7 +256,7 @@ public static class ProgressRoutes
         if (byGem)
         {
             int cost = (int?)set["gemToReset"] ?? 0;
-            long gems = (long?)game["gemCount"] ?? 0;
+            long gems = (long)Num(game["gemCount"]);
             if (gems < cost)
                 return Error("Not enough gems.");
             fields["gemCount"] = gems - cost;
@@ -382,7 +382,7 @@ public static class ProgressRoutes
                 if ((string)id != usrMailId)
                     unread.Add((string)id);
             int was = (game["unreadMailIds"] as JsonArray)?.Count ?? 0;
-            newMails = Math.Max(0, ((int?)game["newMails"] ?? 0) - (was - unread.Count));
+            newMails = Math.Max(0, (int)Num(game["newMails"]) - (was - unread.Count));
         }
         // The mail's status goes first, so the lists the client redraws on the unread ids' change already see it.
         return Answer(Upsert(MailType, mail, new JsonObject { ["mailStatus"] = delete ? "Deleted" : "Read" }),

@@ -84,11 +84,12 @@ public static class PvpRoutes
     }
 
     /// <summary>
-    /// A PvP fight submitted (battle/submit): the opponent's ships lost leave its stacks, and the fight is an attack
-    /// event (UsrAttackEvent) in both accounts' documents, the attacker's given with the answer; nothing is taken past
-    /// the vault (the protected amounts are 0). The opponent's client is told on the websocket ("usrupdate") to fetch its
-    /// updates. An opponent that lost it has its base on fire (status OnFire), and its client, told on the websocket
-    /// ("accountupdate", which every client gets and only the owner can fetch), shows it.
+    /// A PvP fight submitted (battle/submit): the opponent's ships lost leave its stacks and its beaten fleet's (a fleet
+    /// left with no ship is gone: MapRoutes.Beaten), and the fight is an attack event (UsrAttackEvent) in both accounts'
+    /// documents, the attacker's given with the answer; nothing is taken past the vault (the protected amounts are 0).
+    /// The opponent's client is told on the websocket ("usrupdate") to fetch its updates. An opponent that lost it has
+    /// its base on fire (status OnFire), and its client, told on the websocket ("accountupdate", which every client gets
+    /// and only the owner can fetch), shows it.
     /// </summary>
     public static void Fought(State st, Account acc, Account opp, bool win, Dictionary<string, string> p, JsonArray instructions)
     {
@@ -98,6 +99,19 @@ public static class PvpRoutes
         }
         JsonObject game = Game(acc), other = Game(opp);
         StageRoutes.Lose(other, p, "opp", new JsonObject());
+        if (other["stageDict"]?[(string)game["pvpFleetType"]] is JsonObject beaten)
+        {
+            var ships = ((JsonArray)beaten["cfgShipList"]).Select(s => (string)s).ToList();
+            var stack = (JsonArray)beaten["stack"];
+            for (int i = 0; i < (int)Num(p, "oppShipCount"); i++)
+            {
+                int k = ships.IndexOf(p.GetValueOrDefault("oppCfgShipId" + i, ""));
+                if (k >= 0)
+                    stack[k] = Math.Max(0, (int)Num(stack[k]) - (int)Num(p, "oppShipLost" + i));
+            }
+            if (stack.All(s => Num(s) == 0))
+                MapRoutes.Beaten(opp, (string)game["pvpFleetType"]);
+        }
         var ev = new JsonObject
         {
             ["id"] = "UsrAttackEvent_v1_" + DateTime.UtcNow.Ticks, ["attackTime"] = Now(), ["attackerWin"] = win, ["draw"] = false, ["underProtection"] = false,

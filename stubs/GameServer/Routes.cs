@@ -176,7 +176,7 @@ static class Routes
                 rg["unreadMailIds"] = unread = new JsonArray();
             unread.Add((string)mail["id"]);
             if (sender != null)
-                rg["newMails"] = ((int?)rg["newMails"] ?? 0) + 1;
+                rg["newMails"] = (int)Num(rg["newMails"]) + 1;
         }
         if (sender != null)
             foreach (var c in st.Sockets.Values.Where(c => c.Account == recipient))

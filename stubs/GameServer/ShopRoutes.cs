@@ -118,8 +118,8 @@ public static class ShopRoutes
         else
         {
             long cost = (long)lot["gemCount"] * times;
-            if ((long)game["gemCount"] < cost) return Error("Not enough gems.");
-            fields["gemCount"] = (long)game["gemCount"] - cost;
+            if ((long)Num(game["gemCount"]) < cost) return Error("Not enough gems.");
+            fields["gemCount"] = (long)Num(game["gemCount"]) - cost;
         }
         var options = (JsonObject)lot["batchOptionDict0"];
         var chances = (JsonObject)lot["batchChanceDict0"];

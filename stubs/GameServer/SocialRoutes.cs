@@ -110,7 +110,7 @@ public static class SocialRoutes
             ["id"] = a.GameAccountId, ["usrGameAccountId"] = a.GameAccountId, ["playerId"] = (string)ga["playerId"],
             ["name"] = (string)ga["name"], ["icon"] = (string)ga["icon"], ["allianceId"] = (string)ga["allianceId"],
             ["alliance"] = (string)ga["alliance"], ["allianceTag"] = (string)ga["allianceTag"], ["might"] = Might(a),
-            ["level"] = (int)ga["level"], ["activeAt"] = (string)ga["activeAt"], ["vals"] = ga["vals"]?.DeepClone() ?? new JsonObject(),
+            ["level"] = (int)Num(ga["level"]), ["activeAt"] = (string)ga["activeAt"], ["vals"] = ga["vals"]?.DeepClone() ?? new JsonObject(),
         };
     }
 
@@ -251,7 +251,7 @@ public static class SocialRoutes
             }
         }
         if (sent == 0) return Error(hash == null ? "No one needs your help." : "You cannot help with this.");
-        var helpSent = new JsonObject { ["helpSent"] = ((int?)ga["helpSent"] ?? 0) + sent };
+        var helpSent = new JsonObject { ["helpSent"] = (int)Num(ga["helpSent"]) + sent };
         return Answer(Upsert(AllianceType, alliance, fields), Upsert(State.GameAccountType, ga, helpSent));
     }
 

@@ -14,19 +14,29 @@ public class MapTests
 {
     // Job 25: Home's map button opens the galaxy; tapping the second planet (Kepler Station) opens its bar, whose first
     // button is Travel (AP x 23: ceil(45 x 0.5)). A mothership landed on the surface must take off first: the notice's
-    // Instant Arrive lists the Warp Beacon the account holds, which lifts it off (submap/instant_takeoff), and Travel
-    // then leaves. The trip takes 45 x 1.0 / 2 s; atlas/update then lands it there.
+    // Instant Arrive lists the Warp Beacon the account holds, which lifts it off (submap/instant_takeoff). With 10 AP,
+    // Travel opens the energy refill instead; its Energy Pack (+50 AP, item/consume) is used, and Travel then leaves
+    // (60 - 23 AP). The trip takes 45 x 1.0 / 2 s; atlas/update then lands it there.
     [Fact]
     public void TravelsToAnotherPlanetFromTheGalaxyMap()
     {
+        PlayerSession.Server.OnRegister["Voyager"] = a => a.Docs[GameServer.State.GameAccountType][0]["energy"] = 10;
         var r = PlayerSession.Play("Voyager", "click btnMap", "click btnLand", "click btnQuestAid", "click btnQuestAid", "click \"Button(Clone)\"",
             "click btnHome", "click btnMap", "click btnExpand#2", "click \"icon button(Clone)\"", "click \"Button(Clone)#2\"", "screen", "click btnUse", "wait 1",
+            "click btnExpand#2", "click \"icon button(Clone)\"", "screen", "click grid/0000000/btnUse", "wait 1",
             "click btnExpand#2", "click \"icon button(Clone)\"", "wait 25", "screen");
-        Assert.Contains("panel use consumable(Clone)/grid/0000000/lblYouHave: label \"you have: 1\"", r.Output);
+        var screens = r.Output.Split("== screen:");
+        Assert.Contains("panel use consumable(Clone)/grid/0000000/lblYouHave: label \"you have: 1\"", screens[1]);
         Assert.Contains(r.Requests, q => q.StartsWith("POST /submap/instant_takeoff planetId=p2&cfgConsumableId=34001&byGem=0"));
+        Assert.Contains("panel use consumable(Clone)/lblAmount: label \"10/200\"", screens[2]);
+        Assert.Contains("panel use consumable(Clone)/grid/0000000/lblTitle: label \"Energy Pack\"", screens[2]);
+        var sent = r.Requests.Where(q => q.StartsWith("POST /item/consume ") || q.StartsWith("POST /atlas/travel ")).Select(q => q.Split(' ')[1]);
+        Assert.Equal(new[] { "/item/consume", "/atlas/travel" }, sent);
+        Assert.Contains(r.Requests, q => q.StartsWith("POST /item/consume cfgThingId=33001&stack=1&byGem=0"));
         Assert.Contains(r.Requests, q => q.StartsWith("POST /atlas/travel targetPlanetId=p2"));
         Assert.Contains(r.Requests, q => q.StartsWith("POST /atlas/update "));
-        Assert.Contains("panel main top(Clone)/anAp: label \"177\"", r.LastScreen);
+        Assert.DoesNotContain("Server error", r.Output);
+        Assert.Contains("panel main top(Clone)/anAp: label \"37\"", r.LastScreen);
         Assert.Contains("ui galaxy map(Clone)/lblPlanetName: label \"Kepler Station\"", r.LastScreen);
     }
 

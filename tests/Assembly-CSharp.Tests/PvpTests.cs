@@ -19,10 +19,12 @@ public class PvpTests
     // searches (5 AP) and is shown Ankaa's fleet; Close releases it (battle/unlock_pvp); a new search (5 AP) and Fight
     // load the formation against that fleet, and Zosma's (carriers, destroyers and a battleship) wins, settled as PvP (5
     // AP, Exp +0, logged as PvP): the result panel reads the fight's attack event (no vault). The Outpost after it is
-    // fought and paid as the stage, and Ankaa is not attacked again; with the 5 AP left a search is warned of.
+    // fought and paid as the stage, and Ankaa is not attacked again; with the 5 AP left a search is warned of, and once
+    // confirmed it does not find Ankaa's fleet again: its one battleship was lost, so the fleet is gone.
     // Ankaa, told by the server, sees its base on fire: the stop-fire button, and its mail badge counts the defense
     // report (its updates fetched on "usrupdate"); fighting the fire starts its timer, gems finish it and the client then
-    // puts it out; its defense reports list the fight.
+    // puts it out; its defense reports list the fight. Its beaten Mining Fleet I is home with no ship left: no progress
+    // bar of its own (the fire's is the only one), and the fleet panel shows it at power 0 with no mission to cancel.
     [Fact]
     public void OpponentIsSearchedReleasedAndFoughtAndItsBaseBurns()
     {
@@ -31,15 +33,16 @@ public class PvpTests
         PlayerSession.Server.OnRegister["Zosma"] = a => a.Docs[GameServer.State.GameAccountType][0]["energy"] = 30;
         var stage = PlayerSession.Play("Zosma", outpost.Append("screen").ToArray());
         var defender = System.Threading.Tasks.Task.Run(() => PlayerSession.Play("Ankaa", "click btnMining", "click btnFleetViews0/btnEdit",
-            "click btnOk", "click btnDeploy", "wait 170", "screen", "click btnStopFire", "screen", "click btnSpeedUp#2", "screen",
-            "click btnFinishBuilding", "wait 1", "screen", "click btnMail", "click btnDefend", "screen"));
+            "click btnOk", "click btnDeploy", "wait 170", "screen", "click btnStopFire", "screen", "click btnSpeedUp", "screen",
+            "click btnFinishBuilding", "wait 1", "screen", "click btnMail", "click btnDefend", "screen",
+            "click \"panel attack events(Clone)/btnClose\"", "click btnMining", "screen"));
         for (int i = 0; i < 240 && !PlayerSession.Server.Accounts.Values.Any(a => a.Name == "Ankaa" && (bool?)a.Docs[GameServer.State.GameAccountType][0]["stageDict"]!["Mining1"]!["started"] == true); i++)
             System.Threading.Thread.Sleep(500);
         var r = PlayerSession.Restart("Zosma", new[] { "click btnBattle", "click btnFight", "screen",
             "click \"panel enemy encountered(Clone)/btnClose\"", "screen", "click btnFight",
             "click \"panel enemy encountered(Clone)/btnFight\"", "screen", "click btnBattle", "wait 12", "click btnSpeed", "wait 50", "screen",
             "click btnContinue", "wait 1", "screen" }.Concat(outpost).Concat(new[] { "click btnMail", "screen", "click \"panel attack events(Clone)/btnClose\"",
-            "click btnBattle", "click btnFight", "screen" }).ToArray());
+            "click btnBattle", "click btnFight", "screen", "click \"Button(Clone)\"", "wait 1", "screen" }).ToArray());
         var d = defender.Result;
         string o = r.Output, s0 = stage.Output;
         var fights = Regex.Split(o, "> click btnContinue");
@@ -50,7 +53,7 @@ public class PvpTests
         Assert.Contains("panel enemy encountered(Clone)/lblName: label \"Ankaa (Mining Fleet I)\"", o);
         Assert.Contains("panel enemy encountered(Clone)/lblPower: label \"Power 100\"", o);
         Assert.Contains("panel enemy encountered(Clone)/btnSearch: button", o);
-        Assert.Equal(new[] { "findPvp", "unlock_pvp", "findPvp" },
+        Assert.Equal(new[] { "findPvp", "unlock_pvp", "findPvp", "findPvp" },
             r.Requests.Where(q => q.StartsWith("POST /battle/findPvp") || q.StartsWith("POST /battle/unlock_pvp")).Select(q => q.Split(' ')[1].Substring(8)));
         int closed = o.IndexOf("== screen", o.IndexOf("> click \"panel enemy encountered(Clone)/btnClose\"", StringComparison.Ordinal), StringComparison.Ordinal);
         Assert.DoesNotContain("panel enemy encountered(Clone)/", o.Substring(closed, o.IndexOf("> click btnFight", closed, StringComparison.Ordinal) - closed));
@@ -71,13 +74,17 @@ public class PvpTests
         Assert.Contains("grid/attackEvents0/lblName: label \"Ankaa (Mining Fleet I)\"", fights[3]);
         Assert.DoesNotContain("grid/attackEvents1/", fights[3]);
         Assert.Contains("panel main top(Clone)/anAp: label \"5\"", fights[3]);
-        Assert.Contains("panel message(Clone)/lblMessage: label \"You don't have enough energy to fight. Are you sure to search for opponent?\"", r.LastScreen);
+        Assert.Contains("panel message(Clone)/lblMessage: label \"You don't have enough energy to fight. Are you sure to search for opponent?\"", fights[3]);
+        Assert.DoesNotContain("panel enemy encountered(Clone)/lblName: label \"Ankaa", r.LastScreen);
 
-        // Ankaa's side (its mining fleet's progress bar first, the fire's second): the fire, put out with gems (SpeedUpGemCost(5 min) = 23), and the defense report
+        // Ankaa's side (the fire's progress bar the only one: the beaten fleet has none): the fire, put out with gems
+        // (SpeedUpGemCost(5 min) = 23), the defense report, and the fleet gone
         string f = d.Output;
         Assert.Contains("panel main top(Clone)/btnStopFire: button", f);
         Assert.Contains("objFireWarning/lblFireWarning: label \"Mothership is on fire.", f);
         Assert.Contains("panel main top(Clone)/unreadMail/lblCount: label \"2\"", f.Substring(0, f.IndexOf("> click btnStopFire")));   // welcome mail + the report
+        string fighting = f.Substring(f.IndexOf("> click btnStopFire"), f.IndexOf("> click btnSpeedUp") - f.IndexOf("> click btnStopFire"));
+        Assert.Single(Regex.Matches(fighting, "progressRoot/panel progress\\(Clone\\)/lblTitle"));
         Assert.Contains("progressRoot/panel progress(Clone)/lblTitle: label \"Fire Fighting...\"", f);
         Assert.Contains("panel accelerate(Clone)/lblGemCount: label \"23\"", f);
         Assert.Contains(d.Requests, q => q.StartsWith("GET /usrdoc/Model.Game.UsrGameAccount/"));
@@ -88,8 +95,10 @@ public class PvpTests
         Assert.DoesNotContain("btnStopFire", put);
         Assert.DoesNotContain("Fire Fighting...", put);
         Assert.Contains("panel main top(Clone)/lblGemAmount: label \"177\"", put);
-        Assert.Contains("grid/attackEvents0/lblName: label \"Zosma → Mining Fleet I\"", d.LastScreen);
-        Assert.Contains("grid/attackEvents0/lblBattleStatus: label \"You lose.\"", d.LastScreen);
+        Assert.Contains("grid/attackEvents0/lblName: label \"Zosma → Mining Fleet I\"", put);
+        Assert.Contains("grid/attackEvents0/lblBattleStatus: label \"You lose.\"", put);
+        Assert.Contains("btnFleetViews0/lblPower: label \"0\"", d.LastScreen);
+        Assert.Contains("btnFleetViews0/btnCancel: button (disabled)", d.LastScreen);
     }
 
     // ---- the rules, in-process ----
