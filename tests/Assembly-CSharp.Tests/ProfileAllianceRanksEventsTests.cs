@@ -170,11 +170,11 @@ public class AllianceMemberLogsInTests
 // Jobs 32, 33, 36 and 37 with two players. Altair writes a line to the world chat, creates an alliance and asks it
 // for help with an upgrade (its own request is not one to answer: count 0, Help and Help All off). Vega finds the
 // alliance by name and joins it (it approves on its own), helps Altair's request (1 of 5, Help off, nothing left to
-// answer), which takes CfgGame memberHelpTimeinSecond (60 s) off Altair's upgrade. Altair, back meanwhile, finishes the
-// upgrade with gems, and its request leaves Vega's help list and the alliance help button while Vega plays on (no
-// relogin). Vega opens Altair's info from the chat line; and sees the alliance first on the might board (two members,
-// Altair's might above what the other tests build), and itself on the player board. The world chat holds Altair's line only: the tests that write there run one
-// at a time ("World chat"), and this one clears it.
+// answer), which takes CfgGame memberHelpTimeinSecond (60 s) off Altair's upgrade. Altair, back meanwhile, finishes
+// the upgrade with gems, and its request leaves Vega's help list and the alliance help button while Vega plays on
+// (no relogin). Vega opens Altair's info from the chat line; and sees the alliance first on the might board (two
+// members, Altair's might above what the other tests build), and itself on the player board. The world chat holds
+// Altair's line only: the tests that write there run one at a time ("World chat"), and this one clears it.
 [Collection("World chat")]
 public class TwoPlayersChatHelpInfoBoardsTests
 {
