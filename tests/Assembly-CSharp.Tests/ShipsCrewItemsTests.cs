@@ -301,7 +301,7 @@ public class ShipsCrewItemsMiningTests
     public void BattleshipStarsUpWithTheBlueprintsMined()
     {
         var st = PlayerSession.Server;
-        var r = PlayerSession.Play("Capella", "click btnFleet", "click btnDetail", "screen", "click btnAddShard", "screen",
+        var r = PlayerSession.Play("Alnitak", "click btnFleet", "click btnDetail", "screen", "click btnAddShard", "screen",
             "click systemEntry", "click \"Button(Clone)\"", "wait 1", "click btnExpand", "click \"icon button(Clone)#4\"", "screen",
             "click \"panel planet info(Clone)/btnClose\"", "click btnExpand", "click \"icon button(Clone)#2\"", "click btnFleetViews0/btnEdit", "click btnOk",
             "click slider/btnMinus", "click slider/btnMinus", "click slider/btnMinus", "click btnDeploy", "wait 23",
@@ -325,7 +325,7 @@ public class ShipsCrewItemsMiningTests
         Assert.Contains("panel bs detail(Clone)/sptStar: sprite \"v8_battle_star2\"", r.LastScreen);
         Assert.Contains("panel bs detail(Clone)/lblShardCount: label \"0/16\"", r.LastScreen);
         Assert.Contains("panel star up(Clone)/Scroll View/gridIcons/thingIcons1/sptStar: sprite \"v8_battle_star2\"", r.LastScreen);
-        var game = st.Accounts.Values.Single(a => a.Name == "Capella").Docs[GameServer.State.GameAccountType][0];
+        var game = st.Accounts.Values.Single(a => a.Name == "Alnitak").Docs[GameServer.State.GameAccountType][0];
         Assert.Equal("2", game["shipDict"]!["bs1"]!["star"]!.ToJsonString());
         Assert.Equal("0", game["consumableDict"]!["bs1_shard"]!.ToJsonString());
     }
