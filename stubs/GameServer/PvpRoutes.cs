@@ -103,11 +103,11 @@ public static class PvpRoutes
         {
             var ships = ((JsonArray)beaten["cfgShipList"]).Select(s => (string)s).ToList();
             var stack = (JsonArray)beaten["stack"];
-            for (int i = 0; i < (int)Num(p, "oppShipCount"); i++)
+            foreach (var (id, lost) in StageRoutes.Losses(p, "opp"))
             {
-                int k = ships.IndexOf(p.GetValueOrDefault("oppCfgShipId" + i, ""));
+                int k = ships.IndexOf(id);
                 if (k >= 0)
-                    stack[k] = Math.Max(0, (int)Num(stack[k]) - (int)Num(p, "oppShipLost" + i));
+                    stack[k] = Math.Max(0, (int)Num(stack[k]) - lost);
             }
             if (stack.All(s => Num(s) == 0))
                 MapRoutes.Beaten(opp, (string)game["pvpFleetType"]);

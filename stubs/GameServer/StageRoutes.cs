@@ -281,11 +281,18 @@ public static class StageRoutes
     public static void Lose(JsonObject game, Dictionary<string, string> p, string prefix, JsonObject fields)
     {
         var ships = (JsonObject)game["shipDict"];
+        foreach (var (id, lost) in Losses(p, prefix))
+            if (ships[id] is JsonObject ship)
+                ship["stack"] = Math.Max(0, (int)Num(ship["stack"]) - lost);
+        fields["shipDict"] = ships.DeepClone();
+    }
+
+    /// <summary>The ships a side lost, as battle/submit names them: ({prefix}cfgShipId{i}, {prefix}shipLost{i}).</summary>
+    public static IEnumerable<(string id, int lost)> Losses(Dictionary<string, string> p, string prefix)
+    {
         string count = prefix == "" ? "shipCount" : "oppShipCount", id = prefix == "" ? "cfgShipId" : "oppCfgShipId", lost = prefix == "" ? "shipLost" : "oppShipLost";
         for (int i = 0; i < Int(p, count); i++)
-            if (ships[p.GetValueOrDefault(id + i, "")] is JsonObject ship)
-                ship["stack"] = Math.Max(0, (int)Num(ship["stack"]) - Int(p, lost + i));
-        fields["shipDict"] = ships.DeepClone();
+            yield return (p.GetValueOrDefault(id + i, ""), Int(p, lost + i));
     }
 
     /// <summary>Whether the k-th incident's share of a chance passes a whole number: 0.5 gives every other one.</summary>
