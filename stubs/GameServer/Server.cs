@@ -136,6 +136,11 @@ public static class Server
                     .SelectMany(a => a.Docs[seg[1]].Select(d => (seg[1], d))));
             }
         }
+        if (!string.IsNullOrEmpty(ctx.Request.Cookies["session"]) && st.BySession(ctx.Request.Cookies["session"]) == null)
+        {
+            // A session no current login holds (another device's login took it over) is refused.
+            return Error("Session expired.");
+        }
         if (seg[0] == "usrdoc" && seg.Length == 3)
         {
             var acc = st.BySession(ctx.Request.Cookies["session"]);

@@ -398,11 +398,12 @@ public static class SocialRoutes
         return answer;
     }
 
-    /// <summary>A member mails each member (an AllianceMessage in each one's box).</summary>
+    /// <summary>Mails each member of the alliance allianceId names, the sender's own when none is given (an AllianceMessage in each one's box).</summary>
     static JsonObject MailAll(State st, Account acc, Dictionary<string, string> p)
     {
-        var (_, alliance) = FindAlliance(st, (string)Game(acc)["allianceId"] ?? "");
-        if (alliance == null) return Error("You are not in an alliance.");
+        string allianceId = p.GetValueOrDefault("allianceId", "");
+        var (_, alliance) = FindAlliance(st, allianceId != "" ? allianceId : (string)Game(acc)["allianceId"] ?? "");
+        if (alliance == null) return Error(allianceId != "" ? "No such alliance." : "You are not in an alliance.");
         foreach (string id in Strings(alliance["memberList"]))
             Mail(st, acc, st.Accounts.Values.First(a => a.GameAccountId == id), "AllianceMessage", p.GetValueOrDefault("title", ""), p.GetValueOrDefault("message", ""));
         return new JsonObject();

@@ -51,10 +51,11 @@ public class ProfileIconTests
     }
 }
 
-// Jobs 34 and 35: without an alliance, Alliance opens join-or-create. Join's search for "Ari" in English finds Hamal's
-// Aries and not Sheratan's Ariel (German); Aries' info opens: its leader, its two members and their might added up.
-// Create sends the typed name, the tag, the logo and the language. The member's Alliance then opens the alliance panel
-// (name, leader, might, members of the cap); Members asks for the member list.
+// Jobs 31, 34 and 35: without an alliance, Alliance opens join-or-create. Join's search for "Ari" in English finds
+// Hamal's Aries and not Sheratan's Ariel (German); Aries' info opens: its leader, its two members and their might added
+// up; its Message reaches both members' boxes. Create sends the typed name, the tag, the logo and the language. The
+// member's Alliance then opens the alliance panel (name, leader, might, members of the cap); Members asks for the
+// member list.
 public class AllianceCreateAndManageTests
 {
     [Fact]
@@ -67,7 +68,7 @@ public class AllianceCreateAndManageTests
         GameServer.SocialRoutes.Route(st, st.Register("Mesarthim", new Dictionary<string, string>()), "alliance/join", new Dictionary<string, string> { ["allianceId"] = aries });
         var r = PlayerSession.Play("Mintaka", "click btnAlliance", "screen", "click btnJoin", "click btnChangeLanguage", "click selectDefaultLanguageEntryViewList0/btnChoose",
             "type \"panel join alliance(Clone)/input\" Ari", "click \"panel join alliance(Clone)/btnSearch\"", "click allianceEntryViewList0/btnSearch", "wait 1", "screen",
-            "click \"panel other alliance(Clone)/btnClose\"", "click \"panel join alliance(Clone)/btnClose\"", "click btnCreate", "type inputName Vanguard",
+            "click btn4Message", "type inputTitle Envoy", "type inputMessage Hail_Aries", "click btnSemd", "wait 1", "click \"panel other alliance(Clone)/btnClose\"", "click \"panel join alliance(Clone)/btnClose\"", "click btnCreate", "type inputName Vanguard",
             "click \"panel create alliance(Clone)/btnCreate\"", "click btnAlliance", "screen", "click btnMembers");
         Assert.Contains("panel join or create alliance(Clone)/btnJoin: button", r.Output);
         Assert.Contains("panel join or create alliance(Clone)/btnCreate: button", r.Output);
@@ -79,6 +80,9 @@ public class AllianceCreateAndManageTests
         Assert.Contains("panel other alliance(Clone)/lblAllianceLeader: label \"Alliance Leader: Hamal\"", found);
         Assert.Contains("panel other alliance(Clone)/lblMight: label \"Might: 280\"", found);
         Assert.Contains("panel other alliance(Clone)/lblMembers: label \"2\"", found);
+        Assert.Contains(r.Requests, q => q.StartsWith("POST /alliance/mailall allianceId=" + aries + "&title=Envoy&message=Hail_Aries&"));
+        foreach (var member in new[] { "Hamal", "Mesarthim" })
+            Assert.Contains(st.Accounts.Values.Single(a => a.Name == member).Docs["Model.Game.UsrMail"], m => (string)m["subject"] == "Envoy");
         Assert.Contains(r.Requests, q => q.StartsWith("POST /alliance name=Vanguard&tag=&logoBase=01&logoCrest=01&language=EN"));
         Assert.Contains("panel alliance(Clone)/lblName: label \"Vanguard\"", r.Output);
         Assert.Contains("panel alliance(Clone)/lblAllianceLeader: label \"Alliance Leader: Mintaka\"", r.Output);

@@ -286,6 +286,33 @@ public class ShipsCrewItemsTests
         Assert.Contains("panel use consumable(Clone)/grid/0000000/lblYouHave: label \"you have: 1\"", r.LastScreen);
         Assert.Contains("panel create bldg(Clone)/gridReq/0/sptTick: sprite \"v8_icon_tick1\"", r.LastScreen);
     }
+
+    // Job 19's top-up with no pack held: 1500 of the 2000 money the HQ upgrade takes, and no Money Pack. The money
+    // row's top-up lists the Large Money Pack (15,000 for 50 gems) alone; Buy and Use takes 50 of the 60 gems and adds
+    // its money, and a second is refused for the 10 gems left.
+    [Fact]
+    public void MoneyTopUpBuysTheLargePackWithGems()
+    {
+        PlayerSession.Server.OnRegister["Merak"] = a =>
+        {
+            var game = a.Docs[GameServer.State.GameAccountType][0];
+            game["gemCount"] = 60;
+            game["money"] = 1500;
+            game["consumableDict"].AsObject().Remove("21001");
+        };
+        var r = PlayerSession.Play("Merak", "click btnZoom", "click btnOpen#1", "click \"icon button(Clone)#2\"", "click btnBuild",
+            "click \"buttonParent/Button(Clone)\"", "click gridReq/0/btnGo", "screen", "click grid/0000000/btnBuyNUse", "wait 1", "screen",
+            "click grid/0000000/btnBuyNUse", "screen");
+        var screens = r.Output.Split("== screen:");
+        Assert.Contains("panel use consumable(Clone)/lblAmount: label \"1.5k/10k\"", screens[1]);
+        Assert.Contains("panel use consumable(Clone)/grid/0000000/lblTitle: label \"Large Money Pack\"", screens[1]);
+        Assert.DoesNotContain("grid/0000001", screens[1]);
+        Assert.Contains(r.Requests, q => q.StartsWith("POST /item/consume cfgThingId=21002&stack=1&byGem=1"));
+        Assert.Contains("panel use consumable(Clone)/lblAmount: label \"16.5k/10k\"", screens[2]);
+        Assert.Contains("panel main top(Clone)/lblGemAmount: label \"10\"", screens[2]);
+        Assert.Contains("panel message(Clone)/lblMessage: label \"not enough gem\"", r.LastScreen);
+        Assert.Single(r.Requests, q => q.StartsWith("POST /item/consume"));
+    }
 }
 
 // Job 14's star-up, whose blueprints are mined: it sends a fleet out, so it shares the collection of the tests that do.

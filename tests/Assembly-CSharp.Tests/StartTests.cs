@@ -37,7 +37,7 @@ public class StartTestsPlayed
 }
 
 // Job 45: the same account started on a second device while the first still plays: the first is told it logged in
-// from another machine, the second is not.
+// from another machine, the second is not, and the first's requests are refused from then on.
 public class SecondDeviceTests
 {
     [Fact]
@@ -47,12 +47,16 @@ public class SecondDeviceTests
         var st = PlayerSession.Server;
         Func<int> sockets = () => st.Sockets.Values.Count(c => c.Account?.Name == "Gemini");
         SpinWait.SpinUntil(() => sockets() == 0, 10000);
-        var first = Task.Run(() => PlayerSession.Restart("Gemini", "wait 20", "screen"));
+        var first = Task.Run(() => PlayerSession.Restart("Gemini", "wait 20", "screen", "click \"panel message(Clone)/btnClose\"",
+            "click btnZoom", "click btnOpen#1", "click \"icon button(Clone)#2\"", "click btnBuild", "wait 1", "screen"));
         Assert.True(SpinWait.SpinUntil(() => sockets() == 1, 60000));
         Thread.Sleep(2000);
         var second = PlayerSession.Restart("Gemini", "wait 3", "screen");
         string notice = "panel message(Clone)/lblMessage: label \"You logged in from another machine. Tap OK to quit now.\"";
-        Assert.Contains(notice, (await first).LastScreen);
+        var kept = (await first).Output.Split("== screen:");
+        Assert.Contains(notice, kept[1]);
+        // The first device, kept open past the notice (its X), is refused on its superseded session: an HQ upgrade too.
+        Assert.Contains("panel message(Clone)/lblMessage: label \"Session expired.\"", kept[2]);
         Assert.Contains("== screen: scene \"Home\"", second.LastScreen);
         Assert.DoesNotContain(notice, second.Output);
     }
