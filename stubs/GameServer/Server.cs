@@ -136,14 +136,15 @@ public static class Server
                     .SelectMany(a => a.Docs[seg[1]].Select(d => (seg[1], d))));
             }
         }
-        if (!string.IsNullOrEmpty(ctx.Request.Cookies["session"]) && st.BySession(ctx.Request.Cookies["session"]) == null)
+        string session = ctx.Request.Cookies["session"];
+        var acc = st.BySession(session);
+        if (!string.IsNullOrEmpty(session) && acc == null)
         {
             // A session no current login holds (another device's login took it over) is refused.
             return Error("Session expired.");
         }
         if (seg[0] == "usrdoc" && seg.Length == 3)
         {
-            var acc = st.BySession(ctx.Request.Cookies["session"]);
             // The game account fetched after finished work has its quests counted again, as the login's has.
             if (acc != null && seg[1] == State.GameAccountType) ProgressRoutes.Recount(acc);
             var docs = acc != null && acc.Docs.TryGetValue(seg[1], out var list) ? list : new List<JsonObject>();
@@ -161,53 +162,53 @@ public static class Server
         }
         if (seg[0] == "atlas" || seg[0] == "submap")
         {
-            var map = MapRoutes.Route(st, st.BySession(ctx.Request.Cookies["session"]), path, p);
+            var map = MapRoutes.Route(st, acc, path, p);
             if (map != null)
             {
                 return map;
             }
         }
-        var social = SocialRoutes.Route(st, st.BySession(ctx.Request.Cookies["session"]), path, p);
+        var social = SocialRoutes.Route(st, acc, path, p);
         if (social != null)
         {
             return social;
         }
-        var progress = ProgressRoutes.Route(st, st.BySession(ctx.Request.Cookies["session"]), path, p);
+        var progress = ProgressRoutes.Route(st, acc, path, p);
         if (progress != null)
         {
             return progress;
         }
-        var farm = FarmRoutes.Route(st, st.BySession(ctx.Request.Cookies["session"]), path, p);
+        var farm = FarmRoutes.Route(st, acc, path, p);
         if (farm != null)
         {
             return farm;
         }
-        var shop = ShopRoutes.Route(st, st.BySession(ctx.Request.Cookies["session"]), path, p);
+        var shop = ShopRoutes.Route(st, acc, path, p);
         if (shop != null)
         {
             return shop;
         }
-        var sync = SyncRoutes.Route(st, st.BySession(ctx.Request.Cookies["session"]), path, p);
+        var sync = SyncRoutes.Route(st, acc, path, p);
         if (sync != null)
         {
             return sync;
         }
-        var stage = StageRoutes.Route(st, st.BySession(ctx.Request.Cookies["session"]), path, p);
+        var stage = StageRoutes.Route(st, acc, path, p);
         if (stage != null)
         {
             return stage;
         }
-        var account = AccountRoutes.Route(st, st.BySession(ctx.Request.Cookies["session"]), path, p);
+        var account = AccountRoutes.Route(st, acc, path, p);
         if (account != null)
         {
             return account;
         }
-        var pvp = PvpRoutes.Route(st, st.BySession(ctx.Request.Cookies["session"]), path, p);
+        var pvp = PvpRoutes.Route(st, acc, path, p);
         if (pvp != null)
         {
             return pvp;
         }
-        var ship = ShipRoutes.Route(st, st.BySession(ctx.Request.Cookies["session"]), path, p);
+        var ship = ShipRoutes.Route(st, acc, path, p);
         if (ship != null)
         {
             return ship;
