@@ -39,6 +39,7 @@ public class AutoPinch: MonoBehaviour
         if (enabledOnStart)
         {
             TouchKit.addGestureRecognizer(recognizer);
+            isEnabled = true;
         }
     }
 
