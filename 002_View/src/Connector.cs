@@ -248,10 +248,9 @@ public class Connector : MonoBehaviour
 
 					string ver = ja[0].Value<string>("ver");
 
-					// Ordinal string compare, so the build counts as outdated when the server's
-					// version sorts after "2.1.7". For example "2.1.10" sorts before "2.1.7", so
-					// it would not count as newer.
-					if (string.Compare(ver, "2.1.7") > 0)
+					// Numeric compare per dotted part, so the build counts as outdated when the
+					// server's version is newer than "2.1.7". For example "2.1.10" counts as newer.
+					if (CompareVersions(ver, "2.1.7") > 0)
 					{
 						_error = Language.Get("version outdated");
 						versionChecked = false;
@@ -290,6 +289,25 @@ public class Connector : MonoBehaviour
 		p.Add("apiVersionInt", 1 + string.Empty);
 		p.Add("usrAccountId", Service.GameAccountService.GetUsrAccountId());
 		SDNet.Instance.NormalRequest(mainURL + "ver", ReplyTo(serverCallback, RequestReply), p);
+	}
+
+	private static int CompareVersions(string a, string b)
+	{
+		if (a == null || b == null)
+		{
+			return string.Compare(a, b);
+		}
+		string[] pa = a.Split('.');
+		string[] pb = b.Split('.');
+		for (int i = 0; i < Math.Max(pa.Length, pb.Length); ++i)
+		{
+			int x = 0;
+			int y = 0;
+			if (i < pa.Length) int.TryParse(pa[i], out x);
+			if (i < pb.Length) int.TryParse(pb[i], out y);
+			if (x != y) return x.CompareTo(y);
+		}
+		return 0;
 	}
 
 	public void RequestDirectUrl(string url, Dictionary<string, string> p, Action<bool> callback = null,
@@ -784,7 +802,7 @@ public class Connector : MonoBehaviour
         public bool yieldPerFrame;
 
 		/// <summary>
-		/// breakPerInstruction is ignored, so yieldPerFrame is always left false.
+		/// breakPerInstruction sets yieldPerFrame.
 		/// </summary>
 		public ReturnInfo(Action<bool> pCallback, Action<int, int> pperInstructionCallback, JObject pJObject, bool pReturnCode, bool breakPerInstruction)
 		{
@@ -792,6 +810,7 @@ public class Connector : MonoBehaviour
 			perInstructionCallback = pperInstructionCallback;
 			jObject = pJObject;
 			returnCode = pReturnCode;
+			yieldPerFrame = breakPerInstruction;
 		}
 	}
 
