@@ -68,7 +68,7 @@ public static class Constant
     {
         if (url != null)
         {
-            return url;
+            return urlServerOverride ?? url;
         }
 
         url = URL_ROOT;
