@@ -109,7 +109,7 @@ public class Laser : MonoBehaviour
         if ((toCollider != null && toCollider.Raycast(ray, out hitPoint, MaxBeamLength))
             || UnityEngine.Physics.Raycast(ray, out this.hitPoint, this.MaxBeamLength, layerMask))
         {
-            this.beamLength = Vector3.Distance(base.transform.position, this.hitPoint.point);           //設定特效範圍距離為何
+            this.beamLength = Vector3.Distance(ray.origin, this.hitPoint.point);           //設定特效範圍距離為何
             this.lineRenderer.SetPosition(0, fromPos != null ? fromPos.position : transform.position);   //設定線條從哪裡開始，從本體
             this.lineRenderer.SetPosition(1, this.hitPoint.point);      //設定線條到哪裡結束，到目標物體
 
