@@ -87,7 +87,7 @@ public class LaserParticles : MonoBehaviour
 		else
 		{
 			var tg = (radiusBase - radiusTarget) / distance;
-			shapeModule.angle = Mathf.Atan(tg);
+			shapeModule.angle = Mathf.Atan(tg) * Mathf.Rad2Deg;
 		}
 	}
 
