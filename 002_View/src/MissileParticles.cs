@@ -105,7 +105,7 @@ public class MissileParticles : MonoBehaviour
 		else
 		{
 			var tg = (radiusBase - radiusTarget) / distance;
-			shapeModule.angle = Mathf.Atan(tg);
+			shapeModule.angle = Mathf.Atan(tg) * Mathf.Rad2Deg;
 		}
 	}
 
