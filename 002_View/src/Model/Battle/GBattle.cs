@@ -822,7 +822,7 @@ namespace Model.Battle
 				if (item.state == CharState.Dead)
 				{
 					totalDestroyed++;
-					break;
+					continue;
 				}
 
 				totalDamage += 1 - (float)item.currentHp / item.maxHp;
