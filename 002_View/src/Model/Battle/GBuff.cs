@@ -365,7 +365,7 @@ namespace Model.Battle
             {
                 buffId = buffId,
                 stack = stack,
-                startTime = startTime,
+                startTime = startTime + _timeExtension,
                 remainingRound = remainingRound,
                 basePower = basePower
             };
@@ -379,6 +379,7 @@ namespace Model.Battle
             // buffId stays as the constructor set it, so the data must come from a buff built from
             // the same config. stack is restored as stored, without clamping to maxStack.
             startTime = _data.startTime;
+            _timeExtension = 0;
             remainingRound = _data.remainingRound;
             stack = _data.stack;
             basePower = _data.basePower;
