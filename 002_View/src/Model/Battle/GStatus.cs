@@ -165,6 +165,7 @@ namespace Model.Battle
             remainingRound = _data.remainingRound;
             potency = _data.potency;
             duration = _data.duration;
+            isInfin = duration == 0 && remainingRound == 0;
         }
 
         /// <summary>
