@@ -544,7 +544,7 @@ namespace Model.Character
                         RemoveAssociatedIcons(status);
                         // Drop the AI only if it was started by confusion and no other Confuse
                         // status is left.
-                        if (status.status == StatusEffect.Confuse && wasHuman && (this.status & StatusEffect.Confuse) == 0)
+                        if (status.status == StatusEffect.Confuse && wasHuman && !statusList.Any(st => st.IsValid && (st.status & StatusEffect.Confuse) > 0))
                         {
                             DeactivateAI();
                         }
@@ -1564,7 +1564,7 @@ namespace Model.Character
 				
 					// Iterates a copy because the loop body can queue items from buffList. A
 					// different buff with the same status replaces the old one: the old one is
-					// queued on this character's buffRemoveList, not the target's.
+					// queued on the target's buffRemoveList.
 					var buffListArray = actionTarget.buffList.ToArray();
 					foreach (var b in buffListArray) 
 					{
@@ -1578,7 +1578,7 @@ namespace Model.Character
                             case StatusEffect.DefBuff:
                             case StatusEffect.DefDebuff:
                                 if (cfgB.status == b.status && b.buffId != cfgB.dataId)
-                                    buffRemoveList.Add(b);
+                                    actionTarget.buffRemoveList.Add(b);
                                 break;
                         }
 					}
@@ -1594,7 +1594,7 @@ namespace Model.Character
                         // are adjusted by hand using the stack count before the change.
                         var originalStack = buff.stack;
                         buff.AddStack(currentActionPower);
-                        AddAssociatedIcons(buff, originalStack);
+                        actionTarget.AddAssociatedIcons(buff, originalStack);
                     }
 
                     if (cfgB.isBuff)
@@ -1654,7 +1654,7 @@ namespace Model.Character
 
         private void InvokeTriggers(BattleTrigger trigger, GCharacter target)
         {
-            foreach (var buff in buffList)
+            foreach (var buff in buffList.ToArray())
             {
                 if (buff.IsValid && buff.trigger == trigger && buff.triggerAction != null)
                 {
@@ -1796,6 +1796,7 @@ namespace Model.Character
                     buff.ExtendTime(gBattle.pausedTime);
                 }
             }
+            prevGameState = gBattle.gameState;
         }
         #endregion
 
@@ -2147,12 +2148,12 @@ namespace Model.Character
         }
 
         /// <summary>
-        /// Confusion picks a new random target from System.Random without a seed, so the choice is
-        /// not reproducible from the shared seed. An empty team list makes ElementAt throw.
+        /// Confusion picks a new random target from a System.Random seeded from the random stream
+        /// for objectId. An empty team list makes ElementAt throw.
         /// </summary>
         private void ConfuseRandomize(ActionPos originalPositions)
         {
-            var random = new System.Random();
+            var random = new System.Random((int)(Service.RandomService.NextDouble(objectId) * int.MaxValue));
             var enemyTeam = (team == Team.TeamA) ? _gBattle.teamBList : _gBattle.teamAList;
             var allyTeam = (team == Team.TeamA) ? _gBattle.teamAList : _gBattle.teamBList;
             int enemyIndex = random.Next(enemyTeam.Count());
