@@ -210,9 +210,9 @@ namespace Model.Character
 
         protected void SetMaxHp()
         {
-            // Resets max hp to the base stat without the multiplier used in the constructor, and
+            // Resets max hp to the base stat with the multiplier used in the constructor, and
             // refills current hp.
-            maxHp     = character.stat.hp;
+            maxHp     = (int)(character.stat.hp * (1.0 + character.stat.hpMult));
             currentHp = maxHp;
         }
         
