@@ -291,8 +291,8 @@ namespace Model.Character
                 {
                     // With several ships, a hit that reaches the leftover hp of a partly damaged
                     // ship stops there, so one attack destroys at most that ship.
-                    int remain = currentHp % hpPerShip;
-                    if (amount >= remain)
+                    int remain = actionTargetShip.currentHp % actionTargetShip.hpPerShip;
+                    if (remain > 0 && amount >= remain)
                         maxDamage = remain;
                 }
                 amount = Mathf.Min(maxDamage, amount);
