@@ -34,7 +34,7 @@ namespace Model {
         /// </summary>
         protected void CallDelayedPropertyChanged() {
             if (changedEventArgsHash.Count > 0) {
-                foreach(var tmp in changedEventArgsHash) {
+                foreach(var tmp in changedEventArgsHash.ToList()) {
                     OnPropertyChanged(tmp);
                 }
             }
@@ -52,14 +52,17 @@ namespace Model {
         }
 
         /// <summary>
-        /// Runs on NotifyChanges: raises every queued name, empties the queue, then unsubscribes
-        /// and resets the flag so the next change starts a new batch.
+        /// Runs on NotifyChanges: unsubscribes and resets the flag, takes and empties the queue,
+        /// then raises every taken name, so a change made meanwhile starts a new batch.
         /// </summary>
         void SubsribeOnDelayedPropertyChanged() {
-            CallDelayedPropertyChanged();
-            changedEventArgsHash.Clear();
             MFDataContext.Instance.NotifyChanges -= SubsribeOnDelayedPropertyChanged;
             changed = false;
+            var pending = changedEventArgsHash.ToList();
+            changedEventArgsHash.Clear();
+            foreach (var tmp in pending) {
+                OnPropertyChanged(tmp);
+            }
         }
 
         /// <summary>
