@@ -31,7 +31,7 @@ namespace Model.Game
         public virtual string name
         {
             get { return _name; }
-            set { SetDelayedProperty(ref _name, value, "_name"); }
+            set { SetDelayedProperty(ref _name, value, "name"); }
         }
 
         [Index(7)]
