@@ -1404,7 +1404,7 @@ namespace Model.Game
 
             set
             {
-                SetProperty(ref _fleetPosToGet, value, "_fleetPosToGet");  // Needs immediate writing.
+                SetProperty(ref _fleetPosToGet, value, "fleetPosToGet");  // Needs immediate writing.
             }
         }
 
@@ -3552,7 +3552,7 @@ namespace Model.Game
                 if (stage.stageType == FleetType.Offense1)
                     continue;
                 // Offense1 is always skipped. Mothership and Defense1 stages, and any unstarted
-                // stage, add ship stack times slot stack.
+                // stage, add ship mass times slot stack.
                 if(stage.stageType == FleetType.Mothership || stage.stageType == FleetType.Defense1 || stage.started == false)
                 {
                     for(int idx=0; idx<stage.cfgShipList.Length; idx++)
@@ -3563,7 +3563,7 @@ namespace Model.Game
                             UsrShip usrShip = shipDict[cfgShipId];
                             if (usrShip.classType != CharacterClass.Mothership && stage.stack[idx] > 0)
                             {
-                                totalMass += usrShip.stack * stage.stack[idx];
+                                totalMass += usrShip.mass * stage.stack[idx];
                             }
                         }                        
                     }

@@ -83,9 +83,7 @@ namespace Model.Log
         [Index(15)] public virtual int scoreNew
         {
             get { return _scoreNew; }
-            // The change name passed here has a leading underscore, unlike the other properties,
-            // so anything listening for "scoreNew" will not match it.
-            set { this.SetDelayedProperty(ref _scoreNew, value, "_scoreNew");  }
+            set { this.SetDelayedProperty(ref _scoreNew, value, "scoreNew");  }
         }
 
         private string      _opponentId;

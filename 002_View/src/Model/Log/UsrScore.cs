@@ -56,8 +56,7 @@ namespace Model.Log
         [Index(11)] public virtual int scoreNew
         {
             get { return _scoreNew; }
-            // The name is passed with a leading underscore, the same as in UsrPvp.
-            set { this.SetDelayedProperty(ref _scoreNew, value, "_scoreNew"); }
+            set { this.SetDelayedProperty(ref _scoreNew, value, "scoreNew"); }
         }
         #endregion
 

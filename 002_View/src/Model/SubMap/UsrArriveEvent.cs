@@ -35,9 +35,7 @@ namespace Model.SubMap
         public virtual string usrCellId
         {
             get { return _usrCellId; }
-            // The change is recorded under the name "_usrCellId", not "usrCellId", so anything
-            // matching changes by name sees this spelling.
-            set { SetDelayedProperty(ref _usrCellId, value, "_usrCellId"); }
+            set { SetDelayedProperty(ref _usrCellId, value, "usrCellId"); }
         }
         [Index(12)]
         public virtual string allianceId

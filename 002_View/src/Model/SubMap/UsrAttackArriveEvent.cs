@@ -38,7 +38,7 @@ namespace Model.SubMap
         public virtual string usrCellId
         {
             get { return _usrCellId; }
-            set { SetDelayedProperty(ref _usrCellId, value, "_usrCellId"); }
+            set { SetDelayedProperty(ref _usrCellId, value, "usrCellId"); }
         }
 
         [Index(12)]

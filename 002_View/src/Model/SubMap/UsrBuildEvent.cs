@@ -26,9 +26,7 @@ namespace Model.SubMap
         public virtual string usrCellId
         {
             get { return _usrCellId; }
-            // The change name "_usrCellId" carries a leading underscore, unlike the other
-            // properties.
-            set { SetDelayedProperty(ref _usrCellId, value, "_usrCellId"); }
+            set { SetDelayedProperty(ref _usrCellId, value, "usrCellId"); }
         }
         [Index(11)]
         public virtual string allianceId
