@@ -199,12 +199,11 @@ namespace Model.Game
                 // Total duration is scaled by TimeFactor and floored at 1 so the division below is
                 // never by zero. With req 600 and factor 0.5 the total is 300.
                 float totalTimeQuestToFinish = UnityEngine.Mathf.Max(1, req * Service.GameAccountService.TimeFactor);
-                // Remaining minutes use the unscaled req. With req 600 and 4 minutes elapsed, 10
-                // minus 4 gives 6.
+                // Remaining minutes use the scaled total. With a total of 300 and 4 minutes elapsed,
+                // 5 minus 4 gives 1.
                 minutesToFinishProgress =
-                    UnityEngine.Mathf.Max((req / 60f) - (float)Service.TimeService.TimeElapsed(startAt).TotalMinutes, 0f);
-                // With 6 minutes left and a total of 300, 1 minus 360/300 is below 0 and clamps to
-                // 0.
+                    UnityEngine.Mathf.Max((totalTimeQuestToFinish / 60f) - (float)Service.TimeService.TimeElapsed(startAt).TotalMinutes, 0f);
+                // With 1 minute left and a total of 300, 1 minus 60/300 gives 0.8.
                 progress = UnityEngine.Mathf.Clamp(1 - ((float)minutesToFinishProgress * 60 / totalTimeQuestToFinish), 0, 1);
                 timeToFinishProgress = Helpers.FormatTime(minutesToFinishProgress);
             }
@@ -259,9 +258,8 @@ namespace Model.Game
                     if(!acc.thingDict.ContainsKey(researchId))
                         continue;
                     var usrResearchInProgress = acc.thingDict[researchId];
-                    // Compares the thing's cfgThingId with the research id, not with the quest's
-                    // cfgThingId.
-                    if (usrResearchInProgress.cfgThingId == researchId && usrResearchInProgress.level < level)
+                    // Compares the thing's cfgThingId with the quest's cfgThingId.
+                    if (usrResearchInProgress.cfgThingId == cfgThingId && usrResearchInProgress.level < level)
                     {
                         if (usrResearchInProgress.status == BuildingStatus.Upgrading ||
                             usrResearchInProgress.status == BuildingStatus.Demolishing)
