@@ -176,10 +176,10 @@ namespace Model.Item
         public bool IsRequirementMet()
         {
             UsrGameAccount acc = GameAccountService.GetUsrGameAccount();
-            if (this.money >= acc.money
-                || this.resource1 >= acc.resource1
-                || this.resource2 >= acc.resource2
-                || this.resource3 >= acc.resource3)
+            if (this.money > acc.money
+                || this.resource1 > acc.resource1
+                || this.resource2 > acc.resource2
+                || this.resource3 > acc.resource3)
                 return false;
             foreach (KeyValuePair<string, int> pair in this.reqDict)
             {
