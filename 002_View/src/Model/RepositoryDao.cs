@@ -102,8 +102,8 @@ namespace Model
                 return;
             }
             // This takes the first ConfigDataVersion entry. FirstOrDefault on an empty dictionary
-            // gives a default pair whose Value is null, and the timeStamps access on the next line
-            // depends on that value.
+            // gives a default pair whose Value is null, and the stamp lookup below then uses the
+            // fallback string.
             ConfigDataVersion configDataVersion = RepositoryDao<ConfigDataVersion>.GetAll().FirstOrDefault().Value;
 
             string typeName = typeof(T).FullName;
@@ -111,7 +111,7 @@ namespace Model
             // them by time. For example, "2019-03-01 10:00:00Z" compares greater than "2018-12-18
             // 00:00:00Z". The same fallback string is used on both sides, so a type that has no
             // stamp on either side compares equal and needs no update.
-            lastUpdateFromServer = configDataVersion.timeStamps.ContainsKey(typeName) ? configDataVersion.timeStamps[typeName].ToString("u") : "2018-12-18 00:00:00Z";
+            lastUpdateFromServer = configDataVersion != null && configDataVersion.timeStamps.ContainsKey(typeName) ? configDataVersion.timeStamps[typeName].ToString("u") : "2018-12-18 00:00:00Z";
             // The key is the type's full name, the same key Save writes, so the two stay paired.
             lastUpdatedAtLocal = PlayerPrefs.GetString(typeName, "2018-12-18 00:00:00Z");
 
@@ -430,10 +430,9 @@ namespace Model
                             }
                             catch
                             {
-                                // A list that cannot be read leaves val as false, not a list. The
-                                // later branch that checks for null would then try to assign a
-                                // bool to a list property, and that throws.
-                                val = false;
+                                // A list that cannot be read leaves val null, so the property
+                                // keeps its current value.
+                                val = null;
                             }
                         }
                         else
@@ -598,12 +597,12 @@ namespace Model
                             dict[k] = obj;
                         else
                         {
-                            object[] args = { obj, value };
+                            object[] args = { dict[k], value };
                             var func = typeof(RepositoryDao<CbDocument>);
                             var method = func.GetMethod("MergeNonCbObject");
                             var genericMethod = method.MakeGenericMethod(typeof(Type2));
                             genericMethod.Invoke(null, BindingFlags.InvokeMethod, null, args, null);
-                            dict[k] = obj;
+                            dict[k] = (Type2)args[0];
                         }
                     }
                 }
@@ -758,10 +757,10 @@ namespace Model
                             Type[] typeArgs = { gt[1] };
                             Type func = typeof(RepositoryDao<>);
                             Type genericType = func.MakeGenericType(typeArgs);
-                            // Found by name with an object[] argument array. RecursiveDictDelete
-                            // declares a Dictionary<int, T> parameter, so it only binds for
-                            // int-keyed dictionaries.
-                            var result = genericType.InvokeMember("RecursiveDictDelete", BindingFlags.InvokeMethod, null, null, args);
+                            // Each value is deleted through its own typed repository, whatever
+                            // the key type of the dictionary.
+                            var result = ((System.Collections.IDictionary)val).Count > 0;
+                            foreach (var v in ((System.Collections.IDictionary)val).Values) genericType.InvokeMember("RecursiveDelete", BindingFlags.InvokeMethod, null, null, new object[] { v });
                             if ((bool)result)
                             {
                                 obj.OnFieldChanged(p.Name);
