@@ -103,19 +103,19 @@ namespace ViewModel
 
         private void UpdateFacebook()
         {
-            // Linked means the id is anything other than the empty string. The button then offers
+            // Linked means the id is neither null nor empty. The button then offers
             // "Disconnect".
-            fbLinked = ua.facebookId != string.Empty ;
+            fbLinked = !string.IsNullOrEmpty(ua.facebookId) ;
             facebookBtn = fbLinked ? "Disconnect" : "Connect";
         }
         private void UpdateGoogle()
         {
-            gpLinked = ua.googleId != string.Empty ;
+            gpLinked = !string.IsNullOrEmpty(ua.googleId) ;
             googleBtn = gpLinked ? "Disconnect" : "Connect";
         }
         private void UpdateGameCenter()
         {
-            gcLinked = ua.gameCentreId != string.Empty ;
+            gcLinked = !string.IsNullOrEmpty(ua.gameCentreId) ;
             gamecenterBtn = gcLinked ? "Disconnect": "Connect";
         }
         /// <summary>
@@ -241,7 +241,7 @@ namespace ViewModel
 		{
 			if (_return)
 			{
-                if (ua.facebookId == string.Empty)
+                if (string.IsNullOrEmpty(ua.facebookId))
                 {
                     Service.GameAccountService.AttachFacebook(AttachFacebookCallback);
                 }
@@ -323,7 +323,7 @@ namespace ViewModel
 				// repository holds no accounts.
 				var acc = Model.RepositoryDao<Model.Selreza.UsrAccount>.GetAll().First().Value;
 
-				if (acc.gameCentreId == string.Empty)
+				if (string.IsNullOrEmpty(acc.gameCentreId))
 				{
 					Service.GameAccountService.AttachGameCenter(AttachGameCenterCallback);
 				}
@@ -364,7 +364,7 @@ namespace ViewModel
                 string key = Constant.Url();
                 var acc = Model.RepositoryDao<Model.Selreza.UsrAccount>.GetAll().First().Value;
 
-                if (acc.googleId == string.Empty)
+                if (string.IsNullOrEmpty(acc.googleId))
                 {
                     Service.GameAccountService.AttachGoogle(AttachGoogleCallback);
                 }

@@ -126,14 +126,13 @@ namespace Model.Selreza
         #endregion
 
         /// <summary>
-        /// A null ID is not equal to string.Empty, so a null ID counts as linked. Only empty
-        /// strings count as unlinked.
+        /// A null or empty ID counts as unlinked.
         /// </summary>
         public bool IsBinded()
         {
-            return facebookId != string.Empty
-                || googleId != string.Empty
-                || gameCentreId != string.Empty;
+            return !string.IsNullOrEmpty(facebookId)
+                || !string.IsNullOrEmpty(googleId)
+                || !string.IsNullOrEmpty(gameCentreId);
         }
 
         public override void UpdateRepository()
