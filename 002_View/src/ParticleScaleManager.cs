@@ -15,8 +15,8 @@ public class ParticleScaleManager : MonoBehaviour {
         if (system != null) {
 			float scale = desiredScale / currentScale;
 			system.Scale(scale, true);
-			// currentScale is multiplied here, not assigned, so after Scale(2) from 1 it holds 2.
-			currentScale *= desiredScale;
+			// currentScale is assigned here, so after Scale(2) from 1 it holds 2.
+			currentScale = desiredScale;
         }
     }
 }
