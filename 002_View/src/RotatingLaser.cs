@@ -40,12 +40,11 @@ public class RotatingLaser : Laser {
         {
 			// Hits on the firing ship itself or on any of its children are ignored so the beam is
 			// not cut off at its own origin.
-			if (hitPoint.collider != fromCollider && !hitPoint.transform.IsChildOf(fromCollider.transform)) {
+			if (hitPoint.collider != fromCollider && (fromCollider == null || !hitPoint.transform.IsChildOf(fromCollider.transform))) {
 
-                // Length is measured from this transform while the line starts at fromPos, so the
-                // two can differ.
-                beamLength = Vector3.Distance(transform.position, hitPoint.point);
-                lineRenderer.SetPosition(0, fromPos.position);
+                // Length is measured from the ray's origin, where the line starts.
+                beamLength = Vector3.Distance(ray.origin, hitPoint.point);
+                lineRenderer.SetPosition(0, fromPos != null ? fromPos.position : transform.position);
 				lineRenderer.SetPosition(1, hitPoint.point);
 
                 if (applyForce > 0)
@@ -71,7 +70,7 @@ public class RotatingLaser : Laser {
 				lineRenderer.SetPosition(0, fromPos.position);
 				lineRenderer.SetPosition(1, fromPos.position + direction * beamLength);
 
-                rayImpact.position = fromPos.position + direction * beamLength;
+                if (rayImpact) rayImpact.position = fromPos.position + direction * beamLength;
             }
             else {
 				beamLength = MaxBeamLength;
