@@ -612,9 +612,9 @@ namespace Service {
 
             result = characterAiCurve[key];
 
-            // The configuration is looked up again only when hp has moved into a different fuzzy
-            // band than the cached entry. A null cached entry would throw here.
-            if (FuzzySingle.MakeFuzzy(result.hpRemain, 0.11f) != FuzzySingle.MakeFuzzy(hpPercent, 0.11f)){
+            // The configuration is looked up again when the cached entry is null or hp has moved
+            // into a different fuzzy band than the cached entry.
+            if (result == null || FuzzySingle.MakeFuzzy(result.hpRemain, 0.11f) != FuzzySingle.MakeFuzzy(hpPercent, 0.11f)){
                 result = RepositoryDao<CfgAi>
                     .GetAll()
                     .Where(e => e.Value.characterClass == cClass && FuzzySingle.MakeFuzzy(e.Value.hpRemain, 0.11f) == FuzzySingle.MakeFuzzy(hpPercent, 0.11f))
