@@ -164,7 +164,7 @@ namespace Service
         {
             Dictionary<string, string> args = new Dictionary<string, string>();
             args.Add("statName", _statName);
-            args.Add("increment", _increment.ToString());
+            args.Add("increment", _increment.ToString(System.Globalization.CultureInfo.InvariantCulture));
             args.Add("achievementGroup", _achievementGroup.ToString());
 
             // Groups are rebuilt before the callback runs, so callers read the state that follows
