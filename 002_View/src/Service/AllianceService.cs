@@ -141,6 +141,9 @@ namespace Service
             var pos = AlliancePosition.Member;
             if (acc.allianceId != String.Empty) {
                 UsrAlliance alli = Model.RepositoryDao<UsrAlliance>.Get(acc.allianceId);
+                if (alli == null) {
+                    return pos;
+                }
                 if (alli.leader == acc.id) {
                     return AlliancePosition.Leader;
                 }
