@@ -407,9 +407,8 @@ namespace Service
 
                 if (gBuff.elemStat.df > 0 && gBuff.elemStat.elemType == ElemType.Type1)
                 {
-                    // Element icons use Add, not AddDictHelper, so a buff with both df and dfMult
-                    // of the same sign and element tries to add the same key twice and
-                    // Dictionary.Add throws.
+                    // Element dfMult icons use AddDictHelper, so a buff with both df and dfMult
+                    // of the same sign and element counts twice on that key.
                     dict.Add("v1_battle_icon_eff_shield_fire_up", 1);
                 }
                 if (gBuff.elemStat.df < 0 && gBuff.elemStat.elemType == ElemType.Type1)
@@ -419,11 +418,11 @@ namespace Service
 
                 if (gBuff.elemStat.dfMult > 0 && gBuff.elemStat.elemType == ElemType.Type1)
                 {
-                    dict.Add("v1_battle_icon_eff_shield_fire_up", 1);
+                    AddDictHelper(dict, "v1_battle_icon_eff_shield_fire_up");
                 }
                 if (gBuff.elemStat.dfMult < 0 && gBuff.elemStat.elemType == ElemType.Type1)
                 {
-                    dict.Add("v1_battle_icon_eff_shield_fire_down", 1);
+                    AddDictHelper(dict, "v1_battle_icon_eff_shield_fire_down");
                 }
 
                 if (gBuff.elemStat.df > 0 && gBuff.elemStat.elemType == ElemType.Type2)
@@ -437,11 +436,11 @@ namespace Service
 
                 if (gBuff.elemStat.dfMult > 0 && gBuff.elemStat.elemType == ElemType.Type2)
                 {
-                    dict.Add("v1_battle_icon_eff_shield_water_up", 1);
+                    AddDictHelper(dict, "v1_battle_icon_eff_shield_water_up");
                 }
                 if (gBuff.elemStat.dfMult < 0 && gBuff.elemStat.elemType == ElemType.Type2)
                 {
-                    dict.Add("v1_battle_icon_eff_shield_water_down", 1);
+                    AddDictHelper(dict, "v1_battle_icon_eff_shield_water_down");
                 }
 
                 if (gBuff.elemStat.df > 0 && gBuff.elemStat.elemType == ElemType.Type3)
@@ -455,11 +454,11 @@ namespace Service
 
                 if (gBuff.elemStat.dfMult > 0 && gBuff.elemStat.elemType == ElemType.Type3)
                 {
-                    dict.Add("v1_battle_icon_eff_shield_thun_up", 1);
+                    AddDictHelper(dict, "v1_battle_icon_eff_shield_thun_up");
                 }
                 if (gBuff.elemStat.dfMult < 0 && gBuff.elemStat.elemType == ElemType.Type3)
                 {
-                    dict.Add("v1_battle_icon_eff_shield_thun_down", 1);
+                    AddDictHelper(dict, "v1_battle_icon_eff_shield_thun_down");
                 }
 
                 if (gBuff.elemStat.df > 0 && gBuff.elemStat.elemType == ElemType.Type4)
@@ -473,11 +472,11 @@ namespace Service
 
                 if (gBuff.elemStat.dfMult > 0 && gBuff.elemStat.elemType == ElemType.Type4)
                 {
-                    dict.Add("v1_battle_icon_eff_shield_poison_up", 1);
+                    AddDictHelper(dict, "v1_battle_icon_eff_shield_poison_up");
                 }
                 if (gBuff.elemStat.dfMult < 0 && gBuff.elemStat.elemType == ElemType.Type4)
                 {
-                    dict.Add("v1_battle_icon_eff_shield_poison_down", 1);
+                    AddDictHelper(dict, "v1_battle_icon_eff_shield_poison_down");
                 }
 
                 if (gBuff.elemStat.df > 0 && gBuff.elemStat.elemType == ElemType.Type5)
@@ -491,11 +490,11 @@ namespace Service
 
                 if (gBuff.elemStat.dfMult > 0 && gBuff.elemStat.elemType == ElemType.Type5)
                 {
-                    dict.Add("v1_battle_icon_eff_shield_holy_up", 1);
+                    AddDictHelper(dict, "v1_battle_icon_eff_shield_holy_up");
                 }
                 if (gBuff.elemStat.dfMult < 0 && gBuff.elemStat.elemType == ElemType.Type5)
                 {
-                    dict.Add("v1_battle_icon_eff_shield_holy_down", 1);
+                    AddDictHelper(dict, "v1_battle_icon_eff_shield_holy_down");
                 }
             }
             return dict;
