@@ -27,7 +27,8 @@ namespace Model {
 		Weapon5,
 		Weapon6,
 
-		Support2 = 23,
+		Support1 = 22,
+		Support2,
 		Support3,
 		Support4,
 		Support5,
