@@ -27,6 +27,7 @@ namespace Service
 		public System.Action<bool> callbackOfLoad;
 		bool dataLoaded = false;
 		bool configVersionLoaded = false;
+		bool loading = false;
 
 		#region observable property
 
@@ -58,6 +59,9 @@ namespace Service
 			};
 
 			if (dataLoaded) { callbackOfLoad(true); return; }
+
+			if (loading) { return; }
+			loading = true;
 
 			// 去拿ConfigData的版本
 			if (!configVersionLoaded){ GameAccountService.GetConfigDataVersion(LoadConfigDataVersionCallback); return; }
@@ -184,7 +188,11 @@ namespace Service
 				// deeper and deeper callbacks.
 				ViewModel.AppVM.CallCoroutine(this.LoadAndCheckUpdate, 0);
 			}
-			else if(callbackOfLoad != null){ callbackOfLoad(false); }
+			else
+			{
+				loading = false;
+				if(callbackOfLoad != null){ callbackOfLoad(false); }
+			}
 		}
 
 		void LoadAndCheckUpdate()
@@ -230,10 +238,15 @@ namespace Service
 				else
 				{
 					this.dataLoaded = true;
+					this.loading = false;
 					if(this.callbackOfLoad != null){ this.callbackOfLoad(true); }
 				}
 			}
-			else if(callbackOfLoad != null){ callbackOfLoad(false); }
+			else
+			{
+				loading = false;
+				if(callbackOfLoad != null){ callbackOfLoad(false); }
+			}
 		}
 
 		#endregion
