@@ -183,6 +183,7 @@ namespace Service
 		public static void FBGetNameReturn(IResult result)
 		{
 			JSONObject obj = JSONObject.Parse(result.RawResult);
+			if(obj == null) { obj = new JSONObject(); }
 
 			string fbId = string.Empty;
 			if(obj.ContainsKey("id")){ fbId = obj.GetString ("id"); }
@@ -202,9 +203,10 @@ namespace Service
 				string prePath = Constant.Url();
 				PlayerPrefs.SetString(prePath + "FBId", fbId);
 				PlayerPrefs.SetString(prePath + "FBName", obj.GetString("name"));
-				// Throws when the response lacks picture.data.url, even though id and name were
-				// already stored.
-				PlayerPrefs.SetString(prePath + "FBIcon",  obj.GetObject("picture").GetObject("data").GetString("url"));
+				// Stores an empty icon when the response lacks picture.data.url.
+				JSONObject picture = obj.GetObject("picture");
+				JSONObject pictureData = picture != null ? picture.GetObject("data") : null;
+				PlayerPrefs.SetString(prePath + "FBIcon",  pictureData != null ? pictureData.GetString("url") : string.Empty);
 
 				// 作松散判定之用
 				PlayerPrefs.SetInt(prePath + "SNASIGNED", (int)GameAccount.SNASIGNED.SIGNINED);
@@ -284,6 +286,7 @@ namespace Service
 		public void PostMessageReturn(IResult result)
 		{
 			JSONObject obj = JSONObject.Parse(result.RawResult);
+			if(obj == null) { obj = new JSONObject(); }
 			if(obj.ContainsKey("cancelled"))
 			{
 				instance.error = "Action Cancelled";

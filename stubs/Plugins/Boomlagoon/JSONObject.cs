@@ -1,4 +1,4 @@
-// Stands in for Boomlagoon JSON's JSONObject (Parse, ContainsKey, GetString, GetObject), handing the parsing on to Newtonsoft.Json.
+// Stands in for Boomlagoon JSON's JSONObject (new, Parse, ContainsKey, GetString, GetObject), handing the parsing on to Newtonsoft.Json.
 using Newtonsoft.Json.Linq;
 
 namespace Boomlagoon.JSON
@@ -7,6 +7,10 @@ namespace Boomlagoon.JSON
     public class JSONObject
     {
         readonly JObject obj;
+
+        public JSONObject() : this(new JObject())
+        {
+        }
 
         JSONObject(JObject obj)
         {
