@@ -129,7 +129,7 @@ namespace Service
 				usrShipId2 [i] = PlayerPrefs.GetString (fleetType + ".Left" + (j + 1), string.Empty);
 				if(usrShipId2[i] != string.Empty){
 					var usrShip = ShipService.GetUsrShipById (usrShipId2 [i]);
-					cfgThingId [i] = usrShip.cfgThingId;
+					cfgThingId [i] = usrShip != null ? usrShip.cfgThingId : null;
 					pos[i] = new Vector3(
 						PlayerPrefs.GetFloat (fleetType + ".Left" + (j + 1) + "x", 0.0f),
 						PlayerPrefs.GetFloat (fleetType + ".Left" + (j + 1) + "y", 0.0f),
@@ -272,9 +272,8 @@ namespace Service
 
 		public static void RemoveFleetMapFromLocal(FleetType fleetType)
 		{
-			// Only slots 1 to 9 are deleted, while other methods use up to 15 or 16 slots. Keys
-			// for higher slots stay behind.
-			for (var i = 1; i < 10; i++) {
+			// Slots 1 to 16 are deleted, covering every slot that other methods use.
+			for (var i = 1; i <= 16; i++) {
 				PlayerPrefs.DeleteKey (fleetType + ".Left"+i);
 				PlayerPrefs.DeleteKey (fleetType + ".Left"+i+"x");
 				PlayerPrefs.DeleteKey (fleetType + ".Left"+i+"y");
@@ -313,11 +312,12 @@ namespace Service
 
                 // schedule fleet notification
 				UsrGameAccount acc = GameAccountService.GetUsrGameAccount ();
-				// The stage is looked up without a key check, even when res is false. It is
-				// assumed the account already holds a stage for this fleet type.
-				UsrStage stage = acc.stageDict[fleetType];
+				// The stage is looked up even when res is false. If the account holds no stage
+				// for this fleet type, no reminder is scheduled.
+				UsrStage stage = acc.stageDict.GetValueOrDefault(fleetType, null);
 				// Reminders are only scheduled for the two mining and two scouting fleets. Other
 				// stage types need none.
+				if(stage != null)
 				switch(stage.stageType){
 				case FleetType.Mining1: case FleetType.Mining2:
 				case FleetType.Explore1: case FleetType.Explore2:
