@@ -584,10 +584,10 @@ namespace Service
         {
             Dictionary<string, UsrRewardBundle> bundle = RepositoryDao<UsrRewardBundle>.GetAll();
             // The Count check only guards against an empty repository. If other accounts' bundles
-            // exist but none belongs to this account, First throws.
+            // exist but none belongs to this account, null is returned.
             if (bundle.Count > 0)
             {
-                return Enumerable.First(bundle, (KeyValuePair<string, UsrRewardBundle> e) => { return e.Value.usrGameAccountId == GameAccountService.GetUsrGameAccountId(); }).Value;
+                return Enumerable.FirstOrDefault(bundle, (KeyValuePair<string, UsrRewardBundle> e) => { return e.Value.usrGameAccountId == GameAccountService.GetUsrGameAccountId(); }).Value;
             }
             return null;
         }
