@@ -479,9 +479,9 @@ namespace Service
 
                 var cfgGameDict = RepositoryDao<CfgGame>.GetAll();
                 var cfgGame = cfgGameDict.FirstOrDefault().Value;
-                // Same as the smuggling estimate but divided by 120, because plain travel runs at
-                // double speed.
-                var eta = (cfgRoute.totalDist * cfgGame.timeToTravelPerUnit - TimeService.TimeElapsed(usrAc.startTarvelTime).TotalSeconds) / 120;
+                // Same as the smuggling estimate but with the route time halved, because plain
+                // travel runs at double speed.
+                var eta = (cfgRoute.totalDist * cfgGame.timeToTravelPerUnit / 2 - TimeService.TimeElapsed(usrAc.startTarvelTime).TotalSeconds) / 60;
                 return Helpers.FormatTime(eta);
             }
         }
