@@ -58,7 +58,7 @@ public class ShipMove : MonoBehaviour {
     public void SetEnemy(Transform e)
     {
         _enemy = e;
-        if (_enemy != null)
+        if (_enemy != null && _dummy != null)
         {
             _dummy.transform.LookAt(_enemy.position, Vector3.up);
         }
@@ -125,8 +125,8 @@ public class ShipMove : MonoBehaviour {
 		Vector3 newDir;
 		float turnAngle;
 		// The heading is turned off the line to the target by asin(r/d); e.g. r 80, d 160 gives
-		// 30°. If r is more than d, Asin returns NaN.
-		turnAngle = Mathf.Asin(targetDistance/distance) * Mathf.Rad2Deg;
+		// 30°. If r is more than d, the ratio is clamped to 1, giving 90°.
+		turnAngle = Mathf.Asin(Mathf.Clamp(targetDistance/distance, -1f, 1f)) * Mathf.Rad2Deg;
 		Vector3 forward_AA = _position - transform.position;
 		newDir = (Quaternion.AngleAxis(turnAngle, _up) * forward_AA).normalized;
 		
