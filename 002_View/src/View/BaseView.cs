@@ -55,11 +55,11 @@ namespace View
                 viewModel.view = this;
             }
 
-            foreach (Transform child in gameObject.transform)
+            foreach (Transform child in gameObject.transform.Cast<Transform>().ToList())
             {
                 // Children tagged "Stage" are moved up to sit beside this view's root so they are
-                // not destroyed or faded with the view. Moving a child during this foreach changes
-                // the collection being walked, so later siblings can be skipped.
+                // not destroyed or faded with the view. The children are copied to a list first,
+                // so moving one does not change the collection being walked.
                 if (child.tag == "Stage")
                 {
                     child.parent = child.root.transform.parent;
