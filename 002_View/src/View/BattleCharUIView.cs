@@ -119,8 +119,9 @@ namespace View {
             // Max HP of zero or less gives an empty bar instead of a division by zero; 30 of 120
             // HP gives 0.25.
             this.sprite_hp.fillAmount = ((this.viewModel.characterMaxHP <= 0) ? 0f : (((float) this.viewModel.characterCurrentHP) / ((float) this.viewModel.characterMaxHP)));
-            // At zero HP the whole overlay turns off, and turns back on if HP rises above zero.
-            bool shouldShow = this.viewModel.characterCurrentHP > 0;
+            // At zero HP the whole overlay turns off, and turns back on if HP rises above zero
+            // while showUI is set.
+            bool shouldShow = (this.viewModel.characterCurrentHP > 0) && this.viewModel.showUI;
             if (this.gameObject.activeSelf != shouldShow) {
                 this.gameObject.SetActive(shouldShow);
             }
