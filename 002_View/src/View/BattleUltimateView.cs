@@ -169,11 +169,14 @@ namespace View
             ultimateCamera.position = pos;
             ultimateCamera.LookAt(focusPoint);
 
-            mainCamFollow.currentLookAt = focusPoint.position;
-            // The follow camera's look point and offset are kept matched to the ultimate camera so
-            // it resumes from here after Dispose.
-            mainCamFollow.offset = ultimateCamera.position - mainCamFollow.currentLookAt;
-            mainCamFollow.transform.LookAt(focusPoint);
+            if (mainCamFollow != null)
+            {
+                mainCamFollow.currentLookAt = focusPoint.position;
+                // The follow camera's look point and offset are kept matched to the ultimate camera so
+                // it resumes from here after Dispose.
+                mainCamFollow.offset = ultimateCamera.position - mainCamFollow.currentLookAt;
+                mainCamFollow.transform.LookAt(focusPoint);
+            }
         }
 
         bool ending;
@@ -218,9 +221,12 @@ namespace View
         public override void Dispose()
         {
             // mainCams is only filled when the CameraRoot was found in Start.
-            foreach (var cam in mainCams)
+            if (mainCams != null)
             {
-                cam.enabled = true;
+                foreach (var cam in mainCams)
+                {
+                    cam.enabled = true;
+                }
             }
 
             if (mainCamFollow != null)
