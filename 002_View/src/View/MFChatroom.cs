@@ -43,8 +43,8 @@ namespace View
         private string lastMessage = string.Empty;
 
         /// <summary>
-        /// Returns early when not started and does nothing otherwise, so the IRC connection is not
-        /// closed here.
+        /// Returns early when not started; otherwise detaches the IRC event handlers and closes the
+        /// connection.
         /// </summary>
         public override void Dispose()
         {
@@ -52,6 +52,14 @@ namespace View
             {
                 return;
             }            
+            if (irc != null)
+            {
+                irc.OnError -= irc_OnError;
+                irc.OnRawMessage -= irc_OnRawMessage;
+                irc.OnQueryMessage -= irc_OnQueryMessage;
+                if (irc.IsConnected)
+                    irc.Disconnect();
+            }
         }
 
         /// <summary>
@@ -128,7 +136,7 @@ namespace View
             // Strips NGUI colour and markup symbols so they are not sent to the server.
             string str = NGUIText.StripSymbols(mInput.value);
 
-            if (str == string.Empty)
+            if (str == string.Empty || activeChannel < 0)
             {
                 return;
             }
@@ -157,8 +165,7 @@ namespace View
         }
 
         /// <summary>
-        /// The bar stays at -1 if the name is unknown; UpdateChat skips it but SendChat would index
-        /// with -1.
+        /// The bar stays at -1 if the name is unknown; UpdateChat and SendChat skip it.
         /// </summary>
         public void SetActiveChannel(string channelName)
         {
@@ -256,7 +263,7 @@ namespace View
 
             channelsText[channel] += msg;
 
-            if (channel == channels[activeChannel])
+            if (activeChannel >= 0 && channel == channels[activeChannel])
                 UpdateChat();
 
             if(e.Data.Channel != "SERVER" || !string.IsNullOrEmpty(e.Data.Channel))
