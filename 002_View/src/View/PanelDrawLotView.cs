@@ -35,8 +35,14 @@ namespace View
             // items.
             StartCoroutine(UpdateContent());
 
-            // This subscribes to a static event; no unsubscribe appears in this class.
+            // This subscribes to a static event; it is removed again in OnDestroy.
             ItemService.onDrawLotListUpdated += OnDrawLotListUpdated;
+        }
+
+        protected override void OnDestroy()
+        {
+            ItemService.onDrawLotListUpdated -= OnDrawLotListUpdated;
+            base.OnDestroy();
         }
 
         IEnumerator UpdateContent()
