@@ -30,9 +30,9 @@ namespace View
 
 			Debug.Log(viewModel.itemRowList);
 
-			// Fills rows up front by data index, so itemRowViewList must hold at least as many
-			// entries as itemRowList.
-			for(int i = 0; i < viewModel.itemRowList.Count; i++){
+			// Fills rows up front by data index, for as many entries as both itemRowViewList
+			// and itemRowList hold.
+			for(int i = 0; i < viewModel.itemRowList.Count && i < itemRowViewList.Count; i++){
 				itemRowViewList[i].UpdateContent(viewModel.itemRowList[i]);
 			}
         }
