@@ -27,9 +27,9 @@ namespace View
 			// With no items maxIndex becomes -1, which rejects every realIndex in UpdateBtnIcon.
 			wrapContent.maxIndex = viewModel.itemRowList.Count - 1;
 
-			// Initial fill indexes itemRowViewList by data index, so it needs at least
-			// itemRowList.Count entries.
-			for(int i = 0; i < viewModel.itemRowList.Count; i++){
+			// Initial fill indexes itemRowViewList by data index, up to the smaller of
+			// itemRowList.Count and itemRowViewList.Count; the wrap callback fills the rest.
+			for(int i = 0; i < viewModel.itemRowList.Count && i < itemRowViewList.Count; i++){
 				itemRowViewList[i].UpdateContent(viewModel.itemRowList[i]);
 			}
         }
