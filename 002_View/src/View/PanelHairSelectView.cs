@@ -27,9 +27,9 @@ namespace View
 			// An empty list sets maxIndex to -1, so the range check then refuses every index.
 			wrapContent.maxIndex = viewModel.itemRowList.Count - 1;
 
-			// itemRowViewList is indexed by data position here, so it must be at least as long as
-			// itemRowList.
-			for(int i = 0; i < viewModel.itemRowList.Count; i++){
+			// itemRowViewList is indexed by data position here, so only rows that have a pooled
+			// view are filled; the rest are filled by UpdateBtnIcon while scrolling.
+			for(int i = 0; i < viewModel.itemRowList.Count && i < itemRowViewList.Count; i++){
 				itemRowViewList[i].UpdateContent(viewModel.itemRowList[i]);
 			}
         }
