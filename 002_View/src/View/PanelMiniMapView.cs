@@ -243,9 +243,9 @@ namespace View
         public void OnTap(Vector3 position)
         {
             // Undoes the centring and scaling used when placing markers, turning mini map units
-            // back into world units; the result is added to the tap position before it is passed
+            // back into world units; the result is passed
             // on.
-            viewModel.OnTap(position + new Vector3((position.x +mapSize*mapUnitLength/2.0f)*map3DUnitWidth/mapUnitLength,(position.y+mapSize*mapUnitLength/2.0f)*map3DUnitHeight/mapUnitLength,0));
+            viewModel.OnTap(new Vector3((position.x +mapSize*mapUnitLength/2.0f)*map3DUnitWidth/mapUnitLength,(position.y+mapSize*mapUnitLength/2.0f)*map3DUnitHeight/mapUnitLength,0));
         }
     }
 }
