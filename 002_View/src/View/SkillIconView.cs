@@ -52,6 +52,12 @@ namespace View
 
 			ClearAllBindings();
 
+			if (viewModel != null)
+			{
+				viewModel.onUpdated -= OnUpdated;
+				viewModel.onCleared -= OnVMCleared;
+			}
+
 			if (myVM == null) 
 			{
 				OnReset();
@@ -59,8 +65,8 @@ namespace View
 			}
 			viewModel = myVM;
 			// These handlers are added on each switch to a model.
-			viewModel.onUpdated += () => OnUpdated();
-			viewModel.onCleared += () => ChangeVM(null);
+			viewModel.onUpdated += OnUpdated;
+			viewModel.onCleared += OnVMCleared;
 
 			VMChanged();
 			OnUpdated();
@@ -74,6 +80,10 @@ namespace View
 		}
 		void OnRemove() 
 		{
+		}
+		void OnVMCleared()
+		{
+			ChangeVM(null);
 		}
 		
 
