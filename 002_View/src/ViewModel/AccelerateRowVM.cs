@@ -133,6 +133,13 @@ namespace ViewModel
             {
                 finishProgressFunc(usrModifier.repoId, 1, false);
             }
+            else if (cfgModifier != null)
+            {
+                if (finishProgressFunc != null)
+                {
+                    finishProgressFunc(cfgModifier.repoId, 1, false);
+                }
+            }
             else
             {
                 switch (state)
