@@ -42,7 +42,11 @@ namespace ViewModel
         {
             if (parameterBundle != null)
             {
-                this.UpdateContent(parameterBundle.Read<AllianceEntryVM.Parameters>());
+                var parameters = parameterBundle.Read<AllianceEntryVM.Parameters>();
+                if (parameters.allianceRank != null)
+                {
+                    this.UpdateContent(parameters);
+                }
             }
         }
 
