@@ -67,6 +67,10 @@ namespace ViewModel
         {
             this.ClearBindings();
             usrAlliance = parameters.usrAlliance;
+            if (usrAlliance == null)
+            {
+                return;
+            }
             // Either emblem part changing rebuilds both sprite names.
             Bind<UsrAlliance, string>(usrAlliance, u => u.logoBase, UpdateLogo);
             Bind<UsrAlliance, string>(usrAlliance, u => u.logoCrest, UpdateLogo);
