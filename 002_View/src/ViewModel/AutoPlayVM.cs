@@ -578,23 +578,23 @@ namespace ViewModel
         }
         private bool StarUpCrewIfNeeded()
         {
-            if (acc.IsAnyShipCanStarUp())
+            if (acc.IsAnyCrewCanStarUp())
             {
-                if (CheckIfQuestInQueue(ShipStarUp))
+                if (CheckIfQuestInQueue(CrewStarUp))
                 {
                     return false;
                 }
-                Logging.Append("Star Up a Ship");
+                Logging.Append("Star Up a Crew");
                 currentActionQueue.Add(new QuestAction(){ action = TapFarm, quest = null });
-                currentActionQueue.Add(new QuestAction(){ action = TapBsLab, quest = null });
-                currentActionQueue.Add(new QuestAction(){ action = ShipStarUp, quest = null });
+                currentActionQueue.Add(new QuestAction(){ action = TapTrainingCenter, quest = null });
+                currentActionQueue.Add(new QuestAction(){ action = CrewStarUp, quest = null });
                 return true;
             }
             return false;
         }
         private bool LevelUpCrewIfNeeded()
         {
-            if (acc.IsAnyShipCanLevelUp())
+            if (acc.equipmentDict.Values.Any(e => e.canLevelUp))
             {
                 if (CheckIfQuestInQueue(TapCrewLevelUp))
                 {
@@ -775,10 +775,10 @@ namespace ViewModel
                     return;
                 }
             }
-            // This reads recommendedQuest without a null check. For optional quests, side work
-            // runs in fixed priority order only when the queue is empty, and at most one item is
-            // added per frame.
-            if(!acc.recommendedQuest.mandatory)
+            // With no recommended quest, this is planned as for optional quests. For optional
+            // quests, side work runs in fixed priority order only when the queue is empty, and at
+            // most one item is added per frame.
+            if(acc.recommendedQuest == null || !acc.recommendedQuest.mandatory)
             {
                 PanelMainTopVM topPanel = VMManager.ResolveSingle<PanelMainTopVM>(e => !e.closed);
                 // Side tasks are only planned from the main top screen with an empty queue.
@@ -2372,7 +2372,7 @@ namespace ViewModel
             // is elsewhere and the level allows it. Otherwise it replays the highest unlocked
             // stage.
             var recPlanets = Service.MapService.instance.RecommendedPlanetsForBattle();
-            if(recPlanets.First().repoId != acc.currentPlanetId && recPlanets.First().levelReq <= acc.level)
+            if(recPlanets.Count() > 0 && recPlanets.First().repoId != acc.currentPlanetId && recPlanets.First().levelReq <= acc.level)
             {
                 var stagePanels = VMManager.ResolveMult<PanelStageVM>(e => !e.closed);
                 if(stagePanels.Count() > 0)
@@ -2630,11 +2630,11 @@ namespace ViewModel
                     {
                         // A battleship always takes a stack of at most one unit, further capped by
                         // acc.bsRemain.
-                        int val = Mathf.Min(bsTroop[chosenShip.repoId], 1);
+                        int val = Mathf.Min(bsTroop[chosenShip.cfgThingId], 1);
                         val = Mathf.Min(val, acc.bsRemain);
                         vm.UpdateItem((index).ToString(), chosenShip.cfgThingId, new Vector3(9-stage.usrheroPos[i].x, stage.usrheroPos[i].y, stage.usrheroPos[i].z), val);
                         acc.bsRemain -= val;
-                        bsTroop[chosenShip.repoId] -= val;
+                        bsTroop[chosenShip.cfgThingId] -= val;
                         index++;
                     }
                     if(index > 10)
