@@ -592,9 +592,8 @@ namespace ViewModel
 
             UpdateState();
             UpdateStatus();
-            // Ship models are spawned here only when no character was set before.
-            if (!previousCharacterAvailable)
-                OnOldCharacterLeft();
+            // Ship models are spawned here for the current character.
+            OnOldCharacterLeft();
         }
 
         private void UpdateTarget()
@@ -696,9 +695,11 @@ namespace ViewModel
 
         public void ChangeAvatar(GCharacter _character)
         {
-            // All bindings are cleared before rebinding to the new character.
+            // All bindings are cleared before rebinding to the new character and its battle.
             ClearBindings();
             ChangeCharacter(_character);
+            gBattleHandler = this.BindValue<GBattle, GameState>(character.gBattle, b => b.gameState, () => gameState);
+            gBattleHandler += this.Bind(character.gBattle, b => b.gameState, UpdateGameState);
         }
 
         void UpdateAvatar()
