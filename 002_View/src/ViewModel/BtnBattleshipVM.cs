@@ -319,9 +319,9 @@ namespace ViewModel
             {
                 level = string.Empty;
             }
-            // levelMax is indexed by star - 1, so an owned ship needs star >= 1. For example, star
+            // levelMax is indexed by star - 1, and star 0 uses the first entry. For example, star
             // 2, level 40 and levelMax[1] = 40 gives nextLevel 40.
-            nextLevel = Mathf.Clamp(usrShip.level + 1, 1, cfgShip.levelMax[usrShip.star - 1]);
+            nextLevel = Mathf.Clamp(usrShip.level + 1, 1, cfgShip.levelMax[Mathf.Max(usrShip.star - 1, 0)]);
         }
 
         void UpdateStack()
