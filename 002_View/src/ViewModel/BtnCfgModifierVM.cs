@@ -115,9 +115,9 @@ namespace ViewModel
             this.cfgModifierId = parameters.cfgModifierId;
             this.modifierType = parameters.modifierType;
             this.slotIndex = parameters.slotIndex;
-            // Only a non-empty id selects a part; a null id fails this test too and is looked up.
-            // An empty id clears the icon and shows a prompt chosen by modifierType.
-            if (this.cfgModifierId != string.Empty)
+            // Only a non-empty id selects a part; a null id is treated like an empty one.
+            // A null or empty id clears the icon and shows a prompt chosen by modifierType.
+            if (!string.IsNullOrEmpty(this.cfgModifierId))
             {
                 // Whatever Get returns is used right away, so an id the repository cannot resolve
                 // must not reach this line.
