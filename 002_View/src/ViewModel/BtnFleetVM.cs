@@ -386,7 +386,10 @@ namespace ViewModel
 				if (acc.stageDict.ContainsKey(fleetType.ToString()))
 				{
 					usrStage = acc.stageDict[fleetType.ToString()];
+					usrStage.Update();
 					Bind(usrStage, u => u.started, UpdateState);
+					BindValue(usrStage, u => u.progress, () => progress);
+					BindValue(usrStage, u => u.timeToFinish, () => timeToFinish);
 					UpdateState();
 				}
 			}
