@@ -76,7 +76,10 @@ namespace ViewModel
             if (parameterBundle != null)
             {
                 var parameters = parameterBundle.Read<Parameters>();
-                UpdateContent(parameters);
+                if (parameters.usrShip != null && parameters.usrStage != null)
+                {
+                    UpdateContent(parameters);
+                }
             }
         }
 
