@@ -110,6 +110,7 @@ namespace ViewModel
         /// </summary>
         private void AssignCapitalName()
         {
+            if (usrSubMap == null) return;
             foreach (var i in usrSubMap.areas)
             {
                 if (Service.SubMapService.IsCapital(i.Value.a) && i.Value.i != string.Empty)
@@ -165,14 +166,14 @@ namespace ViewModel
             this.cfgSubMap = parameters.cfgSubMap;
             this.usrEntity = parameters.usrEntity;
             this.usrCell = parameters.usrCell;
-            // usrSubMap is read from the parameters, but Create never fills it. UpdateContent then
-            // reads usrSubMap.areas and needs a non-null map.
+            // usrSubMap is read from the parameters, but Create never fills it. When it is null,
+            // the icon and capital name keep their previous values.
             this.usrSubMap = parameters.usrSubMap;
             gridPoint = new GridPoint2(this.usrCell.position.x, this.usrCell.position.y);
             areaType = cfgSubMap.GetAreaType(gridPoint);
             // The area key is "X.Y" from the grid point, for example the point (3, 5) gives "3.5".
             string keyS = string.Format("{0}.{1}", gridPoint.X, gridPoint.Y);
-            if (usrSubMap.areas.ContainsKey(keyS))
+            if (usrSubMap != null && usrSubMap.areas.ContainsKey(keyS))
             {
                 // The area icon gets a "_ui" suffix. If the key is absent, the icon keeps its
                 // previous value.
