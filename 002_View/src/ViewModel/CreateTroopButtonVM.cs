@@ -205,6 +205,7 @@ namespace ViewModel
 				// With no owned ship, the whole ship dictionary is watched so the count refreshes
 				// when the collection changes.
 				Bind<UsrGameAccount, Dictionary<string, UsrShip>> (acc, g => g.shipDict, UpdateStack);
+				UpdateStack ();
 			} else {
 				lv = usrShip.character.level;
 				Character calculated = usrShip.Calculate (acc.vals, true);
