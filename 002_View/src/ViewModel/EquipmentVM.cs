@@ -216,13 +216,18 @@ namespace ViewModel
         #endregion
 
         /// <summary>
-        /// For strengthening, sales and evolve, it closes the panel, clears its field, then runs
-        /// the callback. With no panel open, the callback runs right away.
+        /// For the item, strengthening, sales and evolve panels, it closes the panel, clears its
+        /// field, then runs the callback. With no panel open, the callback runs right away.
         /// </summary>
         private void ClearVM(Action _callback = null)
         {
             if (this.equipmentVM != null)
             {
+                this.equipmentVM.Close();
+                this.equipmentVM = null;
+
+                if (_callback != null)
+                    _callback();
             }
             else if (this.strengtheningVM != null)
             {
