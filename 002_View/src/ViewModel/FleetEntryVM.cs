@@ -361,7 +361,7 @@ namespace ViewModel
                         // Mining progress is the share of cargo already taken. For example, cargo
                         // 200 with cargoLeft 50 gives 0.75, shown as "75.00%". A cargo of 0 counts
                         // as 0 left, which shows 100%.
-                        fProgress = 1f - (usrStage.cargo == 0? 0f : (float)usrStage.cargoLeft / (float)usrStage.cargo);
+                        fProgress = 1f - (usrStage == null || usrStage.cargo == 0? 0f : (float)usrStage.cargoLeft / (float)usrStage.cargo);
                         progress = string.Format("{0:N2}%", 100 * fProgress);
                         canSpeedUp = false;
                         canRecall = true;
@@ -397,7 +397,7 @@ namespace ViewModel
                 }
                 else if(usrFleetPos.posType == PosType.MiningFleet)
                 {
-                    fProgress = 1f - (usrStage.cargo == 0? 0f : (float)usrStage.cargoLeft / (float)usrStage.cargo);
+                    fProgress = 1f - (usrStage == null || usrStage.cargo == 0? 0f : (float)usrStage.cargoLeft / (float)usrStage.cargo);
                     progress = string.Format("{0:N2}%", 100 * fProgress);
                     canSpeedUp = false;
                     canRecall = true;
@@ -494,8 +494,9 @@ namespace ViewModel
                 this.Bind<UsrFleetPos, MapPoint2MF>(usrFleetPos, u => u.to,
                                                             UpdateLanded);
                 // usrStage can be null here if the account has no stage for this fleet type.
-                this.Bind<UsrStage, long>(usrStage, u => u.cargoLeft,
-                                                            UpdateProgress);
+                if (usrStage != null)
+                    this.Bind<UsrStage, long>(usrStage, u => u.cargoLeft,
+                                                                UpdateProgress);
                 // Initial fill in the order landed, then position, then progress, because the
                 // progress text reads the landed flag.
                 UpdateLanded();
@@ -504,9 +505,10 @@ namespace ViewModel
             }
             else
             {
-                // With no fleet position, the location and the fProgress/canSpeedUp values from an
+                // With no fleet position, the location and the fProgress values from an
                 // earlier fleet are not reset here.
                 landed = false;
+                canSpeedUp = false;
                 inProgress = false;
                 canRecall = false;
                 progress = "Stand By";
