@@ -346,7 +346,8 @@ namespace ViewModel
 
         /// <summary>
         /// Undoes CreateFleetModel for a drop outside any map. The entry goes back to the choice
-        /// list, its stack returns to the matching counter, and one unit slot is returned.
+        /// list; outside Testing mode, its stack returns to the matching counter, and one unit slot
+        /// is returned.
         /// </summary>
         public void DragDropReleaseOnUnknownSurface()
         {
@@ -370,15 +371,18 @@ namespace ViewModel
                 UsrShip usrShip = RepositoryDao<UsrShip>.Get(usrShipId);
                 bool is_troop = (usrShip.classType & CharacterClass.Battleship) == 0;
                 UsrGameAccount acc = Service.GameAccountService.GetUsrGameAccount();
-                if (is_troop)
+                if (mode != Mode.Testing)
                 {
-                    acc.troopRemain += stack;
+                    if (is_troop)
+                    {
+                        acc.troopRemain += stack;
+                    }
+                    else
+                    {
+                        acc.bsRemain += stack;
+                    }
+                    acc.unitRemain ++;
                 }
-                else
-                {
-                    acc.bsRemain += stack;
-                }
-                acc.unitRemain ++;
                 
                 Close();
             }
