@@ -123,7 +123,7 @@ namespace ViewModel
                     // With showLost, currentHp becomes the HP lost. For example, total 1000 and
                     // parameters.currentHp 300 give 700.
                     currentHp = totalHp - parameters.currentHp;
-                    destroyed = currentHp <= totalHp;
+                    destroyed = currentHp >= totalHp;
                     if(star == 0)
                     {
                         if (parameters.maxCount > 0)
