@@ -78,7 +78,10 @@ namespace ViewModel
 		public FleetLocationRowVM(VMBundle parameterBundle = null) : base (null)
 		{
 			if (parameterBundle != null) {
-				UpdateContent (parameterBundle.Read<Parameters> ());
+				Parameters parameters = parameterBundle.Read<Parameters> ();
+				if (parameters != null && parameters.cfgStage != null && parameters.cfgPlanet != null) {
+					UpdateContent (parameters);
+				}
 			}
 		}
 
