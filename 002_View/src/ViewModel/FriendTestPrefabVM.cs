@@ -228,7 +228,10 @@ namespace ViewModel
                 // Matches on playerId among the accounts the search put into the cache.
                 UsrGameAccount target = RepositoryDao<UsrGameAccount>.GetAll().
                 FirstOrDefault(e => e.Value.playerId == playerIdToFind).Value;
-                Debug.Log (target.name);
+                if (target != null)
+                {
+                    Debug.Log (target.name);
+                }
 
             }else{
                 Debug.Log("FindFriendReply Error");
