@@ -454,14 +454,20 @@ namespace ViewModel
 		/// </summary>
 		public override void Dispose()
 		{
-			foreach (var entry in uiRouteVms)
+			if (uiRouteVms != null)
 			{
-				entry.Close();
+				foreach (var entry in uiRouteVms)
+				{
+					entry.Close();
+				}
 			}
 
-			foreach (var entry in planetVms)
+			if (planetVms != null)
 			{
-				entry.Value.Close();
+				foreach (var entry in planetVms)
+				{
+					entry.Value.Close();
+				}
 			}
 
 			if (mapPlayerVm != null)
@@ -524,14 +530,22 @@ namespace ViewModel
 			else if (systemToFocus > 0)
 			{
 				// Centres on the midpoint of the extremes of the negated planet positions in that
-				// system. The extremes start at zero, so the origin always lies inside them.
+				// system. The extremes start at the first matching planet.
 				UnityEngine.Vector2 max = UnityEngine.Vector2.zero, min = UnityEngine.Vector2.zero;
+				bool found = false;
 				foreach(var entry in planetVms)
 				{
 					if (entry.Value.cfgPlanet.system == systemToFocus)
 					{
 						var x = -entry.Value.view.transform.localPosition.x;
 						var y = -entry.Value.view.transform.localPosition.y;
+
+						if (!found)
+						{
+							max = new UnityEngine.Vector2(x, y);
+							min = max;
+							found = true;
+						}
 
 						max.x = UnityEngine.Mathf.Min(max.x, x);
 						max.y = UnityEngine.Mathf.Max(max.y, y);
@@ -573,9 +587,9 @@ namespace ViewModel
 			if (acc.targetPlanetId != string.Empty)
 			{
 				bool hasTarget = false;
-				mapPlayerVm.UpdatePos(Service.MapService.instance.GetCurrentPosition(ref hasTarget));
 				if (mapPlayerVm != null)
 				{
+					mapPlayerVm.UpdatePos(Service.MapService.instance.GetCurrentPosition(ref hasTarget));
 
 					// A smuggling run uses its own arrival estimate.
 					if (acc.cfgSmugglingId != string.Empty)
