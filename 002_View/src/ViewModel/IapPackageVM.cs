@@ -544,12 +544,12 @@ namespace ViewModel
                 bool needComma = false;
                 // The package's gems and the bundle's gems are summed here, without the
                 // dailyDeliver multiplier used for the gem label.
-                if (cfgIapPackage.gemCount > 0 || rewardBundle.gemCount > 0)
+                if (cfgIapPackage.gemCount > 0 || (rewardBundle != null && rewardBundle.gemCount > 0))
                 {
-                    desc += string.Format("{0} x {1}", Language.Get("Gem"), (cfgIapPackage.gemCount + rewardBundle.gemCount));
+                    desc += string.Format("{0} x {1}", Language.Get("Gem"), (cfgIapPackage.gemCount + (rewardBundle != null ? rewardBundle.gemCount : 0)));
                     needComma = true;
                 }
-                if (rewardBundle.itemList.Count > 0)
+                if (rewardBundle != null && rewardBundle.itemList.Count > 0)
                 {
                     if (needComma)
                     {
@@ -559,7 +559,7 @@ namespace ViewModel
                     needComma = true;
                 }
 
-                if (rewardBundle.consumableList.Count > 0)
+                if (rewardBundle != null && rewardBundle.consumableList.Count > 0)
                 {
                     if (needComma)
                     {
@@ -568,7 +568,7 @@ namespace ViewModel
                     AddDesc(rewardBundle.consumableList);
                     needComma = true;
                 }
-                if (rewardBundle.money > 0)
+                if (rewardBundle != null && rewardBundle.money > 0)
                 {
                     if (needComma)
                     {
@@ -577,7 +577,7 @@ namespace ViewModel
                     desc += string.Format("{0} x {1}", Language.Get("Money"), rewardBundle.money);
                     needComma = true;
                 }
-                if (rewardBundle.resource1 > 0)
+                if (rewardBundle != null && rewardBundle.resource1 > 0)
                 {
                     if (needComma)
                     {
@@ -586,7 +586,7 @@ namespace ViewModel
                     desc += string.Format("{0} x {1}", Language.Get("Energy"), rewardBundle.resource1);
                     needComma = true;
                 }
-                if (rewardBundle.resource2 > 0)
+                if (rewardBundle != null && rewardBundle.resource2 > 0)
                 {
                     if (needComma)
                     {
@@ -595,7 +595,7 @@ namespace ViewModel
                     desc += string.Format("{0} x {1}", Language.Get("Metal"), rewardBundle.resource2);
                     needComma = true;
                 }
-                if (rewardBundle.resource3 > 0)
+                if (rewardBundle != null && rewardBundle.resource3 > 0)
                 {
                     if (needComma)
                     {
