@@ -30,11 +30,14 @@ namespace ViewModel
 		/// <param name="parameterBundle">The parameterBundle<see cref="VMBundle"/></param>
 		public IncidentRowVM(VMBundle parameterBundle = null) : base(null)
 		{
-			// A bundle must carry a non-null incident, whose config is read immediately. The text
+			// A bundle may carry a null incident, in which case the text stays empty. The text
 			// is built once, here, and is not refreshed afterwards.
 			if (parameterBundle != null)
 			{
 				UpdateContent(parameterBundle.Read<Parameters>());
+			}
+			if (usrIncident != null)
+			{
 				desc = Language.Get(usrIncident.cfgIncident.desc);
 				// The win or lose suffix is added only to incidents tied to an attack event. Both
 				// suffixes are localized separately from the description.
