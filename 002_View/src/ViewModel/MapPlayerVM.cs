@@ -138,7 +138,7 @@ namespace ViewModel
         /// </summary>
         private void ShowButtons()
         {
-            if (panelButtonBarVm == null)
+            if (panelButtonBarVm == null || panelButtonBarVm.closed)
             {
                 panelButtonBarVm = PanelButtonBarVM.CreateButtonBar(name, "Info", string.Empty, "v8_map_btn_icon_info", Info, false, false, 0, "07_sfx/sfx generic click");
                 PopupContainerVM.SetPopup(panelButtonBarVm);

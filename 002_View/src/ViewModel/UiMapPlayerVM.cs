@@ -113,12 +113,12 @@ namespace ViewModel
         }
 
         /// <summary>
-        /// The bar is built only once while it is cached. HideButtons clears the reference, so the
-        /// next show builds a fresh bar.
+        /// The bar is built only once while it is cached and open. HideButtons clears the
+        /// reference, so the next show builds a fresh bar.
         /// </summary>
         void ShowButtons()
         {
-            if (panelButtonBarVm == null) {
+            if (panelButtonBarVm == null || panelButtonBarVm.closed) {
                 panelButtonBarVm = PanelButtonBarVM.CreateButtonBar(name,
                     "Info", string.Empty, "v8_map_btn_icon_info",
                     new EventDelegate.Callback(Info), false, false, 0, "07_sfx/sfx generic click");
