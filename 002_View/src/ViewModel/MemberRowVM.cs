@@ -91,6 +91,8 @@ namespace ViewModel
             this.ClearBindings ();
             this.rank = parameters.rank;
             this.usrInfo = parameters.usrInfo;
+            if (this.usrInfo == null)
+                return;
             this.name = this.usrInfo.NameFormatted;
             // N0 adds group separators and drops decimals, so 1234567 shows as "1,234,567" under
             // an English culture.

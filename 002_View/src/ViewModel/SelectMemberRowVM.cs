@@ -130,9 +130,11 @@ namespace ViewModel
             // Rows can be reused with new parameters, so old bindings are cleared first. Without
             // this, a previous member's bindings would keep firing.
             ClearBindings();
-            // Parameters must carry a non-null usrInfo, because its fields are read immediately.
+            // A null usrInfo (as Create writes) leaves the row's member fields as they are.
             rank = parameters.rank;
             usrInfo = parameters.usrInfo;
+            if (usrInfo == null)
+                return;
             name = usrInfo.name;
             might = string.Format("{0:N0}", usrInfo.might);
             iconParam = new PlayerIconVM.Parameters
