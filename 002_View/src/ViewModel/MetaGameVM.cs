@@ -334,6 +334,7 @@ namespace ViewModel
 				CheckResearchProgress();
 				CheckRepairProgress();
 				UpdateAutoProduction();
+				CheckUpdateMineList();
 				CheckMiningStages();
 				UpdateFleetIncident();
 				CheckLockedPvpStage();
@@ -375,7 +376,7 @@ namespace ViewModel
 				}
 			}
 			
-			if (genNew && IsServerOK())
+			if (genNew && !updatingSpecialOffer && IsServerOK())
 			{
 				updatingSpecialOffer = true;
 				
@@ -600,7 +601,7 @@ namespace ViewModel
 			// expiry. The force flag is cleared once the unlock succeeds.
 			if (acc.PvpStageExpired() || forceUnlockPvpStage)
 			{
-				BattleSceneVM battle = VMManager.ResolveSingle<BattleSceneVM>((e) => { return !closed; });
+				BattleSceneVM battle = VMManager.ResolveSingle<BattleSceneVM>((e) => { return !e.closed; });
 				
 				if (battle == null && IsServerOK())
 				{
