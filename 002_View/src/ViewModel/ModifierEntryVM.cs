@@ -136,8 +136,7 @@ namespace ViewModel
 					crewStatValues = string.Empty;
 	
 					
-					// Each entry goes through both switches; a multiplier type matches the first
-					// and also lands in the second's default, so it is listed twice.
+					// A multiplier type is handled by the first switch and skips the second.
 					foreach (KeyValuePair<Model.VarType, double> pair in usrMod.vals)
 					{
 						Model.VarType var = pair.Key;
@@ -150,21 +149,21 @@ namespace ViewModel
 							crewStatNames += Language.Get("ATK") + "\n";
 							// Multipliers are fractions shown as percent, e.g. 0.15 gives "15.0%".
 							crewStatValues += string.Format("{0:N1}%\n", pair.Value * 100);
-							break;
+							continue;
 						case Model.VarType.BsCvDfMult:
 						case Model.VarType.BsDsDfMult:
 						case Model.VarType.BsFgDfMult:
 						case Model.VarType.BsDfMult:
 							crewStatNames += Language.Get("DEF") + "\n";
 							crewStatValues += string.Format("{0:N1}%\n", pair.Value * 100);
-							break;
+							continue;
 						case Model.VarType.BsCvHpMult:
 						case Model.VarType.BsDsHpMult:
 						case Model.VarType.BsFgHpMult:
 						case Model.VarType.BsHpMult:
 							crewStatNames += Language.Get("HP") + "\n";
 							crewStatValues += string.Format("{0:N1}%\n", pair.Value * 100);
-							break;
+							continue;
 						}
 						switch (var)
 						{
