@@ -81,6 +81,11 @@ namespace ViewModel
 
         public void LoadContent()
         {
+            foreach (var btn in itemVMList)
+            {
+                if (btn != null)
+                    btn.Close();
+            }
             itemVMList.Clear();
             itemVMRowList.Clear();
             itemCount = cfgShips.Count;
