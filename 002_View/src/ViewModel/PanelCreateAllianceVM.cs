@@ -137,7 +137,7 @@ namespace ViewModel
 				MessageVM.CreateMessage("Notice", "An alliance's name must be 3 to 15 characters only", "OK", null, false, string.Empty, null, false, true);
 				return;
 			}
-			if (this.tag == Language.Get("Enter description of the alliance..."))
+			if (this.tag == Language.Get("Enter a new Alliance Tag..."))
 			{
 				MessageVM.CreateMessage("Notice", "Alliance description cannot be empty.", "OK", null, false, string.Empty, null, false, true);
 				return;
