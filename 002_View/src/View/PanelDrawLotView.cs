@@ -54,8 +54,12 @@ namespace View
         void OnDrawLotListUpdated()
         {
             viewModel.UpdateContent();
-            // Only as many entries are filled as both the view array and the data list hold; spare
-            // views keep their old content.
+            // Only as many entries are filled and shown as both the view array and the data list
+            // hold; spare views are hidden, so no outdated draw lot stays listed.
+            for (int i = 0; i < drawlotEntries.Length; i++)
+            {
+                drawlotEntries[i].gameObject.SetActive(i < viewModel.drawLotEntries.Count);
+            }
             for (int i = 0; i < drawlotEntries.Length && i < viewModel.drawLotEntries.Count; i++)
             {
                 drawlotEntries[i].viewModel.UpdateContent(viewModel.drawLotEntries[i]);

@@ -48,11 +48,15 @@ namespace ViewModel
             var userDrawLotList = Service.ItemService.GetUsrDrawLotList ();
             var cfgDrawLotList = Service.ItemService.GetCfgDrawLotList (userDrawLotList.cfgDrawLotListId);
 
-            // The list is grown with nulls up to the configured length and is never shrunk.
-            // Entries beyond a shorter configured list stay as they were.
+            // The list is grown with nulls up to the configured length and shrunk to it.
+            // Entries beyond a shorter configured list are removed.
             for (int i = drawLotEntries.Count (); i < cfgDrawLotList.drawLotIds.Length; i++)
             {
                 drawLotEntries.Add (null);
+            }
+            if (drawLotEntries.Count > cfgDrawLotList.drawLotIds.Length)
+            {
+                drawLotEntries.RemoveRange (cfgDrawLotList.drawLotIds.Length, drawLotEntries.Count - cfgDrawLotList.drawLotIds.Length);
             }
 
             for (int i = 0; i < cfgDrawLotList.drawLotIds.Length; i++)
