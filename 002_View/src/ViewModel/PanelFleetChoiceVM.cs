@@ -278,6 +278,11 @@ namespace ViewModel
 				LoadShipHelperForTesting (isTroop, list);
 				return;
 			}
+			if (mode == Mode.DemoBattle)
+			{
+				LoadShipHelperForDemoBattle (isTroop, list);
+				return;
+			}
 
 			UsrGameAccount acc = Service.GameAccountService.GetUsrGameAccount ();
 
