@@ -209,7 +209,7 @@ namespace ViewModel
                             count = usrStage.desiredStack[i];
                         }
                         else {
-                            count = usrStage.stack[i];
+                            count = usrStage.stack.Length > i ? usrStage.stack[i] : 0;
                         }
 
                         // The count is capped by what is still available, and the pool is reduced
@@ -304,13 +304,14 @@ namespace ViewModel
                                 continue;
                             }
                             CfgShip kCfgShip = kUsrShip.cfgShip;
-                            // The saved count is capped first by what the player owns and then by
-                            // the remaining troop or battleship limit. Each placed slot also uses
-                            // up one unit, even when its count ends up as 0.
-                            if (idToTotal.ContainsKey(kHeroId)) {
-                                kCount = Mathf.Clamp(kCount, 0, idToTotal[kHeroId]);
+                            // The saved count is capped first by what the player owns and then,
+                            // except for motherships, by the remaining troop or battleship limit.
+                            // Each placed slot other than a mothership also uses up one unit, even
+                            // when its count ends up as 0.
+                            if (idToTotal.ContainsKey(kUsrShip.cfgThingId)) {
+                                kCount = Mathf.Clamp(kCount, 0, idToTotal[kUsrShip.cfgThingId]);
                             }
-                            if(side == Side.Left) {
+                            if(side == Side.Left && kUsrShip.classType != CharacterClass.Mothership) {
                                 if ((kUsrShip.classType & CharacterClass.Battleship) == 0) {
                                     kCount = Mathf.Min(acc.troopRemain, kCount);
                                     acc.troopRemain -= kCount;
@@ -321,6 +322,9 @@ namespace ViewModel
                                     acc.unitRemain -= 1;
                                 }
 
+                            }
+                            if (idToTotal.ContainsKey(kUsrShip.cfgThingId)) {
+                                idToTotal[kUsrShip.cfgThingId] -= kCount;
                             }
                             FleetModelVM.Create(fleetType, instanceId, kHeroId, kPos, side, kCount, kCfgShip.star, kUsrShip.icon, kUsrShip.level.ToString(),false, kCfgStageId,(FleetModelVM.Mode)mode);
                             this.UpdateItem(instanceId, kHeroId, kPos, kCount,kCfgStageId,kUsrStageId);
@@ -515,9 +519,9 @@ namespace ViewModel
             var mode = ModeStr();
             for (var i = 1; i <= 15; i++)
             {
-                var x = PlayerPrefs.GetInt(string.Format("{3}{0}.{1}{2}x",fleetType, side, i, mode), -100);
-                var y = PlayerPrefs.GetInt(string.Format("{3}{0}.{1}{2}y",fleetType, side, i, mode), -100);
-                var z = PlayerPrefs.GetInt(string.Format("{3}{0}.{1}{2}z",fleetType, side, i, mode), -100);
+                var x = (int) PlayerPrefs.GetFloat(string.Format("{3}{0}.{1}{2}x",fleetType, side, i, mode), -100);
+                var y = (int) PlayerPrefs.GetFloat(string.Format("{3}{0}.{1}{2}y",fleetType, side, i, mode), -100);
+                var z = (int) PlayerPrefs.GetFloat(string.Format("{3}{0}.{1}{2}z",fleetType, side, i, mode), -100);
                 if((int) pos.x == x && (int) pos.y == y && (int) pos.z == z) {
                     return false;
                 }
