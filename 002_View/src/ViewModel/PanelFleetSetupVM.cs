@@ -289,7 +289,7 @@ namespace ViewModel
             }
             else
             {
-                MessageVM.CreateMessage("Error", Service.FleetService.status, "Retry", Ok, true, "Cancel", Ok);
+                MessageVM.CreateMessage("Error", Service.FleetService.status, "Retry", Ok, true, "Cancel", null);
             }
 
             Instance<AutoPlayVM>().MiningCallback(status);
