@@ -254,12 +254,17 @@ namespace ViewModel {
 			if (battleStarted) {
 				return;
 			}
-			// Without a login, SelectStage runs as the login callback. battleStarted is set at
+			// Without a login, SelectStage runs from the login callback. battleStarted is set at
 			// once so further taps are ignored while login runs.
 			if (!Service.GameAccountService.loginDone) {
 				Instance<PanelConnectingVM>().Show();
-				Service.GameAccountService.LoginFlow(SelectStage);
 				battleStarted = true;
+				Service.GameAccountService.LoginFlow(status => {
+					Instance<PanelConnectingVM>().Hide();
+					PanelConnectingVM.Init();
+					battleStarted = false;
+					SelectStage(status);
+				});
 			} else {
 				// Normal mode goes through SelectStage for the energy, shield and server checks.
 				// The other modes only need at least one ship.
@@ -531,6 +536,11 @@ namespace ViewModel {
 					Instance<PanelConnectingVM>().Hide();
 					PanelConnectingVM.Init();
 					LoadData(status);
+					if (Service.GameAccountService.loginDone) {
+						this.Bind(acc, g => g.pvpUsrStageId, CloseIfUsrStageExpired);
+						this.Bind(acc, g => g.energy, UpdateEnergy);
+						UpdateEnergy();
+					}
 				});
 			}
 		}
