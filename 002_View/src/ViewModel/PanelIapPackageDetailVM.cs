@@ -227,12 +227,12 @@ namespace ViewModel
             {
                 if (cfgIapPackage.reqStampPt == 0)
                 {
-                    double minutes = (DateTime.Now - TimeService.ToLocalTime(acc.createdAt.AddSeconds(cfgIapPackage.timeLimit))).TotalMinutes;
+                    double minutes = (TimeService.ToLocalTime(acc.createdAt.AddSeconds(cfgIapPackage.timeLimit)) - DateTime.Now).TotalMinutes;
                     timeLimit = Helpers.FormatTime(minutes);
                 }
                 else if (acc.stampPt >= cfgIapPackage.reqStampPt)
                 {
-                    double minutes = (DateTime.Now - TimeService.ToLocalTime(acc.stampUpdatedAt.AddSeconds(cfgIapPackage.timeLimit))).TotalMinutes;
+                    double minutes = (TimeService.ToLocalTime(acc.stampUpdatedAt.AddSeconds(cfgIapPackage.timeLimit)) - DateTime.Now).TotalMinutes;
                     timeLimit = Helpers.FormatTime(minutes);
                 }
                 else
