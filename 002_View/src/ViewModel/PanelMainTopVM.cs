@@ -997,9 +997,12 @@ namespace ViewModel
                     UpdateRequestCount();
                 }
 
-                allianceEventHandler += Bind(usrAlliance, u => u.buildingHelps, UpdateHelpCount);
-                allianceEventHandler += Bind(usrAlliance, u => u.researchHelps, UpdateHelpCount);
-                UpdateHelpCount();
+                if (usrAlliance != null)
+                {
+                    allianceEventHandler += Bind(usrAlliance, u => u.buildingHelps, UpdateHelpCount);
+                    allianceEventHandler += Bind(usrAlliance, u => u.researchHelps, UpdateHelpCount);
+                    UpdateHelpCount();
+                }
             }
         }
 
@@ -1060,6 +1063,8 @@ namespace ViewModel
 
         private void UpdateEvent()
         {
+            if (acc == null)
+                return;
             if (acc.activeUsrSchedule != null)
             {
                 var cfgSchedule = RepositoryDao<Model.Atlas.CfgSchedule>.Get(acc.activeUsrSchedule.cfgScheduleId);
@@ -1115,6 +1120,8 @@ namespace ViewModel
 
         private void UpdateTimeLimitedOffer()
         {
+            if (acc == null)
+                return;
             timeLeftForTimeLimitedOffer = acc.timeLeftForTimeLimitedOffer;
             // An empty time string means no offer is running.
             activeTimeLimitefOffer = timeLeftForTimeLimitedOffer != string.Empty;
