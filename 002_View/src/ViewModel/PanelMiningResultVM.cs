@@ -63,8 +63,8 @@ namespace ViewModel
                 || stage.stageType == FleetType.Explore1 || stage.stageType == FleetType.Explore2
                 )
                 {
-                    // Only running trips get a line; finished trips keep whatever line they had.
-                    if (stage.started)
+                    // Running trips get a line; a finished trip that already had a line gets it rewritten.
+                    if (stage.started || textEntryDict.ContainsKey(type))
                     {
                         TextEntryVM.Parameters texti = new TextEntryVM.Parameters() { bg = true};
                         // An existing entry is reused so its settings carry over and only the
