@@ -260,19 +260,18 @@ namespace ViewModel
 			timeLeftForDailyQuest = Helpers.FormatTime (TimeService.TimeRemain(acc.dailyQuestExpiredAt).TotalMinutes);
 			if (requesting)
 				return;
-			// The timer text subtracts DateTime.Now from the raw expiry, while the comparison uses
-			// the local-time conversion. Both are kept as written.
+			// The timer text and the comparison both use the local-time conversion of the expiry.
 			if (mode == Mode.Regular)
 			{
 				if (TimeService.ToLocalTime (acc.regularQuestExpiredAt) > DateTime.Now)
-					timeToReset = string.Format (Language.Get ("Requests will be reset in {0}"), Helpers.FormatTime ((acc.regularQuestExpiredAt - DateTime.Now).TotalMinutes));
+					timeToReset = string.Format (Language.Get ("Requests will be reset in {0}"), Helpers.FormatTime ((TimeService.ToLocalTime (acc.regularQuestExpiredAt) - DateTime.Now).TotalMinutes));
 				else
 					RegularQuest ();
 			}
 			if (mode == Mode.Daily)
 			{
 				if (TimeService.ToLocalTime (acc.dailyQuestExpiredAt) > DateTime.Now)
-					timeToReset = string.Format (Language.Get ("Requests will be reset in {0}"), Helpers.FormatTime ((acc.dailyQuestExpiredAt - DateTime.Now).TotalMinutes));
+					timeToReset = string.Format (Language.Get ("Requests will be reset in {0}"), Helpers.FormatTime ((TimeService.ToLocalTime (acc.dailyQuestExpiredAt) - DateTime.Now).TotalMinutes));
 				else
 					DailyQuest ();
 			}
