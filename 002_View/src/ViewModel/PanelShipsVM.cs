@@ -36,7 +36,7 @@ public class PanelShipsVM : MainTopPopupVM
 			this.UpdateContent (parameterBundle.Read<Parameters>());
 		}
 
-		AssignShips (Service.ShipService.GetAllUsrships ());
+		AssignShips (Service.ShipService.GetAllTroops ());
 	}
 	#endregion
 
