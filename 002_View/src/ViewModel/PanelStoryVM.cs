@@ -189,6 +189,11 @@ namespace ViewModel
         private int storyIndex = 0;
 
         /// <summary>
+        /// Set while a grant or story-update request is waiting for its callback.
+        /// </summary>
+        private bool storyRequestPending = false;
+
+        /// <summary>
         /// Advances first, then tests the bound. With a three-entry story, Next from index 2 moves
         /// to 3, which is past the end. A quest story then closes, while a trigger story runs
         /// UpdateStory and stays open until the service answers. With neither set, only the index
@@ -228,6 +233,11 @@ namespace ViewModel
         /// </summary>
         private void UpdateStory()
         {
+            if (storyRequestPending)
+            {
+                return;
+            }
+            storyRequestPending = true;
             if (cfgStoryTrigger.trigger == StoryTrigger.NotEnoughRes)
             {
                 Service.ItemService.GrantResources(cfgStoryTrigger.repoId, GrantResourcesCallback);
@@ -244,6 +254,7 @@ namespace ViewModel
         /// </summary>
         private void GrantResourcesCallback(bool status)
         {
+            storyRequestPending = false;
             if (status)
             {
                 var rewardBundle = Service.ItemService.GetFirstUsrRewardBundle();
@@ -265,6 +276,7 @@ namespace ViewModel
         /// </summary>
         private void UpdateStoryCallback(bool status)
         {
+            storyRequestPending = false;
             if (status)
             {
                 Close();
