@@ -106,6 +106,7 @@ namespace ViewModel
 
         void UpdateResearchInProgress()
         {
+            researchInProgress = null;
             if (acc.researchInProgress == null) return;
             if (acc.researchInProgress.Count > 0)
             {
