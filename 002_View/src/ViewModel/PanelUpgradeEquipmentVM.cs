@@ -111,8 +111,7 @@ namespace ViewModel
 
             if (parameterBundle != null)
             {
-                // Must run before the level lookup below, since that reads cfgThing, usrThing and
-                // star.
+                // Must run before the level lookup below, since that reads cfgThing and usrThing.
                 this.UpdateContent(parameterBundle.Read<Parameters>());
             }
 
@@ -133,7 +132,7 @@ namespace ViewModel
                 {
                     // Stars count from 1 and level entries from 0, so star 3 uses Level(2);
                     // Mathf.Max keeps star 0 at index 0.
-                    this.cfgThingLevel = this.cfgThing.Level(Mathf.Max(0, this.star - 1));
+                    this.cfgThingLevel = this.cfgThing.Level(Mathf.Max(0, this.usrThing.star - 1));
                 }
 
             }
@@ -167,7 +166,7 @@ namespace ViewModel
             // upgrade locked.
             foreach (var pair in this.cfgThingLevel.reqDict)
             {
-                bool cond = CfgThingLevel.IsRequirementFullfilled(this.cfgThing.dataId, pair.Value, gameAccount);
+                bool cond = CfgThingLevel.IsRequirementFullfilled(pair.Key, pair.Value, gameAccount);
                 this.unlocked = this.unlocked && cond;
                 if (!this.unlocked)
                 {
