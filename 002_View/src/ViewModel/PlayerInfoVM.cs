@@ -111,8 +111,8 @@ namespace ViewModel
         #endregion
 
         /// <summary>
-        /// The parameters built here carry no usrMail. UpdateContent needs one, so content must be
-        /// supplied through UpdateContent before display.
+        /// The parameters built here carry no usrMail, so UpdateContent leaves the texts as they are
+        /// and content must be supplied through UpdateContent before display.
         /// </summary>
         public static PlayerInfoVM Create()
         {
@@ -129,6 +129,10 @@ namespace ViewModel
         public void UpdateContent(Parameters parameters)
         {
             usrMail = parameters.usrMail;
+            if (usrMail == null)
+            {
+                return;
+            }
             name = usrMail.senderInfo.name;
             might = string.Format("{0:N0}", usrMail.senderInfo.might);
             playerIcon = new PlayerIconVM.Parameters
