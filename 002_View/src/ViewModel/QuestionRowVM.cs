@@ -76,7 +76,7 @@ namespace ViewModel
         {
             cfgHint = parameters.cfgHint;
             var language = Language.CurrentLanguage().ToString();
-            title = cfgHint.question.GetValueOrDefault(language, string.Empty);
+            title = cfgHint?.question.GetValueOrDefault(language, string.Empty) ?? string.Empty;
             order = parameters.order;
             no = parameters.order.ToString();
             highlight = parameters.highlight;
