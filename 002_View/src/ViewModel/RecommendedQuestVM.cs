@@ -338,6 +338,11 @@ namespace ViewModel
         /// </summary>
         void UpdateQuest()
         {
+            if (acc == null)
+            {
+                return;
+            }
+
             currentQuest = acc.recommendedQuest;
             if (currentQuest != null)
             {
