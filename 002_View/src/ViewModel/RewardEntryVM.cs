@@ -93,13 +93,16 @@ namespace ViewModel
         }
 
         /// <summary>
-        /// The rank is shown as given, with no +1 offset. cfgRewardValId must resolve through
-        /// MapService, because vals.Count is read directly.
+        /// The rank is shown as given, with no +1 offset. When cfgRewardValId is null or does not
+        /// resolve through MapService, only the rank is set.
         /// </summary>
         public void UpdateContent(Parameters parameters)
         {
             rank = string.Format("{0:N0}", parameters.rank);
-            cfgRewardVal = Service.MapService.GetCfgRewardVal(parameters.cfgRewardValId);
+            cfgRewardVal = parameters.cfgRewardValId != null ? Service.MapService.GetCfgRewardVal(parameters.cfgRewardValId) : null;
+            if(cfgRewardVal == null) {
+                return;
+            }
             values = new string[cfgRewardVal.vals.Count];
             icons = new string[cfgRewardVal.vals.Count];
             int i = 0;
