@@ -84,7 +84,7 @@ namespace ViewModel
                 List<LogoEntryVM.Parameters> entries = new List<LogoEntryVM.Parameters>();
                 for (int j = 0; j < 7; ++j)
                 {
-                    int id = i * 6 + j + 1;
+                    int id = i * 7 + j + 1;
 
                     entries.Add(new LogoEntryVM.Parameters
                     {
