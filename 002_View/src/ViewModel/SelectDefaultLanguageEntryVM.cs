@@ -97,6 +97,11 @@ namespace ViewModel
         /// </summary>
         void UpdateCallback(bool status)
         {
+            if (!status)
+            {
+                MessageVM.CreateMessage("Error", AllianceService.instance.status, "OK", null, false, string.Empty, null, false, true);
+                return;
+            }
             AllianceService.SetLanguage(lang);
             if (onLanguageChanged != null)
             {
