@@ -60,7 +60,11 @@ namespace ViewModel
             acc = GameAccountService.GetUsrGameAccount();
             if (parameterBundle != null)
             {
-                UpdateContent(parameterBundle.Read<Parameters>());
+                Parameters parameters = parameterBundle.Read<Parameters>();
+                if (parameters != null && !string.IsNullOrEmpty(parameters.cfgThingId))
+                {
+                    UpdateContent(parameters);
+                }
             }
         }
 
