@@ -86,7 +86,11 @@ namespace ViewModel
             acc = GameAccountService.GetUsrGameAccount();
             if (parameterBundle != null)
             {
-                UpdateContent(parameterBundle.Read<Parameters>());
+                var parameters = parameterBundle.Read<Parameters>();
+                if (parameters.usrShip != null)
+                {
+                    UpdateContent(parameters);
+                }
             }
         }
         #endregion
