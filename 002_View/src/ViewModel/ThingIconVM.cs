@@ -231,7 +231,7 @@ namespace ViewModel
         /// </summary>
         void UpdateStack()
         {
-            int count = acc.consumableDict.GetValueOrDefault(cfgThing.repoId, 0);            
+            int count = cfgThing != null ? acc.consumableDict.GetValueOrDefault(cfgThing.repoId, 0) : 0;
             if (reqCount > count)
             {
                 stack = string.Format("{0}{1}[-]/{2}", "[ff0000]", count, reqCount);
