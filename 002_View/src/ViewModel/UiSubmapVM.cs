@@ -499,12 +499,11 @@ namespace ViewModel
             // UI update
             AssignCapitalName();
             usrPlanet = Service.MapService.GetUsrPlanet(planetId);
-            // The status binding is made only when a user planet exists. UpdatePlanetStatus and
-            // MiniMap still read usrPlanet without a check, so a null here throws on line 441.
+            // The status binding and update are made only when a user planet exists.
             if (usrPlanet != null) Bind(usrPlanet, u => u.status, UpdatePlanetStatus);
             UpdateLanded();
             ShowAidIfNotLanded();
-            UpdatePlanetStatus();
+            if (usrPlanet != null) UpdatePlanetStatus();
             UpdateReputation();
 
             AssignMotherShipVM();
@@ -685,8 +684,8 @@ namespace ViewModel
             // Only one mini map is opened. While an open one exists, the call does nothing.
             if (miniMapVM == null)
             {
-                var cfgSubMap = RepositoryDao<CfgSubMap>.Get(usrPlanet.planetId);
-                var usrSubMap = RepositoryDao<UsrSubMap>.Get(Service.SubMapService.GetUsrSubMapId(usrPlanet.planetId));
+                var cfgSubMap = RepositoryDao<CfgSubMap>.Get(planetId);
+                var usrSubMap = RepositoryDao<UsrSubMap>.Get(Service.SubMapService.GetUsrSubMapId(planetId));
                 var vmBundle = new VMBundle();
                 var parameters = new PanelMiniMapVM.Parameters
                 {
