@@ -44,9 +44,10 @@ namespace ViewModel
 
 		}
 
-		~PanelJobSelectVM()
+		public override void Dispose()
 		{
 			Service.GameAccountService.onLoginDone -= OnLoginDone;
+			base.Dispose();
 		}
 
 		private void OnLoginDone()

@@ -66,9 +66,10 @@ namespace ViewModel
             }
         }
 
-        ~UnlockVM()
+        public override void Dispose()
         {
             GameAccountService.onLoginDone -= OnLoginDone;
+            base.Dispose();
         }
 
         void OnLoginDone()
