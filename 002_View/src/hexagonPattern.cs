@@ -127,9 +127,11 @@ public class hexagonPattern : MonoBehaviour {
 	}
 	
 	void instantiateHex(){
-		// Clones are not given hexagonContainer as parent and are not destroyed after lifetime
+		// Clones are given hexagonContainer as parent and are destroyed after lifetime
 		// here.
-		Instantiate (hexagon, transform.position, quaternion);
+		Transform clone = (Transform)Instantiate (hexagon, transform.position, quaternion);
+		clone.parent = hexagonContainer;
+		Destroy (clone.gameObject, lifetime);
 	}
 	
 }
