@@ -138,6 +138,26 @@ public class StartTestsInProcess
         }
     }
 
+    // Job 1: the version parts compare as numbers, so a server at 2.1.10 is newer than the client's 2.1.7 and the
+    // build is refused as outdated.
+    [Fact]
+    public async Task TwoDigitVersionPartCountsAsNewer()
+    {
+        var app = await GameServer.Server.StartAsync();
+        try
+        {
+            InProcess.UseServer(GameServer.Server.RootUrl(app));
+            GameServer.Server.StateOf(app).Version = "2.1.10";
+            Assert.True(InProcess.Call(Connector.Instance.ContactMasterServer));
+            Assert.False(InProcess.Call(GameAccountService.VersionCheck));
+            Assert.Equal(Language.Get("version outdated"), GameAccountService.instance.status);
+        }
+        finally
+        {
+            await app.StopAsync();
+        }
+    }
+
     // Job 3: served from a data folder with two open servers, New user opens the picker with both; the second picked, the
     // account is registered on it. Job 2: a name shorter than three letters, typed without return, leaves Done disabled,
     // and a tap on Done registers nothing.
