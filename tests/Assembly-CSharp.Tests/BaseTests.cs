@@ -327,6 +327,19 @@ public class BaseRuleTests
         Assert.Equal(60, RepositoryDao<CfgThingLevel>.Get("b13_hq_2").GemCountForInstantUpgrade(3));
     }
 
+    // Job 10: an upgrade's resources are there when the account holds at least its cost; exactly the cost, or nothing
+    // of a resource that costs nothing, is enough.
+    [Fact]
+    public void AnUpgradeCostingExactlyWhatIsHeldIsAffordable()
+    {
+        var l = new CfgThingLevel { id = "b13_cash_1", dataId = "b13_cash_1", thingType = ThingType.CashCollecting, level = 1, money = 1000, resource1 = 200, reqDict = new Dictionary<string, int>(), vals = new Dictionary<VarType, double>() };
+        RepositoryDao<CfgThingLevel>.AddToRepository(l.repoId, l);
+        var acc = InProcess.LogIn(new UsrGameAccount { id = "b13_acc5", money = 1000, resource1 = 200 });
+        Assert.True(l.IsRequirementMet());
+        acc.money = 999;
+        Assert.False(l.IsRequirementMet());
+    }
+
     // Jobs 7, 9 and 10: an upgrade takes the next level's time / (1+ConstructSpdMult) for a building and
     // / (1+ResearchSpdMult) for a tech; a demolition half the current level's, but at least 5 minutes; an idle thing
     // is done.

@@ -184,6 +184,27 @@ public class QuestsStoryMailChatTests
             Assert.Equal(0f, timed.progress);
         }
 
+        // A research quest follows the timer of its own research only; while another research runs it keeps the achieved
+        // count over the requirement. Researches are kept under their config id, as the stand-in keeps them.
+        [Fact]
+        public void AResearchQuestFollowsItsOwnResearchOnly()
+        {
+            var acc = Account("qtech");
+            acc.thingDict = new Dictionary<string, Model.Item.UsrThing>
+            {
+                ["qt_build"] = new Model.Item.UsrThing { id = "qtech_qt_build", cfgThingId = "qt_build", level = 1, status = BuildingStatus.Upgrading, progress = 0.7f },
+            };
+            acc.researchInProgress = new List<string> { "qt_build" };
+            var quest = new UsrQuest { id = "q4", questType = QuestType.Tech, cfgThingId = "qt_cash", level = 2, achieved = 0, req = 1 };
+            quest.UpdateProgress(acc);
+            Assert.Equal(0f, quest.progress);
+
+            acc.thingDict["qt_cash"] = new Model.Item.UsrThing { id = "qtech_qt_cash", cfgThingId = "qt_cash", level = 0, status = BuildingStatus.Upgrading, progress = 0.4f };
+            acc.researchInProgress.Add("qt_cash");
+            quest.UpdateProgress(acc);
+            Assert.Equal(0.4f, quest.progress);
+        }
+
         // The tutorial can be skipped while it has not been and an adventure quest is held; a hint shows until it ends,
         // once its prerequisite has ended, and never after the tutorial is skipped.
         [Fact]
