@@ -359,5 +359,18 @@ public class FleetBattleTests
             heavy.stack = 0;
             Assert.Equal(5f, acc.MothershipSpeedMult());            // no mass: the top speed
         }
+
+        // Job 21: clearing a formation deletes all its saved slots, so a 12-ship layout leaves no ship to send.
+        [Fact]
+        public void ClearingAFormationEmptiesAllItsSlots()
+        {
+            for (int i = 1; i <= 12; i++)
+            {
+                PlayerPrefs.SetString("Explore6.Left" + i, "fb_slot" + i);
+                PlayerPrefs.SetInt("Explore6.LeftCount" + i, 1);
+            }
+            Service.FleetService.RemoveFleetMapFromLocal(FleetType.Explore6);
+            Assert.Equal(0, Service.FleetService.GetLocalCount("Explore6"));
+        }
     }
 }

@@ -269,6 +269,19 @@ public class MapTests
             Assert.True(update);
         }
 
+        // Job 25: the galaxy map's time left to the planet is the trip's time (timeToTravelPerUnit / 2 s a unit) less
+        // the time flown.
+        [Fact]
+        public void TheTimeLeftToArriveIsTheTripTimeLessTheTimeFlown()
+        {
+            var map = Map();
+            var acc = LogIn("m16eta", 20);
+            TimeService.serverTime = DateTime.Now;
+            acc.targetPlanetId = "m16c";
+            acc.startTarvelTime = DateTime.Now.AddSeconds(-75);   // 20 units at 15 s a unit: 300 s, 225 s left
+            Assert.Equal("00:03:45", map.EstimatedArrivalTime());
+        }
+
         // Job 26: surface cells are axial points stored at areaTypes[X + ceil(Y/2)][Y], keyed "X.Y"; playable cells lie
         // 6 inside the edges; a cell's centre is X x 102 + Y x 51 across and Y x 94 up, and a point near it rounds back to
         // it. Area codes: hundreds give the kind (0 ground, 1 sea, 5 city, 6 capital, which is a city too), a port is the
