@@ -257,6 +257,25 @@ public class QuestsStoryMailChatTests
             }
         }
 
+        // Job 30: with no recommended quest, the switched-on assistant plans as for an optional one and its frame runs.
+        [Fact]
+        public void AssistantRunsWithoutARecommendedQuest()
+        {
+            var acc = InProcess.LogIn(Account("noquest"));
+            Assert.Null(acc.recommendedQuest);
+            var assistant = new AutoPlayVM();
+            try
+            {
+                assistant.ToogleAutoPlay();
+                assistant.Update();
+            }
+            finally
+            {
+                if (AutoPlayVM.autoPlay) assistant.ToogleAutoPlay();
+                assistant.Close();
+            }
+        }
+
         // Jobs 28 and 29, through the game's services against the stand-in: a won battle counts for each daily "Win a
         // battle" quest (a lost one does not), and claiming the HQ quest unlocks its feature, the map: its UnlockVM turns
         // active.
