@@ -305,6 +305,19 @@ public class FleetBattleTests
             Assert.Equal(GameState.Defeat, lost.gameState);
         }
 
+        // The result's card of a ship that lost units (showLost, as the result panel lists it) shows the HP lost, and
+        // is marked destroyed only when the ship has no HP left.
+        [Fact]
+        public void LostShipIsMarkedDestroyedOnlyWithNoHpLeft()
+        {
+            RepositoryDao<UsrShip>.AddToRepository("fb_lost", new UsrShip { id = "fb_lost", dataId = "fb_lost", cfgThingId = "fb_ship", classType = CharacterClass.Tank, star = 1, level = 1, stack = 10, icon = "cv1", character = Ship(1000, 10, 20, 10) });
+            var hit = new ViewModel.FleetItemWithHpVM(InProcess.Bundle(new ViewModel.FleetItemWithHpVM.Parameters { userheroId = "fb_lost", currentHp = 300, currentCount = 3, maxCount = 10, showLost = true }));
+            Assert.Equal(700, hit.currentHp);
+            Assert.False(hit.destroyed);
+            var gone = new ViewModel.FleetItemWithHpVM(InProcess.Bundle(new ViewModel.FleetItemWithHpVM.Parameters { userheroId = "fb_lost", currentHp = 0, currentCount = 0, maxCount = 10, showLost = true }));
+            Assert.True(gone.destroyed);
+        }
+
         // A mining or scouting stage under way shows the share of its time gone by and the rest counted down (minutes,
         // then h:mm:ss); one not started, or past its finish, shows neither.
         [Fact]
