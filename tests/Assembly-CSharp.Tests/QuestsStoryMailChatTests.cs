@@ -276,6 +276,31 @@ public class QuestsStoryMailChatTests
             }
         }
 
+        // Job 29: a second tap on Next at the story's end, before the answer, sends no second quest/updateStory.
+        [Fact]
+        public async System.Threading.Tasks.Task StoryEndTappedTwiceIsSentOnce()
+        {
+            var app = await GameServer.Server.StartAsync();
+            try
+            {
+                InProcess.UsePlayerPrefabs();
+                var acc = InProcess.Register(app, "Bard");
+                Assert.True(InProcess.Call(cb => Connector.Instance.GetObjects<CfgStoryTrigger>("by_ver", "1", cb)));
+                Assert.True(InProcess.Call(cb => Connector.Instance.GetObjects<CfgStory>("by_ver", "1", cb)));
+                acc.currentPlanetId = "p2";
+                var story = PanelStoryVM.Create(null, QuestService.GetStoryTrigger(false));
+                story.Next();
+                story.Next();
+                InProcess.RunUntil(() => story.closed && UnityEngine.Internal.Host.PendingRequests == 0);
+                Assert.Single(GameServer.Server.StateOf(app).Requests, q => q.line.StartsWith("POST /quest/updateStory"));
+            }
+            finally
+            {
+                UnityEngine.Internal.Host.PrefabFactory = null;
+                await app.StopAsync();
+            }
+        }
+
         // Jobs 28 and 29, through the game's services against the stand-in: a won battle counts for each daily "Win a
         // battle" quest (a lost one does not), and claiming the HQ quest unlocks its feature, the map: its UnlockVM turns
         // active.

@@ -44,6 +44,15 @@ public class ShopSettingsTests
         Assert.Contains("panel main top(Clone)/lblGemAmount: label \"100\"", r.LastScreen);
     }
 
+    // Job 40: an ended offer is renewed at the start with one request, not one each frame while it is answered.
+    [Fact]
+    public void EndedOfferIsRenewedWithOneRequest()
+    {
+        PlayerSession.Server.OnRegister["Alkaid"] = a => a.Docs[GameServer.State.GameAccountType][0]["specialOffers"]!["2"]!["endAt"] = "2020-01-01T00:00:00Z";
+        var r = PlayerSession.Play("Alkaid", "wait 2");
+        Assert.Single(r.Requests, q => q.StartsWith("POST /item/special_offer/generate"));
+    }
+
     // Job 40: the second offer, bought and ended, is renewed at the start; the dark trader lists both offers. Buying the
     // gem offer, after a speed-up bought in the inventory, is confirmed and its reward pops up, its 5 copies merged
     // (job 42), and the inventory holds them. The credit offer (2 ruby) is refused with no credits; selling 20 Xenon
