@@ -389,6 +389,37 @@ public class BaseRuleTests
         Assert.Equal(0, b.minutesToFinishProgress);
     }
 
+    // Job 10, through the game's services against the stand-in: the tech panel shows a research in progress only while
+    // it runs; once it is finished (with gems) the panel shows none.
+    [Fact]
+    public async System.Threading.Tasks.Task TechPanelShowsNoResearchOnceItIsFinished()
+    {
+        var app = await GameServer.Server.StartAsync();
+        try
+        {
+            InProcess.UseApp();
+            InProcess.Register(app, "Tycho");
+            foreach (var load in new Action<Action<bool>>[] { cb => Connector.Instance.GetObjects<CfgGame>("by_ver", "1", cb),
+                cb => Connector.Instance.GetObjects<CfgThing>("by_ver", "1", cb), cb => Connector.Instance.GetObjects<CfgThingLevel>("by_ver", "1", cb),
+                cb => Connector.Instance.GetObjects<CfgTreeNode>("by_ver", "1", cb) })
+            {
+                Assert.True(InProcess.Call(load));
+            }
+            Assert.True(InProcess.Call(cb => Service.FarmService.Build("p4", ThingType.ResearchLab, "research_lab", true, cb)));
+            Assert.True(InProcess.Call(cb => Service.FarmService.Build("", ThingType.CashCollecting, "tech_cash", false, cb)));
+            var panel = new ViewModel.PanelTechVM();
+            Assert.Equal("tech_cash", panel.researchInProgress.cfgThingId);
+            Assert.Equal(BuffTreeType.Construction, panel.treeInProgress);
+            Assert.True(InProcess.Call(cb => Service.FarmService.FinishProgress(ThingType.CashCollecting, "", "tech_cash", "", 0, true, cb)));
+            Assert.Null(panel.researchInProgress);
+        }
+        finally
+        {
+            Connector.Instance.CloseSocket();
+            await app.StopAsync();
+        }
+    }
+
     // Job 20: while fighting, the time left comes from statusEndAt and the bar from fireFightingInSec; on fire but not
     // yet fought, the full time and no progress; otherwise done.
     [Fact]
