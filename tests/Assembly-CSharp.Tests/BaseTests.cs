@@ -4,12 +4,12 @@ using Model.Game;
 using Model.Item;
 using Xunit;
 
-// Jobs 5-11 and 20, the base: the Home top bar, the base view and its building menus, building, production, speed-ups,
+// The base: the Home top bar, the base view and its building menus, building, production, speed-ups,
 // research, HQ crew posts and the base fire. The areas of the base are all "area(Clone)" and the menu buttons all
 // "icon button(Clone)": "#n" picks the n-th (p1 the HQ is the first area, p4 the first empty slot).
 public class BaseTests
 {
-    // Job 5: the top bar shows the account's resources, each bar at amount/cap, the might, and the badges: the new
+    // The top bar shows the account's resources, each bar at amount/cap, the might, and the badges: the new
     // welcome mail counts until it is read, and the report of Hadir's beaten attack until the defend list is shown; the
     // report deleted there does not come back when the list opens again.
     [Fact]
@@ -39,7 +39,7 @@ public class BaseTests
         Assert.Contains(r.Requests, q => q.StartsWith("POST /quest/get/adventure"));      // the HUD's recommended quest
     }
 
-    // Job 6: zoomed in, the base shows its areas; a tap on the HQ opens its button bar.
+    // Zoomed in, the base shows its areas; a tap on the HQ opens its button bar.
     [Fact]
     public void BaseViewOpensTheHeadquartersButtonBar()
     {
@@ -57,7 +57,7 @@ public class BaseTests
         Assert.Contains("table(Clone)/labelGrid/00011: label \"20,000\"", s);          // level 2's
     }
 
-    // Job 7: Upgrade on the HQ shows the next level's cost and time, and Upgrade sends farm/build for p1: the cost is
+    // Upgrade on the HQ shows the next level's cost and time, and Upgrade sends farm/build for p1: the cost is
     // paid and the upgrade's timer runs on the top bar. In an alliance, its help request shows the alliance help
     // button; gems finish the upgrade ("upgraded" notice, the might up by Lv2's 150), and the ended upgrade's request
     // leaves the alliance's list; so does a demolition's, once gems finish it, and the might is down by the power
@@ -100,7 +100,7 @@ public class BaseTests
         Assert.Contains("panel main top(Clone)/anMight: label \"290\"", r.LastScreen);
     }
 
-    // Job 7: with too little money the upgrade is refused and the error shows; a demolished starting building's slot is
+    // With too little money the upgrade is refused and the error shows; a demolished starting building's slot is
     // empty, and the building is rebuilt there; an idle building is demolished for free over time.
     [Fact]
     public void TooFewResourcesAreRefusedAndDemolishingStartsItsTimer()
@@ -126,7 +126,7 @@ public class BaseTests
         Assert.Contains("progressRoot/panel progress(Clone)/lblTime: label \"00:0", s);           // at least 5 min
     }
 
-    // Job 8: a vault is built on an empty slot at once for gems and its Vault button shows its protected amounts;
+    // A vault is built on an empty slot at once for gems and its Vault button shows its protected amounts;
     // production an hour old is collected once (farm/update) up to the buildings' caps, and the money tip shows the
     // cap and the hourly production.
     [Fact]
@@ -153,7 +153,7 @@ public class BaseTests
         Assert.Contains("moneyTipView/lblHourlyProduction: label \"600\"", s);
     }
 
-    // Job 20: nothing is made while the base burns: a fire fought for the last hour is put out at login (stop_fire), and
+    // Nothing is made while the base burns: a fire fought for the last hour is put out at login (stop_fire), and
     // the hour's production is not collected after it, so the money stays.
     [Fact]
     public void NothingIsMadeWhileTheBaseBurns()
@@ -171,7 +171,7 @@ public class BaseTests
         Assert.Contains("panel main top(Clone)/anMoney: label \"5000\"", r.LastScreen);
     }
 
-    // Job 9: the speed-up panel of a new building prices the time left after the free minute in gems, and a 5-minute
+    // The speed-up panel of a new building prices the time left after the free minute in gems, and a 5-minute
     // item finishes the 2-minute build: the lab is level 1 with the "upgraded" notice, the item spent (4 left in the
     // inventory); the lab then settles, so Info → Demolish opens the demolish panel. The demolition crew bought with
     // gems demolishes the lab at once, and the might (170 with the lab) is down by its Lv1's 30.
@@ -200,7 +200,7 @@ public class BaseTests
         Assert.Contains("panel main top(Clone)/anMight: label \"140\"", r.LastScreen);
     }
 
-    // Job 10: in a built lab, Research opens the tech trees; the Construction tree lists its techs and a research
+    // In a built lab, Research opens the tech trees; the Construction tree lists its techs and a research
     // starts with its cost paid and its timer on the top bar.
     [Fact]
     public void ResearchStartsInTheLab()
@@ -216,7 +216,7 @@ public class BaseTests
         Assert.Contains("progressRoot/panel progress(Clone)/lblTitle: label \"Researching...\"", s);
     }
 
-    // Job 11: Crew on the HQ lists its posts, those above the HQ level locked; the first post's crew picker puts
+    // Crew on the HQ lists its posts, those above the HQ level locked; the first post's crew picker puts
     // Commander Lin there.
     [Fact]
     public void HeadquartersCrewShowsThePosts()
@@ -233,7 +233,7 @@ public class BaseTests
         Assert.DoesNotContain("panel crews(Clone)", s);                                            // closed on success
     }
 
-    // Job 9: the gem cost of a speed-up, ceil(min·(1−0.50633·atan(0.03·min+0.05))·5).
+    // The gem cost of a speed-up, ceil(min·(1−0.50633·atan(0.03·min+0.05))·5).
     [Fact]
     public void SpeedUpGemCostFallsPerMinuteAsTheTimeGrows()
     {
@@ -273,7 +273,7 @@ public class BaseRuleTests
         return new UsrBuilding { id = "b13_" + pos, positionId = pos, cfgThingId = cfgThingId, thingType = type, level = level, status = status };
     }
 
-    // Job 8: hourly production sums the producing buildings (level 0 and demolished skipped) times (1+mult)·3600/cdr;
+    // Hourly production sums the producing buildings (level 0 and demolished skipped) times (1+mult)·3600/cdr;
     // caps are Val·(1+CapMult).
     [Fact]
     public void ProductionAndStorageCaps()
@@ -305,7 +305,7 @@ public class BaseRuleTests
         Assert.Equal(0, acc.Res3Cap());              // no cap set reads 0
     }
 
-    // Job 7 and 10: a requirement is met by a building of that config at the level or above, or by a tech of it;
+    // A requirement is met by a building of that config at the level or above, or by a tech of it;
     // the instant gem cost scales with the star.
     [Fact]
     public void RequirementsAndInstantCost()
@@ -327,7 +327,7 @@ public class BaseRuleTests
         Assert.Equal(60, RepositoryDao<CfgThingLevel>.Get("b13_hq_2").GemCountForInstantUpgrade(3));
     }
 
-    // Job 10: an upgrade's resources are there when the account holds at least its cost; exactly the cost, or nothing
+    // An upgrade's resources are there when the account holds at least its cost; exactly the cost, or nothing
     // of a resource that costs nothing, is enough.
     [Fact]
     public void AnUpgradeCostingExactlyWhatIsHeldIsAffordable()
@@ -340,7 +340,7 @@ public class BaseRuleTests
         Assert.False(l.IsRequirementMet());
     }
 
-    // Jobs 7, 9 and 10: an upgrade takes the next level's time / (1+ConstructSpdMult) for a building and
+    // An upgrade takes the next level's time / (1+ConstructSpdMult) for a building and
     // / (1+ResearchSpdMult) for a tech; a demolition half the current level's, but at least 5 minutes; an idle thing
     // is done.
     [Fact]
@@ -389,7 +389,7 @@ public class BaseRuleTests
         Assert.Equal(0, b.minutesToFinishProgress);
     }
 
-    // Job 10, through the game's services against the stand-in: the tech panel shows a research in progress only while
+    // Through the game's services against the stand-in: the tech panel shows a research in progress only while
     // it runs; once it is finished (with gems) the panel shows none.
     [Fact]
     public async System.Threading.Tasks.Task TechPanelShowsNoResearchOnceItIsFinished()
@@ -420,7 +420,7 @@ public class BaseRuleTests
         }
     }
 
-    // Job 20: while fighting, the time left comes from statusEndAt and the bar from fireFightingInSec; on fire but not
+    // While fighting, the time left comes from statusEndAt and the bar from fireFightingInSec; on fire but not
     // yet fought, the full time and no progress; otherwise done.
     [Fact]
     public void FireTimeLeftFollowsTheStatus()

@@ -10,13 +10,13 @@ using Model.Item;
 using UnityEngine;
 using Xunit;
 
-// Jobs 21-24, fleets and battle: the defense formation, the mining fleets, choosing a stage, and the battle it starts.
+// Fleets and battle: the defense formation, the mining fleets, choosing a stage, and the battle it starts.
 // The new account holds an Offense1 formation (10001 x10, 11001 x3, bs1), a Defense1 one (11001 x3), a Mining1 one (bs1) and an
 // Explore1 one (10001 x5), and stage s1 on Terra Nova is two pirate carriers (npc_cv1 x4 each).
 [Collection("Fleets out")]
 public class FleetBattleTests
 {
-    // Job 21: HQ > Defense shows the defense formation's power and troops; with auto-fill turned off, Ok deploys it
+    // HQ > Defense shows the defense formation's power and troops; with auto-fill turned off, Ok deploys it
     // with stage/update, and the formation is kept: reopened, its auto-fill stays off.
     [Fact]
     public void DefenseFormationIsDeployedFromTheHeadquarters()
@@ -32,7 +32,7 @@ public class FleetBattleTests
         Assert.Contains("panel fleet setup(Clone)/utToggleAutoFill: toggle off", r.LastScreen);
     }
 
-    // Job 22: Home's Mining (as HQ > Mining) lists the two mining fleets, empty (power 0) and idle. Mining Fleet I (its formation stored on
+    // Home's Mining (as HQ > Mining) lists the two mining fleets, empty (power 0) and idle. Mining Fleet I (its formation stored on
     // the account: one battleship) is edited and deployed for one hour (stage/update minutes=60, 10 AP), which closes
     // the panels. CfgGame.miningTime (10 s in the stand-in's data) later the client asks for its incidents
     // (stage/update_incident): Terra Nova's first is an ion storm, shown by the fleet's Status. Finishing it with gems
@@ -83,7 +83,7 @@ public class FleetBattleTests
         Assert.Contains("panel fleet(Clone)/btnFleetViews0/btnStatus: button (disabled)", s);
     }
 
-    // Job 23, the refusal: with 4 AP, Fight on a stage of 5 AP is refused by the server (battle/stage), and the Battle
+    // The refusal: with 4 AP, Fight on a stage of 5 AP is refused by the server (battle/stage), and the Battle
     // scene does not load.
     [Fact]
     public void StageNeedsItsAp()
@@ -95,9 +95,9 @@ public class FleetBattleTests
         Assert.DoesNotContain("scene \"Battle\"", r.Output);
     }
 
-    // Jobs 23 and 24: Battle lists the planet's stages; a stage shows the enemy; Fight selects it (battle/stage; its 5
+    // Battle lists the planet's stages; a stage shows the enemy; Fight selects it (battle/stage; its 5
     // AP are taken when the fight is settled) and loads scene "Battle", the formation (10 carriers, 3 destroyers and
-    // the battleship, whose crew Lin is set as Fleet > Add crew sets it, job 14) against the enemy; Battle sends the
+    // the battleship, whose crew Lin is set as Fleet > Add crew sets it) against the enemy; Battle sends the
     // formation (stage/update) and starts it. Once Lin's ultimate (Rally, 3 AP) is first ready the battle pauses for
     // its two-step help; at the second step the battleship's skill button fires the ultimate, and tapping the step
     // ends the help, which resumes the battle. Speed doubles the battle; the units fight until the enemy is destroyed,
@@ -373,7 +373,7 @@ public class FleetBattleTests
             Assert.Equal(5f, acc.MothershipSpeedMult());            // no mass: the top speed
         }
 
-        // Job 21: clearing a formation deletes all its saved slots, so a 12-ship layout leaves no ship to send.
+        // Clearing a formation deletes all its saved slots, so a 12-ship layout leaves no ship to send.
         [Fact]
         public void ClearingAFormationEmptiesAllItsSlots()
         {

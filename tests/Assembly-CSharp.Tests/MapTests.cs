@@ -5,14 +5,14 @@ using Service;
 using UnityEngine;
 using Xunit;
 
-// Jobs 25-27, the galaxy map and the planet surface: travel to another planet from the galaxy map (25), land the
-// mothership on the current planet's surface and act on it (26: the capital's and the city's panels, a trade that
-// sends a fleet, its recall, and with two commanders a spy and an attack on a city one of them holds); smuggling runs
-// (27) have no opener in the code, so only their rules are tested.
+// The galaxy map and the planet surface: travel to another planet from the galaxy map, land the mothership on the
+// current planet's surface and act on it (the capital's and the city's panels, a trade that sends a fleet, its
+// recall, and with two commanders a spy and an attack on a city one of them holds); smuggling runs have no opener in
+// the code, so only their rules are tested.
 [Collection("Fleets out")]
 public class MapTests
 {
-    // Job 25: Home's map button opens the galaxy; tapping the second planet (Kepler Station) opens its bar, whose first
+    // Home's map button opens the galaxy; tapping the second planet (Kepler Station) opens its bar, whose first
     // button is Travel (AP x 23: ceil(45 x 0.5)). A mothership landed on the surface must take off first: the notice's
     // Instant Arrive lists the Warp Beacon the account holds, which lifts it off (submap/instant_takeoff). With 10 AP,
     // Travel opens the energy refill instead; its Energy Pack (+50 AP, item/consume) is used, and Travel then leaves
@@ -40,7 +40,7 @@ public class MapTests
         Assert.Contains("ui galaxy map(Clone)/lblPlanetName: label \"Kepler Station\"", r.LastScreen);
     }
 
-    // Job 26: the base's Control Tower (built at once for gems, the 8th area) offers Safeguard: a battleship set to
+    // The base's Control Tower (built at once for gems, the 8th area) offers Safeguard: a battleship set to
     // defend the mothership (Update Defense, Stop) is stopped again (stage/stop), and Defend is offered once more. The
     // galaxy's Ground button opens the current planet's surface (scene SubMap); the quest aid picks the public port,
     // then the ground cell east of it, and the confirmation lands the mothership at the port, which shows its button;
@@ -81,7 +81,7 @@ public class MapTests
     static readonly string[] Landed = { "click btnMap", "click btnLand", "click btnQuestAid", "click btnQuestAid", "click \"Button(Clone)\"",
         "click btnHome", "click btnSpeedUp", "click btnUse", "click btnLand" };
 
-    // Job 26: a tap on the surface reaches the map's trigger at the tapped building: the capital (Nova Prime) opens its
+    // A tap on the surface reaches the map's trigger at the tapped building: the capital (Nova Prime) opens its
     // panel, the city (Frontier City) its panel, whose Trade opens the deploy panel for the first surface fleet
     // (Offense2); one battleship is sent (stage/update, then submap/deploy at the city). In the fleet list its
     // speed-up (1 gem for the seconds left) brings it there at once (submap/speedup), and Lin is made the mothership's
@@ -113,7 +113,7 @@ public class MapTests
         Assert.DoesNotContain("Exception", r.Output);
     }
 
-    // Job 26, two commanders on one surface: Holder sends a battleship to trade at Frontier City and holds it once there
+    // Two commanders on one surface: Holder sends a battleship to trade at Frontier City and holds it once there
     // (11 s at fleetSpd 100). Raider lands after: the city's panel names Holder's fleet as its occupier, so Scout shows
     // and Attack is enabled. The spy (submap/spy at the city's cell, on Holder's fleet) brings a Spy Report mail whose
     // report shows that fleet; the attack sends a battleship and a carrier (power 110 against 100) at the city, and once
@@ -269,7 +269,7 @@ public class MapTests
             Assert.True(update);
         }
 
-        // Job 25: the galaxy map's time left to the planet is the trip's time (timeToTravelPerUnit / 2 s a unit) less
+        // The galaxy map's time left to the planet is the trip's time (timeToTravelPerUnit / 2 s a unit) less
         // the time flown.
         [Fact]
         public void TheTimeLeftToArriveIsTheTripTimeLessTheTimeFlown()
@@ -282,7 +282,7 @@ public class MapTests
             Assert.Equal("00:03:45", map.EstimatedArrivalTime());
         }
 
-        // Job 26: surface cells are axial points stored at areaTypes[X + ceil(Y/2)][Y], keyed "X.Y"; playable cells lie
+        // Surface cells are axial points stored at areaTypes[X + ceil(Y/2)][Y], keyed "X.Y"; playable cells lie
         // 6 inside the edges; a cell's centre is X x 102 + Y x 51 across and Y x 94 up, and a point near it rounds back to
         // it. Area codes: hundreds give the kind (0 ground, 1 sea, 5 city, 6 capital, which is a city too), a port is the
         // terrain under it plus 900.
@@ -314,7 +314,7 @@ public class MapTests
             Assert.True(SubMapService.IsPublicPort(900) && SubMapService.IsPublicPort(1150) && !SubMapService.IsPublicPort(600));
         }
 
-        // Job 26: the surface's offense fleets are Offense2..6, each unlocked by one more ground fleet (Offense1 is the
+        // The surface's offense fleets are Offense2..6, each unlocked by one more ground fleet (Offense1 is the
         // home formation); the first unlocked one with no position out on the surface is sent, none when all are out.
         [Fact]
         public void TheFirstFreeUnlockedSurfaceFleetIsSent()
@@ -331,7 +331,7 @@ public class MapTests
             Assert.Equal(FleetType.None, GameAccountService.GetAvailableOffenseFleetType());
         }
 
-        // Job 26: an attack or a landing reaches submapDeployRange cells, counted in hex steps: opposite-sign deltas give the
+        // An attack or a landing reaches submapDeployRange cells, counted in hex steps: opposite-sign deltas give the
         // larger one, same signs their sum. A cell is ours when our fleet is the first on it (or our alliance holds it),
         // another's when no stage is left on it and another's fleet holds it; an empty one has no stage, fleet or alliance.
         [Fact]
@@ -359,7 +359,7 @@ public class MapTests
             Assert.False(Cell("al16", 0).IsEmptied());
         }
 
-        // Job 27: a smuggling run costs ceil(distance x energyPerTravelUnit) AP, without the travel bonus, and takes the
+        // A smuggling run costs ceil(distance x energyPerTravelUnit) AP, without the travel bonus, and takes the
         // full timeToTravelPerUnit a unit, twice the travel time.
         [Fact]
         public void SmugglingCostsApWithoutTheTravelBonusAndTakesTwiceTheTravelTime()

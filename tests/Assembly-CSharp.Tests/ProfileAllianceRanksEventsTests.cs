@@ -3,10 +3,10 @@ using Model.Atlas;
 using Model.Multiplayer;
 using Xunit;
 
-// Jobs 33-38: the profile (rename, icon), alliances (join or create, manage), leaderboards and events. Each Play test
+// The profile (rename, icon), alliances (join or create, manage), leaderboards and events. Each Play test
 // is a class of its own so that they run side by side.
 
-// Job 33: the profile's rename. With the input empty the Use button is disabled (names need 3 to 15 characters);
+// The profile's rename. With the input empty the Use button is disabled (names need 3 to 15 characters);
 // a typed name is sent, paid with gems (no name changer held: 100 of the 150), and the profile shows it; a second
 // rename finds 50 gems, too few, and is refused.
 public class ProfileRenameTests
@@ -30,8 +30,8 @@ public class ProfileRenameTests
     }
 }
 
-// Job 33: the icon. The icons are listed by the VIP tier that opens them: two open at VIP 0, and, scrolled to, a locked
-// one showing its tier; the second is picked, Change sends it, and the profile and the top bar show it.
+// The profile's icon. The icons are listed by the VIP tier that opens them: two open at VIP 0, and, scrolled to, a
+// locked one showing its tier; the second is picked, Change sends it, and the profile and the top bar show it.
 public class ProfileIconTests
 {
     [Fact]
@@ -51,7 +51,7 @@ public class ProfileIconTests
     }
 }
 
-// Jobs 31, 34 and 35: without an alliance, Alliance opens join-or-create. Join's search for "Ari" in English finds
+// Without an alliance, Alliance opens join-or-create. Join's search for "Ari" in English finds
 // Hamal's Aries and not Sheratan's Ariel (German); Aries' info opens: its leader, its two members and their might added
 // up; its Message reaches both members' boxes. Create sends the typed name, the tag, the logo and the language. The
 // member's Alliance then opens the alliance panel (name, leader, might, members of the cap); Members asks for the
@@ -92,7 +92,7 @@ public class AllianceCreateAndManageTests
     }
 }
 
-// Job 35, managed by the leader: Deneb leads Cygnus, which Sadr (weaker, so listed second) has joined. Members lists
+// Alliance managed by the leader: Deneb leads Cygnus, which Sadr (weaker, so listed second) has joined. Members lists
 // both; Sadr's Change Grade promotes him (officer), Remove (confirmed) kicks him out, and the list keeps Deneb only.
 public class AllianceLeaderManagesAMemberTests
 {
@@ -125,7 +125,7 @@ public class AllianceLeaderManagesAMemberTests
     }
 }
 
-// Jobs 31, 32, 34 and 35 with a member logging in: Albireo is a member of Gienah's Swan. Its login brings the alliance
+// An alliance with a member logging in: Albireo is a member of Gienah's Swan. Its login brings the alliance
 // and its members, so Home has its top bar and chat, and the alliance panel names the leader; the alliance's settings
 // are the leader's and officers' (off for a member). Its mail to all members reaches each one's box, its own too. Its
 // line to the alliance chat reaches it, and not Sadalsuud, a player outside the alliance who is on Home meanwhile. A
@@ -171,14 +171,14 @@ public class AllianceMemberLogsInTests
     }
 }
 
-// Jobs 32, 33, 36 and 37 with two players. Altair writes a line to the world chat, creates an alliance and asks it
-// for help with an upgrade (its own request is not one to answer: count 0, Help and Help All off). Vega finds the
-// alliance by name and joins it (it approves on its own), helps Altair's request (1 of 5, Help off, nothing left to
-// answer), which takes CfgGame memberHelpTimeinSecond (60 s) off Altair's upgrade. Altair, back meanwhile, finishes
-// the upgrade with gems, and its request leaves Vega's help list and the alliance help button while Vega plays on
-// (no relogin). Vega opens Altair's info from the chat line; and sees the alliance first on the might board (two
-// members, Altair's might above what the other tests build), and itself on the player board. The world chat holds
-// Altair's line only: the tests that write there run one at a time ("World chat"), and this one clears it.
+// Chat, alliance help, player info and boards with two players. Altair writes a line to the world chat, creates an
+// alliance and asks it for help with an upgrade (its own request is not one to answer: count 0, Help and Help All off).
+// Vega finds the alliance by name and joins it (it approves on its own), helps Altair's request (1 of 5, Help off,
+// nothing left to answer), which takes CfgGame memberHelpTimeinSecond (60 s) off Altair's upgrade. Altair, back
+// meanwhile, finishes the upgrade with gems, and its request leaves Vega's help list and the alliance help button while
+// Vega plays on (no relogin). Vega opens Altair's info from the chat line; and sees the alliance first on the might
+// board (two members, Altair's might above what the other tests build), and itself on the player board. The world chat
+// holds Altair's line only: the tests that write there run one at a time ("World chat"), and this one clears it.
 [Collection("World chat")]
 public class TwoPlayersChatHelpInfoBoardsTests
 {
@@ -254,7 +254,7 @@ public class TwoPlayersChatHelpInfoBoardsTests
     }
 }
 
-// Job 38: the server's running event (Pirate Week on Terra Nova) opens from Event; Rank there shows the planet's
+// The server's running event (Pirate Week on Terra Nova) opens from Event; Rank there shows the planet's
 // leaderboard with the player's own row.
 public class EventTests
 {
@@ -288,7 +288,7 @@ public class ProfileAllianceRanksEventsRuleTests
         RepositoryDao<AllianceRank>.AddToRepository(a.repoId, a);
     }
 
-    // Jobs 34 and 37: the alliance search matches a case-insensitive prefix of the name or the tag, with or without
+    // The alliance search matches a case-insensitive prefix of the name or the tag, with or without
     // a language, strongest first.
     [Fact]
     public void AllianceSearchMatchesNameOrTagPrefixStrongestFirst()
@@ -305,7 +305,7 @@ public class ProfileAllianceRanksEventsRuleTests
         Assert.Equal(new[] { "r17_d", "r17_b", "r17_c", "r17_a" }, byMight);
     }
 
-    // Job 35: the leader and the officers are told apart from the members; an alliance not held locally gives None.
+    // The leader and the officers are told apart from the members; an alliance not held locally gives None.
     [Fact]
     public void MemberTypesAndTheirIcons()
     {
@@ -317,7 +317,7 @@ public class ProfileAllianceRanksEventsRuleTests
         Assert.Equal(MemberType.None, Service.AllianceService.GetMemberType("m17_lead", "m17_nowhere"));
     }
 
-    // Job 36: a help row offers Help for another member's request that this account has not helped yet and that is not
+    // A help row offers Help for another member's request that this account has not helped yet and that is not
     // full; its count is the helps received over the most it takes.
     [Fact]
     public void HelpRowOffersHelpOnlyForAnothersOpenRequest()
@@ -344,7 +344,7 @@ public class ProfileAllianceRanksEventsRuleTests
         Assert.False(Offered(me.id, 0));                       // one's own
     }
 
-    // Job 37: a planet's board holds the all-planet ranks of that planet and period, ranks 0 to 49, in rank order;
+    // A planet's board holds the all-planet ranks of that planet and period, ranks 0 to 49, in rank order;
     // the player's own row is found the same way.
     [Fact]
     public void PlanetLeaderboardKeepsTopFiftyOfThePeriod()
@@ -365,7 +365,7 @@ public class ProfileAllianceRanksEventsRuleTests
         Assert.Null(Service.MapService.GetUsrRank("k17_e", "k17_p", 0));
     }
 
-    // Job 38: the running schedule is the one whose ranking started; its time left counts to the ranking's end, a
+    // The running schedule is the one whose ranking started; its time left counts to the ranking's end, a
     // noticed one's to its start, an ended one shows "-".
     [Fact]
     public void ScheduleStatusAndTimeLeft()

@@ -7,8 +7,8 @@ using Model.Game;
 using UnityEngine;
 using Xunit;
 
-// Job 23, the PvP half: Battle's Fight searches for another player's fleet out in space (battle/findPvp), and that
-// fleet is fought as a stage's is. Terra Nova's search costs 5 AP and a battle 5 more. Job 20: a base whose fleet is
+// The PvP half of Battle: Battle's Fight searches for another player's fleet out in space (battle/findPvp), and that
+// fleet is fought as a stage's is. Terra Nova's search costs 5 AP and a battle 5 more. A base whose fleet is
 // beaten by another player catches fire. The tests that send fleets out share a collection, so the fleet out last is
 // the one a test sent.
 [Collection("Fleets out")]

@@ -6,12 +6,12 @@ using Service;
 using ViewModel;
 using Xunit;
 
-// Jobs 28-32: quests, the tutorial and hints, the auto-play assistant, mail and chat, played from Home; then the rules
+// Quests, the tutorial and hints, the auto-play assistant, mail and chat, played from Home; then the rules
 // they rest on, through the game's own services and models.
 [Collection("World chat")]
 public class QuestsStoryMailChatTests
 {
-    // Job 28: Home holds the recommended quest; its quest button opens the quest panel. The account's first adventure
+    // Home holds the recommended quest; its quest button opens the quest panel. The account's first adventure
     // quest (a Power Plant) was made before the plant stood, so it counted 0; the stand-in counts it again from the
     // account when it is read (the login's documents: 1/1), so its row offers Claim; claiming it brings its
     // reward (rb_quest: 1000 money, 100 power, 10 gems) to the top bar, empties Home's quest badge and takes the claimed
@@ -55,7 +55,7 @@ public class QuestsStoryMailChatTests
         Assert.Contains("panel main top(Clone)/lblGemAmount: label \"220\"", r.LastScreen);
     }
 
-    // Job 28: the tutorial's quest, Upgrade the Trading Floor to level 2, shows Go; the floor's upgrade is offered free
+    // The tutorial's quest, Upgrade the Trading Floor to level 2, shows Go; the floor's upgrade is offered free
     // (the speed-up's "Free", sent without gems) and finished at once, and the quest's Go turns to Claim.
     [Fact]
     public void QuestBuildingIsFinishedFreeAndItsQuestOffersClaim()
@@ -76,7 +76,7 @@ public class QuestsStoryMailChatTests
         Assert.Contains("recommended quest/objUi/btnClaim: button", r.LastScreen);
     }
 
-    // Job 29: skipping the tutorial takes two confirmations ("No" to keep following it, then "Yes"); once the server
+    // Skipping the tutorial takes two confirmations ("No" to keep following it, then "Yes"); once the server
     // has it, the skip button gives way to the hint button, which opens the help panel.
     [Fact]
     public void SkippingTheTutorialTakesTwoConfirmationsAndBringsBackTheHints()
@@ -88,7 +88,7 @@ public class QuestsStoryMailChatTests
         Assert.Contains("panel hint(Clone)/btnClose: button", r.LastScreen);
     }
 
-    // Jobs 29 and 32: a player at Kepler Station is told its story (CfgStoryTrigger 1, one line); Next finishes it on the
+    // A player at Kepler Station is told its story (CfgStoryTrigger 1, one line); Next finishes it on the
     // account (quest/updateStory), and it does not come back, nor when the game starts again. A typed line goes to the
     // world chat; the chat's preset button opens the preset sentences; the second is picked into the input and sent, and
     // the chat shows it, its rows the channel's last two lines.
@@ -117,7 +117,7 @@ public class QuestsStoryMailChatTests
         Assert.DoesNotContain("panel story(Clone)", again.Output);
     }
 
-    // Job 31: Home's mail button opens the battle reports and mail; the mail tab asks for the unread mail, which holds a
+    // Home's mail button opens the battle reports and mail; the mail tab asks for the unread mail, which holds a
     // new account's welcome mail. Its row opens the mail; deleting it sends mail/read with delete=1, closes the mail
     // and takes its row off the unread list. A player's mail, from Hollis renamed Hollister, names its sender by the new name.
     [Fact]
@@ -143,7 +143,7 @@ public class QuestsStoryMailChatTests
         Assert.Contains("panel mail detail(Clone)/lblContent: label \"Crates at the port.\"", again.LastScreen);
     }
 
-    // Job 32: the chat line sent to the world channel and read by another player is in
+    // The chat line sent to the world channel and read by another player is in
     // TwoPlayersChatHelpInfoBoardsTests (ProfileAllianceRanksEventsTests.cs).
 
     // ---- the rules, in-process ----
@@ -227,7 +227,7 @@ public class QuestsStoryMailChatTests
             Assert.False(GameAccountService.HintEnabled(UITutorialHint.Hint.SpeedUp, UITutorialHint.Hint.None));
         }
 
-        // Job 30: switched on, the assistant taps through the story on screen: at Kepler Station (not elsewhere) its one
+        // Switched on, the assistant taps through the story on screen: at Kepler Station (not elsewhere) its one
         // line is told, the assistant taps Next, the story is finished on the account and its panel closes.
         [Fact]
         public async System.Threading.Tasks.Task AssistantTapsThroughTheStory()
@@ -257,7 +257,7 @@ public class QuestsStoryMailChatTests
             }
         }
 
-        // Job 30: with no recommended quest, the switched-on assistant plans as for an optional one and its frame runs.
+        // With no recommended quest, the switched-on assistant plans as for an optional one and its frame runs.
         [Fact]
         public void AssistantRunsWithoutARecommendedQuest()
         {
@@ -276,7 +276,7 @@ public class QuestsStoryMailChatTests
             }
         }
 
-        // Job 29: a second tap on Next at the story's end, before the answer, sends no second quest/updateStory.
+        // A second tap on Next at the story's end, before the answer, sends no second quest/updateStory.
         [Fact]
         public async System.Threading.Tasks.Task StoryEndTappedTwiceIsSentOnce()
         {
@@ -301,7 +301,7 @@ public class QuestsStoryMailChatTests
             }
         }
 
-        // Jobs 28 and 29, through the game's services against the stand-in: a won battle counts for each daily "Win a
+        // Through the game's services against the stand-in: a won battle counts for each daily "Win a
         // battle" quest (a lost one does not), and claiming the HQ quest unlocks its feature, the map: its UnlockVM turns
         // active.
         [Fact]
@@ -345,7 +345,7 @@ public class QuestsStoryMailChatTests
             }
         }
 
-        // Job 31, through the game's services against the stand-in: the account's updates tell of a defence fought since
+        // Through the game's services against the stand-in: the account's updates tell of a defence fought since
         // they were last cleaned (Hadir's beaten attack: its notice, and its report counted), and of none once cleaned.
         [Fact]
         public async System.Threading.Tasks.Task DefenceIsToldUntilTheUpdatesAreCleaned()

@@ -3,7 +3,7 @@ using Model;
 using Model.Item;
 using Xunit;
 
-// Jobs 12-19, ships, crew and items, played from Home: the Fleet, Crew, Inventory and Shield buttons of the top bar and
+// Ships, crew and items, played from Home: the Fleet, Crew, Inventory and Shield buttons of the top bar and
 // the shipyard and garage of the base. A list's rows are "<list>0", "<list>1" under its "Scroll View".
 public class ShipsCrewItemsTests
 {
@@ -24,7 +24,7 @@ public class ShipsCrewItemsTests
         };
     }
 
-    // Job 12: the destroyer yard's Build menu lists the ships of its class (Warden Destroyer to build, Sentinel
+    // The destroyer yard's Build menu lists the ships of its class (Warden Destroyer to build, Sentinel
     // Destroyer made only by transforming); 7 Wardens cost ValueForBuildingShip(100 money, 50 energy)·7 and
     // TimeReqForBuilding(60 s)·7 = 7 min, and Build starts them: the money is paid and the yard shows the production,
     // which refuses a second batch; Cancel stops it and gives the money back. Destroy scraps 2 of the 5 idle ships; Transform turns a Warden and 2 pages into a
@@ -60,7 +60,7 @@ public class ShipsCrewItemsTests
         Assert.Contains("panel main top(Clone)/anMoney: label \"4900\"", r.LastScreen);
     }
 
-    // Job 13: the repair dock's Repair opens the garage on the damaged ships (3 carriers, 2 destroyers); Select All takes
+    // The repair dock's Repair opens the garage on the damaged ships (3 carriers, 2 destroyers); Select All takes
     // all 5 and the panel prices them at half the build: 0.5·100·5 money, 0.5·50·5 energy, 0.5·60 s·5 = 2.5 min; Repair
     // pays it and the garage then shows them repairing with the time left, and no other repair meanwhile. Cancel gives
     // the price back and lists them to repair again; Delete scraps the damaged carriers, and a second Cancel, with
@@ -93,7 +93,7 @@ public class ShipsCrewItemsTests
         Assert.Contains("panel message(Clone)/lblMessage: label \"No ships are being repaired.\"", r.LastScreen);
     }
 
-    // Job 14: Fleet lists the battleships, with no level-up under way (no progress, no Cancel Level Up); a battleship's
+    // Fleet lists the battleships, with no level-up under way (no progress, no Cancel Level Up); a battleship's
     // detail shows its level of the top star's 30, and Level Up pays the next level (100 of the 150 money, 50 energy)
     // and shows Lv 2, after which the next level is out of reach; Add crew opens the crew picker and the chosen crew
     // takes the post. The next battleship, not owned, shows its unlock shards and no extension slots.
@@ -122,7 +122,7 @@ public class ShipsCrewItemsTests
         Assert.DoesNotContain("gridModifier/modifierEntrys0", r.LastScreen);
     }
 
-    // Job 15: a battleship's attack slot lists the attack extensions the player owns (the defense one goes to its own
+    // A battleship's attack slot lists the attack extensions the player owns (the defense one goes to its own
     // slot); the tank-class one does not fit this battleship, the other is bound after a confirmation and fills the slot.
     // The filled slot offers the extension remover held, which destroys the extension and empties the slot.
     [Fact]
@@ -143,7 +143,7 @@ public class ShipsCrewItemsTests
         Assert.Contains("modifierEntrys0/lblName: label \"Attack Extension Slot\"", r.LastScreen);
     }
 
-    // Job 16: Crew, then All, lists the crews; a crew's detail shows the level and the items the next level takes
+    // Crew, then All, lists the crews; a crew's detail shows the level and the items the next level takes
     // (3 manuals x ReqForUpgradeCrew(1) = 3); Upgrade pays them and shows Lv 2, after which the next level cannot be
     // paid; Evolve spends 40 medals for the second star: the star-up panel shows its skill, and the detail the skill the
     // third star brings.
@@ -166,7 +166,7 @@ public class ShipsCrewItemsTests
         Assert.Contains("panel crew detail(Clone)/crewSkillEntryViews1/lblSkillName: label \"Volley\"", r.LastScreen);
     }
 
-    // Job 17: the item a level takes opens the forge: its recipe (2 pages each), the fleets that drop it (stage s1 on
+    // The item a level takes opens the forge: its recipe (2 pages each), the fleets that drop it (stage s1 on
     // Terra Nova, whose reward bundle holds it); Forge offers at most 10/2 = 5 and makes the chosen one, after which the
     // parts held are 8 and the limit 4. Forging the 4 leaves no parts: Forge then offers 0, and the one it still sends
     // is refused by the server. The extension factory's Create lists the core held (type None) for its main slot and
@@ -201,7 +201,7 @@ public class ShipsCrewItemsTests
         Assert.Contains("panel message(Clone)/lblMessage: label \"Not enough items.\"", r.LastScreen);
     }
 
-    // Job 18: the dark trader's sell rows are the elements the player holds (25 Xenon, 30 Argon, sold 10 a run by the
+    // The dark trader's sell rows are the elements the player holds (25 Xenon, 30 Argon, sold 10 a run by the
     // recipe whose only ingredient it is); Sell picks whole stacks (at most 20 Xenon), and typing 10 makes one run of the
     // recipe that turns them into ruby. Of the 15 left, typing 99 sells the one stack there is, and the 5 left cannot be
     // sold. The element store (Cargo2) then holds 5 Xenon and the Argon: 35 of its 500 in use.
@@ -230,7 +230,7 @@ public class ShipsCrewItemsTests
         Assert.Contains("panel cargo2(Clone)/lblCapacity: label \"cargo2 capacity 35/500\"", r.LastScreen);
     }
 
-    // Job 19: Inventory opens on the speed-ups the player holds (5 speed-ups, 2 research boosts); its Buy tab buys one
+    // Inventory opens on the speed-ups the player holds (5 speed-ups, 2 research boosts); its Buy tab buys one
     // more for its 5 of the 7 gems, and not a second. Its Modifier tab lists the extensions held, and Salvage gives one
     // up for its manual page. Shield, with no shield on, lists the shields and Use puts one on for 24 h. The Money tab
     // lists the money packs held, and each resource tab's pack used raises that resource. With 1500 of the 2000 money
@@ -287,7 +287,7 @@ public class ShipsCrewItemsTests
         Assert.Contains("panel create bldg(Clone)/gridReq/0/sptTick: sprite \"v8_icon_tick1\"", r.LastScreen);
     }
 
-    // Job 19's top-up with no pack held: 1500 of the 2000 money the HQ upgrade takes, and no Money Pack. The money
+    // The money top-up with no pack held: 1500 of the 2000 money the HQ upgrade takes, and no Money Pack. The money
     // row's top-up lists the Large Money Pack (15,000 for 50 gems) alone; Buy and Use takes 50 of the 60 gems and adds
     // its money, and a second is refused for the 10 gems left.
     [Fact]
@@ -315,11 +315,11 @@ public class ShipsCrewItemsTests
     }
 }
 
-// Job 14's star-up, whose blueprints are mined: it sends a fleet out, so it shares the collection of the tests that do.
+// A ship's star-up, whose blueprints are mined: it sends a fleet out, so it shares the collection of the tests that do.
 [Collection("Fleets out")]
 public class ShipsCrewItemsMiningTests
 {
-    // Job 14, the star-up: the Aegis (star 1 of its top 3) holds 0 of the 4 blueprints its second star takes (4^1 x 1),
+    // The star-up: the Aegis (star 1 of its top 3) holds 0 of the 4 blueprints its second star takes (4^1 x 1),
     // so Evolve is off; Add shard says where they are mined: Sol, whose Terra Nova lists them (Info). Its Mining sends
     // Mining Fleet I (the Aegis) out; the second incident (20 s in) is a derelict's cargo of 4 Aegis and 2 Bulwark
     // Blueprints, and gems bring the haul home. Evolve stars the Aegis up (the 4 blueprints taken): its detail shows the
@@ -362,7 +362,7 @@ public class ShipsCrewItemsMiningTests
 [Collection("Unity engine")]
 public class ShipsCrewItemsRuleTests
 {
-    // Job 12: a ship's cost is base·max(1,(5−2.5·atan(n))^n), n = lvl−1+10(star−1); its time doubles per star above 1.
+    // A ship's cost is base·max(1,(5−2.5·atan(n))^n), n = lvl−1+10(star−1); its time doubles per star above 1.
     [Fact]
     public void ShipBuildCostAndTimeGrowWithLevelAndStar()
     {
@@ -376,7 +376,7 @@ public class ShipsCrewItemsRuleTests
         Assert.Equal(600, CfgThing.TimeReqForBuilding(600, 1, 0));
     }
 
-    // Job 16: the items a crew level takes scale by ceil(0.2·level); a crew's value by level and star.
+    // The items a crew level takes scale by ceil(0.2·level); a crew's value by level and star.
     [Fact]
     public void CrewUpgradeRequirementAndValue()
     {
@@ -389,7 +389,7 @@ public class ShipsCrewItemsRuleTests
         Assert.Equal(14f, CfgThing.ReqForUpgradeShip(14, 2));
     }
 
-    // Job 19: money is priced in gems by tiers whose rate falls as the amount grows.
+    // Money is priced in gems by tiers whose rate falls as the amount grows.
     [Fact]
     public void MoneyToGemCostFallsByTier()
     {
@@ -402,7 +402,7 @@ public class ShipsCrewItemsRuleTests
         Assert.Equal(32, thing.Resource2ToGemCost(30000));  // tiers three times wider
     }
 
-    // Jobs 12 and 18: a typed amount is clamped to min..max and rounded down to the step (selling 10 at a time from
+    // A typed amount is clamped to min..max and rounded down to the step (selling 10 at a time from
     // 10 to 30: 3 gives 10, 10 gives 10, 25 gives 20, 99 gives 30; building 1 at a time from 1: 7 gives 7).
     [Fact]
     public void TypedAmountIsClampedAndRoundedToTheStep()
@@ -428,7 +428,7 @@ public class ShipsCrewItemsRuleTests
         Assert.Equal(7, Typed(1, 10, 1, "7"));
     }
 
-    // Job 15: an extension fits the battleship class its values name, or any class when they name none.
+    // An extension fits the battleship class its values name, or any class when they name none.
     [Fact]
     public void ModifierFitsTheShipClassItsValuesName()
     {

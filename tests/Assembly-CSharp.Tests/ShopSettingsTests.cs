@@ -10,10 +10,10 @@ using UnityEngine;
 using ViewModel;
 using Xunit;
 
-// Jobs 39-44 from Home: the shop and its unpaid store, the dark trader, draw lots, reward popups, settings and notifications.
+// Played from Home: the shop and its unpaid store, the dark trader, draw lots, reward popups, settings and notifications.
 public class ShopSettingsTests
 {
-    // Job 39: a package's Buy logs the step, reaches the store stand-in, which does not take the payment; the refusal shows.
+    // A package's Buy logs the step, reaches the store stand-in, which does not take the payment; the refusal shows.
     // The VIP panel's Get Points lists the VipPoint items at their gems; buying the 450-gem one with 200 is refused, the
     // 100-gem one gives its 100 points, which reach VIP 1.
     [Fact]
@@ -44,7 +44,7 @@ public class ShopSettingsTests
         Assert.Contains("panel main top(Clone)/lblGemAmount: label \"100\"", r.LastScreen);
     }
 
-    // Job 40: an ended offer is renewed at the start with one request, not one each frame while it is answered.
+    // An ended offer is renewed at the start with one request, not one each frame while it is answered.
     [Fact]
     public void EndedOfferIsRenewedWithOneRequest()
     {
@@ -53,9 +53,9 @@ public class ShopSettingsTests
         Assert.Single(r.Requests, q => q.StartsWith("POST /item/special_offer/generate"));
     }
 
-    // Job 40: the second offer, bought and ended, is renewed at the start; the dark trader lists both offers. Buying the
-    // gem offer, after a speed-up bought in the inventory, is confirmed and its reward pops up, its 5 copies merged
-    // (job 42), and the inventory holds them. The credit offer (2 ruby) is refused with no credits; selling 20 Xenon
+    // The second offer, bought and ended, is renewed at the start; the dark trader lists both offers. Buying the
+    // gem offer, after a speed-up bought in the inventory, is confirmed and its reward pops up, its 5 copies merged,
+    // and the inventory holds them. The credit offer (2 ruby) is refused with no credits; selling 20 Xenon
     // gives 2, which buy it.
     [Fact]
     public void DarkTraderOfferIsBoughtAfterConfirmation()
@@ -92,7 +92,7 @@ public class ShopSettingsTests
         Assert.Contains("accelerateRowViewList0/lblYouHave: label \"you have: 11\"", r.LastScreen);
     }
 
-    // Jobs 41, 42 and 44: the free draw is sent without gems, its rewards pop up, and the free chest notification is
+    // The free draw is sent without gems, its rewards pop up, and the free chest notification is
     // scheduled on the device stand-in; a second tap before the answer sends another free draw, refused as not due;
     // collecting closes the popup, and the free chest is on cooldown. The gem chest draws for 120 gems: its 2 picks pop
     // up merged into counts; a second draw with 80 gems left is refused. A draw is sent 2 s after the tap. The
@@ -126,7 +126,7 @@ public class ShopSettingsTests
         Assert.Contains("panel message(Clone)/lblMessage: label \"not enough gem\"", screens[4]);
     }
 
-    // Job 44: a notification row switched off in the settings still shows off when the panel is opened again, the row
+    // A notification row switched off in the settings still shows off when the panel is opened again, the row
     // left alone on. The list's wrap grid brings its 19th type on when scrolled to the end (renaming the row it reuses
     // "18"), a push type: turning it off tells the server, and so does turning it on again.
     [Fact]
@@ -146,7 +146,7 @@ public class ShopSettingsTests
         Assert.Contains("POST /account/notification notificationType=CapitalAttackAlert&enable=1&softwareVersion=2.1.7", r.Requests);
     }
 
-    // Job 43: the sound switches and the display switch show their new state at the click, and the sound panel opened
+    // The sound switches and the display switch show their new state at the click, and the sound panel opened
     // again shows it kept; choosing German in the settings switches the HUD strings and tells the server.
     [Fact]
     public void SettingsSwitchSoundDisplayAndLanguage()
@@ -180,7 +180,7 @@ public class ShopSettingsRuleTests
         return InProcess.LogIn(new UsrGameAccount { id = "ga1", name = "Rule", gemCount = 100, consumableDict = new Dictionary<string, int>(), specialOffers = new Dictionary<string, ItemOffer>() });
     }
 
-    // Job 42: ids repeated in a bundle are merged into counts in first-seen order; currencies follow in a fixed order,
+    // Ids repeated in a bundle are merged into counts in first-seen order; currencies follow in a fixed order,
     // only when positive.
     [Fact]
     public void RewardPopupMergesDuplicatesAndOrdersCurrencies()
@@ -199,7 +199,7 @@ public class ShopSettingsRuleTests
         Assert.Equal("You've Got [00ff00]Bundle[-].", vm.youHaveGot);
     }
 
-    // Job 44: a type is on until the player turns it off; turning it off cancels what is scheduled and later schedules
+    // A type is on until the player turns it off; turning it off cancels what is scheduled and later schedules
     // of that type are skipped. The Scouting row switches both scouting types.
     [Fact]
     public void NotificationSwitchCancelsAndBlocksSchedules()
@@ -228,8 +228,8 @@ public class ShopSettingsRuleTests
             PlayerPrefs.DeleteKey(key);
     }
 
-    // Job 41: the free draw is available once freeDrawLotAt has passed.
-    // Job 43: the sound switches flip and are kept in PlayerPrefs, on (1) when never set.
+    // The free draw is available once freeDrawLotAt has passed.
+    // The sound switches flip and are kept in PlayerPrefs, on (1) when never set.
     [Fact]
     public void FreeDrawTimeAndSoundSwitches()
     {

@@ -7,7 +7,7 @@ using UnityEngine.Internal;
 using ViewModel;
 using Xunit;
 
-// Job 2, the start screen: a new account is registered and the player continues to Home, whose top bar shows the account's resources.
+// The start screen: a new account is registered and the player continues to Home, whose top bar shows the account's resources.
 public class StartTests
 {
     [Fact]
@@ -20,10 +20,10 @@ public class StartTests
     }
 }
 
-// Job 4 from the start, as a player plays it.
+// Settings from the start, as a player plays it.
 public class StartTestsPlayed
 {
-    // Job 4: Settings, Account; the Facebook and Google sign-in stand-ins answer not signed in, so nothing is linked.
+    // Settings, Account; the Facebook and Google sign-in stand-ins answer not signed in, so nothing is linked.
     [Fact]
     public void LinkingFacebookOrGoogleIsRefusedWhenNotSignedIn()
     {
@@ -36,7 +36,7 @@ public class StartTestsPlayed
     }
 }
 
-// Job 45: the same account started on a second device while the first still plays: the first is told it logged in
+// The same account started on a second device while the first still plays: the first is told it logged in
 // from another machine, the second is not, and the first's requests are refused from then on.
 public class SecondDeviceTests
 {
@@ -63,9 +63,9 @@ public class SecondDeviceTests
 }
 
 /// <summary>
-/// Jobs 1, 2, 3 and 45 through the game's own code in-process: Connector, GameAccountService and the view models,
-/// against the server stand-in started here, whose version and status a test switches; views are the Player's
-/// placeholder prefabs.
+/// The boot, the server picker, registration and the account's background sync through the game's own code
+/// in-process: Connector, GameAccountService and the view models, against the server stand-in started here, whose
+/// version and status a test switches; views are the Player's placeholder prefabs.
 /// </summary>
 [Collection("Unity engine")]
 public class StartTestsInProcess
@@ -81,7 +81,7 @@ public class StartTestsInProcess
         return string.Join("\n", NGUIHost.DescribeScreen());
     }
 
-    // Job 1: the boot stops under maintenance and for an outdated build, whose prompt shows on the Login screen; the
+    // The boot stops under maintenance and for an outdated build, whose prompt shows on the Login screen; the
     // maintenance screen shows when maintenance ends, as the status host (pointed at the stand-in) answers, and polls
     // until the server is up.
     [Fact]
@@ -138,7 +138,7 @@ public class StartTestsInProcess
         }
     }
 
-    // Job 1: the version parts compare as numbers, so a server at 2.1.10 is newer than the client's 2.1.7 and the
+    // The version parts compare as numbers, so a server at 2.1.10 is newer than the client's 2.1.7 and the
     // build is refused as outdated.
     [Fact]
     public async Task TwoDigitVersionPartCountsAsNewer()
@@ -158,8 +158,8 @@ public class StartTestsInProcess
         }
     }
 
-    // Job 3: served from a data folder with two open servers, New user opens the picker with both; the second picked, the
-    // account is registered on it. Job 2: a name shorter than three letters, typed without return, leaves Done disabled,
+    // Served from a data folder with two open servers, New user opens the picker with both; the second picked, the
+    // account is registered on it. A name shorter than three letters, typed without return, leaves Done disabled,
     // and a tap on Done registers nothing.
     [Fact]
     public async Task PickerListsTheServedServersAndRegistersOnThePick()
@@ -214,7 +214,7 @@ public class StartTestsInProcess
         }
     }
 
-    // Job 3: the open servers (not NotReady, not Closed) decide: one skips the picker and is chosen, more show the picker
+    // The open servers (not NotReady, not Closed) decide: one skips the picker and is chosen, more show the picker
     // with every configured server.
     [Fact]
     public void OneOpenServerSkipsThePickerSeveralShowIt()
@@ -250,7 +250,7 @@ public class StartTestsInProcess
         }
     }
 
-    // Job 45: MetaGameVM, after login: an account update pushed on the websocket is fetched, energy below its cap is
+    // MetaGameVM, after login: an account update pushed on the websocket is fetched, energy below its cap is
     // refreshed, a building whose time is up is finished, the top bar's timers run (the draw-lot list asked once), and a
     // login older than an hour logs in again.
     [Fact]
