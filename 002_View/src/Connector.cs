@@ -303,9 +303,18 @@ public class Connector : MonoBehaviour
 		{
 			int x = 0;
 			int y = 0;
-			if (i < pa.Length) int.TryParse(pa[i], out x);
-			if (i < pb.Length) int.TryParse(pb[i], out y);
-			if (x != y) return x.CompareTo(y);
+			if (i < pa.Length)
+			{
+				int.TryParse(pa[i], out x);
+			}
+			if (i < pb.Length)
+			{
+				int.TryParse(pb[i], out y);
+			}
+			if (x != y)
+			{
+				return x.CompareTo(y);
+			}
 		}
 		return 0;
 	}
