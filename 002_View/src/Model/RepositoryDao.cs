@@ -760,7 +760,10 @@ namespace Model
                             // Each value is deleted through its own typed repository, whatever
                             // the key type of the dictionary.
                             var result = ((System.Collections.IDictionary)val).Count > 0;
-                            foreach (var v in ((System.Collections.IDictionary)val).Values) genericType.InvokeMember("RecursiveDelete", BindingFlags.InvokeMethod, null, null, new object[] { v });
+                            foreach (var v in ((System.Collections.IDictionary)val).Values)
+                            {
+                                genericType.InvokeMember("RecursiveDelete", BindingFlags.InvokeMethod, null, null, new object[] { v });
+                            }
                             if ((bool)result)
                             {
                                 obj.OnFieldChanged(p.Name);
