@@ -70,7 +70,10 @@ public class RotatingLaser : Laser {
 				lineRenderer.SetPosition(0, fromPos.position);
 				lineRenderer.SetPosition(1, fromPos.position + direction * beamLength);
 
-                if (rayImpact) rayImpact.position = fromPos.position + direction * beamLength;
+                if (rayImpact)
+                {
+                    rayImpact.position = fromPos.position + direction * beamLength;
+                }
             }
             else {
 				beamLength = MaxBeamLength;
