@@ -110,7 +110,10 @@ namespace ViewModel
         /// </summary>
         private void AssignCapitalName()
         {
-            if (usrSubMap == null) return;
+            if (usrSubMap == null)
+            {
+                return;
+            }
             foreach (var i in usrSubMap.areas)
             {
                 if (Service.SubMapService.IsCapital(i.Value.a) && i.Value.i != string.Empty)
