@@ -129,7 +129,7 @@ public class hexagonPattern : MonoBehaviour {
 	void instantiateHex(){
 		// Clones are given hexagonContainer as parent and are destroyed after lifetime
 		// here.
-		Transform clone = (Transform)Instantiate (hexagon, transform.position, quaternion);
+		Transform clone = Instantiate (hexagon, transform.position, quaternion);
 		clone.parent = hexagonContainer;
 		Destroy (clone.gameObject, lifetime);
 	}
