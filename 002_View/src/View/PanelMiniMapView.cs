@@ -243,8 +243,7 @@ namespace View
         public void OnTap(Vector3 position)
         {
             // Undoes the centring and scaling used when placing markers, turning mini map units
-            // back into world units; the result is passed
-            // on.
+            // back into world units; the result is passed on.
             viewModel.OnTap(new Vector3((position.x +mapSize*mapUnitLength/2.0f)*map3DUnitWidth/mapUnitLength,(position.y+mapSize*mapUnitLength/2.0f)*map3DUnitHeight/mapUnitLength,0));
         }
     }
