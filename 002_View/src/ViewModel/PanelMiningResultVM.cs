@@ -63,7 +63,8 @@ namespace ViewModel
                 || stage.stageType == FleetType.Explore1 || stage.stageType == FleetType.Explore2
                 )
                 {
-                    // Running trips get a line; a finished trip that already had a line gets it rewritten.
+                    // Running trips get a line; a finished trip that already had a line gets it
+                    // rewritten.
                     if (stage.started || textEntryDict.ContainsKey(type))
                     {
                         TextEntryVM.Parameters texti = new TextEntryVM.Parameters() { bg = true};
