@@ -753,7 +753,6 @@ namespace Model
                         var gt = t.GetGenericArguments();
                         if (typeof(CbDocument).IsAssignableFrom(gt[1]))
                         {
-                            object[] args = { val };
                             Type[] typeArgs = { gt[1] };
                             Type func = typeof(RepositoryDao<>);
                             Type genericType = func.MakeGenericType(typeArgs);
@@ -764,7 +763,7 @@ namespace Model
                             {
                                 genericType.InvokeMember("RecursiveDelete", BindingFlags.InvokeMethod, null, null, new object[] { v });
                             }
-                            if ((bool)result)
+                            if (result)
                             {
                                 obj.OnFieldChanged(p.Name);
                             }
