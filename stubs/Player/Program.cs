@@ -29,7 +29,7 @@ namespace PlayerHost
     /// an answer and nothing was logged for half a second (at most 30 s), so network replies are in when the next line runs.
     /// Options (or environment): --data DIR (PLAYER_DATA; default ~/.local/share/stubs-player), --server URL
     /// (PLAYER_SERVER; default http://127.0.0.1:5080), --status URL (PLAYER_STATUS; where the code's status host is
-    /// asked, default the server), --resources DIR (default 002_View/Resources of this repository).
+    /// asked, default the server), --resources DIR (default Resources of this repository).
     /// </summary>
     static class Program
     {
@@ -263,13 +263,13 @@ namespace PlayerHost
             return string.IsNullOrEmpty(v) ? null : v;
         }
 
-        // 002_View/Resources upward from the current folder, else in the repository this file was built from.
+        // Resources upward from the current folder, else in the repository this file was built from.
         static string FindResources([CallerFilePath] string source = "")
         {
             foreach (var start in new[] { Directory.GetCurrentDirectory(), Path.GetDirectoryName(source) })
                 for (var d = start; !string.IsNullOrEmpty(d); d = Path.GetDirectoryName(d))
                 {
-                    var r = Path.Combine(d, "002_View", "Resources");
+                    var r = Path.Combine(d, "Resources");
                     if (Directory.Exists(r)) return r;
                 }
             return null;

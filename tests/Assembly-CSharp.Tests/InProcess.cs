@@ -93,7 +93,7 @@ public static class InProcess
     /// <summary>The Player's placeholder prefabs, so the view models get their views as in the Player.</summary>
     public static void UsePlayerPrefabs([System.Runtime.CompilerServices.CallerFilePath] string here = "")
     {
-        Host.ResourcesRoot = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(here), "..", "..", "002_View", "Resources"));
+        Host.ResourcesRoot = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(here), "..", "..", "Resources"));
         var prefabs = Assembly.Load("Player").GetType("PlayerHost.Prefabs");
         prefabs.GetMethod("Init").Invoke(null, new object[] { typeof(Constant).Assembly });
         Host.PrefabFactory = (Func<string, Type, UnityEngine.Object>)Delegate.CreateDelegate(

@@ -36,7 +36,7 @@ namespace UnityEngine.Internal
         // Builds a prefab template outside the scene (no Awake/OnEnable; Instantiate makes live copies).
         public static T BuildAsset<T>(Func<T> build) { return Engine.WithAssetMode(build); }
 
-        // The Resources folder (default: 002_View/Resources found upward from the current directory).
+        // The Resources folder (default: Resources found upward from the current directory).
         public static string ResourcesRoot
         {
             get { return Resources.Root; }

@@ -74,7 +74,7 @@ namespace UnityEngine
         {
             for (var d = dir; !string.IsNullOrEmpty(d); d = Path.GetDirectoryName(d))
             {
-                var candidate = Path.Combine(d, "002_View", "Resources");
+                var candidate = Path.Combine(d, "Resources");
                 if (Directory.Exists(candidate)) return candidate;
             }
             return null;
