@@ -753,17 +753,14 @@ namespace Model
                         var gt = t.GetGenericArguments();
                         if (typeof(CbDocument).IsAssignableFrom(gt[1]))
                         {
+                            object[] args = { val };
                             Type[] typeArgs = { gt[1] };
                             Type func = typeof(RepositoryDao<>);
                             Type genericType = func.MakeGenericType(typeArgs);
-                            // Each value is deleted through its own typed repository, whatever
-                            // the key type of the dictionary.
-                            var result = ((System.Collections.IDictionary)val).Count > 0;
-                            foreach (var v in ((System.Collections.IDictionary)val).Values)
-                            {
-                                genericType.InvokeMember("RecursiveDelete", BindingFlags.InvokeMethod, null, null, new object[] { v });
-                            }
-                            if (result)
+                            // Found by name with an object[] argument array. RecursiveDictDelete
+                            // takes any dictionary, so it binds whatever the key type.
+                            var result = genericType.InvokeMember("RecursiveDictDelete", BindingFlags.InvokeMethod, null, null, args);
+                            if ((bool)result)
                             {
                                 obj.OnFieldChanged(p.Name);
                             }
@@ -774,9 +771,9 @@ namespace Model
             RemoveFromDict(obj.repoId);
             OnRepositoryChanged();
         }
-        public static bool RecursiveDictDelete(ref Dictionary<int, T> dict)
+        public static bool RecursiveDictDelete(System.Collections.IDictionary dict)
         {
-            foreach (var obj in dict.Values)
+            foreach (T obj in dict.Values)
             {
                 RecursiveDelete(obj);
             }
