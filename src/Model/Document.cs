@@ -29,12 +29,15 @@ namespace Model {
             set {_changedEventArgsHash = value;}
         }
         /// <summary>
-        /// Raises OnPropertyChanged once per queued name; a name set several times in one batch is
-        /// reported only once.
+        /// Takes and empties the queue, then raises OnPropertyChanged once per taken name; a name
+        /// set several times in one batch is reported only once, and a name queued meanwhile waits
+        /// for the next batch.
         /// </summary>
         protected void CallDelayedPropertyChanged() {
             if (changedEventArgsHash.Count > 0) {
-                foreach(var tmp in changedEventArgsHash.ToList()) {
+                var pending = changedEventArgsHash.ToList();
+                changedEventArgsHash.Clear();
+                foreach(var tmp in pending) {
                     OnPropertyChanged(tmp);
                 }
             }
@@ -52,17 +55,13 @@ namespace Model {
         }
 
         /// <summary>
-        /// Runs on NotifyChanges: unsubscribes and resets the flag, takes and empties the queue,
-        /// then raises every taken name, so a change made meanwhile starts a new batch.
+        /// Runs on NotifyChanges: unsubscribes and resets the flag, then raises the queued names,
+        /// so a change made meanwhile starts a new batch.
         /// </summary>
         void SubsribeOnDelayedPropertyChanged() {
             MFDataContext.Instance.NotifyChanges -= SubsribeOnDelayedPropertyChanged;
             changed = false;
-            var pending = changedEventArgsHash.ToList();
-            changedEventArgsHash.Clear();
-            foreach (var tmp in pending) {
-                OnPropertyChanged(tmp);
-            }
+            CallDelayedPropertyChanged();
         }
 
         /// <summary>
