@@ -594,7 +594,7 @@ namespace ViewModel
         }
         private bool LevelUpCrewIfNeeded()
         {
-            if (acc.equipmentDict.Values.Any(e => e.canLevelUp))
+            if (acc.IsAnyCrewCanLevelUp())
             {
                 if (CheckIfQuestInQueue(TapCrewLevelUp))
                 {
