@@ -111,8 +111,8 @@ namespace Service
                 + (_equipIdDict.ContainsKey(EquipmentSlot.Crew10) ? "," + _equipIdDict[EquipmentSlot.Crew10] : string.Empty)
                 + (_equipIdDict.ContainsKey(EquipmentSlot.Crew11) ? "," + _equipIdDict[EquipmentSlot.Crew11] : string.Empty)
                 + (_equipIdDict.ContainsKey(EquipmentSlot.Crew12) ? "," + _equipIdDict[EquipmentSlot.Crew12] : string.Empty);
-            // This group holds Support1 to Support6. Crew13, Crew14 and
-            // Crew15 are not sent in any group.
+            // This group holds Support1 to Support6. Crew13, Crew14 and Crew15 are not sent in any
+            // group.
             string accessoryIds =
                 (_equipIdDict.ContainsKey(EquipmentSlot.Support1) ? _equipIdDict[EquipmentSlot.Support1] : string.Empty)
                 + (_equipIdDict.ContainsKey(EquipmentSlot.Support2) ? "," + _equipIdDict[EquipmentSlot.Support2] : string.Empty)
