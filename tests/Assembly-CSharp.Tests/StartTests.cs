@@ -81,9 +81,9 @@ public class StartTestsInProcess
         return string.Join("\n", NGUIHost.DescribeScreen());
     }
 
-    // The boot stops under maintenance and for an outdated build, whose prompt shows on the Login screen; the
-    // maintenance screen shows when maintenance ends, as the status host (pointed at the stand-in) answers, and polls
-    // until the server is up.
+    // The boot stops under maintenance and for an outdated build, whose prompt shows on the Login screen (the version
+    // parts compare as numbers, so 2.1.10 is newer than the client's 2.1.7); the maintenance screen shows when
+    // maintenance ends, as the status host (pointed at the stand-in) answers, and polls until the server is up.
     [Fact]
     public async Task BootRefusesAnOutdatedVersionAndWaitsOutMaintenance()
     {
@@ -128,32 +128,15 @@ public class StartTestsInProcess
             login.Close();
             st.Version = "2.1.6";
             Assert.True(InProcess.Call(GameAccountService.VersionCheck));
+            st.Version = "2.1.10";
+            Assert.False(InProcess.Call(GameAccountService.VersionCheck));
+            Assert.Equal(Language.Get("version outdated"), GameAccountService.instance.status);
             Assert.Contains(st.Requests, q => q.line.StartsWith("POST /ver softwareVersion=2.1.7"));
         }
         finally
         {
             Host.UrlMap.Remove(statusHost);
             Host.PrefabFactory = null;
-            await app.StopAsync();
-        }
-    }
-
-    // The version parts compare as numbers, so a server at 2.1.10 is newer than the client's 2.1.7 and the
-    // build is refused as outdated.
-    [Fact]
-    public async Task TwoDigitVersionPartCountsAsNewer()
-    {
-        var app = await GameServer.Server.StartAsync();
-        try
-        {
-            InProcess.UseServer(GameServer.Server.RootUrl(app));
-            GameServer.Server.StateOf(app).Version = "2.1.10";
-            Assert.True(InProcess.Call(Connector.Instance.ContactMasterServer));
-            Assert.False(InProcess.Call(GameAccountService.VersionCheck));
-            Assert.Equal(Language.Get("version outdated"), GameAccountService.instance.status);
-        }
-        finally
-        {
             await app.StopAsync();
         }
     }
