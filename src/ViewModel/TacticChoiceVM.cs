@@ -31,15 +31,15 @@ namespace ViewModel
 
 		public TacticChoiceVM(VMBundle parameterBundle = null) : base(null)
 		{
-			if (parameterBundle != null)
-			{
-				UpdateContent(parameterBundle.Read<Parameters>());
-			}
 			// While an open balance-test view model exists, this instance counts as testing.
 			var test = VMManager.ResolveSingle<BattleBalanceTestVM>(e => !e.closed);
 			if (test != null)
 			{
 				testing = true;
+			}
+			if (parameterBundle != null)
+			{
+				UpdateContent(parameterBundle.Read<Parameters>());
 			}
 		}
 
