@@ -59,17 +59,20 @@ namespace Model
         }
 
         /// <summary>
-        /// Compares the coordinates, not the references. A null operand throws, including a
-        /// comparison with null.
+        /// Compares the coordinates, not the references. A null operand equals only null.
         /// </summary>
         public static bool operator ==(MapPoint2MF vector1, MapPoint2MF vector2)
         {
+            if (ReferenceEquals(vector1, null) || ReferenceEquals(vector2, null))
+            {
+                return ReferenceEquals(vector1, vector2);
+            }
             return (vector1.x == vector2.x && vector1.y == vector2.y);
         }
 
         public static bool operator !=(MapPoint2MF vector1, MapPoint2MF vector2)
         {
-            return (vector1.x != vector2.x || vector1.y != vector2.y);
+            return !(vector1 == vector2);
         }
 
         /// <summary>

@@ -284,8 +284,8 @@ public class MapTests
 
         // Surface cells are axial points stored at areaTypes[X + ceil(Y/2)][Y], keyed "X.Y"; playable cells lie
         // 6 inside the edges; a cell's centre is X x 102 + Y x 51 across and Y x 94 up, and a point near it rounds back to
-        // it. Area codes: hundreds give the kind (0 ground, 1 sea, 5 city, 6 capital, which is a city too), a port is the
-        // terrain under it plus 900.
+        // it; a map point compared with null is not null. Area codes: hundreds give the kind (0 ground, 1 sea, 5 city,
+        // 6 capital, which is a city too), a port is the terrain under it plus 900.
         [Fact]
         public void SurfaceCellsMapToTheAreaGridAndAreaCodesGiveTheirKind()
         {
@@ -294,6 +294,7 @@ public class MapTests
             Assert.Equal("3.-2", SubMapService.PointToStr(new Gamelogic.Grids2.GridPoint2(3, -2)));
             var xy = SubMapService.GridPointXy(3, 7);
             Assert.Equal((7, 7), (xy.x, xy.y));
+            Assert.True(xy != null && !(xy == null));
             Assert.Equal(new Gamelogic.Grids2.GridPoint2(3, 7), SubMapService.XyToGridPoint(7, 7));
             Assert.Equal(new Gamelogic.Grids2.GridPoint2(-4, 9), SubMapService.XyToGridPoint(1, 9));
 
