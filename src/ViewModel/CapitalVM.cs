@@ -91,6 +91,9 @@ namespace ViewModel
 
         public void UpdateContent(Parameters parameters)
         {
+            // Bindings from a previous call are dropped first, so a reused view model does not
+            // follow the old entity.
+            ClearBindings();
             this.usrEntity = parameters.usrEntity;
             Model.SubMap.CfgEntity kCfg = Model.RepositoryDao<Model.SubMap.CfgEntity>.Get(usrEntity.cfgEntityId);
             icon = kCfg.icon;

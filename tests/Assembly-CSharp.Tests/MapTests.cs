@@ -360,6 +360,26 @@ public class MapTests
             Assert.False(Cell("al16", 0).IsEmptied());
         }
 
+        // A capital's view model given another capital follows that one alone: a battle the server then starts at the
+        // first capital does not show on it.
+        [Fact]
+        public void ACapitalGivenAnotherEntityNoLongerFollowsTheFirst()
+        {
+            var cfg = new Model.SubMap.CfgEntity { id = "m16cap", dataId = "m16cap", icon = "capital" };
+            RepositoryDao<Model.SubMap.CfgEntity>.AddToRepository(cfg.repoId, cfg);
+            Model.SubMap.UsrEntity Capital(string id) => new Model.SubMap.UsrEntity { id = id, cfgEntityId = "m16cap",
+                position = new MapPoint2MF(4, 8), cells = new Dictionary<string, Model.SubMap.UsrCell>() };
+            var first = Capital("m16cap1");
+            RepositoryDao<Model.SubMap.UsrEntity>.AddToRepository(first.repoId, first);
+            var vm = new ViewModel.CapitalVM(InProcess.Bundle(new ViewModel.CapitalVM.Parameters { usrEntity = first }));
+            vm.UpdateContent(new ViewModel.CapitalVM.Parameters { usrEntity = Capital("m16cap2") });
+            DataContext.MFDataContext.Instance.ProcessSingleIntruction(Newtonsoft.Json.Linq.JObject.Parse(
+                "{\"action\": \"u\", \"Model.SubMap.UsrEntity\": {\"id\": \"m16cap1\", \"battleStarted\": true}}"));
+            Assert.True(first.battleStarted);
+            Assert.False(vm.battleStarted);
+            vm.Close();
+        }
+
         // A smuggling run costs ceil(distance x energyPerTravelUnit) AP, without the travel bonus, and takes the
         // full timeToTravelPerUnit a unit, twice the travel time.
         [Fact]
