@@ -108,14 +108,15 @@ namespace View
             Bind(btnQuestAid, viewModel.QuestAid);
 
             // The update methods run once directly so the overlay matches the view model before
-            // any change notification.
+            // any change notification. The land collection loads first, so the quest aid icon
+            // can be found in it.
+            LoadLandSprites();
             UpdateQuestAidIcon();
             UpdateLogin();
             UpdateMothership();
             UpdateStatusDetail();
             UpdatePlanetStatus();
             UpdateReputation();
-            LoadLandSprites();
             // The callback is set before the index range so items built by the wrap content get
             // filled from planetStatus.
             this.wrapContentStatus.onInitializeItem = UpdateStatus;
