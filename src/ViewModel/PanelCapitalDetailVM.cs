@@ -22,11 +22,9 @@ namespace ViewModel
             {
                 PanelCapitalDetailVM.Parameters parameters = parameterBundle.Read<PanelCapitalDetailVM.Parameters>();
                 UpdateContent(parameters);
+                // The title reads usrEntity, which only a bundle gives.
+                this.title = string.Format("{0} {1}{2}", Language.Get(usrEntity.name), Language.Get("lv"), usrEntity.level);
             }
-
-            // The title reads usrEntity, so it needs a bundle. Without one, usrEntity is null when
-            // this line runs.
-            this.title = string.Format("{0} {1}{2}", Language.Get(usrEntity.name), Language.Get("lv"), usrEntity.level);
         }
 
         #region observable
