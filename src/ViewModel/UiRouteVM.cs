@@ -18,15 +18,15 @@ namespace ViewModel
 
         #region Constructors
         /// <summary>
-        /// The initial color reads from and to, so the bundle must supply both.
+        /// The initial color reads from and to, so it is set only when a bundle supplies both.
         /// </summary>
         public UiRouteVM(VMBundle parameterBundle = null) : base(null)
         {
             if (parameterBundle != null)
             {
                 UpdateContent(parameterBundle.Read<Parameters>());
+                UpdateColor(false);
             }
-            UpdateColor(false);
         }
         #endregion
 
