@@ -118,13 +118,13 @@ namespace View
 			Bind(inputName, "onChange", () => NameChanged());
 			Bind(inputTag, "onChange", () => TagChanged());
 
-			// Each field's handler runs before that input is filled from the view model and its
-			// label redrawn; the name is done before the tag.
-			NameChanged();
+			// Each input is filled from the view model before its handler runs and its label is
+			// redrawn; the name is done before the tag.
 			inputName.value = viewModel.name;
+			NameChanged();
 			inputName.UpdateLabel();
-			TagChanged();
 			inputTag.value = viewModel.tag;
+			TagChanged();
 			inputTag.UpdateLabel();
 		}
 		

@@ -53,9 +53,9 @@ public class ProfileIconTests
 
 // Without an alliance, Alliance opens join-or-create. Join's search for "Ari" in English finds
 // Hamal's Aries and not Sheratan's Ariel (German); Aries' info opens: its leader, its two members and their might added
-// up; its Message reaches both members' boxes. Create sends the typed name, the tag, the logo and the language. The
-// member's Alliance then opens the alliance panel (name, leader, might, members of the cap); Members asks for the
-// member list.
+// up; its Message reaches both members' boxes. Create refuses the untouched tag, then sends the typed name, the tag,
+// the logo and the language. The member's Alliance then opens the alliance panel (name, leader, might, members of the
+// cap); Members asks for the member list.
 public class AllianceCreateAndManageTests
 {
     [Fact]
@@ -69,6 +69,7 @@ public class AllianceCreateAndManageTests
         var r = PlayerSession.Play("Mintaka", "click btnAlliance", "screen", "click btnJoin", "click btnChangeLanguage", "click selectDefaultLanguageEntryViewList0/btnChoose",
             "type \"panel join alliance(Clone)/input\" Ari", "click \"panel join alliance(Clone)/btnSearch\"", "click allianceEntryViewList0/btnSearch", "wait 1", "screen",
             "click btn4Message", "type inputTitle Envoy", "type inputMessage Hail_Aries", "click btnSemd", "wait 1", "click \"panel other alliance(Clone)/btnClose\"", "click \"panel join alliance(Clone)/btnClose\"", "click btnCreate", "type inputName Vanguard",
+            "click \"panel create alliance(Clone)/btnCreate\"", "screen", "click \"Button(Clone)\"", "type inputTag VGD",
             "click \"panel create alliance(Clone)/btnCreate\"", "click btnAlliance", "screen", "click btnMembers");
         Assert.Contains("panel join or create alliance(Clone)/btnJoin: button", r.Output);
         Assert.Contains("panel join or create alliance(Clone)/btnCreate: button", r.Output);
@@ -83,7 +84,8 @@ public class AllianceCreateAndManageTests
         Assert.Contains(r.Requests, q => q.StartsWith("POST /alliance/mailall allianceId=" + aries + "&title=Envoy&message=Hail_Aries&"));
         foreach (var member in new[] { "Hamal", "Mesarthim" })
             Assert.Contains(st.Accounts.Values.Single(a => a.Name == member).Docs["Model.Game.UsrMail"], m => (string)m["subject"] == "Envoy");
-        Assert.Contains(r.Requests, q => q.StartsWith("POST /alliance name=Vanguard&tag=&logoBase=01&logoCrest=01&language=EN"));
+        Assert.Contains("panel message(Clone)/lblMessage: label \"Alliance description cannot be empty.\"", r.Output.Split("== screen:")[3]);
+        Assert.Contains(r.Requests, q => q.StartsWith("POST /alliance name=Vanguard&tag=VGD&logoBase=01&logoCrest=01&language=EN"));
         Assert.Contains("panel alliance(Clone)/lblName: label \"Vanguard\"", r.Output);
         Assert.Contains("panel alliance(Clone)/lblAllianceLeader: label \"Alliance Leader: Mintaka\"", r.Output);
         Assert.Contains("panel alliance(Clone)/lblMembers: label \"1/30 members\"", r.Output);
@@ -188,7 +190,7 @@ public class TwoPlayersChatHelpInfoBoardsTests
         lock (PlayerSession.Server.Chats) PlayerSession.Server.Chats.RemoveAll(c => (string)c["targetId"] == "server_1");
         PlayerSession.Server.OnRegister["Altair"] = x => x.Docs[GameServer.State.GameAccountType][0]["vals"]["Might"] = 1000;
         var a = PlayerSession.Play("Altair", "type input Hi_all_from_Altair", "click btnSend", "screen",
-            "click btnAlliance", "click btnCreate", "type inputName Lyrae", "click \"panel create alliance(Clone)/btnCreate\"",
+            "click btnAlliance", "click btnCreate", "type inputName Lyrae", "type inputTag LYR", "click \"panel create alliance(Clone)/btnCreate\"",
             "click btnZoom", "click btnOpen#1", "click \"icon button(Clone)#2\"", "click btnBuild", "screen", "click btnHelp",
             "click btnAllianceHelp", "screen");
         lock (PlayerSession.Server.Chats)
@@ -202,7 +204,7 @@ public class TwoPlayersChatHelpInfoBoardsTests
         Assert.Contains(a.Requests, q => q.StartsWith("GET /alliance/members_need_help"));
         string s = a.LastScreen;
         Assert.Contains("panel main top(Clone)/memberHelp/lblCount: label \"0\"", s);
-        Assert.Contains("memberHelpRowViewList0/lblName: label \"Altair\"", s);
+        Assert.Contains("memberHelpRowViewList0/lblName: label \"[LYR] Altair\"", s);
         Assert.Contains("memberHelpRowViewList0/lblDesc: label \"Build: Lv 2 Headquarters\"", s);
         Assert.Contains("memberHelpRowViewList0/lblHelpCount: label \"0/5\"", s);
         Assert.Contains("memberHelpRowViewList0/btnHelp: button (disabled)", s);
@@ -227,7 +229,7 @@ public class TwoPlayersChatHelpInfoBoardsTests
         string help = b.Output.Substring(helped, waited - helped);
         Assert.Contains("panel member helps(Clone)/btnHelpAll: button\n", b.Output.Substring(0, helped));
         Assert.Contains(b.Requests, q => q.StartsWith("POST /alliance/help_a_member receiverId=" + altair.GameAccountId + "&positionId=p1&cfgThingId=hq&level=2&"));
-        Assert.Contains("memberHelpRowViewList0/lblName: label \"Altair\"", help);
+        Assert.Contains("memberHelpRowViewList0/lblName: label \"[LYR] Altair\"", help);
         Assert.Contains("memberHelpRowViewList0/lblHelpCount: label \"1/5\"", help);
         Assert.Contains("memberHelpRowViewList0/btnHelp: button (disabled)", help);
         Assert.Contains("panel member helps(Clone)/lblHelpReward: label \"Rewards for help 1/10\"", help);
@@ -240,16 +242,16 @@ public class TwoPlayersChatHelpInfoBoardsTests
         Assert.DoesNotContain(b.Requests, q => q.StartsWith("POST /session"));                  // no relogin
 
         Assert.Contains(b.Requests, q => q.StartsWith("GET /friend/user_info/" + altair.GameAccountId + " "));
-        Assert.Contains("panel usr info from chat(Clone)/lblName: label \"Altair\"", b.Output);
+        Assert.Contains("panel usr info from chat(Clone)/lblName: label \"[LYR] Altair\"", b.Output);
         Assert.Contains(b.Requests, q => q.StartsWith("GET /alliance/alliance_rank_by_might"));
-        Assert.Contains("panel alliance leaderboard(Clone)/Scroll View/grid/allianceEntryViewList0/lblName: label \"Lyrae\"", b.Output);
+        Assert.Contains("panel alliance leaderboard(Clone)/Scroll View/grid/allianceEntryViewList0/lblName: label \"[LYR] Lyrae\"", b.Output);
         Assert.Contains("panel alliance leaderboard(Clone)/Scroll View/grid/allianceEntryViewList0/lblPlayerCount: label \"2/30\"", b.Output);
         Assert.Contains("panel alliance leaderboard(Clone)/Scroll View/grid/allianceEntryViewList0/lblBtnText: label \"Joined\"", b.Output);
         Assert.Contains(b.Requests, q => q.StartsWith("GET /rank/ServerMight"));
         s = b.LastScreen;
         Assert.Contains("panel alliance leaderboard(Clone)/Scroll View/gridPlayers/playerRankViewList0/lblScoreName: label \"Might\"", s);
         Assert.Contains("panel alliance leaderboard(Clone)/Scroll View/gridPlayers/playerRankViewList0/lblRank: label \"1\"", s);    // ranks from 0, shown from 1
-        Assert.Contains("panel alliance leaderboard(Clone)/myRank/lblName: label \"Vega\"", s);
+        Assert.Contains("panel alliance leaderboard(Clone)/myRank/lblName: label \"[LYR] Vega\"", s);
         Assert.Contains("panel alliance leaderboard(Clone)/myRank/lblScore: label \"140\"", s);
     }
 }
