@@ -70,10 +70,10 @@ namespace View
 			// Every edit is trimmed and checked before it reaches the view model.
 			Bind(inputName, "onChange", () => NameChanged());
 
-			// The handler runs before the input is filled from the view model, then UpdateLabel
+			// The input is filled from the view model before the handler runs, then UpdateLabel
 			// redraws the shown text.
-			NameChanged();
 			inputName.value = viewModel.name;
+			NameChanged();
 			inputName.UpdateLabel();
 		}
 		
