@@ -70,10 +70,10 @@ namespace View
 			// Every edit is trimmed and checked against the tag length rule.
 			Bind(inputTag, "onChange", () => TagChanged());
 
-			// The handler runs before the input is loaded with the view model's tag and its label
+			// The input is loaded with the view model's tag before the handler runs and its label is
 			// redrawn.
-			TagChanged();
 			inputTag.value = viewModel.tag;
+			TagChanged();
 			inputTag.UpdateLabel();
 		}
 		

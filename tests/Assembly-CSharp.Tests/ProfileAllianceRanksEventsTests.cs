@@ -96,7 +96,7 @@ public class AllianceCreateAndManageTests
 
 // Alliance managed by the leader: Deneb leads Cygnus, which Sadr (weaker, so listed second) has joined. Members lists
 // both; Sadr's Change Grade promotes him (officer), Remove (confirmed) kicks him out, and the list keeps Deneb only.
-// The settings' name panel opens holding the alliance's current one, which Change sends back unedited.
+// The settings' name and tag panels open holding the alliance's current ones, which Change sends back unedited.
 public class AllianceLeaderManagesAMemberTests
 {
     [Fact]
@@ -117,7 +117,8 @@ public class AllianceLeaderManagesAMemberTests
         };
         var r = PlayerSession.Play("Deneb", "click btnAlliance", "click btnMembers", "screen", "click memberRowViewList1/btnManage",
             "click btnChangeGrade", "wait 1", "screen", "click btnRemove", "click \"Button(Clone)\"", "wait 1", "screen",
-            "click btnManageAlliance", "click btnName", "click \"panel change alliance name(Clone)/btnChange\"", "wait 1");
+            "click btnManageAlliance", "click btnName", "click \"panel change alliance name(Clone)/btnChange\"", "wait 1",
+            "click btnTag", "click \"panel change alliance tag(Clone)/btnChange\"", "wait 1");
         string o = r.Output;
         Assert.Contains("memberRowViewList0/lblName: label \"[CYG] Deneb\"", o);
         Assert.Contains("memberRowViewList1/lblName: label \"[CYG] Sadr\"", o);
@@ -127,6 +128,7 @@ public class AllianceLeaderManagesAMemberTests
         Assert.Contains("memberRowViewList0/lblName: label \"[CYG] Deneb\"", r.LastScreen);
         Assert.DoesNotContain("Sadr", r.LastScreen);
         Assert.Contains(r.Requests, q => q.StartsWith("POST /alliance/name name=Cygnus&"));
+        Assert.Contains(r.Requests, q => q.StartsWith("POST /alliance/tag tag=CYG&"));
     }
 }
 
