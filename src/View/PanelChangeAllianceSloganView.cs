@@ -63,10 +63,10 @@ namespace View
 			// Every edit is trimmed before it is stored as the slogan.
 			Bind(inputSlogan, "onChange", () => SloganChanged());
 
-			// The handler runs first, then the input is filled from the view model's slogan and
-			// its label redrawn.
-			SloganChanged();
+			// The input is filled from the view model's slogan first, then the handler runs and
+			// its label is redrawn.
 			inputSlogan.value = viewModel.slogan;
+			SloganChanged();
 			inputSlogan.UpdateLabel();
 		}
 		

@@ -96,7 +96,7 @@ public class AllianceCreateAndManageTests
 
 // Alliance managed by the leader: Deneb leads Cygnus, which Sadr (weaker, so listed second) has joined. Members lists
 // both; Sadr's Change Grade promotes him (officer), Remove (confirmed) kicks him out, and the list keeps Deneb only.
-// The settings' name and tag panels open holding the alliance's current ones, which Change sends back unedited.
+// The settings' name, tag and slogan panels open holding the alliance's current ones, which Change sends back unedited.
 public class AllianceLeaderManagesAMemberTests
 {
     [Fact]
@@ -114,11 +114,13 @@ public class AllianceLeaderManagesAMemberTests
             sadrGame["allianceId"] = (string)alliance["id"];
             sadrGame["alliance"] = "Cygnus";
             sadrGame["allianceTag"] = "CYG";
+            alliance["publicMessage"] = "Swans_welcome";
         };
         var r = PlayerSession.Play("Deneb", "click btnAlliance", "click btnMembers", "screen", "click memberRowViewList1/btnManage",
             "click btnChangeGrade", "wait 1", "screen", "click btnRemove", "click \"Button(Clone)\"", "wait 1", "screen",
             "click btnManageAlliance", "click btnName", "click \"panel change alliance name(Clone)/btnChange\"", "wait 1",
-            "click btnTag", "click \"panel change alliance tag(Clone)/btnChange\"", "wait 1");
+            "click btnTag", "click \"panel change alliance tag(Clone)/btnChange\"", "wait 1",
+            "click btnPublicMessage", "click \"panel change alliance slogan(Clone)/btnChange\"", "wait 1");
         string o = r.Output;
         Assert.Contains("memberRowViewList0/lblName: label \"[CYG] Deneb\"", o);
         Assert.Contains("memberRowViewList1/lblName: label \"[CYG] Sadr\"", o);
@@ -129,6 +131,7 @@ public class AllianceLeaderManagesAMemberTests
         Assert.DoesNotContain("Sadr", r.LastScreen);
         Assert.Contains(r.Requests, q => q.StartsWith("POST /alliance/name name=Cygnus&"));
         Assert.Contains(r.Requests, q => q.StartsWith("POST /alliance/tag tag=CYG&"));
+        Assert.Contains(r.Requests, q => q.StartsWith("POST /alliance/publicmessage publicmessage=Swans_welcome&"));
     }
 }
 
