@@ -58,10 +58,10 @@ namespace View
 			// trimmed text, not the raw input.
 			Bind(input, "onChange", () => MessageChanged());
 
-			// Order matters: the handler reads the input first, then the view model's message is
-			// copied into the input and the label is redrawn to show it.
-			MessageChanged();
+			// Order matters: the view model's message is copied into the input first, so the handler
+			// reads it back, then the label is redrawn to show it.
 			input.value = viewModel.message;
+			MessageChanged();
 			input.UpdateLabel();
 		}
 		

@@ -96,7 +96,8 @@ public class AllianceCreateAndManageTests
 
 // Alliance managed by the leader: Deneb leads Cygnus, which Sadr (weaker, so listed second) has joined. Members lists
 // both; Sadr's Change Grade promotes him (officer), Remove (confirmed) kicks him out, and the list keeps Deneb only.
-// The settings' name, tag and slogan panels open holding the alliance's current ones, which Change sends back unedited.
+// The settings' name, tag, slogan and message panels open holding the alliance's current ones, which Change sends back
+// unedited.
 public class AllianceLeaderManagesAMemberTests
 {
     [Fact]
@@ -115,12 +116,14 @@ public class AllianceLeaderManagesAMemberTests
             sadrGame["alliance"] = "Cygnus";
             sadrGame["allianceTag"] = "CYG";
             alliance["publicMessage"] = "Swans_welcome";
+            alliance["internalMessage"] = "Muster_at_dawn";
         };
         var r = PlayerSession.Play("Deneb", "click btnAlliance", "click btnMembers", "screen", "click memberRowViewList1/btnManage",
             "click btnChangeGrade", "wait 1", "screen", "click btnRemove", "click \"Button(Clone)\"", "wait 1", "screen",
             "click btnManageAlliance", "click btnName", "click \"panel change alliance name(Clone)/btnChange\"", "wait 1",
             "click btnTag", "click \"panel change alliance tag(Clone)/btnChange\"", "wait 1",
-            "click btnPublicMessage", "click \"panel change alliance slogan(Clone)/btnChange\"", "wait 1");
+            "click btnPublicMessage", "click \"panel change alliance slogan(Clone)/btnChange\"", "wait 1",
+            "click btnInternalMessage", "click \"panel change alliance message(Clone)/btnChange\"", "wait 1");
         string o = r.Output;
         Assert.Contains("memberRowViewList0/lblName: label \"[CYG] Deneb\"", o);
         Assert.Contains("memberRowViewList1/lblName: label \"[CYG] Sadr\"", o);
@@ -132,6 +135,7 @@ public class AllianceLeaderManagesAMemberTests
         Assert.Contains(r.Requests, q => q.StartsWith("POST /alliance/name name=Cygnus&"));
         Assert.Contains(r.Requests, q => q.StartsWith("POST /alliance/tag tag=CYG&"));
         Assert.Contains(r.Requests, q => q.StartsWith("POST /alliance/publicmessage publicmessage=Swans_welcome&"));
+        Assert.Contains(r.Requests, q => q.StartsWith("POST /alliance/internalmessage internalmessage=Muster_at_dawn&"));
     }
 }
 
