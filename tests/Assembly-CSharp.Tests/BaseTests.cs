@@ -65,7 +65,7 @@ public class BaseTests
     [Fact]
     public void UpgradingTheHeadquartersSendsFarmBuild()
     {
-        var r = PlayerSession.Play("Vela", "click btnAlliance", "click btnCreate", "type inputName Velorum", "click \"panel create alliance(Clone)/btnCreate\"",
+        var r = PlayerSession.Play("Vela", "click btnAlliance", "click btnCreate", "type inputName Velorum", "type inputTag VEL", "click \"panel create alliance(Clone)/btnCreate\"",
             "click btnZoom", "click btnOpen#1", "click \"icon button(Clone)#2\"", "screen", "click btnBuild", "screen", "click btnHelp", "wait 1", "screen",
             "click btnSpeedUp", "click btnFinishBuilding", "wait 1", "screen", "click btnOpen#3", "click \"icon button(Clone)#1\"", "click btnDemolish",
             "click btnFree", "click btnHelp", "wait 1", "screen", "click btnSpeedUp", "click btnFinishBuilding", "wait 1", "screen",
