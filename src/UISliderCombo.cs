@@ -56,7 +56,7 @@ public class UISliderCombo : MonoBehaviour {
 
 	void Start() {
 		if (initializeOnStart) {
-			Setup(_min, _max, _val);
+			Setup(_min, _max, _val, _step);
 		}
 	}
 

@@ -403,17 +403,23 @@ public class ShipsCrewItemsRuleTests
     }
 
     // A typed amount is clamped to min..max and rounded down to the step (selling 10 at a time from
-    // 10 to 30: 3 gives 10, 10 gives 10, 25 gives 20, 99 gives 30; building 1 at a time from 1: 7 gives 7).
+    // 10 to 30: 3 gives 10, 10 gives 10, 25 gives 20, 99 gives 30; building 1 at a time from 1: 7 gives 7), also when
+    // the combo set itself up at its start from its own min, max and step.
     [Fact]
     public void TypedAmountIsClampedAndRoundedToTheStep()
     {
         var go = new UnityEngine.GameObject("slider");
         var combo = go.AddComponent<UISliderCombo>();
         var input = go.AddComponent<UIInput>();
-        foreach (var (field, value) in new (string, object)[] { ("input", input), ("slider", go.AddComponent<UISlider>()), ("btnAdd", go.AddComponent<UIButton>()), ("btnMinus", go.AddComponent<UIButton>()) })
+        foreach (var (field, value) in new (string, object)[] { ("input", input), ("slider", go.AddComponent<UISlider>()), ("btnAdd", go.AddComponent<UIButton>()), ("btnMinus", go.AddComponent<UIButton>()),
+            ("initializeOnStart", true), ("_min", 10), ("_max", 30), ("_step", 10) })
         {
             typeof(UISliderCombo).GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)!.SetValue(combo, value);
         }
+        UnityEngine.Internal.Host.RunFrame(0.02f);
+        input.value = "25";
+        combo.UpdateFromUIInput();
+        Assert.Equal(20, combo.val);
         int Typed(int min, int max, int step, string text)
         {
             combo.Setup(min, max, min, step);
