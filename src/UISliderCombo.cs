@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -94,8 +95,9 @@ public class UISliderCombo : MonoBehaviour {
             return;
         }
         updating = true;
+		// Reads the text as OnValueChanged writes it, thousands separators included (e.g. "1,500").
 		// If the text does not parse, _val becomes 0.
-		int.TryParse(input.value, out _val);
+		int.TryParse(input.value, NumberStyles.Integer | NumberStyles.AllowThousands, CultureInfo.CurrentCulture, out _val);
 		// Clamps to min..max, then rounds down to a multiple of step; e.g. min 0, max 100, step 5
 		// and typed 37 gives 35.
 		_val = Mathf.FloorToInt((float)Mathf.Clamp(_val, min, max) / step) * step;

@@ -404,7 +404,8 @@ public class ShipsCrewItemsRuleTests
 
     // A typed amount is clamped to min..max and rounded down to the step (selling 10 at a time from
     // 10 to 30: 3 gives 10, 10 gives 10, 25 gives 20, 99 gives 30; building 1 at a time from 1: 7 gives 7), also when
-    // the combo set itself up at its start from its own min, max and step.
+    // the combo set itself up at its start from its own min, max and step; an amount shown with thousands separators
+    // reads as its number.
     [Fact]
     public void TypedAmountIsClampedAndRoundedToTheStep()
     {
@@ -432,6 +433,7 @@ public class ShipsCrewItemsRuleTests
         Assert.Equal(20, Typed(10, 30, 10, "25"));
         Assert.Equal(30, Typed(10, 30, 10, "99"));
         Assert.Equal(7, Typed(1, 10, 1, "7"));
+        Assert.Equal(1500, Typed(0, 2000, 1, string.Format("{0:N0}", 1500)));
     }
 
     // An extension fits the battleship class its values name, or any class when they name none.
