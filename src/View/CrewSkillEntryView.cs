@@ -37,8 +37,8 @@ namespace View
 
             // Bindings may fire only on change, so both lists are filled once here; land runs last
             // and decides the final visibility.
-            UpdateLandStatEntries();
             UpdateHqStatEntries();
+            UpdateLandStatEntries();
         }
 
         public void UpdateHqStatEntries()

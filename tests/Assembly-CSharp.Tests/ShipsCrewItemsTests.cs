@@ -436,6 +436,26 @@ public class ShipsCrewItemsRuleTests
         Assert.Equal(1500, Typed(0, 2000, 1, string.Format("{0:N0}", 1500)));
     }
 
+    // A crew skill with HQ bonuses and no land ones keeps its entry hidden from the entry's start, as the land list
+    // decides.
+    [Fact]
+    public void SkillEntryWithoutLandBonusesStartsHidden()
+    {
+        InProcess.UsePlayerPrefabs();
+        try
+        {
+            var skill = ViewModel.BaseVM.Instance<ViewModel.CrewSkillEntryVM>();
+            skill.hqStatEntries = new[] { new ViewModel.CrewStatEntryVM.Parameters { buff = "Money Production +10%" } };
+            UnityEngine.Internal.Host.RunFrame(0.02f);
+            Assert.True(skill.hide);
+            skill.Close();
+        }
+        finally
+        {
+            UnityEngine.Internal.Host.PrefabFactory = null;
+        }
+    }
+
     // An extension fits the battleship class its values name, or any class when they name none.
     [Fact]
     public void ModifierFitsTheShipClassItsValuesName()
