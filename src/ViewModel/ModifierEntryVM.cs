@@ -244,6 +244,10 @@ namespace ViewModel
 			ClearBindings ();	
 			this.usrShip = parameters.usrShip;
 			this.modifierType = parameters.modifierType;
+			// An entry made with no ship yet (Create) keeps its placeholder texts until it gets one.
+			if (usrShip == null) {
+				return;
+			}
 			// UpdateVals runs again whenever the ship's modifierDict changes, and once now for the
 			// initial state.
 			Bind (usrShip, u => u.modifierDict, UpdateVals);

@@ -437,7 +437,7 @@ public class ShipsCrewItemsRuleTests
     }
 
     // A crew skill with HQ bonuses and no land ones keeps its entry hidden from the entry's start, as the land list
-    // decides.
+    // decides; an extension slot's entry can be made before it has a ship.
     [Fact]
     public void SkillEntryWithoutLandBonusesStartsHidden()
     {
@@ -449,6 +449,7 @@ public class ShipsCrewItemsRuleTests
             UnityEngine.Internal.Host.RunFrame(0.02f);
             Assert.True(skill.hide);
             skill.Close();
+            ViewModel.ModifierEntryVM.Create().Close();
         }
         finally
         {
