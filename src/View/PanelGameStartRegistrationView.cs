@@ -38,12 +38,12 @@ namespace View
             // Submitting from the keyboard calls Done just as the button does.
             Bind(Input_Registration, "onSubmit", viewModel.Done);
             Bind(Input_Registration, "onChange", RegisterInputChanged);
-            // Run once at start so the button state and limit match before typing.
-            RegisterInputChanged();
             
-            // The stored name is written after the check, so the check sees the input's own value.
+            // The stored name is written before the check, so the check sees that name and keeps it.
             Input_Registration.value = viewModel.userName;
             Input_Registration.UpdateLabel();
+            // Run once at start so the button state and limit match before typing.
+            RegisterInputChanged();
         }
 
         /// <summary>

@@ -198,7 +198,7 @@ public class StartTestsInProcess
     }
 
     // The open servers (not NotReady, not Closed) decide: one skips the picker and is chosen, more show the picker
-    // with every configured server.
+    // with every configured server. A name the registration already holds shows in its input, and Done is enabled.
     [Fact]
     public void OneOpenServerSkipsThePickerSeveralShowIt()
     {
@@ -215,6 +215,9 @@ public class StartTestsInProcess
             Assert.Equal("a", PlayerPrefs.GetString("serverId"));
             Assert.NotNull(Open<PanelGameStartRegistrationVM>());
             Assert.Null(Open<PanelSelectServerVM>());
+            Open<PanelGameStartRegistrationVM>().userName = "Deneb";
+            InProcess.RunUntil(() => Screen().Contains("Registration(Clone)/Input_Registration: input \"Deneb\""));
+            Assert.DoesNotContain("Registration(Clone)/btnDone: button (disabled)", Screen());
             Open<PanelGameStartRegistrationVM>().X();
 
             RepositoryDao<CfgServer>.AddToRepository("d", new CfgServer { dataId = "d", name = "Draco", status = ServerStatus.New });
