@@ -79,14 +79,14 @@ namespace View
 			Bind(inputTitle, "onChange", () => TitleChanged());
 			Bind(inputMessage, "onChange", () => MessageChanged());
 
-			// Each handler runs before its input is loaded from the view model and its label
-			// redrawn; the title goes before the message.
-			TitleChanged();
+			// Each input is loaded from the view model and its label redrawn before its handler
+			// runs, so the handler keeps the view model's text; the title goes before the message.
 			inputTitle.value = viewModel.title;
 			inputTitle.UpdateLabel();
-			MessageChanged();
+			TitleChanged();
 			inputMessage.value = viewModel.message;
 			inputMessage.UpdateLabel();
+			MessageChanged();
 		}
 		
 		/// <summary>

@@ -400,6 +400,25 @@ public class QuestsStoryMailChatTests
             Assert.Equal(new[] { "m_sys", "m_kept" }, MailService.SavedMails().Select(m => m.id));
         }
 
+        // A new mail's title and message open as its view model holds them, "Tap to edit", in the inputs and the view model.
+        [Fact]
+        public void NewMailOpensWithItsTitleAndMessage()
+        {
+            InProcess.UsePlayerPrefabs();
+            var mail = PanelCreateMessageVM.Create();
+            try
+            {
+                InProcess.RunUntil(() => NGUIHost.DescribeScreen().Contains("panel create message(Clone)/inputMessage: input \"Tap to edit\""));
+                Assert.Contains("panel create message(Clone)/inputTitle: input \"Tap to edit\"", NGUIHost.DescribeScreen());
+                Assert.Equal("Tap to edit", mail.title);
+            }
+            finally
+            {
+                mail.Close();
+                UnityEngine.Internal.Host.PrefabFactory = null;
+            }
+        }
+
         // A chat line is the player's own when its sender is the player; its time is the server's nanosecond stamp.
         [Fact]
         public void ChatLineIsOwnOrReceivedAndTimedInNanoseconds()
