@@ -74,10 +74,10 @@ namespace View {
             Bind(viewModel, vm => vm.questRewardEntrys, UpdateQuestRewards);
             Bind(viewModel, vm => vm.rewards, UpdateRewards);
             
+            refresh.gameObject.SetActive(false);
             UpdateQuests();
             UpdateQuestRewards();
             UpdateDailyQuestTimeLeft();
-            refresh.gameObject.SetActive(false);
             AddFadeInToPanel(UIPanelFadeIn.Mode.FadeIn, 0.15f, 0.15f);
         }
 
@@ -164,14 +164,13 @@ namespace View {
             gridReward.ForceResetContent();
         }
         /// <summary>
-        /// Redraws the quest list, then decides where the refresh block goes when the list is
-        /// empty.
+        /// Decides where the refresh block goes when the list is empty, then redraws the quest
+        /// list, whose last quest, once drawn, takes the block beneath it.
         /// </summary>
         private void UpdateQuests() {
             gridQuest.onInitializeItem = UpdateQuestEntry;
             gridQuest.minIndex = 0;
             gridQuest.maxIndex = viewModel.questEntrys.Length - 1;
-            gridQuest.ForceResetContent();
 
             // Regular mode with no quests: the refresh block sits in the grid's parent and the
             // refresh button is shown, if refreshing is enabled.
@@ -191,6 +190,7 @@ namespace View {
             } else {
                 refresh.gameObject.SetActive(false);
             }
+            gridQuest.ForceResetContent();
         }
 
         /// <summary>

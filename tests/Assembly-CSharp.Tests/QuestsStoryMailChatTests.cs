@@ -257,6 +257,39 @@ public class QuestsStoryMailChatTests
             }
         }
 
+        // On the timed tab the refresh block (a new set for gems) goes beneath the last quest: once one of the three is
+        // claimed, the two left fill the list's two rows, and the block shows under the second.
+        [Fact]
+        public async System.Threading.Tasks.Task TimedTabShowsTheRefreshBeneathItsLastQuest()
+        {
+            var app = await GameServer.Server.StartAsync();
+            PanelQuestsVM quests = null;
+            try
+            {
+                InProcess.UsePlayerPrefabs();
+                InProcess.Register(app, "Timekeeper");
+                Assert.True(InProcess.Call(cb => Connector.Instance.GetObjects<CfgRegularQuestSet>("by_ver", "1", cb)));
+                Assert.True(InProcess.Call(cb => Connector.Instance.GetObjects<CfgQuestSet>("by_ver", "1", cb)));
+                Assert.True(InProcess.Call(cb => Connector.Instance.GetObjects<Model.Item.CfgThing>("by_ver", "1", cb)));
+                quests = BaseVM.Instance<PanelQuestsVM>();
+                InProcess.RunUntil(() => NGUIHost.Find("btnRegularQuest") != null);
+                quests.RegularQuest();
+                InProcess.RunUntil(() => quests.questEntrys.Length == 3 && UnityEngine.Internal.Host.PendingRequests == 0);
+                var done = GameServer.Server.StateOf(app).Accounts.Values.Single(a => a.Name == "Timekeeper").Docs[GameServer.State.GameAccountType][0]["regularQuests"][quests.questEntrys[0].usrQuest.id];
+                done["started"] = true;      // started an hour ago: its time is up
+                done["startAt"] = DateTime.UtcNow.AddHours(-1).ToString("yyyy-MM-ddTHH:mm:ssZ");
+                Assert.True(InProcess.Call(cb => QuestService.ClaimRegularQuestReward(quests.questEntrys[0].usrQuest.id, cb)));
+                InProcess.RunUntil(() => quests.questEntrys.Length == 2);
+                Assert.NotNull(NGUIHost.Find("questEntryViewList1/refresh"));
+            }
+            finally
+            {
+                quests?.Close();
+                UnityEngine.Internal.Host.PrefabFactory = null;
+                await app.StopAsync();
+            }
+        }
+
         // With no recommended quest, the switched-on assistant plans as for an optional one and its frame runs.
         [Fact]
         public void AssistantRunsWithoutARecommendedQuest()
