@@ -157,6 +157,11 @@ namespace ViewModel
         public static void launchMaintenanceWindowIfNeeded()
         {
 			var downTime = RepositoryDao<Model.Game.UsrDownTime>.GetAll().FirstOrDefault().Value;
+			// Needed only while a stored down time has not finished: none stored or already over loads nothing.
+			if (downTime == null || Service.TimeService.TimeRemain(downTime.finishedAt) == TimeSpan.Zero)
+			{
+				return;
+			}
 
 			// begin maintenance screen in its own scene
 			AppVM.LoadLevel("Maintenance", true, true);
