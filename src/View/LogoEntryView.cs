@@ -32,8 +32,13 @@ namespace View
             Bind<LogoEntryVM, bool>(objSelected, viewModel, vm => vm.selected);
             Bind(btnSelect, viewModel.Selected, "07_sfx/sfx generic click");
 
-            // The button's normal sprite is set to the logo once at start, so the button keeps
-            // that logo when it returns to its normal state.
+            // The button's normal sprite follows the logo, so the button keeps the current logo
+            // when it returns to its normal state.
+            Bind<LogoEntryVM, string>(viewModel, vm => vm.sptIcon, UpdateNormalSprite, true);
+        }
+
+        private void UpdateNormalSprite()
+        {
             if (btnSelect != null)
             {
                 btnSelect.normalSprite = viewModel.sptIcon;

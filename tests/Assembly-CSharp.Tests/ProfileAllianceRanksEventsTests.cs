@@ -53,7 +53,8 @@ public class ProfileIconTests
 
 // Without an alliance, Alliance opens join-or-create. Join's search for "Ari" in English finds
 // Hamal's Aries and not Sheratan's Ariel (German); Aries' info opens: its leader, its two members and their might added
-// up; its Message reaches both members' boxes. Create refuses the untouched tag, then sends the typed name, the tag,
+// up; its Message reaches both members' boxes. Create refuses the untouched tag; Design Logo lists the logos, each
+// button keeping the logo its row gave it. Create then sends the typed name, the tag,
 // the logo and the language. The member's Alliance then opens the alliance panel (name, leader, might, members of the
 // cap); Members asks for the member list.
 public class AllianceCreateAndManageTests
@@ -69,7 +70,8 @@ public class AllianceCreateAndManageTests
         var r = PlayerSession.Play("Mintaka", "click btnAlliance", "screen", "click btnJoin", "click btnChangeLanguage", "click selectDefaultLanguageEntryViewList0/btnChoose",
             "type \"panel join alliance(Clone)/input\" Ari", "click \"panel join alliance(Clone)/btnSearch\"", "click allianceEntryViewList0/btnSearch", "wait 1", "screen",
             "click btn4Message", "type inputTitle Envoy", "type inputMessage Hail_Aries", "click btnSemd", "wait 1", "click \"panel other alliance(Clone)/btnClose\"", "click \"panel join alliance(Clone)/btnClose\"", "click btnCreate", "type inputName Vanguard",
-            "click \"panel create alliance(Clone)/btnCreate\"", "screen", "click \"Button(Clone)\"", "type inputTag VGD",
+            "click \"panel create alliance(Clone)/btnCreate\"", "screen", "click \"Button(Clone)\"",
+            "click btnDesignLogo", "wait 1", "screen", "click \"select alliance logo(Clone)/btnClose\"", "type inputTag VGD",
             "click \"panel create alliance(Clone)/btnCreate\"", "click btnAlliance", "screen", "click btnMembers");
         Assert.Contains("panel join or create alliance(Clone)/btnJoin: button", r.Output);
         Assert.Contains("panel join or create alliance(Clone)/btnCreate: button", r.Output);
@@ -85,6 +87,7 @@ public class AllianceCreateAndManageTests
         foreach (var member in new[] { "Hamal", "Mesarthim" })
             Assert.Contains(st.Accounts.Values.Single(a => a.Name == member).Docs["Model.Game.UsrMail"], m => (string)m["subject"] == "Envoy");
         Assert.Contains("panel message(Clone)/lblMessage: label \"Alliance description cannot be empty.\"", r.Output.Split("== screen:")[3]);
+        Assert.Contains("baseViewList1/logoEntries0/btnSelect: button sprite \"flag_bg07\"", r.Output.Split("== screen:")[4]);
         Assert.Contains(r.Requests, q => q.StartsWith("POST /alliance name=Vanguard&tag=VGD&logoBase=01&logoCrest=01&language=EN"));
         Assert.Contains("panel alliance(Clone)/lblName: label \"Vanguard\"", r.Output);
         Assert.Contains("panel alliance(Clone)/lblAllianceLeader: label \"Alliance Leader: Mintaka\"", r.Output);
