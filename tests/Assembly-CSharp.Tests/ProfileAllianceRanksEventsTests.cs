@@ -54,9 +54,9 @@ public class ProfileIconTests
 // Without an alliance, Alliance opens join-or-create. Join's search for "Ari" in English finds
 // Hamal's Aries and not Sheratan's Ariel (German); Aries' info opens: its leader, its two members and their might added
 // up; its Message reaches both members' boxes. Create refuses the untouched tag; Design Logo lists the logos, each
-// button keeping the logo its row gave it. Create then sends the typed name, the tag,
-// the logo and the language. The member's Alliance then opens the alliance panel (name, leader, might, members of the
-// cap); Members asks for the member list.
+// button keeping the logo its row gave it. Create then sends the typed name, the tag, the logo and the language. The
+// member's Alliance then opens the alliance panel (name, leader, might, members of the cap); Members asks for the
+// member list.
 public class AllianceCreateAndManageTests
 {
     [Fact]
